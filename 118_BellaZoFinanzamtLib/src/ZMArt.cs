@@ -1,0 +1,11 @@
+namespace BellaZo.Finanzamt.Lib {
+	using BellaZo.Store.Interfaces;
+
+	/// <summary>
+	/// Written as text into the umsatz_art element, so renaming a member changes the output.
+	/// </summary>
+	public enum ZMArt {
+		Warenlieferung,
+		Sonstige
+	}
+}

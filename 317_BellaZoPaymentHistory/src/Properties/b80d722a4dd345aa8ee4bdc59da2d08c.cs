@@ -1,0 +1,5 @@
+using System.CodeDom.Compiler;
+using System.Resources;
+
+namespace BellaZo.Payment.History.Properties {
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using MelnoFen.Kernel.Classes;
+using BellaZo.Base.Lib;
+using BellaZo.Base.ReportBalanceDetails.Properties;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.MelnoFen.Lib.Attributes;
+using BellaZo.Reports.Lib;
+using MelnoFen.Kernel.Attributes;
+
+namespace BellaZo.Base.ReportBalanceDetails
+{
+    [ContextFunction(typeof(SimpleBalance), Resources = typeof(Resources), Caption = "Caption", Rank = "base-10_report_30_details", Shortcut = Keys.D | Keys.Control, Execute = "ExecuteOnSimpleBalance")]
+    [ContextFunction(typeof(Lib.Details), Resources = typeof(Resources), Caption = "Caption", Rank = "base-10_report_30_details", Shortcut = Keys.D | Keys.Control, Execute = "ExecuteOnDetails")]
+
+    public sealed class PluginReportBalanceDetails : Plugin
+    {
+        #region public properties
+
+        [Requirement]
+        public IPluginDetails PluginDetails { get; set; }
+
+        [Requirement]
+        public IPluginTransactionDataFacade PluginTransactionDataFacade { get; set; }
+
+        #endregion
+
+        #region public void ExecuteOnSimpleBalance (simpleBalances)
+
+        public void ExecuteOnSimpleBalance(IEnumerable<SimpleBalance> balances)
+        {
+            var listBalance = balances.ToArray();
+            var listTransaction = listBalance.Select(b => b.TransactionData).Distinct();
+            // Only a single balance keeps its own transaction data; any larger selection uses All,
+            // even when every balance shares the same value.
+            var transaction = (listBalance.IsSingle() ? listTransaction.Single() : TransactionDataEnum.All);
+            // Assessment uses Distinct().Single(), so a selection mixing assessments, or an empty
+            // one, throws. Begin and End span the earliest start to the latest end, so two
+            // balances over 1–3 and 5–6 give 1–6.
+            var details = new Lib.Details {
+                Source = listBalance.ToList(),
+                Text = SimpleBalance.ToString(listBalance),
+                Assessment = listBalance.Select(b => b.Assessment).Distinct().Single(),
+                Begin = listBalance.Min(b => b.BeginProgression),
+                End = listBalance.Max(b => b.EndProgression),
+                TransactionData = transaction,
+            };
+            // Unit and quantification are copied only when all balances agree on IsPartial.
+            // Inside, differing units or quantifications still throw.
+            if (listBalance.Select(b => b.IsPartial).Distinct().IsSingle())
+            {
+                details.AccountingUnit = listBalance.Select(b => b.AccountingUnit).Distinct().Single();
+                details.Quantified = listBalance.Select(b => b.Quantified).Distinct().Single();
+            }
+            ExecuteOnDetails(details);
+        }
+
+        #endregion
+
+        #region public void ExecuteOnDetails (details)
+
+        public void ExecuteOnDetails(Lib.Details details)
+        {
+            // The builder and its accounting data are prepared on the calling thread, before the
+            // job starts.
+            var builder = new BalanceDetailBuilder(PlugTransactionData.GetAccountingData(Plug.Caches.AccountingDataCache, PluginTransactionDataFacade.GetExtendedAccountingData(details.Source)));
+            var worker = new BackgroundJob {
+                Caption = Locale.Gets((details.Assessment == Assessment.Incurred ? "CaptionDetails" : "CaptionDetailsPlan"), details.Text)
+            };
+            worker.DoWork += ((b, v) => {
+                // The list is cleared first so that reusing the same Details replaces its lines
+                // instead of appending to them.
+                details.Clear();
+                details.AddRange(builder.GetDetails(details.Source));
+            });
+            worker.RunWorkerCompleted += ((b, v) => {
+                // A cancelled job shows nothing, and leaves the details half built.
+                if (!worker.Cancelled)
+                    PluginDetails.Show(details);
+            });
+            worker.Run();
+        }
+
+        #endregion
+    }
+}
