@@ -17,7 +17,9 @@ namespace BellaZo.MelnoFen.MdiApp
   /// </summary>
   public partial class FormMain : Form, IMainForm
   {
-    private static readonly SplashScreen _SplashScreen = new SplashScreen();
+    // Created through its own WPF assembly, so that FormMain loads where WPF is missing (Mono);
+    // there the splash is null.
+    private static readonly dynamic _SplashScreen = CreateSplashScreen();
 
     private static Icon _applicationIcon;
 
@@ -65,6 +67,19 @@ namespace BellaZo.MelnoFen.MdiApp
 
     public FormMain() : this((Image)null)
     {
+    }
+
+    private static object CreateSplashScreen()
+    {
+      try
+      {
+        return Activator.CreateInstance(Type.GetType("BellaZo.MelnoFen.MdiApp.SplashScreen, BellaZo.MelnoFen.MdiApp.Splash", true));
+      }
+      catch (Exception ex)
+      {
+        System.Diagnostics.Trace.WriteLine("Kein Splashscreen: " + ex.Message);
+        return null;
+      }
     }
 
     ~FormMain()
@@ -235,9 +250,15 @@ namespace BellaZo.MelnoFen.MdiApp
       // form is mirrored onto the splash window.
       if (Opacity == 0)
       {
+        MirrorWindowStateToSplash();
+      }
+    }
+
+    // Apart from the handler, which runs everywhere, since this line needs WPF's types.
+    private void MirrorWindowStateToSplash()
+    {
         _SplashScreen.WindowState = WindowState == FormWindowState.Minimized ?
             System.Windows.WindowState.Minimized : System.Windows.WindowState.Normal;
-      }
     }
 
     private bool GetMainFormIsVisibleOnScreen()

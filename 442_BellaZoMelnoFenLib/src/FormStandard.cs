@@ -1,0 +1,101 @@
+using System;
+using System.Windows.Forms;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// Base of the application's MDI child windows: a status bar at the bottom shows a status
+    /// text, a progress bar (while Progress is above zero) and, while cancellation is allowed, a
+    /// cancel button. Status and progress may be set from any thread.
+    /// </summary>
+    public class FormStandard : Form
+    {
+        private readonly ToolStripButton _buttonCancel;
+        private readonly ToolStripProgressBar _progressBar;
+        private readonly ToolStripStatusLabel _labelStatus;
+        private readonly StatusStrip _statusStrip;
+        private bool _allowCancellation;
+
+        public FormStandard()
+        {
+            _labelStatus = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            _progressBar = new ToolStripProgressBar { Visible = false };
+            _buttonCancel = new ToolStripButton("Abbrechen") { Visible = false };
+            _buttonCancel.Click += (sender, e) => OnCancel(EventArgs.Empty);
+            _statusStrip = new StatusStrip { Name = "_statusStrip" };
+            _statusStrip.Items.AddRange(new ToolStripItem[] { _labelStatus, _progressBar, _buttonCancel });
+            Controls.Add(_statusStrip);
+
+            FormCreated?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Raised by every new FormStandard, with the form as sender.
+        /// </summary>
+        public static event EventHandler FormCreated;
+
+        /// <summary>
+        /// Raised when the user clicks the cancel button.
+        /// </summary>
+        public event EventHandler Cancel;
+
+        public bool AllowCancellation
+        {
+            get { return _allowCancellation; }
+            set
+            {
+                _allowCancellation = value;
+                OnUi(() => _buttonCancel.Visible = value);
+            }
+        }
+
+        public int Progress
+        {
+            get { return _progressBar.Value; }
+            set
+            {
+                OnUi(() =>
+                {
+                    _progressBar.Value = Math.Max(_progressBar.Minimum, Math.Min(_progressBar.Maximum, value));
+                    _progressBar.Visible = value > 0;
+                });
+            }
+        }
+
+        public int ProgressMax
+        {
+            get { return _progressBar.Maximum; }
+            set { OnUi(() => _progressBar.Maximum = value); }
+        }
+
+        public string Status
+        {
+            get { return _labelStatus.Text; }
+            set { OnUi(() => _labelStatus.Text = value); }
+        }
+
+        /// <summary>
+        /// Shows the given object in the form; forms that show objects override this.
+        /// </summary>
+        public virtual void Select(object obj)
+        {
+        }
+
+        protected virtual void OnCancel(EventArgs e)
+        {
+            Cancel?.Invoke(this, e);
+        }
+
+        private void OnUi(Action action)
+        {
+            if (IsHandleCreated && InvokeRequired)
+            {
+                Invoke(action);
+            }
+            else
+            {
+                action();
+            }
+        }
+    }
+}

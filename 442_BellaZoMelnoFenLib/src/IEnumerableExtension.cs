@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// Counting helpers on sequences.
+    /// </summary>
+    public static class IEnumerableExtension
+    {
+        /// <summary>
+        /// True for more than one element.
+        /// </summary>
+        public static bool AreMultiple<T>(this IEnumerable<T> source) => source != null && source.Skip(1).Any();
+
+        /// <summary>
+        /// The first default object, or null.
+        /// </summary>
+        public static T Default<T>(this IEnumerable<T> source) where T : IDefaultObject => source.FirstOrDefault(o => o.IsDefault);
+
+        public static bool HasDefault<T>(this IEnumerable<T> source) where T : IDefaultObject => source.Any(o => o.IsDefault);
+
+        /// <summary>
+        /// True for no element; a null sequence has none.
+        /// </summary>
+        public static bool None<T>(this IEnumerable<T> source) => source == null || !source.Any();
+
+        public static bool None<T>(this IEnumerable<T> source, Func<T, bool> predicate) => source == null || !source.Any(predicate);
+
+        /// <summary>
+        /// The default objects first; otherwise the order stays.
+        /// </summary>
+        public static IEnumerable<T> OrderByDefault<T>(this IEnumerable<T> source) where T : IDefaultObject =>
+            source.OrderBy(o => o.IsDefault ? 0 : 1);
+
+        /// <summary>
+        /// The object with the highest id, the one stored last.
+        /// </summary>
+        public static T Recent<T>(this IEnumerable<T> source) where T : IIdObject =>
+            source.Aggregate((recent, o) => o.Id > recent.Id ? o : recent);
+
+        /// <summary>
+        /// True when both hold the same elements, whatever their order and repetitions.
+        /// </summary>
+        public static bool SetEquals<T>(this IEnumerable<T> source, IEnumerable<T> other) => new HashSet<T>(source).SetEquals(other);
+
+        /// <summary>
+        /// True for exactly one element.
+        /// </summary>
+        public static bool IsSingle<T>(this IEnumerable<T> source) => source != null && source.Any() && !source.Skip(1).Any();
+    }
+}

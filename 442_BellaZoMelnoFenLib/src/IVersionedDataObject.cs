@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// An object whose changing data is kept as a sequence of versions, the last one current.
+    /// </summary>
+    public interface IVersionedDataObject<TData>
+    {
+        IEnumerable<TData> Data { get; }
+
+        bool HasData { get; }
+
+        void Add(TData data);
+
+        TData GetLast();
+    }
+}

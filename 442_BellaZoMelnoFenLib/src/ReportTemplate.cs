@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// A report template stored under a key; its text is the one of the latest data version.
+    /// </summary>
+    public class ReportTemplate : IReportTemplate
+    {
+        /// <summary>
+        /// Longest template text that can be stored (1 MiB characters).
+        /// </summary>
+        public const int MAX_LENGTH = 1048576;
+
+        private readonly List<IReportTemplateData> _data = new List<IReportTemplateData>();
+
+        public ReportTemplate(string key)
+        {
+            if (string.IsNullOrEmpty(key))
+            {
+                throw new System.ArgumentNullException(nameof(key));
+            }
+            Key = key;
+        }
+
+        public IEnumerable<IReportTemplateData> Data => _data.AsReadOnly();
+
+        public bool HasData => _data.Any();
+
+        public bool HasTemplate => HasData && GetLast().Template != null;
+
+        public string Key { get; }
+
+        public string Template => HasData ? GetLast().Template : null;
+
+        /// <summary>
+        /// True when the text fits the storage (at most <see cref="MAX_LENGTH"/> characters).
+        /// </summary>
+        public static bool ValidateMaxLength(string template) => template == null || template.Length <= MAX_LENGTH;
+
+        public void Add(IReportTemplateData data)
+        {
+            Condition.ArgumentIsNotNull(data, nameof(data));
+            _data.Add(data);
+        }
+
+        public IReportTemplateData GetLast() => _data.LastOrDefault();
+
+        public override string ToString() => Key;
+    }
+}

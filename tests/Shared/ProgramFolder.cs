@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+namespace BellaZo.Tests.Shared
+{
+    /// <summary>
+    /// Test helper: the program folder bin/ at the repository's root, where the kernel loads the
+    /// plugins from. The tests reference the program parts without copying them, and resolve them
+    /// from there, so that the tests and the kernel share one copy of each assembly.
+    /// </summary>
+    public static class ProgramFolder
+    {
+        private static bool _registered;
+
+        public static string Path { get; } = FindPath();
+
+        public static void Register()
+        {
+            if (_registered)
+            {
+                return;
+            }
+
+            _registered = true;
+            Directory.SetCurrentDirectory(Path);
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+            {
+                var name = new AssemblyName(args.Name).Name;
+                foreach (var extension in new[] { ".dll", ".exe" })
+                {
+                    var file = System.IO.Path.Combine(Path, name + extension);
+                    if (File.Exists(file))
+                    {
+                        return Assembly.LoadFrom(file);
+                    }
+                }
+
+                return null;
+            };
+        }
+
+        private static string FindPath()
+        {
+            var directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (directory != null && !File.Exists(System.IO.Path.Combine(directory.FullName, "BellaZo.sln")))
+            {
+                directory = directory.Parent;
+            }
+
+            if (directory == null)
+            {
+                throw new InvalidOperationException("Das Programmverzeichnis bin/ wurde nicht gefunden.");
+            }
+
+            return System.IO.Path.Combine(directory.FullName, "bin");
+        }
+    }
+}
