@@ -14,6 +14,12 @@ namespace MelnoFen.Base.Tests
       {
       }
 
+      public T Get()
+         => Get<T>();
+
+      public T Get(String name)
+         => Get<T>(name);
+
       public void Given(Action<T> action)
          => action(Get<T>());
 

@@ -2,7 +2,7 @@ namespace BellaZo.MelnoFen.Lib.Tests
 {
     using Microsoft.VisualStudio.TestTools.UnitTesting;
     using System;
-    using MelnoFen.Base.Tests;
+    using global::MelnoFen.Base.Tests;
 
     /// <summary>
     /// Tests for Condition: each helper gets a passing case and, where it can fail, a case whose

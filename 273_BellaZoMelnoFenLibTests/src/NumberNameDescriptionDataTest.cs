@@ -29,8 +29,8 @@ namespace BellaZo.MelnoFen.Lib.Tests
         {
             // The description is built from the resource strings, so these tests keep working if
             // the tag token or separators are changed in the resources.
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1");
             WhenGet<bool>(sut => sut.AnyTag);
             ThenIsTrue();
         }
@@ -38,9 +38,9 @@ namespace BellaZo.MelnoFen.Lib.Tests
         [TestMethod]
         public void TestCreateTagsRemoveTagsFromDescription()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}" +
-                $"Merkmal 1{Properties.Resources.TagSeparator}Merkmal 2");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}" +
+                $"Merkmal 1{Lib.Properties.Resources.TagSeparator}Merkmal 2");
             WhenGet<string>(sut => sut.Description);
             // Everything from the tag token onward is removed from Description, and the space
             // before the token is kept.
@@ -52,8 +52,8 @@ namespace BellaZo.MelnoFen.Lib.Tests
         {
             // A tag token followed only by its separator still gets cut from Description, and it
             // yields an empty tag list, not an empty-named tag.
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}");
             WhenGet<string>(sut => sut.Description);
             // The second WhenGet replaces the first result, so ThenEquals and ThenCount are
             // expected to check their own stored types rather than only the latest value.
@@ -67,10 +67,10 @@ namespace BellaZo.MelnoFen.Lib.Tests
         {
             // The value 100 is interpolated and so becomes the text "100"; the second tag has no
             // value separator, so only the first tag should report HasValue.
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1" +
-                $"{Properties.Resources.TagValueSeparator}{100}" +
-                $"{Properties.Resources.TagSeparator}Merkmal 2");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1" +
+                $"{Lib.Properties.Resources.TagValueSeparator}{100}" +
+                $"{Lib.Properties.Resources.TagSeparator}Merkmal 2");
             WhenGet<System.Collections.Generic.IEnumerable<Tag>>(sut => sut.Tags);
             ThenCount<Tag>(2);
             // Tags keep the order in which they appear in the description, which is why First and
@@ -84,9 +84,9 @@ namespace BellaZo.MelnoFen.Lib.Tests
         [TestMethod]
         public void TestCreateTagsTagValueNotExist()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}" +
-                $"Merkmal 1{Properties.Resources.TagSeparator}Merkmal 2");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}" +
+                $"Merkmal 1{Lib.Properties.Resources.TagSeparator}Merkmal 2");
             WhenGet<System.Collections.Generic.IEnumerable<Tag>>(sut => sut.Tags);
             ThenCount<Tag>(2);
             Then(Enumerable.First(Get<System.Collections.Generic.IEnumerable<Tag>>()).Name == "Merkmal 1");
@@ -146,8 +146,8 @@ namespace BellaZo.MelnoFen.Lib.Tests
         [TestMethod]
         public void TestHasNotTagTagsNotAllowed()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1",
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1",
                 allowTasgs: false);
             WhenGet<bool>(sut => sut.HasTag("Merkmal 1"));
             ThenIsFalse();
@@ -156,8 +156,8 @@ namespace BellaZo.MelnoFen.Lib.Tests
         [TestMethod]
         public void TestHasTagIsFalse()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1");
             WhenGet<bool>(sut => sut.HasTag("Merkmal 2"));
             ThenIsFalse();
         }
@@ -165,8 +165,8 @@ namespace BellaZo.MelnoFen.Lib.Tests
         [TestMethod]
         public void TestHasTagIsTrue()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1");
             WhenGet<bool>(sut => sut.HasTag("Merkmal 1"));
             ThenIsTrue();
         }
@@ -175,8 +175,8 @@ namespace BellaZo.MelnoFen.Lib.Tests
         [ExpectedException(typeof(ArgumentException))]
         public void TestHasTagTagNameIsEmpty()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1");
             // An empty tag name is rejected like null, so HasTag checks for null or empty rather
             // than only null.
             WhenGet<bool>(sut => sut.HasTag(string.Empty));
@@ -186,17 +186,17 @@ namespace BellaZo.MelnoFen.Lib.Tests
         [ExpectedException(typeof(ArgumentException))]
         public void TestHasTagTagNameIsNull()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1");
             WhenGet<bool>(sut => sut.HasTag(null));
         }
 
         [TestMethod]
         public void TestHasTagWithValueTag()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1" +
-                $"{Properties.Resources.TagValueSeparator}Wert 1");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1" +
+                $"{Lib.Properties.Resources.TagValueSeparator}Wert 1");
             WhenGet<bool>(sut => sut.HasTag("Merkmal 1", "Wert 1"));
             ThenIsTrue();
         }
@@ -205,9 +205,9 @@ namespace BellaZo.MelnoFen.Lib.Tests
         [ExpectedException(typeof(ArgumentException))]
         public void TestHasTagWithValueTagNameIsNull()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1" +
-                $"{Properties.Resources.TagValueSeparator}Wert 1");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1" +
+                $"{Lib.Properties.Resources.TagValueSeparator}Wert 1");
             // A null name with a value raises ArgumentException here, while a null value below
             // expects the narrower ArgumentNullException.
             WhenGet<bool>(sut => sut.HasTag(null, "Wert 1"));
@@ -217,9 +217,9 @@ namespace BellaZo.MelnoFen.Lib.Tests
         [ExpectedException(typeof(ArgumentNullException))]
         public void TestHasTagWithValueTagValueIsNull()
         {
-            GivenSuT(description: $"xyz {Properties.Resources.TagToken}" +
-                $"{Properties.Resources.TagTokenSeparator}Merkmal 1" +
-                $"{Properties.Resources.TagValueSeparator}Wert 1");
+            GivenSuT(description: $"xyz {Lib.Properties.Resources.TagToken}" +
+                $"{Lib.Properties.Resources.TagTokenSeparator}Merkmal 1" +
+                $"{Lib.Properties.Resources.TagValueSeparator}Wert 1");
             WhenGet<bool>(sut => sut.HasTag("Merkmal 1", null));
         }
 

@@ -15,15 +15,6 @@ namespace BellaZo.MelnoFen.Lib
     {
         private readonly List<ManagedColumn> _columns = new List<ManagedColumn>();
 
-        public ComponentListViewColumnVisibilityMenuManager()
-        {
-        }
-
-        public ComponentListViewColumnVisibilityMenuManager(IContainer container)
-        {
-            container?.Add(this);
-        }
-
         /// <summary>
         /// Raised when a managed column is hidden or shown, or a hidden one is added or removed.
         /// </summary>

@@ -15,15 +15,6 @@ namespace BellaZo.MelnoFen.Lib
     {
         private readonly Dictionary<string, ToolStripMenuItem> _items = new Dictionary<string, ToolStripMenuItem>();
 
-        public ComponentMenuBuilder()
-        {
-        }
-
-        public ComponentMenuBuilder(IContainer container)
-        {
-            container?.Add(this);
-        }
-
         /// <summary>
         /// Raised with the item's path when a menu item is clicked.
         /// </summary>

@@ -15,7 +15,7 @@ namespace BellaZo.MelnoFen.Lib
     /// </summary>
     public class Config
     {
-        public const string NAMESPACE = "http://bellazo.de/DBConfig";
+        private const string _NAMESPACE = "http://bellazo.de/DBConfig";
 
         private const string _BATCH_DELIMITER = "; ";
 
@@ -34,7 +34,7 @@ namespace BellaZo.MelnoFen.Lib
                 return;
             }
 
-            foreach (var element in root.ChildNodes.OfType<XmlElement>().Where(e => e.NamespaceURI == NAMESPACE))
+            foreach (var element in root.ChildNodes.OfType<XmlElement>().Where(e => e.NamespaceURI == _NAMESPACE))
             {
                 switch (element.LocalName)
                 {

@@ -13,7 +13,7 @@ namespace BellaZo.MelnoFen.Lib
         {
         }
 
-        public DatePeriod(DateTime begin, DateTime end, string name)
+        private DatePeriod(DateTime begin, DateTime end, string name)
         {
             Begin = begin;
             End = end;

@@ -11,7 +11,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// Longest template text that can be stored (1 MiB characters).
         /// </summary>
-        public const int MAX_LENGTH = 1048576;
+        private const int _MAX_LENGTH = 1048576;
 
         private readonly List<IReportTemplateData> _data = new List<IReportTemplateData>();
 
@@ -35,9 +35,9 @@ namespace BellaZo.MelnoFen.Lib
         public string Template => HasData ? GetLast().Template : null;
 
         /// <summary>
-        /// True when the text fits the storage (at most <see cref="MAX_LENGTH"/> characters).
+        /// True when the text fits the storage (at most 1 048 576 characters).
         /// </summary>
-        public static bool ValidateMaxLength(string template) => template == null || template.Length <= MAX_LENGTH;
+        public static bool ValidateMaxLength(string template) => template == null || template.Length <= _MAX_LENGTH;
 
         public void Add(IReportTemplateData data)
         {
