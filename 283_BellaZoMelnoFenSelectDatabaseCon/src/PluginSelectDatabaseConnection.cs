@@ -1,5 +1,5 @@
 using MySql.Data.MySqlClient;
-using MelnoFen.Kernel.Interface;
+using MelnoFen.Kernel.Interfaces;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.SelectDatabaseConnection.Properties;
 using System;
@@ -17,7 +17,7 @@ namespace BellaZo.MelnoFen.SelectDatabaseConnection
 	/// <summary>
 	/// Selektionsplugin
 	/// </summary>
-	public sealed class PluginSelectDatabaseConnection : MelnoFen.Kernel.Classes.Plugin
+	public sealed class PluginSelectDatabaseConnection : global::MelnoFen.Kernel.Classes.Plugin
 	{
 		#region CTor
 
@@ -34,31 +34,31 @@ namespace BellaZo.MelnoFen.SelectDatabaseConnection
 		/// <summary>
 		/// Plugin zum Anlegen der Datenbank
 		/// </summary>
-		[MelnoFen.Kernel.Attributes.Requirement]
+		[global::MelnoFen.Kernel.Attributes.Requirement]
 		public IPluginCreateDatabase PluginCreateDatabase { get; set; }
 
 		/// <summary>
 		/// Plugin zum Anlegen der Datenbank
 		/// </summary>
-		[MelnoFen.Kernel.Attributes.Requirement]
+		[global::MelnoFen.Kernel.Attributes.Requirement]
 		public IPluginDatabaseCreation PluginDatabaseCreation { get; set; }
 
 		/// <summary>
 		/// Plugin zur Verwaltung der Datenbankverbindung
 		/// </summary>
-		[MelnoFen.Kernel.Attributes.Requirement]
+		[global::MelnoFen.Kernel.Attributes.Requirement]
 		public IPluginDbConnection PluginDbConnection { get; set; }
 
 		/// <summary>
 		/// Mdi-Plugin
 		/// </summary>
-		[MelnoFen.Kernel.Attributes.Requirement]
+		[global::MelnoFen.Kernel.Attributes.Requirement]
 		public IPluginMdi PluginMdi { get; set; }
 
 		/// <summary>
 		/// Transaktionswiederholer
 		/// </summary>
-		[MelnoFen.Kernel.Attributes.Requirement]
+		[global::MelnoFen.Kernel.Attributes.Requirement]
 		public IPluginTransactionRepeater PluginTransactionRepeater { get; set; }
 
 		#endregion

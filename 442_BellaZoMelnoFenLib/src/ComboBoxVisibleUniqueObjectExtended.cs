@@ -19,6 +19,25 @@ namespace BellaZo.MelnoFen.Lib
         public event EventHandler Changed;
 
         /// <summary>
+        /// Raised when another object is selected.
+        /// </summary>
+        public event EventHandler SelectedChanged;
+
+        /// <summary>
+        /// The drop-down list is at least this wide.
+        /// </summary>
+        public int MinDropDownWidth { get; set; }
+
+        /// <summary>
+        /// The selection cannot be changed by the user.
+        /// </summary>
+        public bool ReadOnly
+        {
+            get { return !Enabled; }
+            set { Enabled = !value; }
+        }
+
+        /// <summary>
         /// The selected object, or null.
         /// </summary>
         public INumberNameDescriptionObject Selected
@@ -79,6 +98,9 @@ namespace BellaZo.MelnoFen.Lib
             }
         }
 
+        public void Add<T>(IEnumerable<T> objects) where T : INumberNameDescriptionObject =>
+            Add(objects.Cast<INumberNameDescriptionObject>());
+
         public void Clear() => Items.Clear();
 
         public bool Contains(INumberNameDescriptionObject o) => FindEntry(o) != null;
@@ -104,10 +126,17 @@ namespace BellaZo.MelnoFen.Lib
 
         protected virtual void OnChanged(EventArgs e) => Changed?.Invoke(this, e);
 
+        protected override void OnDropDown(EventArgs e)
+        {
+            DropDownWidth = Math.Max(Width, MinDropDownWidth);
+            base.OnDropDown(e);
+        }
+
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
             OnChanged(e);
+            SelectedChanged?.Invoke(this, e);
         }
 
         private Entry FindEntry(INumberNameDescriptionObject o) => Items.OfType<Entry>().FirstOrDefault(e => ReferenceEquals(e.Object, o));

@@ -10,7 +10,7 @@ namespace BellaZo.MelnoFen.Lib
     /// </summary>
     public static class Condition
     {
-        public static void ArgumentIs<T>(this T argument, Func<T, bool> predicate, string name, string message = null)
+        public static void ArgumentIs<T>(this T argument, Func<T, bool> predicate, string name = null, string message = null)
         {
             if (!predicate(argument))
             {

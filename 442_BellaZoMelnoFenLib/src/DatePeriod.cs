@@ -13,6 +13,11 @@ namespace BellaZo.MelnoFen.Lib
         {
         }
 
+        public DatePeriod(string name, DateTime begin, DateTime end)
+            : this(begin, end, name)
+        {
+        }
+
         private DatePeriod(DateTime begin, DateTime end, string name)
         {
             Begin = begin;

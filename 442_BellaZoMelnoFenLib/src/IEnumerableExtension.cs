@@ -43,6 +43,8 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// True when both hold the same elements, whatever their order and repetitions.
         /// </summary>
+        public static IEnumerable<T> WhereNot<T>(this IEnumerable<T> source, Func<T, bool> predicate) => source.Where(o => !predicate(o));
+
         public static bool SetEquals<T>(this IEnumerable<T> source, IEnumerable<T> other) => new HashSet<T>(source).SetEquals(other);
 
         /// <summary>

@@ -5,11 +5,19 @@ namespace BellaZo.MelnoFen.Lib
     /// </summary>
     public interface IIdObject
     {
-        int Id { get; }
+        /// <summary>
+        /// Set by the model or the data layer once the object is stored.
+        /// </summary>
+        int Id { get; set; }
 
         /// <summary>
         /// True once the object is stored in the database.
         /// </summary>
         bool IsPersisted { get; }
+
+        /// <summary>
+        /// Not (yet) stored as booked data: new, or held apart like drafts.
+        /// </summary>
+        bool IsDynamic { get; }
     }
 }

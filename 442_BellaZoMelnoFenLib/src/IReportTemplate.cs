@@ -9,6 +9,8 @@ namespace BellaZo.MelnoFen.Lib
 
         string Key { get; }
 
+        bool Contains(IReportTemplateData data);
+
         /// <summary>
         /// The text of the current version.
         /// </summary>

@@ -1,3 +1,5 @@
+using System;
+
 namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
@@ -6,6 +8,13 @@ namespace BellaZo.MelnoFen.Lib
     public interface IUserDeletableObject : IUserCreatedObject
     {
         bool IsDeleted { get; }
+
+        /// <summary>
+        /// The time of the deletion; DateTime.MinValue while not deleted.
+        /// </summary>
+        DateTime TimeDeletion { get; }
+
+        User UserDeletion { get; }
 
         void Delete(User user);
     }

@@ -7,11 +7,16 @@ namespace BellaZo.MelnoFen.Lib
     /// </summary>
     public interface IVersionedDataObject<TData>
     {
-        IEnumerable<TData> Data { get; }
+        /// <summary>
+        /// The data versions, oldest first.
+        /// </summary>
+        IList<TData> Data { get; }
 
         bool HasData { get; }
 
         void Add(TData data);
+
+        bool Contains(TData data);
 
         TData GetLast();
     }

@@ -10,7 +10,7 @@ namespace BellaZo.MelnoFen.Lib
     /// with the tag token and its separator followed by the tags ("Merkmal 1=100;Merkmal 2"); they
     /// are cut from the description and read as <see cref="Tags"/>.
     /// </summary>
-    public class NumberNameDescriptionData : INumberNameDescriptionObject
+    public class NumberNameDescriptionData : UserCreatedObject, INumberNameDescriptionObject, ITagHolderObject
     {
         private readonly List<Tag> _tags = new List<Tag>();
 
@@ -44,7 +44,7 @@ namespace BellaZo.MelnoFen.Lib
 
         public bool AnyTag => _tags.Any();
 
-        public string Description { get; }
+        public string Description { get; private set; }
 
         public string Name { get; }
 
@@ -56,6 +56,22 @@ namespace BellaZo.MelnoFen.Lib
         /// Reads tags separated by the tag separator, each a name with an optional value after
         /// the value separator; empty entries are skipped.
         /// </summary>
+        /// <summary>
+        /// Takes the tags out of the description (after the tag token), as a data read from the
+        /// database does when it is created; a data without tags, or one whose tags are already
+        /// taken out, stays as it is.
+        /// </summary>
+        public void CreateTags()
+        {
+            var start = Description.IndexOf(Resources.TagToken + Resources.TagTokenSeparator, StringComparison.Ordinal);
+            if (!AllowTags || start < 0)
+            {
+                return;
+            }
+            _tags.AddRange(CreateTags(Description.Substring(start + Resources.TagToken.Length + Resources.TagTokenSeparator.Length)));
+            Description = Description.Substring(0, start);
+        }
+
         public static IEnumerable<Tag> CreateTags(string tags)
         {
             if (string.IsNullOrWhiteSpace(tags))

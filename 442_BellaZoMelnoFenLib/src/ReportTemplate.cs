@@ -6,7 +6,7 @@ namespace BellaZo.MelnoFen.Lib
     /// <summary>
     /// A report template stored under a key; its text is the one of the latest data version.
     /// </summary>
-    public class ReportTemplate : IReportTemplate
+    public class ReportTemplate : UserCreatedObject, IReportTemplate
     {
         /// <summary>
         /// Longest template text that can be stored (1 MiB characters).
@@ -24,7 +24,7 @@ namespace BellaZo.MelnoFen.Lib
             Key = key;
         }
 
-        public IEnumerable<IReportTemplateData> Data => _data.AsReadOnly();
+        public IList<IReportTemplateData> Data => _data.AsReadOnly();
 
         public bool HasData => _data.Any();
 
@@ -44,6 +44,8 @@ namespace BellaZo.MelnoFen.Lib
             Condition.ArgumentIsNotNull(data, nameof(data));
             _data.Add(data);
         }
+
+        public bool Contains(IReportTemplateData data) => _data.Contains(data);
 
         public IReportTemplateData GetLast() => _data.LastOrDefault();
 

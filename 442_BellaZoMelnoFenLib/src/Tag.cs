@@ -16,9 +16,18 @@ namespace BellaZo.MelnoFen.Lib
 
         public bool HasValue => Value != null;
 
+        /// <summary>
+        /// The format in which a value of the tag is asked for.
+        /// </summary>
+        public TagFormat RequestedFormat { get; set; }
+
         public string Name { get; }
 
         public string Value { get; }
+
+        public bool IsDateFormatPossible() => HasValue && DateTime.TryParse(Value, out _);
+
+        public bool IsNumericFormatPossible() => HasValue && decimal.TryParse(Value, out _);
 
         public bool Equals(Tag other) => other != null && Name == other.Name && Value == other.Value;
 

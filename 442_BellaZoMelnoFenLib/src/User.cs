@@ -3,7 +3,7 @@ namespace BellaZo.MelnoFen.Lib
     /// <summary>
     /// A user of the application, known by the login name.
     /// </summary>
-    public class User : INumberNameDescriptionObject
+    public class User : UserDeletableObject, INumberNameDescriptionObject
     {
         public User(string login)
         {

@@ -24,6 +24,12 @@ namespace BellaZo.Tests.Shared
 
             _registered = true;
             Directory.SetCurrentDirectory(Path);
+
+            // The program keeps its settings and connection list in the user's folders: each
+            // test process keeps its own, apart from the user's.
+            var home = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bellazo-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", System.IO.Path.Combine(home, "config"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.Combine(home, "data"));
             AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
             {
                 var name = new AssemblyName(args.Name).Name;

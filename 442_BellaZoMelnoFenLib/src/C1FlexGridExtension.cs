@@ -1,0 +1,54 @@
+using System;
+using C1.Win.C1FlexGrid;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// Captions and search on the program's grids.
+    /// </summary>
+    public static class C1FlexGridExtension
+    {
+        /// <summary>
+        /// Shows the column's caption in the fixed header row.
+        /// </summary>
+        public static void InitCaption(this C1FlexGrid grid, Column column)
+        {
+            Condition.ArgumentIsNotNull(grid, nameof(grid));
+            Condition.ArgumentIsNotNull(column, nameof(column));
+            if (grid.Rows.Fixed > 0)
+            {
+                grid[0, column.Index] = column.Caption;
+            }
+        }
+
+        /// <summary>
+        /// Selects the next row (after the current one) with a cell that contains the text; false
+        /// when there is none.
+        /// </summary>
+        public static bool Search(this C1FlexGrid grid, string text)
+        {
+            Condition.ArgumentIsNotNull(grid, nameof(grid));
+            if (string.IsNullOrEmpty(text))
+            {
+                return false;
+            }
+            var rows = grid.Rows.Count - grid.Rows.Fixed;
+            var start = Math.Max(grid.Row, grid.Rows.Fixed - 1);
+            for (var i = 1; i <= rows; i++)
+            {
+                var row = grid.Rows.Fixed + (start - grid.Rows.Fixed + i) % rows;
+                for (var col = 0; col < grid.Cols.Count; col++)
+                {
+                    var value = grid.GetDataDisplay(row, col);
+                    if (value != null && value.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0)
+                    {
+                        grid.Select(row, col);
+                        grid.ShowCell(row, col);
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// A tree of stored objects: each object stands under the object it belongs to (its parent,
+    /// when that is in the tree), optionally with check boxes; deleted objects are not shown.
+    /// </summary>
+    public class ControlUserDeletableObjectTree : ControlStandard
+    {
+        private readonly Dictionary<IUserDeletableObject, TreeNode> _nodes = new Dictionary<IUserDeletableObject, TreeNode>();
+        private readonly TreeView _treeView;
+        private int _updating;
+
+        public ControlUserDeletableObjectTree()
+        {
+            _treeView = new TreeView { Name = "_treeView", Dock = DockStyle.Fill, HideSelection = false };
+            _treeView.AfterSelect += (sender, e) => OnChanged();
+            _treeView.AfterCheck += TreeView_AfterCheck;
+            _treeView.BeforeCheck += (sender, e) => e.Cancel = ReadOnly && e.Action != TreeViewAction.Unknown;
+            _treeView.DoubleClick += (sender, e) => OnDoubleClick(e);
+            _treeView.NodeMouseDoubleClick += (sender, e) => OnDemand(new TypedEventArgs<object>(e.Node.Tag));
+            Controls.Add(_treeView);
+        }
+
+        /// <summary>
+        /// Raised when the user checks or unchecks an object.
+        /// </summary>
+        public event EventHandler CheckChanged;
+
+        [DefaultValue(false)]
+        public bool CheckBoxes
+        {
+            get { return _treeView.CheckBoxes; }
+            set { _treeView.CheckBoxes = value; }
+        }
+
+        /// <summary>
+        /// The image of an object in the image list; null for none.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Func<IUserDeletableObject, int> ImageIndex { get; set; }
+
+        [DefaultValue(null)]
+        public ImageList ImageList
+        {
+            get { return _treeView.ImageList; }
+            set { _treeView.ImageList = value; }
+        }
+
+        [DefaultValue(false)]
+        public bool ReadOnly { get; set; }
+
+        /// <summary>
+        /// Decides which children are shown; null shows all.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Predicate<IChild> RelevantChild { get; set; }
+
+        [Browsable(false)]
+        public IUserDeletableObject Selected => _treeView.SelectedNode?.Tag as IUserDeletableObject;
+
+        public void Add(IUserDeletableObject obj)
+        {
+            Condition.ArgumentIsNotNull(obj, nameof(obj));
+            if (_nodes.ContainsKey(obj) || obj.IsDeleted || (obj is IChild child && RelevantChild != null && !RelevantChild(child)))
+            {
+                return;
+            }
+            var node = new TreeNode(obj.ToString()) { Tag = obj };
+            if (ImageIndex != null)
+            {
+                node.ImageIndex = node.SelectedImageIndex = ImageIndex(obj);
+            }
+            var parent = (obj as UserDeletableObject)?.ParentObject as IUserDeletableObject;
+            if (parent != null && _nodes.TryGetValue(parent, out var parentNode))
+            {
+                parentNode.Nodes.Add(node);
+            }
+            else
+            {
+                _treeView.Nodes.Add(node);
+            }
+            _nodes.Add(obj, node);
+            // Objects added before their parent move under it now.
+            foreach (var orphan in _treeView.Nodes.Cast<TreeNode>().Where(n => n != node && ((n.Tag as UserDeletableObject)?.ParentObject == obj)).ToList())
+            {
+                _treeView.Nodes.Remove(orphan);
+                node.Nodes.Add(orphan);
+            }
+        }
+
+        public void Add<T>(IEnumerable<T> objects) where T : IUserDeletableObject
+        {
+            Condition.ArgumentIsNotNull(objects, nameof(objects));
+            _treeView.BeginUpdate();
+            try
+            {
+                foreach (var obj in objects)
+                {
+                    Add(obj);
+                }
+            }
+            finally
+            {
+                _treeView.EndUpdate();
+            }
+        }
+
+        public override void BeginUpdate()
+        {
+            base.BeginUpdate();
+            _treeView.BeginUpdate();
+        }
+
+        public void Check(IUserDeletableObject obj) => SetChecked(obj, true);
+
+        public void Clear()
+        {
+            _nodes.Clear();
+            _treeView.Nodes.Clear();
+        }
+
+        public void CollapseAll() => _treeView.CollapseAll();
+
+        public bool Contains(IUserDeletableObject obj) => obj != null && _nodes.ContainsKey(obj);
+
+        public override void EndUpdate()
+        {
+            _treeView.EndUpdate();
+            base.EndUpdate();
+        }
+
+        public void EnsureVisible(IUserDeletableObject obj)
+        {
+            if (obj != null && _nodes.TryGetValue(obj, out var node))
+            {
+                node.EnsureVisible();
+            }
+        }
+
+        public void Expand(IUserDeletableObject obj)
+        {
+            if (obj != null && _nodes.TryGetValue(obj, out var node))
+            {
+                node.Expand();
+            }
+        }
+
+        public void ExpandAll() => _treeView.ExpandAll();
+
+        public IEnumerable<IUserDeletableObject> GetChecked() => _nodes.Where(n => n.Value.Checked).Select(n => n.Key).ToList();
+
+        public IEnumerable<IUserDeletableObject> GetExpanded() => _nodes.Where(n => n.Value.IsExpanded).Select(n => n.Key).ToList();
+
+        public List<T> GetValues<T>() => _nodes.Keys.OfType<T>().ToList();
+
+        public void Remove(IUserDeletableObject obj)
+        {
+            if (obj != null && _nodes.TryGetValue(obj, out var node))
+            {
+                foreach (var descendant in _nodes.Where(n => IsBelow(n.Value, node)).Select(n => n.Key).ToList())
+                {
+                    _nodes.Remove(descendant);
+                }
+                node.Remove();
+                _nodes.Remove(obj);
+            }
+        }
+
+        public void Select(IUserDeletableObject obj)
+        {
+            _treeView.SelectedNode = obj != null && _nodes.TryGetValue(obj, out var node) ? node : null;
+        }
+
+        public void SetChecked(IUserDeletableObject obj, bool check)
+        {
+            if (obj != null && _nodes.TryGetValue(obj, out var node))
+            {
+                _updating++;
+                try
+                {
+                    node.Checked = check;
+                }
+                finally
+                {
+                    _updating--;
+                }
+            }
+        }
+
+        private static bool IsBelow(TreeNode node, TreeNode ancestor)
+        {
+            for (var parent = node.Parent; parent != null; parent = parent.Parent)
+            {
+                if (parent == ancestor)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private void TreeView_AfterCheck(object sender, TreeViewEventArgs e)
+        {
+            if (_updating == 0)
+            {
+                CheckChanged?.Invoke(this, EventArgs.Empty);
+                OnChanged();
+            }
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// Base of the application's dialogs: the content panel above, the status text and the
+    /// OK and cancel buttons below. OK is enabled while the dialog can be accepted.
+    /// </summary>
+    public class FormDialog : Form
+    {
+        protected Button _buttonCancel;
+        protected Button _buttonOK;
+        protected Panel _panelButtons;
+        protected Panel _panelContent;
+        private readonly Label _labelStatus;
+        private bool _acceptOnEnter;
+
+        public FormDialog()
+        {
+            _panelContent = new Panel { Name = "_panelContent", Dock = DockStyle.Fill, Padding = new Padding(8, 16, 8, 8), TabIndex = 0 };
+            _panelButtons = new Panel { Name = "_panelButtons", Dock = DockStyle.Bottom, Height = 62, TabIndex = 1 };
+            _labelStatus = new Label { Name = "_labelStatus", Dock = DockStyle.Top, Height = 24, Padding = new Padding(8, 4, 8, 0), AutoEllipsis = true };
+            _buttonOK = new Button { Name = "_buttonOK", Text = "OK", DialogResult = DialogResult.OK, Size = new Size(80, 24), Anchor = AnchorStyles.Bottom | AnchorStyles.Right, TabIndex = 0 };
+            _buttonCancel = new Button { Name = "_buttonCancel", Text = "Abbrechen", DialogResult = DialogResult.Cancel, Size = new Size(80, 24), Anchor = AnchorStyles.Bottom | AnchorStyles.Right, TabIndex = 1 };
+            _panelButtons.Controls.AddRange(new Control[] { _labelStatus, _buttonOK, _buttonCancel });
+            _panelButtons.Layout += (sender, e) =>
+            {
+                _buttonCancel.Location = new Point(_panelButtons.ClientSize.Width - 88, _panelButtons.ClientSize.Height - 32);
+                _buttonOK.Location = new Point(_buttonCancel.Left - 88, _buttonCancel.Top);
+            };
+            Controls.Add(_panelContent);
+            Controls.Add(_panelButtons);
+            AcceptButton = _buttonOK;
+            CancelButton = _buttonCancel;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+
+            FormCreated?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Raised by every new FormDialog, with the dialog as sender.
+        /// </summary>
+        public static event EventHandler FormCreated;
+
+        /// <summary>
+        /// Enter accepts the dialog (when it can be accepted).
+        /// </summary>
+        public bool AcceptOnEnter
+        {
+            get { return _acceptOnEnter; }
+            set
+            {
+                _acceptOnEnter = value;
+                AcceptButton = value ? _buttonOK : null;
+            }
+        }
+
+        public bool CanAcceptDialog
+        {
+            get { return _buttonOK.Enabled; }
+            set { _buttonOK.Enabled = value; }
+        }
+
+        public string Status
+        {
+            get { return _labelStatus.Text; }
+            set { _labelStatus.Text = value; }
+        }
+
+        protected void CanAccept(string status)
+        {
+            CanAcceptDialog = true;
+            Status = status;
+        }
+
+        protected void CanNotAccept(string status)
+        {
+            CanAcceptDialog = false;
+            Status = status;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            UpdateCanAccept();
+        }
+
+        /// <summary>
+        /// Decides by <see cref="CanAccept"/> or <see cref="CanNotAccept"/> whether the dialog can
+        /// be accepted; called when it opens and by the dialogs whenever their values change.
+        /// </summary>
+        protected virtual void UpdateCanAccept()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// An object whose versions the history shows.
+    /// </summary>
+    public interface IHistoryObject
+    {
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using MelnoFen.Kernel.Interfaces;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// The reads and saves common to the model facades.
+    /// </summary>
+    public interface IPluginModelFacadeBase : IPlugin
+    {
+        /// <summary>
+        /// The default object of T (IDefaultObject.IsDefault), or null.
+        /// </summary>
+        T Default<T>();
+
+        /// <summary>
+        /// The objects of T that are not deleted.
+        /// </summary>
+        IEnumerable<T> GetAvailable<T>();
+
+        void Save(params object[] objects);
+
+        IEnumerable<T> Select<T>(Func<T, bool> predicate = null);
+    }
+}

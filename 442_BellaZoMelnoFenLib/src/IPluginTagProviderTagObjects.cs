@@ -1,0 +1,1 @@
+namespace BellaZo.MelnoFen.Lib { public interface IPluginTagProviderTagObjects : global::MelnoFen.Kernel.Interfaces.IPlugin { } }

@@ -1,0 +1,1 @@
+namespace BellaZo.MelnoFen.Lib.Interfaces { public interface IControlDisplayTags { } }

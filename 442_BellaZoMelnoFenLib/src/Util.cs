@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    public static class Util
+    {
+        private const string _BASE_WEB_URL = "http://www.bellazo.example/";
+
+        // Passwords in connection files are kept from plain sight, not from the program itself:
+        // every installation reads the files of every other.
+        private static readonly byte[] _Key = Encoding.UTF8.GetBytes("BellaZo.MelnoFen.Connection.Key!");
+        private static readonly byte[] _Vector = Encoding.UTF8.GetBytes("MelnoFen.Vector!");
+
+        public static string Decrypt(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+            using (var aes = Aes.Create())
+            using (var decryptor = aes.CreateDecryptor(_Key, _Vector))
+            {
+                var data = Convert.FromBase64String(text);
+                return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(data, 0, data.Length));
+            }
+        }
+
+        public static string Encrypt(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+            using (var aes = Aes.Create())
+            using (var encryptor = aes.CreateEncryptor(_Key, _Vector))
+            {
+                var data = Encoding.UTF8.GetBytes(text);
+                return Convert.ToBase64String(encryptor.TransformFinalBlock(data, 0, data.Length));
+            }
+        }
+
+        /// <summary>
+        /// The product's web site (pre-configured connections, updates).
+        /// </summary>
+        public static string GetBellaZoBaseWebUrl() => _BASE_WEB_URL;
+
+        /// <summary>
+        /// The name with every character that a file name cannot hold replaced by '_'.
+        /// </summary>
+        public static string ToValidFileName(string name)
+        {
+            var invalid = Path.GetInvalidFileNameChars().Concat(new[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' }).ToArray();
+            return new string(name.Select(c => invalid.Contains(c) ? '_' : c).ToArray());
+        }
+    }
+}
