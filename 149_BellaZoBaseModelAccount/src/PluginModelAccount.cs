@@ -66,7 +66,7 @@ namespace BellaZo.Base.ModelAccount
     protected override IAccount RowToObject()
     {
       var cls = Read<AccountClass>(ETable.NodeClass);
-      if (cls.Degree == AccountDegree.Main)
+      if (cls.Degree == AccountDegree.Double)
       {
         if (ReadBool(ETable.Split))
           return MainAccount.CreateSplitAccount
@@ -97,18 +97,18 @@ namespace BellaZo.Base.ModelAccount
     /// </summary>
     private bool IsSplit(IAccount account)
       => account.Degree ==
-         AccountDegree.Main && ((IMainAccount)
+         AccountDegree.Double && ((IMainAccount)
            account).Split;
 
     private decimal PercentBook(IAccount account)
       => account.Degree ==
-         AccountDegree.Main
+         AccountDegree.Double
            ? ((IMainAccount)account).PercentBook
            : decimal.Zero;
 
     private decimal PercentCalc(IAccount account)
       => account.Degree ==
-         AccountDegree.Main
+         AccountDegree.Double
            ? ((IMainAccount)account).PercentCalc
            : decimal.Zero;
   }

@@ -8,7 +8,7 @@ namespace BellaZo.Base.BookPipeInvoker
     /// <summary>
     /// Startet die Kette der installierten Buchungspipes.
     /// </summary>
-    public sealed class PluginBookPipeInvoker : MelnoFen.Kernel.Classes.Plugin, IPluginBookPipeInvoker
+    public sealed class PluginBookPipeInvoker : global::MelnoFen.Kernel.Classes.Plugin, IPluginBookPipeInvoker
     {
         /// <summary>
         /// Startet die Kette der installierten Buchungspipes.

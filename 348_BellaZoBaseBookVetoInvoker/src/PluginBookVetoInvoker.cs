@@ -164,7 +164,7 @@ namespace BellaZo.Base.BookVetoInvoker
             message.AppendLine(BookVetoInvoker.Properties.Resources.MessageTextHints);
             // Only Warning entries are listed here, because this text is shown only when no veto
             // exists.
-            message.Append(GetTextFor(BookVetoResultEnum.Warning, invokerResult));
+            message.Append(GetTextFor(BookVetoResultEnum.AskToContinue, invokerResult));
             // This blank line separates the warning list from the closing question.
             message.AppendLine();
             message.AppendLine(GetEndingTextAskToContinue(invokerResult));

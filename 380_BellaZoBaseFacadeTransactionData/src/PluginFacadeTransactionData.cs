@@ -5,9 +5,9 @@ namespace BellaZo.Base.FacadeTransactionData
     using System.Linq;
     using System.Threading.Tasks;
     using System.Transactions;
-    using MelnoFen.Kernel.Attributes;
-    using MelnoFen.Kernel.Classes;
-    using MelnoFen.Kernel.Interfaces;
+    using global::MelnoFen.Kernel.Attributes;
+    using global::MelnoFen.Kernel.Classes;
+    using global::MelnoFen.Kernel.Interfaces;
     using BellaZo.Base.Lib;
     using BellaZo.MelnoFen.Lib;
 
@@ -108,7 +108,7 @@ namespace BellaZo.Base.FacadeTransactionData
             Condition.ArgumentIsNotNull(text, "text");
             // Text for a draft entry goes to the dynamic-data store, text for any other entry to
             // the real-data store.
-            if (accountingRowAccount.AccountingRow.AccountingCircle.IsDraft())
+            if (((AccountingCircleRow)accountingRowAccount.AccountingRow).AccountingCircle.IsDraft())
             {
                 this.PluginTransactionDataSinkDynamicData.CreateText(accountingRowAccount, text);
             }
@@ -117,7 +117,7 @@ namespace BellaZo.Base.FacadeTransactionData
                 this.PluginTransactionDataSinkRealData.CreateText(accountingRowAccount, text);
             }
 
-            this.NotifyBooked(new[] { accountingRowAccount.AccountingRow.AccountingCircle });
+            this.NotifyBooked(new[] { ((AccountingCircleRow)accountingRowAccount.AccountingRow).AccountingCircle });
         }
 
         /// <summary>
@@ -262,11 +262,11 @@ namespace BellaZo.Base.FacadeTransactionData
                     this.AddPluginParallel<IPluginTransactionDataSourceRealData>(result, queries);
                     break;
 
-                case TransactionDataEnum.DynamicData:
+                case TransactionDataEnum.Dynamic:
                     this.AddPluginParallel<IPluginTransactionDataSourceDynamicData>(result, queries);
                     break;
 
-                case TransactionDataEnum.All:
+                case TransactionDataEnum.Both:
                     this.AddPluginParallel<IPluginTransactionDataSource>(result, queries);
                     break;
             }
@@ -280,11 +280,11 @@ namespace BellaZo.Base.FacadeTransactionData
                     this.AddPluginParallel<IPluginTransactionDataSourceRealData>(result, queries);
                     break;
 
-                case TransactionDataEnum.DynamicData:
+                case TransactionDataEnum.Dynamic:
                     this.AddPluginParallel<IPluginTransactionDataSourceDynamicData>(result, queries);
                     break;
 
-                case TransactionDataEnum.All:
+                case TransactionDataEnum.Both:
                     this.AddPluginParallel<IPluginTransactionDataSource>(result, queries);
                     break;
             }
@@ -315,11 +315,11 @@ namespace BellaZo.Base.FacadeTransactionData
                     this.AddPluginParallel<IPluginTransactionDataSourceRealData>(result, queries);
                     break;
 
-                case TransactionDataEnum.DynamicData:
+                case TransactionDataEnum.Dynamic:
                     this.AddPluginParallel<IPluginTransactionDataSourceDynamicData>(result, queries);
                     break;
 
-                case TransactionDataEnum.All:
+                case TransactionDataEnum.Both:
                     this.AddPluginParallel<IPluginTransactionDataSource>(result, queries);
                     break;
             }

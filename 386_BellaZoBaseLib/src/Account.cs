@@ -170,7 +170,7 @@ namespace BellaZo.Base.Lib
 		{
 			// Branch-rule counterpart accounts are kept only if their type is among the rule
 			// account types of this account's type.
-			var result = this.GetAvailableBranchRules().GetAccounts(this).ToList();
+			var result = Rule.GetAccounts(this.GetAvailableBranchRules(), this).ToList();
 			var regardedTypes = this.Type.GetRuleAccountTypes().ToList();
 
 			return result.Where(a => regardedTypes.Contains(a.Type));

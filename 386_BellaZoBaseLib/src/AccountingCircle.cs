@@ -365,7 +365,7 @@ namespace BellaZo.Base.Lib {
         }
 
         public AccountingCircleData GetData(int id) {
-            return this.Data.Find(d => d.Id == id);
+            return this.Data.FirstOrDefault(d => d.Id == id);
         }
 
         public enum DateEnum {

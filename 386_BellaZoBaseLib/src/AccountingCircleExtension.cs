@@ -27,6 +27,15 @@ namespace BellaZo.Base.Lib
         /// True when this circle books every main account of the draft, has the same sign of
         /// amount, and its amount matches the draft's exactly in ratio.
         /// </summary>
+        /// <summary>
+        /// True when this circle books every main account that the template books.
+        /// </summary>
+        public static bool BooksAllMainAccountsFromTemplate(this AccountingCircle accountingCircle, AccountingCircle template)
+        {
+            var booked = accountingCircle.GetMainAccounts().ToList();
+            return template.GetMainAccounts().All(booked.Contains);
+        }
+
         public static bool ResolveDraft(this AccountingCircle accountingCircle, AccountingCircle draft)
         {
             Validate(draft);

@@ -143,7 +143,7 @@ namespace BellaZo.Base.Lib
 		protected void ValidateStrongBeforeAdd(Balance balanceToAdd)
 		{
 			ValidateBeforeAddSkipDataSource(this, balanceToAdd);
-			if ((TransactionData & balanceToAdd.TransactionData) == TransactionDataEnum.None)
+			if ((TransactionData & balanceToAdd.TransactionData) == 0)
 			{
 				throw new ArgumentException("Die Grundlagen der Summanden müssen übereinstimmen.");
 			}

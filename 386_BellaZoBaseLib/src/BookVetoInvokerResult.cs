@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using BellaZo.MelnoFen.Lib;
-using ptLib;
 
 namespace BellaZo.Base.Lib
 {

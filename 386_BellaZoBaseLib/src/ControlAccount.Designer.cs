@@ -58,7 +58,7 @@ namespace BellaZo.Base.Lib
             _controlSplitSide = new ControlSubtotalCondition();
             _labelLocked = new System.Windows.Forms.Label();
             _panelPercentControls = new System.Windows.Forms.Panel();
-            _controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            _controlNumberNameDescription = new ControlNumberNameDescription();
             _checkBoxLocked = new System.Windows.Forms.CheckBox();
             ((System.ComponentModel.ISupportInitialize)_numericUpDownPercentCalc).BeginInit();
             _tableLayoutPanel.SuspendLayout();

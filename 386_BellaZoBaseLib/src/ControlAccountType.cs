@@ -18,7 +18,7 @@ namespace BellaZo.Base.Lib
         private ControlUseOpenItem _controlUseOpenItem;
         private System.Windows.Forms.Label _labelOpenItem;
         private System.Windows.Forms.TableLayoutPanel _tableLayoutPanel;
-        private BellaZo.MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+        private ControlNumberNameDescription _controlNumberNameDescription;
         private BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended _comboBoxPredecessor;
         private System.Windows.Forms.Label _labelPredecessor;
 
@@ -426,7 +426,7 @@ namespace BellaZo.Base.Lib
             this._comboBoxPredecessor = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
             this._labelPredecessor = new System.Windows.Forms.Label();
             this._controlUseOpenItem = new BellaZo.Base.Lib.ControlUseOpenItem();
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new ControlNumberNameDescription();
             this._labelOpenItem = new System.Windows.Forms.Label();
             this._labelMainAccountType = new System.Windows.Forms.Label();
             this._comboBoxMainAccountType = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();

@@ -38,8 +38,8 @@ namespace BellaZo.Base.Lib
       _comboBoxChartsOfAccounts.Add(new NumberNameDescriptionData(Properties.Resources.DisplayNameShortChartOfAccountsDatevSKR04,
         Properties.Resources.DisplayNameChartOfAccountsDatevSKR04,
         string.Empty,
-        isPersistantData: true,
-        isModified: true));
+        allowTags: true,
+        createTags: true));
     }
 
     /// <summary>
@@ -58,8 +58,8 @@ namespace BellaZo.Base.Lib
                                   legalForm.ToNumber(),
                                   legalForm.ToDisplayName(),
                                   string.Empty,
-                                  isPersistantData: true,
-                                  isModified: true));
+                                  allowTags: true,
+                                  createTags: true));
       }
     }
     #endregion

@@ -53,6 +53,11 @@ namespace BellaZo.Base.Lib
             this.UpdateButtonEnabled();
         }
 
+        public IEnumerable<IAccount> GetAccounts()
+        {
+            return _accounts.AsReadOnly();
+        }
+
         public void SetAccounts(List<IAccount> accounts)
         {
             if (accounts.Any())

@@ -3,7 +3,7 @@ namespace BellaZo.Base.Lib
   partial class ControlMandatoryClient
   {
     private System.ComponentModel.IContainer components;
-    private BellaZo.MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+    private ControlNumberNameDescription _controlNumberNameDescription;
     private System.Windows.Forms.Label _labelDateFinish;
     private System.Windows.Forms.Label _labelDateLock;
     private System.Windows.Forms.DateTimePicker _dateTimePickerLock;
@@ -27,7 +27,7 @@ namespace BellaZo.Base.Lib
       this._labelDateFinish = new System.Windows.Forms.Label();
       this._labelDateLock = new System.Windows.Forms.Label();
       this._dateTimePickerLock = new System.Windows.Forms.DateTimePicker();
-      this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+      this._controlNumberNameDescription = new ControlNumberNameDescription();
       this._dateTimePickerFinish = new System.Windows.Forms.DateTimePicker();
       this.SuspendLayout();
       // 

@@ -59,7 +59,7 @@ namespace BellaZo.Base.Lib
       // must be of that type, because new rules are created with this type.
       Condition.ArgumentIsNotNull(accountType, "Die einzustellende Kontenart darf nicht null sein.");
       Condition.ArgumentIsNotNull(rules, "Die zusetzenden Regeln dürfen nicht null sein.");
-      Condition.ArgumentIs(ruleType, rt => rt != RuleType.None, nameof(ruleType), "Der Regeltyp muss festgelegt sein.");
+      Condition.ArgumentIs(ruleType, rt => rt != RuleType.Undefined, nameof(ruleType), "Der Regeltyp muss festgelegt sein.");
       Condition.ArgumentsAre(rules, rule => rule.Type == ruleType,
         "Alle Buchungsregeln müssen vom gleichen Regeltyp sein.", "");
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using ptLib;
 using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Base.Lib

@@ -41,7 +41,7 @@ namespace BellaZo.Base.Lib
 			throw new NotImplementedException("legalForm");
 		}
 
-		public static LegalForm ToLegalForm(INumberNameDescriptionObject @object)
+		public static LegalForm ToLegalForm(this INumberNameDescriptionObject @object)
 		{
 			// A null object yields an empty string, which then matches no short name and throws
 			// below.

@@ -12,7 +12,7 @@ namespace BellaZo.Base.Lib
         /// there with a NullReferenceException, not an argument error.
         /// </summary>
         public OpenItemAccountType(IMainAccountType main)
-            : base(main.MandatoryClient, remainingSide: true)
+            : base(main.MandatoryClient, isManaged: true)
         {
             Condition.ArgumentIsNotNull(main, nameof(main));
             _main = main;

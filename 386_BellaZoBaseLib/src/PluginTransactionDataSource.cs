@@ -7,8 +7,6 @@ using System.Xml;
 using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Classes;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.Operator;
-using Requirement = MelnoFen.Kernel.Attributes.RequirementAttribute;
 
 namespace BellaZo.Base.Lib
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BellaZo.Base.Lib.AccountingCircle;
+using static BellaZo.Base.Lib.AccountingCircle;
 
 namespace BellaZo.Base.Lib
 {
@@ -79,7 +79,7 @@ namespace BellaZo.Base.Lib
         /// A circle without an assessment matches any assessment here, unlike the base Match, which
         /// requires an exact match. Both bounds are inclusive.
         /// </summary>
-        public override bool Match(BellaZo.Base.Lib.AccountingCircle.AccountingCircle accountingCircle)
+        public override bool Match(BellaZo.Base.Lib.AccountingCircle accountingCircle)
         {
             if (accountingCircle.MandatoryClient != MandatoryClient)
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BellaZo.Base.Lib.AccountingCircle;
+using static BellaZo.Base.Lib.AccountingCircle;
 using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Base.Lib
@@ -117,7 +117,7 @@ namespace BellaZo.Base.Lib
             return _accountFilters.Where(af => af.IsInclusiveFilter).AsEnumerable();
         }
         
-        public virtual bool Match(BellaZo.Base.Lib.AccountingCircle.AccountingCircle accountingCircle)
+        public virtual bool Match(BellaZo.Base.Lib.AccountingCircle accountingCircle)
         {
             if (accountingCircle.MandatoryClient != MandatoryClient)
             {
@@ -219,7 +219,7 @@ namespace BellaZo.Base.Lib
         /// Some row must book an inclusive filter; when exclusive filters exist, that same row must
         /// also book none of them.
         /// </summary>
-        protected bool MatchCheckAccountFilters(BellaZo.Base.Lib.AccountingCircle.AccountingCircle accountingCircle)
+        protected bool MatchCheckAccountFilters(BellaZo.Base.Lib.AccountingCircle accountingCircle)
         {
             if (GetExclusiveAccountFilter().None())
             {

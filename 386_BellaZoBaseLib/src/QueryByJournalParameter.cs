@@ -1,5 +1,5 @@
 using System;
-using BellaZo.Base.Lib.AccountingCircle;
+using static BellaZo.Base.Lib.AccountingCircle;
 
 namespace BellaZo.Base.Lib
 {

@@ -14,7 +14,7 @@ namespace BellaZo.Base.Lib
 	{
 		public Rule(RuleType type, IAccount account1, IAccount account2)
 		{
-			Condition.ArgumentIs(type, t => t != RuleType.NotSet, nameof(type), "Der Regeltyp muss definiert sein");
+			Condition.ArgumentIs(type, t => t != RuleType.Undefined, nameof(type), "Der Regeltyp muss definiert sein");
 			Condition.ArgumentIsNotNull(account1, "account1");
 			Condition.ArgumentIsNotNull(account2, "account2");
 

@@ -53,7 +53,7 @@ namespace BellaZo.Base.Model
 
 			// The degree column decides which factory is used, and the main column is ignored for
 			// main types.
-			if(accountDegree == AccountDegree.Main)
+			if(accountDegree == AccountDegree.Double)
 			{
 				return client.CreateMainAccountType(isManged);
 			}

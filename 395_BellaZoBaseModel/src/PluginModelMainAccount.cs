@@ -93,7 +93,7 @@ namespace BellaZo.Base.Model
 		{
 			// Both the degree and the runtime type must agree before an account is cast to
 			// IMainAccount.
-			return (a.Degree == AccountDegree.Main) && (a is IMainAccount);
+			return (a.Degree == AccountDegree.Double) && (a is IMainAccount);
 		}
 
 		private void OnCreated(IEnumerable<IMainAccount> accounts)

@@ -117,7 +117,7 @@ namespace BellaZo.Base.Model
         
         private static bool IsOpenItem(IAccount a)
         {
-            return a.Degree == AccountDegree.Open && a is IOpenItemAccount;
+            return a.Degree == AccountDegree.OpenItem && a is IOpenItemAccount;
         }
 
         private void OnCreated(IEnumerable<IOpenItemAccount> accounts)

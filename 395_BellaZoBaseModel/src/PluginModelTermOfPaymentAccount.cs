@@ -102,7 +102,7 @@ namespace BellaZo.Base.Model
         {
             // Both degrees qualify, so an account can also appear in the open-item model when it
             // implements both interfaces.
-            return (a.Degree == AccountDegree.Client || a.Degree == AccountDegree.Open) && a is ITermOfPaymentAccount;
+            return (a.Degree == AccountDegree.Double || a.Degree == AccountDegree.OpenItem) && a is ITermOfPaymentAccount;
         }
 
         private void OnCreated(IEnumerable<ITermOfPaymentAccount> accounts)

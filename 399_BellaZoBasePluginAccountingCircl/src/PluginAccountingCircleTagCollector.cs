@@ -10,7 +10,7 @@ namespace BellaZo.Base.PluginAccountingCircleTagCollector
     /// Collects accounting-cycle tag kinds, each paired with a display description: the three
     /// built-in tags first, then those from every loaded provider plugin.
     /// </summary>
-    public class PluginAccountingCircleTagCollector : Plugin
+    public class PluginAccountingCircleTagCollector : Plugin, IPluginAccountingCircleTagCollector
     {
         public IEnumerable<Tuple<string, string>> GetTagsKindAndDescription()
         {

@@ -45,7 +45,7 @@ namespace BellaZo.Base.ServiceCreateOpenItem
             AccountClass oiClass = account.OpenItemClass ?? new AccountClass(account.OpenItemAccountType);
 
             OpenItemAccount openItem = new OpenItemAccount(oiClass);
-            AccountData version = new AccountData(openItem, number, name, description, begin, AccountCategory.ClientPersonal, SubtotalCondition.Forced);
+            AccountData version = new AccountData(openItem, number, name, description, begin, AccountCategory.Asset, SubtotalCondition.Normal);
             openItem.Add(version);
 
             Rule rule = new Rule(RuleType.Branch, account, openItem);

@@ -137,11 +137,11 @@ namespace BellaZo.Base.ServiceWcfHosting
 
                 if (accountCategory == "BK")
                 {
-                    predicate = a => a.Category == AccountCategory.Aktiv;
+                    predicate = a => a.Category == AccountCategory.Asset;
                 }
                 else if (accountCategory == "EK")
                 {
-                    predicate = a => a.Category == AccountCategory.Wertung;
+                    predicate = a => a.Category == AccountCategory.Nominal;
                 }
                 else if (accountCategory == "PSK")
                 {
@@ -533,7 +533,7 @@ namespace BellaZo.Base.ServiceWcfHosting
             var account = GetAccount(mandatoryClientNumber, accountTypeNumber, accountNumber);
 
             // An account that cannot be resolved is reported as not being an asset account.
-            return account != null && account.Category == AccountCategory.Aktiv;
+            return account != null && account.Category == AccountCategory.Asset;
         }
 
         /// <summary>
@@ -550,7 +550,7 @@ namespace BellaZo.Base.ServiceWcfHosting
             var account = GetAccount(mandatoryClientNumber, accountTypeNumber, accountNumber);
 
             // An account that cannot be resolved is reported as not being a nominal account.
-            return account != null && account.Category == AccountCategory.Wertung;
+            return account != null && account.Category == AccountCategory.Nominal;
         }
 
         /// <summary>
@@ -668,6 +668,16 @@ namespace BellaZo.Base.ServiceWcfHosting
             // Access to every operation depends on the right "report/WCF" of the logged-in user.
             return PluginAuth.Access("report/WCF");
         } 
+
+        /// <summary>
+        /// The cache is static, so it fetches what it misses through this plugin's data facade,
+        /// which is set once the plugin starts.
+        /// </summary>
+        public override void Start()
+        {
+            _Cache.ReceiveCurrentSimpleBalances = PluginTransactionDataFacade.GetSimpleBalances;
+            _Cache.ReceiveCurrentFullBalances = PluginTransactionDataFacade.GetFullBalances;
+        }
 
         #region private
 
@@ -819,14 +829,14 @@ namespace BellaZo.Base.ServiceWcfHosting
         /// </summary>
         private static TransactionDataEnum GetTransactionData(bool includeDynamic)
         {
-            var RESULT = TransactionDataEnum.Sched;
+            var RESULT = TransactionDataEnum.RealData;
 
             if (!includeDynamic)
             {
                 return RESULT;
             }
 
-            return TransactionDataEnum.All;
+            return TransactionDataEnum.Both;
         }
 
         private ArgumentsValidationResult Validate(string assessmentNumber, string mandatoryClientNumber, string accountTypeNumber,

@@ -22,6 +22,28 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
+        /// The text shown in the selected cell; empty without a selected data row.
+        /// </summary>
+        public static string GetDataDisplay(this C1FlexGrid grid)
+        {
+            Condition.ArgumentIsNotNull(grid, nameof(grid));
+            if (!grid.IsDataSelected() || grid.Col < 0 || grid.Col >= grid.Cols.Count)
+            {
+                return string.Empty;
+            }
+            return grid.GetDataDisplay(grid.RowSel, grid.Col) ?? string.Empty;
+        }
+
+        /// <summary>
+        /// True while a data row (no fixed row) is selected.
+        /// </summary>
+        public static bool IsDataSelected(this C1FlexGrid grid)
+        {
+            Condition.ArgumentIsNotNull(grid, nameof(grid));
+            return grid.RowSel >= grid.Rows.Fixed && grid.RowSel < grid.Rows.Count;
+        }
+
+        /// <summary>
         /// Selects the next row (after the current one) with a cell that contains the text; false
         /// when there is none.
         /// </summary>

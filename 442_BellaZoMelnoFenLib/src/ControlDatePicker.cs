@@ -31,7 +31,7 @@ namespace BellaZo.MelnoFen.Lib
             {
                 if (IsDateValid && Date != null)
                 {
-                    SetText(Date.Value.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture));
+                    SetText(Date.Value.ToString(Format, CultureInfo.InvariantCulture));
                 }
                 ShowPlaceholder();
             };
@@ -62,7 +62,7 @@ namespace BellaZo.MelnoFen.Lib
             get { return TryParse(EntryText, out var date) ? date : null; }
             set
             {
-                SetText(value?.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture) ?? string.Empty);
+                SetText(value?.ToString(Format, CultureInfo.InvariantCulture) ?? string.Empty);
                 ShowPlaceholder();
                 OnChanged();
             }
@@ -84,6 +84,12 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// Shown while no date is entered.
         /// </summary>
+        /// <summary>
+        /// The date with the time of day ("dd.MM.yyyy HH:mm").
+        /// </summary>
+        [DefaultValue(false)]
+        public bool ShowTime { get; set; }
+
         [DefaultValue("")]
         public string TextNotAssigned
         {
@@ -98,12 +104,24 @@ namespace BellaZo.MelnoFen.Lib
 
         private string EntryText => _showingPlaceholder ? string.Empty : _textBox.Text;
 
-        private static bool TryParse(string text, out DateTime? date)
+        private string Format => ShowTime ? "dd.MM.yyyy HH:mm" : "dd.MM.yyyy";
+
+        private bool TryParse(string text, out DateTime? date)
         {
             date = null;
             var trimmed = (text ?? string.Empty).Trim();
             if (trimmed.Length == 0)
             {
+                return false;
+            }
+            var space = trimmed.IndexOf(' ');
+            if (ShowTime && space > 0)
+            {
+                if (TryParse(trimmed.Substring(0, space), out var day) && TimeSpan.TryParse(trimmed.Substring(space + 1).Trim(), CultureInfo.InvariantCulture, out var time))
+                {
+                    date = day.Value.Add(time);
+                    return true;
+                }
                 return false;
             }
             var today = DateTime.Today;

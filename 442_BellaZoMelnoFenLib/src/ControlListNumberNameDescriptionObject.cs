@@ -27,7 +27,12 @@ namespace BellaZo.MelnoFen.Lib
             {
                 Name = "_listView", Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false
             };
-            _listView.SelectedIndexChanged += (sender, e) => RaiseChanged();
+            _listView.SelectedIndexChanged += ListView_SelectedIndexChanged;
+            _listView.ItemDrag += (sender, e) => DoDragDrop(((ListViewItem)e.Item).Tag, DragDropEffects.Copy | DragDropEffects.Move);
+            _listView.DragEnter += (sender, e) => OnDragEnter(e);
+            _listView.DragOver += (sender, e) => OnDragOver(e);
+            _listView.DragDrop += (sender, e) => OnDragDrop(e);
+            _listView.DragLeave += (sender, e) => OnDragLeave(e);
             _listView.ItemChecked += (sender, e) => RaiseChanged();
             _listView.ColumnClick += ListView_ColumnClick;
             Controls.Add(_listView);
@@ -35,8 +40,24 @@ namespace BellaZo.MelnoFen.Lib
             ColumnCount = 2;
         }
 
+        public override bool AllowDrop
+        {
+            get { return base.AllowDrop; }
+            set
+            {
+                base.AllowDrop = value;
+                _listView.AllowDrop = value;
+            }
+        }
+
         [DefaultValue(false)]
         public bool AllowSort { get; set; }
+
+        /// <summary>
+        /// The caption of the column that identifies the objects.
+        /// </summary>
+        [DefaultValue(null)]
+        public string CaptionVid { get; set; }
 
         [DefaultValue(false)]
         public bool CheckBoxes
@@ -90,6 +111,13 @@ namespace BellaZo.MelnoFen.Lib
             set { _formatter = value ?? this; Refill(); }
         }
 
+        /// <summary>
+        /// The image of an object's row.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Func<INumberNameDescriptionObject, int> ImageIndexer { get; set; }
+
         [DefaultValue(null)]
         public ImageList ImageList
         {
@@ -130,7 +158,7 @@ namespace BellaZo.MelnoFen.Lib
                 {
                     _updating--;
                 }
-                RaiseChanged();
+                UpdateSelection();
             }
         }
 
@@ -251,7 +279,7 @@ namespace BellaZo.MelnoFen.Lib
             var texts = Enumerable.Range(0, Math.Max(1, ColumnCount))
                 .Select(i => _formatter.Format(i < _columnFormats.Length ? _columnFormats[i] : null, obj, null) ?? string.Empty)
                 .ToArray();
-            return new ListViewItem(texts) { Tag = obj };
+            return new ListViewItem(texts) { Tag = obj, ImageIndex = ImageIndexer?.Invoke(obj) ?? -1 };
         }
 
         private ListViewItem FindItem(object obj) => _listView.Items.Cast<ListViewItem>().FirstOrDefault(i => ReferenceEquals(i.Tag, obj));
@@ -265,6 +293,37 @@ namespace BellaZo.MelnoFen.Lib
             var items = _listView.Items.Cast<ListViewItem>().OrderBy(i => i.SubItems[e.Column].Text, StringComparer.CurrentCulture).ToArray();
             _listView.Items.Clear();
             _listView.Items.AddRange(items);
+        }
+
+        private void ListView_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // Another row is selected by passing through no selection; the change counts once the
+            // selection settles on an object.
+            if (_updating == 0 && IsHandleCreated)
+            {
+                BeginInvoke(new MethodInvoker(UpdateSelection));
+            }
+            else
+            {
+                UpdateSelection();
+            }
+        }
+
+        private void UpdateSelection()
+        {
+            var selected = GetSelected().ToList();
+            if (_updating > 0 || selected.Count == 0 || selected.SequenceEqual(Context.GetAll<INumberNameDescriptionObject>()))
+            {
+                return;
+            }
+            var update = Context.BeginUpdate();
+            Context.Clear();
+            foreach (var obj in selected)
+            {
+                Context.Add(obj);
+            }
+            Context.EndUpdate(update);
+            RaiseChanged();
         }
 
         private void RaiseChanged()

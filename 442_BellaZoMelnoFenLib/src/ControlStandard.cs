@@ -139,6 +139,18 @@ namespace BellaZo.MelnoFen.Lib
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
+        /// <summary>
+        /// A context menu given to the control shows the functions of its context.
+        /// </summary>
+        protected override void OnContextMenuStripChanged(EventArgs e)
+        {
+            base.OnContextMenuStripChanged(e);
+            if (!AutoCreateMenuForContext && ContextMenuStrip != null)
+            {
+                Context.ToolStrip = ContextMenuStrip;
+            }
+        }
+
         protected override void OnCreateControl()
         {
             base.OnCreateControl();

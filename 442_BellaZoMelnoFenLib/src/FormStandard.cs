@@ -39,6 +39,11 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         public event EventHandler Cancel;
 
+        /// <summary>
+        /// Raised when the window's content changes.
+        /// </summary>
+        public event EventHandler Changed;
+
         public bool AllowCancellation
         {
             get { return _allowCancellation; }
@@ -48,6 +53,11 @@ namespace BellaZo.MelnoFen.Lib
                 OnUi(() => _buttonCancel.Visible = value);
             }
         }
+
+        /// <summary>
+        /// The user logged in when the window opened.
+        /// </summary>
+        public User CurrentUser { get; private set; }
 
         public int Progress
         {
@@ -79,6 +89,16 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         public virtual void Select(object obj)
         {
+        }
+
+        public void SetCurrentUser(User user)
+        {
+            CurrentUser = user;
+        }
+
+        protected virtual void OnChanged()
+        {
+            Changed?.Invoke(this, EventArgs.Empty);
         }
 
         protected virtual void OnCancel(EventArgs e)

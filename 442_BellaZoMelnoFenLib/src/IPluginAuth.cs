@@ -1,30 +1,46 @@
 using System;
+using System.Collections.Generic;
 using MelnoFen.Kernel.Interfaces;
 
 namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
-    /// The logged-in user and the rights.
+    /// The logged-in user and the rights: the rights are defined by path ("a/b/c") with name,
+    /// description and handlers called when the access to the path changes.
     /// </summary>
     public interface IPluginAuth : IPlugin
     {
-        event EventHandler CurrentChanged;
+        event EventHandler<TypedEventArgs<User>> CurrentChanged;
 
         User Current { get; }
 
-        /// <summary>
-        /// True when the current user has the right of the path.
-        /// </summary>
         bool Access(string path);
 
         /// <summary>
-        /// With intermediate, also true when the user has any right below the path.
+        /// The access of the logged-in user; an open (null) access counts as intermediate.
         /// </summary>
         bool Access(string path, bool intermediate);
 
-        /// <summary>
-        /// Makes the right of the path known, with its caption and description.
-        /// </summary>
-        void Define(string path, string caption, string description);
+        bool Access(User user, string path, bool intermediate);
+
+        bool AccessAnyUserIgnoreAdmin(string path);
+
+        void Define(string path, string name, string description);
+
+        void Define(string path, string name, string description, EventHandler changed);
+
+        void Define(string path, EventHandler changed);
+
+        SortedDictionary<string, AuthorizationType> GetAuthorizationTypes();
+
+        IEnumerable<Authorization> GetCurrentAuthorizations(User user);
+
+        IEnumerable<Authorization> GetCurrentAuthorizationsEnforceLoad(User user);
+
+        bool Logout();
+
+        bool TryLogin(string login, string password);
+
+        void UnRegister(string path, EventHandler changed);
     }
 }

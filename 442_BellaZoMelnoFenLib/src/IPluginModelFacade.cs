@@ -25,5 +25,12 @@ namespace BellaZo.MelnoFen.Lib
         T Lookup<T>(int id);
 
         void Save<T>(params T[] objects);
+
+        /// <summary>
+        /// Calls the handler with the objects of type T that a model stores or reads anew.
+        /// </summary>
+        void ObserveCreated<T>(EventHandler<TypedEnumerableEventArgs<T>> handler);
+
+        void RemoveObserver<T>(EventHandler<TypedEnumerableEventArgs<T>> handler);
     }
 }

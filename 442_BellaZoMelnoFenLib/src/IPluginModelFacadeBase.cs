@@ -21,6 +21,6 @@ namespace BellaZo.MelnoFen.Lib
 
         void Save(params object[] objects);
 
-        IEnumerable<T> Select<T>(Func<T, bool> predicate = null);
+        List<T> Select<T>(Predicate<T> predicate = null);
     }
 }

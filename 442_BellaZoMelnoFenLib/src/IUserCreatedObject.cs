@@ -5,7 +5,7 @@ namespace BellaZo.MelnoFen.Lib
     /// <summary>
     /// An object that records who created it and when.
     /// </summary>
-    public interface IUserCreatedObject
+    public interface IUserCreatedObject : IHistoryObject
     {
         DateTime TimeCreation { get; }
 

@@ -108,6 +108,7 @@ namespace BellaZo.MelnoFen.Lib
                 return;
             }
             _loading = true;
+            var count = _list.Count;
             try
             {
                 foreach (var table in PluginDirectData.ExecuteRead(Namespace, "select", GetSelectParams()))
@@ -129,6 +130,10 @@ namespace BellaZo.MelnoFen.Lib
                 _row = null;
             }
             UpdateDependedData();
+            if (_list.Count > count)
+            {
+                OnCreated(_list.Skip(count).Cast<object>().ToList());
+            }
         }
 
         public T Lookup(int id)
@@ -197,6 +202,7 @@ namespace BellaZo.MelnoFen.Lib
             }
             list.ForEach(AfterInsert);
             Created?.Invoke(this, new TypedEnumerableEventArgs<T>(list));
+            OnCreated(list.Cast<object>().ToList());
         }
 
         void IModel.Load()
@@ -332,6 +338,11 @@ namespace BellaZo.MelnoFen.Lib
                 OnDatabaseOpened();
             }
             return true;
+        }
+
+        private void OnCreated(IList<object> objects)
+        {
+            (PluginModelFacadeUnsafe as PluginModelFacade)?.OnCreated(objects);
         }
 
         private void PluginDirectData_DatabaseOpened(object sender, EventArgs e)

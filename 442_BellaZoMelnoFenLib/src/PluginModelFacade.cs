@@ -13,6 +13,8 @@ namespace BellaZo.MelnoFen.Lib
     /// </summary>
     public sealed class PluginModelFacade : Plugin, IPluginModelFacade, IPluginModelFacadeUnsafe
     {
+        private readonly List<KeyValuePair<Type, Delegate>> _observers = new List<KeyValuePair<Type, Delegate>>();
+
         public void Delete(params object[] objects) => ForEachModel(objects, (model, list, user, time) => model.Delete(list, user, time));
 
         public void Delete<T>(params T[] objects) => Delete(objects.Cast<object>().ToArray());
@@ -40,14 +42,31 @@ namespace BellaZo.MelnoFen.Lib
 
         public T Lookup<T>(int id) => GetModels(typeof(T)).Select(m => m.LookupObject(id)).OfType<T>().FirstOrDefault();
 
+        public void ObserveCreated<T>(EventHandler<TypedEnumerableEventArgs<T>> handler)
+        {
+            Condition.ArgumentIsNotNull(handler, nameof(handler));
+            lock (_observers)
+            {
+                _observers.Add(new KeyValuePair<Type, Delegate>(typeof(T), handler));
+            }
+        }
+
+        public void RemoveObserver<T>(EventHandler<TypedEnumerableEventArgs<T>> handler)
+        {
+            lock (_observers)
+            {
+                _observers.RemoveAll(o => o.Key == typeof(T) && Equals(o.Value, handler));
+            }
+        }
+
         public void Save(params object[] objects) => ForEachModel(objects, (model, list, user, time) => model.Insert(list, user, time));
 
         public void Save<T>(params T[] objects) => Save(objects.Cast<object>().ToArray());
 
-        public IEnumerable<T> Select<T>(Func<T, bool> predicate = null) => GetModels(typeof(T))
+        public List<T> Select<T>(Predicate<T> predicate = null) => GetModels(typeof(T))
             .SelectMany(LoadedObjects)
             .OfType<T>()
-            .Where(predicate ?? (o => true))
+            .Where(o => predicate == null || predicate(o))
             .ToList();
 
         private static IEnumerable<object> LoadedObjects(IModel model)
@@ -92,5 +111,28 @@ namespace BellaZo.MelnoFen.Lib
 
         private IEnumerable<IModel> GetModels(Type type) =>
             GetAllModels().Where(m => type.IsAssignableFrom(m.ObjectType) || m.ObjectType.IsAssignableFrom(type)).ToList();
+    
+        /// <summary>
+        /// Hands the objects a model stored or read anew to the observers of their types.
+        /// </summary>
+        internal void OnCreated(IList<object> objects)
+        {
+            List<KeyValuePair<Type, Delegate>> observers;
+            lock (_observers)
+            {
+                observers = _observers.ToList();
+            }
+            foreach (var observer in observers)
+            {
+                var matching = objects.Where(o => observer.Key.IsInstanceOfType(o)).ToList();
+                if (matching.Count == 0)
+                {
+                    continue;
+                }
+                var typed = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast)).MakeGenericMethod(observer.Key).Invoke(null, new object[] { matching });
+                var args = Activator.CreateInstance(typeof(TypedEnumerableEventArgs<>).MakeGenericType(observer.Key), typed);
+                observer.Value.DynamicInvoke(this, args);
+            }
+        }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -9,6 +11,8 @@ namespace BellaZo.MelnoFen.Lib
     public static class Util
     {
         private const string _BASE_WEB_URL = "http://www.bellazo.example/";
+
+        private const string _SETUP_URL = "http://www.bellazo.example/setup";
 
         // Passwords in connection files are kept from plain sight, not from the program itself:
         // every installation reads the files of every other.
@@ -47,6 +51,22 @@ namespace BellaZo.MelnoFen.Lib
         /// The product's web site (pre-configured connections, updates).
         /// </summary>
         public static string GetBellaZoBaseWebUrl() => _BASE_WEB_URL;
+
+        /// <summary>
+        /// The folder of the program's updates (version.txt, setups, Excel add-ins): the appSettings
+        /// entry BellaZoSetupUrl of the program's config, else the product's web site.
+        /// </summary>
+        public static string GetBellaZoSetupUrl() => ConfigurationManager.AppSettings["BellaZoSetupUrl"] ?? _SETUP_URL;
+
+        /// <summary>
+        /// The name of the program's deployment below the update folder: the Uid its parts share.
+        /// </summary>
+        public static string GetClickOnceUid(string uid) => uid;
+
+        /// <summary>
+        /// A developer's run, under the debugger: it looks for no updates.
+        /// </summary>
+        public static bool IsDeveloperApplication() => Debugger.IsAttached;
 
         /// <summary>
         /// The name with every character that a file name cannot hold replaced by '_'.

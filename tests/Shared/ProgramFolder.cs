@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Reflection;
 
@@ -11,6 +12,9 @@ namespace BellaZo.Tests.Shared
     /// </summary>
     public static class ProgramFolder
     {
+        // The deployment's Uid (256's resources): the folder of version.txt below the update folder.
+        private const string _DEPLOYMENT_UID = "8B304514-BF90-46c5-8848-F57014EF9525";
+
         private static bool _registered;
 
         public static string Path { get; } = FindPath();
@@ -30,6 +34,16 @@ namespace BellaZo.Tests.Shared
             var home = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bellazo-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", System.IO.Path.Combine(home, "config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.Combine(home, "data"));
+
+            // The update folder of the tests' config (Shared/App.config) offers the running
+            // version, so that the update check at the start finds the program up to date.
+            var setup = ConfigurationManager.AppSettings["BellaZoSetupUrl"];
+            if (setup != null && setup.StartsWith("file://", StringComparison.Ordinal))
+            {
+                var folder = System.IO.Path.Combine(new Uri(setup).LocalPath, _DEPLOYMENT_UID);
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(System.IO.Path.Combine(folder, "version.txt"), System.Windows.Forms.Application.ProductVersion);
+            }
             AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
             {
                 var name = new AssemblyName(args.Name).Name;

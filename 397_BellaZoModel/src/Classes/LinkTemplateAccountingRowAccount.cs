@@ -24,10 +24,10 @@ namespace BellaZo.Model.Classes
 
             // Both ends must sit on main accounts, because the split check below casts the split
             // account to IMainAccount.
-            if (source.AccountDegree != AccountDegree.Main)
+            if (source.AccountDegree != AccountDegree.Double)
                 throw new ArgumentException("Berechnungsgrundlage hat keint Hauptkonto.", nameof(source));
 
-            if (split.AccountDegree != AccountDegree.Main)
+            if (split.AccountDegree != AccountDegree.Double)
                 throw new ArgumentException("Prozentuierung hat kein Hauptkonto.", nameof(split));
 
             // A split only applies to an account on the same debit or credit side.

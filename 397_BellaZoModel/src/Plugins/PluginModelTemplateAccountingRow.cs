@@ -43,8 +43,8 @@ namespace BellaZo.Model.Plugins
             var accountingUnitQuantity = this.Read<IAccountingUnit>(3);
 
             var templateAccountingCircle = this.Read<TemplateAccountingCircle>(1);
-            long amount = defaulAccountingUnit.Convert(ReadInt(2));
-            long quantity = accountingUnitQuantity.Convert(ReadInt(4));
+            decimal amount = defaulAccountingUnit.Convert(ReadInt(2));
+            decimal quantity = accountingUnitQuantity.Convert(ReadInt(4));
 
             return new TemplateAccountingRow(templateAccountingCircle, amount, accountingUnitQuantity, quantity);
         }

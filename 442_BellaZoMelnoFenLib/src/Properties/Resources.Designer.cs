@@ -70,6 +70,15 @@ namespace BellaZo.MelnoFen.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Vorname.
+        /// </summary>
+        public static string DisplayNameForeName {
+            get {
+                return ResourceManager.GetString("DisplayNameForeName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Login.
         /// </summary>
         public static string DisplayNameLogin {
@@ -97,6 +106,15 @@ namespace BellaZo.MelnoFen.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Nachname.
+        /// </summary>
+        public static string DisplayNameSurName {
+            get {
+                return ResourceManager.GetString("DisplayNameSurName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Erstellt am.
         /// </summary>
         public static string DisplayNameTimeCreation {
@@ -111,6 +129,16 @@ namespace BellaZo.MelnoFen.Lib.Properties {
         public static string DisplayNameUserCreation {
             get {
                 return ResourceManager.GetString("DisplayNameUserCreation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap History {
+            get {
+                object obj = ResourceManager.GetObject("History", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// Shows the pages (<see cref="IExtensionContext"/>) for the object set: one tab per page that
+    /// handles it, in the order of their rank. Save stores the edits of every modified page,
+    /// Cancel discards them by setting the object again.
+    /// </summary>
+    public class ControlExtensionContextContainer : ControlStandard
+    {
+        private readonly List<IExtensionContext> _extensions = new List<IExtensionContext>();
+        private readonly TabControl _tabControl;
+        private object _current;
+
+        public ControlExtensionContextContainer()
+        {
+            _tabControl = new TabControl { Name = "_tabControl", Dock = DockStyle.Fill };
+            Controls.Add(_tabControl);
+        }
+
+        public event EventHandler<TypedEventArgs<object>> Demand;
+
+        /// <summary>
+        /// True while a page holds edits.
+        /// </summary>
+        public bool Modified => GetShown().Any(e => e.Modified);
+
+        /// <summary>
+        /// True while a page holds edits and every page with edits can store them.
+        /// </summary>
+        public bool Savable => Modified && GetShown().Where(e => e.Modified).All(e => e.Savable);
+
+        public void Add(IExtensionContext extension)
+        {
+            Condition.ArgumentIsNotNull(extension, nameof(extension));
+            if (_extensions.Contains(extension))
+            {
+                return;
+            }
+            _extensions.Add(extension);
+            extension.Changed += Extension_Changed;
+            extension.Demand += Extension_Demand;
+            if (_current != null)
+            {
+                Set(_current);
+            }
+        }
+
+        public void Add(IEnumerable<IExtensionContext> extensions)
+        {
+            Condition.ArgumentIsNotNull(extensions, nameof(extensions));
+            foreach (var extension in extensions)
+            {
+                Add(extension);
+            }
+        }
+
+        public void Cancel() => Set(_current);
+
+        public void Save()
+        {
+            foreach (var extension in GetShown().Where(e => e.Modified).ToList())
+            {
+                extension.Save();
+            }
+            OnChanged();
+        }
+
+        /// <summary>
+        /// Shows the pages that handle the object (none for null) and sets it on them.
+        /// </summary>
+        public void Set(object context)
+        {
+            _current = context;
+            var selected = _tabControl.SelectedTab?.Tag;
+            _tabControl.SuspendLayout();
+            _tabControl.TabPages.Clear();
+            foreach (var extension in _extensions.Where(e => context != null && e.Handle(context)).OrderBy(e => e.Rank))
+            {
+                extension.Set(context);
+                var page = new TabPage(extension.Caption) { Tag = extension, Padding = new Padding(4) };
+                var control = extension.Control;
+                control.Dock = DockStyle.Fill;
+                page.Controls.Add(control);
+                _tabControl.TabPages.Add(page);
+                if (extension == selected)
+                {
+                    _tabControl.SelectedTab = page;
+                }
+            }
+            _tabControl.ResumeLayout();
+            OnChanged();
+        }
+
+        /// <summary>
+        /// Sets the object; the flags of the caller's window do not change how the pages show it.
+        /// </summary>
+        public void Set(object context, bool keepModified, bool activate, bool refresh) => Set(context);
+
+        private IEnumerable<IExtensionContext> GetShown() =>
+            _tabControl.TabPages.Cast<TabPage>().Select(p => p.Tag).OfType<IExtensionContext>().ToList();
+
+        private void Extension_Changed(object sender, EventArgs e) => OnChanged();
+
+        private void Extension_Demand(object sender, TypedEventArgs<object> e) => Demand?.Invoke(this, e);
+    }
+}

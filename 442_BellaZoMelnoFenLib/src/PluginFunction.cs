@@ -1,0 +1,29 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using MelnoFen.Kernel.Classes;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// Base of a plugin that is a function, for example of a menu item: its caption, image and
+    /// whether it can be called now.
+    /// </summary>
+    public abstract class PluginFunction : Plugin, IPluginFunction
+    {
+        public event EventHandler EnabledChanged;
+
+        public string Caption { get; protected set; }
+
+        public Image Image { get; protected set; }
+
+        public virtual bool Enabled { get; protected set; }
+
+        public abstract void Call(ArrayList context);
+
+        protected void OnEnabledChanged()
+        {
+            EnabledChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
