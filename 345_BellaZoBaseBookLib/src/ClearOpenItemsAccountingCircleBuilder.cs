@@ -62,9 +62,9 @@ namespace BellaZo.Base.BookLib {
             // The new item is tied to the main account by an assignment rule so that postings on
             // it are read against that account.
             DelegatingOpenItem = new OpenItemAccount(_account.OpenItemClass);
-            var accountData = new AccountData(DelegatingOpenItem, number, name, description, termStart, _account.Category, SubtotalCondition.Sum, false, true, true);
+            var accountData = new AccountData(DelegatingOpenItem, number, name, description, termStart, _account.Category, SubtotalCondition.Normal, false, true, true);
             DelegatingOpenItem.Add(accountData);
-            var rule = new Rule(RuleType.Assignment, _account, DelegatingOpenItem);
+            var rule = new Rule(RuleType.Branch, _account, DelegatingOpenItem);
             DelegatingOpenItem.Add(rule);
         }
 

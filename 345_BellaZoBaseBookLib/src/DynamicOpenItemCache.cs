@@ -122,12 +122,12 @@ namespace BellaZo.Base.BookLib
             {
                 UserCreation = (userCreation)
             };
-            AccountData data = new AccountData(openItem, number, name, description, begin, AccountCategory.Individual, SubtotalCondition.Daily, false, true, true)
+            AccountData data = new AccountData(openItem, number, name, description, begin, AccountCategory.Asset, SubtotalCondition.Normal, false, true, true)
             {
                 UserCreation = (userCreation)
             };
             openItem.Add(data);
-            Rule rule = new Rule(RuleType.PayableReceivable, account, openItem)
+            Rule rule = new Rule(RuleType.Branch, account, openItem)
             {
                 UserCreation = (userCreation)
             };
@@ -146,7 +146,7 @@ namespace BellaZo.Base.BookLib
                 || (openItem.TermsStart != begin)
                 || (openItem.UserCreation != userCreation))
             {
-                AccountData data = new AccountData(openItem, number, name, description, begin, AccountCategory.Individual, SubtotalCondition.Daily, false, true, true)
+                AccountData data = new AccountData(openItem, number, name, description, begin, AccountCategory.Asset, SubtotalCondition.Normal, false, true, true)
                 {
                     UserCreation = (userCreation)
                 };

@@ -11,6 +11,7 @@ using BellaZo.Base.ModelDocumentType;
 using BellaZo.Base.ServiceCreateOpenItem;
 using BellaZo.Base.TransactionDataDocumentNumberGenerator;
 using BellaZo.Base.TransactionDataDynamicData;
+using BellaZo.Base.TransactionDataRealData;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.DatabaseCreationAndMigration;
 using BellaZo.MelnoFen.Lib;
@@ -38,7 +39,14 @@ namespace BellaZo.Base.Tests
                 new MelnoFen.DatabaseMigrationScripts.PluginDatabaseMigrationScripts(),
                 new DatabaseMigrationScripts.PluginDatabaseMigrationScripts(), new PluginDatabaseCreationAndMigration());
             Assert.IsTrue(creation.Get<IPluginDatabaseCreation>().CreateDatabase(database.Administrator, database.BackendUser, database.BackendPassword));
+            return Start(database, more);
+        }
 
+        /// <summary>
+        /// The program's start on the (existing) database: a new kernel with new plugins.
+        /// </summary>
+        public static JoinedPlugins Start(TestDatabase database, params IPlugin[] more)
+        {
             var auth = new Mock<IPluginAuth>();
             auth.Setup(a => a.Current).Returns(User);
             auth.Setup(a => a.Access(It.IsAny<string>())).Returns(true);
@@ -62,6 +70,15 @@ namespace BellaZo.Base.Tests
             Open(joined, database);
             return joined;
         }
+
+        /// <summary>
+        /// The plugins of the booked data: the facade with the sink and source of 434.
+        /// </summary>
+        public static IPlugin[] Booking() => new IPlugin[]
+        {
+            new PluginFacadeTransactionData(), new PluginTransactionDataSinkRealData(), new PluginTransactionDataSourceRealData(),
+            new PluginTaggingAccountingCircle(), new BookPipeInvoker.PluginBookPipeInvoker(),
+        };
 
         /// <summary>
         /// Opens the database (again): the models drop what they read and read anew.

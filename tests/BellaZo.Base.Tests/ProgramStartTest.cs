@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using BellaZo.Base.FacadeTransactionData;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
@@ -13,7 +12,6 @@ using BellaZo.MelnoFen.MdiApp;
 using BellaZo.MelnoFen.SelectDatabaseConnection;
 using MelnoFen.Kernel.Classes;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using Moq;
 
 namespace BellaZo.Base.Tests
 {
@@ -24,9 +22,10 @@ namespace BellaZo.Base.Tests
 
         /// <summary>
         /// The accounting core at the program's start: on a database that holds a client with its
-        /// accounts (saved through the models) and a draft (saved through the facade), the kernel
-        /// loads the Base plugins from bin/, initialises them once the stored default connection is
-        /// chosen, and the client, its accounts and the draft read back through them.
+        /// accounts (saved through the models), a draft and a booked circle (both saved through the
+        /// facade), the kernel loads the Base plugins from bin/, initialises them once the stored
+        /// default connection is chosen, and the client, its accounts, the draft and the journal
+        /// read back through them.
         /// </summary>
         [TestMethod]
         public void Start_InitialisesTheBasePluginsAndReadsBackClientAccountsAndDraft()
@@ -38,6 +37,10 @@ namespace BellaZo.Base.Tests
                 var trace = new StringBuilder();
                 var listener = new TextWriterTraceListener(new StringWriter(trace));
                 Trace.Listeners.Add(listener);
+                // The kernels of the tests before are finalized now, not during the start: a
+                // kernel's finalizer clears MicroKernel.Singleton, whichever kernel it holds.
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
                 MicroKernel.Singleton = null;
                 Exception failure = null;
                 var ui = new Thread(() =>
@@ -70,7 +73,10 @@ namespace BellaZo.Base.Tests
                     {
                         Application.DoEvents();
                         Thread.Sleep(100);
-                        read = Read();
+                        // Read on the program's UI thread, as its forms do: the models load
+                        // there and are not read from two threads at once.
+                        var form = FormMain.Singleton;
+                        read = form != null && form.IsHandleCreated ? (string)form.Invoke(new Func<string>(Read)) : null;
                     }
                 }
 
@@ -80,7 +86,7 @@ namespace BellaZo.Base.Tests
                 Trace.Listeners.Remove(listener);
 
                 Assert.IsNull(failure, failure?.ToString());
-                Assert.AreEqual("100 Muster GmbH: 1200 Bank, 8400 Erlöse; E0001 Rechnung 119", read, trace.ToString());
+                Assert.AreEqual("100 Muster GmbH: 1200 Bank, 8400 Erlöse; E0001 Rechnung 119; 1 E0001 Zahlung 50", read, trace.ToString());
                 var initialised = trace.ToString().Split('\n').Where(l => l.Contains("Initialisiert: ")).ToList();
                 foreach (var plugin in new[]
                 {
@@ -90,6 +96,7 @@ namespace BellaZo.Base.Tests
                     "BellaZo.Base.ModelAccountTypeRule.PluginModelAccountTypeRule", "BellaZo.Model.Plugins.PluginModelTemplateAccountingCircle",
                     "BellaZo.Base.TransactionDataDocumentNumberGenerator.PluginTransactionDataDocumentNumberGenerator",
                     "BellaZo.Base.TransactionDataDynamicData.PluginTransactionDataSourceDynamicData",
+                    "BellaZo.Base.TransactionDataRealData.PluginTransactionDataSourceRealData",
                     "BellaZo.Base.ServiceCreateOpenItem.PluginServiceCreateOpenItem", "BellaZo.Base.BookPipeInvoker.PluginBookPipeInvoker",
                     "BellaZo.Base.BookVetoInvoker.PluginBookVetoInvoker", "BellaZo.Base.DefaultAccountingUnitResolver.PluginDefaultAccountingUnitResolver",
                     "BellaZo.Base.PluginAccountingCircleTagCollector.PluginAccountingCircleTagCollector",
@@ -99,11 +106,11 @@ namespace BellaZo.Base.Tests
                     Assert.IsTrue(initialised.Any(l => l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + string.Join("\n", initialised));
                 }
 
-                // Not yet: what needs the login (IPluginAuth, 284) or the booked data (434).
+                // Not yet without the login (IPluginAuth, 284): the sinks and with them the facade.
                 var waiting = new[]
                 {
                     "BellaZo.MelnoFen.Lib.IPluginAuth", "BellaZo.Base.Lib.IPluginTransactionDataSinkDynamicData",
-                    "BellaZo.Base.Lib.IPluginTransactionDataSinkRealData", "BellaZo.Base.Lib.IPluginTransactionDataSourceRealData",
+                    "BellaZo.Base.Lib.IPluginTransactionDataSinkRealData",
                 };
                 var lines = trace.ToString().Split('\n').Select(l => l.Trim()).ToList();
                 for (int i = 0; i < lines.Count; i++)
@@ -125,10 +132,10 @@ namespace BellaZo.Base.Tests
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void Prepare(TestDatabase database)
         {
-            var plugins = BaseData.Join(database, new PluginFacadeTransactionData(),
-                new Mock<IPluginTransactionDataSinkRealData>().Object, new Mock<IPluginTransactionDataSourceRealData>().Object);
+            var plugins = BaseData.Join(database, BaseData.Booking());
             var chart = new Chart(plugins.Get<IPluginModelFacade>(), "E{NNNN}");
             plugins.Get<IPluginTransactionDataFacade>().Draft(chart.CreateCircle(_date, 119m, "Rechnung"));
+            plugins.Get<IPluginTransactionDataFacade>().Book(chart.CreateCircle(_date, 50m, "Zahlung"));
 
             var connections = plugins.Get<IPluginDbConnection>();
             connections.Add(database.Backend, true);
@@ -138,7 +145,7 @@ namespace BellaZo.Base.Tests
 
         /// <summary>
         /// What the started program's plugins read, once the connection is open: the client with
-        /// its accounts and the drafts of the day.
+        /// its accounts, the drafts of the day and the journal of the booked data.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string Read()
@@ -150,7 +157,8 @@ namespace BellaZo.Base.Tests
             }
             var client = kernel.GetPlugin<IPluginModelFacade>().GetAvailable<IMandatoryClient>().SingleOrDefault();
             var drafts = kernel.GetPlugin<IPluginDrafts>();
-            if (client == null || drafts == null)
+            var booked = kernel.GetPlugin<IPluginTransactionDataSourceRealData>();
+            if (client == null || drafts == null || booked == null)
             {
                 return null;
             }
@@ -159,7 +167,9 @@ namespace BellaZo.Base.Tests
             var query = new QueryByDateFieldParameter(client, null, TransactionDataEnum.Dynamic, _date, _date);
             var circles = drafts.GetAccountingCircles(query).GetResults(query)
                 .Select(c => c.DocumentNumber + " " + c.Text + " " + c.Amount.ToString("0"));
-            return client.Number + " " + client.Name + ": " + string.Join(", ", accounts) + "; " + string.Join(", ", circles);
+            var journal = booked.GetAccountingCircles(new QueryByJournalParameter(client)).SelectMany(c => c.GetAccountingRows())
+                .Cast<AccountingCircleRow>().Select(r => r.Journal + " " + r.AccountingCircle.DocumentNumber + " " + r.AccountingCircle.Text + " " + r.Amount.ToString("0"));
+            return client.Number + " " + client.Name + ": " + string.Join(", ", accounts) + "; " + string.Join(", ", circles) + "; " + string.Join(", ", journal);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
 
-namespace BellaZo.GallaLia
+namespace BellaZo.Book.Lib
 {
     public static class AccountingCircleCancelationUtil
     {

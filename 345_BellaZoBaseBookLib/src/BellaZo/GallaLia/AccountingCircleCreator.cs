@@ -5,7 +5,7 @@ using BellaZo.Base.BookLib;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
 
-namespace BellaZo.GallaLia;
+namespace BellaZo.Book.Lib;
 
 /// <summary>
 /// Copies booking templates and accounting circles into new templates or circles, rebuilding rows
@@ -54,7 +54,7 @@ public static class AccountingCircleCreator
         // number are skipped.
         if (newAccountingCircle.DocumentType.AutoGeneration)
         {
-            DocumentNumberBuilder.UpdateDocumentNumber(newAccountingCircle);
+            DocumentNumberBuilder.UpdateDocumentNumber(newAccountingCircle, null);
             UpdateOpenItems(newAccountingCircle.GetOpenItems().Where(oi => oi.Number != newAccountingCircle.DocumentNumber && !existingOpenItems.Contains(oi)), newAccountingCircle.DocumentNumber);
         }
 
@@ -168,7 +168,7 @@ public static class AccountingCircleCreator
         // the new circle.
         if (options.ExcludeExistingOpenItems)
         {
-            accounts = accounts.Where(ra => ra.AccountDegree != AccountDegree.DynamicOpenItem);
+            accounts = accounts.Where(ra => ra.AccountDegree != AccountDegree.OpenItem);
         }
 
         // Materialised so the dictionary keys are the same instances on every enumeration.
@@ -217,7 +217,7 @@ public static class AccountingCircleCreator
             // Adds account data carrying the new document number; the other data is copied from
             // the open item.
             var accountData = new AccountData(oi, documentNumber, oi.Name, oi.Description, oi.TermsStart, oi.Category,
-                SubtotalCondition.None,
+                SubtotalCondition.Normal,
                 false, true, true);
             oi.Add(accountData);
         }
