@@ -1,7 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using MelnoFen.Kernel.Interfaces;
-using MelnoFen.Kernel.DataProxies;
 using MelnoFen.Kernel.Attributes;
 using BellaZo.MelnoFen.Lib;
 using MelnoFen.Kernel.Classes;
@@ -10,9 +11,9 @@ namespace BellaZo.MelnoFen.DistributeMdiParent
 {
     /// <summary>
     /// Attaches every window created through FormStandard or FormDialog to the main window held by
-    /// the required IPluginMdi plugin.
+    /// the required IPluginMdi plugin, and finds and closes them by type.
     /// </summary>
-    public sealed class PluginDistributeMdiParent : Plugin
+    public sealed class PluginDistributeMdiParent : Plugin, IPluginMdiChildFormsManagement
     {
 
         [Requirement]
@@ -37,6 +38,22 @@ namespace BellaZo.MelnoFen.DistributeMdiParent
         void FormStandard_FormCreated(object sender, EventArgs e)
         {
             ((FormStandard)sender).MdiParent = PluginMdi.MdiParent;
+        }
+
+        /// <summary>
+        /// The open child windows and dialogs of the main window of the given type.
+        /// </summary>
+        public IEnumerable<T> GetAll<T>() where T : Form
+        {
+            return PluginMdi.MdiParent.MdiChildren.Concat(PluginMdi.MdiParent.OwnedForms).OfType<T>().Where(f => !f.IsDisposed).Distinct().ToList();
+        }
+
+        public void CloseAll<T>() where T : Form
+        {
+            foreach (var form in GetAll<T>())
+            {
+                form.Close();
+            }
         }
 
     }

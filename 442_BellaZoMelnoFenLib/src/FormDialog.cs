@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -73,22 +74,65 @@ namespace BellaZo.MelnoFen.Lib
             set { _labelStatus.Text = value; }
         }
 
+        /// <summary>
+        /// Enables OK; a status text given replaces the shown one, an empty one keeps it.
+        /// </summary>
         protected void CanAccept(string status)
         {
             CanAcceptDialog = true;
-            Status = status;
+            SetStatus(status);
         }
 
+        /// <summary>
+        /// Disables OK; a status text given (the reason) replaces the shown one, an empty one
+        /// keeps it.
+        /// </summary>
         protected void CanNotAccept(string status)
         {
             CanAcceptDialog = false;
-            Status = status;
+            SetStatus(status);
+        }
+
+        private void SetStatus(string status)
+        {
+            if (!string.IsNullOrEmpty(status))
+            {
+                Status = status;
+            }
         }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            ReadBoundValuesOnChange(this);
             UpdateCanAccept();
+        }
+
+        /// <summary>
+        /// Mono's bindings do not read a value again when the bound object raises PropertyChanged
+        /// (those of the .NET Framework do): the dialog has them read it, for itself (e.g. OK and
+        /// the status bound to a view model) and its controls.
+        /// </summary>
+        private static void ReadBoundValuesOnChange(Control control)
+        {
+            foreach (Binding binding in control.DataBindings)
+            {
+                var manager = binding.BindingManagerBase;
+                if (manager != null && manager.Count > 0 && manager.Current is INotifyPropertyChanged source)
+                {
+                    source.PropertyChanged += (sender, e) =>
+                    {
+                        if (e.PropertyName == binding.BindingMemberInfo.BindingField)
+                        {
+                            binding.ReadValue();
+                        }
+                    };
+                }
+            }
+            foreach (Control child in control.Controls)
+            {
+                ReadBoundValuesOnChange(child);
+            }
         }
 
         /// <summary>

@@ -11,13 +11,23 @@ namespace BellaZo.MelnoFen.Lib
     /// </summary>
     public abstract class PluginFunction : Plugin, IPluginFunction
     {
+        /// <summary>
+        /// A function is enabled until it says otherwise; set without the (overridable) setter,
+        /// which a function whose Enabled is derived refuses (275).
+        /// </summary>
+        private bool _enabled = true;
+
         public event EventHandler EnabledChanged;
 
         public string Caption { get; protected set; }
 
         public Image Image { get; protected set; }
 
-        public virtual bool Enabled { get; protected set; }
+        public virtual bool Enabled
+        {
+            get { return _enabled; }
+            protected set { _enabled = value; }
+        }
 
         public abstract void Call(ArrayList context);
 

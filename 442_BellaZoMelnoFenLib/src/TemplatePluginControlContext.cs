@@ -24,13 +24,14 @@ namespace BellaZo.MelnoFen.Lib
         public event EventHandler<TypedEventArgs<object>> Demand;
 
         /// <summary>
-        /// The page's control, made at the first use.
+        /// The page's control, made at the first use and again after the window that showed it
+        /// closed.
         /// </summary>
         public TControl BaseControl
         {
             get
             {
-                if (_control == null)
+                if (_control == null || _control.IsDisposed)
                 {
                     _control = new TControl();
                     if (_control is ControlStandard standard)
@@ -65,7 +66,7 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         public bool Intermediate { get; protected set; }
 
-        public bool Modified => _control != null && Current != null && IsModified();
+        public bool Modified => _control != null && !_control.IsDisposed && Current != null && IsModified();
 
         [Requirement]
         public IPluginAuth PluginAuth { get; set; }
@@ -98,7 +99,7 @@ namespace BellaZo.MelnoFen.Lib
         public void Set(object context)
         {
             Current = context as TObject;
-            if (_control == null)
+            if (_control == null || _control.IsDisposed)
             {
                 return;
             }
@@ -161,7 +162,7 @@ namespace BellaZo.MelnoFen.Lib
 
         public override void Stop()
         {
-            if (_control != null)
+            if (_control != null && !_control.IsDisposed)
             {
                 UnPrepareControl();
             }
@@ -169,7 +170,7 @@ namespace BellaZo.MelnoFen.Lib
 
         private void AccessChanged()
         {
-            if (_control == null)
+            if (_control == null || _control.IsDisposed)
             {
                 return;
             }

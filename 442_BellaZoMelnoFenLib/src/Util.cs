@@ -48,9 +48,10 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
-        /// The product's web site (pre-configured connections, updates).
+        /// The product's web site (pre-configured connections, updates, release pages): the
+        /// appSettings entry BellaZoBaseWebUrl of the program's config, else the product's.
         /// </summary>
-        public static string GetBellaZoBaseWebUrl() => _BASE_WEB_URL;
+        public static string GetBellaZoBaseWebUrl() => ConfigurationManager.AppSettings["BellaZoBaseWebUrl"] ?? _BASE_WEB_URL;
 
         /// <summary>
         /// The folder of the program's updates (version.txt, setups, Excel add-ins): the appSettings
