@@ -23,9 +23,8 @@ namespace BellaZo.MelnoFen.CreateDatabase
                 var command = new MySqlCommand("SELECT EXISTS (SELECT * FROM information_schema.SCHEMATA WHERE SCHEMA_NAME = ?database)", connection);
                 command.Parameters.AddWithValue("database", database);
 
-                // EXISTS yields 0 or 1, which the driver returns as a long, so the cast and the
-                // comparison with 1 both depend on that.
-                return (long)command.ExecuteScalar() == 1;
+                // EXISTS yields 0 or 1, a long from MySQL, an int from MariaDB.
+                return Convert.ToInt64(command.ExecuteScalar()) == 1;
             }
         }
 
@@ -46,7 +45,7 @@ namespace BellaZo.MelnoFen.CreateDatabase
 				);", connection);
                 command.Parameters.AddWithValue("user", user);
 
-                return (long)command.ExecuteScalar() == 1;
+                return Convert.ToInt64(command.ExecuteScalar()) == 1;
             }
         }
 
@@ -72,7 +71,7 @@ namespace BellaZo.MelnoFen.CreateDatabase
 					AND PRIVILEGE_TYPE = ""DROP""
 				)", connection);
 
-                return (long)command.ExecuteScalar() == 1;
+                return Convert.ToInt64(command.ExecuteScalar()) == 1;
             }
         }
 

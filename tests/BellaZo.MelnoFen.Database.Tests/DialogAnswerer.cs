@@ -52,11 +52,52 @@ namespace BellaZo.MelnoFen.Database.Tests
             return true;
         };
 
+        /// <summary>
+        /// Clicks the item of the dialog's context menu as the user does, after the check (which
+        /// may read the dialog), once the dialog is back in its message loop. A disabled item
+        /// closes the dialog with Abort instead, so that the action under test returns.
+        /// </summary>
+        public static Func<Form, bool> MenuItem<TForm>(string text, Action<TForm> check = null) where TForm : Form => form =>
+        {
+            if (!(form is TForm typed))
+            {
+                return false;
+            }
+            check?.Invoke(typed);
+            var item = AllControls(form).Where(c => c.ContextMenuStrip != null)
+                .SelectMany(c => c.ContextMenuStrip.Items.Cast<ToolStripItem>()).First(i => i.Text == text);
+            if (!item.Enabled)
+            {
+                form.DialogResult = DialogResult.Abort;
+                return true;
+            }
+            form.BeginInvoke(new MethodInvoker(item.PerformClick));
+            return true;
+        };
+
+        /// <summary>
+        /// Answers a file dialog (open or save) as the user does: types the path into the file
+        /// name box and clicks the dialog's open or save button.
+        /// </summary>
+        public static Func<Form, bool> FileDialog(string path) => form =>
+        {
+            if (form.GetType().DeclaringType != typeof(CommonDialog))
+            {
+                return false;
+            }
+            AllControls(form).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            form.BeginInvoke(new MethodInvoker(form.AcceptButton.PerformClick));
+            return true;
+        };
+
         public void Dispose()
         {
             _stopped = true;
             _thread.Join(5000);
         }
+
+        private static IEnumerable<Control> AllControls(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
         private void Watch()
         {
