@@ -27,7 +27,7 @@ namespace BellaZo.MelnoFen.AuthorizationSummary
         {
             Condition.ArgumentIsNotNull(rows, "rows");
             // Only the user and authorization views have a sheet layout.
-            Condition.ArgumentIs(currentView, _ => _ != ViewState.NotApplicable, "currentView");
+            Condition.ArgumentIs(currentView, _ => _ != ViewState.UnKnownView, "currentView");
 
             _currentView = currentView;
             // Copied to an array so that row order and identity stay fixed for the lookups by

@@ -140,10 +140,10 @@ namespace BellaZo.MelnoFen.HistoryAuthorization
                 Authorization previousAuthorization =
                     lastState[authorizationTypes[authorization.Path]][authorization.User].LastOrDefault();
                 // The first reported entry for a type and account is a Create with old state
-                // "Nicht zugewiesen"; later ones are Updates.
+                // "Nicht zugewiesen"; later ones are Alters.
                 ModificationTypeEnum type = previousAuthorization == null
                     ? ModificationTypeEnum.Create
-                    : ModificationTypeEnum.Update;
+                    : ModificationTypeEnum.Alter;
 
                 var difference = new Difference(
                     authorizationName,

@@ -23,6 +23,14 @@ namespace BellaZo.MelnoFen.ManageUser
 
         #region Overrides
 
+        protected override void AddExtensions(FormManagement form)
+        {
+            // The pages of the plugins (rights, summaries) go into the window; each shows for the
+            // users it handles.
+            foreach (var extension in Kernel.GetPlugins<IPluginControl>().SelectMany(p => p.GetExtensions()))
+                form.Add(extension);
+        }
+
         public override void Start()
         {
             PluginAuth.CurrentChanged += PluginAuth_CurrentChanged;

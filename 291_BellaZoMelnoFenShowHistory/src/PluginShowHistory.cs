@@ -43,6 +43,8 @@ namespace BellaZo.MelnoFen.ShowHistory
         protected override void Prepare(FormHistory form)
         {
             form.DemandExecute += Form_DemandExecute;
+            // The users to restrict the search to.
+            form.Add(PluginModelFacade.Select<User>());
             var plugins = Kernel.GetPlugins<IPluginHistory>();
             foreach (var p in plugins)
             {

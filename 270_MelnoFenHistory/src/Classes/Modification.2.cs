@@ -32,20 +32,4 @@ namespace MelnoFen.History.Classes
         public ModificationTypeEnum Type { get; set; }
         public List<Difference> Differences { get; set; }
     }
-
-    public enum ModificationTypeEnum
-    {
-        /// <summary>
-        /// Display names come from the resources. nameof ties each key to a resource property, so
-        /// renaming a resource entry breaks compilation here.
-        /// </summary>
-        [Display(ResourceType = typeof(Properties.Resources), Name = nameof(Properties.Resources.DisplayNameModificationTypeEnumCreate))]
-        Create,
-
-        [Display(ResourceType = typeof(Properties.Resources), Name = nameof(Properties.Resources.DisplayNameModificationTypeEnumAlter))]
-        Alter,
-
-        [Display(ResourceType = typeof(Properties.Resources), Name = nameof(Properties.Resources.DisplayNameModificationTypeEnumDelete))]
-        Delete
-    }
 }

@@ -2,7 +2,7 @@ using BellaZo.MelnoFen.Lib;
 
 namespace MelnoFen.History.Interfaces
 {
-    public interface IPluginManagement : IPluginFunction<Plugins.IManager>, IPluginFunctionExtensible<IHistoryObject, Plugins.IManager, Plugins.ILogin>
+    public interface IPluginManagement : IPluginFunction, IPluginFunctionExtensible
     {
         /// <summary>
         /// Opens the history for the given targets. Through params, callers can pass one object or

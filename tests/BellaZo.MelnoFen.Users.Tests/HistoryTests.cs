@@ -1,0 +1,42 @@
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.MelnoFen.ShowHistory;
+using C1.Win.C1FlexGrid;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.MelnoFen.Users.Tests
+{
+    [TestClass]
+    public class HistoryTests
+    {
+        /// <summary>
+        /// The change log (291 with the providers of 271 and 269) lists the creation of a user
+        /// and the right given to him, searched over every category.
+        /// </summary>
+        [TestMethod]
+        public void History_ListsTheCreationOfAUserAndTheRightGivenToHim()
+        {
+            Ui.Relogin(User.ADMINISTRATOR_LOGIN, ProgramWithDatabase.ADMINISTRATOR_PASSWORD);
+            var emil = UserSteps.CreateUser("emil", "Emil", "Engel", "Em-il#456");
+            UserSteps.SetRight(emil, "history/system", true);
+
+            Ui.ClickMenu("System", "Änderungsprotokoll");
+            var form = Ui.WaitForForm<FormHistory>();
+            var categories = Ui.Find<C1FlexGrid>(Ui.Find<Control>(form, "_controlCategories"), "_grid");
+            var execute = Ui.Find<Button>(form, "_buttonExecute");
+            Ui.Run(() =>
+            {
+                categories.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Alle auswählen").PerformClick();
+                execute.PerformClick();
+            }, form);
+            var grid = Ui.Find<C1FlexGrid>(Ui.Find<Control>(form, "_controlModifications"), "_grid");
+            Ui.WaitUntil(() => Ui.Run(() => execute.Enabled && grid.Rows.Count > grid.Rows.Fixed, form), "Änderungen gefunden");
+            var rows = Ui.Run(() => grid.Rows.Cast<Row>().Skip(grid.Rows.Fixed)
+                .Select(r => r["Category"] + "|" + r["ModificationType"] + "|" + r["Target"] + "|" + r["Summary"]).ToList(), form);
+
+            CollectionAssert.Contains(rows, "Benutzer|angelegt|emil|Vorname: Emil, Login: emil, Nachname: Engel", string.Join("\n", rows));
+            CollectionAssert.Contains(rows, "Berechtigungen|angelegt|emil|Änderungsprotokoll anzeigen: Erlaubt");
+        }
+    }
+}

@@ -1,0 +1,162 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using BellaZo.MelnoFen.Lib;
+using MelnoFen.Kernel.Classes;
+
+namespace BellaZo.MelnoFen.Users.Tests
+{
+    /// <summary>
+    /// Acts on the program's windows from the test thread: calls on the UI thread, waits for a
+    /// window, clicks menu entries and answers the login.
+    /// </summary>
+    internal static class Ui
+    {
+        public static IPluginAuth Auth => MicroKernel.Singleton.GetPlugin<IPluginAuth>();
+
+        public static IPluginModelFacade Facade => MicroKernel.Singleton.GetPlugin<IPluginModelFacade>();
+
+        /// <summary>
+        /// Runs func on the UI thread (of the window, or the main window) and returns its result.
+        /// </summary>
+        public static T Run<T>(Func<T> func, Control on = null)
+        {
+            var result = default(T);
+            Exception failure = null;
+            (on ?? ProgramWithDatabase.Main).Invoke(new MethodInvoker(() =>
+            {
+                try
+                {
+                    result = func();
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                }
+            }));
+            if (failure != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+            return result;
+        }
+
+        public static void Run(Action action, Control on = null) => Run(() => { action(); return true; }, on);
+
+        /// <summary>
+        /// Starts the action on the UI thread without waiting, for actions that open a modal
+        /// dialog.
+        /// </summary>
+        public static void Post(Action action) => ProgramWithDatabase.Main.BeginInvoke(new MethodInvoker(action));
+
+        public static Form WaitForForm(Func<Form, bool> match, Func<Exception> failure = null)
+        {
+            var until = DateTime.Now.AddSeconds(90);
+            while (DateTime.Now < until)
+            {
+                if (failure?.Invoke() is Exception ex)
+                {
+                    throw new InvalidOperationException("Das Programm ist abgebrochen.", ex);
+                }
+                var form = Application.OpenForms.Cast<Form>().ToArray().LastOrDefault(f => f.IsHandleCreated && f.Visible && match(f));
+                if (form != null)
+                {
+                    return form;
+                }
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException("Kein passendes Fenster offen: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " '" + f.Text + "'")) + "\n" + ProgramWithDatabase.Trace);
+        }
+
+        public static T WaitForForm<T>() where T : Form => (T)WaitForForm(f => f is T, () => ProgramWithDatabase.Failure);
+
+        public static void WaitUntil(Func<bool> condition, string what)
+        {
+            var until = DateTime.Now.AddSeconds(60);
+            while (!condition())
+            {
+                if (DateTime.Now > until)
+                {
+                    throw new TimeoutException(what);
+                }
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>
+        /// The control of the window with the name, searched through all its children.
+        /// </summary>
+        public static T Find<T>(Control parent, string name) where T : Control =>
+            (T)parent.Controls.Find(name, true).First(c => c is T);
+
+        /// <summary>
+        /// Clicks the entry of the main menu with these captions (closed dialogs stay posted).
+        /// </summary>
+        public static void ClickMenu(params string[] captions)
+        {
+            Post(() =>
+            {
+                var items = ProgramWithDatabase.Main.MainMenuStrip.Items;
+                ToolStripMenuItem item = null;
+                foreach (var caption in captions)
+                {
+                    item = items.OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", string.Empty) == caption);
+                    items = item.DropDownItems;
+                }
+                item.PerformClick();
+            });
+        }
+
+        public static bool IsMenuEnabled(params string[] captions) => Run(() =>
+        {
+            var items = ProgramWithDatabase.Main.MainMenuStrip.Items;
+            ToolStripMenuItem item = null;
+            foreach (var caption in captions)
+            {
+                item = items.OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", string.Empty) == caption);
+                items = item.DropDownItems;
+            }
+            return item.Enabled;
+        });
+
+        /// <summary>
+        /// Enters login and password into the open login dialog and confirms them; true when the
+        /// dialog closed.
+        /// </summary>
+        public static bool Login(string login, string password)
+        {
+            var form = WaitForForm(f => f.GetType().Name == "FormLogin", () => ProgramWithDatabase.Failure);
+            Run(() =>
+            {
+                Find<TextBox>(form, "_textBoxUsername").Text = login;
+                Find<TextBox>(form, "_textBoxPassword").Text = password;
+                ((Button)form.AcceptButton).PerformClick();
+            }, form);
+            Thread.Sleep(300);
+            return form.IsDisposed || !Run(() => form.Visible, ProgramWithDatabase.Main);
+        }
+
+        /// <summary>
+        /// Logs out through the menu (answering its question) and logs in as the user.
+        /// </summary>
+        public static void Relogin(string login, string password)
+        {
+            if (Auth.Current?.Login == login)
+            {
+                return;
+            }
+            if (Auth.Current != null)
+            {
+                ClickMenu("System", "Abmelden");
+                var question = WaitForForm(f => f.Text == "Abmelden", () => ProgramWithDatabase.Failure);
+                Run(() => question.DialogResult = DialogResult.Yes, question);
+            }
+            if (!Login(login, password))
+            {
+                throw new InvalidOperationException("Die Anmeldung von " + login + " ist misslungen.");
+            }
+            WaitUntil(() => Auth.Current?.Login == login, "Anmeldung von " + login);
+        }
+    }
+}
