@@ -12,7 +12,7 @@ using BellaZo.Base.ServiceCreateOpenItem;
 using BellaZo.Base.TransactionDataDocumentNumberGenerator;
 using BellaZo.Base.TransactionDataDynamicData;
 using BellaZo.Base.TransactionDataRealData;
-using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.Tests.Shared;
 using BellaZo.MelnoFen.DatabaseCreationAndMigration;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.MySql;

@@ -1,5 +1,5 @@
 using System.Linq;
-using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.Base.Tests

@@ -6,7 +6,7 @@ using BellaZo.Base.BookVetoInvoker;
 using BellaZo.Base.ControlStandardInitializationHelper;
 using BellaZo.Base.DefaultAccountingUnitResolver;
 using BellaZo.Base.Lib;
-using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.Tests.Shared;
 using BellaZo.MelnoFen.Lib;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;

@@ -1,6 +1,6 @@
 using System.Linq;
 using BellaZo.Base.Lib;
-using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.Tests.Shared;
 using BellaZo.MelnoFen.Lib;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 

@@ -2,7 +2,7 @@ using System;
 using BellaZo.Base.FacadeTransactionData;
 using BellaZo.Base.Lib;
 using BellaZo.Base.ServiceWcfHosting;
-using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.Tests.Shared;
 using BellaZo.MelnoFen.Lib;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;

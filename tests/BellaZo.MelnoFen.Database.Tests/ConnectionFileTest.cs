@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.MelnoFen.Database.Tests

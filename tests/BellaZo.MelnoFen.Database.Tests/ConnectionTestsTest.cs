@@ -4,6 +4,7 @@ using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.TestDatabaseConnectionPrivileges;
 using BellaZo.MelnoFen.TestDatabaseConnectionService;
 using BellaZo.MelnoFen.TestDatabaseConnectionVersion;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.MelnoFen.Database.Tests

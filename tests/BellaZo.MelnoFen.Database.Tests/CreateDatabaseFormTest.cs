@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using BellaZo.MelnoFen.CreateDatabase;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.SelectDatabaseConnection;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.MelnoFen.Database.Tests

@@ -3,6 +3,7 @@ using BellaZo.MelnoFen.DatabaseCreationAndMigration;
 using BellaZo.MelnoFen.DatabaseMigrationScripts;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.MySql;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.MelnoFen.Database.Tests

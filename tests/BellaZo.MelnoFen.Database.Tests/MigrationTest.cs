@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using BellaZo.MelnoFen.DatabaseCreationAndMigration;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.MelnoFen.Database.Tests

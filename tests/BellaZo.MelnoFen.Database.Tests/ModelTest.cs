@@ -6,6 +6,7 @@ using BellaZo.MelnoFen.ModelReportTemplateData;
 using BellaZo.MelnoFen.ModelSettings;
 using BellaZo.MelnoFen.MySql;
 using BellaZo.MelnoFen.TransactionRepeater;
+using BellaZo.Tests.Shared;
 using Moq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 

@@ -13,6 +13,7 @@ using BellaZo.MelnoFen.TestDatabaseConnectionPrivileges;
 using BellaZo.MelnoFen.TestDatabaseConnectionService;
 using BellaZo.MelnoFen.TestDatabaseConnectionVersion;
 using BellaZo.MelnoFen.TransactionRepeater;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 

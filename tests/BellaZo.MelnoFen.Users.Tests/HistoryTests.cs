@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.ShowHistory;
+using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 

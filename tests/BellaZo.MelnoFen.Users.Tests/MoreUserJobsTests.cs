@@ -10,6 +10,7 @@ using BellaZo.MelnoFen.ManageUser;
 using BellaZo.MelnoFen.ShowHistoryVersionedDataObject;
 using C1.Win.C1FlexGrid;
 using MelnoFen.Kernel.Classes;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using OfficeOpenXml;
 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using BellaZo.MelnoFen.CreateUser;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.ManageUser;
+using BellaZo.Tests.Shared;
 
 namespace BellaZo.MelnoFen.Users.Tests
 {

@@ -54,3 +54,8 @@ CREATE TABLE `authorization` (
   PRIMARY KEY (`id`),
   KEY `user_path` (`user`, `path`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8;
+
+-- The first user of a new database, the administrator, with an empty password, which he changes
+-- after his first login (System > Passwort ändern).
+INSERT INTO `user` (`login`, `time_creation`) VALUES ('admin', NOW());
+INSERT INTO `user_data` (`user`, `passhash`, `surname`, `time_creation`) VALUES (LAST_INSERT_ID(), SHA2('admin', 256), 'Administrator', NOW());

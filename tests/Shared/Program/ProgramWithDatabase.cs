@@ -5,27 +5,31 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.DatabaseCreationAndMigration;
 using BellaZo.MelnoFen.DatabaseMigrationScripts;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.MdiApp;
 using BellaZo.MelnoFen.MySql;
+using BellaZo.MelnoFen.SelectDatabaseConnection;
 using MelnoFen.Kernel.Classes;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using MySql.Data.MySqlClient;
 
-namespace BellaZo.MelnoFen.Users.Tests
+namespace BellaZo.Tests.Shared
 {
     /// <summary>
-    /// One start of the program for all tests (FormMain and the kernel are one per process), on a
-    /// new database made by the program's creation (259, 260) with a first user, the
-    /// administrator: the connection is chosen in the start dialog of 283 and the login dialog
-    /// then waits. The main window runs on its own STA thread; the tests act on it like a user.
+    /// One start of the program for all tests of a process (FormMain and the kernel are one per
+    /// process), on a new database that the preparation makes through the program's creation (259)
+    /// and fills: the connection is chosen in the start dialog of 283, the migrations of the other
+    /// parts in bin/ run with the administrator's login (259), and the first user of the database,
+    /// the administrator (260), logs in (274). The main window runs on its own STA thread; the tests
+    /// act on it like a user (Ui).
     /// </summary>
     internal static class ProgramWithDatabase
     {
-        public const string ADMINISTRATOR_PASSWORD = "Start#2024";
+        /// <summary>
+        /// The password of a new database's first user (260's initialization).
+        /// </summary>
+        public const string ADMINISTRATOR_PASSWORD = "";
 
         private static readonly StringBuilder _trace = new StringBuilder();
         private static TestDatabase _database;
@@ -34,17 +38,28 @@ namespace BellaZo.MelnoFen.Users.Tests
 
         internal static TestDatabase Database => _database;
 
+        public static Exception Failure => _failure;
+
         public static Form Main => GetMain();
+
+        /// <summary>
+        /// The name of the connection that the start dialog offered.
+        /// </summary>
+        public static string Offered { get; private set; }
 
         public static string Trace => _trace.ToString();
 
-        public static void Start()
+        /// <summary>
+        /// Starts the program on a new database, made and filled by prepare (by default the
+        /// program's creation with the scripts of 260 alone).
+        /// </summary>
+        public static void Start(Action<TestDatabase> prepare = null)
         {
-            var folder = Path.Combine(Path.GetTempPath(), "bellazo-users-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
             System.Diagnostics.Trace.Listeners.Add(new TextWriterTraceListener(new StringWriter(_trace)));
-            PrepareDatabase();
+            _database = new TestDatabase();
+            (prepare ?? Create)(_database);
+            MicroKernel.Singleton = null;
+            SaveDefaultConnection();
             RunProgram();
         }
 
@@ -62,33 +77,19 @@ namespace BellaZo.MelnoFen.Users.Tests
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void PrepareDatabase()
+        private static void Create(TestDatabase database)
         {
-            _database = new TestDatabase();
             var joined = new JoinedPlugins(new PluginDbConnection(), new PluginMySqlDirect(), new PluginDatabaseMigrationScripts(),
                 new PluginDatabaseCreationAndMigration());
-            Assert.IsTrue(joined.Get<IPluginDatabaseCreation>().CreateDatabase(_database.Administrator, _database.BackendUser, _database.BackendPassword));
-            // The kernel of the creation makes way for the program's; its finalizer would clear the
-            // program's kernel from MicroKernel.Singleton.
-            GC.SuppressFinalize(joined.Kernel);
-            MicroKernel.Singleton = null;
+            Assert.IsTrue(joined.Get<IPluginDatabaseCreation>().CreateDatabase(database.Administrator, database.BackendUser, database.BackendPassword));
+        }
 
-            using (var connection = MySqlUtil.CreateConnection(_database.Administrator))
-            {
-                connection.Open();
-                var command = new MySqlCommand(
-                    "INSERT INTO `user` (`login`, `time_creation`) VALUES (?login, NOW());" +
-                    "INSERT INTO `user_data` (`user`, `passhash`, `surname`, `time_creation`) VALUES (LAST_INSERT_ID(), ?passhash, ?surname, NOW());",
-                    connection);
-                command.Parameters.AddWithValue("?login", User.ADMINISTRATOR_LOGIN);
-                command.Parameters.AddWithValue("?passhash", User.CalculateHash(User.ADMINISTRATOR_LOGIN, ADMINISTRATOR_PASSWORD));
-                command.Parameters.AddWithValue("?surname", "Administrator");
-                command.ExecuteNonQuery();
-            }
-
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void SaveDefaultConnection()
+        {
             var connections = new PluginDbConnection();
             connections.Add(_database.Backend, true);
-            connections.Default = connections.GetInfos().Single();
+            connections.Default = connections.GetInfos().Single(i => i.Name == _database.Backend.Name);
             connections.Save();
         }
 
@@ -110,11 +111,15 @@ namespace BellaZo.MelnoFen.Users.Tests
             _ui.IsBackground = true;
             _ui.Start();
 
-            // The start asks for the connection; the default one is chosen. The migrations of the
+            // The start asks for the connection; the offered one is chosen. The migrations of the
             // other parts in bin/ are then run with the administrator's login, until the login
             // dialog waits.
-            var select = Ui.WaitForForm(f => f.GetType().Name == "FormSelectDatabaseConnection", () => _failure);
-            select.Invoke(new MethodInvoker(() => ((Button)select.AcceptButton).PerformClick()));
+            var select = Ui.WaitForForm(f => f is FormSelectDatabaseConnection, () => _failure);
+            select.Invoke(new MethodInvoker(() =>
+            {
+                Offered = ((FormSelectDatabaseConnection)select).Selected?.Name;
+                ((Button)select.AcceptButton).PerformClick();
+            }));
             while (true)
             {
                 var form = Ui.WaitForForm(f => f.GetType().Name == "FormLogin" || f.Text == "Aktualisierung benötigt" || f is DialogDatabaseAdministrator, () => _failure);
@@ -137,9 +142,12 @@ namespace BellaZo.MelnoFen.Users.Tests
                 }
                 Thread.Sleep(300);
             }
+            if (!Ui.Login(User.ADMINISTRATOR_LOGIN, ADMINISTRATOR_PASSWORD))
+            {
+                throw new InvalidOperationException("Die Anmeldung des Administrators ist misslungen.\n" + Trace);
+            }
+            Ui.WaitUntil(() => Ui.Auth?.Current != null, "Anmeldung des Administrators");
         }
-
-        public static Exception Failure => _failure;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static Form GetMain() => FormMain.Singleton;

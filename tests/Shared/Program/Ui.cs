@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using BellaZo.MelnoFen.Lib;
 using MelnoFen.Kernel.Classes;
 
-namespace BellaZo.MelnoFen.Users.Tests
+namespace BellaZo.Tests.Shared
 {
     /// <summary>
     /// Acts on the program's windows from the test thread: calls on the UI thread, waits for a

@@ -5,7 +5,7 @@ using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Classes;
 using MelnoFen.Kernel.Interfaces;
 
-namespace BellaZo.MelnoFen.Database.Tests
+namespace BellaZo.Tests.Shared
 {
     /// <summary>
     /// The program's plugins joined as the kernel joins them at the start: each requirement set
@@ -17,6 +17,9 @@ namespace BellaZo.MelnoFen.Database.Tests
         {
             MicroKernel.Singleton = null;
             Kernel = new MicroKernel(plugins);
+            // Not finalized: a kernel's finalizer clears MicroKernel.Singleton, whichever kernel it
+            // holds, also the program's that a test starts later.
+            GC.SuppressFinalize(Kernel);
             foreach (var plugin in plugins)
             {
                 foreach (var property in plugin.GetType().GetProperties().Where(p => p.IsDefined(typeof(RequirementAttribute)) && p.PropertyType.IsInterface))

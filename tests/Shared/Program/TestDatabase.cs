@@ -4,7 +4,7 @@ using System.Linq;
 using BellaZo.MelnoFen.Lib;
 using MySql.Data.MySqlClient;
 
-namespace BellaZo.MelnoFen.Database.Tests
+namespace BellaZo.Tests.Shared
 {
     /// <summary>
     /// The local MariaDB: the administrator login that CI creates (bellazo_admin), new test
