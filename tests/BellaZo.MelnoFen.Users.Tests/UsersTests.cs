@@ -13,17 +13,15 @@ namespace BellaZo.MelnoFen.Users.Tests
     public class UsersTests
     {
         /// <summary>
-        /// The login dialog that follows the choice of the database keeps a wrong password out and
-        /// lets the first user, the administrator, in; the menu then offers the logout.
+        /// The login dialog that follows the logout keeps a wrong password out and lets the first
+        /// user of the database, the administrator, in; the menu then offers the logout.
         /// </summary>
         [TestMethod]
         public void Login_KeepsAWrongPasswordOut_AndLetsTheFirstUserIn()
         {
-            if (Ui.Auth.Current == null)
-            {
-                Assert.IsFalse(Ui.Login(User.ADMINISTRATOR_LOGIN, "falsch"));
-                Assert.IsNull(Ui.Auth.Current);
-            }
+            Ui.Logout();
+            Assert.IsFalse(Ui.Login(User.ADMINISTRATOR_LOGIN, "falsch"));
+            Assert.IsNull(Ui.Auth.Current);
             Ui.Relogin(User.ADMINISTRATOR_LOGIN, ProgramWithDatabase.ADMINISTRATOR_PASSWORD);
 
             Assert.AreEqual(User.ADMINISTRATOR_LOGIN, Ui.Auth.Current.Login);

@@ -138,6 +138,20 @@ namespace BellaZo.Tests.Shared
         }
 
         /// <summary>
+        /// Logs out through the menu, answering its question, where a user is logged in.
+        /// </summary>
+        public static void Logout()
+        {
+            if (Auth.Current != null)
+            {
+                ClickMenu("System", "Abmelden");
+                var question = WaitForForm(f => f.Text == "Abmelden", () => ProgramWithDatabase.Failure);
+                Run(() => question.DialogResult = DialogResult.Yes, question);
+                WaitUntil(() => Auth.Current == null, "Abmeldung");
+            }
+        }
+
+        /// <summary>
         /// Logs out through the menu (answering its question) and logs in as the user.
         /// </summary>
         public static void Relogin(string login, string password)
@@ -146,12 +160,7 @@ namespace BellaZo.Tests.Shared
             {
                 return;
             }
-            if (Auth.Current != null)
-            {
-                ClickMenu("System", "Abmelden");
-                var question = WaitForForm(f => f.Text == "Abmelden", () => ProgramWithDatabase.Failure);
-                Run(() => question.DialogResult = DialogResult.Yes, question);
-            }
+            Logout();
             if (!Login(login, password))
             {
                 throw new InvalidOperationException("Die Anmeldung von " + login + " ist misslungen.");
