@@ -11,7 +11,7 @@ namespace BellaZo.MelnoFen.ManageImportExport
     {
         public PluginManageImportExport()
         {
-            Caption = "Import & Export";
+            Caption = "Import && Export";
             MultipleForms = false;
             AccessPath = "io";
             AccessCaption = "Import & Export";

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -12,11 +10,18 @@ namespace BellaZo.Base.Tests
         public static void Initialize(TestContext context)
         {
             ProgramFolder.Register();
-            // The program keeps its connection list in the user's application data: the tests
-            // keep theirs apart from the user's.
-            var folder = Path.Combine(Path.GetTempPath(), "bellazo-base-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+            Start();
         }
+
+        [AssemblyCleanup]
+        public static void Cleanup() => ProgramWithDatabase.Stop();
+
+        /// <summary>
+        /// Kept apart, so that the program's types load only once ProgramFolder resolves them. The
+        /// database holds only the scripts of 260: those of 357 come in at the start's migration
+        /// question.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void Start() => ProgramWithDatabase.Start();
     }
 }

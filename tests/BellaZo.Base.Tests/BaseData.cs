@@ -18,6 +18,7 @@ using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.MySql;
 using BellaZo.MelnoFen.TransactionRepeater;
 using BellaZo.Model.Plugins;
+using MelnoFen.Kernel.Classes;
 using MelnoFen.Kernel.Interfaces;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
@@ -25,9 +26,10 @@ using Moq;
 namespace BellaZo.Base.Tests
 {
     /// <summary>
-    /// The accounting core as the program joins it on a new test database (created by 259 with the
-    /// scripts of 260 and 357): data layer, model facade, the Base models and the transaction
-    /// data of the drafts; the logged-in user has the id 1 and every right.
+    /// The accounting core joined on a new test database (created by 259 with the scripts of 260
+    /// and 357) before the program starts on it: data layer, model facade, the Base models and the
+    /// transaction data of the drafts; the user has the id 1 and every right. The data that a test
+    /// of the program's start reads back is saved through it.
     /// </summary>
     internal static class BaseData
     {
@@ -39,14 +41,6 @@ namespace BellaZo.Base.Tests
                 new MelnoFen.DatabaseMigrationScripts.PluginDatabaseMigrationScripts(),
                 new DatabaseMigrationScripts.PluginDatabaseMigrationScripts(), new PluginDatabaseCreationAndMigration());
             Assert.IsTrue(creation.Get<IPluginDatabaseCreation>().CreateDatabase(database.Administrator, database.BackendUser, database.BackendPassword));
-            return Start(database, more);
-        }
-
-        /// <summary>
-        /// The program's start on the (existing) database: a new kernel with new plugins.
-        /// </summary>
-        public static JoinedPlugins Start(TestDatabase database, params IPlugin[] more)
-        {
             var auth = new Mock<IPluginAuth>();
             auth.Setup(a => a.Current).Returns(User);
             auth.Setup(a => a.Access(It.IsAny<string>())).Returns(true);
@@ -67,7 +61,7 @@ namespace BellaZo.Base.Tests
             };
             plugins.AddRange(more);
             var joined = new JoinedPlugins(plugins.ToArray());
-            Open(joined, database);
+            joined.Get<IPluginDbConnection>().Active = database.Backend;
             return joined;
         }
 
@@ -79,27 +73,21 @@ namespace BellaZo.Base.Tests
             new PluginFacadeTransactionData(), new PluginTransactionDataSinkRealData(), new PluginTransactionDataSourceRealData(),
             new PluginTaggingAccountingCircle(), new BookPipeInvoker.PluginBookPipeInvoker(),
         };
-
-        /// <summary>
-        /// Opens the database (again): the models drop what they read and read anew.
-        /// </summary>
-        public static void Open(JoinedPlugins plugins, TestDatabase database)
-        {
-            plugins.Get<IPluginDbConnection>().Active = database.Backend;
-        }
     }
 
     /// <summary>
-    /// A small chart of accounts: client 100 with the main account type 1 "Sachkonten", its class
-    /// and the accounts 1200 (Bank, asset) and 8400 (Erlöse, nominal).
+    /// A small chart of accounts: the client (100 by default) with the main account type 1
+    /// "Sachkonten", its class, the accounts 1200 (Bank, asset) and 8400 (Erlöse, nominal) and the
+    /// document type AR (numbered by the pattern, if one is given); its circles are booked by the
+    /// kernel's logged-in user.
     /// </summary>
     internal sealed class Chart
     {
-        public Chart(IPluginModelFacade facade, string pattern = "")
+        public Chart(IPluginModelFacade facade, string pattern = "", string number = "100")
         {
             Client = new MandatoryClient();
             facade.Save(Client);
-            facade.Save(new MandatoryClientData(Client, "100", "Muster GmbH", "", new DateTime(2000, 1, 1), new DateTime(2000, 1, 1)));
+            facade.Save(new MandatoryClientData(Client, number, "Muster GmbH", "", new DateTime(2000, 1, 1), new DateTime(2000, 1, 1)));
             Type = Client.CreateMainAccountType(false);
             facade.Save(Type);
             facade.Save(new AccountTypeData(Type, "1", "Sachkonten", ""));
@@ -134,8 +122,9 @@ namespace BellaZo.Base.Tests
         /// </summary>
         public AccountingCircle CreateCircle(DateTime date, decimal amount, string text)
         {
-            var circle = new AccountingCircle(Unit, null, DocumentType, BaseData.User);
-            circle.Add(new AccountingCircleData(date, date, "B1", text, string.Empty, BaseData.User));
+            var user = MicroKernel.Singleton.GetPlugin<IPluginAuth>().Current;
+            var circle = new AccountingCircle(Unit, null, DocumentType, user);
+            circle.Add(new AccountingCircleData(date, date, "B1", text, string.Empty, user));
             var row = new AccountingCircleRow(circle, amount, Unit, amount);
             row.Add(AccountingSide.Debit, Bank);
             row.Add(AccountingSide.Credit, Revenue);

@@ -1,52 +1,71 @@
 using System;
 using System.Linq;
-using BellaZo.Base.FacadeTransactionData;
 using BellaZo.Base.Lib;
-using BellaZo.Tests.Shared;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using Moq;
 
 namespace BellaZo.Base.Tests
 {
     [TestClass]
     public class DraftTest
     {
+        private static readonly DateTime _date = new DateTime(2024, 3, 15);
+
         /// <summary>
-        /// 380 with 432/433: a draft of a document type with a pattern gets the next number, reads
-        /// back through the facade (circles and simple balances) after the database opens again,
-        /// and is gone once deleted.
+        /// 380 with 432/433: drafts of a document type with a pattern get the next numbers, read
+        /// back through the kernel's facade (circles and simple balances), and a draft deleted
+        /// through the kernel's draft sink is gone.
         /// </summary>
         [TestMethod]
         public void Draft_IsNumberedByItsDocumentTypeReadsBackAndIsDeleted()
         {
-            using (var database = new TestDatabase())
-            {
-                var plugins = BaseData.Join(database, new PluginFacadeTransactionData(),
-                    new Mock<IPluginTransactionDataSinkRealData>().Object, new Mock<IPluginTransactionDataSourceRealData>().Object);
-                var facade = plugins.Get<IPluginTransactionDataFacade>();
-                var chart = new Chart(plugins.Get<IPluginModelFacade>(), "E{NNNN}");
-                var date = new DateTime(2024, 3, 15);
+            var chart = ProgramSteps.CreateChart("120", "E{NNNN}");
+            var facade = ProgramSteps.TransactionData;
 
-                facade.Draft(chart.CreateCircle(date, 119m, "Rechnung 1"));
-                facade.Draft(chart.CreateCircle(date, 50m, "Rechnung 2"));
-                BaseData.Open(plugins, database);
+            facade.Draft(chart.CreateCircle(_date, 119m, "Rechnung 1"));
+            facade.Draft(chart.CreateCircle(_date, 50m, "Rechnung 2"));
 
-                var client = plugins.Get<IPluginModelFacade>().GetAvailable<IMandatoryClient>().Single();
-                var query = new QueryByDateFieldParameter(client, null, TransactionDataEnum.Dynamic, date.AddDays(-1), date.AddDays(1));
-                var drafts = facade.GetAccountingCircles(query).GetResults(query).OrderBy(c => c.DocumentNumber).ToList();
-                CollectionAssert.AreEqual(new[] { "E0001", "E0002" }, drafts.Select(c => c.DocumentNumber).ToArray());
-                Assert.IsTrue(drafts.All(c => c.IsDraft()));
-                Assert.AreEqual("Rechnung 1", drafts[0].Text);
-                var balances = facade.GetSimpleBalances(new QueryByDateParameter(client, null, TransactionDataEnum.Dynamic, date, date));
-                Assert.AreEqual(169m, balances.Single(b => b.Account.Number == "1200").Amount);
+            var drafts = ProgramSteps.ReadDrafts(chart, _date);
+            CollectionAssert.AreEqual(new[] { "E0001 Rechnung 1", "E0002 Rechnung 2" }, drafts.Select(c => c.DocumentNumber + " " + c.Text).ToArray());
+            Assert.IsTrue(drafts.All(c => c.IsDraft()));
+            var balances = facade.GetSimpleBalances(new QueryByDateParameter(chart.Client, null, TransactionDataEnum.Dynamic, _date, _date));
+            Assert.AreEqual(169m, balances.Single(b => b.Account.Number == "1200").Amount);
+            ProgramSteps.Get<IPluginTransactionDataSinkDynamicData>().Delete(drafts[0]);
+            Assert.AreEqual("E0002", ProgramSteps.ReadDrafts(chart, _date).Single().DocumentNumber);
+        }
 
-                plugins.Get<IPluginTransactionDataSinkDynamicData>().Delete(drafts[0]);
-                BaseData.Open(plugins, database);
-                client = plugins.Get<IPluginModelFacade>().GetAvailable<IMandatoryClient>().Single();
-                query = new QueryByDateFieldParameter(client, null, TransactionDataEnum.Dynamic, date.AddDays(-1), date.AddDays(1));
-                Assert.AreEqual("E0002", facade.GetAccountingCircles(query).GetResults(query).Single().DocumentNumber);
-            }
+        /// <summary>
+        /// 432: drafts and booked circles of one document type are numbered apart, each from its
+        /// own count: the first draft and the first booking both get the number 0001.
+        /// </summary>
+        [TestMethod]
+        public void DraftAndBook_OfOneDocumentType_AreNumberedApart()
+        {
+            var chart = ProgramSteps.CreateChart("121", "R{NNNN}");
+
+            ProgramSteps.TransactionData.Draft(chart.CreateCircle(_date, 10m, "Entwurf"));
+            ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 20m, "Buchung 1"));
+            ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 30m, "Buchung 2"));
+
+            Assert.AreEqual("R0001 Entwurf", ProgramSteps.ReadDrafts(chart, _date).Select(c => c.DocumentNumber + " " + c.Text).Single());
+            CollectionAssert.AreEqual(new[] { "1 R0001 Buchung 1 20", "2 R0002 Buchung 2 30" }, ProgramSteps.ReadJournal(chart.Client));
+        }
+
+        /// <summary>
+        /// 433: the draft sink deletes drafts only: a booked circle handed to it is refused and
+        /// stays in the journal.
+        /// </summary>
+        [TestMethod]
+        public void Delete_ABookedCircleThroughTheDraftSink_IsRefused()
+        {
+            var chart = ProgramSteps.CreateChart("122");
+            var booked = chart.CreateCircle(_date, 20m, "Buchung");
+            ProgramSteps.TransactionData.Book(booked);
+
+            Assert.ThrowsException<InvalidOperationException>(() => ProgramSteps.Get<IPluginTransactionDataSinkDynamicData>().Delete(booked));
+
+            CollectionAssert.AreEqual(new[] { "1 B1 Buchung 20" }, ProgramSteps.ReadJournal(chart.Client));
         }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using BellaZo.Base.Lib;
-using BellaZo.Tests.Shared;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.Base.Tests
@@ -11,42 +11,52 @@ namespace BellaZo.Base.Tests
     public class OpenItemTest
     {
         /// <summary>
-        /// 418 with 398: an open item created under a debtor account (whose type has an open-item
-        /// type by an account type rule) reads back under that account after the database opens
-        /// again.
+        /// 418 with 398: an open item created by the kernel's service under a debtor account (whose
+        /// type has an open-item type by an account type rule) is stored and read under that
+        /// account.
         /// </summary>
         [TestMethod]
-        public void CreateOpenItem_ReadsBackUnderItsMainAccount()
+        public void CreateOpenItem_IsStoredUnderItsMainAccount()
         {
-            using (var database = new TestDatabase())
+            var chart = ProgramSteps.CreateChart("140");
+            var debtor = ProgramSteps.Save(() =>
             {
-                var plugins = BaseData.Join(database);
-                var facade = plugins.Get<IPluginModelFacade>();
-                var chart = new Chart(facade);
                 var debtors = chart.Client.CreateMainAccountType(false);
-                facade.Save(debtors);
-                facade.Save(new AccountTypeData(debtors, "2", "Debitoren", ""));
+                Ui.Facade.Save(debtors);
+                Ui.Facade.Save(new AccountTypeData(debtors, "2", "Debitoren", ""));
                 var openItems = chart.Client.CreateOpenItemAccountType(debtors);
-                facade.Save(openItems);
-                facade.Save(new AccountTypeData(openItems, "", "", ""));
-                facade.Save(new AccountTypeRule(debtors, openItems));
+                Ui.Facade.Save(openItems);
+                Ui.Facade.Save(new AccountTypeData(openItems, "", "", ""));
+                Ui.Facade.Save(new AccountTypeRule(debtors, openItems));
                 var debtorClass = new AccountClass(debtors);
-                facade.Save(debtorClass);
-                facade.Save(new AccountClassData(debtorClass, "1", "Kunden", ""));
-                var debtor = new MainAccount(debtorClass);
-                debtor.Add(new AccountData(debtor, "10000", "Kunde A", "", new DateTime(2024, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
-                facade.Save(debtor);
-                facade.Save(debtor.GetLast());
+                Ui.Facade.Save(debtorClass);
+                Ui.Facade.Save(new AccountClassData(debtorClass, "1", "Kunden", ""));
+                var account = new MainAccount(debtorClass);
+                account.Add(new AccountData(account, "10000", "Kunde A", "", new DateTime(2024, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+                Ui.Facade.Save(account);
+                Ui.Facade.Save(account.GetLast());
+                return account;
+            });
 
-                plugins.Get<IPluginServiceCreateOpenItem>().CreateOpenItem(debtor, "R-1", "Rechnung 1", "", new DateTime(2024, 3, 1));
-                BaseData.Open(plugins, database);
+            var created = ProgramSteps.Save(() => ProgramSteps.Get<IPluginServiceCreateOpenItem>().CreateOpenItem(debtor, "R-1", "Rechnung 1", "", new DateTime(2024, 3, 1)));
 
-                var account = (IMainAccount)facade.GetAvailable<IAccount>().Single(a => a.Number == "10000");
-                var openItem = account.GetAvailableOpenItems().Single();
-                Assert.AreEqual("R-1", openItem.Number);
-                Assert.AreSame(account, openItem.MainAccount);
-                Assert.AreEqual(new DateTime(2024, 3, 1), openItem.TermsStart);
-            }
+            var read = Ui.Run(() => debtor.GetAvailableOpenItems().Single());
+            Assert.AreSame(created, read);
+            Assert.AreEqual("R-1 2024-03-01", read.Number + " " + read.TermsStart.ToString("yyyy-MM-dd"));
+            var stored = ProgramWithDatabase.Database.Query("SELECT `account`, `number` FROM `account_data`")
+                .Where(r => Convert.ToInt32(r[0]) == created.Id).Select(r => r[1]).ToArray();
+            CollectionAssert.AreEqual(new object[] { "R-1" }, stored);
+        }
+
+        /// <summary>
+        /// 418: an account that keeps no open items gets none.
+        /// </summary>
+        [TestMethod]
+        public void CreateOpenItem_UnderAnAccountWithoutOpenItems_IsRefused()
+        {
+            var chart = ProgramSteps.CreateChart("141");
+
+            Assert.ThrowsException<ArgumentException>(() => ProgramSteps.Get<IPluginServiceCreateOpenItem>().CreateOpenItem(chart.Bank, "R-1", "Rechnung 1", "", new DateTime(2024, 3, 1)));
         }
     }
 }

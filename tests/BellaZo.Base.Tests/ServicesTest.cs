@@ -1,46 +1,62 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BellaZo.Base.BookPipeInvoker;
-using BellaZo.Base.BookVetoInvoker;
-using BellaZo.Base.ControlStandardInitializationHelper;
-using BellaZo.Base.DefaultAccountingUnitResolver;
+using System.Windows.Forms;
 using BellaZo.Base.Lib;
-using BellaZo.Tests.Shared;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 
 namespace BellaZo.Base.Tests
 {
+    /// <summary>
+    /// The services of the accounting core as the kernel loaded them. The build holds no book
+    /// pipes, vetoes, tag providers or drop solvers: stand-ins of those are held beside the
+    /// kernel's plugins.
+    /// </summary>
     [TestClass]
     public class ServicesTest
     {
         /// <summary>
-        /// 346: a booked circle runs through the pipes that handle it, in the order of their rank.
+        /// 346: a booked circle runs through the pipes that handle it, in the order of their rank,
+        /// as the booking form runs them after booking.
         /// </summary>
         [TestMethod]
         public void InvokePipes_RunsTheHandlingPipesByRank()
         {
-            var circle = new AccountingCircle(7, new AccountingUnit(2) { Id = 1 }, null, new DocumentType(), BaseData.User, DateTime.Now);
+            var chart = ProgramSteps.CreateChart("150");
+            var circle = chart.CreateCircle(new DateTime(2024, 3, 15), 119m, "Rechnung");
+            ProgramSteps.TransactionData.Book(circle);
             var order = new List<string>();
             Func<string, bool, Mock<IPluginBookPipe>> createPipe = (rank, handles) =>
             {
                 var pipe = new Mock<IPluginBookPipe>();
                 pipe.Setup(p => p.Rank).Returns(rank);
-                pipe.Setup(p => p.Handle(It.IsAny<AccountingCircle>())).Returns(handles);
-                pipe.Setup(p => p.Pipe(It.IsAny<AccountingCircle>())).Callback(() => order.Add(rank));
+                pipe.Setup(p => p.Handle(circle)).Returns(handles);
+                pipe.Setup(p => p.Pipe(circle)).Callback(() => order.Add(rank));
                 return pipe;
             };
-            var second = createPipe("b", true);
-            var first = createPipe("a", true);
-            var skipped = createPipe("0", false);
-            var plugins = new JoinedPlugins(new PluginBookPipeInvoker(), second.Object, first.Object, skipped.Object);
 
-            plugins.Get<IPluginBookPipeInvoker>().InvokePipes(circle);
+            ProgramSteps.WithPlugins(() => ProgramSteps.Get<IPluginBookPipeInvoker>().InvokePipes(circle),
+                createPipe("b", true).Object, createPipe("a", true).Object, createPipe("0", false).Object);
 
             CollectionAssert.AreEqual(new[] { "a", "b" }, order);
-            skipped.Verify(p => p.Pipe(It.IsAny<AccountingCircle>()), Times.Never);
+        }
+
+        /// <summary>
+        /// 346: a circle that is not booked yet is handed to no pipe.
+        /// </summary>
+        [TestMethod]
+        public void InvokePipes_RefusesACircleNotBooked()
+        {
+            var chart = ProgramSteps.CreateChart("151");
+            var pipe = new Mock<IPluginBookPipe>();
+
+            ProgramSteps.WithPlugins(() => Assert.ThrowsException<ArgumentException>(() =>
+                ProgramSteps.Get<IPluginBookPipeInvoker>().InvokePipes(chart.CreateCircle(new DateTime(2024, 3, 15), 119m, "Rechnung"))), pipe.Object);
+
+            pipe.Verify(p => p.Pipe(It.IsAny<AccountingCircle>()), Times.Never);
         }
 
         /// <summary>
@@ -50,46 +66,59 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void CheckSilent_GathersTheVetoesOfAllPlugins()
         {
-            var account = new Mock<IAccount>().Object;
+            var chart = ProgramSteps.CreateChart("152");
             var veto = new BookVetoResult { Result = BookVetoResultEnum.Veto, SolutionName = "Zahlungsverkehr" };
-            veto.AddExistsVeto(account);
-            Func<BookVetoResult, IPluginBookVeto> createVeto = answer =>
-            {
-                var plugin = new Mock<IPluginBookVeto>();
-                plugin.Setup(v => v.Check(It.IsAny<IAccount[]>(), It.IsAny<Assessment>())).Returns(answer);
-                return plugin.Object;
-            };
-            var plugins = new JoinedPlugins(new PluginBookVetoInvoker(), createVeto(new BookVetoResult()), createVeto(veto));
+            veto.AddExistsVeto(chart.Bank);
+            BookVetoInvokerResult result = null;
 
-            var result = plugins.Get<IPluginBookVetoInvoker>().CheckSilent(new[] { account }, null);
+            ProgramSteps.WithPlugins(() => result = ProgramSteps.Get<IPluginBookVetoInvoker>().CheckSilent(new IAccount[] { chart.Bank, chart.Revenue }, null),
+                StandIns.Veto(new BookVetoResult()), StandIns.Veto(veto));
 
             Assert.IsTrue(result.ExistsVeto);
             Assert.AreEqual(BookVetoCheckEnum.ACCOUNTS, result.Action);
-            CollectionAssert.AreEqual(new[] { account }, result.AccountsExistsVeto.ToArray());
+            CollectionAssert.AreEqual(new IAccount[] { chart.Bank }, result.AccountsExistsVeto.ToArray());
         }
 
         /// <summary>
-        /// 358: every new control that shows amounts gets the default accounting unit.
+        /// 348: a hint without a veto asks the user on the UI thread whether to go on, showing the
+        /// hint's text; the answer Yes lets the check go on.
+        /// </summary>
+        [TestMethod]
+        public void Check_AHint_AsksWhetherToGoOn()
+        {
+            var chart = ProgramSteps.CreateChart("153");
+            var hint = new BookVetoResult { Result = BookVetoResultEnum.AskToContinue, SolutionName = "Zahlungsverkehr", MessageText = "Offene Zahlung auf 1200." };
+            BookVetoInvokerResult result = null;
+            var text = string.Empty;
+
+            ProgramSteps.WithPlugins(() =>
+            {
+                Ui.Post(() => result = ProgramSteps.Get<IPluginBookVetoInvoker>().Check(new IAccount[] { chart.Bank }, null));
+                var question = Ui.WaitForForm(f => f.Text == "Konten prüfen", () => ProgramWithDatabase.Failure);
+                Ui.Run(() =>
+                {
+                    text = question.Controls.OfType<TextBox>().Single().Text;
+                    question.DialogResult = DialogResult.Yes;
+                }, question);
+                Ui.WaitUntil(() => result != null, "Prüfung der Konten");
+            }, StandIns.Veto(hint));
+
+            Assert.IsFalse(result.NotContinue);
+            StringAssert.Contains(text, "Zahlungsverkehr:\r\nOffene Zahlung auf 1200.");
+        }
+
+        /// <summary>
+        /// 358: every new control that shows amounts gets the default accounting unit of the
+        /// database.
         /// </summary>
         [TestMethod]
         public void NewControl_GetsTheDefaultAccountingUnit()
         {
-            var unit = new AccountingUnit(2) { Id = 1 };
-            var facade = new Mock<IPluginModelFacade>();
-            facade.Setup(f => f.Default<IAccountingUnit>()).Returns(unit);
-            var plugins = new JoinedPlugins(new PluginDefaultAccountingUnitResolver(), facade.Object);
-            try
-            {
-                var control = new Mock<ControlStandard> { CallBase = true }.As<IControlDefaultAccountingUnit>();
-                using ((ControlStandard)control.Object)
-                {
-                    control.VerifySet(c => c.DefaultAccountingUnit = unit);
-                }
-            }
-            finally
-            {
-                plugins.Kernel.Stop();
-            }
+            var control = new Mock<ControlStandard> { CallBase = true }.As<IControlDefaultAccountingUnit>();
+
+            Ui.Run(() => ((ControlStandard)control.Object).Dispose());
+
+            control.VerifySet(c => c.DefaultAccountingUnit = It.Is<IAccountingUnit>(u => u.IsDefault && u.Number == "EUR"));
         }
 
         /// <summary>
@@ -100,19 +129,11 @@ namespace BellaZo.Base.Tests
         public void NewControl_GetsTheDragDropSolvers()
         {
             var solver = new Mock<IPluginDragDropToAccountingCircleSolver>().Object;
-            var plugins = new JoinedPlugins(new PluginControlStandardInitializationHelper(), solver);
-            try
-            {
-                var control = new Mock<ControlStandard> { CallBase = true }.As<IControlDragDropToAccountingCircle>();
-                using ((ControlStandard)control.Object)
-                {
-                    control.Verify(c => c.Set(new[] { solver }));
-                }
-            }
-            finally
-            {
-                plugins.Kernel.Stop();
-            }
+            var control = new Mock<ControlStandard> { CallBase = true }.As<IControlDragDropToAccountingCircle>();
+
+            ProgramSteps.WithPlugins(() => Ui.Run(() => ((ControlStandard)control.Object).Dispose()), solver);
+
+            control.Verify(c => c.Set(new[] { solver }));
         }
 
         /// <summary>
@@ -123,12 +144,28 @@ namespace BellaZo.Base.Tests
         {
             var provider = new Mock<IPluginAccountingCircleTagProvider>();
             provider.Setup(p => p.GetTagsKindAndDescription()).Returns(new[] { Tuple.Create("Tag.Datev.Export", "Exportiert") });
-            var plugins = new JoinedPlugins(new PluginAccountingCircleTagCollector.PluginAccountingCircleTagCollector(), provider.Object);
+            string[] kinds = null;
 
-            var kinds = plugins.Get<IPluginAccountingCircleTagCollector>().GetTagsKindAndDescription().Select(k => k.Item1).ToArray();
+            ProgramSteps.WithPlugins(() => kinds = ProgramSteps.Get<IPluginAccountingCircleTagCollector>().GetTagsKindAndDescription().Select(k => k.Item1).ToArray(), provider.Object);
 
             CollectionAssert.AreEqual(new[] { "Tag.AccountingRowAccount.Completion", "Tag.AccountingCircle.Checked.Successfully",
                 "Tag.AccountingCircle.Checked.NotSuccessfully", "Tag.Datev.Export" }, kinds);
+        }
+    }
+
+    /// <summary>
+    /// Stand-ins of plugins that no part of the build holds.
+    /// </summary>
+    internal static class StandIns
+    {
+        /// <summary>
+        /// A veto that answers every check of accounts with the answer.
+        /// </summary>
+        public static IPluginBookVeto Veto(BookVetoResult answer)
+        {
+            var veto = new Mock<IPluginBookVeto>();
+            veto.Setup(v => v.Check(It.IsAny<IAccount[]>(), It.IsAny<Assessment>())).Returns(answer);
+            return veto.Object;
         }
     }
 }

@@ -1,17 +1,18 @@
 using System;
-using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Windows.Forms;
 using BellaZo.MelnoFen.CatchUnhandledException;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
-using Moq;
 
 namespace BellaZo.MelnoFen.Services.Tests
 {
     /// <summary>
-    /// Started as a process of its own by ServiceTests: the unhandled-exception service watches
-    /// this process, whose thread then fails; the report goes to the file named by the argument.
+    /// Started as a process of its own by ServiceTests: the unhandled-exception service, joined
+    /// with the program's error report as the kernel joins them, watches this process, whose
+    /// thread then fails.
     /// </summary>
     public static class CrashHost
     {
@@ -20,20 +21,25 @@ namespace BellaZo.MelnoFen.Services.Tests
         public static int Main(string[] args)
         {
             ProgramFolder.Register();
-            return Run(args[0]);
+            return Run();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static int Run(string reportFile)
+        private static int Run()
         {
-            var report = new Mock<IPluginReportException>();
-            report.Setup(r => r.Report(It.IsAny<Exception>())).Callback<Exception>(ex => File.WriteAllText(reportFile, ex.ToString()));
-            new PluginCatchUnhandledException { PluginReportException = report.Object }.Init();
+            new JoinedPlugins(new PluginReportException(), new PluginCatchUnhandledException());
 
             var thread = new Thread(() => throw new InvalidOperationException(Message));
             thread.Start();
-            thread.Join();
-            Thread.Sleep(5000);
+
+            // Without a mail program the report asks to send its file; the user confirms.
+            var until = DateTime.Now.AddSeconds(30);
+            while (DateTime.Now < until)
+            {
+                var box = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => f.Text == "Fehlerbericht" && f.IsHandleCreated);
+                box?.Invoke(new MethodInvoker(box.Close));
+                Thread.Sleep(200);
+            }
             return 0;
         }
     }

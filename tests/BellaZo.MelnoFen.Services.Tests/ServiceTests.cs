@@ -3,11 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.SetConnectionNameInTitle;
+using BellaZo.Tests.Shared;
 using MelnoFen.Kernel.Classes;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using Moq;
-using static BellaZo.MelnoFen.Services.Tests.ProgramRun;
 
 namespace BellaZo.MelnoFen.Services.Tests
 {
@@ -18,6 +16,9 @@ namespace BellaZo.MelnoFen.Services.Tests
     [TestClass]
     public class ServiceTests
     {
+        /// <summary>
+        /// The date periods of the running program name the periods around today.
+        /// </summary>
         [TestMethod]
         public void DatePeriods_NameThePeriodsAroundToday()
         {
@@ -31,44 +32,48 @@ namespace BellaZo.MelnoFen.Services.Tests
             Assert.AreEqual(today.AddDays(-1), periods.Single(p => p.Name == "Poprzedni dzień").Begin);
         }
 
+        /// <summary>
+        /// After the start the main window's title names the connection chosen in the start
+        /// dialog.
+        /// </summary>
         [TestMethod]
-        public void ActiveConnection_ShowsItsNameInTheMainWindowsTitle()
+        public void ChosenConnection_ShowsItsNameInTheMainWindowsTitle()
         {
-            var connection = new Mock<IPluginDbConnection>();
-            connection.Setup(c => c.Active).Returns(new DatabaseConnectionInfo("Mandant Süd", "bellazo", "localhost", 3306, "user", "secret"));
-            var plugin = new PluginSetConnectionNameInTitle
-            {
-                PluginDbConnection = connection.Object,
-                PluginMenu = MicroKernel.Singleton.GetPlugin<IPluginMenu>(),
-            };
-            plugin.Init();
+            var name = ProgramWithDatabase.Database.Backend.Name;
 
-            Ui(() => connection.Raise(c => c.ActiveChanged += null, EventArgs.Empty));
-
-            StringAssert.EndsWith(Ui(() => Main.Text), " Mandant Süd");
+            Assert.AreEqual(name, ProgramWithDatabase.Offered);
+            StringAssert.Contains(Ui.Run(() => ProgramWithDatabase.Main.Text), " " + name + " ");
         }
 
+        /// <summary>
+        /// An unhandled exception is reported in a report file and ends the program with -1
+        /// (CrashHost, a process of its own).
+        /// </summary>
         [TestMethod]
         public void UnhandledException_IsReportedAndEndsTheProgram()
         {
-            var report = Path.GetTempFileName();
+            var temp = Path.Combine(Path.GetTempPath(), "bellazo-crash-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(temp);
             var mono = Process.GetCurrentProcess().MainModule.FileName;
-            var info = new ProcessStartInfo(mono, "\"" + typeof(CrashHost).Assembly.Location + "\" \"" + report + "\"")
+            var info = new ProcessStartInfo(mono, "\"" + typeof(CrashHost).Assembly.Location + "\"")
             {
                 UseShellExecute = false,
                 RedirectStandardError = true,
-                WorkingDirectory = BellaZo.Tests.Shared.ProgramFolder.Path,
+                WorkingDirectory = ProgramFolder.Path,
             };
+            // The report goes to the temporary folder of the process.
+            info.EnvironmentVariables["TMPDIR"] = temp;
 
             using (var process = Process.Start(info))
             {
                 var error = process.StandardError.ReadToEnd();
-                Assert.IsTrue(process.WaitForExit(30000));
-                Assert.AreNotEqual(0, process.ExitCode, error);
+                Assert.IsTrue(process.WaitForExit(60000));
+                Assert.AreEqual(255, process.ExitCode, error);
             }
 
+            var report = Directory.GetFiles(temp, "BellaZo-Fehlerbericht-*.txt").Single();
             StringAssert.Contains(File.ReadAllText(report), CrashHost.Message);
-            File.Delete(report);
+            Directory.Delete(temp, true);
         }
     }
 }

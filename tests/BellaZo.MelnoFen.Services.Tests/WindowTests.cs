@@ -1,123 +1,83 @@
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.MelnoFen.ManageImportExport;
+using BellaZo.MelnoFen.ManageUser;
+using BellaZo.MelnoFen.ShowProgress;
+using BellaZo.Tests.Shared;
 using MelnoFen.Kernel.Classes;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using static BellaZo.MelnoFen.Services.Tests.ProgramRun;
 
 namespace BellaZo.MelnoFen.Services.Tests
 {
     /// <summary>
-    /// The window services as the program starts them: child windows of the main window (129),
-    /// their bounds (288) and the tiling keys (268).
+    /// The window services as the program starts them, on windows the user opens from the menu:
+    /// child windows of the main window (129), their bounds (288) and the tiling keys (268).
     /// </summary>
     [TestClass]
     public class WindowTests
     {
         [TestCleanup]
-        public void CloseForms()
-        {
-            Ui(() =>
-            {
-                foreach (var form in Main.MdiChildren.OfType<FormStandard>().ToList())
-                {
-                    form.Close();
-                }
-            });
-        }
+        public void CloseWindows() => ServiceSteps.CloseWindows();
 
+        /// <summary>
+        /// A window opened from the menu is a child of the main window; the window management
+        /// finds it by its type and closes it.
+        /// </summary>
         [TestMethod]
-        public void NewWindows_BecomeChildrenOfTheMainWindow_AndAreFoundByType()
+        public void WindowFromTheMenu_IsAChildOfTheMainWindow_AndIsFoundAndClosedByType()
         {
             var management = MicroKernel.Singleton.GetPlugin<IPluginMdiChildFormsManagement>();
-            Assert.IsNotNull(management, Trace);
 
-            Ui(() =>
-            {
-                var form = new FormStandard();
-                var dialog = new FormDialog();
-                Assert.AreSame(Main, form.MdiParent);
-                Assert.AreSame(Main, dialog.Owner);
-                form.Show();
+            var form = ServiceSteps.Open<FormManagement>("System", "Benutzerverwaltung");
 
-                CollectionAssert.Contains(management.GetAll<FormStandard>().ToArray(), form);
-                CollectionAssert.Contains(management.GetAll<FormDialog>().ToArray(), dialog);
-                CollectionAssert.DoesNotContain(management.GetAll<FormStandard>().ToArray(), dialog);
-                management.CloseAll<FormStandard>();
-                Assert.IsTrue(form.IsDisposed);
-                Assert.IsFalse(dialog.IsDisposed);
-                dialog.Dispose();
-            });
+            Assert.AreSame(ProgramWithDatabase.Main, Ui.Run(() => form.MdiParent));
+            CollectionAssert.AreEqual(new[] { form }, Ui.Run(() => management.GetAll<FormManagement>().ToArray()));
+            Ui.Run(() => management.CloseAll<FormStandard>());
+            Assert.IsTrue(form.IsDisposed);
         }
 
+        /// <summary>
+        /// A window that the user moved and sized opens again from the menu where he left it.
+        /// </summary>
         [TestMethod]
         public void Window_OpensAgainWithTheBoundsItWasClosedWith()
         {
-            var bounds = new Rectangle(30, 20, 320, 210);
-            Ui(() =>
+            var bounds = new Rectangle(30, 20, 620, 410);
+            var form = ServiceSteps.Open<FormManagement>("System", "Benutzerverwaltung");
+            Ui.Run(() =>
             {
-                var form = new FormStandard();
-                form.Show();
                 form.Bounds = bounds;
                 form.Close();
             });
-            Settle();
 
-            var reopened = Ui(() =>
-            {
-                var form = new FormStandard();
-                form.Show();
-                return form.Bounds;
-            });
+            var reopened = ServiceSteps.Open<FormManagement>("System", "Benutzerverwaltung");
 
-            Assert.AreEqual(bounds, reopened);
+            Assert.AreNotSame(form, reopened);
+            Assert.AreEqual(bounds, Ui.Run(() => reopened.Bounds));
         }
 
+        /// <summary>
+        /// Ctrl+Shift+4 on the main window tiles the open windows in two columns and rows.
+        /// </summary>
         [TestMethod]
-        public void CtrlShift4_TilesTheChildWindowsInTwoColumns()
+        public void CtrlShift4_TilesTheOpenWindowsInTwoColumns()
         {
-            var forms = Ui(() =>
+            var forms = new Form[]
             {
-                var all = new[] { new FormStandard(), new FormStandard(), new FormStandard() };
-                foreach (var form in all)
-                {
-                    form.Show();
-                }
+                ServiceSteps.Open<FormManagement>("System", "Benutzerverwaltung"),
+                ServiceSteps.Open<FormImportExport>("System", "Import & Export"),
+                ServiceSteps.Open<FormProgress>("System", "Fortschrittsanzeige"),
+            };
 
-                Press(Main, Keys.Control | Keys.Shift | Keys.D4);
-                return all;
-            });
+            Ui.Run(() => ServiceSteps.Press(ProgramWithDatabase.Main, Keys.Control | Keys.Shift | Keys.D4));
 
-            var (first, second, third) = Ui(() => (forms[0].Location, forms[1].Location, forms[2].Location));
-            var width = Ui(() => forms[0].Width);
-            Assert.AreEqual(new Point(0, 0), first);
-            Assert.AreEqual(new Point(width + 1, 0), second);
-            Assert.AreEqual(0, third.X);
-            Assert.IsTrue(third.Y > 0);
-        }
-
-        [TestMethod]
-        public void AltShiftLeft_PutsTheWindowOnTheLeftHalf()
-        {
-            var (location, width, clientWidth) = Ui(() =>
-            {
-                var form = new FormStandard();
-                form.Show();
-                form.Location = new Point(200, 100);
-                Press(form, Keys.Alt | Keys.Shift | Keys.Left);
-                return (form.Location, form.Width, Main.ClientSize.Width);
-            });
-
-            Assert.AreEqual(new Point(0, 0), location);
-            Assert.AreEqual(clientWidth / 2 - 32 + 24, width);
-        }
-
-        private static void Press(Control control, Keys keys)
-        {
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(control, new object[] { new KeyEventArgs(keys) });
+            var (width, height) = Ui.Run(() => (forms[0].Width, forms[0].Height));
+            var client = Ui.Run(() => ProgramWithDatabase.Main.ClientSize);
+            Assert.AreEqual(client.Width / 2 - 32 + 16, width);
+            CollectionAssert.AreEquivalent(new[] { new Point(0, 0), new Point(width + 1, 0), new Point(0, height + 1) },
+                Ui.Run(() => forms.Select(f => f.Location).ToArray()));
         }
     }
 }

@@ -10,6 +10,16 @@ namespace BellaZo.MelnoFen.Windows.Tests
         public static void Initialize(TestContext context)
         {
             ProgramFolder.Register();
+            Start();
         }
+
+        [AssemblyCleanup]
+        public static void Cleanup() => ProgramWithDatabase.Stop();
+
+        /// <summary>
+        /// Kept apart, so that the program's types load only once ProgramFolder resolves them.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void Start() => ProgramWithDatabase.Start();
     }
 }

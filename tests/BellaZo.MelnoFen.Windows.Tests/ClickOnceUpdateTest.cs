@@ -1,38 +1,32 @@
-using System.Collections;
-using BellaZo.MelnoFen.ClickOnceUpdate;
-using BellaZo.MelnoFen.Lib;
+using System.IO;
+using System.Windows.Forms;
+using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using Moq;
 
 namespace BellaZo.MelnoFen.Windows.Tests
 {
     /// <summary>
-    /// The update check (256) against version.txt in the update folder. ClickOnce itself cannot
-    /// run here (the program is never network deployed), so an accepted update would take the
-    /// setup (MSI) path.
+    /// The update check (256) of the running program through its menu entry, against version.txt
+    /// in the update folder. ClickOnce itself cannot run here (the program is never network
+    /// deployed), so the accepted update takes the setup path: the setup is downloaded where the
+    /// user chose, and the user keeps the program running instead of installing.
     /// </summary>
     [TestClass]
     public class ClickOnceUpdateTest
     {
         [TestMethod]
-        public void Check_AsksForTheNewerVersion_AndAtTheNextStartNoMoreOnceDeclined()
+        public void MenuEntry_AskedForTheNewerVersion_DownloadsItsSetup()
         {
-            UpdateFolder.PublishNewerVersion();
-            var menu = new Mock<IPluginMenu>();
-            var plugin = new PluginClickOnceUpdate
-            {
-                PluginMenu = menu.Object,
-                PluginProgress = Mock.Of<IPluginProgress>(),
-                PluginReportException = Mock.Of<IPluginReportException>()
-            };
-            Kernel.With(plugin, Mock.Of<IPluginMdi>());
+            var version = UpdateFolder.PublishNewerVersion();
+            File.WriteAllText(Path.Combine(UpdateFolder.Deployment, "BellaZo." + version + ".msi"), "setup " + version);
+            var destination = UpdateFolder.Destination("BellaZo." + version + ".msi");
 
-            var asked = Dialogs.Run(() => plugin.Call(new ArrayList()), Dialogs.No);
-            var askedAtStart = Dialogs.Run(plugin.Init, Dialogs.No);
+            Ui.ClickMenu(Ui.MenuOf("ClickOnce Update"), "ClickOnce Update");
+            UserSteps.Answer("Programmaktualisierung", DialogResult.Yes);
+            UserSteps.SaveAs(destination);
+            UserSteps.Answer("BellaZo unterbrechen", DialogResult.No);
 
-            CollectionAssert.AreEqual(new[] { "Programmaktualisierung" }, (ICollection)asked);
-            Assert.AreEqual(0, askedAtStart.Count, string.Join(", ", askedAtStart));
-            menu.Verify(m => m.Register("/y_help/clickonce", plugin));
+            Assert.AreEqual("setup " + version, File.ReadAllText(destination));
         }
     }
 }

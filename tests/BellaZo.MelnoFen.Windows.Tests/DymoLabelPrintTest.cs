@@ -1,17 +1,18 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using BellaZo.MelnoFen.ServicePrintDymoLabel;
+using BellaZo.Tests.Shared;
 using Dymo;
+using MelnoFen.Kernel.Classes;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.MelnoFen.Windows.Tests
 {
     /// <summary>
-    /// A label printed (286) on the Dymo stand-in's printer, which records it. The preview (Ctrl
-    /// held) cannot be asked for here: no key is held under Xvfb.
+    /// A label printed (286) by the running program's label service on the Dymo stand-in's
+    /// printer, which records it. The preview (Ctrl held) cannot be asked for here: no key is held
+    /// under Xvfb.
     /// </summary>
     [TestClass]
     public class DymoLabelPrintTest
@@ -19,18 +20,12 @@ namespace BellaZo.MelnoFen.Windows.Tests
         [TestMethod]
         public void Print_PrintsOneLabelWithTheFieldsSet()
         {
-            var plugin = new PluginServicePrintDymoLabel();
-            plugin.Init();
+            var service = MicroKernel.Singleton.GetPlugin<PluginServicePrintDymoLabel>();
             var printed = DymoLabelSoftware.Jobs.Count;
 
-            plugin.Print(Encoding.UTF8.GetBytes("<DieCutLabel/>"), new Dictionary<string, string> { { "Konto", "4711" }, { "Betrag", "100,00" } });
+            Ui.Run(() => service.Print(Encoding.UTF8.GetBytes("<DieCutLabel/>"), new Dictionary<string, string> { { "Konto", "4711" }, { "Betrag", "100,00" } }));
 
-            var until = DateTime.Now.AddSeconds(10);
-            while (DymoLabelSoftware.Jobs.Count == printed && DateTime.Now < until)
-            {
-                Thread.Sleep(50);
-            }
-
+            Ui.WaitUntil(() => DymoLabelSoftware.Jobs.Count > printed, "Druck des Etiketts");
             StringAssert.Matches(DymoLabelSoftware.Jobs.Last(), new System.Text.RegularExpressions.Regex(@"^Druck 1x .+\.label: Konto=4711; Betrag=100,00$"));
         }
     }

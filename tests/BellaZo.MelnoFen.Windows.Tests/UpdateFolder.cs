@@ -5,8 +5,10 @@ using System.Windows.Forms;
 namespace BellaZo.MelnoFen.Windows.Tests
 {
     /// <summary>
-    /// The update folder on this machine that App.config names as BellaZoSetupUrl: the program's
-    /// deployment (its Uid) with version.txt and the Excel add-ins of that version.
+    /// The update folder on this machine that App.config names as BellaZoSetupUrl (apart from
+    /// the other test projects' folder, whose programs must find themselves up to date at their
+    /// start): the program's deployment (its Uid) with version.txt, the setups and the Excel
+    /// add-ins of that version.
     /// </summary>
     internal static class UpdateFolder
     {
@@ -24,6 +26,17 @@ namespace BellaZo.MelnoFen.Windows.Tests
             Directory.CreateDirectory(Deployment);
             File.WriteAllText(System.IO.Path.Combine(Deployment, "version.txt"), newer + Environment.NewLine);
             return newer;
+        }
+
+        /// <summary>
+        /// Where the user saves a download: a file of that name that does not exist yet.
+        /// </summary>
+        public static string Destination(string fileName)
+        {
+            var destination = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bellazo-windows-tests", fileName);
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(destination));
+            File.Delete(destination);
+            return destination;
         }
     }
 }

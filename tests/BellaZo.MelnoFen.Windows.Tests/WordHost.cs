@@ -1,40 +1,62 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
-using BellaZo.MelnoFen.ExportToMicrosoftWordTemplate;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
+using MelnoFen.Kernel.Classes;
 using Microsoft.Office.Interop.Word;
 
 namespace BellaZo.MelnoFen.Windows.Tests
 {
     /// <summary>
-    /// Runs the Word export in a process of its own, started as the program is (LD_LIBRARY_PATH
-    /// naming bin/, where Mono finds the ole32 stand-in): the test host has tried ole32 before
-    /// any test runs, and Mono keeps that failure for the process.
-    /// Arguments: the template, then name=value for each bookmark's value. Writes the captions of
-    /// the dialogs shown, then what Word showed.
+    /// Starts the program in a process of its own (Shared/Program) and runs the Word export of its
+    /// kernel there, started as the program is (LD_LIBRARY_PATH naming bin/, where Mono finds the
+    /// ole32 stand-in): the test host has tried ole32 before any test runs, and Mono keeps that
+    /// failure for the process.
+    /// Arguments: the template, then name=value for each bookmark's value. Writes the caption of a
+    /// dialog shown, then what Word showed.
     /// </summary>
     public static class WordHost
     {
         public static int Main(string[] args)
         {
             ProgramFolder.Register();
-            return Export(args);
+            try
+            {
+                return Export(args);
+            }
+            finally
+            {
+                Stop();
+            }
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static int Export(string[] args)
         {
+            ProgramWithDatabase.Start();
+            var template = new FileInfo(args[0]);
             var dictionary = new StringDictionary();
-            for (var i = 1; i < args.Length; i++)
+            foreach (var pair in args.Skip(1).Select(a => a.Split(new[] { '=' }, 2)))
             {
-                var pair = args[i].Split(new[] { '=' }, 2);
                 dictionary.Add(pair[0], pair[1]);
             }
 
-            var plugin = new PluginExportToMicrosoftWordTemplate();
-            foreach (var caption in Dialogs.Run(() => plugin.Export(dictionary, new FileInfo(args[0])), Dialogs.No))
+            // The export that the kernel hands the parts requiring one (438's invoice).
+            var export = MicroKernel.Singleton.GetPlugin<IPluginOfficeExport>();
+            var done = false;
+            Ui.Post(() =>
             {
-                Console.WriteLine("Dialog: " + caption);
+                export.Export(dictionary, template);
+                done = true;
+            });
+            Ui.WaitUntil(() => done || Dialog() != null, "Export in Word");
+            if (Dialog() is Form dialog)
+            {
+                Console.WriteLine("Dialog: " + dialog.Text);
+                Ui.Run(() => dialog.DialogResult = DialogResult.OK, dialog);
             }
 
             foreach (var shown in WordStandIn.Shown)
@@ -44,5 +66,13 @@ namespace BellaZo.MelnoFen.Windows.Tests
 
             return 0;
         }
+
+        /// <summary>
+        /// The message that the export shows instead of the document, if any.
+        /// </summary>
+        private static Form Dialog() => Ui.Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible));
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void Stop() => ProgramWithDatabase.Stop();
     }
 }

@@ -1,13 +1,15 @@
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.MelnoFen.Windows.Tests
 {
     /// <summary>
-    /// The export into a Word template (266) with the Word stand-in, in a process of its own
-    /// (WordHost): the fields in the template's bookmarks get the values of the bookmarks' names.
+    /// The export into a Word template (266) with the Word stand-in, by the program started in a
+    /// process of its own (WordHost): the fields in the template's bookmarks get the values of the
+    /// bookmarks' names.
     /// </summary>
     [TestClass]
     public class WordTemplateExportTest
@@ -39,7 +41,9 @@ namespace BellaZo.MelnoFen.Windows.Tests
                 host.WaitForExit();
             }
 
-            Assert.AreEqual("Word: Rechnung.dot: MERGEFIELD Kunde=Muster; MERGEFIELD Betrag=119,00; DATE=01.01.2000", output.Trim());
+            // The program's own lines on the console stay aside.
+            var shown = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Word: ") || l.StartsWith("Dialog: "));
+            Assert.AreEqual("Word: Rechnung.dot: MERGEFIELD Kunde=Muster; MERGEFIELD Betrag=119,00; DATE=01.01.2000", string.Join("\n", shown), output);
         }
     }
 }

@@ -101,12 +101,24 @@ namespace BellaZo.Tests.Shared
                 ToolStripMenuItem item = null;
                 foreach (var caption in captions)
                 {
-                    item = items.OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", string.Empty) == caption);
+                    item = items.OfType<ToolStripMenuItem>().First(i => Shown(i.Text) == caption);
                     items = item.DropDownItems;
                 }
                 item.PerformClick();
             });
         }
+
+        /// <summary>
+        /// A menu entry's text as the menu shows it: without the mnemonic marks, "&&" as "&".
+        /// </summary>
+        public static string Shown(string text) => text.Replace("&&", "\u0001").Replace("&", string.Empty).Replace('\u0001', '&');
+
+        /// <summary>
+        /// The caption of the main menu entry that holds the entry: the help menu takes the
+        /// caption of the part that defines it first, in the order the kernel loaded the parts.
+        /// </summary>
+        public static string MenuOf(string entry) => Run(() => Shown(ProgramWithDatabase.Main.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
+            .First(i => i.DropDownItems.OfType<ToolStripMenuItem>().Any(d => Shown(d.Text) == entry)).Text));
 
         public static bool IsMenuEnabled(params string[] captions) => Run(() =>
         {
@@ -114,7 +126,7 @@ namespace BellaZo.Tests.Shared
             ToolStripMenuItem item = null;
             foreach (var caption in captions)
             {
-                item = items.OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", string.Empty) == caption);
+                item = items.OfType<ToolStripMenuItem>().First(i => Shown(i.Text) == caption);
                 items = item.DropDownItems;
             }
             return item.Enabled;
