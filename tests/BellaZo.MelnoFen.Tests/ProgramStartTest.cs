@@ -66,8 +66,8 @@ namespace BellaZo.MelnoFen.Tests
 
         /// <summary>
         /// Every plugin of bin/ is initialised once the administrator has logged in, the Base
-        /// plugins among them; the client, its accounts, the draft and the journal read back
-        /// through them.
+        /// plugins among them; the client, its accounts, the draft, the journal and the balance
+        /// read back through them.
         /// </summary>
         [TestMethod]
         public void Start_InitialisesEveryPluginAndReadsBackClientAccountsDraftAndJournal()
@@ -75,7 +75,7 @@ namespace BellaZo.MelnoFen.Tests
             // Read on the program's UI thread, as its forms do.
             var read = Ui.Run(Read);
 
-            Assert.AreEqual("100 Muster GmbH: 1200 Bank, 8400 Erlöse; E0001 Rechnung 119; 1 E0001 Zahlung 50", read);
+            Assert.AreEqual("100 Muster GmbH: 1200 Bank, 8400 Erlöse; E0001 Rechnung 119; 1 E0001 Zahlung 50; 1200 50", read);
             var trace = ProgramWithDatabase.Trace;
             Assert.IsFalse(trace.Contains("Nicht initialisiert:"), trace);
             foreach (var plugin in new[]
@@ -93,7 +93,7 @@ namespace BellaZo.MelnoFen.Tests
 
         /// <summary>
         /// What the started program's plugins read: the client with its accounts, the drafts of
-        /// the day and the journal of the booked data.
+        /// the day, the journal of the booked data and the bank account's balance.
         /// </summary>
         private static string Read()
         {
@@ -107,7 +107,10 @@ namespace BellaZo.MelnoFen.Tests
             var journal = kernel.GetPlugin<IPluginTransactionDataSourceRealData>().GetAccountingCircles(new QueryByJournalParameter(client))
                 .SelectMany(c => c.GetAccountingRows()).Cast<AccountingCircleRow>()
                 .Select(r => r.Journal + " " + r.AccountingCircle.DocumentNumber + " " + r.AccountingCircle.Text + " " + r.Amount.ToString("0"));
-            return client.Number + " " + client.Name + ": " + string.Join(", ", accounts) + "; " + string.Join(", ", circles) + "; " + string.Join(", ", journal);
+            var balances = new QueryByDateParameter(client, null, TransactionDataEnum.RealData, _date, _date);
+            var bank = kernel.GetPlugin<IPluginTransactionDataFacade>().GetSimpleBalances(balances).GetBalances(balances).Single(b => b.Account.Number == "1200");
+            return client.Number + " " + client.Name + ": " + string.Join(", ", accounts) + "; " + string.Join(", ", circles) + "; " + string.Join(", ", journal)
+                + "; 1200 " + bank.Amount.ToString("0");
         }
     }
 }
