@@ -148,7 +148,7 @@ namespace BellaZo.Base.Tests
             var modifications = new List<AccountingCircleModification> { new AccountingCircleModification(existing, chart.CreateCircle(_date, 80m, "Rechnung korrigiert")) };
             var pipe = new Mock<IPluginBookPipe>();
 
-            ProgramSteps.WithPlugins(() => ProgramSteps.TransactionData.BookModifications(modifications), pipe.Object);
+            ProgramWithDatabase.WithPlugins(() => ProgramSteps.TransactionData.BookModifications(modifications), pipe.Object);
 
             pipe.Verify(p => p.Pipe(modifications), Times.Once);
             CollectionAssert.AreEqual(new[] { "1 B1 Rechnung 100", "2 B1 Rechnung -100", "3 B1 Rechnung korrigiert 80" }, ProgramSteps.ReadJournal(chart.Client));

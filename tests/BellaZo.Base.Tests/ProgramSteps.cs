@@ -74,29 +74,5 @@ namespace BellaZo.Base.Tests
         public static string[] ReadJournal(IMandatoryClient client) => TransactionData.GetAccountingCircles(new QueryByJournalParameter(client))
             .SelectMany(c => c.GetAccountingRows()).Cast<AccountingCircleRow>().OrderBy(r => r.Journal)
             .Select(r => r.Journal + " " + r.AccountingCircle.DocumentNumber + " " + r.AccountingCircle.Text + " " + r.Amount.ToString("0")).ToArray();
-
-        /// <summary>
-        /// Runs action while the kernel holds the plugins beside those it loaded: plugins of parts
-        /// that this build does not hold (book pipes, vetoes, tag providers, drop solvers).
-        /// </summary>
-        public static void WithPlugins(Action action, params IPlugin[] plugins)
-        {
-            var loaded = (List<IPlugin>)typeof(MicroKernel).GetField("_plugins", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MicroKernel.Singleton);
-            lock (loaded)
-            {
-                loaded.AddRange(plugins);
-            }
-            try
-            {
-                action();
-            }
-            finally
-            {
-                lock (loaded)
-                {
-                    loaded.RemoveAll(plugins.Contains);
-                }
-            }
-        }
     }
 }

@@ -38,7 +38,7 @@ namespace BellaZo.Base.Tests
                 return pipe;
             };
 
-            ProgramSteps.WithPlugins(() => ProgramSteps.Get<IPluginBookPipeInvoker>().InvokePipes(circle),
+            ProgramWithDatabase.WithPlugins(() => ProgramSteps.Get<IPluginBookPipeInvoker>().InvokePipes(circle),
                 createPipe("b", true).Object, createPipe("a", true).Object, createPipe("0", false).Object);
 
             CollectionAssert.AreEqual(new[] { "a", "b" }, order);
@@ -53,7 +53,7 @@ namespace BellaZo.Base.Tests
             var chart = ProgramSteps.CreateChart("151");
             var pipe = new Mock<IPluginBookPipe>();
 
-            ProgramSteps.WithPlugins(() => Assert.ThrowsException<ArgumentException>(() =>
+            ProgramWithDatabase.WithPlugins(() => Assert.ThrowsException<ArgumentException>(() =>
                 ProgramSteps.Get<IPluginBookPipeInvoker>().InvokePipes(chart.CreateCircle(new DateTime(2024, 3, 15), 119m, "Rechnung"))), pipe.Object);
 
             pipe.Verify(p => p.Pipe(It.IsAny<AccountingCircle>()), Times.Never);
@@ -71,7 +71,7 @@ namespace BellaZo.Base.Tests
             veto.AddExistsVeto(chart.Bank);
             BookVetoInvokerResult result = null;
 
-            ProgramSteps.WithPlugins(() => result = ProgramSteps.Get<IPluginBookVetoInvoker>().CheckSilent(new IAccount[] { chart.Bank, chart.Revenue }, null),
+            ProgramWithDatabase.WithPlugins(() => result = ProgramSteps.Get<IPluginBookVetoInvoker>().CheckSilent(new IAccount[] { chart.Bank, chart.Revenue }, null),
                 StandIns.Veto(new BookVetoResult()), StandIns.Veto(veto));
 
             Assert.IsTrue(result.ExistsVeto);
@@ -91,7 +91,7 @@ namespace BellaZo.Base.Tests
             BookVetoInvokerResult result = null;
             var text = string.Empty;
 
-            ProgramSteps.WithPlugins(() =>
+            ProgramWithDatabase.WithPlugins(() =>
             {
                 Ui.Post(() => result = ProgramSteps.Get<IPluginBookVetoInvoker>().Check(new IAccount[] { chart.Bank }, null));
                 var question = Ui.WaitForForm(f => f.Text == "Konten prüfen", () => ProgramWithDatabase.Failure);
@@ -131,7 +131,7 @@ namespace BellaZo.Base.Tests
             var solver = new Mock<IPluginDragDropToAccountingCircleSolver>().Object;
             var control = new Mock<ControlStandard> { CallBase = true }.As<IControlDragDropToAccountingCircle>();
 
-            ProgramSteps.WithPlugins(() => Ui.Run(() => ((ControlStandard)control.Object).Dispose()), solver);
+            ProgramWithDatabase.WithPlugins(() => Ui.Run(() => ((ControlStandard)control.Object).Dispose()), solver);
 
             control.Verify(c => c.Set(new[] { solver }));
         }
@@ -146,7 +146,7 @@ namespace BellaZo.Base.Tests
             provider.Setup(p => p.GetTagsKindAndDescription()).Returns(new[] { Tuple.Create("Tag.Datev.Export", "Exportiert") });
             string[] kinds = null;
 
-            ProgramSteps.WithPlugins(() => kinds = ProgramSteps.Get<IPluginAccountingCircleTagCollector>().GetTagsKindAndDescription().Select(k => k.Item1).ToArray(), provider.Object);
+            ProgramWithDatabase.WithPlugins(() => kinds = ProgramSteps.Get<IPluginAccountingCircleTagCollector>().GetTagsKindAndDescription().Select(k => k.Item1).ToArray(), provider.Object);
 
             CollectionAssert.AreEqual(new[] { "Tag.AccountingRowAccount.Completion", "Tag.AccountingCircle.Checked.Successfully",
                 "Tag.AccountingCircle.Checked.NotSuccessfully", "Tag.Datev.Export" }, kinds);

@@ -40,7 +40,7 @@ namespace BellaZo.MelnoFen.Services.Tests
             var preferences = new Mock<IPluginControlExtensionPreference>();
             preferences.Setup(p => p.GetExtensions()).Returns(new[] { page.Object });
 
-            ServiceSteps.WithPlugin(preferences.Object, () =>
+            ProgramWithDatabase.WithPlugins(() =>
             {
                 var dialog = ServiceSteps.Open<FormEditProperties>("System", "Einstellungen");
                 var accept = Ui.Run(() =>
@@ -56,7 +56,7 @@ namespace BellaZo.MelnoFen.Services.Tests
                 Assert.AreEqual((false, true, User.ADMINISTRATOR_LOGIN), accept);
                 Assert.AreSame(Ui.Auth.Current, context);
                 page.Verify(p => p.Save());
-            });
+            }, preferences.Object);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace BellaZo.MelnoFen.Services.Tests
             import.Setup(p => p.Available).Returns(true);
             import.Setup(p => p.GetExtensions()).Returns(new IExtension[] { page.Object });
 
-            ServiceSteps.WithPlugin(import.Object, () =>
+            ProgramWithDatabase.WithPlugins(() =>
             {
                 var form = ServiceSteps.Open<FormImportExport>("System", "Import & Export");
 
@@ -87,7 +87,7 @@ namespace BellaZo.MelnoFen.Services.Tests
                 running = false;
                 Ui.Run(() => form.Close());
                 Assert.IsTrue(form.IsDisposed);
-            });
+            }, import.Object);
         }
     }
 }

@@ -47,29 +47,6 @@ namespace BellaZo.MelnoFen.Services.Tests
         }
 
         /// <summary>
-        /// Runs action while the kernel holds the plugin beside those it loaded.
-        /// </summary>
-        public static void WithPlugin(IPlugin plugin, Action action)
-        {
-            var plugins = (List<IPlugin>)typeof(MicroKernel).GetField("_plugins", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MicroKernel.Singleton);
-            lock (plugins)
-            {
-                plugins.Add(plugin);
-            }
-            try
-            {
-                action();
-            }
-            finally
-            {
-                lock (plugins)
-                {
-                    plugins.Remove(plugin);
-                }
-            }
-        }
-
-        /// <summary>
         /// Compiles a class against the program's library and returns the named type.
         /// </summary>
         public static Type Compile(string source, string typeName)

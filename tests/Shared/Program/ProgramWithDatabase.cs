@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,6 +14,7 @@ using BellaZo.MelnoFen.MdiApp;
 using BellaZo.MelnoFen.MySql;
 using BellaZo.MelnoFen.SelectDatabaseConnection;
 using MelnoFen.Kernel.Classes;
+using MelnoFen.Kernel.Interfaces;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.Tests.Shared
@@ -73,6 +76,30 @@ namespace BellaZo.Tests.Shared
             finally
             {
                 _database?.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Runs action while the kernel holds the plugins beside those it loaded: plugins of parts
+        /// that this build does not hold (book pipes, vetoes, settings pages, ...).
+        /// </summary>
+        public static void WithPlugins(Action action, params IPlugin[] plugins)
+        {
+            var loaded = (List<IPlugin>)typeof(MicroKernel).GetField("_plugins", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MicroKernel.Singleton);
+            lock (loaded)
+            {
+                loaded.AddRange(plugins);
+            }
+            try
+            {
+                action();
+            }
+            finally
+            {
+                lock (loaded)
+                {
+                    loaded.RemoveAll(plugins.Contains);
+                }
             }
         }
 

@@ -1,8 +1,12 @@
-using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
-namespace BellaZo.MelnoFen.Windows.Tests
+namespace BellaZo.Tests.Shared
 {
+    /// <summary>
+    /// The program's start for the test assemblies that link this file: once per test process, on
+    /// a new database that holds the scripts of 260 alone; those of the other parts come in at the
+    /// start's migration question.
+    /// </summary>
     [TestClass]
     public static class AssemblySetup
     {
