@@ -12,15 +12,19 @@ namespace BellaZo.MelnoFen.Users.Tests
     public class HistoryTests
     {
         /// <summary>
-        /// The change log (291 with the providers of 271 and 269) lists the creation of a user
-        /// and the right given to him, searched over every category.
+        /// The change log (291 with the providers of 271 and 269), opened by a user with the right
+        /// to it, lists his creation, the right given to him and his new password, searched over
+        /// every category.
         /// </summary>
         [TestMethod]
-        public void History_ListsTheCreationOfAUserAndTheRightGivenToHim()
+        public void History_ListsTheCreationOfAUserTheRightGivenToHimAndHisNewPassword()
         {
             Ui.Relogin(User.ADMINISTRATOR_LOGIN, ProgramWithDatabase.ADMINISTRATOR_PASSWORD);
             var emil = UserSteps.CreateUser("emil", "Emil", "Engel", "Em-il#456");
             UserSteps.SetRight(emil, "history/system", true);
+            Ui.Relogin("emil", "Em-il#456");
+            UserSteps.ChangePassword("Em-il#456", "kurz", "Neu-Emil#789");
+            Ui.WaitUntil(() => Ui.Auth.Current.Passhash == User.CalculateHash("emil", "Neu-Emil#789"), "neues Passwort gespeichert");
 
             Ui.ClickMenu("System", "Änderungsprotokoll");
             var form = Ui.WaitForForm<FormHistory>();
@@ -38,6 +42,7 @@ namespace BellaZo.MelnoFen.Users.Tests
 
             CollectionAssert.Contains(rows, "Benutzer|angelegt|emil|Vorname: Emil, Login: emil, Nachname: Engel", string.Join("\n", rows));
             CollectionAssert.Contains(rows, "Berechtigungen|angelegt|emil|Änderungsprotokoll anzeigen: Erlaubt");
+            Assert.IsTrue(rows.Any(r => r.StartsWith("Benutzer|geändert|emil|") && r.Contains("Passwort")), string.Join("\n", rows));
         }
     }
 }

@@ -88,5 +88,26 @@ namespace BellaZo.MelnoFen.Users.Tests
                 Ui.Find<Button>(form, "_buttonSave").PerformClick();
             }, form);
         }
+
+        /// <summary>
+        /// The logged-in user changes his password in the dialog of 255 (menu "Passwort ändern"),
+        /// first to the insecure one; returns the status the dialog showed for that one.
+        /// </summary>
+        public static string ChangePassword(string old, string insecure, string password)
+        {
+            Ui.ClickMenu("System", "Passwort ändern");
+            var dialog = Ui.WaitForForm<ChangePassword.FormChangePassword>();
+            return Ui.Run(() =>
+            {
+                Ui.Find<TextBox>(dialog, "_textBoxOld").Text = old;
+                Ui.Find<TextBox>(dialog, "_textBoxNew").Text = insecure;
+                Ui.Find<TextBox>(dialog, "_textBoxConfirm").Text = insecure;
+                var status = dialog.Status;
+                Ui.Find<TextBox>(dialog, "_textBoxNew").Text = password;
+                Ui.Find<TextBox>(dialog, "_textBoxConfirm").Text = password;
+                ((Button)dialog.AcceptButton).PerformClick();
+                return status;
+            }, dialog);
+        }
     }
 }

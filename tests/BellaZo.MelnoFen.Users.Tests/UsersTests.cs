@@ -78,19 +78,7 @@ namespace BellaZo.MelnoFen.Users.Tests
             UserSteps.CreateUser("dora", "Dora", "Deck", "Do-ra#111");
             Ui.Relogin("dora", "Do-ra#111");
 
-            Ui.ClickMenu("System", "Passwort ändern");
-            var dialog = Ui.WaitForForm<ChangePassword.FormChangePassword>();
-            var status = Ui.Run(() =>
-            {
-                Ui.Find<TextBox>(dialog, "_textBoxOld").Text = "Do-ra#111";
-                Ui.Find<TextBox>(dialog, "_textBoxNew").Text = "kurz";
-                Ui.Find<TextBox>(dialog, "_textBoxConfirm").Text = "kurz";
-                var insecure = dialog.Status;
-                Ui.Find<TextBox>(dialog, "_textBoxNew").Text = "Neu-Dora#222";
-                Ui.Find<TextBox>(dialog, "_textBoxConfirm").Text = "Neu-Dora#222";
-                ((Button)dialog.AcceptButton).PerformClick();
-                return insecure;
-            }, dialog);
+            var status = UserSteps.ChangePassword("Do-ra#111", "kurz", "Neu-Dora#222");
             Ui.WaitUntil(() => Ui.Auth.Current.Passhash == User.CalculateHash("dora", "Neu-Dora#222"), "neues Passwort gespeichert");
 
             Assert.AreEqual("Das neue Passwort ist nicht sicher genug: mindestens 8 Zeichen, gemischt aus Buchstaben, Ziffern und Sonderzeichen.", status);
