@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using BellaZo.Base.ReportsLib;
 using MelnoFen.Kernel.Interfaces;
 
 namespace BellaZo.Base.Lib
@@ -43,5 +45,19 @@ namespace BellaZo.Base.Lib
     public interface IPluginTrackAccountingCircle : IPlugin
     {
         void Track(AccountingCircle accountingCircle);
+    }
+
+    /// <summary>
+    /// The list of accounting circles (415's FormAccountingCircle): modal, or beside the work.
+    /// </summary>
+    public interface IPluginReportAccountingCircles : IPlugin
+    {
+        void Show(IEnumerable<AccountingCircle> accountingCircles);
+
+        void Show(IEnumerable<AccountingCircle> accountingCircles, string caption, string details, SettingsReportAccountingCircle settings);
+
+        void ShowAsync(IEnumerable<AccountingCircle> accountingCircles);
+
+        void ShowAsync(IEnumerable<AccountingCircle> accountingCircles, string caption);
     }
 }
