@@ -9,7 +9,8 @@ namespace BellaZo.MelnoFen.Lib
     public static class C1FlexGridExtension
     {
         /// <summary>
-        /// Shows the column's caption in the fixed header row.
+        /// Shows the column's caption in the fixed header rows: a caption "Konto;Nummer" is split
+        /// over the rows at the ";", the last row taking the rest.
         /// </summary>
         public static void InitCaption(this C1FlexGrid grid, Column column)
         {
@@ -17,7 +18,11 @@ namespace BellaZo.MelnoFen.Lib
             Condition.ArgumentIsNotNull(column, nameof(column));
             if (grid.Rows.Fixed > 0)
             {
-                grid[0, column.Index] = column.Caption;
+                var parts = (column.Caption ?? string.Empty).Split(new[] { ';' }, grid.Rows.Fixed);
+                for (var row = 0; row < parts.Length; row++)
+                {
+                    grid[row, column.Index] = parts[row];
+                }
             }
         }
 

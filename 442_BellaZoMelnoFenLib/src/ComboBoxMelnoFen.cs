@@ -78,7 +78,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// Adds a value with its column texts.
         /// </summary>
-        public void Add(object value, string[] columns)
+        public void Add(object value, params string[] columns)
         {
             Condition.ArgumentIsNotNull(columns, nameof(columns));
             Items.Add(new Entry(value, columns));

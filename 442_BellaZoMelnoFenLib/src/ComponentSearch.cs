@@ -37,6 +37,13 @@ namespace BellaZo.MelnoFen.Lib
         [DefaultValue(false)]
         public bool NotifyFailedSearch { get; set; }
 
+        /// <summary>
+        /// A text that reads as an amount is searched as the grids show amounts, too
+        /// ("1234,5" finds "1.234,50").
+        /// </summary>
+        [DefaultValue(false)]
+        public bool SearchAmountSupported { get; set; }
+
         [DefaultValue(null)]
         public ISimpleSearch SimpleSearch { get; set; }
 
@@ -64,7 +71,8 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         public bool Search(string text)
         {
-            var found = SimpleSearch != null && SimpleSearch.Search(text);
+            var found = SimpleSearch != null && (SimpleSearch.Search(text)
+                || SearchAmountSupported && decimal.TryParse(text, out var amount) && SimpleSearch.Search(amount.ToString("#,##0.00")));
             if (!found && NotifyFailedSearch)
             {
                 MessageBox.Show("\"" + text + "\" wurde nicht gefunden.", "Suche", MessageBoxButtons.OK, MessageBoxIcon.Information);

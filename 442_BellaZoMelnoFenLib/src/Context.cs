@@ -37,6 +37,12 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         public static event EventHandler ToolStripSet;
 
+        /// <summary>
+        /// Raised for each context function before it is added; a handler that cancels keeps it
+        /// out of this context.
+        /// </summary>
+        public event EventHandler<TypedCancelEventArgs<IContextExtension>> BeforeAddContextFunction;
+
         public event EventHandler Changed;
 
         /// <summary>
@@ -120,6 +126,12 @@ namespace BellaZo.MelnoFen.Lib
 
             foreach (var extension in extensions.ToList())
             {
+                var e = new TypedCancelEventArgs<IContextExtension>(extension);
+                BeforeAddContextFunction?.Invoke(this, e);
+                if (e.Cancel)
+                {
+                    continue;
+                }
                 extension.Context = this;
                 extension.Changed += Extension_Changed;
                 extension.Demand += Extension_Demand;

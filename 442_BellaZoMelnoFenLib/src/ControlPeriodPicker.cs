@@ -7,7 +7,7 @@ namespace BellaZo.MelnoFen.Lib
     /// Picks a period by its first and last day; each may be left empty. The period exists only
     /// while both days are set and the first is not after the last.
     /// </summary>
-    public class ControlPeriodPicker : UserControl
+    public partial class ControlPeriodPicker : UserControl
     {
         private readonly DateTimePicker _pickerBegin;
         private readonly DateTimePicker _pickerEnd;

@@ -13,7 +13,7 @@ namespace BellaZo.MelnoFen.Lib
     /// WriteToExcel row by row (CurrentRowIndex); StartExport asks for the file, PrintPreview
     /// writes a temporary file, and both can open the written file through the system.
     /// </summary>
-    public abstract class ExcelExporterRoot
+    public abstract partial class ExcelExporterRoot
     {
         private const string _EXTENSION = ".xlsx";
 
@@ -33,20 +33,23 @@ namespace BellaZo.MelnoFen.Lib
 
         /// <summary>
         /// Writes a temporary file named after the title and opens it, for printing from the
-        /// spreadsheet program.
+        /// spreadsheet program; with addExcelAddIn the sheets hold the parameters of the
+        /// program's Excel add-in.
         /// </summary>
-        public string PrintPreview(string title, bool openFile)
+        public string PrintPreview(string title, bool addExcelAddIn)
         {
             var file = Path.Combine(Path.GetTempPath(), Util.ToValidFileName(title) + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + _EXTENSION);
-            Export(file, openFile);
+            IsPrintPreview = true;
+            Export(file, addExcelAddIn, true);
             return file;
         }
 
         /// <summary>
         /// Asks for the file (the suggestion as its name) and writes it; null when the user
-        /// cancels.
+        /// cancels. With addExcelAddIn the sheets hold the parameters of the program's Excel
+        /// add-in.
         /// </summary>
-        public string StartExport(string caption, string suggestionFileName, bool openFile)
+        public string StartExport(string caption, string suggestionFileName, bool addExcelAddIn)
         {
             using (var dialog = new SaveFileDialog
             {
@@ -61,12 +64,19 @@ namespace BellaZo.MelnoFen.Lib
                 {
                     return null;
                 }
-                Export(dialog.FileName, openFile);
+                IsPrintPreview = false;
+                Export(dialog.FileName, addExcelAddIn, false);
                 return dialog.FileName;
             }
         }
 
-        public abstract void WriteToExcel(string file);
+        /// <summary>
+        /// Writes the export into the file; exporters that write otherwise (their own
+        /// WriteToExcel overloads) leave it as it is.
+        /// </summary>
+        public virtual void WriteToExcel(string file)
+        {
+        }
 
         protected void CreateWorkBook(string file)
         {
@@ -175,9 +185,14 @@ namespace BellaZo.MelnoFen.Lib
             }
         }
 
-        private void Export(string file, bool openFile)
+        private void Export(string file, bool addExcelAddIn, bool openFile)
         {
-            WriteToExcel(file);
+            ExportOptionExcelAddIn = addExcelAddIn && OptionExcelAddInEnabled;
+            if (string.IsNullOrEmpty(ExportDirectory))
+            {
+                ExportDirectory = Path.GetDirectoryName(Path.GetFullPath(file));
+            }
+            WriteToExcelWithProgress(file);
             if (!openFile)
             {
                 return;

@@ -7,7 +7,7 @@ namespace BellaZo.Base.Lib
     /// <summary>
     /// Erweiterungsklasse für die Klasse AccountingCircle.
     /// </summary>
-    public static class AccountingCircleExtension
+    public static partial class AccountingCircleExtension
     {
 
         /// <summary>

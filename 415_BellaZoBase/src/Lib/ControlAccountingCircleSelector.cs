@@ -213,7 +213,7 @@ namespace BellaZo.Base.Lib
                 RecalculatePreferredHeight();
             }
         }
-        [DefaultValue(TransactionDataEnum.ExecutedTransactions)]
+        [DefaultValue(TransactionDataEnum.RealData)]
         public TransactionDataEnum TransactionData
         {
             get => _controlTransactionDataEnum.Selected;
@@ -312,7 +312,7 @@ namespace BellaZo.Base.Lib
         {
             if(Assessment != null && AreMultipleAssessments)
             {
-                if(_controlAssessmentSelector.SelectedRange == AssessmentRange.Default) { return " - " + Assessment; }
+                if(_controlAssessmentSelector.SelectedRange == AssessmentRange.Complete) { return " - " + Assessment; }
                 else { return " - " + Assessment + ", " + _controlAssessmentSelector.SelectedRange.ToDisplayName(); }
             }
             else { return string.Empty; }
@@ -404,7 +404,7 @@ namespace BellaZo.Base.Lib
         {
             // The client is prefixed because a degree alone does not tell which client it belongs
             // to.
-            if(AccountDegree == AccountDegree.Default) { return string.Empty; }
+            if(AccountDegree == AccountDegree.Undefined) { return string.Empty; }
             else { return MandatoryClient + " - " + AccountDegree.ToDisplayName(); }
         }
         private string ToStringAccountIncluded()
@@ -431,7 +431,7 @@ namespace BellaZo.Base.Lib
             var builder = new StringBuilder(100);
             if(Account != null) { builder.Append(ToStringAccountIncluded()); }
             else if(AccountType != null) { builder.Append(ToStringAccountTypeIncluded()); }
-            else if(AccountDegree != AccountDegree.Default) { builder.Append(ToStringAccountDegreeIncluded()); }
+            else if(AccountDegree != AccountDegree.Undefined) { builder.Append(ToStringAccountDegreeIncluded()); }
             else if(MandatoryClient != null) { builder.Append(MandatoryClient); }
             // The document type is appended regardless of which of the four above was chosen.
             if(DocumentType != null) { builder.Append(" " + "Belegart: " + DocumentType); }

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.Base.ReportsLib;
 
 namespace BellaZo.Base.Lib
 {
@@ -351,11 +352,11 @@ namespace BellaZo.Base.Lib
 			if (ShowDegreeMain)
 			{
 				var debit = source
-					.Where(a => a.AccountDegree == AccountDegree.Main && a.Side == AccountingSide.Debit)
+					.Where(a => a.AccountDegree == AccountDegree.Double && a.Side == AccountingSide.Debit)
 					.Sum(row => row.Amount);
 
 				var credit = source
-					.Where(a => a.AccountDegree == AccountDegree.Main && a.Side == AccountingSide.Credit)
+					.Where(a => a.AccountDegree == AccountDegree.Double && a.Side == AccountingSide.Credit)
 					.Sum(row => row.Amount);
 
 				AddSummary1(
@@ -479,13 +480,13 @@ namespace BellaZo.Base.Lib
 		/// </summary>
 		private bool IsVisible(AccountingRowAccount accountingRowAccount)
 		{
-			if (accountingRowAccount.AccountDegree == AccountDegree.Main && ShowDegreeMain == false)
+			if (accountingRowAccount.AccountDegree == AccountDegree.Double && ShowDegreeMain == false)
 				return false;
 
 			if (accountingRowAccount.AccountDegree == AccountDegree.Internal && ShowDegreeInternal == false)
 				return false;
 
-			if (accountingRowAccount.AccountDegree == AccountDegree.OpenItemList && ShowDegreeOpenItem == false)
+			if (accountingRowAccount.AccountDegree == AccountDegree.OpenItem && ShowDegreeOpenItem == false)
 				return false;
 
 			var circle = GetRow(accountingRowAccount).AccountingCircle;

@@ -44,7 +44,7 @@ namespace BellaZo.Base.Lib
 
         private int _nextColumnId = 0;
 
-        private NullValueVisibility _nullValueVisibility = NullValueVisibility.Visible;
+        private NullValueVisibility _nullValueVisibility = NullValueVisibility.All;
 
         private bool _toggleableColumnsChangedCached = false;
 
@@ -1179,7 +1179,7 @@ namespace BellaZo.Base.Lib
         /// </summary>
         private Boolean IsVisible(Decimal? value)
         {
-            if (NullValueVisibility == NullValueVisibility.Visible
+            if (NullValueVisibility == NullValueVisibility.All
                 || NullValueVisibility == NullValueVisibility.HideEmpty && value.HasValue
                 || NullValueVisibility == NullValueVisibility.HideZero && value.HasValue && value != 0)
             {

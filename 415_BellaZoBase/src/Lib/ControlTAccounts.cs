@@ -145,17 +145,17 @@ namespace BellaZo.Base.Lib
 			// An account of any other degree keeps its current visibility.
 			foreach (var accountControlsControl in this._controls.Values)
 			{
-				if (accountControlsControl.Account.Degree == AccountDegree.Main)
+				if (accountControlsControl.Account.Degree == AccountDegree.Double)
 				{
 					accountControlsControl.Visible = this._showDegreeMain;
 				}
 
-				if (accountControlsControl.Account.Degree == AccountDegree.InternalAccount)
+				if (accountControlsControl.Account.Degree == AccountDegree.Internal)
 				{
 					accountControlsControl.Visible = this._showDegreeDegreeInternal;
 				}
 
-				if (accountControlsControl.Account.Degree == AccountDegree.OpenItemAccount)
+				if (accountControlsControl.Account.Degree == AccountDegree.OpenItem)
 				{
 					accountControlsControl.Visible = this._showDegreeOpenItem;
 				}

@@ -193,13 +193,13 @@ namespace BellaZo.Base.Lib {
 
 		void SetDefaultStyleByAccountDegree(int row, AccountDegree accountDegree) {
 			switch (accountDegree) {
-				case AccountDegree.MainAccount:
+				case AccountDegree.Double:
 					SetColor(row, _textColorMainAccount);
 					break;
-				case AccountDegree.InternalAccount:
+				case AccountDegree.Internal:
 					SetColor(row, _textColorInternalAccount);
 					break;
-				case AccountDegree.OpenItemAccount:
+				case AccountDegree.OpenItem:
 					SetColor(row, _textColorOpenItemAccount);
 					break;
 			}

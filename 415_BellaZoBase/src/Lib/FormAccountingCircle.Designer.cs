@@ -127,7 +127,7 @@ namespace BellaZo.Base.Lib
             // 
             // _grid
             // 
-            this._grid.AccountingCircleOrdering = global::BellaZo.MelnoFen.Lib.AccountingCircleOrdering.OrderByAccountingDate;
+            this._grid.AccountingCircleOrdering = global::BellaZo.Base.Lib.AccountingCircleOrdering.OrderByAccountingDate;
             this._grid.AutoCreateMenuForContext = false;
             this._grid.ColumnsWidth = ((System.Collections.Generic.Dictionary<string, int>)(resources.GetObject("_grid.ColumnsWidth")));
             this._grid.ContextCategory = BellaZo.MelnoFen.Lib.ContextFunctionCategory.Filter;

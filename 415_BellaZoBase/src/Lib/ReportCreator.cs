@@ -105,9 +105,9 @@ namespace BellaZo.Base.Lib
         // The layout is saved from the current report, so designer edits are included while
         // number, name and description stay those of the stored template.
         ReportTemplateData template = new ReportTemplateData(_reportTemplate,
-          _reportTemplate.Number,
-          _reportTemplate.Name,
-          _reportTemplate.Description,
+          _reportTemplate.GetLast()?.Number,
+          _reportTemplate.GetLast()?.Name,
+          _reportTemplate.GetLast()?.Description,
           _report.SaveToString());
         ReportTemplateChanged(this, new TypedEventArgs<IReportTemplateData>(template));
       }

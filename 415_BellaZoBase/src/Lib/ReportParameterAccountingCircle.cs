@@ -40,6 +40,16 @@ namespace BellaZo.Base.Lib
 
         public string[] Columns { get; }
 
+        /// <summary>
+        /// The unit the report is limited to; null for all (amounts in the default unit).
+        /// </summary>
+        public IAccountingUnit ExplicitAccountingUnit { get; set; }
+
+        /// <summary>
+        /// Whether quantities of the explicit unit are reported instead of amounts.
+        /// </summary>
+        public bool Quantified { get; set; }
+
         public Dictionary<string, ReportColumnProxy> DynamicColumns { get; }
 
         public string Header { get; set; }

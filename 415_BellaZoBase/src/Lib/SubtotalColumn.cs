@@ -5,7 +5,6 @@ using System.Globalization;
 using C1.Win.C1FlexGrid;
 
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.zFasterFlexGrid;
 
 namespace BellaZo.Base.Lib
 {

@@ -4,7 +4,6 @@ using System.Linq;
 
 using BellaZo.Base.ReportsLib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.zFasterFlexGrid;
 
 namespace BellaZo.Base.Lib
 {

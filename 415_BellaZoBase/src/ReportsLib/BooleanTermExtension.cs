@@ -5,7 +5,7 @@ namespace BellaZo.Base.ReportsLib
         /// <summary>
         /// Maps a list index: 0 is And, 1 is Or, and any other index is NotAssigned.
         /// </summary>
-        public static BooleanTerm ToBooleanTerm(int index)
+        public static BooleanTerm ToBooleanTerm(this int index)
         {
             switch (index)
             {

@@ -7,6 +7,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using BellaZo.MelnoFen.Lib;
+using Tag = DocumentFormat.OpenXml.Wordprocessing.Tag;
 
 namespace BellaZo.Base.ReportsLib
 {

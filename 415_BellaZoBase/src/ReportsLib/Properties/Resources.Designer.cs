@@ -70,6 +70,15 @@ namespace BellaZo.Base.ReportsLib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named CaptionAccountingUnitDefault.
+        /// </summary>
+        public static string CaptionAccountingUnitDefault {
+            get {
+                return ResourceManager.GetString("CaptionAccountingUnitDefault", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named CaptionAssessmentDefault.
         /// </summary>
         public static string CaptionAssessmentDefault {
@@ -97,11 +106,30 @@ namespace BellaZo.Base.ReportsLib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Collapsed {
+            get {
+                object obj = ResourceManager.GetObject("Collapsed", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named ControlSubtotalGrid_ExceptionMessage_InvalidNodeId.
         /// </summary>
         public static string ControlSubtotalGrid_ExceptionMessage_InvalidNodeId {
             get {
                 return ResourceManager.GetString("ControlSubtotalGrid_ExceptionMessage_InvalidNodeId", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named ControlSubtotalGrid_ExceptionMessage_NumberOfExtraHeadersMayNotBeNegative.
+        /// </summary>
+        public static string ControlSubtotalGrid_ExceptionMessage_NumberOfExtraHeadersMayNotBeNegative {
+            get {
+                return ResourceManager.GetString("ControlSubtotalGrid_ExceptionMessage_NumberOfExtraHeadersMayNotBeNegative", resourceCulture);
             }
         }
         
@@ -156,6 +184,16 @@ namespace BellaZo.Base.ReportsLib.Properties {
         public static string DisplayNameView {
             get {
                 return ResourceManager.GetString("DisplayNameView", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Expanded {
+            get {
+                object obj = ResourceManager.GetObject("Expanded", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         
@@ -232,11 +270,29 @@ namespace BellaZo.Base.ReportsLib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named ReportSubtotals.
+        /// </summary>
+        public static string ReportSubtotals {
+            get {
+                return ResourceManager.GetString("ReportSubtotals", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named Selected.
         /// </summary>
         public static string Selected {
             get {
                 return ResourceManager.GetString("Selected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named StatusBuildingView.
+        /// </summary>
+        public static string StatusBuildingView {
+            get {
+                return ResourceManager.GetString("StatusBuildingView", resourceCulture);
             }
         }
         
