@@ -128,7 +128,7 @@ namespace BellaZo.Base.TrackAccountingCircle
                 {
                     var queryByDateParameter = new QueryByDateFieldParameter(openItemAccounts.Key.MandatoryClient)
                     {
-                        TransactionData = TransactionDataEnum.Booked,
+                        TransactionData = TransactionDataEnum.RealData,
                     };
                     queryByDateParameter.Add(new AccountFilter(openItemAccounts));
                     accountingCircles = PluginTransactionDataFacade.GetAccountingCircles(queryByDateParameter).ToArray();
