@@ -17,7 +17,7 @@ namespace BellaZo.Base.Lib
     /// of its own, closed before the work goes on); ShowAsync reads the circles in the background
     /// and opens the list beside the work, which goes on at once. Both may be called from any
     /// thread: the list is built on the main window's thread. Without circles the user is told so
-    /// instead.
+    /// instead. Callers that give no view settings get the defaults of SettingsReportAccountingCircle.
     /// </summary>
     public sealed class PluginReportAccountingCircles : Plugin, IPluginReportAccountingCircles
     {
@@ -93,10 +93,7 @@ namespace BellaZo.Base.Lib
             }
 
             var form = new FormAccountingCircle { Text = text };
-            if (settings != null)
-            {
-                form.CustomizeView(settings);
-            }
+            form.CustomizeView(settings ?? new SettingsReportAccountingCircle());
             form.Add(PluginDefaultAccountingUnitResolver.AccountingUnit, accountingCircles);
 
             // An open dialog keeps the main window from the user: the list then opens over it as a
