@@ -122,6 +122,7 @@ namespace BellaZo.Base.TrackAccountingCircle
             // running.
             while (i++ < (/*Tschüss Endlosschleife*/_MAX_ITERATIONS))
             {
+                var roundAccountingCircles = new List<AccountingCircle>();
                 // Accounts are grouped by type so each query runs with the client of that type;
                 // one query per type per round.
                 foreach (var openItemAccounts in nextOpenItemAccounts.GroupBy(op => op.Type))
@@ -132,6 +133,7 @@ namespace BellaZo.Base.TrackAccountingCircle
                     };
                     queryByDateParameter.Add(new AccountFilter(openItemAccounts));
                     accountingCircles = PluginTransactionDataFacade.GetAccountingCircles(queryByDateParameter).ToArray();
+                    roundAccountingCircles.AddRange(accountingCircles);
                     trackedOpenItemAccounts.AddRange(openItemAccounts);
                     foreach (var accountingCircle in accountingCircles)
                     {
@@ -144,11 +146,10 @@ namespace BellaZo.Base.TrackAccountingCircle
                         }
                     }
                 }
-                // Only the circles from the last type group of this round reach here, because the
-                // loop variable is overwritten per group. Accounts already tracked are excluded,
-                // so each open-item account is queried at most once and the chain ends when no new
-                // account turns up.
-                nextOpenItemAccounts = GetCorrespondingOpenItems(accountingCircles, trackedOpenItemAccounts.ToArray()).ToList();
+                // The circles of every type group of this round lead on. Accounts already tracked
+                // are excluded, so each open-item account is queried at most once and the chain
+                // ends when no new account turns up.
+                nextOpenItemAccounts = GetCorrespondingOpenItems(roundAccountingCircles, trackedOpenItemAccounts.ToArray()).ToList();
                 if (!nextOpenItemAccounts.Any())
                 {
                     break;

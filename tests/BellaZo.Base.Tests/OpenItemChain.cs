@@ -5,10 +5,9 @@ using BellaZo.Tests.Shared;
 namespace BellaZo.Base.Tests
 {
     /// <summary>
-    /// Circles booked through the kernel's facade on the open items of the debtor
-    /// 10000 (its type keeping open items by an account type rule): invoice 1 on R-1 (119), a
-    /// transfer of 100 from, the payment of R-2 by the bank, and invoice 3 on R-3 (30)
-    /// apart from them.
+    /// Open items of a chart's client and circles booked on them through the kernel's facade, all
+    /// on one day. The chain: invoice 1 on R-1 of the debtor 10000 (119), a transfer of 100 from
+    /// the payment of R-2 by the bank, and invoice 3 on R-3 (30) apart from them.
     /// </summary>
     internal sealed class OpenItemChain
     {
@@ -18,48 +17,35 @@ namespace BellaZo.Base.Tests
         {
             _date = date;
             Chart = ProgramSteps.CreateChart(clientNumber);
-            Debtor = ProgramSteps.Save(() =>
-            {
-                var debtors = Chart.Client.CreateMainAccountType(false);
-                Ui.Facade.Save(debtors);
-                Ui.Facade.Save(new AccountTypeData(debtors, "2", "Debitoren", ""));
-                var openItems = Chart.Client.CreateOpenItemAccountType(debtors);
-                Ui.Facade.Save(openItems);
-                Ui.Facade.Save(new AccountTypeData(openItems, "", "", ""));
-                Ui.Facade.Save(new AccountTypeRule(debtors, openItems));
-                var debtorClass = new AccountClass(debtors);
-                Ui.Facade.Save(debtorClass);
-                Ui.Facade.Save(new AccountClassData(debtorClass, "1", "Kunden", ""));
-                var account = new MainAccount(debtorClass);
-                account.Add(new AccountData(account, "10000", "Kunde A", "", new DateTime(2024, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
-                Ui.Facade.Save(account);
-                Ui.Facade.Save(account.GetLast());
-                return account;
-            });
-            Item1 = CreateOpenItem("R-1");
-            var item2 = CreateOpenItem("R-2");
-            var item3 = CreateOpenItem("R-3");
-            var facade = ProgramSteps.TransactionData;
-            facade.Book(Circle("Rechnung 1", 119m, new IAccount[] { Debtor, Item1 }, new IAccount[] { Chart.Revenue }));
-            facade.Book(Circle("Umbuchung", 100m, new IAccount[] { Debtor, item2 }, new IAccount[] { Debtor, Item1 }));
-            Payment = Circle("Zahlung", 100m, new IAccount[] { Chart.Bank }, new IAccount[] { Debtor, item2 });
-            facade.Book(Payment);
-            facade.Book(Circle("Rechnung 3", 30m, new IAccount[] { Debtor, item3 }, new IAccount[] { Chart.Revenue }));
+            Debtor = CreateMainAccount("2", "Debitoren", "10000", "Kunde A");
         }
 
         public Chart Chart { get; }
 
         public MainAccount Debtor { get; }
 
-        public IOpenItemAccount Item1 { get; }
+        public IOpenItemAccount Item1 { get; private set; }
 
-        public AccountingCircle Payment { get; }
+        public AccountingCircle Payment { get; private set; }
+
+        public static OpenItemChain WithTransferAndPayment(string clientNumber, DateTime date)
+        {
+            var chain = new OpenItemChain(clientNumber, date);
+            chain.Item1 = chain.CreateOpenItem(chain.Debtor, "R-1");
+            var item2 = chain.CreateOpenItem(chain.Debtor, "R-2");
+            var item3 = chain.CreateOpenItem(chain.Debtor, "R-3");
+            chain.Book("Rechnung 1", 119m, new IAccount[] { chain.Debtor, chain.Item1 }, new IAccount[] { chain.Chart.Revenue });
+            chain.Book("Umbuchung", 100m, new IAccount[] { chain.Debtor, item2 }, new IAccount[] { chain.Debtor, chain.Item1 });
+            chain.Payment = chain.Book("Zahlung", 100m, new IAccount[] { chain.Chart.Bank }, new IAccount[] { chain.Debtor, item2 });
+            chain.Book("Rechnung 3", 30m, new IAccount[] { chain.Debtor, item3 }, new IAccount[] { chain.Chart.Revenue });
+            return chain;
+        }
 
         /// <summary>
-        /// A circle of one row from the debit to the credit accounts (an open item beside its main
-        /// account), as Chart.CreateCircle.
+        /// Books a circle of one row from the debit to the credit accounts (an open item beside its
+        /// main account), as Chart.CreateCircle.
         /// </summary>
-        private AccountingCircle Circle(string text, decimal amount, IAccount[] debit, IAccount[] credit)
+        public AccountingCircle Book(string text, decimal amount, IAccount[] debit, IAccount[] credit)
         {
             var user = Ui.Auth.Current;
             var circle = new AccountingCircle(Chart.Unit, null, Chart.DocumentType, user);
@@ -68,10 +54,34 @@ namespace BellaZo.Base.Tests
             Array.ForEach(debit, a => row.Add(AccountingSide.Debit, a));
             Array.ForEach(credit, a => row.Add(AccountingSide.Credit, a));
             circle.Add(row);
+            ProgramSteps.TransactionData.Book(circle);
             return circle;
         }
 
-        private IOpenItemAccount CreateOpenItem(string number) => ProgramSteps.Save(() =>
-            ProgramSteps.Get<IPluginServiceCreateOpenItem>().CreateOpenItem(Debtor, number, "Posten " + number, "", _date));
+        /// <summary>
+        /// A main account of a new main account type whose accounts keep open items (its open-item
+        /// type by an account type rule).
+        /// </summary>
+        public MainAccount CreateMainAccount(string typeNumber, string typeName, string number, string name) => ProgramSteps.Save(() =>
+        {
+            var type = Chart.Client.CreateMainAccountType(false);
+            Ui.Facade.Save(type);
+            Ui.Facade.Save(new AccountTypeData(type, typeNumber, typeName, ""));
+            var openItems = Chart.Client.CreateOpenItemAccountType(type);
+            Ui.Facade.Save(openItems);
+            Ui.Facade.Save(new AccountTypeData(openItems, "", "", ""));
+            Ui.Facade.Save(new AccountTypeRule(type, openItems));
+            var accountClass = new AccountClass(type);
+            Ui.Facade.Save(accountClass);
+            Ui.Facade.Save(new AccountClassData(accountClass, "1", typeName, ""));
+            var account = new MainAccount(accountClass);
+            account.Add(new AccountData(account, number, name, "", new DateTime(2024, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+            Ui.Facade.Save(account);
+            Ui.Facade.Save(account.GetLast());
+            return account;
+        });
+
+        public IOpenItemAccount CreateOpenItem(MainAccount account, string number) => ProgramSteps.Save(() =>
+            ProgramSteps.Get<IPluginServiceCreateOpenItem>().CreateOpenItem(account, number, "Posten " + number, "", _date));
     }
 }

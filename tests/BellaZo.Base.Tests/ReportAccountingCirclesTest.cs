@@ -37,7 +37,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void ShowAsync_OpensTheListWithTheRowsOfTheBookedCircles()
         {
-            var chart = ProgramSteps.CreateChart("150");
+            var chart = ProgramSteps.CreateChart("415");
             var facade = ProgramSteps.TransactionData;
             facade.Book(chart.CreateCircle(_date, 119m, "Rechnung 1"));
             facade.Book(chart.CreateCircle(_date, 50m, "Rechnung 2"));

@@ -44,7 +44,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void TrackOpenItemBalance_ListsTheCirclesBehindIt()
         {
-            var chain = new OpenItemChain("160", _date);
+            var chain = OpenItemChain.WithTransferAndPayment("431", _date);
             var query = new QueryByDateParameter(chain.Chart.Client, null, TransactionDataEnum.RealData, _date, _date);
             var balance = ProgramSteps.TransactionData.GetSimpleBalances(query).GetBalances(query).Single(b => b.Account == chain.Item1);
 
@@ -65,13 +65,40 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void TrackCircle_FollowsItsOpenItemsBackToTheInvoice()
         {
-            var chain = new OpenItemChain("161", _date);
+            var chain = OpenItemChain.WithTransferAndPayment("432", _date);
 
             Execute(chain.Payment, "Buchungskreis verfolgen");
 
             // The texts of the rows, before their account and amount.
             var texts = ReadTrackedRows().Select(r => r.Remove(r.LastIndexOf(' ', r.LastIndexOf(' ') - 1))).Distinct().ToArray();
             CollectionAssert.AreEquivalent(new[] { "Zahlung", "Umbuchung", "Rechnung 1" }, texts);
+        }
+
+        /// <summary>
+        /// 431 over open items of two account types: the circles that a round finds for the
+        /// debtors' items lead on (R-2 to R-3 and its payment), though the round ends with the
+        /// creditors' item that a netting brought in.
+        /// </summary>
+        [TestMethod]
+        public void TrackOpenItemBalance_FollowsEveryTypeOfARound()
+        {
+            var chain = new OpenItemChain("433", _date);
+            var item1 = chain.CreateOpenItem(chain.Debtor, "R-1");
+            var item2 = chain.CreateOpenItem(chain.Debtor, "R-2");
+            var item3 = chain.CreateOpenItem(chain.Debtor, "R-3");
+            var creditor = chain.CreateMainAccount("3", "Kreditoren", "70000", "Lieferant B");
+            var bill = chain.CreateOpenItem(creditor, "E-1");
+            chain.Book("Rechnung 1", 119m, new IAccount[] { chain.Debtor, item1 }, new IAccount[] { chain.Chart.Revenue });
+            chain.Book("Umbuchung 1", 100m, new IAccount[] { chain.Debtor, item2 }, new IAccount[] { chain.Debtor, item1 });
+            chain.Book("Verrechnung", 10m, new IAccount[] { creditor, bill }, new IAccount[] { chain.Debtor, item1 });
+            chain.Book("Umbuchung 2", 100m, new IAccount[] { chain.Debtor, item3 }, new IAccount[] { chain.Debtor, item2 });
+            chain.Book("Zahlung", 100m, new IAccount[] { chain.Chart.Bank }, new IAccount[] { chain.Debtor, item3 });
+            var query = new QueryByDateParameter(chain.Chart.Client, null, TransactionDataEnum.RealData, _date, _date);
+            var balance = ProgramSteps.TransactionData.GetSimpleBalances(query).GetBalances(query).Single(b => b.Account == item1);
+
+            Execute(balance, "Buchungskreise des Saldos verfolgen");
+
+            Assert.IsTrue(ReadTrackedRows().Contains("Zahlung 1200 100/"));
         }
     }
 }
