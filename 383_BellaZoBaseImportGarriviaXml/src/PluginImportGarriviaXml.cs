@@ -9,7 +9,7 @@ using MelnoFen.Kernel.Attributes;
 
 namespace BellaZo.Base.ImportGarriviaXml {
 
-	public class PluginImportGarriviaXml : TemplatePluginControl<ControlImportGarriviaXml> {
+	public class PluginImportGarriviaXml : TemplatePluginControl<ControlImportGarriviaXml>, IPluginControlImportExport {
 
 		public PluginImportGarriviaXml() {
 

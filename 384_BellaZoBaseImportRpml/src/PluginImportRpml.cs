@@ -18,7 +18,7 @@ namespace BellaZo.Base.ImportRpml
 	/// <summary>
 	/// Plugin für den Import von Buchungen vom RPML-Format.
 	/// </summary>
-	public sealed class PluginImportRpml : TemplatePluginControl<ControlImportRpml>
+	public sealed class PluginImportRpml : TemplatePluginControl<ControlImportRpml>, IPluginControlImportExport
 	{
 		/// <summary>Die von diesem Plugin aus Exporten erstellten Dateien haben diese Endung (Konstante).</summary>
 		private const string _FILE_EXTENSION = @".xml";

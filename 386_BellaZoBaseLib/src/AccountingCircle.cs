@@ -5,7 +5,7 @@ using System.Text;
 using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Base.Lib {
-    public class AccountingCircle : VersionedDataObject<AccountingCircleData> {
+    public class AccountingCircle : VersionedDataObject<AccountingCircleData>, IPackageExecutionObject {
         readonly List<AccountingCircleRow> _accountingRows = new List<AccountingCircleRow>();
 
         public AccountingCircle(int id, IAccountingUnit defAccountingUnit, Assessment assessment, IDocumentType documentType, User userCreation, DateTime timeCreation) : base(id, userCreation, timeCreation) {

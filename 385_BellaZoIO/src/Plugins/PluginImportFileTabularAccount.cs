@@ -37,7 +37,7 @@ namespace BellaZo.IO.Plugins
 
 		protected override void Prepare()
 		{
-			this.BaseControl.Clients = this.PluginModelFacade.GetAvailable<IMandatoryClient>();
+			this.BaseControl.Clients = new System.Collections.Generic.List<IMandatoryClient>(this.PluginModelFacade.GetAvailable<IMandatoryClient>());
 			this.BaseControl.Ready = false;
 			this.BaseControl.FileNameChanged += this.ControlSettings_Changed;
 			this.BaseControl.SelectedClientChanged += this.ControlSettings_Changed;
@@ -164,7 +164,7 @@ namespace BellaZo.IO.Plugins
 		/// </summary>
 		private void CreateAccount(RowImportTabularAccount row)
 		{
-			if (row.AccountClass.Degree == AccountDegree.Main)
+			if (row.AccountClass.Degree == AccountDegree.Double)
 			{
 				row.Account = row.AccountPercent == null ? new MainAccount(row.AccountClass) : MainAccount.CreateSplitAccount(row.AccountClass, row.AccountPercent.Value, row.AccountPercent.Value);
 			}
@@ -173,7 +173,7 @@ namespace BellaZo.IO.Plugins
 				row.Account = new InternalAccount(row.AccountClass);
 			}
 
-			var account = new AccountData(row.Account, row.AccountNumber, row.AccountName, row.Description, DateTime.Today, AccountCategory.Other, SubtotalCondition.Ignored, false, true, true);
+			var account = new AccountData(row.Account, row.AccountNumber, row.AccountName, row.Description, DateTime.Today, AccountCategory.Asset, SubtotalCondition.Normal, false, true, true);
 			// The account entity is saved before its data record.
 			this.PluginModelFacade.Save(row.Account);
 			this.PluginModelFacade.Save(account);

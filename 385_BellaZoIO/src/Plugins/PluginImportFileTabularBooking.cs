@@ -1,5 +1,9 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
 using C1.C1Excel;
 using BellaZo.Base.Lib;
 using BellaZo.IO.Controls;
@@ -34,10 +38,11 @@ namespace BellaZo.IO.Plugins
 
 		protected override void Prepare()
 		{
-			this.BaseControl.AccountingUnits = this.PluginModelFacade.GetAvailable<IAccountingUnit>();
+			this.BaseControl.AccountingUnits = new System.Collections.Generic.List<IAccountingUnit>(this.PluginModelFacade.GetAvailable<IAccountingUnit>());
 			this.BaseControl.Ready = false;
 			this.BaseControl.FileNameChanged += this.controlSettings_Changed;
 			this.BaseControl.Cancel += this.controlSettings_Cancel;
+			this.BaseControl.Execute += this.controlSettings_Execute;
 			this.BaseControl.FileFilter = "Tabellen (*.csv; *.xls)|*.csv;*.xls";
 		}
 
@@ -56,6 +61,135 @@ namespace BellaZo.IO.Plugins
 									 && this.BaseControl.FileName != null
 									 && this.BaseControl.FileName.Trim().Length > 0
 									 && new System.IO.FileInfo(this.BaseControl.FileName).Exists;
+		}
+
+		/// <summary>
+		/// Imports the bookings of the file into the client that the user chooses and books them;
+		/// a faulty line stops the import before anything is saved.
+		/// </summary>
+		private void controlSettings_Execute(Object sender, TypedEventArgs<FileInfo> e)
+		{
+			var mandatoryClient = this.SelectMandatoryClient();
+
+			if (mandatoryClient == null)
+			{
+				return;
+			}
+
+			try
+			{
+				var openItemNumbers = new Hashtable();
+				var circles = this.ReadCircles(ReadSheet(e.Argument), mandatoryClient, openItemNumbers);
+				this.CreateOpenItems(openItemNumbers);
+				this.PluginTransactionDataFacade.Book(circles);
+				MessageBox.Show(circles.Count + " Buchungskreise wurden importiert.", "Import erfolgreich", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message, "Import fehlgeschlagen...");
+				Trace.WriteLine(ex);
+			}
+		}
+
+		/// <summary>
+		/// Reads a semicolon-separated file into a new sheet; "true" and "false" are taken as
+		/// Booleans, as the columns 9 and 10 need them.
+		/// </summary>
+		private static XLSheet ParseCsv(FileInfo info)
+		{
+			var sheet = new C1XLBook().Sheets.Add();
+			var lines = File.ReadAllLines(info.FullName);
+
+			for (var row = 0; row < lines.Length; row++)
+			{
+				var parts = lines[row].Split(Delimiters);
+
+				for (var i = 0; i < parts.Length; i++)
+				{
+					Boolean value;
+					sheet[row, i].Value = Boolean.TryParse(parts[i], out value) ? (Object) value : parts[i];
+				}
+			}
+
+			return sheet;
+		}
+
+		/// <summary>
+		/// One circle of one booking row from each run of lines whose amounts add up to zero, in
+		/// the selected accounting unit; the row's amount is the sum of its debit amounts. Row 0
+		/// is the header, the bookings end at the first empty line, ignorable lines are skipped.
+		/// </summary>
+		private List<AccountingCircle> ReadCircles(XLSheet sheet, IMandatoryClient mandatoryClient, IDictionary openItemNumbers)
+		{
+			var circles = new List<AccountingCircle>();
+			AccountingCircle circle = null;
+			AccountingCircleRow circleRow = null;
+			var balance = Decimal.Zero;
+			var first = 0;
+
+			for (var row = 1; !IsEmptyLine(sheet, row); row++)
+			{
+				if (IsIgnorableLine(sheet, row))
+				{
+					continue;
+				}
+
+				if (circle == null)
+				{
+					circle = this.BeginCircle(sheet, row);
+					circleRow = new AccountingCircleRow(circle, Decimal.Zero, this.BaseControl.SelectedAccountingUnit, Decimal.Zero);
+					circle.Add(circleRow);
+					first = row;
+				}
+
+				circleRow.Add(ParseLine(sheet, row, mandatoryClient, openItemNumbers, circleRow));
+				var value = Decimal.Parse(sheet[row, 2].Value.ToString());
+				balance += value;
+
+				if (value > 0)
+				{
+					circleRow.Amount += value;
+					circleRow.Quantity += value;
+				}
+
+				if (balance == 0)
+				{
+					circles.Add(circle);
+					circle = null;
+				}
+			}
+
+			if (circle != null)
+			{
+				throw new ArgumentException("Fehler ab Zeile " + first + "\nDie Buchungsbeträge gleichen sich nicht aus.");
+			}
+
+			return circles;
+		}
+
+		private static XLSheet ReadSheet(FileInfo info)
+		{
+			if (info.Extension.ToLower() == ".xlsx" || info.Extension.ToLower() == ".xls")
+			{
+				var book = new C1XLBook();
+				book.Load(info.FullName, true);
+				return book.Sheets[0];
+			}
+
+			return ParseCsv(info);
+		}
+
+		/// <summary>
+		/// Asks for the client whose accounts the bookings name; null when the user cancels.
+		/// </summary>
+		private IMandatoryClient SelectMandatoryClient()
+		{
+			using (var dialog = new FormDialogSelectMandatoryClient())
+			{
+				dialog.Add(new List<IMandatoryClient>(this.PluginModelFacade.GetAvailable<IMandatoryClient>()).ToArray());
+
+				return dialog.ShowDialog(this.BaseControl.FindForm()) == DialogResult.OK ? dialog.Selected : null;
+			}
 		}
 
 		/// <summary>
@@ -90,7 +224,7 @@ namespace BellaZo.IO.Plugins
 				var number = (String) entry.Value;
 				var account = (IMainAccount) row.Account;
 				var openItem = account.GetAvailableOpenItemByNumber(number) ?? this.PluginServiceCreateOpenItem.CreateOpenItem(account, number, String.Empty, String.Empty, DateTime.Today);
-				new AccountingRowAccount(row.AccountingRow, openItem, row.Side);
+				row.AccountingRow.Add(new AccountingRowAccount(row.AccountingRow, openItem, row.Side));
 			}
 		}
 
@@ -173,7 +307,7 @@ namespace BellaZo.IO.Plugins
 				throw new NullReferenceException("Fehler in Zeile " + row + ", Spalte 1" + "\nEs gibt keine Kontenart " + sheet[row, 0].Value + " im angegebenen Mandanten.");
 			}
 
-			if (accountType.ToAccountDegree() != AccountDegree.Main)
+			if (accountType.ToAccountDegree() != AccountDegree.Double)
 			{
 				throw new ArgumentException("Fehler in Zeile " + row + ", Spalte 1" + "\nEs gibt keine Kontenart " + sheet[row, 0].Value + " in der Kontenstufe 3 im angegebenen Mandanten.");
 			}
@@ -254,7 +388,7 @@ namespace BellaZo.IO.Plugins
 
 		private static Boolean UseOpenItems(IAccount account)
 		{
-			return account.Degree == AccountDegree.Main && ((IMainAccount) account).UseOpenItems;
+			return account.Degree == AccountDegree.Double && ((IMainAccount) account).UseOpenItems;
 		}
 	}
 }

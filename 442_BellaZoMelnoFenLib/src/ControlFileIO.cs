@@ -1,0 +1,146 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// Base of the pages that read or write a file: the file name with a button that chooses it
+    /// (by FileFilter), the settings below it (_groupBoxSettings inside _panelSettings, which the
+    /// pages fill) and the buttons to execute and cancel. Execute is offered while the page is
+    /// Ready and not Locked; it hands on the chosen file.
+    /// </summary>
+    public class ControlFileIO : ControlStandard
+    {
+        protected Button _buttonCancel;
+        protected Button _buttonExecute;
+        protected Button _buttonSelectFile;
+        protected GroupBox _groupBoxSettings;
+        protected Label _labelFileName;
+        protected Panel _panelAdditionalButtons;
+        protected Panel _panelButtons;
+        protected Panel _panelFile;
+        protected Panel _panelSettings;
+        protected TextBox _textBoxFileName;
+        private bool _locked;
+        private bool _ready;
+
+        public ControlFileIO()
+        {
+            _labelFileName = new Label { Dock = DockStyle.Left, Name = "_labelFileName", Text = "&Datei", Width = 96, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            _textBoxFileName = new TextBox { Dock = DockStyle.Fill, Name = "_textBoxFileName" };
+            _buttonSelectFile = new Button { Dock = DockStyle.Right, Name = "_buttonSelectFile", Text = "...", Width = 32 };
+            _panelFile = new Panel { Dock = DockStyle.Top, Height = 29, Name = "_panelFile", Padding = new Padding(8, 4, 8, 4) };
+            _panelFile.Controls.Add(_textBoxFileName);
+            _panelFile.Controls.Add(_buttonSelectFile);
+            _panelFile.Controls.Add(_labelFileName);
+
+            _groupBoxSettings = new GroupBox { Dock = DockStyle.Fill, Name = "_groupBoxSettings", Text = "Einstellungen", Padding = new Padding(8) };
+            _panelSettings = new Panel { Dock = DockStyle.Fill, Name = "_panelSettings", Padding = new Padding(8, 0, 8, 0) };
+            _panelSettings.Controls.Add(_groupBoxSettings);
+
+            _buttonExecute = new Button { Dock = DockStyle.Right, Enabled = false, Name = "_buttonExecute", Text = "&Ausführen", Width = 96 };
+            _buttonCancel = new Button { Dock = DockStyle.Right, Enabled = false, Name = "_buttonCancel", Text = "Abbre&chen", Width = 96 };
+            _panelAdditionalButtons = new Panel { Dock = DockStyle.Fill, Name = "_panelAdditionalButtons" };
+            _panelButtons = new Panel { Dock = DockStyle.Bottom, Height = 32, Name = "_panelButtons", Padding = new Padding(8, 4, 8, 4) };
+            _panelButtons.Controls.Add(_panelAdditionalButtons);
+            _panelButtons.Controls.Add(_buttonExecute);
+            _panelButtons.Controls.Add(_buttonCancel);
+
+            Controls.Add(_panelSettings);
+            Controls.Add(_panelButtons);
+            Controls.Add(_panelFile);
+
+            _textBoxFileName.TextChanged += TextBoxFileName_TextChanged;
+            _buttonSelectFile.Click += ButtonSelectFile_Click;
+            _buttonExecute.Click += ButtonExecute_Click;
+            _buttonCancel.Click += ButtonCancel_Click;
+        }
+
+        public event EventHandler Cancel;
+
+        public event EventHandler<TypedEventArgs<FileInfo>> Execute;
+
+        public event EventHandler FileNameChanged;
+
+        public event EventHandler SettingChanged;
+
+        /// <summary>
+        /// The filter of the dialog that chooses the file ("description|pattern").
+        /// </summary>
+        public string FileFilter { get; set; } = string.Empty;
+
+        public string FileName
+        {
+            get { return _textBoxFileName.Text; }
+            set { _textBoxFileName.Text = value; }
+        }
+
+        /// <summary>
+        /// While locked (the page's work runs) the file and the settings can't be changed and only
+        /// the cancel button is offered.
+        /// </summary>
+        public bool Locked
+        {
+            get { return _locked; }
+            set
+            {
+                _locked = value;
+                _panelFile.Enabled = !value;
+                _panelSettings.Enabled = !value;
+                _buttonCancel.Enabled = value;
+                UpdateButtons();
+            }
+        }
+
+        /// <summary>
+        /// True when the settings allow to execute.
+        /// </summary>
+        public bool Ready
+        {
+            get { return _ready; }
+            set
+            {
+                _ready = value;
+                UpdateButtons();
+            }
+        }
+
+        protected virtual void OnSettingChanged()
+        {
+            SettingChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void ButtonCancel_Click(object sender, EventArgs e)
+        {
+            Cancel?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void ButtonExecute_Click(object sender, EventArgs e)
+        {
+            Execute?.Invoke(this, new TypedEventArgs<FileInfo>(new FileInfo(FileName.Trim())));
+        }
+
+        private void ButtonSelectFile_Click(object sender, EventArgs e)
+        {
+            using (var dialog = new OpenFileDialog { Filter = FileFilter, FileName = FileName, CheckFileExists = false })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    FileName = dialog.FileName;
+                }
+            }
+        }
+
+        private void TextBoxFileName_TextChanged(object sender, EventArgs e)
+        {
+            FileNameChanged?.Invoke(this, EventArgs.Empty);
+            OnSettingChanged();
+        }
+
+        private void UpdateButtons()
+        {
+            _buttonExecute.Enabled = _ready && !_locked;
+        }
+    }
+}
