@@ -17,6 +17,7 @@ namespace BellaZo.MelnoFen.Lib
         where TControl : Control, new()
     {
         private TControl _control;
+        private TControl _disposed;
         private int _progress;
         private string _status = string.Empty;
 
@@ -26,17 +27,21 @@ namespace BellaZo.MelnoFen.Lib
 
         /// <summary>
         /// The page's control, made (and prepared) at the first use and again after the last one
-        /// was disposed.
+        /// was disposed; while UnPrepare runs, the control being disposed.
         /// </summary>
         public TControl BaseControl
         {
             get
             {
+                if (_disposed != null)
+                {
+                    return _disposed;
+                }
                 if (_control == null || _control.IsDisposed)
                 {
                     var control = new TControl();
                     _control = control;
-                    control.Disposed += (sender, e) => UnPrepare();
+                    control.Disposed += (sender, e) => Control_Disposed(control);
                     Prepare();
                 }
                 return _control;
@@ -109,5 +114,18 @@ namespace BellaZo.MelnoFen.Lib
         protected abstract void Prepare();
 
         protected abstract void UnPrepare();
+
+        private void Control_Disposed(TControl control)
+        {
+            _disposed = control;
+            try
+            {
+                UnPrepare();
+            }
+            finally
+            {
+                _disposed = null;
+            }
+        }
     }
 }
