@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.IO.Plugins;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using MelnoFen.Kernel.Classes;
@@ -34,6 +36,30 @@ namespace BellaZo.Base.Tests
         {
             Directory.CreateDirectory(_folder);
             return System.IO.Path.Combine(_folder, name);
+        }
+
+        public static IMandatoryClient CreateClient(string number) => ProgramSteps.Save(() =>
+        {
+            var client = new MandatoryClient();
+            Ui.Facade.Save(client);
+            Ui.Facade.Save(new MandatoryClientData(client, number, "Import GmbH", "", new DateTime(2000, 1, 1), new DateTime(2000, 1, 1)));
+            return (IMandatoryClient)client;
+        });
+
+        /// <summary>
+        /// The bookings page with the default unit chosen executes the file; the client is chosen
+        /// in the dialog that follows; returns the message of the box with the caption.
+        /// </summary>
+        public static string ImportBookings(Chart chart, string file, string caption)
+        {
+            var page = ImportSteps.OpenPage(ImportSteps.Plugin<PluginImportFileTabularBooking>());
+            Ui.Run(() => Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page, "_comboBoxAccountingUnit").Selected = chart.Unit, page);
+            ImportSteps.Execute(page, file);
+            ImportSteps.AnswerDialog<FormDialogSelectMandatoryClient>(dialog =>
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(dialog, "_comboBoxMandatoryClient").Selected = chart.Client);
+            var message = ImportSteps.Answer(caption, DialogResult.OK);
+            ImportSteps.CloseImportWindow();
+            return message;
         }
 
         /// <summary>
@@ -88,6 +114,19 @@ namespace BellaZo.Base.Tests
                 var text = Message(form);
                 form.DialogResult = result;
                 return text;
+            }, form);
+        }
+
+        /// <summary>
+        /// Waits for the modal dialog of the type, fills it and confirms it.
+        /// </summary>
+        public static void AnswerDialog<TForm>(Action<TForm> fill) where TForm : Form
+        {
+            var form = (TForm)Ui.WaitForForm(f => f.Modal && f is TForm, () => ProgramWithDatabase.Failure);
+            Ui.Run(() =>
+            {
+                fill(form);
+                form.DialogResult = DialogResult.OK;
             }, form);
         }
 
