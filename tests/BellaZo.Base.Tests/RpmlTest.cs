@@ -25,8 +25,8 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void ExportedCircles_ImportIntoAnotherClient_OnItsAccountsWithTheSameAmounts()
         {
-            var source = ProgramSteps.CreateChart("160");
-            var target = ProgramSteps.CreateChart("161");
+            var source = ProgramSteps.CreateChart("610");
+            var target = ProgramSteps.CreateChart("611");
             ProgramSteps.TransactionData.Book(source.CreateCircle(_date, 119m, "Rechnung 1"));
             ProgramSteps.TransactionData.Book(source.CreateCircle(_date, 50m, "Rechnung 2"));
             var circles = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(source.Client)).ToArray();
@@ -66,10 +66,10 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void Import_WithACircleOfAnUnknownClient_NamesItAndBooksNothing()
         {
-            var chart = ProgramSteps.CreateChart("162");
+            var chart = ProgramSteps.CreateChart("612");
             var file = ImportSteps.File("unknown-client.xml",
                 "<export xmlns=\"http://bellazo.de/RPML\">",
-                Circle("162", "Rechnung"),
+                Circle("612", "Rechnung"),
                 Circle("999", "Fremd"),
                 "</export>");
 

@@ -26,7 +26,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void ChartOfAccounts_FromExcel_IsImportedIntoTheChosenClient()
         {
-            var client = ImportSteps.CreateClient("170");
+            var client = ImportSteps.CreateClient("620");
             var file = ImportSteps.Path("accounts.xlsx");
             using (var package = new ExcelPackage(new FileInfo(file)))
             {
@@ -69,7 +69,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void ChartOfAccounts_WithAnAccountNameWithoutNumber_SavesNothing()
         {
-            var client = ImportSteps.CreateClient("171");
+            var client = ImportSteps.CreateClient("621");
             var file = ImportSteps.File("accounts.csv", "Hauptkontenart;Name;OP;Nebenkontenart;Name;Klasse;Name;Konto;Name;Prozent",
                 "3;Erlöse;false;;;4;Umsatz;8400;Erlöse;",
                 "3;Erlöse;false;;;4;Umsatz;;Ohne Nummer;");
@@ -91,7 +91,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void Bookings_FromCsv_AreBookedIntoTheChosenClient()
         {
-            var chart = ProgramSteps.CreateChart("180");
+            var chart = ProgramSteps.CreateChart("630");
             var file = ImportSteps.File("bookings.csv", _BOOKINGS,
                 "1;1200;119;2024-03-15;B-1;2024-03-15;Rechnung 1;;true;false",
                 "1;8400;-119;2024-03-15;B-1;2024-03-15;Rechnung 1;;true;false",
@@ -112,7 +112,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void Bookings_OnAnUnknownAccount_BookNothing()
         {
-            var chart = ProgramSteps.CreateChart("181");
+            var chart = ProgramSteps.CreateChart("631");
             var file = ImportSteps.File("bookings-unknown.csv", _BOOKINGS,
                 "1;1200;10;2024-03-15;B-1;2024-03-15;Rechnung;;true;false",
                 "1;9999;-10;2024-03-15;B-1;2024-03-15;Rechnung;;true;false");
