@@ -87,8 +87,8 @@ namespace BellaZo.Base.ImportRpml
 			this.BaseControl.AddRange(this.PluginModelFacade.GetAvailable<IDocumentType>());
 
 			// The filter string uses the "description|pattern" form of the Windows Forms file
-			// dialog; it only offers files ending in the extension constant.
-			this.BaseControl.FileFilter = Resources.ImportFileRPMLBookings_FileFilterDescription + @"|*" + _FILE_EXTENSION;
+			// dialog; it offers the description's files and those ending in the extension constant.
+			this.BaseControl.FileFilter = Resources.ImportFileRPMLBookings_FileFilterDescription + @";*" + _FILE_EXTENSION;
 
 			this.BaseControl.Execute += this.Control_Execute;
 			this.BaseControl.SettingChanged += this.Control_SettingChanged;

@@ -82,6 +82,22 @@ namespace BellaZo.Base.Tests
             Assert.AreEqual(0, ProgramSteps.ReadJournal(chart.Client).Length);
         }
 
+        /// <summary>
+        /// 384: the file is chosen in the dialog of the page's button, whose filter offers the
+        /// RPML files.
+        /// </summary>
+        [TestMethod]
+        public void File_IsChosenInTheDialog()
+        {
+            var file = ImportSteps.File("chosen.xml", "<export xmlns=\"http://bellazo.de/RPML\"/>");
+
+            var page = ImportSteps.OpenPage(ImportSteps.Plugin<PluginImportRpml>());
+            Ui.Post(Ui.Run(() => Ui.Find<Button>(page, "_buttonSelectFile"), page).PerformClick);
+            ImportSteps.AnswerFileDialog(file);
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<TextBox>(page, "_textBoxFileName").Text, page) == file, "Datei gewählt");
+            ImportSteps.CloseImportWindow();
+        }
+
         private static string Circle(string client, string text) =>
             "<accounting_circle mandatory_client=\"" + client + "\" document_type=\"AR\" accounting_date=\"2024-04-10\" document_date=\"2024-04-10\" document_number=\"B9\" text=\"" + text + "\">"
             + "<accounting_row amount=\"10\"><accounting_row_account id=\"1\" side=\"Debit\" account_type=\"1\" account=\"1200\"/>"
