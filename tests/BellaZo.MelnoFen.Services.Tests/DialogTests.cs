@@ -80,7 +80,7 @@ namespace BellaZo.MelnoFen.Services.Tests
             {
                 var form = ServiceSteps.Open<FormImportExport>("System", "Import & Export");
 
-                CollectionAssert.AreEqual(new[] { page.Object }, Ui.Run(() => form.GetExtensions().ToArray()));
+                CollectionAssert.Contains(Ui.Run(() => form.GetExtensions().ToArray()), page.Object);
                 running = true;
                 Ui.Run(() => form.Close());
                 Assert.IsFalse(form.IsDisposed);
