@@ -18,7 +18,7 @@ namespace BellaZo.Base.ImportRpml
 	/// <summary>
 	/// Plugin für den Import von Buchungen vom RPML-Format.
 	/// </summary>
-	public sealed class PluginImportRpml : TemplatePluginControl<ControlImportRpml>
+	public sealed class PluginImportRpml : TemplatePluginControl<ControlImportRpml>, IPluginControlImportExport
 	{
 		/// <summary>Die von diesem Plugin aus Exporten erstellten Dateien haben diese Endung (Konstante).</summary>
 		private const string _FILE_EXTENSION = @".xml";
@@ -87,8 +87,8 @@ namespace BellaZo.Base.ImportRpml
 			this.BaseControl.AddRange(this.PluginModelFacade.GetAvailable<IDocumentType>());
 
 			// The filter string uses the "description|pattern" form of the Windows Forms file
-			// dialog; it only offers files ending in the extension constant.
-			this.BaseControl.FileFilter = Resources.ImportFileRPMLBookings_FileFilterDescription + @"|*" + _FILE_EXTENSION;
+			// dialog; it offers the description's files and those ending in the extension constant.
+			this.BaseControl.FileFilter = Resources.ImportFileRPMLBookings_FileFilterDescription + @";*" + _FILE_EXTENSION;
 
 			this.BaseControl.Execute += this.Control_Execute;
 			this.BaseControl.SettingChanged += this.Control_SettingChanged;
