@@ -207,10 +207,10 @@ namespace BellaZo.Base.BookLib
             Condition.ArgumentIsNotNull(subtotals, "subtotals");
 
             Condition.ArgumentIs(account, a => leaf.AccountType == null || a == null || a.Type == leaf.AccountType, "account", "Das Konto gehört nicht zur eingestellten Kontenart.");
-            Condition.ArgumentIs(account, a => leaf.AccountDegree != AccountDegree.MainAccount || a == null || a is IMainAccount, "account", "Das Konto gehört nicht zur eingestellten Hauptkontenstufe.");
-            Condition.ArgumentIs(account, a => leaf.AccountDegree != AccountDegree.InternalAccount || a == null || a is IInternalAccount, "account", "Das Konto gehört nicht zur eingestellten Nebenkontenstufe.");
+            Condition.ArgumentIs(account, a => leaf.AccountDegree != AccountDegree.Double || a == null || a is IMainAccount, "account", "Das Konto gehört nicht zur eingestellten Hauptkontenstufe.");
+            Condition.ArgumentIs(account, a => leaf.AccountDegree != AccountDegree.Internal || a == null || a is IInternalAccount, "account", "Das Konto gehört nicht zur eingestellten Nebenkontenstufe.");
             Condition.ArgumentIs(account, a => leaf.AccountDegree != AccountDegree.OpenItem || a == null || a is IOpenItemAccount, "account", "Das Konto gehört nicht zur eingestellten Postenkontenstufe.");
-            Condition.ArgumentIs(account, a => leaf.AccountDegree != AccountDegree.MainAccount || a == null ||  leaf.Branch.Source == null || ((IMainAccount)a).Split, "account", "Für Eingabezeilen, die Prozentbuchungen erwarten, sind nur Prozentsatzkonten erlaubt.");
+            Condition.ArgumentIs(account, a => leaf.AccountDegree != AccountDegree.Double || a == null ||  leaf.Branch.Source == null || ((IMainAccount)a).Split, "account", "Für Eingabezeilen, die Prozentbuchungen erwarten, sind nur Prozentsatzkonten erlaubt.");
 
             BookingStructureManipulationResult result = new BookingStructureManipulationResult();
             // Clearing an account on a leaf that has no side yet does nothing.
@@ -246,10 +246,10 @@ namespace BellaZo.Base.BookLib
 
                 switch (leaf.AccountDegree.Value)
                 {
-                    case AccountDegree.MainAccount:
+                    case AccountDegree.Double:
                         result += ProcessMainAccount(roots, leaf, (IMainAccount)account, _handling, _decidePercentHandling, _decideSwitchToMultiple, termsStart, subtotals);
                         break;
-                    case AccountDegree.InternalAccount:
+                    case AccountDegree.Internal:
                         result += ProcessInternalAccount(leaf, (IInternalAccount)account);
                         break;
                     case AccountDegree.OpenItem:
@@ -473,7 +473,7 @@ namespace BellaZo.Base.BookLib
             // itself is unchanged.
             if (name != account.Name)
             {
-                AccountData accountData = new AccountData(account, account.Number, name, account.Description, account.TermsStart, AccountCategory.OpenItems, SubtotalCondition.ForceConstantly, account.IsLocked, true, true);
+                AccountData accountData = new AccountData(account, account.Number, name, account.Description, account.TermsStart, AccountCategory.Asset, SubtotalCondition.Normal, account.IsLocked, true, true);
                 result.UnsavedObjects.Add(accountData);
             }
 
@@ -602,11 +602,11 @@ namespace BellaZo.Base.BookLib
             Condition.ArgumentIsNotNull(input, "input");
             BookingStructureManipulationResult result = new BookingStructureManipulationResult();
             IOpenItemAccount account = (IOpenItemAccount)leaf.Account;
-            if (Util.TryParse(input, out DateTime termsStart))
+            if (Lib.Util.TryParse(input, out DateTime termsStart))
             {
                 if (termsStart != account.TermsStart)
                 {
-                    AccountData data = new AccountData(account, account.Number, account.Name, account.Description, termsStart, account.Category, SubtotalCondition.ForceConstantly, false, true, true);
+                    AccountData data = new AccountData(account, account.Number, account.Name, account.Description, termsStart, account.Category, SubtotalCondition.Normal, false, true, true);
                     result.UnsavedObjects.Add(data);
                 }
             }
@@ -764,7 +764,7 @@ namespace BellaZo.Base.BookLib
                 // branch. With split 19, branch raw 100 and minuend 60, that gives 11.4. A zero
                 // branch raw yields zero instead of dividing by zero.
                 decimal contraSplitMinuend = branch.Raw == decimal.Zero ? decimal.Zero : branch.Split.Raw * minuend / branch.Raw;
-                Leaf splitLeaf = branch.Split.GetLeaves().Single(l => l.AccountDegree == AccountDegree.MainAccount);
+                Leaf splitLeaf = branch.Split.GetLeaves().Single(l => l.AccountDegree == AccountDegree.Double);
                 contraSplitBranch = new Branch(root) { Side = branch.Side, Raw = contraSplitMinuend, Round = root.AccountingUnit.Round(contraSplitMinuend), IgnoreOpenItems = io };
                 newBranch.Split = contraSplitBranch;
                 contraSplitBranch.Source = newBranch;
@@ -1434,7 +1434,7 @@ namespace BellaZo.Base.BookLib
                     branch.Root.InsertAfter(branch, split);
                     branch.Split = split;
                     split.Source = branch;
-                    Leaf leaf = new Leaf(split) { AccountDegree = AccountDegree.MainAccount, AccountingUnit = branch.Root.AccountingUnit, Factor = branch.Root.AccountingUnit.Factor };
+                    Leaf leaf = new Leaf(split) { AccountDegree = AccountDegree.Double, AccountingUnit = branch.Root.AccountingUnit, Factor = branch.Root.AccountingUnit.Factor };
                     AccountingSide? divisionSide = GetDivisionSide(branch.Root);
                     // Off the division side the split leaf must not carry a unit.
                     if (divisionSide != null && divisionSide.Value != leaf.Side)
@@ -1468,7 +1468,7 @@ namespace BellaZo.Base.BookLib
                 root.Add(branch);
             }
             Leaf leafNew = new Leaf(branch);
-            leafNew.AccountDegree = AccountDegree.MainAccount;
+            leafNew.AccountDegree = AccountDegree.Double;
             leafNew.AccountingUnit = diffAccountingUnit;
             leafNew.Factor = GetExactDiffFactor(diffAmount, diffFactor, diffQuantity);
             leafNew.Quantity = -diffQuantity;
@@ -1498,13 +1498,13 @@ namespace BellaZo.Base.BookLib
                     }
                 }
             }
-            if (leaf.AccountDegree == AccountDegree.MainAccount)
+            if (leaf.AccountDegree == AccountDegree.Double)
             {
                 // A percent rule is added when the main account is not yet a percent target of the
                 // source's account.
                 if (leaf.Branch.Source?.Account != null && !((IMainAccount)leaf.Account).GetSources().Contains(leaf.Branch.Source.Account))
                 {
-                    unsavedRules.Add(new Rule(RuleType.Percent, leaf.Branch.Source.Account, leaf.Account));
+                    unsavedRules.Add(new Rule(RuleType.Split, leaf.Branch.Source.Account, leaf.Account));
                 }
             }
 
@@ -1602,7 +1602,7 @@ namespace BellaZo.Base.BookLib
             if (!branch.GetLeaves().IsSingle()) return false;
             if (branch.Root.GetBranches().LastOrDefault(b => b.Side == branch.Side) != branch) return false;
             Leaf leaf = branch.GetLeaves().Single();
-            if (leaf.AccountDegree != AccountDegree.MainAccount) return false;
+            if (leaf.AccountDegree != AccountDegree.Double) return false;
             if (leaf.Account != null) return false;
             return leaf.Branch.GetSiblings().Any(b => b != leaf.Branch && b.Side == leaf.Side);
         }
@@ -1615,7 +1615,7 @@ namespace BellaZo.Base.BookLib
             {
                 // Every sided branch has exactly one main account leaf, and its amount is the
                 // branch's rounded amount. Single() throws when there is none or more than one.
-                if (branch.GetLeaves().Single(l => l.AccountDegree == AccountDegree.MainAccount).Amount != branch.Round) return false;
+                if (branch.GetLeaves().Single(l => l.AccountDegree == AccountDegree.Double).Amount != branch.Round) return false;
             }
             if (branch.IsDevided)
             {
@@ -1657,7 +1657,7 @@ namespace BellaZo.Base.BookLib
             if (leaf.AccountingUnit != null && leaf.AccountingUnit.IsDefault && leaf.Amount != decimal.Zero && leaf.Factor != leaf.AccountingUnit.Factor) return false;
             // Main account leaves are never divided. Only internal and open item leaves may split
             // a branch's amount.
-            if (leaf.AccountDegree == AccountDegree.MainAccount && leaf.Divided) return false;
+            if (leaf.AccountDegree == AccountDegree.Double && leaf.Divided) return false;
             return true;
         }
 
@@ -1714,7 +1714,7 @@ namespace BellaZo.Base.BookLib
                     }
                 }
 
-                else if (leaf.AccountDegree == AccountDegree.MainAccount)
+                else if (leaf.AccountDegree == AccountDegree.Double)
                 {
                     result += SetAmountQuantityAndFactor(leaf.Branch, amount, leaf.Branch.Root.AccountingUnit.Round(amount));
                     if (leaf.Branch.Split != null)
@@ -1889,7 +1889,7 @@ namespace BellaZo.Base.BookLib
             IMainAccount splitAccount = sourceleaf.Branch.Split.Account;
             if (splitAccount == null) return new BookingStructureManipulationResult();
 
-            Leaf splitLeaf = sourceleaf.Branch.Split.GetLeaves().Single(l => l.AccountDegree == AccountDegree.MainAccount);
+            Leaf splitLeaf = sourceleaf.Branch.Split.GetLeaves().Single(l => l.AccountDegree == AccountDegree.Double);
             return CompletePercent(splitLeaf, splitAccount, handling, decisionPercentHandling);
         }
 
@@ -1975,7 +1975,7 @@ namespace BellaZo.Base.BookLib
         private static BookingStructureManipulationResult ResolveDifferenceByLeaf(Leaf leaf)
         {
             Condition.ArgumentIsNotNull(leaf, "leaf");
-            Condition.ArgumentIs(leaf, l => l.AccountDegree != AccountDegree.MainAccount, "leaf");
+            Condition.ArgumentIs(leaf, l => l.AccountDegree != AccountDegree.Double, "leaf");
             BookingStructureManipulationResult result = new BookingStructureManipulationResult();
             List<Leaf> similarLeaves = GetSiblingsWithSameAccountType(leaf).ToList();
             // The difference is what the branch's amount still lacks over the complete leaves of
@@ -1988,7 +1988,7 @@ namespace BellaZo.Base.BookLib
                 // A missing remainder gets a new leaf in the root unit, with quantity equal to the
                 // amount at the default factor.
                 Leaf tertiaryLeaf = new Leaf(leaf.Branch) { Side = leaf.Side, AccountDegree = leaf.AccountDegree };
-                tertiaryLeaf.AccountType = leaf.AccountDegree == AccountDegree.MainAccount ? null : leaf.AccountType;
+                tertiaryLeaf.AccountType = leaf.AccountDegree == AccountDegree.Double ? null : leaf.AccountType;
                 tertiaryLeaf.Amount = difference;
                 tertiaryLeaf.AccountingUnit = leaf.AccountingUnit != null ? leaf.Root.AccountingUnit : null;
                 tertiaryLeaf.Factor = leaf.AccountingUnit != null ? leaf.Root.AccountingUnit.Factor : decimal.Zero;
@@ -2167,7 +2167,7 @@ namespace BellaZo.Base.BookLib
                 }
                 OpenItemAccount openItem = new OpenItemAccount(openItemClass);
                 newObjects.Add(openItem);
-                AccountData data = new AccountData(openItem, input, openItemName, string.Empty, termStart, AccountCategory.OpenItems, SubtotalCondition.ForceConstantly, false, true, true);
+                AccountData data = new AccountData(openItem, input, openItemName, string.Empty, termStart, AccountCategory.Asset, SubtotalCondition.Normal, false, true, true);
                 newObjects.Add(data);
                 Rule rule = new Rule(RuleType.Branch, account, openItem);
                 newObjects.Add(rule);

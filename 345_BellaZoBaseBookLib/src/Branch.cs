@@ -27,7 +27,7 @@ namespace BellaZo.Base.BookLib {
         /// The main account is taken from the first main-account leaf in GetLeaves order; null when
         /// the branch has no such leaf.
         /// </summary>
-        internal IMainAccount Account => (IMainAccount)GetLeaves().FirstOrDefault(l => l.AccountDegree == AccountDegree.MainAccount)?.Account;
+        internal IMainAccount Account => (IMainAccount)GetLeaves().FirstOrDefault(l => l.AccountDegree == AccountDegree.Double)?.Account;
 
         public bool HasOpenItemAccount => GetLeaves().Any(l => l.Account is IOpenItemAccount);
 
@@ -67,7 +67,7 @@ namespace BellaZo.Base.BookLib {
 
         internal AccountingSide? Side { get; set; }
 
-        public string Text => GetLeaves().FirstOrDefault(l => l.AccountDegree == AccountDegree.MainAccount)?.Text;
+        public string Text => GetLeaves().FirstOrDefault(l => l.AccountDegree == AccountDegree.Double)?.Text;
 
         internal bool UseSplits => Account != null && Account.UseAnySplits;
 

@@ -47,7 +47,7 @@ namespace BellaZo.Base.BookLib
 
     private DateTime _documentDate = DateTime.Today;
     private IMandatoryClient _mandatoryClient;
-    private PercentHandling _handling = PercentHandling.PreferSource;
+    private PercentHandling _handling = PercentHandling.Ask;
     private bool _showAccountingUnit = true;
     private bool _showAccountName = true;
     private bool _showAccountTypeName = true;
@@ -129,7 +129,7 @@ namespace BellaZo.Base.BookLib
         {
           // On an open item leaf the editor is the open item combo, and its text holds what the
           // user typed. An empty combo text falls back to the cell value.
-          if (CurrentLeaf.AccountDegree == AccountDegree.Open_item && !string.IsNullOrEmpty(_comboBoxOpenItem.Text))
+          if (CurrentLeaf.AccountDegree == AccountDegree.OpenItem && !string.IsNullOrEmpty(_comboBoxOpenItem.Text))
           {
             return _comboBoxOpenItem.Text;
           }
@@ -274,7 +274,7 @@ namespace BellaZo.Base.BookLib
     {
       get
       {
-        if (CurrentLeaf.AccountDegree == AccountDegree.Open_item)
+        if (CurrentLeaf.AccountDegree == AccountDegree.OpenItem)
         {
           return SelectedOpenItem;
         }
@@ -781,7 +781,7 @@ namespace BellaZo.Base.BookLib
                 ignoreOpenItems = false;
               }
 
-              if (leaf.AccountDegree != AccountDegree.Open_item || !ignoreOpenItems)
+              if (leaf.AccountDegree != AccountDegree.OpenItem || !ignoreOpenItems)
               {
                 InsertIntoGrid(leaf);
               }
@@ -793,7 +793,7 @@ namespace BellaZo.Base.BookLib
 
             if (!branch.IsEmpty)
             {
-              ProcessResult(roots, BookingStructureManipulator.CompleteLeafWithMissingSiblings(branch.GetLeaves().SingleOrDefault(l => l.AccountDegree == AccountDegree.Amount), ignoreOpenItems));
+              ProcessResult(roots, BookingStructureManipulator.CompleteLeafWithMissingSiblings(branch.GetLeaves().SingleOrDefault(l => l.AccountDegree == AccountDegree.Double), ignoreOpenItems));
             }
           });
         });
@@ -807,9 +807,9 @@ namespace BellaZo.Base.BookLib
           CurrentLeaf = leaves.First();
         }
 
-        // The final validation always uses PercentHandling.Calculated, whatever the
+        // The final validation always uses PercentHandling.Clear, whatever the
         // PercentHandling property holds.
-        ProcessResult(roots, manipulator.Validate(_roots.Keys.ToList(), null, PercentHandling.Calculated));
+        ProcessResult(roots, manipulator.Validate(_roots.Keys.ToList(), null, PercentHandling.Clear));
       }
       else
       {
@@ -1423,7 +1423,7 @@ namespace BellaZo.Base.BookLib
       {
         row = _branches[leaf.Branch].Node.AddNode(NodeTypeEnum.FirstChild, null).Row;
       }
-      else if (leaf.AccountDegree == AccountDegree.Amount)
+      else if (leaf.AccountDegree == AccountDegree.Double)
       {
         row = _branches[leaf.Branch].Node.AddNode(NodeTypeEnum.FirstChild, null).Row;
       }
@@ -1433,7 +1433,7 @@ namespace BellaZo.Base.BookLib
         // falls back to the ordinal comparison by number.
         var compareType = ComparisonForAccountTypeSorting ?? DefaultComparisionForAccountTypeSorting;
 
-        var leaves = leaf.Branch.GetLeaves().Where(l => l != leaf && l.AccountDegree != AccountDegree.Amount && _leaves.Contains(l) && compareType(l.AccountType, leaf.AccountType) > 0).ToList();
+        var leaves = leaf.Branch.GetLeaves().Where(l => l != leaf && l.AccountDegree != AccountDegree.Double && _leaves.Contains(l) && compareType(l.AccountType, leaf.AccountType) > 0).ToList();
 
         leaves.Sort((l1, l2) => compareType(l1.AccountType, l2.AccountType));
 
@@ -1729,7 +1729,7 @@ namespace BellaZo.Base.BookLib
       // lower. This uses string.CompareTo, a culture-sensitive compare, not
       // ComparisonForAccountTypeSorting. Every following sibling must have a row in _leaves and,
       // unless it is an amount leaf, an account type.
-      for (var node = _leaves[leaf].Node.GetNode(NodeTypeEnum.NextSibling); node != null && (_leaves[node.Row].AccountDegree == AccountDegree.Amount || _leaves[node.Row].AccountType.Number.CompareTo(leaf.AccountType.Number) < 0); node = _leaves[leaf].Node.GetNode(NodeTypeEnum.NextSibling))
+      for (var node = _leaves[leaf].Node.GetNode(NodeTypeEnum.NextSibling); node != null && (_leaves[node.Row].AccountDegree == AccountDegree.Double || _leaves[node.Row].AccountType.Number.CompareTo(leaf.AccountType.Number) < 0); node = _leaves[leaf].Node.GetNode(NodeTypeEnum.NextSibling))
       {
         _leaves[leaf].Node.Move(NodeMoveEnum.Down);
       }
@@ -1983,13 +1983,13 @@ namespace BellaZo.Base.BookLib
       _grid.BeginUpdate();
 
       var roots = _roots.Keys.ToList();
-      var leaf = CurrentLeaf.Branch.GetLeaves().First(l => l.AccountDegree == AccountDegree.Amount);
+      var leaf = CurrentLeaf.Branch.GetLeaves().First(l => l.AccountDegree == AccountDegree.Double);
       var manipulator = CreateManipulator();
       var result = new BookingStructureManipulationResult();
 
       // Deletes every open item leaf of the branch and merges the results into one change for the
       // grid.
-      result = CurrentLeaf.Branch.GetLeaves().Where(l => l.AccountDegree == AccountDegree.Open_item).Aggregate(result, (current, el) => current + manipulator.Delete(el));
+      result = CurrentLeaf.Branch.GetLeaves().Where(l => l.AccountDegree == AccountDegree.OpenItem).Aggregate(result, (current, el) => current + manipulator.Delete(el));
 
       ProcessResult(roots, result);
 
@@ -2044,7 +2044,7 @@ namespace BellaZo.Base.BookLib
     {
       var branch = new Branch(root) { Side = accountingSide };
       root.Add(branch);
-      var leaf = new Leaf(branch) { Side = accountingSide, AccountDegree = AccountDegree.Amount };
+      var leaf = new Leaf(branch) { Side = accountingSide, AccountDegree = AccountDegree.Double };
       manipulationResult.AddCreated(branch);
 
       return leaf;
@@ -2179,9 +2179,9 @@ namespace BellaZo.Base.BookLib
         OnDemandSave(new TypedEventArgs<IIdObject[]>(result.UnsavedObjects.Distinct().ToArray()));
       }
 
-      if (result.ObsoleteObjects.Persisted().Any())
+      if (result.ObsoleteObjects.OfType<IIdObject>().Persisted().Any())
       {
-        OnDemandDelete(new TypedEventArgs<IUserDeletableObject[]>(result.ObsoleteObjects.Distinct().Persisted().ToArray()));
+        OnDemandDelete(new TypedEventArgs<IUserDeletableObject[]>(result.ObsoleteObjects.Distinct().Where(o => ((IIdObject)o).IsPersisted).ToArray()));
       }
 
       // Order matters here. Removals run first, then roots, branches and leaves are created in
@@ -2261,7 +2261,7 @@ namespace BellaZo.Base.BookLib
         // then earlier rows.
         if (leaf.Branch.Split != null && leaf.Branch.Split.Account == null)
         {
-          CurrentLeaf = leaf.Branch.Split.GetLeaves().First(l => l.AccountDegree == AccountDegree.Amount);
+          CurrentLeaf = leaf.Branch.Split.GetLeaves().First(l => l.AccountDegree == AccountDegree.Double);
 
           return true;
         }
@@ -2287,7 +2287,7 @@ namespace BellaZo.Base.BookLib
           return true;
         }
 
-        sibling = leaf.GetSiblings().SingleOrDefault(l => l.AccountDegree == AccountDegree.Amount && l != leaf);
+        sibling = leaf.GetSiblings().SingleOrDefault(l => l.AccountDegree == AccountDegree.Double && l != leaf);
 
         if (sibling != null && !sibling.IsComplete && sibling.AccountType != null)
         {
@@ -2350,7 +2350,7 @@ namespace BellaZo.Base.BookLib
       {
         // F10 with open items ignored: an amount leaf whose main account uses open items gets
         // explicit open item leaves. If those leaves exist already, F10 removes them.
-        if (CurrentLeaf.AccountDegree == AccountDegree.Amount)
+        if (CurrentLeaf.AccountDegree == AccountDegree.Double)
         {
           if (((IMainAccount)CurrentLeaf.Account)?.UseOpenItems ?? false)
           {
@@ -2371,7 +2371,7 @@ namespace BellaZo.Base.BookLib
     {
       if (CurrentLeaf.Account != null)
       {
-        if (CurrentLeaf.AccountDegree == AccountDegree.Reserve)
+        if (CurrentLeaf.AccountDegree == AccountDegree.Internal)
         {
           // F6 on a reserve leaf stops the automatic assignment of a unique account. The account
           // is then cleared as if Delete had been pressed.
@@ -2393,17 +2393,17 @@ namespace BellaZo.Base.BookLib
 
       switch (leaf.AccountDegree)
       {
-        case AccountDegree.Amount:
+        case AccountDegree.Double:
 
           UpdateStyle(leaf, BookingStructureManipulator.IsOptionalEqualization(leaf));
 
           break;
-        case AccountDegree.Reserve:
+        case AccountDegree.Internal:
 
           UpdateStyle(leaf, false);
 
           break;
-        case AccountDegree.Open_item:
+        case AccountDegree.OpenItem:
 
           UpdateStyle(leaf, false);
 
@@ -2429,7 +2429,7 @@ namespace BellaZo.Base.BookLib
           }
           else
           {
-            _grid[row.Index, _COL_DEBIT_ACCOUNT_NUMBER] = leaf.AccountDegree == AccountDegree.Open_item ? DefaultOpenItemNumber : string.Empty;
+            _grid[row.Index, _COL_DEBIT_ACCOUNT_NUMBER] = leaf.AccountDegree == AccountDegree.OpenItem ? DefaultOpenItemNumber : string.Empty;
             _grid[row.Index, _COL_DEBIT_ACCOUNT_NAME] = string.Empty;
           }
         }
@@ -2458,7 +2458,7 @@ namespace BellaZo.Base.BookLib
           }
           else
           {
-            _grid[row.Index, _COL_CREDIT_ACCOUNT_NUMBER] = leaf.AccountDegree == AccountDegree.Open_item ? DefaultOpenItemNumber : string.Empty;
+            _grid[row.Index, _COL_CREDIT_ACCOUNT_NUMBER] = leaf.AccountDegree == AccountDegree.OpenItem ? DefaultOpenItemNumber : string.Empty;
             _grid[row.Index, _COL_CREDIT_ACCOUNT_NAME] = string.Empty;
           }
         }
@@ -2480,7 +2480,7 @@ namespace BellaZo.Base.BookLib
 
       _grid[row.Index, _COL_TEXT] = leaf.Text;
 
-      if (leaf.AccountDegree == AccountDegree.Open_item && leaf.Account != null)
+      if (leaf.AccountDegree == AccountDegree.OpenItem && leaf.Account != null)
       {
         var account = (IOpenItemAccount)leaf.Account;
 
@@ -2538,7 +2538,7 @@ namespace BellaZo.Base.BookLib
 
       // With filtering, or on an open item leaf, the leaf's possible accounts are used. Otherwise
       // all unlocked accounts of the type are listed, and only split accounts on a split branch.
-      if (filter || leaf.AccountDegree == AccountDegree.Open_item)
+      if (filter || leaf.AccountDegree == AccountDegree.OpenItem)
       {
         accounts = leaf.GetPossibleAccounts(_dynamicBranchRuleSupporter.DynamicBranchRules).ToList();
       }
@@ -2560,7 +2560,7 @@ namespace BellaZo.Base.BookLib
         }
       }
 
-      if (leaf.AccountDegree == AccountDegree.Open_item)
+      if (leaf.AccountDegree == AccountDegree.OpenItem)
       {
         // Editors are detached while a combo is refilled and attached again afterwards, so the
         // grid never points at a half-filled list.
@@ -2823,7 +2823,7 @@ namespace BellaZo.Base.BookLib
 
       var cellRangeTerms = _grid.GetCellRange(index, _COL_TERMS_START, index, _COL_TERMS);
 
-      cellRangeTerms.StyleNew.BackColor = leaf.AccountDegree != AccountDegree.Open_item ? Color.FromKnownColor(KnownColor.Control) : Color.White;
+      cellRangeTerms.StyleNew.BackColor = leaf.AccountDegree != AccountDegree.OpenItem ? Color.FromKnownColor(KnownColor.Control) : Color.White;
     }
 
     private void UpdateVisibleColumns()

@@ -137,12 +137,12 @@ namespace BellaZo.Base.BookLib
 
     public bool ShowPersistedsOpenItemsWithBalanceZero { get; set; }
 
-    private bool IsMainAccount => _account != null && (_account.Degree == Lib.AccountDegree.PostableAccount);
+    private bool IsMainAccount => _account != null && (_account.Degree == Lib.AccountDegree.Double);
 
     /// <summary>
     /// A null degree counts as a tax position, so it is never an open item.
     /// </summary>
-    public bool IsOpenItem => (AccountDegree ?? Lib.AccountDegree.TaxPosition) == Lib.AccountDegree.OpenItemAccount;
+    public bool IsOpenItem => (AccountDegree ?? Lib.AccountDegree.Internal) == Lib.AccountDegree.OpenItem;
 
 
     public bool IsSplit => IsMainAccount && MainAccount.Split;
@@ -200,7 +200,7 @@ namespace BellaZo.Base.BookLib
 
     public IEnumerable<Leaf> GetOpenItemSiblings()
     {
-      return GetSiblings().Where(s => s.AccountDegree.GetValueOrDefault() == Lib.AccountDegree.OpenItemAccount && s.Account != null);
+      return GetSiblings().Where(s => s.AccountDegree.GetValueOrDefault() == Lib.AccountDegree.OpenItem && s.Account != null);
     }
 
     public IEnumerable<IAccountType> GetPossibleAccountTypes(Rule[] dynamicBranchRules)
@@ -232,7 +232,7 @@ namespace BellaZo.Base.BookLib
 
     public bool HasOpenItemSibling()
     {
-      return GetSiblings().Any(s => s.AccountDegree.GetValueOrDefault() == Lib.AccountDegree.OpenItemAccount && s.Account != null);
+      return GetSiblings().Any(s => s.AccountDegree.GetValueOrDefault() == Lib.AccountDegree.OpenItem && s.Account != null);
     }
 
     public bool HasSibling(IAccountType accountType)
@@ -242,12 +242,12 @@ namespace BellaZo.Base.BookLib
 
     private Color GetColorInComplete()
     {
-      switch (AccountDegree ?? Lib.AccountDegree.TaxPosition)
+      switch (AccountDegree ?? Lib.AccountDegree.Internal)
       {
-        case Lib.AccountDegree.PostableAccount:
-        case Lib.AccountDegree.OpenItemAccount:
+        case Lib.AccountDegree.Double:
+        case Lib.AccountDegree.OpenItem:
           return Constants.ColorInCompleteRequired;
-        case Lib.AccountDegree.TaxPosition:
+        case Lib.AccountDegree.Internal:
           return Constants.ColorInCompleteOptional;
         default:
           return Constants.ColorInCompleteOptional;

@@ -196,7 +196,7 @@ namespace BellaZo.Base.BookLib
 
                     // Only main accounts carry Split/Source links; secondary accounts are added
                     // without them.
-                    if (leaf1.AccountDegree.GetValueOrDefault() == AccountDegree.Main)
+                    if (leaf1.AccountDegree.GetValueOrDefault() == AccountDegree.Double)
                     {
                         if (leaf1.Branch.Split != null || leaf1.Branch.Source != null)
                         {
@@ -240,7 +240,7 @@ namespace BellaZo.Base.BookLib
             var rowAccounts = accountingRow.GetAccountingRowAccountsBySide(accountingSide).ToArray();
 
             // Single throws unless the row has exactly one main account on this side.
-            var mainRowAccount = rowAccounts.Single(a => a.AccountDegree == AccountDegree.Main);
+            var mainRowAccount = rowAccounts.Single(a => a.AccountDegree == AccountDegree.Double);
 
             var mergeCandidate = GetBranchMergeCandidate(root, accountingRow, accountingSide);
 
@@ -660,7 +660,7 @@ namespace BellaZo.Base.BookLib
         {
             var rowAccounts = accountingRow.GetAccountingRowAccountsBySide(side).ToArray();
 
-            var mainRowAccount = rowAccounts.Single(a => a.AccountDegree == AccountDegree.Main);
+            var mainRowAccount = rowAccounts.Single(a => a.AccountDegree == AccountDegree.Double);
             var main = mainRowAccount.Account;
 
             // The last branch on the side with the same main account wins. An empty text on either
@@ -979,10 +979,10 @@ namespace BellaZo.Base.BookLib
             // Last and Single throw unless each side has a non-split branch with exactly one main
             // leaf.
             var lastBranch = root.GetBranches().Last(b => b.Source == null);
-            var lastMainLeaf = lastBranch.GetLeaves().Single(l => l.AccountDegree == AccountDegree.Main);
+            var lastMainLeaf = lastBranch.GetLeaves().Single(l => l.AccountDegree == AccountDegree.Double);
 
             var lastBranchOtherSide = root.GetBranches().Last(b => b.Side == lastBranch.Side.GetValueOrDefault().Switch() && b.Source == null);
-            var lastMainLeafOtherSide = lastBranchOtherSide.GetLeaves().Single(l => l.AccountDegree == AccountDegree.Main);
+            var lastMainLeafOtherSide = lastBranchOtherSide.GetLeaves().Single(l => l.AccountDegree == AccountDegree.Double);
 
             if (accountingRow.AccountingUnit == lastMainLeaf.AccountingUnit)
             {

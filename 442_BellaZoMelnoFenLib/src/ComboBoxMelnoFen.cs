@@ -10,7 +10,7 @@ namespace BellaZo.MelnoFen.Lib
     /// An editable combo box whose entries are values with column texts (the first column is
     /// shown); the column layout (captions, widths, alignments) is kept for the drop-down.
     /// </summary>
-    public class ComboBoxMelnoFen : ComboBox
+    public partial class ComboBoxMelnoFen : ComboBox
     {
         public ComboBoxMelnoFen()
         {
@@ -78,7 +78,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// Adds a value with its column texts.
         /// </summary>
-        public void Add(object value, string[] columns)
+        public void Add(object value, params string[] columns)
         {
             Condition.ArgumentIsNotNull(columns, nameof(columns));
             Items.Add(new Entry(value, columns));

@@ -10,7 +10,7 @@ namespace BellaZo.MelnoFen.Lib
     /// width of its labels. Every new control is announced through ControlStandardCreated, so that
     /// plugins can equip it.
     /// </summary>
-    public class ControlStandard : UserControl, INotifyPropertyChanged
+    public partial class ControlStandard : UserControl, INotifyPropertyChanged
     {
         private int _labelWidth = 100;
         private int _updateLevel;

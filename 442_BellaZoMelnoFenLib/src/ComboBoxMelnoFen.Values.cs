@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace BellaZo.MelnoFen.Lib
+{
+    /// <summary>
+    /// The values of the entries and opening and closing of the drop-down.
+    /// </summary>
+    public partial class ComboBoxMelnoFen
+    {
+        /// <summary>
+        /// The values of the entries that are of the type, in the order of the list.
+        /// </summary>
+        public IEnumerable<T> GetValues<T>() => Items.OfType<Entry>().Select(e => e.Value).OfType<T>().ToList();
+
+        public void OpenCombo()
+        {
+            DroppedDown = true;
+        }
+
+        public void CloseCombo()
+        {
+            DroppedDown = false;
+        }
+    }
+}
