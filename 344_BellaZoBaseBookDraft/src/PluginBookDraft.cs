@@ -178,8 +178,8 @@ namespace BellaZo.Base.BookDraft
             // Booking into locked periods is allowed only when the user holds the separate
             // book_locked permission.
             var validity = new AccountingCircleBookingValidator(
-                mayBookToday: true,
-                mayBookLocked: PluginAuth.Access("accounting/book_locked")).Validate(accountingCircles);
+                allowDynamicOpenItems: true,
+                allowToBookInLockedPeriods: PluginAuth.Access("accounting/book_locked")).Validate(accountingCircles);
 
             if (validity.IsAnyError)
                 MessageBox.Show(

@@ -5,7 +5,7 @@ namespace BellaZo.Base.Lib
     using System.Collections.Generic;
     using MelnoFen.Lib;
 
-    public static class IEnumerableAccountingCircleExtension
+    public static partial class IEnumerableAccountingCircleExtension
     {
         /// <summary>
         /// Each query gets its own accumulator over all circles, so the circles are enumerated once

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.Commands;
 using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Interfaces;
 using BellaZo.Base.ManageDraft.Properties;
@@ -96,7 +95,7 @@ namespace BellaZo.Base.ManageDraft
             var end = accountingCircle.AccountingDate.AddDays(30);
 
             var queryParameter = new QueryByDateFieldParameter(accountingCircle.MandatoryClient, accountingCircle.Assessment,
-                TransactionDataEnum.Drafts, begin, end);
+                TransactionDataEnum.Dynamic, begin, end);
             var accountingCircleList = PluginDrafts!.GetAccountingCircles(queryParameter).ToList();
             return accountingCircleList.GetBestMatching(accountingCircle);
         }

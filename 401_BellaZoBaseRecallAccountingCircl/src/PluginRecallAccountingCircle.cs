@@ -26,7 +26,7 @@ namespace BellaZo.Base.RecallAccountingCircle {
         Execute = "ExecuteEditDraft", CanExecute = "CanExecuteEditDraft",
         Category = ContextFunctionCategory.EDIT,
         Rank = "base-45_draft_10_book")]
-    public sealed class PluginRecallAccountingCircle : MelnoFen.Kernel.Classes.Plugin {
+    public sealed class PluginRecallAccountingCircle : global::MelnoFen.Kernel.Classes.Plugin {
         [Requirement]
         public IPluginAuth PluginAuth { get; set; }
         [Requirement]

@@ -8,7 +8,7 @@ namespace BellaZo.MelnoFen.Lib
     /// Checks of arguments and states; each throws when its condition does not hold. The argument
     /// checks can also be called as extensions of the value checked.
     /// </summary>
-    public static class Condition
+    public static partial class Condition
     {
         public static void ArgumentIs<T>(this T argument, Func<T, bool> predicate, string name = null, string message = null)
         {
