@@ -602,7 +602,7 @@ namespace BellaZo.Base.BookLib
             Condition.ArgumentIsNotNull(input, "input");
             BookingStructureManipulationResult result = new BookingStructureManipulationResult();
             IOpenItemAccount account = (IOpenItemAccount)leaf.Account;
-            if (Lib.Util.TryParse(input, out DateTime termsStart))
+            if (Util.TryParse(input, out DateTime termsStart))
             {
                 if (termsStart != account.TermsStart)
                 {

@@ -1,11 +1,8 @@
 using System;
 using System.Globalization;
 
-namespace BellaZo.Base.Lib
+namespace BellaZo.MelnoFen.Lib
 {
-    /// <summary>
-    /// Helpers of the accounting core for user input.
-    /// </summary>
     public static partial class Util
     {
         /// <summary>
