@@ -32,23 +32,23 @@ namespace BellaZo.Base.BookLib
       this._grid.AllowMerging = C1.Win.C1FlexGrid.AllowMergingEnum.Custom;
       this._grid.AllowSorting = C1.Win.C1FlexGrid.AllowSortingEnum.None;
       this._grid.ColumnInfo = "17,0,0,0,0,85,Columns:" +
-        "0{Width:45;Caption:\"Soll|Kontenart|Nr.\";}\t" +
-        "1{Width:110;Caption:\"Soll|Kontenart|Bezeichnung\";}\t" +
-        "2{Width:65;Caption:\"Soll|Konto|Nr.\";}\t" +
-        "3{Width:150;Caption:\"Soll|Konto|Bezeichnung\";}\t" +
-        "4{Width:90;Caption:\"Soll|Betrag\";TextAlign:RightCenter;}\t" +
-        "5{Width:45;Caption:\"Haben|Kontenart|Nr.\";}\t" +
-        "6{Width:110;Caption:\"Haben|Kontenart|Bezeichnung\";}\t" +
-        "7{Width:65;Caption:\"Haben|Konto|Nr.\";}\t" +
-        "8{Width:150;Caption:\"Haben|Konto|Bezeichnung\";}\t" +
-        "9{Width:90;Caption:\"Haben|Betrag\";TextAlign:RightCenter;}\t" +
-        "10{Width:45;Caption:\"Buchungseinheit|Buchungseinheit|Nr.\";}\t" +
-        "11{Width:80;Caption:\"Buchungseinheit|Buchungseinheit|Bezeichnung\";}\t" +
-        "12{Width:90;Caption:\"Buchungseinheit|Buchungseinheit|Faktor\";TextAlign:RightCenter;}\t" +
-        "13{Width:70;Caption:\"Buchungseinheit|Buchungseinheit|Menge\";TextAlign:RightCenter;}\t" +
-        "14{Width:75;Caption:\"Zahlungskonditionen|Zahlungskonditionen|Beginn\";}\t" +
-        "15{Width:100;Caption:\"Zahlungskonditionen|Zahlungskonditionen|Konditionen\";}\t" +
-        "16{Width:150;Caption:\"Anmerkung\";}\t";
+        "0{Width:45;Caption:\"Soll;Kontenart;Nr.\";}\t" +
+        "1{Width:110;Caption:\"Soll;Kontenart;Bezeichnung\";}\t" +
+        "2{Width:65;Caption:\"Soll;Konto;Nr.\";}\t" +
+        "3{Width:150;Caption:\"Soll;Konto;Bezeichnung\";}\t" +
+        "4{Width:90;Caption:\"Soll;Betrag;Betrag\";TextAlign:RightCenter;}\t" +
+        "5{Width:45;Caption:\"Haben;Kontenart;Nr.\";}\t" +
+        "6{Width:110;Caption:\"Haben;Kontenart;Bezeichnung\";}\t" +
+        "7{Width:65;Caption:\"Haben;Konto;Nr.\";}\t" +
+        "8{Width:150;Caption:\"Haben;Konto;Bezeichnung\";}\t" +
+        "9{Width:90;Caption:\"Haben;Betrag;Betrag\";TextAlign:RightCenter;}\t" +
+        "10{Width:45;Caption:\"Buchungseinheit;Buchungseinheit;Nr.\";}\t" +
+        "11{Width:80;Caption:\"Buchungseinheit;Buchungseinheit;Bezeichnung\";}\t" +
+        "12{Width:90;Caption:\"Buchungseinheit;Buchungseinheit;Faktor\";TextAlign:RightCenter;}\t" +
+        "13{Width:70;Caption:\"Buchungseinheit;Buchungseinheit;Menge\";TextAlign:RightCenter;}\t" +
+        "14{Width:75;Caption:\"Zahlungskonditionen;Zahlungskonditionen;Beginn\";}\t" +
+        "15{Width:100;Caption:\"Zahlungskonditionen;Zahlungskonditionen;Konditionen\";}\t" +
+        "16{Width:150;Caption:\"Anmerkung;Anmerkung;Anmerkung\";}\t";
       this._grid.Dock = System.Windows.Forms.DockStyle.Fill;
       this._grid.ExtendLastCol = true;
       this._grid.KeyActionEnter = C1.Win.C1FlexGrid.KeyActionEnum.None;

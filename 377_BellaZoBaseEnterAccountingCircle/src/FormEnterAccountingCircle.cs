@@ -1132,16 +1132,16 @@ namespace BellaZo.Base.EnterAccountingCircle
             // 
             // _controlAccountingCircleGrid
             // 
-            _controlAccountingCircleGrid.AccountingCircleOrdering = AccountingCircleOrdering.IdDescending;
+            _controlAccountingCircleGrid.AccountingCircleOrdering = AccountingCircleOrdering.OrderByIdDescending;
             _controlAccountingCircleGrid.AutoCreateMenuForContext = false;
             _controlAccountingCircleGrid.ColumnsWidth = (Dictionary<string, int>)resources.GetObject("_controlAccountingCircleGrid.ColumnsWidth");
             _controlAccountingCircleGrid.ContextCategory = ContextFunctionCategory.Accounting;
             _controlAccountingCircleGrid.ContextMain = null;
-            _controlAccountingCircleGrid.DataBindings.Add(new Binding("ShowCancelation", Properties.Settings.Default, "ShowCancelation", true, DataSourceUpdateMode.OnPropertyChanged));
-            _controlAccountingCircleGrid.DataBindings.Add(new Binding("ShowDegreeMain", Properties.Settings.Default, "ShowDegreeMain", true, DataSourceUpdateMode.OnPropertyChanged));
+            _controlAccountingCircleGrid.DataBindings.Add(new Binding("ShowCancelation", Properties.Settings.Default, "ShowCanceled", true, DataSourceUpdateMode.OnPropertyChanged));
+            _controlAccountingCircleGrid.DataBindings.Add(new Binding("ShowDegreeMain", Properties.Settings.Default, "ShowDegreeDouble", true, DataSourceUpdateMode.OnPropertyChanged));
             _controlAccountingCircleGrid.DataBindings.Add(new Binding("ShowDegreeInternal", Properties.Settings.Default, "ShowDegreeInternal", true, DataSourceUpdateMode.OnPropertyChanged));
             _controlAccountingCircleGrid.DataBindings.Add(new Binding("ShowDegreeOpenItem", Properties.Settings.Default, "ShowDegreeOpenItem", true, DataSourceUpdateMode.OnPropertyChanged));
-            _controlAccountingCircleGrid.DataBindings.Add(new Binding("ShowCompressed", Properties.Settings.Default, "ShowCompressed", true, DataSourceUpdateMode.OnPropertyChanged));
+            _controlAccountingCircleGrid.DataBindings.Add(new Binding("ShowCompressed", Properties.Settings.Default, "ShowMiscellaneous", true, DataSourceUpdateMode.OnPropertyChanged));
             _controlAccountingCircleGrid.DataBindings.Add(new Binding("StrikeoutCancelation", Properties.Settings.Default, "StrikeoutCancelation", true, DataSourceUpdateMode.OnPropertyChanged));
             _controlAccountingCircleGrid.DefaultContextMenuStrip = null;
             resources.ApplyResources(_controlAccountingCircleGrid, "_controlAccountingCircleGrid");

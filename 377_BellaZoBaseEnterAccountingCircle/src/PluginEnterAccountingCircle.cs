@@ -474,6 +474,25 @@ namespace BellaZo.Base.EnterAccountingCircle
             return completions;
         }
 
+        /// <summary>
+        /// The row of the circle to complete that the completed row (as entered in the form) stands
+        /// for: not yet matched, with the same main accounts on both sides and the same amount; a row
+        /// with the same main accounts is taken when no amount matches. Null when none fits or there
+        /// is no circle to complete.
+        /// </summary>
+        private static AccountingCircleRow GetAccountingRowToComplete(AccountingCircle toComplete, AccountingCircleRow completed, AccountingCircleRow[] matched)
+        {
+            if (toComplete == null)
+            {
+                return null;
+            }
+            var candidates = toComplete.GetAccountingRows().Cast<AccountingCircleRow>()
+                .Where(r => !matched.Contains(r) && !r.IsSplit
+                            && r.DebitAccount == completed.DebitAccount && r.CreditAccount == completed.CreditAccount)
+                .ToList();
+            return candidates.FirstOrDefault(r => r.Amount == completed.Amount) ?? candidates.FirstOrDefault();
+        }
+
         private AccountingCircle[] GetDuplicates(AccountingCircle accountingCircle)
         {
             return _candidatesForDuplicates.Where(candidate => IsDuplicate(accountingCircle, candidate)).ToArray();

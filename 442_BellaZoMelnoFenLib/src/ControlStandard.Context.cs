@@ -1,11 +1,7 @@
-using System;
-using System.Linq.Expressions;
-
 namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
-    /// The objects of the control's context as its rows and cells are selected, and property
-    /// changes named by an expression.
+    /// The objects of the control's context as its rows and cells are selected.
     /// </summary>
     public partial class ControlStandard
     {
@@ -26,14 +22,6 @@ namespace BellaZo.MelnoFen.Lib
             {
                 Context.Set(value);
             }
-        }
-
-        protected void OnPropertyChanged<T>(Expression<Func<T>> property)
-        {
-            Condition.ArgumentIsNotNull(property, nameof(property));
-            var member = property.Body as MemberExpression;
-            Condition.ArgumentIs(property, p => member != null, nameof(property), "Der Ausdruck nennt keine Eigenschaft.");
-            OnPropertyChanged(member.Member.Name);
         }
     }
 }

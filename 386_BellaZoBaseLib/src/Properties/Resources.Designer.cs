@@ -403,6 +403,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameJournal.
+        /// </summary>
+        public static string DisplayNameJournal {
+            get {
+                return ResourceManager.GetString("DisplayNameJournal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameIsLocked.
         /// </summary>
         public static string DisplayNameIsLocked {
