@@ -157,6 +157,12 @@ namespace BellaZo.Base.EnterAccountingCircle
         protected override void Prepare(FormEnterAccountingCircle form)
         {
             form.Set(PluginAuth.Current);
+            // The form's master data; the units first, so that the grid can open its first entry
+            // line when the client is chosen.
+            form.AddRange(PluginModelFacade.GetAvailable<IAccountingUnit>());
+            form.AddRange(PluginModelFacade.GetAvailable<IDocumentType>());
+            form.AddRange(PluginModelFacade.GetAvailable<Assessment>());
+            form.AddRange(PluginModelFacade.GetAvailable<IMandatoryClient>());
             // Text templates are optional; without the plugin the form keeps its own default.
             if (Kernel.GetPlugin<IPluginAccountingCircleTextTemplates>() != null)
             {
