@@ -1,0 +1,135 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.BookLib;
+using BellaZo.Base.Controls;
+using BellaZo.Base.EnterAccountingCircle;
+using BellaZo.Base.Lib;
+using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.Base.Tests
+{
+    /// <summary>
+    /// Steps of a user in the booking form of 377 (Buchhaltung > Buchen) and on the context menus
+    /// of circles: the header, the cells of the booking grid (345) and the book button.
+    /// </summary>
+    internal static class BookingSteps
+    {
+        public const int DEBIT_ACCOUNT = 2;
+        public const int DEBIT_AMOUNT = 4;
+        public const int CREDIT_ACCOUNT = 7;
+        public const int CREDIT_AMOUNT = 9;
+
+        public static readonly DateTime Date = new DateTime(2024, 4, 10);
+
+        public static FormEnterAccountingCircle Open()
+        {
+            Ui.ClickMenu("Buchhaltung", "Buchen");
+            return Ui.WaitForForm<FormEnterAccountingCircle>();
+        }
+
+        /// <summary>
+        /// Fills the header: the chart's client and document type, the day as booking and document
+        /// date, the document number and the text.
+        /// </summary>
+        public static void Header(FormEnterAccountingCircle form, Chart chart, string documentNumber, string text) => Ui.Run(() =>
+        {
+            var header = Ui.Find<ControlAccountingCircle>(form, "_controlAccountingCircle");
+            header.MandatoryClient = chart.Client;
+            header.DocumentType = chart.DocumentType;
+            header.AccountingDate = Date;
+            header.DocumentDate = Date;
+            header.DocumentNumber = documentNumber;
+            header.Text = text;
+        }, form);
+
+        /// <summary>
+        /// Types the text into the cell of the grid's entry line (counted from the top, as shown)
+        /// and leaves the cell, as the user does.
+        /// </summary>
+        public static void Type(FormEnterAccountingCircle form, int line, int column, string text) => Ui.Run(() =>
+        {
+            var grid = Grid(form);
+            var row = Lines(grid)[line];
+            grid.Select(row, column);
+            Assert.IsTrue(grid.StartEditing(row, column), "Die Zelle " + line + "/" + column + " ist nicht bearbeitbar.");
+            grid.Editor.Text = text;
+            grid.FinishEditing();
+        }, form);
+
+        /// <summary>
+        /// A booking of the amount from the debit to the credit account, entered line by line.
+        /// </summary>
+        public static void Enter(FormEnterAccountingCircle form, string debit, string credit, string amount)
+        {
+            Type(form, 0, DEBIT_ACCOUNT, debit);
+            Type(form, 0, DEBIT_AMOUNT, amount);
+            Type(form, 1, CREDIT_ACCOUNT, credit);
+        }
+
+        /// <summary>
+        /// The shown text of a cell of an entry line.
+        /// </summary>
+        public static string Cell(FormEnterAccountingCircle form, int line, int column) => Ui.Run(() =>
+        {
+            var grid = Grid(form);
+            return grid.GetDataDisplay(Lines(grid)[line], column);
+        }, form);
+
+        public static bool CanBook(FormEnterAccountingCircle form) => Ui.Run(() => Ui.Find<Button>(form, "_buttonBook").Enabled, form);
+
+        /// <summary>
+        /// Clicks the book button and answers the questions that follow with the given answers
+        /// (by their captions), then waits until they are answered.
+        /// </summary>
+        public static void Book(FormEnterAccountingCircle form, params Func<Form, bool>[] answers)
+        {
+            Assert.IsTrue(CanBook(form), Ui.Run(() => form.Status, form));
+            using (var answerer = new DialogAnswerer(answers))
+            {
+                form.BeginInvoke(new MethodInvoker(() => Ui.Find<Button>(form, "_buttonBook").PerformClick()));
+                Ui.WaitUntil(() => answerer.Done, "Fragen beantwortet");
+            }
+        }
+
+        public static void Close(Form form) => Ui.Run(() => form.Close(), form);
+
+        /// <summary>
+        /// Clicks the context function with the caption in the context menu of the objects, as a
+        /// list of them offers it (its functions of the category), and answers the questions that
+        /// follow.
+        /// </summary>
+        public static void ClickContextFunction(object[] objects, ContextFunctionCategory category, string caption, params Func<Form, bool>[] answers)
+        {
+            using (var answerer = new DialogAnswerer(answers))
+            {
+                Ui.Post(() =>
+                {
+                    var menu = new ContextMenuStrip();
+                    var context = new Context { Category = category };
+                    context.ToolStrip = menu;
+                    foreach (var o in objects)
+                    {
+                        context.Add(o);
+                    }
+                    var item = menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == caption);
+                    Assert.IsTrue(item.Enabled, caption);
+                    item.PerformClick();
+                });
+                Ui.WaitUntil(() => answerer.Done, "Fragen beantwortet");
+            }
+        }
+
+        private static C1FlexGrid Grid(Form form) => Ui.Find<C1FlexGrid>(Ui.Find<ControlBookGrid>(form, "_grid"), "_grid");
+
+        /// <summary>
+        /// The rows of the entry lines (the leaves of the booking tree), as shown from the top.
+        /// </summary>
+        private static int[] Lines(C1FlexGrid grid) => grid.Rows.Cast<Row>()
+            .Where(r => r.Index >= grid.Rows.Fixed && r.Visible && r.IsNode && r.Node.Level == 2).Select(r => r.Index).ToArray();
+    }
+}
