@@ -19,6 +19,7 @@ namespace BellaZo.Base.Tests
     /// </summary>
     internal static class BookingSteps
     {
+        public const int DEBIT_TYPE = 0;
         public const int DEBIT_ACCOUNT = 2;
         public const int DEBIT_AMOUNT = 4;
         public const int CREDIT_ACCOUNT = 7;
@@ -80,6 +81,15 @@ namespace BellaZo.Base.Tests
             return grid.GetDataDisplay(Lines(grid)[line], column);
         }, form);
 
+        /// <summary>
+        /// The entry line (counted from the top) whose cell shows the text.
+        /// </summary>
+        public static int Line(FormEnterAccountingCircle form, int column, string text) => Ui.Run(() =>
+        {
+            var grid = Grid(form);
+            return Array.FindIndex(Lines(grid), row => grid.GetDataDisplay(row, column) == text);
+        }, form);
+
         public static bool CanBook(FormEnterAccountingCircle form) => Ui.Run(() => Ui.Find<Button>(form, "_buttonBook").Enabled, form);
 
         /// <summary>
@@ -122,6 +132,25 @@ namespace BellaZo.Base.Tests
                 });
                 Ui.WaitUntil(() => answerer.Done, "Fragen beantwortet");
             }
+        }
+
+        /// <summary>
+        /// A circle of the chart booked through the facade, as it reads back.
+        /// </summary>
+        public static AccountingCircle BookCircle(Chart chart, decimal amount, string text)
+        {
+            var circle = chart.CreateCircle(Date, amount, text);
+            ProgramSteps.TransactionData.Book(circle);
+            return ProgramSteps.TransactionData.GetAccountingCircles(circle.Id).Single();
+        }
+
+        /// <summary>
+        /// The booking form as the context function opens it.
+        /// </summary>
+        public static FormEnterAccountingCircle OpenThrough(object[] objects, ContextFunctionCategory category, string caption)
+        {
+            ClickContextFunction(objects, category, caption);
+            return Ui.WaitForForm<FormEnterAccountingCircle>();
         }
 
         private static C1FlexGrid Grid(Form form) => Ui.Find<C1FlexGrid>(Ui.Find<ControlBookGrid>(form, "_grid"), "_grid");
