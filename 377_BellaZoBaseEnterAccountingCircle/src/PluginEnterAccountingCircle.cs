@@ -925,7 +925,6 @@ namespace BellaZo.Base.EnterAccountingCircle
                 {
                     form.Invoke(new MethodInvoker(delegate
                     {
-                        form.Add(accountingCircle);
                         if (draftToDelete != null)
                         {
                             form.AddAndRemoveDraftAfterEdit(accountingCircle, draftToDelete);
