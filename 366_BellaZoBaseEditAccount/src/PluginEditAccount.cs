@@ -58,8 +58,8 @@ namespace BellaZo.Base.EditAccount
             BaseControl.AccountName = Current.Name;
             BaseControl.AccountDescription = Current.Description;
             BaseControl.DisplayTags = Current.TagsToString();
-            BaseControl.ShowPercent = Current.Degree == AccountDegree.Balance;
-            BaseControl.ShowSplitSide = Current.Degree == AccountDegree.Balance;
+            BaseControl.ShowPercent = Current.Degree == AccountDegree.Double;
+            BaseControl.ShowSplitSide = Current.Degree == AccountDegree.Double;
             // The percent is shown for balance accounts but never edited here, so it is not part
             // of the change check.
             BaseControl.ReadOnlyPercent = true;
@@ -157,11 +157,11 @@ namespace BellaZo.Base.EditAccount
         private static bool GetSplit(IAccount account) => account is IMainAccount x ? x.Split : false;
 
         /// <summary>
-        /// Accounts that are not main accounts report Debit, so the control's Debit default does
+        /// Accounts that are not main accounts report Normal, so the control's Normal default does
         /// not count as a change for them.
         /// </summary>
         private static SubtotalCondition GetSplitSide(IAccount account) => (account as IMainAccount)?.SplitSide ??
-            SubtotalCondition.Debit;
+            SubtotalCondition.Normal;
 
         /// <summary>
         /// Accounts without terms of payment get an empty template, and IsModifiedTerms ignores

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.ApplicationBlocks;
 
 namespace BellaZo.Base.EditAccountingText
 {

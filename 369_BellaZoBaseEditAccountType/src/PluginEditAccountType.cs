@@ -7,7 +7,7 @@ namespace BellaZo.Base.EditAccountType
 	using System.Linq;
 	using Tag = MelnoFen.Lib.Tag;
 
-	public sealed class PluginEditAccountType : TemplatePluginControlContext<IAccountType, ControlAccountType>
+	public sealed class PluginEditAccountType : TemplatePluginControlContext<IAccountType, ControlAccountType>, IPluginManagementControl
 	{
 		public PluginEditAccountType()
 		{

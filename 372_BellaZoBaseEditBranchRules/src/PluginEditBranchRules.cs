@@ -133,7 +133,7 @@ namespace BellaZo.Base.EditBranchRules
 
 			// Only accounts ticked now that have no existing rule get a new Rule; accounts that
 			// already have one are left alone.
-			var addedRules = checkedAccounts.Except(accounts).Select((a) => new Rule(RuleType.Account, Current, a)).ToArray();
+			var addedRules = checkedAccounts.Except(accounts).Select((a) => new Rule(RuleType.Branch, Current, a)).ToArray();
 
 			var changedRules = Array.Empty<AccountTypeRule>();
 
@@ -141,7 +141,7 @@ namespace BellaZo.Base.EditBranchRules
 			// removed.
 			if (deletedRules.Any())
 			{
-				var availableRules = PluginModelFacade.GetAvailable<Rule>().Where((r) => r.Type == RuleType.Account && r.IsRuleTo(Current.Type) && !r.Account2.Type.IsOpenItemType()).ToArray();
+				var availableRules = PluginModelFacade.GetAvailable<Rule>().Where((r) => r.Type == RuleType.Branch && r.IsRuleTo(Current.Type) && !r.Account2.Type.IsOpenItemType()).ToArray();
 
 				var helper = new AccountTypeRuleHelper(Current.Type);
 
@@ -179,7 +179,7 @@ namespace BellaZo.Base.EditBranchRules
 		private void Current_AddedRule(object sender, MelnoFen.Lib.TypedEventArgs<Rule> e)
 		{
 			// Only in-force account rules to unmanaged accounts are shown, as in FillControl.
-			if ((e.Argument.Type == RuleType.Account) && e.Argument.InForce && !e.Argument.Account2.Type.IsManaged)
+			if ((e.Argument.Type == RuleType.Branch) && e.Argument.InForce && !e.Argument.Account2.Type.IsManaged)
 			{
 				BaseControl.Add(new List<Rule> { e.Argument });
 

@@ -101,7 +101,7 @@ namespace BellaZo.Base.EditContraRules
 
       if (!Current.Split)
       {
-        var checkedSimpleAccounts = referenceContras.Select(r => r.GetComplementary(Current)).Where(a => !a.Split).Distinct();
+        var checkedSimpleAccounts = referenceContras.Select(r => r.GetComplementary(Current)).Cast<IMainAccount>().Where(a => !a.Split).Distinct();
         var rulesToBeDeleted = Rule.GetBlindContras(Current.AccountsSplit.Union(checkedSimpleAccounts.SelectMany(a => a.AccountsSplit)).Distinct().ToArray()).ToArray();
         if (rulesToBeDeleted.Any())
         {

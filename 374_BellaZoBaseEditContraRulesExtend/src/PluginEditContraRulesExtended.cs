@@ -93,7 +93,7 @@ namespace BellaZo.Base.EditContraRulesExtended
         /// </summary>
         private void SetOnBaseControl()
             => BaseControl.Set(Current, PluginModelFacade.GetAvailable<Rule>().
-                Where(r => r.Type == RuleType.ContraCredit && r.IsRuleTo(Current)).ToArray(), RuleType.ContraCredit);
+                Where(r => r.Type == RuleType.Contra && r.IsRuleTo(Current)).ToArray(), RuleType.Contra);
 
         /// <summary>
         /// Save the data

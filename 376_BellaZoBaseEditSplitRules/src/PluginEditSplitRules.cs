@@ -23,7 +23,7 @@ namespace BellaZo.Base.EditSplitRules
         public PluginEditSplitRules()
         {
             Caption = Properties.Resources.Caption;
-            Rank = 3u;
+            Rank = 3;
             HelpTopic = "252.html#c1421";
         }
 
@@ -51,7 +51,7 @@ namespace BellaZo.Base.EditSplitRules
             BaseControl.AccountFixed = Current;
             var accounts = Current.MandatoryClient.GetAvailableMainAccounts().Where(a => a.Split);
             BaseControl.Add(accounts);
-            var rules = Current.GetAvailableRules(RuleType.Split, RuleSide.Out);
+            var rules = Current.GetAvailableRules(RuleType.Split, RuleSide.FirstOnly);
             BaseControl.Add(rules);
             var intersectAccountTypes = expandedAccountTypes.Intersect(BaseControl.GetAccountTypes()).ToList();
             if (intersectAccountTypes.Any())
@@ -102,7 +102,7 @@ namespace BellaZo.Base.EditSplitRules
             // to the list through Current_AddedRule; Register re-attaches it at the end.
             Unregister();
             var checkedAccounts = BaseControl.GetChecked().Cast<IMainAccount>().ToList();
-            var currentSplits = Current.GetAvailableRules(RuleType.Split, RuleSide.Out).Where(r => !r.GetComplementary(Current).Type.IsManaged).ToList();
+            var currentSplits = Current.GetAvailableRules(RuleType.Split, RuleSide.FirstOnly).Where(r => !r.GetComplementary(Current).Type.IsManaged).ToList();
             var accToSplit = Rule.GetAccounts(currentSplits, Current).Cast<IMainAccount>().ToList();
             var accToCreate = checkedAccounts.Except(accToSplit).ToList();
             var accToDelete = accToSplit.Except(checkedAccounts).ToArray();
@@ -123,7 +123,7 @@ namespace BellaZo.Base.EditSplitRules
             // Rule.GetMissingContras, and only after its split rule is saved.
             var contras = accToCreate
                 .SelectMany(s => Rule.GetMissingContras(s)
-                .Select(c => new Rule(RuleType.Debit, c, s))).ToArray();
+                .Select(c => new Rule(RuleType.Contra, c, s))).ToArray();
             if (contras.Any()) PluginModelFacade.Save(contras);
             Register();
         }

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using BellaZo.MelnoFen.Lib.Attributes;
-using BellaZo.MelnoFen.Lib.Classes;
 using BellaZo.Base.Lib;
 using BellaZo.Base.HistoryAccountingCircle.Properties;
 using MelnoFen.History;

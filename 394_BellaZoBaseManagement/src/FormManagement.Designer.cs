@@ -88,7 +88,7 @@ namespace BellaZo.Base.Management
             // 
             // _controlAccountTabs
             // 
-            _controlAccountTabs.AccountDegree = BellaZo.Base.Lib.AccountDegree.AccountGroup;
+            _controlAccountTabs.AccountDegree = BellaZo.Base.Lib.AccountDegree.Double;
             _controlAccountTabs.ContextMain = null;
             _controlAccountTabs.DefaultContextMenuStrip = null;
             _controlAccountTabs.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -191,7 +191,7 @@ namespace BellaZo.Base.Management
             // 
             // _controlNavigator
             // 
-            _controlNavigator.AccountDegree = BellaZo.Base.Lib.AccountDegree.AccountGroup;
+            _controlNavigator.AccountDegree = BellaZo.Base.Lib.AccountDegree.Double;
             _controlNavigator.AutoCreateMenuForContext = false;
             _controlNavigator.ContextMain = null;
             _controlNavigator.DefaultContextMenuStrip = null;

@@ -377,7 +377,7 @@ namespace BellaZo.Base.Management
         private void UpdateContext()
         {
             // With nothing selected, the current account degree serves as the context.
-            Context = _current ?? _controlAccountTabs.AccountDegree;
+            Context = (object)_current ?? _controlAccountTabs.AccountDegree;
         }
 
         #endregion Methods - Private

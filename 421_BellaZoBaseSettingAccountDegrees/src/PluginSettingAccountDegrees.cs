@@ -1,6 +1,6 @@
 namespace BellaZo.Base.SettingAccountDegrees
 {
-    using MelnoFen.Kernel.Classes;
+    using global::MelnoFen.Kernel.Classes;
     using BellaZo.Base.Lib;
     using BellaZo.Base.SettingAccountDegrees.Properties;
     using BellaZo.MelnoFen.Lib;

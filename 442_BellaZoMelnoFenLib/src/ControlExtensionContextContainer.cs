@@ -10,7 +10,7 @@ namespace BellaZo.MelnoFen.Lib
     /// handles it, in the order of their rank. Save stores the edits of every modified page,
     /// Cancel discards them by setting the object again.
     /// </summary>
-    public class ControlExtensionContextContainer : ControlStandard
+    public partial class ControlExtensionContextContainer : ControlStandard
     {
         private readonly List<IExtensionContext> _extensions = new List<IExtensionContext>();
         private readonly TabControl _tabControl;

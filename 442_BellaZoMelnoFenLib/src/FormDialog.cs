@@ -9,7 +9,7 @@ namespace BellaZo.MelnoFen.Lib
     /// Base of the application's dialogs: the content panel above, the status text and the
     /// OK and cancel buttons below. OK is enabled while the dialog can be accepted.
     /// </summary>
-    public class FormDialog : Form
+    public partial class FormDialog : Form
     {
         protected Button _buttonCancel;
         protected Button _buttonOK;

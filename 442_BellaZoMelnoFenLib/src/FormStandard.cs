@@ -8,7 +8,7 @@ namespace BellaZo.MelnoFen.Lib
     /// text, a progress bar (while Progress is above zero) and, while cancellation is allowed, a
     /// cancel button. Status and progress may be set from any thread.
     /// </summary>
-    public class FormStandard : Form
+    public partial class FormStandard : Form
     {
         private readonly ToolStripButton _buttonCancel;
         private readonly ToolStripProgressBar _progressBar;

@@ -13,7 +13,7 @@ namespace BellaZo.MelnoFen.Lib
     /// control is made at its first use (PrepareControl). Rights are defined in DefineAccess and
     /// applied in UpdateAccess whenever they change.
     /// </summary>
-    public abstract class TemplatePluginControlContext<TObject, TControl> : Plugin, IPluginControl, IExtensionContext
+    public abstract partial class TemplatePluginControlContext<TObject, TControl> : Plugin, IPluginControl, IExtensionContext
         where TObject : class
         where TControl : Control, new()
     {
@@ -80,7 +80,7 @@ namespace BellaZo.MelnoFen.Lib
             yield return this;
         }
 
-        public virtual bool Handle(object context) => context is TObject;
+        public virtual bool Handle(object context) => context is TObject obj && Handle(obj);
 
         public override void Init()
         {
@@ -98,7 +98,15 @@ namespace BellaZo.MelnoFen.Lib
 
         public void Set(object context)
         {
+            if (Current != null)
+            {
+                Unregister();
+            }
             Current = context as TObject;
+            if (Current != null)
+            {
+                Register();
+            }
             if (_control == null || _control.IsDisposed)
             {
                 return;
