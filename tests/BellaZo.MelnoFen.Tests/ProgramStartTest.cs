@@ -85,6 +85,8 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Base.TransactionDataRealData.PluginTransactionDataSinkRealData",
                 "BellaZo.Base.FacadeTransactionData.PluginFacadeTransactionData", "BellaZo.Base.ServiceWcfHosting.PluginServiceWcf",
                 "BellaZo.MelnoFen.Login.PluginLogin",
+                "BellaZo.Base.Management.PluginManagement", "BellaZo.Base.EditAccount.PluginEditAccount", "BellaZo.Base.History.PluginHistoryAccount",
+                "BellaZo.Base.ManageAccountingCircleControlling.PluginManageAccountingCircleControlling", "BellaZo.Base.SettingMandatoryClient.PluginSettingMandatoryClient",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);

@@ -1,0 +1,76 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Management;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.Base.Tests
+{
+    /// <summary>
+    /// Steps in the account management window (394): showing an object in it as its context
+    /// command does, the pages shown for the object, and applying their edits.
+    /// </summary>
+    internal static class ManagementSteps
+    {
+        /// <summary>
+        /// Shows the object in the (open or new) management window, as the context command "In
+        /// Kontenverwaltung anzeigen" does.
+        /// </summary>
+        public static FormManagement Show(object obj)
+        {
+            Ui.Run(() => ((IPluginFunction)ProgramSteps.Get<IPluginManagement>()).Call(new ArrayList { obj }));
+            return Ui.WaitForForm<FormManagement>();
+        }
+
+        /// <summary>
+        /// The captions of the pages shown for the selected object, in their order.
+        /// </summary>
+        public static string[] Pages(FormManagement form) => Ui.Run(() => Tabs(form).TabPages.Cast<TabPage>().Select(p => p.Text).ToArray());
+
+        /// <summary>
+        /// Brings the page with the caption to the front and returns its control.
+        /// </summary>
+        public static T Page<T>(FormManagement form, string caption) where T : Control => Ui.Run(() =>
+        {
+            var page = Tabs(form).TabPages.Cast<TabPage>().Single(p => p.Text == caption);
+            Tabs(form).SelectedTab = page;
+            return (T)page.Controls[0];
+        });
+
+        /// <summary>
+        /// Clicks "Übernehmen", which must be enabled by the edits.
+        /// </summary>
+        public static void Apply(FormManagement form)
+        {
+            var button = Ui.Find<Button>(form, "_buttonSave");
+            Ui.Run(() =>
+            {
+                Assert.IsTrue(button.Enabled, "Übernehmen ist nicht freigegeben.");
+                button.PerformClick();
+            });
+            Assert.IsFalse(Ui.Run(() => button.Enabled), "Die Änderungen sind nach dem Übernehmen noch offen.");
+        }
+
+        /// <summary>
+        /// Shows all accounts on a rules page ("alle") and ticks the object's box in its tree, as
+        /// the user does.
+        /// </summary>
+        public static void Tick(Control page, object obj) => Ui.Run(() =>
+        {
+            foreach (var selection in page.Controls.Find("_controlVisibleSelection", true).OfType<ControlVisibleSelection>())
+            {
+                selection.ShowAll = true;
+            }
+            Nodes(Ui.Find<TreeView>(page, "_treeView").Nodes).Single(n => n.Tag == obj).Checked = true;
+        });
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+        private static TabControl Tabs(FormManagement form) =>
+            Ui.Find<TabControl>(Ui.Find<ControlExtensionContextContainer>(form, "_controlExtensionContextContainer"), "_tabControl");
+    }
+}

@@ -1,0 +1,113 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.EditBalanceDates;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Management;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.Base.Tests
+{
+    [TestClass]
+    public class ManagementTest
+    {
+        /// <summary>
+        /// 394: Stammdaten > Kontenverwaltung opens the window; the client chosen in its navigator
+        /// shows its chart (type, class, accounts) in the tree, and an account chosen there gets
+        /// the pages of the management controls (366, 373, 376) in the order of their rank.
+        /// </summary>
+        [TestMethod]
+        public void MenuEntry_OpensTheWindowWithTheClientsChartAndTheEditorsOfAnAccount()
+        {
+            var chart = ProgramSteps.CreateChart("160");
+
+            Ui.ClickMenu("Stammdaten", "Kontenverwaltung");
+            var form = Ui.WaitForForm<FormManagement>();
+            var navigator = Ui.Find<ControlNavigator>(form, "_controlNavigator");
+            var tree = Ui.Find<ControlMandatoryClientTree>(form, "_controlMandatoryClientTreeMain");
+            Ui.Run(() => navigator.MandatoryClient = chart.Client);
+            var shown = Ui.Run(() => string.Join("; ", tree.GetAccountTypes().Select(t => t.Name)
+                .Concat(tree.GetAccountClasses().Select(c => c.Name)).Concat(tree.GetAccounts().Select(a => a.Number))));
+            Ui.Run(() => navigator.Account = chart.Bank);
+
+            Assert.AreEqual("Sachkonten; Konten; 1200; 8400", shown);
+            CollectionAssert.AreEqual(new[] { "Konto", "Contre-parties", "Edition des antécédents unilatéraux (0 et 1)" }, ManagementSteps.Pages(form));
+        }
+
+        /// <summary>
+        /// 366: the name, category and terms of payment of an account edited on its page are
+        /// stored with "Übernehmen": new account data and the terms.
+        /// </summary>
+        [TestMethod]
+        public void EditAccount_StoresItsDataAndTerms()
+        {
+            var chart = ProgramSteps.CreateChart("161");
+            var form = ManagementSteps.Show(chart.Bank);
+            var page = ManagementSteps.Page<ControlAccount>(form, "Konto");
+
+            Ui.Run(() =>
+            {
+                page.AccountName = "Sparkasse";
+                page.TermOfPaymentTemplate = "10-2+30";
+            });
+            ManagementSteps.Apply(form);
+
+            var read = Ui.Run(() => chart.Bank.Name + " " + string.Join(" ", chart.Bank.GetAvailableTerms().OrderBy(t => t.Days).Select(t => t.Days + "/" + t.Percent.ToString("0"))));
+            Assert.AreEqual("Sparkasse 10/2 30/0", read);
+            var stored = ProgramWithDatabase.Database.Query("SELECT `account`, `name` FROM `account_data`").Where(r => Convert.ToInt32(r[0]) == chart.Bank.Id).Select(r => r[1]).ToArray();
+            CollectionAssert.AreEqual(new object[] { "Bank", "Sparkasse" }, stored);
+        }
+
+        /// <summary>
+        /// 373: ticking another main account on an account's contra page stores a contra rule
+        /// between them.
+        /// </summary>
+        [TestMethod]
+        public void EditContraRules_StoresTheRuleToTheTickedAccount()
+        {
+            var chart = ProgramSteps.CreateChart("162");
+            var form = ManagementSteps.Show(chart.Bank);
+            var page = ManagementSteps.Page<ControlRules>(form, "Contre-parties");
+
+            ManagementSteps.Tick(page, chart.Revenue);
+            ManagementSteps.Apply(form);
+
+            var rules = Ui.Run(() => chart.Bank.GetAvailableContraRules().Select(r => r.Account1.Number + "-" + r.Account2.Number).ToArray());
+            CollectionAssert.AreEqual(new[] { "1200-8400" }, rules);
+        }
+
+        /// <summary>
+        /// 371: a client's page lists its balance dates; removing one from the page's menu, after
+        /// the question, deletes it.
+        /// </summary>
+        [TestMethod]
+        public void EditBalanceDates_DeletesTheDateRemovedOnThePage()
+        {
+            var chart = ProgramSteps.CreateChart("163");
+            var date = ProgramSteps.Save(() =>
+            {
+                var balanceDate = new BalanceDate(chart.Client, new DateTime(2023, 12, 31));
+                Ui.Facade.Save(balanceDate);
+                return balanceDate;
+            });
+            var form = ManagementSteps.Show(chart.Client);
+            var page = ManagementSteps.Page<ControlBalanceDates>(form, "Bilanzstichtage");
+            var list = Ui.Find<ListViewBalanceDate>(page, "_listViewBalanceDate");
+            var listed = Ui.Run(() => list.Count);
+
+            Ui.Post(() =>
+            {
+                list.Selected = date;
+                list.ContextMenuStrip.Items[0].PerformClick();
+            });
+            var question = Ui.WaitForForm(f => f.Text == "Bilanzstichtag löschen", () => ProgramWithDatabase.Failure);
+            Ui.Run(() => question.DialogResult = DialogResult.Yes, question);
+            Ui.WaitUntil(() => Ui.Run(() => date.IsDeleted), "Bilanzstichtag gelöscht");
+
+            Assert.AreEqual(1, listed);
+            Assert.AreEqual(0, Ui.Run(() => list.Count));
+        }
+    }
+}
