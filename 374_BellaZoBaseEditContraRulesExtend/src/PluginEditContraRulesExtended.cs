@@ -83,8 +83,9 @@ namespace BellaZo.Base.EditContraRulesExtended
                 Properties.Resources.ActionSaveName)
                 .Start(() => SaveAll());
 
-            // Reloads the rules from persistence so the control shows the saved state. This also
-            // rebuilds the pending add and delete lists, which IsModified checks.
+            // Empties the pending add and delete lists, which IsModified checks (Set keeps them),
+            // and reloads the rules from persistence so the control shows the saved state.
+            BaseControl.Clear();
             SetOnBaseControl();
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,16 +57,38 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// Shows all accounts on a rules page ("alle") and ticks the object's box in its tree, as
-        /// the user does.
+        /// Shows all accounts on a rules page ("alle") and ticks (or unticks) the object's box in
+        /// its tree, as the user does.
         /// </summary>
-        public static void Tick(Control page, object obj) => Ui.Run(() =>
+        public static void Tick(Control page, object obj, bool check = true) => Ui.Run(() =>
         {
             foreach (var selection in page.Controls.Find("_controlVisibleSelection", true).OfType<ControlVisibleSelection>())
             {
                 selection.ShowAll = true;
             }
-            Nodes(Ui.Find<TreeView>(page, "_treeView").Nodes).Single(n => n.Tag == obj).Checked = true;
+            Nodes(Ui.Find<TreeView>(page, "_treeView").Nodes).Single(n => n.Tag == obj).Checked = check;
+        });
+
+        /// <summary>
+        /// An internal account 100 "Kostenstelle" in the internal type 2 "Kostenstellen" of the
+        /// chart's main type, joined to it by a type rule if asked.
+        /// </summary>
+        public static IAccount CreateInternalAccount(Chart chart, bool joined) => ProgramSteps.Save(() =>
+        {
+            var type = chart.Client.CreateInternalAccountType(chart.Type, false);
+            Ui.Facade.Save(type);
+            Ui.Facade.Save(new InternalAccountTypeData(type, "2", "Kostenstellen", "", chart.Type));
+            if (joined)
+            {
+                Ui.Facade.Save(new AccountTypeRule(chart.Type, type));
+            }
+            var accountClass = new AccountClass(type);
+            Ui.Facade.Save(accountClass);
+            Ui.Facade.Save(new AccountClassData(accountClass, "2", "Stellen", ""));
+            var account = new InternalAccount(accountClass);
+            Ui.Facade.Save(account);
+            Ui.Facade.Save(new AccountData(account, "100", "Kostenstelle", "", new DateTime(2000, 1, 1), AccountCategory.Nominal, SubtotalCondition.Normal));
+            return (IAccount)account;
         });
 
         private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
