@@ -109,5 +109,33 @@ namespace BellaZo.Base.Tests
             Assert.AreEqual(1, listed);
             Assert.AreEqual(0, Ui.Run(() => list.Count));
         }
+
+        /// <summary>
+        /// 375, 369, 367: the name and lock date of a client, the name of its account type and
+        /// of its class, each edited on its page, are stored with "Übernehmen".
+        /// </summary>
+        [TestMethod]
+        public void EditClientTypeAndClass_StoreTheirData()
+        {
+            var chart = ProgramSteps.CreateChart("164");
+
+            var form = ManagementSteps.Show(chart.Client);
+            var client = ManagementSteps.Page<ControlMandatoryClient>(form, "Mandant");
+            Ui.Run(() =>
+            {
+                client.MandatoryClientName = "Beispiel AG";
+                client.MandatoryClientDateLock = new DateTime(2023, 12, 31);
+            });
+            ManagementSteps.Apply(form);
+            ManagementSteps.Show(chart.Type);
+            Ui.Run(() => ManagementSteps.Page<ControlAccountType>(form, "Kontenklasse").AccountTypeName = "Bilanzkonten");
+            ManagementSteps.Apply(form);
+            ManagementSteps.Show(chart.Class);
+            Ui.Run(() => ManagementSteps.Page<ControlNumberNameDescription>(form, "Segment").DisplayName = "Umlaufvermögen");
+            ManagementSteps.Apply(form);
+
+            Assert.AreEqual("Beispiel AG 31.12.2023; Bilanzkonten; Umlaufvermögen",
+                Ui.Run(() => chart.Client.Name + " " + chart.Client.DateLock.ToString("dd.MM.yyyy") + "; " + chart.Type.Name + "; " + chart.Class.Name));
+        }
     }
 }

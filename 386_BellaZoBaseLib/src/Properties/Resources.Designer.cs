@@ -214,6 +214,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameAccountingMemo.
+        /// </summary>
+        public static string DisplayNameAccountingMemo {
+            get {
+                return ResourceManager.GetString("DisplayNameAccountingMemo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameAccountingSideCredit.
         /// </summary>
         public static string DisplayNameAccountingSideCredit {
