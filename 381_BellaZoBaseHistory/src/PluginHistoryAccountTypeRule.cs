@@ -27,9 +27,9 @@ public sealed class PluginHistoryAccountTypeRule : PluginHistoryDeletable<Accoun
     {
         if (related is IAccountType accountType)
         {
-            // Narrows the base result to rules that name this type on either side, as AccountType1
-            // or AccountType2.
-            return base.GetHandles(related)
+            // Narrows all rules to those that name this type on either side, as AccountType1 or
+            // AccountType2.
+            return base.GetHandles()
                    .Where(r => r.AccountType1 == accountType || r.AccountType2 == accountType)
                    .ToList();
         }

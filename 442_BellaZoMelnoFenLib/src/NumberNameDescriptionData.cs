@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations;
 using System.Collections.Generic;
 using System.Linq;
 using BellaZo.MelnoFen.Lib.Properties;
@@ -44,10 +45,13 @@ namespace BellaZo.MelnoFen.Lib
 
         public bool AnyTag => _tags.Any();
 
+        [Display(ResourceType = typeof(Resources), Name = nameof(Resources.DisplayNameDescription))]
         public string Description { get; private set; }
 
+        [Display(ResourceType = typeof(Resources), Name = nameof(Resources.DisplayNameName))]
         public string Name { get; }
 
+        [Display(ResourceType = typeof(Resources), Name = nameof(Resources.DisplayNameNumber))]
         public string Number { get; }
 
         public IEnumerable<Tag> Tags => _tags.AsReadOnly();
