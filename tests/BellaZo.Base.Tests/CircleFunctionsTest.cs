@@ -28,7 +28,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditAccountingText_StoresTheNoteOfTheAccount()
         {
-            var chart = ProgramSteps.CreateChart("180");
+            var chart = ProgramSteps.CreateChart("8180");
             var circle = chart.CreateCircle(_date, 100m, "Rechnung");
             ProgramSteps.TransactionData.Book(circle);
             var rowAccount = circle.GetAccountingRows().Single().MainRowAccountDebit;
@@ -56,7 +56,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void HistoryAccountingCircle_ShowsTheVersionsOfTheCircle()
         {
-            var chart = ProgramSteps.CreateChart("181");
+            var chart = ProgramSteps.CreateChart("8181");
             var circle = chart.CreateCircle(_date, 100m, "Rechnung");
             ProgramSteps.TransactionData.Book(circle);
             ProgramSteps.TransactionData.CreateData(circle, _date, _date, "B1", "Rechnung 17", string.Empty);
@@ -78,7 +78,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void SetTagSuccessfullyChecked_TagsTheCircles()
         {
-            var chart = ProgramSteps.CreateChart("182");
+            var chart = ProgramSteps.CreateChart("8182");
             var circle = chart.CreateCircle(_date, 100m, "Rechnung");
             ProgramSteps.TransactionData.Book(circle);
 
@@ -95,7 +95,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void SetTagNotSuccessfullyChecked_ReplacesTheOtherTagAndNotesTheText()
         {
-            var chart = ProgramSteps.CreateChart("183");
+            var chart = ProgramSteps.CreateChart("8183");
             var circle = chart.CreateCircle(_date, 100m, "Rechnung");
             ProgramSteps.TransactionData.Book(circle);
             var controlling = ProgramSteps.Get<PluginManageAccountingCircleControlling>();

@@ -21,7 +21,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void HistoryViews_ListTheChangesOfTheirKind()
         {
-            var chart = ProgramSteps.CreateChart("190");
+            var chart = ProgramSteps.CreateChart("8190");
             var costCentre = ManagementSteps.CreateInternalAccount(chart, true);
             var assessment = new Assessment();
             ProgramSteps.Save(() =>

@@ -21,7 +21,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void MenuEntry_OpensTheWindowWithTheClientsChartAndTheEditorsOfAnAccount()
         {
-            var chart = ProgramSteps.CreateChart("160");
+            var chart = ProgramSteps.CreateChart("8160");
 
             Ui.ClickMenu("Stammdaten", "Kontenverwaltung");
             var form = Ui.WaitForForm<FormManagement>();
@@ -43,7 +43,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditAccount_StoresItsDataAndTerms()
         {
-            var chart = ProgramSteps.CreateChart("161");
+            var chart = ProgramSteps.CreateChart("8161");
             var form = ManagementSteps.Show(chart.Bank);
             var page = ManagementSteps.Page<ControlAccount>(form, "Konto");
 
@@ -67,7 +67,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditContraRules_StoresTheRuleToTheTickedAccount()
         {
-            var chart = ProgramSteps.CreateChart("162");
+            var chart = ProgramSteps.CreateChart("8162");
             var form = ManagementSteps.Show(chart.Bank);
             var page = ManagementSteps.Page<ControlRules>(form, "Contre-parties");
 
@@ -85,7 +85,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditBalanceDates_DeletesTheDateRemovedOnThePage()
         {
-            var chart = ProgramSteps.CreateChart("163");
+            var chart = ProgramSteps.CreateChart("8163");
             var date = ProgramSteps.Save(() =>
             {
                 var balanceDate = new BalanceDate(chart.Client, new DateTime(2023, 12, 31));
@@ -117,7 +117,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditClientTypeAndClass_StoreTheirData()
         {
-            var chart = ProgramSteps.CreateChart("164");
+            var chart = ProgramSteps.CreateChart("8164");
 
             var form = ManagementSteps.Show(chart.Client);
             var client = ManagementSteps.Page<ControlMandatoryClient>(form, "Mandant");

@@ -22,7 +22,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditAccountTypeRules_StoresTheRuleToTheTickedType()
         {
-            var chart = ProgramSteps.CreateChart("170");
+            var chart = ProgramSteps.CreateChart("8170");
             var internalType = ManagementSteps.CreateInternalAccount(chart, false).Type;
             var form = ManagementSteps.Show(chart.Type);
             var page = ManagementSteps.Page<ControlEditAccountTypeRules>(form, "Segmentvorgaben");
@@ -42,7 +42,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditBranchRules_StoresTheRuleToTheTickedAccount()
         {
-            var chart = ProgramSteps.CreateChart("171");
+            var chart = ProgramSteps.CreateChart("8171");
             var costCentre = ManagementSteps.CreateInternalAccount(chart, true);
             var form = ManagementSteps.Show(chart.Bank);
 
@@ -59,7 +59,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditBranchRules_UntickingTheLastRuleDeletesTheTypeRule()
         {
-            var chart = ProgramSteps.CreateChart("172");
+            var chart = ProgramSteps.CreateChart("8172");
             var costCentre = ManagementSteps.CreateInternalAccount(chart, true);
             ProgramSteps.Save(() => Ui.Facade.Save(new Rule(RuleType.Branch, chart.Bank, costCentre)));
             var form = ManagementSteps.Show(chart.Bank);
@@ -79,7 +79,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditContraRulesExtended_StoresTheRuleBetweenTheChosenAccounts()
         {
-            var chart = ProgramSteps.CreateChart("173");
+            var chart = ProgramSteps.CreateChart("8173");
             var other = ProgramSteps.Save(() =>
             {
                 var type = chart.Client.CreateMainAccountType(false);
@@ -118,7 +118,7 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void EditSplitRules_StoresTheRuleToTheTickedPercentAccount()
         {
-            var chart = ProgramSteps.CreateChart("174");
+            var chart = ProgramSteps.CreateChart("8174");
             var split = ProgramSteps.Save(() =>
             {
                 var account = MainAccount.CreateSplitAccount(chart.Class, 50m, 50m);

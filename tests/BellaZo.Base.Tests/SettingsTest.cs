@@ -44,8 +44,8 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void PeriodAndClient_ChosenOnAWindow_AreSetOnTheNextOne()
         {
-            var chart = ProgramSteps.CreateChart("195");
-            ProgramSteps.CreateChart("196");
+            var chart = ProgramSteps.CreateChart("8195");
+            ProgramSteps.CreateChart("8196");
 
             SettingsSteps.Open(f => string.Empty, f =>
             {
