@@ -83,8 +83,9 @@ namespace BellaZo.Base.EditContraRulesExtended
                 Properties.Resources.ActionSaveName)
                 .Start(() => SaveAll());
 
-            // Reloads the rules from persistence so the control shows the saved state. This also
-            // rebuilds the pending add and delete lists, which IsModified checks.
+            // Empties the pending add and delete lists, which IsModified checks (Set keeps them),
+            // and reloads the rules from persistence so the control shows the saved state.
+            BaseControl.Clear();
             SetOnBaseControl();
         }
 
@@ -93,7 +94,7 @@ namespace BellaZo.Base.EditContraRulesExtended
         /// </summary>
         private void SetOnBaseControl()
             => BaseControl.Set(Current, PluginModelFacade.GetAvailable<Rule>().
-                Where(r => r.Type == RuleType.ContraCredit && r.IsRuleTo(Current)).ToArray(), RuleType.ContraCredit);
+                Where(r => r.Type == RuleType.Contra && r.IsRuleTo(Current)).ToArray(), RuleType.Contra);
 
         /// <summary>
         /// Save the data

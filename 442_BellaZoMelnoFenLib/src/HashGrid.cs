@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace BellaZo.MelnoFen.Lib
 {
@@ -22,5 +23,7 @@ namespace BellaZo.MelnoFen.Lib
         {
             return _values.ContainsKey(new KeyValuePair<TFirst, TSecond>(first, second));
         }
+
+        public IEnumerable<TValue> GetValues() => _values.Values.ToList();
     }
 }
