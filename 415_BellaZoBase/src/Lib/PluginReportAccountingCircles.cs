@@ -17,7 +17,7 @@ namespace BellaZo.Base.Lib
     /// of its own, closed before the work goes on); ShowAsync reads the circles in the background
     /// and opens the list beside the work, which goes on at once. Both may be called from any
     /// thread: the list is built on the main window's thread. Without circles the user is told so
-    /// instead. Callers that give no view settings get the defaults of SettingsReportAccountingCircle.
+    /// instead. The caller's view settings, where given, replace the user's while the list is open.
     /// </summary>
     public sealed class PluginReportAccountingCircles : Plugin, IPluginReportAccountingCircles
     {
@@ -93,8 +93,16 @@ namespace BellaZo.Base.Lib
             }
 
             var form = new FormAccountingCircle { Text = text };
-            form.CustomizeView(settings ?? new SettingsReportAccountingCircle());
-            form.Add(PluginDefaultAccountingUnitResolver.AccountingUnit, accountingCircles);
+            // Once the form has loaded the user's view (and taken it to restore on closing), the
+            // caller's view replaces it, and the circles are filled in.
+            Action fill = () =>
+            {
+                if (settings != null)
+                {
+                    form.CustomizeView(settings);
+                }
+                form.Add(PluginDefaultAccountingUnitResolver.AccountingUnit, accountingCircles);
+            };
 
             // An open dialog keeps the main window from the user: the list then opens over it as a
             // dialog of its own.
@@ -103,12 +111,14 @@ namespace BellaZo.Base.Lib
             {
                 using (form)
                 {
+                    form.Shown += (sender, e) => fill();
                     form.ShowDialog(activeForm);
                 }
                 return;
             }
             form.MdiParent = parent;
             form.Show();
+            fill();
         }
     }
 }
