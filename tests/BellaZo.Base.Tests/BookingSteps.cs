@@ -29,8 +29,9 @@ namespace BellaZo.Base.Tests
 
         public static FormEnterAccountingCircle Open()
         {
+            var open = OpenForms();
             Ui.ClickMenu("Buchhaltung", "Buchen");
-            return Ui.WaitForForm<FormEnterAccountingCircle>();
+            return WaitForNew(open);
         }
 
         /// <summary>
@@ -149,8 +150,24 @@ namespace BellaZo.Base.Tests
         /// </summary>
         public static FormEnterAccountingCircle OpenThrough(object[] objects, ContextFunctionCategory category, string caption)
         {
+            var open = OpenForms();
             ClickContextFunction(objects, category, caption);
-            return Ui.WaitForForm<FormEnterAccountingCircle>();
+            // The new form, once it shows the lines it was opened with.
+            var form = WaitForNew(open);
+            Ui.WaitUntil(() => Ui.Run(() => Lines(Grid(form)).Any(l => Grid(form).GetDataDisplay(l, DEBIT_ACCOUNT) != "" || Grid(form).GetDataDisplay(l, CREDIT_ACCOUNT) != ""), form), caption);
+            return form;
+        }
+
+        private static Form[] OpenForms() => Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+
+        /// <summary>
+        /// The booking form that opens now, not one of a test before that is still closing.
+        /// </summary>
+        private static FormEnterAccountingCircle WaitForNew(Form[] open)
+        {
+            var form = (FormEnterAccountingCircle)Ui.WaitForForm(f => f is FormEnterAccountingCircle && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            Ui.WaitUntil(() => Ui.Run(() => Lines(Grid(form)).Length > 0, form), "Buchungszeilen");
+            return form;
         }
 
         private static C1FlexGrid Grid(Form form) => Ui.Find<C1FlexGrid>(Ui.Find<ControlBookGrid>(form, "_grid"), "_grid");

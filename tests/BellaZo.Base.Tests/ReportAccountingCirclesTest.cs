@@ -17,7 +17,16 @@ namespace BellaZo.Base.Tests
         /// <summary>
         /// The rows of the list's grid that show row accounts: text, account, debit/credit.
         /// </summary>
-        internal static string[] ReadRows(Form form) => Ui.Run(() =>
+        /// <summary>
+        /// The rows of the list, once it shows any.
+        /// </summary>
+        internal static string[] ReadRows(Form form)
+        {
+            Ui.WaitUntil(() => ReadShownRows(form).Any(), "Zeilen der Liste");
+            return ReadShownRows(form);
+        }
+
+        private static string[] ReadShownRows(Form form) => Ui.Run(() =>
         {
             var grid = Ui.Find<C1FlexGrid>(form, "_grid");
             Func<int, string, string> cell = (r, column) => grid[r, grid.Cols[column].Index] is decimal amount ? amount.ToString("0") : grid.GetDataDisplay(r, grid.Cols[column].Index);
