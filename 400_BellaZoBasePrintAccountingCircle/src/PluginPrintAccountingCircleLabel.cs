@@ -8,8 +8,6 @@ using System.Windows.Forms;
 using System.Linq;
 using BellaZo.Base.PrintAccountingCircleLabel.Properties;
 using System.Drawing;
-using MelnoFen.Lib.Extensions;
-using BellaZo.MelnoFen.Lib.Interface;
 using BellaZo.MelnoFen.Lib.Attributes;
 
 namespace BellaZo.Base.PrintAccountingCircleLabel

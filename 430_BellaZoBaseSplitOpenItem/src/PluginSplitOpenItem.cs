@@ -153,18 +153,20 @@ namespace BellaZo.Base.SplitOpenItem
         {
             // The query covers only the entry's own accounting date. It is used for the balances
             // that this single entry produces.
-            return new QueryByDateParameter ( accountingCircle.MandatoryClient, accountingCircle.Assessment, TransactionDataEnum.Booked, accountingCircle.AccountingDate, accountingCircle.AccountingDate );
+            return new QueryByDateParameter ( accountingCircle.MandatoryClient, accountingCircle.Assessment, TransactionDataEnum.RealData, accountingCircle.AccountingDate, accountingCircle.AccountingDate );
         }
 
         private static QueryByDateFieldParameter CreateQuery ( IOpenItemAccount openItem )
         {
             // Covers all booked entries on any date, filtered to the given open item. There is no
             // assessment restriction.
-            return new QueryByDateFieldParameter ( openItem.MandatoryClient,
+            QueryByDateFieldParameter query = new QueryByDateFieldParameter ( openItem.MandatoryClient,
                                                    null,
-                                                   TransactionDataEnum.Booked,
+                                                   TransactionDataEnum.RealData,
                                                    DateTime.MinValue.Date,
-                                                   DateTime.MaxValue.Date ) { new AccountFilter ( openItem ) };
+                                                   DateTime.MaxValue.Date );
+            query.Add ( new AccountFilter ( openItem ) );
+            return query;
         }
 
         private AccountingCircleResult GetAccountingCircles ( IOpenItemAccount openItem )

@@ -94,7 +94,7 @@ namespace BellaZo.Base.TransferBalance
 			// 
 			// _controlNavigator
 			// 
-			this._controlNavigator.AccountDegree = BellaZo.Base.Lib.AccountDegree.Last;
+			this._controlNavigator.AccountDegree = BellaZo.Base.Lib.AccountDegree.Double;
 			this._controlNavigator.AutoCreateMenuForContext = false;
 			this.tableLayoutPanel1.SetColumnSpan(this._controlNavigator, 2);
 			this._controlNavigator.ContextMain = null;

@@ -124,7 +124,7 @@ namespace BellaZo.Base.TransferBalance
 			else if (!DocumentType.AutoGeneration && string.IsNullOrWhiteSpace(DocumentNumber))
 				CanNotAccept(Resources.StatusMissingDocumentNumber);
 			else if (string.IsNullOrWhiteSpace(AccountingText))
-				CanNotAccept(Resources.StatusMissingAccountingText);
+				CanNotAccept(Properties.Resources.StatusMissingAccountingText);
 			else if (Account == null || Account == _account)
 				CanNotAccept(Properties.Resources.StatusMissingTransferAccount);
 			else if (Amount == 0.0m)

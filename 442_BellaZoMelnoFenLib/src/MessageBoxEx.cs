@@ -5,7 +5,7 @@ namespace BellaZo.MelnoFen.Lib
     /// <summary>
     /// Message boxes in front of the active form of the program.
     /// </summary>
-    public static class MessageBoxEx
+    public static partial class MessageBoxEx
     {
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
