@@ -1,0 +1,57 @@
+using System;
+using BellaZo.Base.Lib;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using MelnoFen.Kernel.Classes;
+
+namespace BellaZo.Base.Tests
+{
+    /// <summary>
+    /// Open items of a chart's client: a debtor account that keeps them and invoices booked on
+    /// them, saved and booked as the program does.
+    /// </summary>
+    internal static class OpenItemSteps
+    {
+        /// <summary>
+        /// The debtor 10000 "Kunde A" under the main account type 2 "Debitoren", whose open-item
+        /// type (joined by an account type rule) holds its open items.
+        /// </summary>
+        public static MainAccount CreateDebtor(Chart chart) => ProgramSteps.Save(() =>
+        {
+            var debtors = chart.Client.CreateMainAccountType(false);
+            Ui.Facade.Save(debtors);
+            Ui.Facade.Save(new AccountTypeData(debtors, "2", "Debitoren", ""));
+            var openItems = chart.Client.CreateOpenItemAccountType(debtors);
+            Ui.Facade.Save(openItems);
+            Ui.Facade.Save(new AccountTypeData(openItems, "", "", ""));
+            Ui.Facade.Save(new AccountTypeRule(debtors, openItems));
+            var debtorClass = new AccountClass(debtors);
+            Ui.Facade.Save(debtorClass);
+            Ui.Facade.Save(new AccountClassData(debtorClass, "1", "Kunden", ""));
+            var account = new MainAccount(debtorClass);
+            account.Add(new AccountData(account, "10000", "Kunde A", "", new DateTime(2024, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+            Ui.Facade.Save(account);
+            Ui.Facade.Save(account.GetLast());
+            return account;
+        });
+
+        public static IOpenItemAccount CreateOpenItem(MainAccount debtor, string number, DateTime date) =>
+            ProgramSteps.Save(() => ProgramSteps.Get<IPluginServiceCreateOpenItem>().CreateOpenItem(debtor, number, "Rechnung " + number, "", date));
+
+        /// <summary>
+        /// Books the amount on the debtor's open item (debit) against the revenues (credit).
+        /// </summary>
+        public static AccountingCircle BookInvoice(Chart chart, IOpenItemAccount item, DateTime date, decimal amount, string text)
+        {
+            var user = MicroKernel.Singleton.GetPlugin<IPluginAuth>().Current;
+            var circle = new AccountingCircle(chart.Unit, null, chart.DocumentType, user);
+            circle.Add(new AccountingCircleData(date, date, "B1", text, string.Empty, user));
+            var row = new AccountingCircleRow(circle, amount, chart.Unit, amount);
+            row.Add(AccountingSide.Debit, item.MainAccount, item);
+            row.Add(AccountingSide.Credit, chart.Revenue);
+            circle.Add(row);
+            ProgramSteps.TransactionData.Book(circle);
+            return circle;
+        }
+    }
+}
