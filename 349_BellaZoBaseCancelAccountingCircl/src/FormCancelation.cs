@@ -61,7 +61,7 @@ namespace BellaZo.Base.CancelAccountingCircles
             _controlAccountingCircle.Text = GetCancelationText(accountingCircle);
 			_controlAccountingCircle.Memo = accountingCircle.Memo;
 
-			// Ordering by Id matches the grid's AccountingCircleOrdering.Id set in
+			// Ordering by Id matches the grid's AccountingCircleOrdering.OrderById set in
 			// InitializeComponent.
 			List<AccountingCircleRow> list = accountingCircle.GetAccountingRows().OrderById().ToList();
 
@@ -245,7 +245,7 @@ namespace BellaZo.Base.CancelAccountingCircles
 			// 
 			// _grid
 			// 
-			_grid.AccountingCircleOrdering = AccountingCircleOrdering.Id;
+			_grid.AccountingCircleOrdering = AccountingCircleOrdering.OrderById;
 			_grid.AutoCreateMenuForContext = false;
 			_grid.ContextCategory = ContextFunctionCategory.Detail;
 			_grid.ContextMain = null;

@@ -363,7 +363,7 @@ namespace BellaZo.Base.Lib
     /// Booking function; the SetPending methods queue a circle or row account for the next booking
     /// form to resolve, replace, complete or transfer.
     /// </summary>
-    public interface IPluginBook : MelnoFen.Lib.IPluginFunction, MelnoFen.Lib.IPluginFunctionExtensible
+    public interface IPluginBook : MelnoFen.Lib.IPluginFunction, MelnoFen.Lib.IPluginFunctionExtensible, global::MelnoFen.Kernel.Interfaces.IPlugin
     {
         void SetDraftMode();
         void Clear();

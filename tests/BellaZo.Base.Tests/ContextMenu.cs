@@ -29,11 +29,12 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// Closes the open window with the caption (a message box or a dialog) with the answer.
+        /// Closes the open window whose caption begins with the text (a message box or a dialog)
+        /// with the answer.
         /// </summary>
         public static void Answer(string caption, DialogResult answer)
         {
-            var form = Ui.WaitForForm(f => f.Text == caption, () => ProgramWithDatabase.Failure);
+            var form = Ui.WaitForForm(f => f.Text.StartsWith(caption), () => ProgramWithDatabase.Failure);
             Ui.Run(() => form.DialogResult = answer, form);
         }
 
