@@ -61,16 +61,6 @@ namespace BellaZo.MelnoFen.Lib.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        public static System.Drawing.Bitmap Delete {
-            get {
-                object obj = ResourceManager.GetObject("Delete", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to Beschreibung.
         /// </summary>
         public static string DisplayNameDescription {
@@ -139,6 +129,16 @@ namespace BellaZo.MelnoFen.Lib.Properties {
         public static string DisplayNameUserCreation {
             get {
                 return ResourceManager.GetString("DisplayNameUserCreation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Delete {
+            get {
+                object obj = ResourceManager.GetObject("Delete", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         

@@ -3,8 +3,7 @@ using System.Windows.Forms;
 namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
-    /// The message boxes of <see cref="MessageBoxEx"/> with the default button chosen by the
-    /// caller, and in front of a window that the caller names.
+    /// Message boxes in front of the active form with the button that has the focus.
     /// </summary>
     public static partial class MessageBoxEx
     {
@@ -14,11 +13,6 @@ namespace BellaZo.MelnoFen.Lib
             return owner != null && !owner.InvokeRequired
                 ? MessageBox.Show(owner, text, caption, buttons, icon, defaultButton)
                 : MessageBox.Show(text, caption, buttons, icon, defaultButton);
-        }
-
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return MessageBox.Show(owner, text, caption, buttons, icon);
         }
     }
 }
