@@ -711,19 +711,6 @@ namespace BellaZo.Base.Controls
          // _tableLayoutPanel
          //
          resources.ApplyResources(this._tableLayoutPanel, "_tableLayoutPanel");
-         // Columns and rows stand here, not in the resources' LayoutSettings, which Mono cannot
-         // apply: labels, booking date, document date label and picker, memo over all rows.
-         this._tableLayoutPanel.ColumnCount = 5;
-         this._tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 104F));
-         this._tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 96F));
-         this._tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 80F));
-         this._tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 96F));
-         this._tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-         this._tableLayoutPanel.RowCount = 6;
-         for (var row = 0; row < 6; row++)
-         {
-            this._tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 24F));
-         }
 
          this._tableLayoutPanel.Controls.Add(this._labelMandatoryClient, 0, 0);
          this._tableLayoutPanel.Controls.Add(this._comboBoxMandatoryClient, 1, 0);
