@@ -32,7 +32,7 @@ namespace BellaZo.Base.ClearOpenItems
             this._tableLayoutPanel0 = new System.Windows.Forms.TableLayoutPanel();
             this._comboBoxOpenItems = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
             this._labelOpenItemChoice = new System.Windows.Forms.Label();
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._radioButtonOpenItemUseExisting = new System.Windows.Forms.RadioButton();
             this._radioButtonOpenItemNew = new System.Windows.Forms.RadioButton();
             this._labelOpenItem = new System.Windows.Forms.Label();
@@ -163,7 +163,7 @@ namespace BellaZo.Base.ClearOpenItems
         private System.Windows.Forms.Label _labelOpenItem;
         private System.Windows.Forms.RadioButton _radioButtonOpenItemNew;
         private System.Windows.Forms.RadioButton _radioButtonOpenItemUseExisting;
-        private BellaZo.MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+        private BellaZo.Base.Lib.ControlNumberNameDescription _controlNumberNameDescription;
         private System.Windows.Forms.Label _labelOpenItemChoice;
         private MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended _comboBoxOpenItems;
     }

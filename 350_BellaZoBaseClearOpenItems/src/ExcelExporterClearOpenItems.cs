@@ -87,8 +87,8 @@ namespace BellaZo.Base.ClearOpenItems
                 // so the value is at least 1; equal amounts of 50.00 on three accounts show 3 on
                 // each of those rows.
                 WriteIntegers(index_++, _balances.Count(b => balance.Amount == b.Amount));
-                WriteStrings(index_++, Lib.Util.LastChangeToString(balance.LastChangeDebit, balance.MultipleDebits));
-                WriteStrings(index_++, Lib.Util.LastChangeToString(balance.LastChangeCredit, balance.MultipleCredits));
+                WriteStrings(index_++, MelnoFen.Lib.Util.LastChangeToString(balance.LastChangeDebit, balance.MultipleDebits));
+                WriteStrings(index_++, MelnoFen.Lib.Util.LastChangeToString(balance.LastChangeCredit, balance.MultipleCredits));
                 WriteDates(index_++, openItemAccount.TermsStart);
                 WriteStrings(index_, TermOfPayment.ToString(openItemAccount.GetAvailableTerms()));
                 FormatAsDetailData();

@@ -7,7 +7,6 @@ using BellaZo.Base.BookLib;
 using BellaZo.Base.ClearOpenItems.Properties;
 using BellaZo.Base.Controls;
 using BellaZo.Base.Lib;
-using BellaZo.Base.Lib.UI;
 
 namespace BellaZo.Base.ClearOpenItems
 {

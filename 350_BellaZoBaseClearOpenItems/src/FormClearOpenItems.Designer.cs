@@ -269,7 +269,7 @@ namespace BellaZo.Base.ClearOpenItems
             // 
             // _controlNavigator
             // 
-            this._controlNavigator.AccountDegree = BellaZo.Base.Lib.AccountDegree.Group;
+            this._controlNavigator.AccountDegree = BellaZo.Base.Lib.AccountDegree.Double;
             this._controlNavigator.AutoCreateMenuForContext = false;
             this._tableLayoutPanel.SetColumnSpan(this._controlNavigator, 2);
             this._controlNavigator.ContextMain = null;

@@ -317,7 +317,7 @@ namespace BellaZo.Base.ClearOpenItems
             {
                 form.Clear();
 
-                var parameter = new QueryByDateParameter(account.MandatoryClient, form.Assessment, TransactionDataEnum.Detailed, DateTime.MinValue, DateTime.MaxValue);
+                var parameter = new QueryByDateParameter(account.MandatoryClient, form.Assessment, TransactionDataEnum.RealData, DateTime.MinValue, DateTime.MaxValue);
                 parameter.Add(new AccountFilter(account.GetAvailableOpenItems()));
 
                 // Each internal account type in the account's type set adds its own filter to the

@@ -16,7 +16,7 @@ namespace BellaZo.MelnoFen.Lib
     /// pages (AddExtensions) and prepares it (Prepare) before it shows; UnPrepare runs when it
     /// closes. Functions registered at the plugin stand in the windows' menu.
     /// </summary>
-    public abstract class PluginFunctionForm<TForm> : Plugin, IPluginFunction, IPluginFunctionExtensible
+    public abstract partial class PluginFunctionForm<TForm> : Plugin, IPluginFunction, IPluginFunctionExtensible
         where TForm : Form, new()
     {
         private readonly List<TForm> _forms = new List<TForm>();

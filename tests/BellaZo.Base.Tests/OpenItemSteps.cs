@@ -41,14 +41,23 @@ namespace BellaZo.Base.Tests
         /// <summary>
         /// Books the amount on the debtor's open item (debit) against the revenues (credit).
         /// </summary>
-        public static AccountingCircle BookInvoice(Chart chart, IOpenItemAccount item, DateTime date, decimal amount, string text)
+        public static AccountingCircle BookInvoice(Chart chart, IOpenItemAccount item, DateTime date, decimal amount, string text) =>
+            Book(chart, date, amount, text, new IAccount[] { item.MainAccount, item }, new IAccount[] { chart.Revenue });
+
+        /// <summary>
+        /// Books the amount from the bank (debit) on the debtor's open item (credit).
+        /// </summary>
+        public static AccountingCircle BookPayment(Chart chart, IOpenItemAccount item, DateTime date, decimal amount, string text) =>
+            Book(chart, date, amount, text, new IAccount[] { chart.Bank }, new IAccount[] { item.MainAccount, item });
+
+        private static AccountingCircle Book(Chart chart, DateTime date, decimal amount, string text, IAccount[] debit, IAccount[] credit)
         {
             var user = MicroKernel.Singleton.GetPlugin<IPluginAuth>().Current;
             var circle = new AccountingCircle(chart.Unit, null, chart.DocumentType, user);
             circle.Add(new AccountingCircleData(date, date, "B1", text, string.Empty, user));
             var row = new AccountingCircleRow(circle, amount, chart.Unit, amount);
-            row.Add(AccountingSide.Debit, item.MainAccount, item);
-            row.Add(AccountingSide.Credit, chart.Revenue);
+            row.Add(AccountingSide.Debit, debit);
+            row.Add(AccountingSide.Credit, credit);
             circle.Add(row);
             ProgramSteps.TransactionData.Book(circle);
             return circle;

@@ -385,6 +385,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameDevelopmentAndCompensation.
+        /// </summary>
+        public static string DisplayNameDevelopmentAndCompensation {
+            get {
+                return ResourceManager.GetString("DisplayNameDevelopmentAndCompensation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameDocumentDate.
         /// </summary>
         public static string DisplayNameDocumentDate {
@@ -565,6 +574,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameQuantity.
+        /// </summary>
+        public static string DisplayNameQuantity {
+            get {
+                return ResourceManager.GetString("DisplayNameQuantity", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameShortChartOfAccountsDatevSKR04.
         /// </summary>
         public static string DisplayNameShortChartOfAccountsDatevSKR04 {
@@ -723,6 +741,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameTermStart {
             get {
                 return ResourceManager.GetString("DisplayNameTermStart", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameTermsOfPayment.
+        /// </summary>
+        public static string DisplayNameTermsOfPayment {
+            get {
+                return ResourceManager.GetString("DisplayNameTermsOfPayment", resourceCulture);
             }
         }
         
@@ -1015,6 +1042,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named StatusAccountIsLocked.
+        /// </summary>
+        public static string StatusAccountIsLocked {
+            get {
+                return ResourceManager.GetString("StatusAccountIsLocked", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named StatusBuildingView.
         /// </summary>
         public static string StatusBuildingView {
@@ -1056,6 +1092,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string StatusMissingDocumentType {
             get {
                 return ResourceManager.GetString("StatusMissingDocumentType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named StatusOpenItemIsLocked.
+        /// </summary>
+        public static string StatusOpenItemIsLocked {
+            get {
+                return ResourceManager.GetString("StatusOpenItemIsLocked", resourceCulture);
             }
         }
         

@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.ClearOpenItems;
+using BellaZo.Base.Lib;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.Base.Tests
+{
+    [TestClass]
+    public class ClearOpenItemsTest
+    {
+        private static readonly DateTime _date = new DateTime(2024, 4, 18);
+
+        /// <summary>
+        /// 350 through the debtor's context menu: the clearing window lists the debtor's invoice
+        /// and payment; with both chosen, Book asks for the clearing circle's data and books it,
+        /// and it books both open items, whose balances are zero.
+        /// </summary>
+        [TestMethod]
+        public void ClearOpenItems_BooksTheClearingCircleOfTheChosenItems()
+        {
+            var chart = ProgramSteps.CreateChart("185");
+            var debtor = OpenItemSteps.CreateDebtor(chart);
+            var invoice = OpenItemSteps.CreateOpenItem(debtor, "R-1", _date);
+            var payment = OpenItemSteps.CreateOpenItem(debtor, "Z-1", _date);
+            OpenItemSteps.BookInvoice(chart, invoice, _date, 100m, "Rechnung");
+            OpenItemSteps.BookPayment(chart, payment, _date, 100m, "Zahlung");
+
+            ContextMenu.Click("Offene Posten ausziffern", debtor);
+            var form = Ui.WaitForForm<FormClearOpenItems>();
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled, form), "Offene Posten gelistet");
+            Ui.Run(() => form.Select(invoice, payment), form);
+            Ui.Post(Ui.Find<Button>(form, "_buttonBook").PerformClick);
+            var data = Ui.WaitForForm<FormAccountingCircleData>();
+            Ui.Run(() => ((Button)data.AcceptButton).PerformClick(), data);
+
+            Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length > 2, "Ausziffern gebucht");
+            StringAssert.Contains(ProgramSteps.ReadJournal(chart.Client).Last(), "Ausziffern");
+            var clearing = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).OrderBy(c => c.Id).Last();
+            Assert.IsTrue(clearing.Books(invoice) && clearing.Books(payment));
+            var query = new QueryByDateParameter(chart.Client, null, TransactionDataEnum.RealData, _date, _date);
+            var balances = ProgramSteps.TransactionData.GetSimpleBalances(query).GetBalances(query).Where(b => b.Account == invoice || b.Account == payment);
+            Assert.IsTrue(balances.All(b => b.Amount == 0m));
+            Ui.Run(() => form.Close(), form);
+        }
+    }
+}
