@@ -17,6 +17,8 @@ namespace BellaZo.MelnoFen.Login
     {
         private const string _INFO_LOGIN = "info_login";
 
+        public event EventHandler UserLoggedIn;
+
         [Requirement]
         public IPluginAuth PluginAuth { get; set; }
 
@@ -66,6 +68,7 @@ namespace BellaZo.MelnoFen.Login
             }
 
             PluginMenu.SetMainFormInfo(new KeyValuePair<string, string>(_INFO_LOGIN, PluginAuth.Current.ToStringLong()));
+            UserLoggedIn?.Invoke(this, EventArgs.Empty);
         }
 
         public override void Stop()

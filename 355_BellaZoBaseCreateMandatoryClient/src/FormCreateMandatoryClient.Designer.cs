@@ -33,7 +33,7 @@ namespace BellaZo.Base.CreateMandatoryClient
             this._dateTimePickerStart = new System.Windows.Forms.DateTimePicker();
             this._labelStart = new System.Windows.Forms.Label();
             this._tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
-            this._controlNumberNameDescription = new MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new Lib.ControlNumberNameDescription();
             this._controlAssistant = new Lib.ControlAssistant();
             this._panelContent.SuspendLayout();
             this._tableLayoutPanel.SuspendLayout();
@@ -105,7 +105,7 @@ namespace BellaZo.Base.CreateMandatoryClient
         private System.Windows.Forms.Label _labelStart;
         private System.Windows.Forms.DateTimePicker _dateTimePickerStart;
         private System.Windows.Forms.TableLayoutPanel _tableLayoutPanel;
-        private MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+        private Lib.ControlNumberNameDescription _controlNumberNameDescription;
         private Lib.ControlAssistant _controlAssistant;
     }
 }

@@ -8,7 +8,7 @@ namespace BellaZo.Base.CreateOpenItems
 
     private System.ComponentModel.IContainer components = null;
 
-    private BellaZo.MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+    private BellaZo.Base.Lib.ControlNumberNameDescription _controlNumberNameDescription;
     private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
     private System.Windows.Forms.Label _labelAmount;
     private System.Windows.Forms.Label _labelTermsStart;
@@ -22,7 +22,7 @@ namespace BellaZo.Base.CreateOpenItems
     {
       this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
       this._labelTermsStart = new System.Windows.Forms.Label();
-      this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+      this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
       this._labelAmount = new System.Windows.Forms.Label();
       this._labelTerms = new System.Windows.Forms.Label();
       this._dateTimePickerTermsStart = new System.Windows.Forms.DateTimePicker();

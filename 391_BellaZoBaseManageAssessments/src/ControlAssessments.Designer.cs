@@ -33,7 +33,7 @@ namespace BellaZo.Base.ManageAssessments
             this._controlAssessmentList = new BellaZo.MelnoFen.Lib.ControlListNumberNameDescriptionObject();
             this._contextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
             this._toolStripMenuItemCreate = new System.Windows.Forms.ToolStripMenuItem();
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._toolStripContainer = new System.Windows.Forms.ToolStripContainer();
             ((System.ComponentModel.ISupportInitialize)(this._splitContainer)).BeginInit();
             this._splitContainer.Panel1.SuspendLayout();
@@ -146,7 +146,7 @@ namespace BellaZo.Base.ManageAssessments
         private System.Windows.Forms.SplitContainer _splitContainer;
         private System.Windows.Forms.ToolStripContainer _toolStripContainer;
         private System.Windows.Forms.ToolStripMenuItem _toolStripMenuItemCreate;
-        private BellaZo.MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+        private BellaZo.Base.Lib.ControlNumberNameDescription _controlNumberNameDescription;
         private System.Windows.Forms.ContextMenuStrip _contextMenuStrip;
     }
 }

@@ -30,7 +30,7 @@ namespace BellaZo.Base.ManageAssessments
         {
             this.components = new System.ComponentModel.Container();
             this._modelCreateAssessmentBindingSource = new System.Windows.Forms.BindingSource(this.components);
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._panelContent.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this._modelCreateAssessmentBindingSource)).BeginInit();
             this.SuspendLayout();
@@ -80,7 +80,7 @@ namespace BellaZo.Base.ManageAssessments
 
         #endregion
 
-        private BellaZo.MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+        private BellaZo.Base.Lib.ControlNumberNameDescription _controlNumberNameDescription;
         private System.Windows.Forms.BindingSource _modelCreateAssessmentBindingSource;
     }
 }
