@@ -156,9 +156,9 @@ namespace BellaZo.Base.CreateAccount
         public bool IsLocked => _controlAccount.IsLocked;
 
         /// <summary>
-        /// Gets a value indicating whether the value is expressed as a percentage and the account degree is PrivatSchluessel.
+        /// Gets a value indicating whether the value is expressed as a percentage and the account degree is Double (main account).
         /// </summary>
-        public bool IsPercent => _controlAccount.IsPercent && _controlNavigator.AccountDegree == AccountDegree.PrivatSchluessel;
+        public bool IsPercent => _controlAccount.IsPercent && _controlNavigator.AccountDegree == AccountDegree.Double;
 
         /// <summary>
         /// Gets or sets the number associated with the account.
@@ -353,7 +353,7 @@ namespace BellaZo.Base.CreateAccount
             // 
             // _controlAccount
             // 
-            _controlAccount.AccountCategory = AccountCategory.None;
+            _controlAccount.AccountCategory = AccountCategory.Undefined;
             _controlAccount.DisplayTags = "";
             _controlAccount.AutoCreateMenuForContext = false;
             _tableLayoutPanel.SetColumnSpan(_controlAccount, 2);
@@ -373,7 +373,7 @@ namespace BellaZo.Base.CreateAccount
             _controlAccount.ShowPercent = true;
             _controlAccount.ShowTermOfPayment = true;
             _controlAccount.Size = new System.Drawing.Size(586, 216);
-            _controlAccount.SplitSide = SubtotalCondition.Turnover;
+            _controlAccount.SplitSide = SubtotalCondition.Normal;
             _controlAccount.TabIndex = 4;
             _controlAccount.TermOfPaymentTemplate = "";
             _controlAccount.Changed += ControlAccount_Changed;
@@ -483,7 +483,7 @@ namespace BellaZo.Base.CreateAccount
             }
 
             // None is the initial category, so the user must pick one explicitly.
-            if (AccountCategory == AccountCategory.None)
+            if (AccountCategory == AccountCategory.Undefined)
             {
                 CanNotAccept(Properties.Resources.StatusSelectAccountCategory);
                 return;
@@ -558,9 +558,9 @@ namespace BellaZo.Base.CreateAccount
         /// </summary>
         private void UpdateSplitSide()
         {
-            // Same degree condition as IsPercent; the split side applies only to PrivatSchluessel
+            // Same degree condition as IsPercent; the split side applies only to main (Double)
             // accounts.
-            _controlAccount.ShowSplitSide = _controlNavigator.AccountDegree == AccountDegree.PrivatSchluessel;
+            _controlAccount.ShowSplitSide = _controlNavigator.AccountDegree == AccountDegree.Double;
         }
 
         /// <summary>
@@ -568,9 +568,9 @@ namespace BellaZo.Base.CreateAccount
         /// </summary>
         private void UpdatePercent()
         {
-            // The percentage field appears only for PrivatSchluessel accounts whose type is not an
+            // The percentage field appears only for main (Double) accounts whose type is not an
             // open-item main account type.
-            _controlAccount.ShowPercent = _controlNavigator.AccountDegree == AccountDegree.PrivatSchluessel &&
+            _controlAccount.ShowPercent = _controlNavigator.AccountDegree == AccountDegree.Double &&
                                         !((IMainAccountType?)_controlNavigator.AccountType)
                                             .GetIfNotNull(at => at.OpenItem == true);
         }

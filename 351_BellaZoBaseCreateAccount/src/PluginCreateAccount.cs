@@ -40,7 +40,7 @@ namespace BellaZo.Base.CreateAccount
         {
             return PluginAuth.Access(AccessPath)
                    && !accountClass.IsDeleted
-                   && accountClass.Degree != AccountDegree.Big;
+                   && accountClass.Degree != AccountDegree.OpenItem;
         }
 
         public bool CanExecute(IAccountType accountType)
@@ -94,7 +94,7 @@ namespace BellaZo.Base.CreateAccount
             var account = CreateAccount(form.AccountClass, form.IsPercent, percentBook, percentCalc);
 
             var data = new AccountData(account, form.Number, form.AccountName, form.AccountDescriptionTagsIncluded,
-                GetTermsStart(account), form.AccountCategory, SubtotalCondition.Global, form.IsLocked);
+                GetTermsStart(account), form.AccountCategory, SubtotalCondition.Normal, form.IsLocked);
 
             // Terms are parsed once, outside the transaction, so every retry saves the same list.
             var unsavedTerms = GetUnsavedTerms(form, account);
@@ -110,7 +110,7 @@ namespace BellaZo.Base.CreateAccount
         {
             // Only Main degree yields a normal or split account; every other degree yields an
             // internal account.
-            if (accountClass.Degree == AccountDegree.Main)
+            if (accountClass.Degree == AccountDegree.Double)
             {
                 return isSplit
                     ? MainAccount.CreateSplitAccount(accountClass, percentBook, percentCalc)

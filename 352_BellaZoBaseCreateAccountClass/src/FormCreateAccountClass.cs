@@ -69,7 +69,7 @@ namespace BellaZo.Base.CreateAccountClass
     {
       Condition.ArgumentIsNotNull<IEnumerable<IMandatoryClient>>(mandatoryClients, nameof (mandatoryClients));
       // Only the result of Available is added, not the whole sequence.
-      this._controlNavigator.Add<IMandatoryClient>(mandatoryClients.Available<IMandatoryClient>());
+      this._controlNavigator.Add(mandatoryClients.Available<IMandatoryClient>());
     }
     /// <summary>
     /// Checks run in a fixed order and the first failure sets the status. A whitespace-only number
@@ -83,7 +83,7 @@ namespace BellaZo.Base.CreateAccountClass
       }
       else
       {
-        if (this.AccountDegree == AccountDegree.Invalid)
+        if (this.AccountDegree == AccountDegree.Undefined)
           this.CanNotAccept(Properties.Resources.StatusSelectAccountDegree);
         else if (this.AccountType == null)
         {

@@ -95,14 +95,14 @@ namespace BellaZo.Base.CreateAccountType
         return;
       }
 
-      if (AccountDegree == AccountDegree.None)
+      if (AccountDegree == AccountDegree.Undefined)
       {
         CanNotAccept (Resources.StatusSelectAccountDegree);
 
         return;
       }
 
-      if (AccountDegree == AccountDegree.Basic)
+      if (AccountDegree == AccountDegree.Double)
       {
         // Null means open-item use has not been chosen yet. False counts as an answer.
         if (AccountTypeOpenItem == null)
@@ -113,8 +113,8 @@ namespace BellaZo.Base.CreateAccountType
         }
       }
 
-      // Degrees other than Basic and Secondary only need a number and a name.
-      if (AccountDegree == AccountDegree.Secondary)
+      // Degrees other than Double and Internal only need a number and a name.
+      if (AccountDegree == AccountDegree.Internal)
       {
         if (AccountTypeRuleAccountType == null)
         {
@@ -167,20 +167,20 @@ namespace BellaZo.Base.CreateAccountType
 
     private void UpdateControl ()
     {
-      // Degrees other than Basic and Secondary leave the field layout as it was.
-      if (_controlNavigator.AccountDegree == AccountDegree.Basic)
+      // Degrees other than Double and Internal leave the field layout as it was.
+      if (_controlNavigator.AccountDegree == AccountDegree.Double)
       {
         _controlAccountType.ShowMainAccountType = false;
         _controlAccountType.ShowUseOpenItems = true;
         _controlAccountType.ShowPredecessor = false;
       }
-      else if (_controlNavigator.AccountDegree == AccountDegree.Secondary)
+      else if (_controlNavigator.AccountDegree == AccountDegree.Internal)
       {
         _controlAccountType.ShowMainAccountType = true;
         _controlAccountType.ShowUseOpenItems = false;
         _controlAccountType.ShowPredecessor = true;
         _controlAccountType.AccountTypeUseOpenItems = false;
-        // Switching to Secondary resets the input and reloads the main types from the current
+        // Switching to Internal resets the input and reloads the main types from the current
         // client. Without a client, no main types are loaded.
         _controlAccountType.Clear ();
 

@@ -245,10 +245,10 @@ namespace BellaZo.Base.CreateAccountType
 		/// <param name="form">zu speicherndes Formular</param>
 		private IAccountType TrySave(FormCreateAccountType form)
 		{
-			// Only the top degree AccountDegree.Account takes the main path with its optional
+			// Only the top degree AccountDegree.Double takes the main path with its optional
 			// debit/credit variant; every other degree, including one left unset on the form, is
 			// saved as an internal type with predecessor and rule account type.
-			return form.AccountDegree == AccountDegree.Account ? TrySaveMain(form)
+			return form.AccountDegree == AccountDegree.Double ? TrySaveMain(form)
 				: TrySaveInternal(form);
 		}
 
@@ -308,7 +308,7 @@ namespace BellaZo.Base.CreateAccountType
 		/// </summary>
 		/// <param name="account">Konto</param>
 		/// <returns>gibt das Soll/Haben-Flag wieder</returns>
-		private static bool UseOpenItems(IAccount account) => account.Degree == AccountDegree.Account
+		private static bool UseOpenItems(IAccount account) => account.Degree == AccountDegree.Double
 			&& ((IMainAccount)account).UseOpenItems;
 
 		/// <summary>
@@ -316,7 +316,7 @@ namespace BellaZo.Base.CreateAccountType
 		/// </summary>
 		/// <param name="accountClass">Kontenart</param>
 		/// <returns>gibt das Soll/Haben-Flag wieder</returns>
-		private static bool UseOpenItems(AccountClass accountClass) => accountClass.Degree == AccountDegree.Account
+		private static bool UseOpenItems(AccountClass accountClass) => accountClass.Degree == AccountDegree.Double
 			&& ((IMainAccountType)accountClass.Type).OpenItem;
 
 		#endregion andere Funktionen

@@ -59,7 +59,7 @@ namespace BellaZo.Base.CreateMandatoryClient
             AccountCategory accountCategory = GetAccountCategory(accountInformation.AccountTypeNumber);
 
             // Each account is dated today, not at the client's start date.
-            AccountData accountData = new AccountData(account, accountNumber, accountInformation.AccountName, "", DateTime.Today, accountCategory, SubtotalCondition.ExpenseLedger, false, true, true);
+            AccountData accountData = new AccountData(account, accountNumber, accountInformation.AccountName, "", DateTime.Today, accountCategory, SubtotalCondition.Normal, false, true, true);
             account.Add(accountData);
             _result.Add(accountData);
         }
@@ -172,7 +172,7 @@ namespace BellaZo.Base.CreateMandatoryClient
         {
             // Only the nominal category without open items is bookkeeping; every other number,
             // debitor and creditor included, is control.
-            return accountTypeNumber == _defaults.AccountTypeCategoryNominalNotUseOpenItem ? AccountCategory.BookkeepingDomain : AccountCategory.ControlDomain;
+            return accountTypeNumber == _defaults.AccountTypeCategoryNominalNotUseOpenItem ? AccountCategory.Nominal : AccountCategory.Asset;
         }
 
         private AccountClass GetAccountClass(string accountTypeNumber)

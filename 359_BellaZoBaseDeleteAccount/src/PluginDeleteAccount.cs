@@ -24,8 +24,8 @@ namespace BellaZo.Base.DeleteAccount
 		protected override bool Handle(IAccount account)
 		{
 			// Short-circuit keeps the base check first; the command is offered only for accounts
-			// that are not top-level and whose type is not system-managed.
-			return base.Handle(account) && account.Degree != AccountDegree.Root && !account.Type.IsManaged;
+			// that are not open items and whose type is not system-managed.
+			return base.Handle(account) && account.Degree != AccountDegree.OpenItem && !account.Type.IsManaged;
 		}
 	}
 }

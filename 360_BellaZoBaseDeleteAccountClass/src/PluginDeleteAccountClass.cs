@@ -17,12 +17,12 @@ namespace BellaZo.Base.DeleteAccountClass
 
         /// <summary>
         /// Deletion of an account class is permitted only if the base checks succeed and the class
-        /// degree is not Condition. The base check runs first, and the &amp;&amp; operator skips
+        /// degree is not OpenItem (the class of the open items). The base check runs first, and the &amp;&amp; operator skips
         /// the degree check once the base check fails.
         /// </summary>
         protected override bool Handle(Lib.AccountClass accountClass)
         {
-            return base.Handle(accountClass) && (accountClass.Degree != Lib.AccountDegree.Condition);
+            return base.Handle(accountClass) && (accountClass.Degree != Lib.AccountDegree.OpenItem);
         }
     }
 }

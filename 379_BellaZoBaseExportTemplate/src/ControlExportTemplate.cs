@@ -88,7 +88,7 @@ namespace BellaZo.Base.ExportTemplate
             // 
             // _navigator
             // 
-            this._navigator.AccountDegree = Lib.AccountDegree.Account;
+            this._navigator.AccountDegree = Lib.AccountDegree.Double;
             this._navigator.AutoCreateMenuForContext = false;
             this._navigator.ContextMain = null;
             this._navigator.DefaultContextMenuStrip = null;

@@ -17,16 +17,16 @@ namespace BellaZo.Base.ExportTemplate
 		public delegate void Progress(int current, int max);
 
 		/// <summary>
-		/// Only MAIN and LEVEL1 are exported. Any other degree is treated like LEVEL2.
+		/// Only Double (main) and Internal are exported. Any other degree is treated like OpenItem.
 		/// </summary>
 		static bool IsUserManaged(AccountDegree degree)
 		{
-			if (degree == AccountDegree.MAIN)
+			if (degree == AccountDegree.Double)
 				return true;
-			if (degree == AccountDegree.LEVEL1)
+			if (degree == AccountDegree.Internal)
 				return true;
-			if (degree == AccountDegree.LEVEL2)
-				return false; // Level-2-accounts never to export!
+			if (degree == AccountDegree.OpenItem)
+				return false; // open item accounts never to export!
 
 			return false;
 		}
@@ -82,14 +82,14 @@ namespace BellaZo.Base.ExportTemplate
 					foreach(var account in clss.GetAccounts().OrderByNumber())
 					{
 						if (account.IsDeleted ||
-							account.Degree == AccountDegree.LEVEL2) continue;
+							account.Degree == AccountDegree.OpenItem) continue;
 
 						XmlElement e2 = ToXmlElement(xml, account, false);
 						e1.AppendChild(e2);
 
 						foreach(var rule in account.GetAvailableRules())
 						{
-							// A rule is left out when either partner is not MAIN or LEVEL1.
+							// A rule is left out when either partner is not Double or Internal.
 							if (IsUserManaged(rule.Account1.Degree) == false ||
 								IsUserManaged(rule.Account2.Degree) == false) continue;
 
@@ -153,7 +153,7 @@ namespace BellaZo.Base.ExportTemplate
 					foreach(var account in clss.GetAccounts())
 					{
 						if (account.IsDeleted ||
-							account.Degree == AccountDegree.LEVEL2) continue;
+							account.Degree == AccountDegree.OpenItem) continue;
 
 						XmlElement e2 = ToXmlElement(xml, account, false);
 						e1.AppendChild(e2);
@@ -238,7 +238,7 @@ namespace BellaZo.Base.ExportTemplate
                     foreach (var account in accountClass.GetAccounts())
                     {
                         if (account.IsDeleted ||
-                            account.Degree == AccountDegree.LEVEL2) continue;
+                            account.Degree == AccountDegree.OpenItem) continue;
 
                         XmlElement e2 = ToXmlElement(xml, account, false);
                         e1.AppendChild(e2);
@@ -317,7 +317,7 @@ namespace BellaZo.Base.ExportTemplate
 					e0.AppendChild(e1);
 
 					if (account.IsDeleted == false &&
-						account.Degree != AccountDegree.LEVEL2)
+						account.Degree != AccountDegree.OpenItem)
 					{
 						XmlElement e2 = ToXmlElement(xml, account, false);
 						e1.AppendChild(e2);
@@ -372,12 +372,12 @@ namespace BellaZo.Base.ExportTemplate
 		}
 		
 		/// <summary>
-		/// Only MAIN accounts carry a booking percentage; all others write 0. The cast requires
-		/// every MAIN-degree account to implement IMainAccount, or it throws InvalidCastException.
+		/// Only Double (main) accounts carry a booking percentage; all others write 0. The cast requires
+		/// every Double-degree account to implement IMainAccount, or it throws InvalidCastException.
 		/// </summary>
 		static decimal GetPercentBook(IAccount account)
 		{
-			if (account.Degree == AccountDegree.MAIN)
+			if (account.Degree == AccountDegree.Double)
 				return ((IMainAccount)account).PercentBook;
 
 			return decimal.Zero;
@@ -385,7 +385,7 @@ namespace BellaZo.Base.ExportTemplate
 
 		static bool GetSplit(IAccount account)
 		{
-			if (account.Degree == AccountDegree.MAIN)
+			if (account.Degree == AccountDegree.Double)
 				return ((IMainAccount)account).Split;
 
 			return false;
@@ -400,12 +400,12 @@ namespace BellaZo.Base.ExportTemplate
 			if (account is IMainAccount)
 				return ((IMainAccount)account).SplitSide;
 
-			return SubtotalCondition.DEBIT;
+			return SubtotalCondition.DebitOnly;
 		}
 
 		/// <summary>
 		/// Returns null for a deleted or non-user-managed type, so callers filter first. The degree
-		/// is written as the lower-case enum name, for example MAIN becomes "main".
+		/// is written as the lower-case enum name, for example Double becomes "double".
 		/// </summary>
 		static XmlElement ToXmlElement(XmlDocument xml, IAccountType type)
 		{
@@ -480,7 +480,7 @@ namespace BellaZo.Base.ExportTemplate
 
 		/// <summary>
 		/// Returns null unless the rule and both of its accounts are undeleted and each account is
-		/// MAIN or LEVEL1.
+		/// Double or Internal.
 		/// </summary>
 		static XmlElement ToXmlElement(XmlDocument xml, Rule rule)
 		{

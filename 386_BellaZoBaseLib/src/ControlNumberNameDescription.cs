@@ -144,6 +144,13 @@ namespace BellaZo.Base.Lib
 			set { _labelNumberExtension.Text = value; }
 		}
 
+		[DefaultValue(32767)]
+		public int DescriptionMaxLength
+		{
+			get { return _textBoxDescription.MaxLength; }
+			set { _textBoxDescription.MaxLength = value; }
+		}
+
 		[DefaultValue(22)]
 		public int NumberMaxLength
 		{

@@ -9,7 +9,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Classes;
-using Requirement = MelnoFen.Kernel.Attributes.RequirementAttribute;
 
 namespace BellaZo.Base.LockAccounts
 {
@@ -147,8 +146,7 @@ namespace BellaZo.Base.LockAccounts
                 .Select(account =>
                 {
                     // The new version copies every field from the latest stored version. Only the
-                    // lock state changes, and it is marked automatic and dirty, so the facade
-                    // treats it as a pending edit.
+                    // lock state changes; the description's tags are kept.
                     var last = ((IVersionedDataObject<AccountData>)account).GetLast();
                     return new
                     {
@@ -164,8 +162,8 @@ namespace BellaZo.Base.LockAccounts
                     a.last.Category,
                     a.last.SplitSide,
                     isLocked: isLocked,
-                    isAutomatic: true,
-                    isDirty: true));
+                    allowTags: true,
+                    createTags: true));
 
             // All changed accounts go to the facade in one array. An empty array is passed when
             // nothing remains to change.

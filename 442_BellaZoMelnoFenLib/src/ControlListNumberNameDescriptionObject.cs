@@ -19,6 +19,7 @@ namespace BellaZo.MelnoFen.Lib
         private int[] _columnWidths = { 92, 312 };
         private ICustomFormatter _formatter;
         private int _columnCount;
+        private INumberNameDescriptionObject _leaving;
         private int _updating;
 
         public ControlListNumberNameDescriptionObject()
@@ -39,6 +40,12 @@ namespace BellaZo.MelnoFen.Lib
             _formatter = this;
             ColumnCount = 2;
         }
+
+        /// <summary>
+        /// Raised when the selection leaves an object for another one, before it changes: while
+        /// it is raised, <see cref="Selected"/> is still the object left.
+        /// </summary>
+        public event EventHandler ItemUnSelected;
 
         public override bool AllowDrop
         {
@@ -139,7 +146,7 @@ namespace BellaZo.MelnoFen.Lib
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public INumberNameDescriptionObject Selected
         {
-            get { return _listView.SelectedItems.Cast<ListViewItem>().Select(i => (INumberNameDescriptionObject)i.Tag).FirstOrDefault(); }
+            get { return _leaving ?? _listView.SelectedItems.Cast<ListViewItem>().Select(i => (INumberNameDescriptionObject)i.Tag).FirstOrDefault(); }
             set
             {
                 _updating++;
@@ -221,6 +228,11 @@ namespace BellaZo.MelnoFen.Lib
 
         public IEnumerable<INumberNameDescriptionObject> GetValues() =>
             _listView.Items.Cast<ListViewItem>().Select(i => (INumberNameDescriptionObject)i.Tag).ToList();
+
+        /// <summary>
+        /// The listed objects of type T.
+        /// </summary>
+        public List<T> GetValues<T>() => GetValues().OfType<T>().ToList();
 
         public void Remove(object obj)
         {
@@ -315,6 +327,19 @@ namespace BellaZo.MelnoFen.Lib
             if (_updating > 0 || selected.Count == 0 || selected.SequenceEqual(Context.GetAll<INumberNameDescriptionObject>()))
             {
                 return;
+            }
+            var left = Context.GetAll<INumberNameDescriptionObject>().FirstOrDefault();
+            if (left != null && !selected.Contains(left))
+            {
+                _leaving = left;
+                try
+                {
+                    ItemUnSelected?.Invoke(this, EventArgs.Empty);
+                }
+                finally
+                {
+                    _leaving = null;
+                }
             }
             var update = Context.BeginUpdate();
             Context.Clear();

@@ -17,7 +17,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// The objects of T that are not deleted.
         /// </summary>
-        IEnumerable<T> GetAvailable<T>();
+        List<T> GetAvailable<T>();
 
         void Save(params object[] objects);
 

@@ -53,6 +53,12 @@ namespace BellaZo.MelnoFen.Lib
         [Requirement]
         public IPluginAuth PluginAuth { get; set; }
 
+        /// <summary>
+        /// The program's main window, whose active child tells what the dialog is opened for.
+        /// </summary>
+        [Requirement]
+        public IPluginMdi PluginMdi { get; set; }
+
         [Requirement]
         public IPluginMenu PluginMenu { get; set; }
 

@@ -30,7 +30,7 @@ namespace BellaZo.MelnoFen.Lib
             return objects.Cast<object>().GroupBy(o => GetModel(o.GetType())).All(g => g.Key.ExecuteAllowDeletePredicate(g.ToList()));
         }
 
-        public IEnumerable<T> GetAvailable<T>() => Select<T>(o => !(o is IUserDeletableObject deletable && deletable.IsDeleted));
+        public List<T> GetAvailable<T>() => Select<T>(o => !(o is IUserDeletableObject deletable && deletable.IsDeleted));
 
         public void Load<T>()
         {

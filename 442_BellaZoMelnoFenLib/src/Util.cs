@@ -8,7 +8,7 @@ using System.Text;
 
 namespace BellaZo.MelnoFen.Lib
 {
-    public static class Util
+    public static partial class Util
     {
         private const string _BASE_WEB_URL = "http://www.bellazo.example/";
 

@@ -1,1 +1,10 @@
-namespace BellaZo.MelnoFen.Lib.Interfaces { public interface IControlDisplayTags { } }
+namespace BellaZo.MelnoFen.Lib.Interfaces
+{
+    /// <summary>
+    /// A control that shows the tags of its object as text (the tags' string form).
+    /// </summary>
+    public interface IControlDisplayTags
+    {
+        string DisplayTags { get; set; }
+    }
+}
