@@ -61,6 +61,42 @@ namespace BellaZo.Base.CreateOpenItems.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named AccessCaption.
+        /// </summary>
+        internal static string AccessCaption {
+            get {
+                return ResourceManager.GetString("AccessCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named AccessDescription.
+        /// </summary>
+        internal static string AccessDescription {
+            get {
+                return ResourceManager.GetString("AccessDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named ActionNameCreate.
+        /// </summary>
+        internal static string ActionNameCreate {
+            get {
+                return ResourceManager.GetString("ActionNameCreate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaption.
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named StatusEnterAmount.
         /// </summary>
         internal static string StatusEnterAmount {
