@@ -1,7 +1,10 @@
-namespace BellaZo.MelnoFen.Lib
+using BellaZo.MelnoFen.Lib;
+
+namespace BellaZo.Base.Lib
 {
     /// <summary>
-    /// The management window of an area: other functions hang themselves into its menu
+    /// The management window of the accounting core (clients, account types, classes and
+    /// accounts): other functions hang themselves into its menu
     /// (<see cref="IPluginFunctionExtensible"/>), and calling it with an object opens the window
     /// at that object.
     /// </summary>

@@ -1,0 +1,135 @@
+using System;
+using System.Linq;
+using BellaZo.Base.CreateAccount;
+using BellaZo.Base.CreateAccountClass;
+using BellaZo.Base.CreateAccountType;
+using BellaZo.Base.Lib;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.Base.Tests
+{
+    /// <summary>
+    /// Account types (353), classes (352) and accounts (351) created in their dialogs, opened
+    /// from the context menu of the client, type or class; balance dates (354) and open items
+    /// (356) from theirs.
+    /// </summary>
+    [TestClass]
+    public class CreateMasterDataTest
+    {
+        [TestMethod]
+        public void CreateAccountType_InItsDialog_IsStoredForTheClient()
+        {
+            var chart = ProgramSteps.CreateChart("410");
+
+            MasterDataSteps.Execute(chart.Client, Caption<PluginCreateAccountType>());
+            MasterDataSteps.Confirm<FormCreateAccountType>(form =>
+            {
+                form.AccountDegree = AccountDegree.Double;
+                var control = MasterDataSteps.Find<ControlAccountType>(form, "_controlAccountType");
+                control.AccountTypeNumber = "7";
+                control.AccountTypeName = "Kasse";
+                control.AccountTypeUseOpenItems = false;
+            });
+
+            Assert.AreEqual("1 Sachkonten, 7 Kasse", Ui.Run(() => string.Join(", ", chart.Client.GetAvailableMainTypes().OrderBy(t => t.Number).Select(t => t.Number + " " + t.Name))));
+        }
+
+        [TestMethod]
+        public void CreateAccountClass_InItsDialog_IsStoredForTheType()
+        {
+            var chart = ProgramSteps.CreateChart("411");
+
+            MasterDataSteps.Execute(chart.Type, Caption<PluginCreateAccountClass>());
+            MasterDataSteps.Confirm<FormCreateAccountClass>(form =>
+            {
+                var control = MasterDataSteps.Find<ControlNumberNameDescription>(form, "_controlNumberNameDescription");
+                control.DisplayNumber = "2";
+                control.DisplayName = "Erlöskonten";
+            });
+
+            Assert.AreEqual("1 Konten, 2 Erlöskonten", Ui.Run(() => string.Join(", ", chart.Type.GetAvailableAccountClasses().OrderBy(c => c.Number).Select(c => c.Number + " " + c.Name))));
+        }
+
+        [TestMethod]
+        public void CreateAccount_InItsDialog_IsStoredInTheClass()
+        {
+            var chart = ProgramSteps.CreateChart("412");
+
+            MasterDataSteps.Execute(chart.Class, Caption<PluginCreateAccount>());
+            MasterDataSteps.Confirm<FormCreateAccount>(form =>
+            {
+                var control = MasterDataSteps.Find<ControlAccount>(form, "_controlAccount");
+                control.AccountNumber = "1800";
+                control.AccountName = "Kasse";
+                control.AccountCategory = AccountCategory.Asset;
+            });
+
+            Assert.AreEqual("1200 Bank, 1800 Kasse Asset, 8400 Erlöse", Ui.Run(() => string.Join(", ", chart.Class.GetAvailableAccounts().OrderBy(a => a.Number)
+                .Select(a => a.Number + " " + a.Name + (a.Number == "1800" ? " " + a.Category : "")))));
+        }
+
+        /// <summary>
+        /// 354: the date the dialog proposes for a client without balance dates (today) is stored.
+        /// </summary>
+        [TestMethod]
+        public void CreateBalanceDate_StoresTheProposedDate()
+        {
+            var chart = ProgramSteps.CreateChart("413");
+
+            MasterDataSteps.Execute(chart.Client, "Bilanzstichtag anlegen...");
+            MasterDataSteps.Confirm(f => f.GetType().Name == "FormCreateBalanceDate", f => { });
+
+            Assert.AreEqual(DateTime.Today, Ui.Run(() => chart.Client.GetAvailableBalanceDates().Single().Date));
+        }
+
+        /// <summary>
+        /// 356: an open item created in its dialog under a debtor account is stored under the
+        /// account with the debit terms of payment (the amount is owed to the client).
+        /// </summary>
+        [TestMethod]
+        public void CreateOpenItem_InItsDialog_IsStoredWithTheTermsOfItsSide()
+        {
+            var chart = ProgramSteps.CreateChart("414");
+            var debtor = ProgramSteps.Save(() => CreateDebtor(chart));
+
+            MasterDataSteps.Execute(debtor, "Offenen Posten anlegen...");
+            MasterDataSteps.Confirm(f => f.GetType().Name == "FormCreateOpenItems", f =>
+            {
+                var form = (BellaZo.Base.CreateOpenItems.FormCreateOpenItems)f;
+                form.OpenItemNumber = "R-7";
+                form.OpenItemName = "Rechnung 7";
+                var amount = MasterDataSteps.Find<System.Windows.Forms.TextBox>(form, "_textBoxAmount");
+                amount.Text = "119,00";
+                typeof(BellaZo.Base.CreateOpenItems.FormCreateOpenItems).GetMethod("_textBoxAmount_Validating", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { amount, new System.ComponentModel.CancelEventArgs() });
+                form.TermsDebit = "14";
+                form.TermsCredit = "30";
+            });
+
+            var read = Ui.Run(() => debtor.GetAvailableOpenItems().Single());
+            Assert.AreEqual("R-7 Rechnung 7 14", read.Number + " " + read.Name + " " + string.Join(" ", read.GetTerms(true, true, true).Select(t => t.Days)));
+        }
+
+        internal static string Caption<T>() where T : class, global::MelnoFen.Kernel.Interfaces.IPlugin => ((BellaZo.MelnoFen.Lib.IPluginFunction)ProgramSteps.Get<T>()).Caption;
+
+        private static MainAccount CreateDebtor(Chart chart)
+        {
+            var debtors = chart.Client.CreateMainAccountType(false);
+            Ui.Facade.Save(debtors);
+            Ui.Facade.Save(new AccountTypeData(debtors, "2", "Debitoren", ""));
+            var openItems = chart.Client.CreateOpenItemAccountType(debtors);
+            Ui.Facade.Save(openItems);
+            Ui.Facade.Save(new AccountTypeData(openItems, "", "", ""));
+            Ui.Facade.Save(new AccountTypeRule(debtors, openItems));
+            var debtorClass = new AccountClass(debtors);
+            Ui.Facade.Save(debtorClass);
+            Ui.Facade.Save(new AccountClassData(debtorClass, "1", "Kunden", ""));
+            var account = new MainAccount(debtorClass);
+            account.Add(new AccountData(account, "10000", "Kunde A", "", new DateTime(2024, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+            Ui.Facade.Save(account);
+            Ui.Facade.Save(account.GetLast());
+            return account;
+        }
+    }
+}

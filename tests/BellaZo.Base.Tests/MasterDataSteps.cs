@@ -1,0 +1,82 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+
+namespace BellaZo.Base.Tests
+{
+    /// <summary>
+    /// Steps on the master data as the user takes them: the context functions of an object (its
+    /// context menu, filled by the kernel's plugins), the dialogs they open and the questions they
+    /// ask.
+    /// </summary>
+    internal static class MasterDataSteps
+    {
+        /// <summary>
+        /// Runs the context function with the caption on the object; the dialogs it opens stay open
+        /// for the test.
+        /// </summary>
+        public static void Execute(object target, string caption) => Ui.Post(() =>
+        {
+            using (var context = CreateContext(target))
+            {
+                context.GetContextFunctions().First(f => f.Caption == caption && f.Visible).Execute();
+            }
+        });
+
+        public static bool IsOffered(object target, string caption) => Ui.Run(() =>
+        {
+            using (var context = CreateContext(target))
+            {
+                return context.GetContextFunctions().Any(f => f.Caption == caption && f.Visible);
+            }
+        });
+
+        /// <summary>
+        /// Answers the open message box (or dialog) with the caption.
+        /// </summary>
+        public static void Answer(string caption, DialogResult result)
+        {
+            var form = Ui.WaitForForm(f => f.Text == caption, () => ProgramWithDatabase.Failure);
+            Ui.Run(() => form.DialogResult = result, form);
+            Ui.WaitUntil(() => form.IsDisposed || !Ui.Run(() => form.Visible), "geschlossen: " + caption);
+        }
+
+        /// <summary>
+        /// Fills the open dialog of type T and confirms it with its OK button, which it enables.
+        /// </summary>
+        public static void Confirm<T>(Action<T> fill) where T : Form => Confirm(f => f is T, f => fill((T)f));
+
+        public static void Confirm(Func<Form, bool> match, Action<Form> fill)
+        {
+            var form = Ui.WaitForForm(match, () => ProgramWithDatabase.Failure);
+            var status = Ui.Run(() =>
+            {
+                fill(form);
+                var ok = (Button)form.AcceptButton;
+                if (!ok.Enabled)
+                {
+                    return (form as FormDialog)?.Status ?? "OK gesperrt";
+                }
+                ok.PerformClick();
+                return null;
+            }, form);
+            if (status != null)
+            {
+                throw new InvalidOperationException(form.Text + ": " + status);
+            }
+            Ui.WaitUntil(() => form.IsDisposed || !Ui.Run(() => form.Visible), "geschlossen: " + form.Text);
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control => Ui.Find<T>(parent, name);
+
+        private static Context CreateContext(object target)
+        {
+            var context = new Context();
+            context.Add(target);
+            context.ToolStrip = new ToolStrip();
+            return context;
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.ManageAccountingTextTemplates;
+using BellaZo.Base.ManageAccountingUnits;
+using BellaZo.Base.ManageAssessments;
+using BellaZo.Base.ManageDocumentNumberTypes;
+using BellaZo.MelnoFen.EditProperties;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.Base.Tests
+{
+    /// <summary>
+    /// The accounting core's pages of "System > Einstellungen" (389–392): an edit on a page
+    /// enables OK, which stores it.
+    /// </summary>
+    [TestClass]
+    public class PreferencePagesTest
+    {
+        [TestMethod]
+        public void AccountingTextTemplates_AreSavedForTheUser()
+        {
+            var page = ProgramSteps.Get<PluginManageAccountingTextTemplates>();
+
+            EditAndSave(() => page.BaseControl.Lines = new[] { "Miete", "Zinsen" });
+
+            CollectionAssert.AreEqual(new[] { "Miete", "Zinsen" }, Ui.Run(() => page.AccountingCircleTextTemplates));
+        }
+
+        [TestMethod]
+        public void AccountingUnit_EditedOnItsPage_IsSaved()
+        {
+            var unit = ProgramSteps.Save(() =>
+            {
+                var created = new AccountingUnit(0);
+                Ui.Facade.Save<IAccountingUnit>(created);
+                Ui.Facade.Save(new AccountingUnitData(created, "Kg", "Kilogramm", "", 1m, "kg"));
+                return created;
+            });
+
+            EditAndSave(() =>
+            {
+                var control = ProgramSteps.Get<PluginManageAccountingUnits>().BaseControl;
+                control.Selected = unit;
+                Ui.Find<TextBox>(control, "_textBoxAbbreviation").Text = "KG";
+            });
+
+            Assert.AreEqual("KG", Ui.Run(() => unit.Abbreviation));
+        }
+
+        [TestMethod]
+        public void Assessment_EditedOnItsPage_IsSaved()
+        {
+            var assessment = ProgramSteps.Save(() =>
+            {
+                var created = new Assessment();
+                Ui.Facade.Save(created);
+                Ui.Facade.Save(new AssessmentData(created, "20", "Plan", ""));
+                return created;
+            });
+
+            EditAndSave(() =>
+            {
+                var control = ProgramSteps.Get<PluginManageAssessments>().BaseControl;
+                control.Selected = assessment;
+                control.DisplayName = "Planung";
+            });
+
+            Assert.AreEqual("20 Planung", Ui.Run(() => assessment.Number + " " + assessment.Name));
+        }
+
+        [TestMethod]
+        public void DocumentType_EditedOnItsPage_IsSaved()
+        {
+            var chart = ProgramSteps.CreateChart("440");
+
+            EditAndSave(() =>
+            {
+                var control = ProgramSteps.Get<PluginManageDocumentNumberTypes>().BaseControl;
+                control.Selected = chart.DocumentType;
+                Ui.Find<ControlNumberNameDescription>(control, "_controlNumberNameDescription").DisplayName = "Rechnung";
+            });
+
+            Assert.AreEqual("AR Rechnung", Ui.Run(() => chart.DocumentType.Number + " " + chart.DocumentType.Name));
+        }
+
+        /// <summary>
+        /// Opens the settings from the menu, edits on the UI thread and confirms with OK.
+        /// </summary>
+        private static void EditAndSave(Action edit)
+        {
+            Ui.ClickMenu("System", "Einstellungen");
+            var dialog = Ui.WaitForForm<FormEditProperties>();
+            var enabled = Ui.Run(() =>
+            {
+                edit();
+                return ((Button)dialog.AcceptButton).Enabled;
+            }, dialog);
+            Ui.Run(() => ((Button)(enabled ? dialog.AcceptButton : dialog.CancelButton)).PerformClick(), dialog);
+            Ui.WaitUntil(() => dialog.IsDisposed, "Einstellungen geschlossen");
+            Assert.IsTrue(enabled, "OK bleibt gesperrt.");
+        }
+    }
+}
