@@ -19,13 +19,24 @@ namespace BellaZo.MelnoFen.Lib
             return includePadding ? height + panel.Padding.Top + panel.Padding.Bottom : height;
         }
 
+        /// <summary>
+        /// A row without a style of its own sizes to its controls, so it is visible.
+        /// </summary>
         public static bool IsVisibleRow(this TableLayoutPanel panel, int row) =>
-            row < panel.RowStyles.Count && !(panel.RowStyles[row].SizeType == SizeType.Absolute && panel.RowStyles[row].Height == 0);
+            row >= panel.RowStyles.Count || !(panel.RowStyles[row].SizeType == SizeType.Absolute && panel.RowStyles[row].Height == 0);
 
+        /// <summary>
+        /// Rows before the row that have no style of their own (a table laid out from resources,
+        /// which Mono cannot read) get the style of such rows, AutoSize.
+        /// </summary>
         public static void SetRowVisible(this TableLayoutPanel panel, int row, bool visible, int height)
         {
-            Condition.ArgumentIs(row, r => r >= 0 && r < panel.RowStyles.Count, nameof(row));
+            Condition.ArgumentIs(row, r => r >= 0 && (r < Math.Max(panel.RowCount, panel.RowStyles.Count) || panel.Controls.Cast<Control>().Any(c => panel.GetRow(c) == r)), nameof(row));
             panel.SuspendLayout();
+            while (panel.RowStyles.Count <= row)
+            {
+                panel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            }
             panel.RowStyles[row] = new RowStyle(SizeType.Absolute, visible ? height : 0);
             foreach (Control control in panel.Controls)
             {

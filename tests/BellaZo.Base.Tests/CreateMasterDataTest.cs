@@ -22,7 +22,7 @@ namespace BellaZo.Base.Tests
         {
             var chart = ProgramSteps.CreateChart("410");
 
-            MasterDataSteps.Execute(chart.Client, Caption<PluginCreateAccountType>());
+            MasterDataSteps.Execute(chart.Client, MasterDataSteps.Caption<PluginCreateAccountType>());
             MasterDataSteps.Confirm<FormCreateAccountType>(form =>
             {
                 form.AccountDegree = AccountDegree.Double;
@@ -40,7 +40,7 @@ namespace BellaZo.Base.Tests
         {
             var chart = ProgramSteps.CreateChart("411");
 
-            MasterDataSteps.Execute(chart.Type, Caption<PluginCreateAccountClass>());
+            MasterDataSteps.Execute(chart.Type, MasterDataSteps.Caption<PluginCreateAccountClass>());
             MasterDataSteps.Confirm<FormCreateAccountClass>(form =>
             {
                 var control = MasterDataSteps.Find<ControlNumberNameDescription>(form, "_controlNumberNameDescription");
@@ -56,7 +56,7 @@ namespace BellaZo.Base.Tests
         {
             var chart = ProgramSteps.CreateChart("412");
 
-            MasterDataSteps.Execute(chart.Class, Caption<PluginCreateAccount>());
+            MasterDataSteps.Execute(chart.Class, MasterDataSteps.Caption<PluginCreateAccount>());
             MasterDataSteps.Confirm<FormCreateAccount>(form =>
             {
                 var control = MasterDataSteps.Find<ControlAccount>(form, "_controlAccount");
@@ -91,7 +91,7 @@ namespace BellaZo.Base.Tests
         public void CreateOpenItem_InItsDialog_IsStoredWithTheTermsOfItsSide()
         {
             var chart = ProgramSteps.CreateChart("414");
-            var debtor = ProgramSteps.Save(() => CreateDebtor(chart));
+            var debtor = ProgramSteps.Save(() => MasterDataSteps.CreateDebtor(chart));
 
             MasterDataSteps.Execute(debtor, "Offenen Posten anlegen...");
             MasterDataSteps.Confirm(f => f.GetType().Name == "FormCreateOpenItems", f =>
@@ -109,27 +109,6 @@ namespace BellaZo.Base.Tests
 
             var read = Ui.Run(() => debtor.GetAvailableOpenItems().Single());
             Assert.AreEqual("R-7 Rechnung 7 14", read.Number + " " + read.Name + " " + string.Join(" ", read.GetTerms(true, true, true).Select(t => t.Days)));
-        }
-
-        internal static string Caption<T>() where T : class, global::MelnoFen.Kernel.Interfaces.IPlugin => ((BellaZo.MelnoFen.Lib.IPluginFunction)ProgramSteps.Get<T>()).Caption;
-
-        private static MainAccount CreateDebtor(Chart chart)
-        {
-            var debtors = chart.Client.CreateMainAccountType(false);
-            Ui.Facade.Save(debtors);
-            Ui.Facade.Save(new AccountTypeData(debtors, "2", "Debitoren", ""));
-            var openItems = chart.Client.CreateOpenItemAccountType(debtors);
-            Ui.Facade.Save(openItems);
-            Ui.Facade.Save(new AccountTypeData(openItems, "", "", ""));
-            Ui.Facade.Save(new AccountTypeRule(debtors, openItems));
-            var debtorClass = new AccountClass(debtors);
-            Ui.Facade.Save(debtorClass);
-            Ui.Facade.Save(new AccountClassData(debtorClass, "1", "Kunden", ""));
-            var account = new MainAccount(debtorClass);
-            account.Add(new AccountData(account, "10000", "Kunde A", "", new DateTime(2024, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
-            Ui.Facade.Save(account);
-            Ui.Facade.Save(account.GetLast());
-            return account;
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 
@@ -24,6 +25,11 @@ namespace BellaZo.Base.Tests
                 context.GetContextFunctions().First(f => f.Caption == caption && f.Visible).Execute();
             }
         });
+
+        /// <summary>
+        /// The caption of a function plugin, as its menu and context menu show it.
+        /// </summary>
+        public static string Caption<T>() where T : class, global::MelnoFen.Kernel.Interfaces.IPlugin => ((IPluginFunction)ProgramSteps.Get<T>()).Caption;
 
         public static bool IsOffered(object target, string caption) => Ui.Run(() =>
         {
@@ -71,11 +77,33 @@ namespace BellaZo.Base.Tests
 
         public static T Find<T>(Control parent, string name) where T : Control => Ui.Find<T>(parent, name);
 
+        /// <summary>
+        /// A debtor account of the chart's client: its main type keeps open items.
+        /// </summary>
+        public static MainAccount CreateDebtor(Chart chart)
+        {
+            var debtors = chart.Client.CreateMainAccountType(false);
+            Ui.Facade.Save(debtors);
+            Ui.Facade.Save(new AccountTypeData(debtors, "2", "Debitoren", ""));
+            var openItems = chart.Client.CreateOpenItemAccountType(debtors);
+            Ui.Facade.Save(openItems);
+            Ui.Facade.Save(new AccountTypeData(openItems, "", "", ""));
+            Ui.Facade.Save(new AccountTypeRule(debtors, openItems));
+            var debtorClass = new AccountClass(debtors);
+            Ui.Facade.Save(debtorClass);
+            Ui.Facade.Save(new AccountClassData(debtorClass, "1", "Kunden", ""));
+            var account = new MainAccount(debtorClass);
+            account.Add(new AccountData(account, "10000", "Kunde A", "", new DateTime(2024, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+            Ui.Facade.Save(account);
+            Ui.Facade.Save(account.GetLast());
+            return account;
+        }
+
         private static Context CreateContext(object target)
         {
-            var context = new Context();
+            // The functions join when the tool strip is set; they follow the objects added then.
+            var context = new Context { ToolStrip = new ToolStrip() };
             context.Add(target);
-            context.ToolStrip = new ToolStrip();
             return context;
         }
     }

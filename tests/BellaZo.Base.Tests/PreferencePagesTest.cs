@@ -24,7 +24,7 @@ namespace BellaZo.Base.Tests
         {
             var page = ProgramSteps.Get<PluginManageAccountingTextTemplates>();
 
-            EditAndSave(() => page.BaseControl.Lines = new[] { "Miete", "Zinsen" });
+            EditAndSave(() => page.BaseControl, () => page.BaseControl.Lines = new[] { "Miete", "Zinsen" });
 
             CollectionAssert.AreEqual(new[] { "Miete", "Zinsen" }, Ui.Run(() => page.AccountingCircleTextTemplates));
         }
@@ -40,9 +40,10 @@ namespace BellaZo.Base.Tests
                 return created;
             });
 
-            EditAndSave(() =>
+            var plugin = ProgramSteps.Get<PluginManageAccountingUnits>();
+            EditAndSave(() => plugin.BaseControl, () =>
             {
-                var control = ProgramSteps.Get<PluginManageAccountingUnits>().BaseControl;
+                var control = plugin.BaseControl;
                 control.Selected = unit;
                 Ui.Find<TextBox>(control, "_textBoxAbbreviation").Text = "KG";
             });
@@ -61,9 +62,10 @@ namespace BellaZo.Base.Tests
                 return created;
             });
 
-            EditAndSave(() =>
+            var plugin = ProgramSteps.Get<PluginManageAssessments>();
+            EditAndSave(() => plugin.BaseControl, () =>
             {
-                var control = ProgramSteps.Get<PluginManageAssessments>().BaseControl;
+                var control = plugin.BaseControl;
                 control.Selected = assessment;
                 control.DisplayName = "Planung";
             });
@@ -76,9 +78,10 @@ namespace BellaZo.Base.Tests
         {
             var chart = ProgramSteps.CreateChart("440");
 
-            EditAndSave(() =>
+            var plugin = ProgramSteps.Get<PluginManageDocumentNumberTypes>();
+            EditAndSave(() => plugin.BaseControl, () =>
             {
-                var control = ProgramSteps.Get<PluginManageDocumentNumberTypes>().BaseControl;
+                var control = plugin.BaseControl;
                 control.Selected = chart.DocumentType;
                 Ui.Find<ControlNumberNameDescription>(control, "_controlNumberNameDescription").DisplayName = "Rechnung";
             });
@@ -87,12 +90,19 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// Opens the settings from the menu, edits on the UI thread and confirms with OK.
+        /// Opens the settings from the menu and the page's tab, edits on the UI thread and
+        /// confirms with OK.
         /// </summary>
-        private static void EditAndSave(Action edit)
+        private static void EditAndSave(Func<Control> page, Action edit)
         {
             Ui.ClickMenu("System", "Einstellungen");
             var dialog = Ui.WaitForForm<FormEditProperties>();
+            Ui.Run(() =>
+            {
+                var control = page();
+                var tab = Ui.Find<TabControl>(dialog, "_tabControl");
+                tab.SelectedTab = tab.TabPages.Cast<TabPage>().First(p => p.Contains(control));
+            }, dialog);
             var enabled = Ui.Run(() =>
             {
                 edit();
