@@ -12,8 +12,8 @@ namespace BellaZo.MelnoFen.Services.Tests
 {
     /// <summary>
     /// The settings dialog (264) and the import and export window (276), opened from the menu;
-    /// their pages come from plugins the test adds to the running kernel, since no part in the
-    /// build offers one.
+    /// the pages they are tested with come from plugins the test adds to the running kernel,
+    /// beside those of the parts in the build.
     /// </summary>
     [TestClass]
     public class DialogTests
@@ -80,7 +80,7 @@ namespace BellaZo.MelnoFen.Services.Tests
             {
                 var form = ServiceSteps.Open<FormImportExport>("System", "Import & Export");
 
-                CollectionAssert.AreEqual(new[] { page.Object }, Ui.Run(() => form.GetExtensions().ToArray()));
+                CollectionAssert.Contains(Ui.Run(() => form.GetExtensions().ToArray()), page.Object);
                 running = true;
                 Ui.Run(() => form.Close());
                 Assert.IsFalse(form.IsDisposed);

@@ -48,7 +48,7 @@ namespace BellaZo.Tests.Shared
         /// <summary>
         /// The type of the window that the administrator's first login opened, if any.
         /// </summary>
-        public static string OpenedAfterLogin { get; private set; }
+        public static string OpenedAfterLogin { get; internal set; }
 
         /// <summary>
         /// The name of the connection that the start dialog offered.
@@ -179,23 +179,6 @@ namespace BellaZo.Tests.Shared
                 throw new InvalidOperationException("Die Anmeldung des Administrators ist misslungen.\n" + Trace);
             }
             Ui.WaitUntil(() => Ui.Auth?.Current != null, "Anmeldung des Administrators");
-            DeclineFirstClientAssistant();
-        }
-
-        /// <summary>
-        /// On a database with the accounting core but no client yet, the first login offers the
-        /// new client's dialog (342); the start's user declines it, as it is noted.
-        /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void DeclineFirstClientAssistant()
-        {
-            if (!_database.Query("SHOW TABLES LIKE 'mandatory_client'").Any() || _database.Query("SELECT `id` FROM `mandatory_client`").Any())
-            {
-                return;
-            }
-            var assistant = Ui.WaitForForm(f => f.GetType().Name == "FormCreateMandatoryClient", () => _failure);
-            OpenedAfterLogin = assistant.GetType().Name;
-            assistant.Invoke(new MethodInvoker(() => assistant.DialogResult = DialogResult.Cancel));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

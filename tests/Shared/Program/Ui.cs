@@ -146,7 +146,31 @@ namespace BellaZo.Tests.Shared
                 ((Button)form.AcceptButton).PerformClick();
             }, form);
             Thread.Sleep(300);
-            return form.IsDisposed || !Run(() => form.Visible, ProgramWithDatabase.Main);
+            var closed = form.IsDisposed || !Run(() => form.Visible, ProgramWithDatabase.Main);
+            if (closed)
+            {
+                DeclineNewClientDialog(form);
+            }
+            return closed;
+        }
+
+        /// <summary>
+        /// On a database without a client an administrator's login offers the new client's dialog
+        /// (342); the tests' user declines it. The first window a login opened is noted.
+        /// </summary>
+        private static void DeclineNewClientDialog(Form login)
+        {
+            // Once the login's window is gone, what the login opens next is open: this call runs
+            // in its message loop or after the login.
+            WaitUntil(() => login.IsDisposed, "Anmeldefenster geschlossen");
+            var dialog = Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "FormCreateMandatoryClient"));
+            if (dialog == null)
+            {
+                return;
+            }
+            ProgramWithDatabase.OpenedAfterLogin = ProgramWithDatabase.OpenedAfterLogin ?? dialog.GetType().Name;
+            Run(() => dialog.DialogResult = DialogResult.Cancel, dialog);
+            WaitUntil(() => dialog.IsDisposed, "Dialog des neuen Mandanten geschlossen");
         }
 
         /// <summary>
