@@ -22,6 +22,7 @@ namespace BellaZo.MelnoFen.Lib
         protected Panel _panelFile;
         protected Panel _panelSettings;
         protected TextBox _textBoxFileName;
+        private bool _isImport = true;
         private bool _locked;
         private bool _ready;
 
@@ -77,6 +78,15 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
+        /// True for an import (a file to open), false for an export (a file to save).
+        /// </summary>
+        public bool IsImport
+        {
+            get { return _isImport; }
+            set { _isImport = value; }
+        }
+
+        /// <summary>
         /// While locked (the page's work runs) the file and the settings can't be changed and only
         /// the cancel button is offered.
         /// </summary>
@@ -123,8 +133,10 @@ namespace BellaZo.MelnoFen.Lib
 
         private void ButtonSelectFile_Click(object sender, EventArgs e)
         {
-            using (var dialog = new OpenFileDialog { Filter = FileFilter, FileName = FileName, CheckFileExists = false })
+            using (FileDialog dialog = IsImport ? (FileDialog)new OpenFileDialog { CheckFileExists = false } : new SaveFileDialog { OverwritePrompt = false })
             {
+                dialog.Filter = FileFilter ?? string.Empty;
+                dialog.FileName = FileName;
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     FileName = dialog.FileName;

@@ -13,7 +13,7 @@ namespace BellaZo.MelnoFen.Lib
     /// it closed; Prepare equips each new control, UnPrepare runs when it is disposed. Rights are
     /// defined in DefineAccess at Init.
     /// </summary>
-    public abstract class TemplatePluginControl<TControl> : Plugin, IPluginControl<IExtension>, IExtensionStatus
+    public abstract class TemplatePluginControl<TControl> : Plugin, IPluginControl<IExtension>, IExtensionStatus, IComparable
         where TControl : Control, new()
     {
         private TControl _control;
@@ -49,6 +49,11 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         public string Caption { get; protected set; }
+
+        /// <summary>
+        /// False keeps the page out of its window.
+        /// </summary>
+        public bool Available { get; protected set; } = true;
 
         public Control Control => BaseControl;
 
@@ -87,6 +92,19 @@ namespace BellaZo.MelnoFen.Lib
                 _status = value ?? string.Empty;
                 StatusChanged?.Invoke(this, EventArgs.Empty);
             }
+        }
+
+        /// <summary>
+        /// Orders the pages by rank, then by caption.
+        /// </summary>
+        public int CompareTo(object obj)
+        {
+            if (!(obj is IExtension other))
+            {
+                return 1;
+            }
+            var byRank = Rank.CompareTo(other.Rank);
+            return byRank != 0 ? byRank : string.Compare(Caption, other.Caption, StringComparison.CurrentCulture);
         }
 
         public IEnumerable<IExtension> GetExtensions()

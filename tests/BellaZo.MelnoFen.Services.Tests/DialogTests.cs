@@ -12,8 +12,8 @@ namespace BellaZo.MelnoFen.Services.Tests
 {
     /// <summary>
     /// The settings dialog (264) and the import and export window (276), opened from the menu;
-    /// their pages come from plugins the test adds to the running kernel, since no part in the
-    /// build offers one.
+    /// the pages they are tested with come from plugins the test adds to the running kernel,
+    /// beside those of the parts in the build.
     /// </summary>
     [TestClass]
     public class DialogTests

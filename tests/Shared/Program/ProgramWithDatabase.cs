@@ -46,6 +46,11 @@ namespace BellaZo.Tests.Shared
         public static Form Main => GetMain();
 
         /// <summary>
+        /// The type of the window that the administrator's first login opened, if any.
+        /// </summary>
+        public static string OpenedAfterLogin { get; internal set; }
+
+        /// <summary>
         /// The name of the connection that the start dialog offered.
         /// </summary>
         public static string Offered { get; private set; }
