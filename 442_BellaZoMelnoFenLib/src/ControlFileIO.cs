@@ -147,7 +147,12 @@ namespace BellaZo.MelnoFen.Lib
         private void TextBoxFileName_TextChanged(object sender, EventArgs e)
         {
             FileNameChanged?.Invoke(this, EventArgs.Empty);
-            OnSettingChanged();
+            // The file of an import is one of its settings; the file name of an export follows
+            // its settings (379 suggests it when they change) and is no setting itself.
+            if (IsImport)
+            {
+                OnSettingChanged();
+            }
         }
 
         private void UpdateButtons()
