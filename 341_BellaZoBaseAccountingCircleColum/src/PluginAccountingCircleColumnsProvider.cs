@@ -1,6 +1,6 @@
 namespace BellaZo.Base.AccountingCircleColumnsProvider
 {
-    using MelnoFen.Kernel.Classes;
+    using global::MelnoFen.Kernel.Classes;
     using BellaZo.MelnoFen.Lib;
     using BellaZo.Base.Lib;
     using BellaZo.Base.AccountingCircleColumnsProvider.Properties;

@@ -6,7 +6,7 @@ namespace BellaZo.Base.Lib
 	/// Eine Stelle der Kontenzuordnung eines Saldos: ein Konto, oder nur eine Kontenart, wenn die
 	/// Buchungen an dieser Stelle kein Konto der Art buchen.
 	/// </summary>
-	public sealed class AccountOption
+	public sealed class AccountOption : INumberNameDescriptionObject
 	{
 		public AccountOption(IAccount account)
 		{
@@ -38,7 +38,11 @@ namespace BellaZo.Base.Lib
 
 		public IMandatoryClient MandatoryClient { get; }
 
+		public string Description => Account?.Description ?? AccountType?.Description ?? MandatoryClient.Description;
+
 		public string Name => Account?.Name ?? AccountType?.Name ?? MandatoryClient.Name;
+
+		public string Number => Account?.Number ?? AccountType?.Number ?? MandatoryClient.Number;
 
 		/// <summary>
 		/// Ein Filter auf genau dieses Konto, bei einer Kontenart ohne Konto auf das fehlende Konto

@@ -70,7 +70,7 @@ namespace BellaZo.Base.ReportAccount
                     .GetSet()
                     .Available()
                     .Single(t => t.IsOpenItemType()),
-                compareWithSelf: false));
+                includeNullAccount: false));
             parameter.Add(new AccountFilter(_account));
             return parameter;
         }
@@ -93,10 +93,8 @@ namespace BellaZo.Base.ReportAccount
                 _balance.Assessment,
                 _balance.TransactionData,
                 _balance.BeginProgression,
-                _balance.EndProgression)
-            {
-                new AccountFilter(openItems)
-            };
+                _balance.EndProgression);
+            parameter.Add(new AccountFilter(openItems));
             return parameter;
         }
 

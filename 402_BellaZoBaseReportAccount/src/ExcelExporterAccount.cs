@@ -1,4 +1,5 @@
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportsLib;
 using BellaZo.Base.ReportAccount.Properties;
 using BellaZo.MelnoFen.Lib;
 using System;

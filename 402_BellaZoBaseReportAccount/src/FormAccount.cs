@@ -1,7 +1,6 @@
 using BellaZo.Base.Lib;
 using BellaZo.Base.ReportAccount.Properties;
 using BellaZo.Base.ReportsLib;
-using BellaZo.Base.ReportsLib.Controls;
 using BellaZo.MelnoFen.Lib;
 using System;
 using System.Collections.Generic;
@@ -88,13 +87,13 @@ namespace BellaZo.Base.ReportAccount
 		/// Contra account columns only make sense for double-entry bookings; they are hidden and
 		/// untoggleable while the account degree is Double (see SetToggleableColumns).
 		/// </summary>
-		private readonly string[] _columnsExclusiveAccountDegreeDouble = new[] { nameof(ControlAccountingRowGrid.ColumnContraAccountTypesNumber), nameof(ControlAccountingRowGrid.ColumnContraAccountTypesName), nameof(ControlAccountingRowGrid.ColumnContraAccountsNumber), nameof(ControlAccountingRowGrid.ColumnContraAccountsName) };
+		private readonly string[] _columnsExclusiveAccountDegreeDouble = new[] { Constants.COLUMN_CONTRA_ACCOUNT_TYPE_NUMBER, Constants.COLUMN_CONTRA_ACCOUNT_TYPE_NAME, Constants.COLUMN_CONTRA_ACCOUNT_NUMBER, Constants.COLUMN_CONTRA_ACCOUNT_NAME };
 
 		/// <summary>
 		/// Parent account columns are hidden and untoggleable while the account degree is anything
 		/// other than Double; the two arrays are mutually exclusive and never both active.
 		/// </summary>
-		private readonly string[] _columnsExclusiveAccountDegreeInternal = new[] { nameof(ControlAccountingRowGrid.ColumnParentAccountTypeNumber), nameof(ControlAccountingRowGrid.ColumnParentAccountTypeName), nameof(ControlAccountingRowGrid.ColumnParentAccountNumber), nameof(ControlAccountingRowGrid.ColumnParentAccountName) };
+		private readonly string[] _columnsExclusiveAccountDegreeInternal = new[] { Constants.COLUMN_MAIN_ACCOUNT_TYPE_NUMBER, Constants.COLUMN_MAIN_ACCOUNT_TYPE_NAME, Constants.COLUMN_MAIN_ACCOUNT_NUMBER, Constants.COLUMN_MAIN_ACCOUNT_NAME };
 
 		/// <summary>
 		/// Holds the exclusive columns the user had visible but that the current account degree
@@ -336,7 +335,7 @@ namespace BellaZo.Base.ReportAccount
 		/// <summary>
 		/// The scope of the transaction data to be evaluated
 		/// </summary>
-		[DefaultValue(TransactionDataEnum.AccountingCircle)]
+		[DefaultValue(TransactionDataEnum.RealData)]
 		public TransactionDataEnum TransactionData
 		{
 			get => _controlSelector.TransactionData;
@@ -432,7 +431,7 @@ namespace BellaZo.Base.ReportAccount
 				End = End ?? default,
 				TransactionData = TransactionData,
 				Header = Resources.CaptionAccount,
-				HeaderAddOn = Account.IsNotNull() ? Account.ToStringDalrozo() : string.Empty,
+				HeaderAddOn = Account.IsNotNull() ? Account.ToStringRpicLong() : string.Empty,
 				StrikeoutCancelation = StrikeoutCancelation,
 				ShowCompressed = ShowCompressed,
 				ShowConsolidated = Consolidated,
@@ -897,7 +896,7 @@ namespace BellaZo.Base.ReportAccount
             // 
             // _grid
             // 
-            this._grid.AccountingCircleOrdering = AccountingCircleOrdering.ByPeriod;
+            this._grid.AccountingCircleOrdering = AccountingCircleOrdering.OrderByAccountingDate;
             this._grid.AutoCreateMenuForContext = false;
             this._grid.ColumnsWidth = ((System.Collections.Generic.Dictionary<string, int>)(resources.GetObject("_grid.ColumnsWidth")));
             this._grid.ContextCategory = MelnoFen.Lib.ContextFunctionCategory.Plugin;
@@ -1031,7 +1030,7 @@ namespace BellaZo.Base.ReportAccount
             // _controlSelector
             // 
             this._controlSelector.Account = null;
-            this._controlSelector.AccountDegree = AccountDegree.DoubleAndInternal;
+            this._controlSelector.AccountDegree = AccountDegree.Double;
             this._controlSelector.AccountingUnit = null;
             this._controlSelector.AccountType = null;
             this._controlSelector.AllowAssessmentRange = true;

@@ -153,7 +153,7 @@ namespace BellaZo.Base.ReportAccount
         /// DefaultValue only steers designer serialization. It does not set the control's initial
         /// selection.
         /// </summary>
-        [DefaultValue(TransactionDataEnum.ValueDate)]
+        [DefaultValue(TransactionDataEnum.RealData)]
         public TransactionDataEnum TransactionData
         {
             get { return this._controlTransactionData.Selected; }
@@ -205,7 +205,7 @@ namespace BellaZo.Base.ReportAccount
             this._comboBoxAccountUnit.Add(accountingUnits);
         }
 
-        public void AddRange(String[] reports)
+        public void AddRange(params String[] reports)
         {
             this._controlReport.AddRange(reports);
         }

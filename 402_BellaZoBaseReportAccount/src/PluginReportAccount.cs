@@ -175,7 +175,7 @@ namespace BellaZo.Base.ReportAccount
 						new List<AccountOption> { new AccountOption(account) }, query.TransactionData);
 
 				// Year-end accounts start without a carried-forward balance.
-				if (account.Category == AccountCategory.YearEnd)
+				if (account.Category == AccountCategory.Nominal)
 					balance.ResetPreBalance();
 
 				return balance;
@@ -437,7 +437,7 @@ namespace BellaZo.Base.ReportAccount
 								parameter.Assessment, parameter.Begin, parameter.End,
 								new[] { new AccountOption(current) }.ToList(), parameter.TransactionData);
 
-						if (current.Category == AccountCategory.YearEnd)
+						if (current.Category == AccountCategory.Nominal)
 							balance.ResetPreBalance();
 
 						// With an explicit unit the balance is narrowed to that unit and only its

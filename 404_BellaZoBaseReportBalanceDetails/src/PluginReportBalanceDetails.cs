@@ -7,7 +7,7 @@ using BellaZo.Base.Lib;
 using BellaZo.Base.ReportBalanceDetails.Properties;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.Lib.Attributes;
-using BellaZo.Reports.Lib;
+using BellaZo.Base.ReportsLib;
 using MelnoFen.Kernel.Attributes;
 
 namespace BellaZo.Base.ReportBalanceDetails
@@ -35,7 +35,7 @@ namespace BellaZo.Base.ReportBalanceDetails
             var listTransaction = listBalance.Select(b => b.TransactionData).Distinct();
             // Only a single balance keeps its own transaction data; any larger selection uses All,
             // even when every balance shares the same value.
-            var transaction = (listBalance.IsSingle() ? listTransaction.Single() : TransactionDataEnum.All);
+            var transaction = (listBalance.IsSingle() ? listTransaction.Single() : TransactionDataEnum.Both);
             // Assessment uses Distinct().Single(), so a selection mixing assessments, or an empty
             // one, throws. Begin and End span the earliest start to the latest end, so two
             // balances over 1–3 and 5–6 give 1–6.
@@ -63,24 +63,24 @@ namespace BellaZo.Base.ReportBalanceDetails
 
         public void ExecuteOnDetails(Lib.Details details)
         {
-            // The builder and its accounting data are prepared on the calling thread, before the
-            // job starts.
-            var builder = new BalanceDetailBuilder(PlugTransactionData.GetAccountingData(Plug.Caches.AccountingDataCache, PluginTransactionDataFacade.GetExtendedAccountingData(details.Source)));
-            var worker = new BackgroundJob {
-                Caption = Locale.Gets((details.Assessment == Assessment.Incurred ? "CaptionDetails" : "CaptionDetailsPlan"), details.Text)
+            // The builder and its source of circles are prepared on the calling thread, before
+            // the job starts.
+            var builder = new BalanceDetailBuilder {
+                AccountingUnit = details.AccountingUnit,
+                Quantified = details.Quantified,
+                ReceiveAccountingCircles = PluginTransactionDataFacade.GetAccountingCircles
             };
-            worker.DoWork += ((b, v) => {
+            var worker = new AsyncProcessProgressSupporter(
+                string.Format(details.Assessment == null ? Resources.CaptionDetails : Resources.CaptionDetailsPlan, details.Text));
+            worker.StartWithProgressDialog(() => {
                 // The list is cleared first so that reusing the same Details replaces its lines
                 // instead of appending to them.
                 details.Clear();
                 details.AddRange(builder.GetDetails(details.Source));
             });
-            worker.RunWorkerCompleted += ((b, v) => {
-                // A cancelled job shows nothing, and leaves the details half built.
-                if (!worker.Cancelled)
-                    PluginDetails.Show(details);
-            });
-            worker.Run();
+            // A cancelled job shows nothing, and leaves the details half built.
+            if (!worker.Canceled)
+                PluginDetails.Show(details);
         }
 
         #endregion

@@ -99,7 +99,7 @@ namespace BellaZo.Base.ReportBalanceList
 			this._grid.ExtraHeaders = 1;
 			this._grid.Location = new System.Drawing.Point(0, 0);
 			this._grid.Name = "_grid";
-			this._grid.NullValueVisibility = BellaZo.Base.Lib.NullValueVisibility.InAll;
+			this._grid.NullValueVisibility = BellaZo.Base.Lib.NullValueVisibility.All;
 			this._grid.PreSetColumnsFixed = true;
 			this._grid.RootSymbol = null;
 			this._grid.Size = new System.Drawing.Size(1248, 524);
@@ -266,7 +266,7 @@ namespace BellaZo.Base.ReportBalanceList
 			// _controlSelector
 			// 
 			this._controlSelector.Account = null;
-			this._controlSelector.AccountDegree = AccountDegree.Account;
+			this._controlSelector.AccountDegree = AccountDegree.Double;
 			this._controlSelector.AccountingUnit = null;
 			this._controlSelector.AccountType = null;
 			this._controlSelector.Assessment = null;

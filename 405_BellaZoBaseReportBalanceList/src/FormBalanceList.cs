@@ -375,7 +375,7 @@ namespace BellaZo.Base.ReportBalanceList
 			// The nominal sum row is added for every degree except Total. Its pre-balance and
 			// aggregate are the sum of CategorizedIgnoredPreBalance over all balances, which is
 			// the same value the export uses as Nominal.
-			if (_accountDegree != AccountDegree.Total)
+			if (_accountDegree != AccountDegree.Undefined)
 			{
 				var itemsWithSubtotals = new Dictionary<int, decimal>();
 				var total = _balances.Sum(b => b.CategorizedIgnoredPreBalance);
@@ -620,7 +620,7 @@ namespace BellaZo.Base.ReportBalanceList
 			{
 				Status = Resources.StatusMissingAnyAccount;
 			}
-			else if (AccountDegree == AccountDegree.Settings)
+			else if (AccountDegree == AccountDegree.Undefined)
 			{
 				Status = Resources.StatusMissingAccountDegree;
 			}

@@ -35,7 +35,7 @@ namespace BellaZo.Base.ReportBalances
             this._controlSubtotalGrid.EnableRemarks = true;
             this._controlSubtotalGrid.Location = new System.Drawing.Point(0, 0);
             this._controlSubtotalGrid.Name = "_controlSubtotalGrid";
-            this._controlSubtotalGrid.NullValueVisibility = global::BellaZo.Base.Lib.NullValueVisibility.Default;
+            this._controlSubtotalGrid.NullValueVisibility = global::BellaZo.Base.Lib.NullValueVisibility.All;
             this._controlSubtotalGrid.PreSetColumnsFixed = true;
             this._controlSubtotalGrid.RootSymbol = null;
             this._controlSubtotalGrid.Size = new System.Drawing.Size(768, 491);

@@ -50,7 +50,7 @@ namespace BellaZo.Base.ReportCrossTable
             _grid.ExtraHeaders = 1;
             _grid.Location = new System.Drawing.Point(0, 0);
             _grid.Name = "_grid";
-            _grid.NullValueVisibility = Base.Lib.NullValueVisibility.DEFAULT;
+            _grid.NullValueVisibility = Base.Lib.NullValueVisibility.All;
             _grid.PreSetColumnsFixed = true;
             _grid.RootSymbol = null;
             _grid.Size = new System.Drawing.Size(767, 382);

@@ -256,7 +256,7 @@ namespace BellaZo.Base.ReportCrossTable
                 TransactionDataEnum[] transactionDataEnums = balances.Select(b => b.TransactionData).Distinct().ToArray();
                 // Mixed transaction data, for example two balances with different kinds, falls
                 // back to BOTH.
-                TransactionDataEnum transactionData = transactionDataEnums.IsSingle() ? transactionDataEnums.Single() : TransactionDataEnum.BOTH;
+                TransactionDataEnum transactionData = transactionDataEnums.IsSingle() ? transactionDataEnums.Single() : TransactionDataEnum.Both;
 
                 Details details = new()
                 {

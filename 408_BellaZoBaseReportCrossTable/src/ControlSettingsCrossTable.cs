@@ -187,7 +187,7 @@ namespace BellaZo.Base.ReportCrossTable
             }
         }
 
-        [DefaultValue(TransactionDataEnum.Balance)]
+        [DefaultValue(TransactionDataEnum.RealData)]
         public TransactionDataEnum TransactionData
         {
             get

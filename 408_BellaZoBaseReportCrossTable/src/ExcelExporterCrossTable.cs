@@ -89,7 +89,7 @@ namespace BellaZo.Base.ReportCrossTable
 
                 // Unless zero values are shown, a row whose cells are all zero is skipped
                 // entirely, and the bottom sums then cover fewer rows.
-                if (NullValueVisibility != NullValueVisibility.Show)
+                if (NullValueVisibility != NullValueVisibility.All)
                 {
                     if (!numbers.Any(b => b != decimal.Zero))
                     {

@@ -198,7 +198,7 @@ namespace BellaZo.Base.ReportCrossTable
             set { _controlCrossTable.TextColorZero = value; }
         }
 
-        [DefaultValue(TransactionDataEnum.PostAlwaysAvailable)]
+        [DefaultValue(TransactionDataEnum.RealData)]
         public TransactionDataEnum TransactionData
         {
             get { return _controlSettings.TransactionData; }

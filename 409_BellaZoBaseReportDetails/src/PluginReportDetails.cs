@@ -81,13 +81,13 @@ namespace BellaZo.Base.ReportDetails
 
         private bool Match(AccountingCircle accountingCircle, TransactionDataEnum transactionData)
         {
-            // Temporary listings take every circle, Actual only dynamic circles, and every other
+            // Listings of both kinds take every circle, dynamic ones only dynamic circles, and every other
             // value only persisted circles.
-            if (transactionData == TransactionDataEnum.Temporary)
+            if (transactionData == TransactionDataEnum.Both)
             {
                 return true;
             }
-            else if (transactionData == TransactionDataEnum.Actual)
+            else if (transactionData == TransactionDataEnum.Dynamic)
             {
                 return accountingCircle.IsDynamic;
             }

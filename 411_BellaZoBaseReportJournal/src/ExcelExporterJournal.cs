@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportsLib;
 
 namespace BellaZo.Base.ReportJournal
 {

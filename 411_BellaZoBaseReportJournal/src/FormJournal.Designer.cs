@@ -76,7 +76,7 @@ namespace BellaZo.Base.ReportJournal {
             // 
             // _grid
             // 
-            this._grid.AccountingCircleOrdering = BellaZo.Base.Lib.AccountingCircleOrdering.Journal;
+            this._grid.AccountingCircleOrdering = BellaZo.Base.Lib.AccountingCircleOrdering.OrderById;
             this._grid.AutoCreateMenuForContext = false;
             this._grid.ColumnsWidth = ((System.Collections.Generic.Dictionary<string, int>)(resources.GetObject("_grid.ColumnsWidth")));
             this._grid.ContextCategory = BellaZo.MelnoFen.Lib.ContextFunctionCategory.Report;

@@ -1,5 +1,5 @@
 using MelnoFen.Kernel.Attributes;
-using MelnoFen.Kernel.Interface;
+using MelnoFen.Kernel.Interfaces;
 using BellaZo.Base.Lib;
 using BellaZo.Base.ReportJournal.Properties;
 using BellaZo.Base.ReportsLib;

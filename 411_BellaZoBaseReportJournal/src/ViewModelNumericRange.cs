@@ -4,7 +4,6 @@ using BellaZo.MelnoFen.Lib;
 using System;
 using System.Linq;
 using BellaZo.Base.ReportJournal.Properties;
-using BellaZo.MelnoFen.Lib.CC;
 
 namespace BellaZo.Base.ReportJournal
 {

@@ -95,7 +95,7 @@ namespace BellaZo.Base.ReportOpList
 
 		public bool IsChangedEventEnabled { get; set; } = true;
 
-		[System.ComponentModel.DefaultValue(TransactionDataEnum.Individual)]
+		[System.ComponentModel.DefaultValue(TransactionDataEnum.RealData)]
 		public TransactionDataEnum TransactionData {
 			get { return _controlSelector.TransactionData; }
 			set { _controlSelector.TransactionData = value; }
@@ -588,7 +588,7 @@ namespace BellaZo.Base.ReportOpList
 				Status = ReportsLib.Properties.Resources.StatusMissingAssessment;
 			else if (MandatoryClient == null)
 				Status = ReportsLib.Properties.Resources.StatusMissingMandatoryClient;
-			else if (AccountDegree == AccountDegree.BothKeep)
+			else if (AccountDegree == AccountDegree.Undefined)
 				Status = ReportsLib.Properties.Resources.StatusMissingAccountDegree;
 			else if (AccountType == null)
 				Status = ReportsLib.Properties.Resources.StatusMissingAccountType;
@@ -824,7 +824,7 @@ namespace BellaZo.Base.ReportOpList
             this._grid.Location = new System.Drawing.Point(0, 0);
             this._grid.Margin = new System.Windows.Forms.Padding(5);
             this._grid.Name = "_grid";
-            this._grid.NullValueVisibility = BellaZo.Base.Lib.NullValueVisibility.Both;
+            this._grid.NullValueVisibility = BellaZo.Base.Lib.NullValueVisibility.All;
             this._grid.PreSetColumnsFixed = true;
             this._grid.RootSymbol = null;
             this._grid.Size = new System.Drawing.Size(1248, 433);
@@ -960,7 +960,7 @@ namespace BellaZo.Base.ReportOpList
             // _controlSelector
             // 
             this._controlSelector.Account = null;
-            this._controlSelector.AccountDegree = BellaZo.Base.Lib.AccountDegree.Debit;
+            this._controlSelector.AccountDegree = BellaZo.Base.Lib.AccountDegree.OpenItem;
             this._controlSelector.AccountingUnit = null;
             this._controlSelector.AccountType = null;
             this._controlSelector.Assessment = null;

@@ -71,7 +71,7 @@ namespace BellaZo.Base.ReportOpList
         if (notGrouped.Any())
         {
           var account = new InternalAccount(accountTypeToGrouping.GetAvailableAccountClasses().First());
-          account.Add(new AccountData(account, "0-1", Resources.AccountNameNotAssigned, string.Empty, DateTime.Today, AccountCategory.Leiddefinition, SubtotalCondition.Always, false, true, true));
+          account.Add(new AccountData(account, "0-1", Resources.AccountNameNotAssigned, string.Empty, DateTime.Today, AccountCategory.Undefined, SubtotalCondition.Normal, false, true, true));
           groups.Add(new Tuple<IInternalAccount, List<OpListItem>>(account, notGrouped));
         }
       }
@@ -102,7 +102,7 @@ namespace BellaZo.Base.ReportOpList
             foreach (var group in groups.Where(group => group.Item2.Contains(opListItem)))
               group.Item2.Remove(opListItem);
           var account = new InternalAccount(accountTypeToGrouping.GetAvailableAccountClasses().First());
-          account.Add(new AccountData(account, "0-2", Resources.AccountNameNotUnique, string.Empty, DateTime.Today, AccountCategory.Leiddefinition, SubtotalCondition.Always, false, true, true));
+          account.Add(new AccountData(account, "0-2", Resources.AccountNameNotUnique, string.Empty, DateTime.Today, AccountCategory.Undefined, SubtotalCondition.Normal, false, true, true));
           groups.Add(new Tuple<IInternalAccount, List<OpListItem>>(account, notUnique));
         }
       }

@@ -209,7 +209,7 @@ namespace BellaZo.Base.ReportOpList
 					end
 				);
 
-				if (form.TransactionData == TransactionDataEnum.CircleAndConfigurable && !form.AllDynamicTransactionDataSelected)
+				if (form.TransactionData == TransactionDataEnum.Dynamic && !form.AllDynamicTransactionDataSelected)
 				{
 					query.Skip(form.DynamicTransactionDataSourcesToSkip.Select(si => si.Source).ToArray());
 				}

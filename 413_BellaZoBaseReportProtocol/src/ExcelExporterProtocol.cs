@@ -1,4 +1,5 @@
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportsLib;
 using BellaZo.MelnoFen.Lib;
 using System;
 using System.Collections.Generic;
@@ -102,7 +103,7 @@ namespace BellaZo.Base.ReportProtocol
         {
             switch (this.ReportParameter.AccountingCircleDateType)
             {
-                case AccountingCircle.DateEnum.DateCreation:
+                case AccountingCircle.DateEnum.CreationDate:
                     return new Tuple<string, string>(P.Resources.DsiplayNameAccountingCircleDateType, P.Resources.DisplayNameDateCreation);
 
                 case AccountingCircle.DateEnum.AccountingDate:

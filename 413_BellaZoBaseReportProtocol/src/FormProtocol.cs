@@ -195,7 +195,7 @@ namespace BellaZo.Base.ReportProtocol
                 switch (_comboBoxDateFilter.SelectedIndex)
                 {
                     case 0:
-                        return AccountingCircle.DateEnum.DateCreation;
+                        return AccountingCircle.DateEnum.CreationDate;
                     case 1:
                         return AccountingCircle.DateEnum.AccountingDate;
                     case 2:
@@ -863,7 +863,7 @@ namespace BellaZo.Base.ReportProtocol
             // _controlSelector
             // 
             this._controlSelector.Account = null;
-            this._controlSelector.AccountDegree = ((BellaZo.Base.Lib.AccountDegree)((BellaZo.Base.Lib.AccountDegree.Main | BellaZo.Base.Lib.AccountDegree.Internal)));
+            this._controlSelector.AccountDegree = ((BellaZo.Base.Lib.AccountDegree)((BellaZo.Base.Lib.AccountDegree.Double | BellaZo.Base.Lib.AccountDegree.Internal)));
             this._controlSelector.AccountingUnit = null;
             this._controlSelector.AccountType = null;
             this._controlSelector.AllowAssessmentRange = true;

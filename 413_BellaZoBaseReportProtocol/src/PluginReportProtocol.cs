@@ -94,7 +94,7 @@ namespace BellaZo.Base.ReportProtocol
             Assessment assessment = form.Assessment;
             // Draft reports always query current transaction data, whatever source the form has
             // selected.
-            TransactionDataEnum transactionData = form.ReportModeDraft ? TransactionDataEnum.Current : form.TransactionData;
+            TransactionDataEnum transactionData = form.ReportModeDraft ? TransactionDataEnum.Dynamic : form.TransactionData;
             // The end is pushed to the last second of the chosen day so the whole End day is
             // included; e.g. End 2024-03-31 gives 2024-03-31 23:59:59, and a one-day range where
             // Begin equals End still covers that full day.
@@ -258,7 +258,7 @@ namespace BellaZo.Base.ReportProtocol
             // A new form starts on today only, using current transaction data.
             form.Begin = DateTime.Today;
             form.End = DateTime.Today;
-            form.TransactionData = TransactionDataEnum.Current;
+            form.TransactionData = TransactionDataEnum.Dynamic;
             // The form raises this event to request a report run; DemandFilter passes the shown
             // circles on to the filter plugin.
             form.DemandAccountingCircles += Form_DemandAccountingCircles;

@@ -29,7 +29,7 @@ namespace BellaZo.Base.ReportReconciliation
                 // Blocks on the supplied delegate's task inside a worker task; any fault surfaces
                 // when the returned task is awaited.
                 return ReceiveAccountingCircles(CreateQueries(query).ToArray()).Result
-                    .SelectMany(c => c.GetAccountingRowAccounts(AccountDegree.MainAccount)
+                    .SelectMany(c => c.GetAccountingRowAccounts(AccountDegree.Double)
                         .Select(r => new { AccountingCircle = c, AccountingRowAccount = r }))
                     .Select(t => new { t, rowAccount = t.AccountingRowAccount })
                     .Select(bo => new { bo, contraAccount = bo.rowAccount.ContraAccount })

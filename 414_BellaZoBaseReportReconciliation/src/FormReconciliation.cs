@@ -77,7 +77,7 @@ namespace BellaZo.Base.ReportReconciliation
 
         #region ISettingTransactionData Members
 
-        [DefaultValue( TransactionDataEnum.Entries )]
+        [DefaultValue( TransactionDataEnum.RealData )]
         public TransactionDataEnum TransactionData
         {
             get { return _controlTransactionDataEnum.Selected; }
@@ -819,7 +819,7 @@ namespace BellaZo.Base.ReportReconciliation
             this._grid.EnableRemarks = true;
             this._grid.Location = new System.Drawing.Point(0, 0);
             this._grid.Name = "_grid";
-            this._grid.NullValueVisibility = BellaZo.Base.Lib.NullValueVisibility.Visible;
+            this._grid.NullValueVisibility = BellaZo.Base.Lib.NullValueVisibility.All;
             this._grid.PreSetColumnsFixed = true;
             this._grid.RootSymbol = null;
             this._grid.Size = new System.Drawing.Size(776, 398);

@@ -31,7 +31,7 @@ namespace BellaZo.Base.ReportReconciliation
                  where !query.CompensationAccounts.Contains(contraAccount)
                  where contraAccount.UseOpenItems
 
-                 let contraOpenItem = (IOpenItemAccount)rowAccount.GetContras().SingleOrDefault(c => c.AccountDegree == AccountDegree.AccountingToCompensation).GetIfNotNull(cop => cop.Account)
+                 let contraOpenItem = (IOpenItemAccount)rowAccount.GetContras().SingleOrDefault(c => c.AccountDegree == AccountDegree.OpenItem).GetIfNotNull(cop => cop.Account)
 
                  group rowAccount by new
                  {

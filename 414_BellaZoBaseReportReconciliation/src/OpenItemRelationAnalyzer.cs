@@ -94,11 +94,10 @@ namespace BellaZo.Base.ReportReconciliation
             {
                 foreach (var oiType2 in openItemTypes)
                 {
-                    yield return new QueryByDateParameter(query.MandatoryClient, null, query.TransactionData, DateTime.MinValue.Date, DateTime.MaxValue.Date)
-                        {
-                            new AccountFilter(oiType1, false),
-                            new AccountFilter(oiType2, false)
-                        };
+                    var parameter = new QueryByDateParameter(query.MandatoryClient, null, query.TransactionData, DateTime.MinValue.Date, DateTime.MaxValue.Date);
+                    parameter.Add(new AccountFilter(oiType1, false));
+                    parameter.Add(new AccountFilter(oiType2, false));
+                    yield return parameter;
                 }
             }
         }
@@ -108,10 +107,9 @@ namespace BellaZo.Base.ReportReconciliation
             var openItemTypes = query.MandatoryClient.GetAvailableOpenItemTypes().ToList();
             foreach (var oiType in openItemTypes)
             {
-                yield return new QueryByDateParameter(query.MandatoryClient, null, query.TransactionData, query.Begin, query.End)
-                    {
-                        new AccountFilter(oiType, false)
-                    };
+                var parameter = new QueryByDateParameter(query.MandatoryClient, null, query.TransactionData, query.Begin, query.End);
+                parameter.Add(new AccountFilter(oiType, false));
+                yield return parameter;
             }
         }
     }

@@ -50,9 +50,8 @@ namespace BellaZo.Base.ReportReconciliation
                 accountingCircles.Add(row.Match.AccountingCircle);
             }
 
-            // The task is discarded, so the menu handler returns at once and failures inside
-            // ShowAsync are not observed here.
-            _ = PluginReportAccountingCircles
+            // The menu handler returns at once; the list is shown beside the work.
+            PluginReportAccountingCircles
                 .ShowAsync(accountingCircles.OrderBy(c => c.Id),
                 GetTextDetails(row));
         }
@@ -95,7 +94,7 @@ namespace BellaZo.Base.ReportReconciliation
                     , row.AccountingCircle.AccountingDate
                     , row.AccountingCircle.AccountingDate
                     , row.MainAccount
-                    , TransactionDataEnum.Booked);
+                    , TransactionDataEnum.RealData);
 
                 // The signed amount is used for both the value and the unit amount, so credits
                 // reduce the balance.
@@ -106,7 +105,9 @@ namespace BellaZo.Base.ReportReconciliation
                         , row.AccountingCircle.DefaultAccountingUnit
                         , row.AmountReverse
                         , row.AccountingCircle.AccountingDate
-                        , row.AccountingCircle.AccountingDate));
+                        , row.AccountingCircle.AccountingDate
+                        , false
+                        , false));
 
                 detail.Balance = balance;
 

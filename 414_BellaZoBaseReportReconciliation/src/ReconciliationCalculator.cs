@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BellaZo.Base.Lib;
-using BellaZo.Base.Reports;
 using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Base.ReportReconciliation

@@ -93,7 +93,7 @@ namespace BellaZo.Base.ReportReconciliation
             // Only main-account legs become rows, and zero amounts are dropped before the balance
             // check.
             var first = accountingCircleRows
-                .SelectMany(c => c.GetAccountingRowAccounts().Where(a => a.AccountDegree == AccountDegree.MainAccount)
+                .SelectMany(c => c.GetAccountingRowAccounts().Where(a => a.AccountDegree == AccountDegree.Double)
                     .Select(a => ToOffsettingRow(c, a)))
                 .Where(r => r.Amount != 0)
                 .ToList();
@@ -342,7 +342,7 @@ namespace BellaZo.Base.ReportReconciliation
                 AccountingSide = arg.Side,
                 Amount = arg.Amount,
                 ContraAccount = arg.ContraAccount,
-                ContraOpenItem = (IOpenItemAccount)arg.GetContras().Where(c => c.AccountDegree == AccountDegree.OpenItemAccount).Select(r => r.Account).SingleOrDefault(),
+                ContraOpenItem = (IOpenItemAccount)arg.GetContras().Where(c => c.AccountDegree == AccountDegree.OpenItem).Select(r => r.Account).SingleOrDefault(),
                 MainAccount = arg.MainAccount
             };
         }

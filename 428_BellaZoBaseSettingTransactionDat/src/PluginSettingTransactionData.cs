@@ -1,9 +1,7 @@
 using MelnoFen.Kernel.Classes;
 using MelnoFen.Kernel.Attributes;
-using BellaZo.Lib.Classes;
 using System;
 using System.Windows.Forms;
-using MelnoFen.Lib;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
 
@@ -40,7 +38,7 @@ namespace BellaZo.Base.SettingTransactionData
 
         private void form_Load(object sender, EventArgs e)
         {
-            _ = (ISettingTransactionData)sender;
+            ((ISettingTransactionData)sender).TransactionData = Properties.Settings.Default.TransactionData;
         }
 
         private void FormStandard_FormCreated(object sender, EventArgs e)

@@ -138,7 +138,7 @@ namespace BellaZo.Base.ValidateSplits
             // Circles are fetched for all dates, because a row booked before the period can still
             // be settled within it. The period filter for demand is applied later.
             var parameters = QueryByDateFieldParameter
-                .Create(_mandatoryClient, _assessment, TransactionDataEnum.Values, DateTime.MinValue, DateTime.MaxValue, splitAccounts);
+                .Create(_mandatoryClient, _assessment, TransactionDataEnum.RealData, DateTime.MinValue, DateTime.MaxValue, splitAccounts);
 
             var result = ReceiveAccountingCircles.Invoke(parameters.ToArray());
 

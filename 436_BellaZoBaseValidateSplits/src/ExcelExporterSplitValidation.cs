@@ -120,7 +120,7 @@ namespace BellaZo.Base.ValidateSplits
           {
             // Source rows start collapsed when their account is in the collapsed list. This check
             // is keyed on the account, not the type.
-            SetOutlineLevel(1, 2, _collapsed.Contains(validation.Account), true);
+            SetOutlineLevel(1, 2, _collapsed.Contains(validation.Account), true, -1);
             WriteStrings(2, sourceValidation.Account.Number, sourceValidation.Account.Name);
             // Difference is the amount minus the calculated value: 100 booked against 95
             // calculated gives 5.
@@ -134,7 +134,7 @@ namespace BellaZo.Base.ValidateSplits
           // remainder on its own is not shown.
           if (validation.DemandAmountWithoutSource != decimal.Zero)
           {
-            SetOutlineLevel(1, 2, _collapsed.Contains(validation.Account), true);
+            SetOutlineLevel(1, 2, _collapsed.Contains(validation.Account), true, -1);
             WriteStrings(2, ReportsResources.NotNamedNumber, ReportsResources.NotNamedName);
             // A remainder has no base and no calculated value, so its difference equals the
             // remainder itself.

@@ -83,7 +83,7 @@ namespace BellaZo.Base.ValidateSplits
             // _controlSelector
             // 
             this._controlSelector.Account = null;
-            this._controlSelector.AccountDegree = BellaZo.Base.Lib.AccountDegree.None;
+            this._controlSelector.AccountDegree = BellaZo.Base.Lib.AccountDegree.Undefined;
             this._controlSelector.AccountingUnit = null;
             this._controlSelector.AccountType = null;
             this._controlSelector.Assessment = null;
@@ -240,7 +240,7 @@ namespace BellaZo.Base.ValidateSplits
             this._grid.EnableRemarks = true;
             this._grid.Location = new System.Drawing.Point(0, 0);
             this._grid.Name = "_grid";
-            this._grid.NullValueVisibility = BellaZo.Base.Lib.NullValueVisibility.None;
+            this._grid.NullValueVisibility = BellaZo.Base.Lib.NullValueVisibility.All;
             this._grid.PreSetColumnsFixed = true;
             this._grid.RootSymbol = null;
             this._grid.Size = new System.Drawing.Size(1248, 493);

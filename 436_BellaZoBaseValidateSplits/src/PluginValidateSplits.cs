@@ -18,7 +18,7 @@ namespace BellaZo.Base.ValidateSplits
 			// Several report windows may be open at once, each with its own date range.
 			MultipleForms = true;
 
-			((PluginFunction) this).Caption = Properties.Resources.Caption;
+			Caption = Properties.Resources.Caption;
 			AccessPath = "report/splitvalidation";
 			AccessCaption = Properties.Resources.AccessCaption;
 			AccessDescription = Properties.Resources.Description;

@@ -89,7 +89,7 @@ namespace BellaZo.Base.ValidateSplits
 				// The balance is keyed to the source account with debtor data, matching the
 				// TransactionData set on the details below.
 				SimpleBalance balance =
-					new SimpleBalance(PluginModelFacade.Default<IAccountingUnit>(), null, begin, end, new AccountOption[] { new AccountOption(sourceValidation.Account) }.ToList(), TransactionDataEnum.Debtor);
+					new SimpleBalance(PluginModelFacade.Default<IAccountingUnit>(), null, begin, end, new AccountOption[] { new AccountOption(sourceValidation.Account) }.ToList(), TransactionDataEnum.RealData);
 				
 				// A single part carries the circle total; the all-minimum dates mean the part has
 				// no own period.
@@ -107,7 +107,7 @@ namespace BellaZo.Base.ValidateSplits
 			details.Text = text;
 			details.Begin = begin;
 			details.End = end;
-			details.TransactionData = TransactionDataEnum.Debtor;
+			details.TransactionData = TransactionDataEnum.RealData;
 
 			PluginDetails.Show(details);
 		}

@@ -45,7 +45,7 @@ namespace BellaZo.MelnoFen.Lib
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public Context Context { get; }
+        public Context Context { get; protected set; }
 
         /// <summary>
         /// The category of context functions offered for the context.

@@ -188,6 +188,10 @@ namespace BellaZo.MelnoFen.Lib
         private void Export(string file, bool addExcelAddIn, bool openFile)
         {
             ExportOptionExcelAddIn = addExcelAddIn && OptionExcelAddInEnabled;
+            if (AdditionalSetup != null && !AdditionalSetup(this))
+            {
+                return;
+            }
             if (string.IsNullOrEmpty(ExportDirectory))
             {
                 ExportDirectory = Path.GetDirectoryName(Path.GetFullPath(file));

@@ -7,7 +7,7 @@ namespace BellaZo.MelnoFen.Lib
     /// <summary>
     /// Reports an error to the support.
     /// </summary>
-    public interface IPluginReportException : IPlugin
+    public partial interface IPluginReportException : IPlugin
     {
         void Report(Exception exception);
 

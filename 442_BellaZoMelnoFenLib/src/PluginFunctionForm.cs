@@ -16,7 +16,7 @@ namespace BellaZo.MelnoFen.Lib
     /// pages (AddExtensions) and prepares it (Prepare) before it shows; UnPrepare runs when it
     /// closes. Functions registered at the plugin stand in the windows' menu.
     /// </summary>
-    public abstract class PluginFunctionForm<TForm> : Plugin, IPluginFunction, IPluginFunctionExtensible
+    public abstract partial class PluginFunctionForm<TForm> : Plugin, IPluginFunction, IPluginFunctionExtensible
         where TForm : Form, new()
     {
         private readonly List<TForm> _forms = new List<TForm>();
@@ -120,6 +120,7 @@ namespace BellaZo.MelnoFen.Lib
                 }
                 PluginMenu.Register(MenuPath, this);
             }
+            DefineAccess();
         }
 
         public void Register(string path, IPluginFunction function)
@@ -145,6 +146,7 @@ namespace BellaZo.MelnoFen.Lib
                 AddMenu(form);
                 ObserveAddData(form);
                 AddExtensions(form);
+                ApplyAccess(form);
                 Prepare(form);
                 form.Show();
             }

@@ -13,7 +13,7 @@ namespace BellaZo.MelnoFen.Lib
     /// temporary folder and, when asked, opens a mail of it to the support in the user's mail
     /// program, naming the file to attach.
     /// </summary>
-    public sealed class PluginReportException : Plugin, IPluginReportException
+    public sealed partial class PluginReportException : Plugin, IPluginReportException
     {
         public const string SUPPORT_ADDRESS = "support@vendor.example";
 

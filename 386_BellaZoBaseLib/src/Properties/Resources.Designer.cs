@@ -178,6 +178,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameAccountDegreeOpenItem.
+        /// </summary>
+        public static string DisplayNameAccountDegreeOpenItem {
+            get {
+                return ResourceManager.GetString("DisplayNameAccountDegreeOpenItem", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameAccountType.
         /// </summary>
         public static string DisplayNameAccountType {
@@ -210,6 +219,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameAccountingDate {
             get {
                 return ResourceManager.GetString("DisplayNameAccountingDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameAccountingMemo.
+        /// </summary>
+        public static string DisplayNameAccountingMemo {
+            get {
+                return ResourceManager.GetString("DisplayNameAccountingMemo", resourceCulture);
             }
         }
         
@@ -264,6 +282,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameAccountingUnit {
             get {
                 return ResourceManager.GetString("DisplayNameAccountingUnit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameAmount.
+        /// </summary>
+        public static string DisplayNameAmount {
+            get {
+                return ResourceManager.GetString("DisplayNameAmount", resourceCulture);
             }
         }
         
@@ -358,6 +385,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameDateCreation.
+        /// </summary>
+        public static string DisplayNameDateCreation {
+            get {
+                return ResourceManager.GetString("DisplayNameDateCreation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameDateFinish.
         /// </summary>
         public static string DisplayNameDateFinish {
@@ -399,6 +435,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameDocumentNumber {
             get {
                 return ResourceManager.GetString("DisplayNameDocumentNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameJournal.
+        /// </summary>
+        public static string DisplayNameJournal {
+            get {
+                return ResourceManager.GetString("DisplayNameJournal", resourceCulture);
             }
         }
         
@@ -556,11 +601,29 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNamePreBalance.
+        /// </summary>
+        public static string DisplayNamePreBalance {
+            get {
+                return ResourceManager.GetString("DisplayNamePreBalance", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameQuantified.
         /// </summary>
         public static string DisplayNameQuantified {
             get {
                 return ResourceManager.GetString("DisplayNameQuantified", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameReportPeriod.
+        /// </summary>
+        public static string DisplayNameReportPeriod {
+            get {
+                return ResourceManager.GetString("DisplayNameReportPeriod", resourceCulture);
             }
         }
         
@@ -646,6 +709,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameSource.
+        /// </summary>
+        public static string DisplayNameSource {
+            get {
+                return ResourceManager.GetString("DisplayNameSource", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameSplitSide.
         /// </summary>
         public static string DisplayNameSplitSide {
@@ -687,6 +759,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameSubtotalConditionNormal {
             get {
                 return ResourceManager.GetString("DisplayNameSubtotalConditionNormal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameSumNominal.
+        /// </summary>
+        public static string DisplayNameSumNominal {
+            get {
+                return ResourceManager.GetString("DisplayNameSumNominal", resourceCulture);
             }
         }
         
@@ -777,6 +858,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayTextShowSelectable {
             get {
                 return ResourceManager.GetString("DisplayTextShowSelectable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DsiplayNameAccountingCircleDateType.
+        /// </summary>
+        public static string DsiplayNameAccountingCircleDateType {
+            get {
+                return ResourceManager.GetString("DsiplayNameAccountingCircleDateType", resourceCulture);
             }
         }
         
@@ -1056,6 +1146,24 @@ namespace BellaZo.Base.Lib.Properties {
         public static string StatusMissingDocumentType {
             get {
                 return ResourceManager.GetString("StatusMissingDocumentType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named SubtotalIntervalAggregate.
+        /// </summary>
+        public static string SubtotalIntervalAggregate {
+            get {
+                return ResourceManager.GetString("SubtotalIntervalAggregate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named SubtotalIntervalForward.
+        /// </summary>
+        public static string SubtotalIntervalForward {
+            get {
+                return ResourceManager.GetString("SubtotalIntervalForward", resourceCulture);
             }
         }
         

@@ -12,7 +12,7 @@ using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Base.Lib
 {
-	public class ExcelExporterBase : ExcelExporterRoot
+	public partial class ExcelExporterBase : ExcelExporterRoot
 	{
 		#region const Fields
 

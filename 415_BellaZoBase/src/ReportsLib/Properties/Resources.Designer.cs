@@ -351,6 +351,15 @@ namespace BellaZo.Base.ReportsLib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named StatusMissingAnyAccount.
+        /// </summary>
+        public static string StatusMissingAnyAccount {
+            get {
+                return ResourceManager.GetString("StatusMissingAnyAccount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named StatusMissingAssessment.
         /// </summary>
         public static string StatusMissingAssessment {

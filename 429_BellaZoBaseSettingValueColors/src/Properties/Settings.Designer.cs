@@ -1,0 +1,77 @@
+namespace BellaZo.Base.SettingValueColors.Properties
+{
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.10.0.0")]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
+    {
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+
+        public static Settings Default
+        {
+            get
+            {
+                return defaultInstance;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool UpgradeRequired
+        {
+            get
+            {
+                return ((bool)(this["UpgradeRequired"]));
+            }
+            set
+            {
+                this["UpgradeRequired"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Black")]
+        public global::System.Drawing.Color ValueColorNegative
+        {
+            get
+            {
+                return ((global::System.Drawing.Color)(this["ValueColorNegative"]));
+            }
+            set
+            {
+                this["ValueColorNegative"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Black")]
+        public global::System.Drawing.Color ValueColorPositive
+        {
+            get
+            {
+                return ((global::System.Drawing.Color)(this["ValueColorPositive"]));
+            }
+            set
+            {
+                this["ValueColorPositive"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Black")]
+        public global::System.Drawing.Color ValueColorZero
+        {
+            get
+            {
+                return ((global::System.Drawing.Color)(this["ValueColorZero"]));
+            }
+            set
+            {
+                this["ValueColorZero"] = value;
+            }
+        }
+    }
+}
