@@ -85,6 +85,19 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Base.TransactionDataRealData.PluginTransactionDataSinkRealData",
                 "BellaZo.Base.FacadeTransactionData.PluginFacadeTransactionData", "BellaZo.Base.ServiceWcfHosting.PluginServiceWcf",
                 "BellaZo.MelnoFen.Login.PluginLogin",
+                "BellaZo.Base.SettingNullValues.PluginSettingNullValues", "BellaZo.Base.SettingTransactionData.PluginSettingTransactionData",
+                "BellaZo.Base.SettingValueColors.PluginSettingValueColors",
+                "BellaZo.Base.AccountingCircleColumnDistributor.PluginAccountingCircleColumnDistributor",
+                "BellaZo.Base.AccountingCircleColumnsProvider.PluginAccountingCircleColumnsProvider",
+                "BellaZo.Base.ReportAccount.PluginReportAccount", "BellaZo.Base.ReportBalanceDetails.PluginReportBalanceDetails",
+                "BellaZo.Base.ReportBalanceList.PluginReportBalanceList", "BellaZo.Base.ReportBalances.PluginReportBalances",
+                "BellaZo.Base.ReportCancelationDetails.PluginReportCancelationDetails", "BellaZo.Base.ReportCrossTable.PluginReportCrossTable",
+                "BellaZo.Base.ReportDetails.PluginReportDetails", "BellaZo.Base.ReportDrafts.PluginReportDrafts",
+                "BellaZo.Base.ReportJournal.PluginReportJournal", "BellaZo.Base.ReportOpList.PluginReportOpList",
+                "BellaZo.Base.ReportProtocol.PluginReportProtocol", "BellaZo.Base.ReportReconciliation.PluginReconciliation",
+                "BellaZo.Base.ReportReconciliation.PluginReconciliationDetails", "BellaZo.Base.ReportTAccounts.PluginReportTAccounts",
+                "BellaZo.Base.SearchAccountingCircles.PluginSearchAccountingCircles", "BellaZo.Base.ValidateSplits.PluginValidateSplits",
+                "BellaZo.Base.ValidateSplits.PluginValidateSplitsSourceDetails",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);

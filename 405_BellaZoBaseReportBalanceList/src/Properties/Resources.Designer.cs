@@ -79,6 +79,15 @@ namespace BellaZo.Base.ReportBalanceList.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named CaptionBase.
+        /// </summary>
+        internal static string CaptionBase {
+            get {
+                return ResourceManager.GetString("CaptionBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named CaptionCredit.
         /// </summary>
         internal static string CaptionCredit {
@@ -93,6 +102,24 @@ namespace BellaZo.Base.ReportBalanceList.Properties {
         internal static string CaptionDebit {
             get {
                 return ResourceManager.GetString("CaptionDebit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named CaptionExecute.
+        /// </summary>
+        internal static string CaptionExecute {
+            get {
+                return ResourceManager.GetString("CaptionExecute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named CaptionExport.
+        /// </summary>
+        internal static string CaptionExport {
+            get {
+                return ResourceManager.GetString("CaptionExport", resourceCulture);
             }
         }
         
@@ -115,6 +142,15 @@ namespace BellaZo.Base.ReportBalanceList.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named CaptionPrint.
+        /// </summary>
+        internal static string CaptionPrint {
+            get {
+                return ResourceManager.GetString("CaptionPrint", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named CaptionProgression.
         /// </summary>
         internal static string CaptionProgression {
@@ -129,6 +165,60 @@ namespace BellaZo.Base.ReportBalanceList.Properties {
         internal static string CaptionSubtotal {
             get {
                 return ResourceManager.GetString("CaptionSubtotal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named Description.
+        /// </summary>
+        internal static string Description {
+            get {
+                return ResourceManager.GetString("Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DescriptionBase.
+        /// </summary>
+        internal static string DescriptionBase {
+            get {
+                return ResourceManager.GetString("DescriptionBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DescriptionExecute.
+        /// </summary>
+        internal static string DescriptionExecute {
+            get {
+                return ResourceManager.GetString("DescriptionExecute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DescriptionExport.
+        /// </summary>
+        internal static string DescriptionExport {
+            get {
+                return ResourceManager.GetString("DescriptionExport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DescriptionPrint.
+        /// </summary>
+        internal static string DescriptionPrint {
+            get {
+                return ResourceManager.GetString("DescriptionPrint", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaption.
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
             }
         }
         

@@ -61,6 +61,24 @@ namespace BellaZo.Base.ReportBalances.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named Caption.
+        /// </summary>
+        internal static string Caption {
+            get {
+                return ResourceManager.GetString("Caption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named CaptionText.
+        /// </summary>
+        internal static string CaptionText {
+            get {
+                return ResourceManager.GetString("CaptionText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named ColumnCaption.
         /// </summary>
         internal static string ColumnCaption {

@@ -70,6 +70,87 @@ namespace BellaZo.Base.ReportCrossTable.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named CaptionBase.
+        /// </summary>
+        internal static string CaptionBase {
+            get {
+                return ResourceManager.GetString("CaptionBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named CaptionExecute.
+        /// </summary>
+        internal static string CaptionExecute {
+            get {
+                return ResourceManager.GetString("CaptionExecute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named CaptionExport.
+        /// </summary>
+        internal static string CaptionExport {
+            get {
+                return ResourceManager.GetString("CaptionExport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named CaptionPrint.
+        /// </summary>
+        internal static string CaptionPrint {
+            get {
+                return ResourceManager.GetString("CaptionPrint", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named Description.
+        /// </summary>
+        internal static string Description {
+            get {
+                return ResourceManager.GetString("Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DescriptionBase.
+        /// </summary>
+        internal static string DescriptionBase {
+            get {
+                return ResourceManager.GetString("DescriptionBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DescriptionExecute.
+        /// </summary>
+        internal static string DescriptionExecute {
+            get {
+                return ResourceManager.GetString("DescriptionExecute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DescriptionExport.
+        /// </summary>
+        internal static string DescriptionExport {
+            get {
+                return ResourceManager.GetString("DescriptionExport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DescriptionPrint.
+        /// </summary>
+        internal static string DescriptionPrint {
+            get {
+                return ResourceManager.GetString("DescriptionPrint", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DetailVersusAbbreviation.
         /// </summary>
         internal static string DetailVersusAbbreviation {
@@ -111,6 +192,15 @@ namespace BellaZo.Base.ReportCrossTable.Properties {
         internal static string HeaderDetailRowAccountType {
             get {
                 return ResourceManager.GetString("HeaderDetailRowAccountType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaption.
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
             }
         }
         
