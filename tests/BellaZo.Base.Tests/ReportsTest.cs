@@ -1,0 +1,162 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.ReportAccount;
+using BellaZo.Base.ReportBalanceList;
+using BellaZo.Base.ReportJournal;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using OfficeOpenXml;
+
+namespace BellaZo.Base.Tests
+{
+    /// <summary>
+    /// The reports of the booked circles (402, 405, 411), opened from the report menu like a
+    /// user, on the circles of a chart booked before.
+    /// </summary>
+    [TestClass]
+    public class ReportsTest
+    {
+        private static readonly DateTime _date = new DateTime(2024, 6, 12);
+
+        /// <summary>
+        /// A chart with two invoices booked on the day (119 and 50 from the bank to the revenues).
+        /// </summary>
+        private static Chart BookTwoInvoices(string clientNumber)
+        {
+            var chart = ProgramSteps.CreateChart(clientNumber);
+            ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 119m, "Rechnung 1"));
+            ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 50m, "Rechnung 2"));
+            return chart;
+        }
+
+        /// <summary>
+        /// Opens the report of the menu entry (under the menu that holds it) and returns its window.
+        /// </summary>
+        internal static T Open<T>(string entry) where T : Form
+        {
+            Ui.ClickMenu(Ui.MenuOf(entry), entry);
+            return Ui.WaitForForm<T>();
+        }
+
+        /// <summary>
+        /// The values of the sheet's cells, row by row, the empty cells left out.
+        /// </summary>
+        internal static string[] ReadSheet(string file)
+        {
+            using (var package = new ExcelPackage(new FileInfo(file)))
+            {
+                var sheet = package.Workbook.Worksheets.First();
+                return Enumerable.Range(1, sheet.Dimension.End.Row)
+                    .Select(r => string.Join("|", Enumerable.Range(1, sheet.Dimension.End.Column).Select(c => sheet.Cells[r, c].Value)
+                        .Where(v => v != null && v.ToString() != string.Empty)))
+                    .ToArray();
+            }
+        }
+
+        private static string TempFile() => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+
+        /// <summary>
+        /// 411 from the menu: the journal of the client from number 1 to 2 lists the row accounts
+        /// of both circles in booking order.
+        /// </summary>
+        [TestMethod]
+        public void Journal_ListsTheBookedCirclesOfTheClient()
+        {
+            var chart = BookTwoInvoices("1501");
+            var form = Open<FormJournal>("Journal...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = 1;
+                    form.End = 2;
+                    Ui.Find<Button>(form, "_buttonExecute").PerformClick();
+                }, form);
+                Ui.WaitUntil(() => ReportAccountingCirclesTest.ReadRows(form).Length == 4, "Journal gefüllt");
+
+                CollectionAssert.AreEqual(new[] { "Rechnung 1 1200 119/", "Rechnung 1 8400 /119", "Rechnung 2 1200 50/", "Rechnung 2 8400 /50" },
+                    ReportAccountingCirclesTest.ReadRows(form));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 402 from the menu: the sheet of the bank account over the day shows its two postings,
+        /// and its Excel export (opened again with EPPlus) holds them with the balance of 169.
+        /// </summary>
+        [TestMethod]
+        public void AccountSheet_ShowsThePostingsOfTheAccountAndExportsThem()
+        {
+            var chart = BookTwoInvoices("1502");
+            var form = Open<FormAccount>("Einzelkontenblatt...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.Begin = _date;
+                    form.End = _date;
+                    form.Select(chart.Bank);
+                }, form);
+                Ui.WaitUntil(() => ReportAccountingCirclesTest.ReadRows(form).Length == 2, "Kontenblatt gefüllt");
+                CollectionAssert.AreEqual(new[] { "Rechnung 1 1200 119/", "Rechnung 2 1200 50/" }, ReportAccountingCirclesTest.ReadRows(form));
+
+                var file = TempFile();
+                Ui.Run(() => form.GetExcelExporter().WriteToExcel(file), form);
+                var sheet = ReadSheet(file);
+                Assert.IsTrue(sheet.Any(r => r.Contains("Rechnung 1") && r.Contains("119")), string.Join("\n", sheet));
+                Assert.IsTrue(sheet.Any(r => r.Contains("Rechnung 2") && r.Contains("50")), string.Join("\n", sheet));
+                Assert.IsTrue(sheet.Any(r => r.Contains("169")), string.Join("\n", sheet));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 405 from the menu: the trial balance of the main accounts over the day gives the bank
+        /// 169 and the revenues -169 in the rows of their account type.
+        /// </summary>
+        [TestMethod]
+        public void BalanceList_GivesTheBalancesOfTheAccounts()
+        {
+            var chart = BookTwoInvoices("1503");
+            var form = Open<FormBalanceList>("Saldenliste...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = _date;
+                    form.End = _date;
+                    Ui.Find<Button>(form, "_buttonExecute").PerformClick();
+                }, form);
+                var rows = Ui.Run(() => ReadGrid(Ui.Find<C1FlexGrid>(form, "_grid")), form);
+                Assert.IsTrue(rows.Any(r => r.StartsWith("1200|Bank|") && r.Contains("169")), string.Join("\n", rows));
+                Assert.IsTrue(rows.Any(r => r.StartsWith("8400|Erlöse|") && r.Contains("-169")), string.Join("\n", rows));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// The texts of the grid's rows below its fixed rows, cells joined by "|" (amounts without
+        /// decimals).
+        /// </summary>
+        internal static string[] ReadGrid(C1FlexGrid grid) => Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+            .Select(r => string.Join("|", Enumerable.Range(grid.Cols.Fixed, grid.Cols.Count - grid.Cols.Fixed)
+                .Select(c => grid[r, c] is decimal d ? d.ToString("0") : grid.GetDataDisplay(r, c))))
+            .ToArray();
+    }
+}
