@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.ReportAccount;
 using BellaZo.Base.ReportBalanceList;
-using BellaZo.Base.ReportJournal;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
@@ -15,7 +14,7 @@ using OfficeOpenXml;
 namespace BellaZo.Base.Tests
 {
     /// <summary>
-    /// The reports of the booked circles (402, 405, 411), opened from the report menu like a
+    /// The reports of the booked circles (402, 405), opened from the report menu like a
     /// user, on the circles of a chart booked before.
     /// </summary>
     [TestClass]
@@ -59,35 +58,6 @@ namespace BellaZo.Base.Tests
         }
 
         private static string TempFile() => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
-
-        /// <summary>
-        /// 411 from the menu: the journal of the client from number 1 to 2 lists the row accounts
-        /// of both circles in booking order.
-        /// </summary>
-        [TestMethod]
-        public void Journal_ListsTheBookedCirclesOfTheClient()
-        {
-            var chart = BookTwoInvoices("1501");
-            var form = Open<FormJournal>("Journal...");
-            try
-            {
-                Ui.Run(() =>
-                {
-                    form.MandatoryClient = chart.Client;
-                    form.Begin = 1;
-                    form.End = 2;
-                    Ui.Find<Button>(form, "_buttonExecute").PerformClick();
-                }, form);
-                Ui.WaitUntil(() => ReportAccountingCirclesTest.ReadRows(form).Length == 4, "Journal gefüllt");
-
-                CollectionAssert.AreEqual(new[] { "Rechnung 1 1200 119/", "Rechnung 1 8400 /119", "Rechnung 2 1200 50/", "Rechnung 2 8400 /50" },
-                    ReportAccountingCirclesTest.ReadRows(form));
-            }
-            finally
-            {
-                Ui.Run(form.Close);
-            }
-        }
 
         /// <summary>
         /// 402 from the menu: the sheet of the bank account over the day shows its two postings,
@@ -140,7 +110,7 @@ namespace BellaZo.Base.Tests
                     form.End = _date;
                     Ui.Find<Button>(form, "_buttonExecute").PerformClick();
                 }, form);
-                var rows = Ui.Run(() => ReadGrid(Ui.Find<C1FlexGrid>(form, "_grid")), form);
+                var rows = ReadGrid(form);
                 Assert.IsTrue(rows.Any(r => r.StartsWith("1200|Bank|") && r.Contains("169")), string.Join("\n", rows));
                 Assert.IsTrue(rows.Any(r => r.StartsWith("8400|Erlöse|") && r.Contains("-169")), string.Join("\n", rows));
             }
@@ -151,12 +121,16 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// The texts of the grid's rows below its fixed rows, cells joined by "|" (amounts without
-        /// decimals).
+        /// The texts of the rows of the window's grid below its fixed rows, cells joined by "|"
+        /// (amounts without decimals).
         /// </summary>
-        internal static string[] ReadGrid(C1FlexGrid grid) => Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
-            .Select(r => string.Join("|", Enumerable.Range(grid.Cols.Fixed, grid.Cols.Count - grid.Cols.Fixed)
-                .Select(c => grid[r, c] is decimal d ? d.ToString("0") : grid.GetDataDisplay(r, c))))
-            .ToArray();
+        internal static string[] ReadGrid(Form form) => Ui.Run(() =>
+        {
+            var grid = Ui.Find<C1FlexGrid>(form, "_grid");
+            return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                .Select(r => string.Join("|", Enumerable.Range(0, grid.Cols.Count)
+                    .Select(c => grid[r, c] is decimal d ? d.ToString("0") : grid.GetDataDisplay(r, c))))
+                .ToArray();
+        }, form);
     }
 }

@@ -255,7 +255,15 @@ namespace BellaZo.Base.Lib
 
 		public static Boolean IsDirectPrintPreviewSupported()
 		{
-			return Type.GetTypeFromProgID("Excel.Application") != null;
+			try
+			{
+				return Type.GetTypeFromProgID("Excel.Application") != null;
+			}
+			catch (NotImplementedException)
+			{
+				// Mono has no activation of COM classes by their ProgID: no Excel to print from.
+				return false;
+			}
 		}
 
 		public void Merge(Int32 fromRow, Int32 fromCol, Int32 toRow, Int32 toCol)
