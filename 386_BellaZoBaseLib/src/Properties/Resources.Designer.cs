@@ -1157,5 +1157,95 @@ namespace BellaZo.Base.Lib.Properties {
                 return ResourceManager.GetString("ToStringRuleSplit", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameAccountDegreeOpenItem.
+        /// </summary>
+        public static string DisplayNameAccountDegreeOpenItem {
+            get {
+                return ResourceManager.GetString("DisplayNameAccountDegreeOpenItem", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameAmount.
+        /// </summary>
+        public static string DisplayNameAmount {
+            get {
+                return ResourceManager.GetString("DisplayNameAmount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameDateCreation.
+        /// </summary>
+        public static string DisplayNameDateCreation {
+            get {
+                return ResourceManager.GetString("DisplayNameDateCreation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNamePreBalance.
+        /// </summary>
+        public static string DisplayNamePreBalance {
+            get {
+                return ResourceManager.GetString("DisplayNamePreBalance", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameReportPeriod.
+        /// </summary>
+        public static string DisplayNameReportPeriod {
+            get {
+                return ResourceManager.GetString("DisplayNameReportPeriod", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameSource.
+        /// </summary>
+        public static string DisplayNameSource {
+            get {
+                return ResourceManager.GetString("DisplayNameSource", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameSumNominal.
+        /// </summary>
+        public static string DisplayNameSumNominal {
+            get {
+                return ResourceManager.GetString("DisplayNameSumNominal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DsiplayNameAccountingCircleDateType.
+        /// </summary>
+        public static string DsiplayNameAccountingCircleDateType {
+            get {
+                return ResourceManager.GetString("DsiplayNameAccountingCircleDateType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named SubtotalIntervalAggregate.
+        /// </summary>
+        public static string SubtotalIntervalAggregate {
+            get {
+                return ResourceManager.GetString("SubtotalIntervalAggregate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named SubtotalIntervalForward.
+        /// </summary>
+        public static string SubtotalIntervalForward {
+            get {
+                return ResourceManager.GetString("SubtotalIntervalForward", resourceCulture);
+            }
+        }
     }
 }
