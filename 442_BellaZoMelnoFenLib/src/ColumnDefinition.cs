@@ -6,7 +6,7 @@ namespace BellaZo.MelnoFen.Lib
     /// <summary>
     /// A column that a supplier adds to lists: name, caption, value type and alignment.
     /// </summary>
-    public class ColumnDefinition
+    public class ColumnDefinition : IColumnDefinition
     {
         public ColumnDefinition(IColumnSupplier supplier, string name, string caption, Type type, HorizontalAlignment alignment)
         {
@@ -24,6 +24,10 @@ namespace BellaZo.MelnoFen.Lib
         public HorizontalAlignment Alignment { get; }
 
         public string Caption { get; }
+
+        string IColumnDefinition.ColumnCaption => Caption;
+
+        string IColumnDefinition.ColumnName => Name;
 
         public string Name { get; }
 

@@ -59,7 +59,7 @@ namespace BellaZo.MelnoFen.Lib
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public DateTime? Date
         {
-            get { return TryParse(EntryText, out var date) ? date : null; }
+            get { return TryParse(EntryText, out var date) && date >= MinDate ? date : null; }
             set
             {
                 SetText(value?.ToString(Format, CultureInfo.InvariantCulture) ?? string.Empty);
@@ -72,7 +72,14 @@ namespace BellaZo.MelnoFen.Lib
         /// True for an empty entry or a valid day.
         /// </summary>
         [Browsable(false)]
-        public bool IsDateValid => EntryText.Trim().Length == 0 || TryParse(EntryText, out _);
+        public bool IsDateValid => EntryText.Trim().Length == 0 || (TryParse(EntryText, out var date) && date >= MinDate);
+
+        /// <summary>
+        /// The earliest day that counts as a valid entry.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public DateTime MinDate { get; set; } = DateTime.MinValue;
 
         [DefaultValue(false)]
         public bool ReadOnly

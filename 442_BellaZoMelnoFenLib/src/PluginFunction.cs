@@ -29,7 +29,9 @@ namespace BellaZo.MelnoFen.Lib
             protected set { _enabled = value; }
         }
 
-        public abstract void Call(ArrayList context);
+        public virtual void Call(ArrayList context)
+        {
+        }
 
         protected void OnEnabledChanged()
         {

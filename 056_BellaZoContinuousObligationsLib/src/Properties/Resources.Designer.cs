@@ -280,5 +280,14 @@ namespace BellaZo.ContinuousObligations.Lib.Properties {
                 return ResourceManager.GetString("StatusSelectObligationMandatoryClient", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Loading accounting circles ....
+        /// </summary>
+        public static string StatusLoadingAccountingCircles {
+            get {
+                return ResourceManager.GetString("StatusLoadingAccountingCircles", resourceCulture);
+            }
+        }
     }
 }
