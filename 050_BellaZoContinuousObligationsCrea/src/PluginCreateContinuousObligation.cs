@@ -5,7 +5,6 @@ using BellaZo.ContinuousObligations.Lib;
 using BellaZo.ContinuousObligations.CreateContinuousObligations.Properties;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.Lib.Attributes;
-using BellaZo.MelnoFen.Lib.Exceptions;
 using BellaZo.Book.Lib;
 using MelnoFen.Kernel.Attributes;
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using MelnoFen.Kernel;
 using MelnoFen.Kernel.Attributes;
-using MelnoFen.Kernel.KnownIds;
 using BellaZo.ContinuousObligations.Lib;
 using BellaZo.ContinuousObligations.Properties;
 using BellaZo.MelnoFen.Lib;

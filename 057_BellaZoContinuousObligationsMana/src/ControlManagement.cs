@@ -281,7 +281,7 @@ namespace BellaZo.ContinuousObligations.Manage
 
                 // The display text goes through Util.FixMnemonic, while Tag keeps the raw tag that
                 // SelectedTags returns.
-                var item = _listView.Items.Add(Util.FixMnemonic(tags), 0);
+                var item = _listView.Items.Add(Lib.Util.FixMnemonic(tags), 0);
                 item.SubItems.Add(count);
                 item.Tag = tags;
             }

@@ -3,7 +3,10 @@ using BellaZo.ContinuousObligations.Lib;
 using BellaZo.ContinuousObligations.PersistAccountingCircles.Properties;
 using BellaZo.MelnoFen.Lib;
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
 
 namespace BellaZo.ContinuousObligations.PersistAccountingCircles
 {
@@ -36,6 +39,29 @@ namespace BellaZo.ContinuousObligations.PersistAccountingCircles
 		{
 			// A single obligation is passed on as a one-element array to the multi-item overload.
 			Call(new[] { continuousObligation });
+		}
+
+		/// <summary>
+		/// Shows the circles of the obligations up to an end date (FormPersist) and books them
+		/// once the dialog is confirmed, with the fixed accounting and document dates it may set.
+		/// </summary>
+		protected override void Call(
+			IEnumerable<ContinuousObligation> continuousObligations)
+		{
+			var obligations = continuousObligations.ToList();
+			using (var form = new FormPersist(PluginModelFacade.Default<IAccountingUnit>()))
+			{
+				form.AddRange(obligations);
+				if (form.ShowDialog() == DialogResult.OK)
+				{
+					var options = new AccountingCirclesCreationOptions(DateTime.MinValue, form.End, PluginAuth.Current)
+					{
+						AccountingDate = form.AccountingDate,
+						DocumentDate = form.DocumentDate
+					};
+					PluginPersistence.Persist(obligations, options);
+				}
+			}
 		}
 
 		/// <summary>

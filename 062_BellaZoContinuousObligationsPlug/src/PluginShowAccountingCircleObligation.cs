@@ -1,6 +1,6 @@
 namespace BellaZo.ContinuousObligations.Plugins
 {
-	using MelnoFen.Kernel.Attributes;
+	using global::MelnoFen.Kernel.Attributes;
     using BellaZo.Base.Lib;
     using BellaZo.ContinuousObligations.Lib;
     using BellaZo.ContinuousObligations.Properties;

@@ -12,6 +12,8 @@ namespace BellaZo.Base.Lib
         OrderByAccountingDate,
         OrderByDocumentDate,
         OrderByCreationDate,
-        OrderByCreationDateDescending
+        OrderByCreationDateDescending,
+        CreatedDocumentDateDocumentNumber,
+        ValidUntilDescending
     }
 }

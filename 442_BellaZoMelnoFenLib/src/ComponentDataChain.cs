@@ -32,6 +32,11 @@ namespace BellaZo.MelnoFen.Lib
         public event DataChainEventHandler ToRemove;
 
         /// <summary>
+        /// Raised when an object of the chain has changed.
+        /// </summary>
+        public event DataChainEventHandler ToUpdate;
+
+        /// <summary>
         /// The link that receives what passes this one.
         /// </summary>
         [DefaultValue(null)]
@@ -85,6 +90,12 @@ namespace BellaZo.MelnoFen.Lib
         {
             ToRemove?.Invoke(this, new DataChainEventArgs(objects));
             Next?.OnRemove(objects);
+        }
+
+        protected virtual void OnUpdate(object obj)
+        {
+            ToUpdate?.Invoke(this, new DataChainEventArgs(obj));
+            Next?.OnUpdate(obj);
         }
     }
 }

@@ -56,6 +56,7 @@ namespace BellaZo.MelnoFen.Lib
         {
             base.OnRemove(new[] { sender });
             base.OnAdd(sender);
+            OnUpdate(sender);
         }
     }
 }

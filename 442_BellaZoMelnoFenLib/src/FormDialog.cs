@@ -50,6 +50,11 @@ namespace BellaZo.MelnoFen.Lib
         public static event EventHandler FormCreated;
 
         /// <summary>
+        /// Raised by the dialogs whose values others follow (INotifyPropertyChanged).
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
         /// Enter accepts the dialog (when it can be accepted).
         /// </summary>
         public bool AcceptOnEnter

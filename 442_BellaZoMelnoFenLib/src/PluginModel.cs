@@ -274,6 +274,8 @@ namespace BellaZo.MelnoFen.Lib
 
         protected int ReadInt(int i) => Convert.ToInt32(ReadValue(i));
 
+        protected DateTime? ReadNullableDateTime(int i) => ReadValue(i) == null ? (DateTime?)null : ReadDateTime(i);
+
         protected int? ReadNullableInt(int i) => ReadValue(i) == null ? (int?)null : ReadInt(i);
 
         protected string ReadString(int i) => ReadValue(i) == null ? null : Convert.ToString(ReadValue(i));

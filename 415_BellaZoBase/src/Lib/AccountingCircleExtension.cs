@@ -51,6 +51,11 @@ namespace BellaZo.Base.Lib
                         // Records created at the same time are ordered by number.
                         return circles.OrderBy(c => c.TimeCreation).ThenBy(c => c.Id);
                     }
+                case AccountingCircleOrdering.ValidUntilDescending:
+                    {
+                        // The latest booking date first, records of one day by number.
+                        return circles.OrderByDescending(c => c.AccountingDate).ThenBy(c => c.Id);
+                    }
                 // Any enum value without its own case, including values cast from integers outside
                 // the defined set, ends here and throws instead of returning the input unsorted.
                 default:
