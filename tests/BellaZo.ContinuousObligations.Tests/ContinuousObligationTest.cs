@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.ContinuousObligations.Lib;
+using BellaZo.ContinuousObligations.PersistAccountingCircles;
+using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.ContinuousObligations.Tests
+{
+    [TestClass]
+    public class ContinuousObligationTest
+    {
+        /// <summary>
+        /// A monthly obligation made from a booked circle (050) forecasts its circles through the
+        /// facade's dynamic data (064); three of them are booked through FormPersist (061) into
+        /// the journal with their links, which the forecast then leaves out; deleted (052), it
+        /// forecasts nothing.
+        /// </summary>
+        [TestMethod]
+        public void MonthlyObligationFromABookedCircle_IsForecastBookedThreeTimesAndDeleted()
+        {
+            var chart = ProgramSteps.CreateChart("200", "M{NNNN}");
+            var circle = ObligationSteps.BookCircle(chart, new DateTime(2025, 12, 15), 80m, "Miete");
+            var obligation = ObligationSteps.CreateFrom(circle, "D200");
+
+            CollectionAssert.AreEqual(new[] { "15.01.2026 Miete 80", "15.02.2026 Miete 80", "15.03.2026 Miete 80", "15.04.2026 Miete 80" }, Forecast(chart));
+
+            BookingSteps.ClickContextFunction(new object[] { obligation }, ContextFunctionCategory.Report, "Dauerschuldverhältnis &buchen ...",
+                DialogAnswerer.Dialog<FormPersist>(f => Ui.Find<ControlDatePicker>(f, "_controlDatePickerEnd").Date = new DateTime(2026, 3, 31)));
+
+            Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length == 4, "gebucht");
+            CollectionAssert.AreEqual(new[] { "1 Miete 80", "2 Miete 80", "3 Miete 80", "4 Miete 80" },
+                ProgramSteps.ReadJournal(chart.Client).Select(r => r.Split(' ')[0] + " " + r.Split(' ')[2] + " " + r.Split(' ')[3]).ToArray());
+            Assert.AreEqual(3, Ui.Run(() => obligation.GetAvailableLinks().Count()));
+            CollectionAssert.AreEqual(new[] { "15.04.2026 Miete 80" }, Forecast(chart));
+
+            BookingSteps.ClickContextFunction(new object[] { obligation }, ContextFunctionCategory.Report, "Dauerschuldverhältnis &löschen",
+                DialogAnswerer.MessageBox("Dauerschuldverhältnis löschen", DialogResult.Yes));
+
+            Ui.WaitUntil(() => obligation.IsDeleted, "gelöscht");
+            Assert.AreEqual(0, Forecast(chart).Length);
+        }
+
+        /// <summary>
+        /// The circles that the facade forecasts from the client's obligations up to April 2026.
+        /// </summary>
+        private static string[] Forecast(Chart chart)
+        {
+            var query = new QueryByDateFieldParameter(chart.Client, null, TransactionDataEnum.Dynamic, new DateTime(2026, 1, 1), new DateTime(2026, 4, 30));
+            return ProgramSteps.TransactionData.GetAccountingCircles(query).GetResults(query)
+                .Where(c => c.Source.Id == Lib.Constants.SOURCE_ID_COUNTINOUS_OBLIGATIONS)
+                .OrderBy(c => c.AccountingDate)
+                .Select(c => c.AccountingDate.ToString("dd.MM.yyyy") + " " + c.Text + " " + c.Amount.ToString("0")).ToArray();
+        }
+    }
+}
