@@ -13,7 +13,7 @@ namespace BellaZo.ContinuousObligations.Manage
     /// registered here (e.g. create) stand in its menu; an obligation or a tag handed to it is
     /// shown in it.
     /// </summary>
-    public sealed class PluginManagement : PluginFunctionForm<FormManagement>, IPluginManagement
+    public sealed class PluginManagement : PluginFunctionForm<FormManagement>, Lib.IPluginManagement
     {
         public PluginManagement()
         {

@@ -35,7 +35,7 @@ namespace BellaZo.ContinuousObligations.Plugins
         [Requirement]
         public IPluginAuth PluginAuth { get; set; }
         [Requirement]
-        public IPluginManagement PluginManagement { get; set; }
+        public Lib.IPluginManagement PluginManagement { get; set; }
         [Requirement]
         public IPluginReportContinuousObligation PluginReportContinuousObligation { get; set; }
 

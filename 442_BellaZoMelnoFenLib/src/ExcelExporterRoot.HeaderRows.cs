@@ -3,12 +3,13 @@ namespace BellaZo.MelnoFen.Lib
     public abstract partial class ExcelExporterRoot
     {
         /// <summary>
-        /// The texts of the report's heading in bold, from the column on; the rows below follow.
+        /// The report's title (bold) alone, in the column; the rows below follow.
         /// </summary>
-        protected void WriteHeaderRow(int column, params string[] texts)
+        protected void WriteHeaderRow(int column, string caption)
         {
-            WriteStrings(column, texts);
-            SetStyleBold(CurrentRowIndex);
+            Worksheet.Cells[CurrentRowIndex, column].Value = caption;
+            Worksheet.Cells[CurrentRowIndex, column].Style.Font.Bold = true;
+            Worksheet.Cells[CurrentRowIndex, column].Style.Font.Size = 14;
             CurrentRowIndex++;
         }
 

@@ -9,7 +9,7 @@ namespace BellaZo.MelnoFen.Lib
     /// Base of the application's dialogs: the content panel above, the status text and the
     /// OK and cancel buttons below. OK is enabled while the dialog can be accepted.
     /// </summary>
-    public class FormDialog : Form
+    public partial class FormDialog : Form
     {
         protected Button _buttonCancel;
         protected Button _buttonOK;
@@ -48,11 +48,6 @@ namespace BellaZo.MelnoFen.Lib
         /// Raised by every new FormDialog, with the dialog as sender.
         /// </summary>
         public static event EventHandler FormCreated;
-
-        /// <summary>
-        /// Raised by the dialogs whose values others follow (INotifyPropertyChanged).
-        /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
         /// Enter accepts the dialog (when it can be accepted).

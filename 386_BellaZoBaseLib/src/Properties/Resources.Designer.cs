@@ -214,6 +214,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameAccountingMemo.
+        /// </summary>
+        public static string DisplayNameAccountingMemo {
+            get {
+                return ResourceManager.GetString("DisplayNameAccountingMemo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameAccountingSideCredit.
         /// </summary>
         public static string DisplayNameAccountingSideCredit {
@@ -381,6 +390,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameDays {
             get {
                 return ResourceManager.GetString("DisplayNameDays", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameDevelopmentAndCompensation.
+        /// </summary>
+        public static string DisplayNameDevelopmentAndCompensation {
+            get {
+                return ResourceManager.GetString("DisplayNameDevelopmentAndCompensation", resourceCulture);
             }
         }
         
@@ -574,6 +592,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameQuantity.
+        /// </summary>
+        public static string DisplayNameQuantity {
+            get {
+                return ResourceManager.GetString("DisplayNameQuantity", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameShortChartOfAccountsDatevSKR04.
         /// </summary>
         public static string DisplayNameShortChartOfAccountsDatevSKR04 {
@@ -732,6 +759,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameTermStart {
             get {
                 return ResourceManager.GetString("DisplayNameTermStart", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameTermsOfPayment.
+        /// </summary>
+        public static string DisplayNameTermsOfPayment {
+            get {
+                return ResourceManager.GetString("DisplayNameTermsOfPayment", resourceCulture);
             }
         }
         
@@ -1024,6 +1060,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named StatusAccountIsLocked.
+        /// </summary>
+        public static string StatusAccountIsLocked {
+            get {
+                return ResourceManager.GetString("StatusAccountIsLocked", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named StatusBuildingView.
         /// </summary>
         public static string StatusBuildingView {
@@ -1065,6 +1110,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string StatusMissingDocumentType {
             get {
                 return ResourceManager.GetString("StatusMissingDocumentType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named StatusOpenItemIsLocked.
+        /// </summary>
+        public static string StatusOpenItemIsLocked {
+            get {
+                return ResourceManager.GetString("StatusOpenItemIsLocked", resourceCulture);
             }
         }
         

@@ -3,18 +3,17 @@ using System.Linq;
 
 namespace BellaZo.MelnoFen.Lib
 {
-    public static class IPluginModelFacadeSaveAndDeleteExtension
+    /// <summary>
+    /// Storing new objects and deleting old ones of one type in one call, as the pages that edit
+    /// lists do; an empty list stores or deletes nothing.
+    /// </summary>
+    public static class PluginModelFacadeExtension
     {
-        /// <summary>
-        /// Saves the new objects and deletes the old ones they replace, the saving first.
-        /// </summary>
         public static void SaveAndDelete<T>(this IPluginModelFacade facade, IEnumerable<T> toSave, IEnumerable<T> toDelete)
         {
             Condition.ArgumentIsNotNull(facade, nameof(facade));
-            Condition.ArgumentIsNotNull(toSave, nameof(toSave));
-            Condition.ArgumentIsNotNull(toDelete, nameof(toDelete));
-            var save = toSave.Cast<object>().ToArray();
-            var delete = toDelete.Cast<object>().ToArray();
+            var save = (toSave ?? Enumerable.Empty<T>()).ToArray();
+            var delete = (toDelete ?? Enumerable.Empty<T>()).ToArray();
             if (save.Any())
             {
                 facade.Save(save);
