@@ -29,7 +29,7 @@ namespace BellaZo.Base.Lib
 
 		public DateTime DocumentDate { get; set; }
 
-		public string DocumentNumber { get; set; }
+		public string DocumentNumber { get; set; } = string.Empty;
 
 		public IDocumentType DocumentType { get; set; }
 
