@@ -85,12 +85,32 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Base.TransactionDataRealData.PluginTransactionDataSinkRealData",
                 "BellaZo.Base.FacadeTransactionData.PluginFacadeTransactionData", "BellaZo.Base.ServiceWcfHosting.PluginServiceWcf",
                 "BellaZo.MelnoFen.Login.PluginLogin",
+                "BellaZo.ContinuousObligations.Manage.PluginManagement", "BellaZo.ContinuousObligations.PersistAccountingCircles.PluginPersistence",
+                "BellaZo.ContinuousObligations.ModelContinuousObligationData.PluginModelContinuousObligation",
+                "BellaZo.ContinuousObligations.TransactionData.PluginModelTransactionDataSource",
+                "BellaZo.ContinuousObligations.Plugins.PluginShowAccountingCircleObligation",
                 "BellaZo.Base.Management.PluginManagement", "BellaZo.Base.EditAccount.PluginEditAccount", "BellaZo.Base.History.PluginHistoryAccount",
                 "BellaZo.Base.ManageAccountingCircleControlling.PluginManageAccountingCircleControlling", "BellaZo.Base.SettingMandatoryClient.PluginSettingMandatoryClient",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
             }
+        }
+
+        /// <summary>
+        /// 051: the four scripts of the continuous obligations run on the new database at the
+        /// start; their tables are there and the obligations' models read them.
+        /// </summary>
+        [TestMethod]
+        public void Start_RunsTheContinuousObligationsScripts()
+        {
+            var database = ProgramWithDatabase.Database;
+
+            Assert.AreEqual(4, database.Query("SELECT 1 FROM `migration` WHERE `solution` = 'ContinuousObligations'").Count);
+            Assert.AreEqual(5, database.Query("SELECT 1 FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + database.Name
+                + "' AND TABLE_NAME LIKE 'continuous_obligation%'").Count);
+            Assert.AreEqual(2, database.Query("SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + database.Name
+                + "' AND TABLE_NAME = 'continuous_obligation_data' AND COLUMN_NAME IN ('tags', 'memo')").Count);
         }
 
         /// <summary>
