@@ -5,7 +5,6 @@ using BellaZo.ContinuousObligations.Lib;
 using BellaZo.ContinuousObligations.CreateContinuousObligations.Properties;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.Lib.Attributes;
-using BellaZo.MelnoFen.Lib.Exceptions;
 using BellaZo.Book.Lib;
 using MelnoFen.Kernel.Attributes;
 
@@ -13,7 +12,7 @@ namespace BellaZo.ContinuousObligations.CreateContinuousObligations
 {
 	[ContextFunctionAttribute(typeof(AccountingCircle),   Resources = typeof(BellaZo.ContinuousObligations.CreateContinuousObligations.Properties.Resources), Caption = "MenuCaptionCreateFromTemplate", Category = ContextFunctionCategory.Document, Rank = "continuousobligation-create")]
 	[ContextFunctionAttribute(typeof(ContinuousObligation), Resources = typeof(BellaZo.ContinuousObligations.CreateContinuousObligations.Properties.Resources), Caption = "MenuCaptionCreateFromTemplate", Category = ContextFunctionCategory.Controller, Rank = "/b_accounting/continuousObligations")]
-	public sealed class PluginCreateContinuousObligation : PluginFunctionChildForm<IPluginManagement, FormContinuousObligation>
+	public sealed class PluginCreateContinuousObligation : PluginFunctionChildForm<Lib.IPluginManagement, FormContinuousObligation>
 	{
 		public PluginCreateContinuousObligation()
 		{

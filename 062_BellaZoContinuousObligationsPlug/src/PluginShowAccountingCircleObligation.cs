@@ -1,6 +1,6 @@
 namespace BellaZo.ContinuousObligations.Plugins
 {
-	using MelnoFen.Kernel.Attributes;
+	using global::MelnoFen.Kernel.Attributes;
     using BellaZo.Base.Lib;
     using BellaZo.ContinuousObligations.Lib;
     using BellaZo.ContinuousObligations.Properties;
@@ -35,7 +35,7 @@ namespace BellaZo.ContinuousObligations.Plugins
         [Requirement]
         public IPluginAuth PluginAuth { get; set; }
         [Requirement]
-        public IPluginManagement PluginManagement { get; set; }
+        public Lib.IPluginManagement PluginManagement { get; set; }
         [Requirement]
         public IPluginReportContinuousObligation PluginReportContinuousObligation { get; set; }
 

@@ -74,9 +74,20 @@ namespace BellaZo.MelnoFen.Lib
 
         /// <summary>
         /// Opens the dialog for the objects of the context and processes it when it is confirmed.
+        /// A window that is no dialog (<see cref="FormDialog"/>) opens beside the others and works
+        /// through its own events; it is not processed here.
         /// </summary>
         public void Call(ArrayList context)
         {
+            if (!typeof(FormDialog).IsAssignableFrom(typeof(TForm)))
+            {
+                var window = new TForm();
+                AddData(window);
+                Prepare(window, context ?? new ArrayList());
+                window.FormClosed += (sender, e) => UnPrepare(window);
+                window.Show();
+                return;
+            }
             using (var form = new TForm())
             {
                 AddData(form);

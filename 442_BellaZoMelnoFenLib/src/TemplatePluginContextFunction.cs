@@ -45,6 +45,11 @@ namespace BellaZo.MelnoFen.Lib
             return ts.Count > 0 && (ts.Count == 1 || !RestrictToSingleObject) && ts.All(Handle);
         }
 
+        /// <summary>
+        /// The function is listed for the objects (by default: while it can execute on them).
+        /// </summary>
+        internal virtual bool IsVisible(IList<T> ts) => CanExecute(ts);
+
         internal void Execute(TemplatePluginContextFunctionExtension<T> extension, IList<T> ts)
         {
             _executing = extension;

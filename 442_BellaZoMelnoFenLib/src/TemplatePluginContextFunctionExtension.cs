@@ -65,7 +65,7 @@ namespace BellaZo.MelnoFen.Lib
 
         public string ToolTip => string.Empty;
 
-        public bool Visible => Enabled;
+        public bool Visible => _plugin.IsVisible(GetObjects());
 
         public void Discard()
         {
