@@ -95,7 +95,7 @@ namespace BellaZo.Connectors.Lib
             {
                 case ContactType.Organisation:
                     return string.Empty;
-                case ContactType.Person:
+                case ContactType.Individual:
                     return gender.CommonSalutation();
                 default:
                     return string.Empty;

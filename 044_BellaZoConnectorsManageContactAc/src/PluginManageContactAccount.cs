@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using MelnoFen.Kernel.Attributes;
-using MelnoFen.Kernel.Controls;
 using BellaZo.Base.Lib;
 using BellaZo.Connectors.Lib;
 using BellaZo.Connectors.ManageContactAccount.Properties;

@@ -8,7 +8,7 @@ namespace BellaZo.Connectors.ManageSettings
     public partial class ControlSettings : ControlStandard
     {
         #region "private fields"
-        private ContactType _originalContactType = ContactType.Organization;
+        private ContactType _originalContactType = ContactType.Organisation;
         private int _originalIdxAddressAssignment;
         #endregion
 
@@ -41,7 +41,7 @@ namespace BellaZo.Connectors.ManageSettings
         {
             get
             {
-                return this._checkBoxContactType.Checked ? ContactType.Person : ContactType.Organization;
+                return this._checkBoxContactType.Checked ? ContactType.Individual : ContactType.Organisation;
             }
         }
 
@@ -67,13 +67,13 @@ namespace BellaZo.Connectors.ManageSettings
             this._originalContactType = contactType;
             this._originalIdxAddressAssignment = idxAddressAssignment;
             this._checkBoxContactType.Checked =
-                this._originalContactType == ContactType.Person;
+                this._originalContactType == ContactType.Individual;
             // Called directly because CheckedChanged does not fire when Checked already has the
             // assigned value, so visibility could stay stale.
-            this.SetNameAssignmentControlsVisible(contactType == ContactType.Person);
+            this.SetNameAssignmentControlsVisible(contactType == ContactType.Individual);
             // For organizations, or an index below 0 or beyond the last item, the combo box keeps
             // its current selection (0 after construction or reset).
-            if (contactType == ContactType.Person &&
+            if (contactType == ContactType.Individual &&
                 idxAddressAssignment >= 0 &&
                 idxAddressAssignment <= this._comboBoxNameAssignment.Items.Count - 1)
             {

@@ -16,6 +16,11 @@ namespace BellaZo.MelnoFen.Lib
 
         User UserDeletion { get; }
 
+        /// <summary>
+        /// Raised once the object is marked as deleted.
+        /// </summary>
+        event EventHandler Deleted;
+
         void Delete(User user);
     }
 }
