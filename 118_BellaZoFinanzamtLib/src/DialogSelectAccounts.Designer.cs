@@ -38,7 +38,7 @@ namespace BellaZo.Finanzamt.Lib
             // 
             // _controlSelectAccounts
             // 
-            this._controlSelectAccounts.AccountDegree = BellaZo.Base.Lib.AccountDegree.Account;
+            this._controlSelectAccounts.AccountDegree = BellaZo.Base.Lib.AccountDegree.Double;
             this._controlSelectAccounts.AccountType = null;
             this._controlSelectAccounts.AutoCreateMenuForContext = false;
             this._controlSelectAccounts.ContextMain = null;

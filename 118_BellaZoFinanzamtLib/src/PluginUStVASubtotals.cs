@@ -1,7 +1,7 @@
 namespace BellaZo.Finanzamt.Lib {
 	using System;
 	using System.Collections.Generic;
-	using MelnoFen.Kernel.Interfaces;
+	using global::MelnoFen.Kernel.Interfaces;
 
 	/// <summary>
 	/// Classifies how a form code combines assessment base and tax.

@@ -1,5 +1,4 @@
 namespace BellaZo.Finanzamt.Lib {
-	using BellaZo.Store.Interfaces;
 
 	/// <summary>
 	/// Written as text into the umsatz_art element, so renaming a member changes the output.

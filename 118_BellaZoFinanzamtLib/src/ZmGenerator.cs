@@ -114,7 +114,7 @@ namespace BellaZo.Finanzamt.Lib
                                  .Select(a => a.Account)
                                  .OfType<IOpenItemAccount>()
                                  .ToList()
-                                 .Any(op => GetAccountingRows(AccountingSide.Any, op).Any(r => r.DebitAccount.Type == personAccount.Type));
+                                 .Any(op => GetAccountingRows(AccountingSide.Debit, op).Concat(GetAccountingRows(AccountingSide.Credit, op)).Any(r => r.DebitAccount.Type == personAccount.Type));
         }
 
         /// <summary>

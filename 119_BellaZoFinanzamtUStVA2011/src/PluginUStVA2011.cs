@@ -22,7 +22,7 @@ namespace BellaZo.Finanzamt.UStVA2011
     public PluginUStVA2011()
     {
       MultipleForms = true;
-      ((PluginFunction)this).Caption = Properties.Resources.Caption;
+      Caption = Properties.Resources.Caption;
       AccessPath = "finanzamt/ustva2011";
       AccessCaption = Properties.Resources.AccessCaption;
       AccessDescription = Properties.Resources.Description;
@@ -73,17 +73,17 @@ namespace BellaZo.Finanzamt.UStVA2011
         {
             // Normal revenue fields offer only non-split accounts and split revenue fields only
             // split ones; the other kinds set no filter.
-            case UStVAKennzifferArt.NormalRevenue:
+            case UStVAKennzifferArt.NurBemessungsgrundlage:
             dialog.SetPredicate((IMainAccount a) => !a.Split);
             break;
-            case UStVAKennzifferArt.SplitRevenue:
+            case UStVAKennzifferArt.KombinationBemessungsgrundlageUndSteuer:
             dialog.SetPredicate((IMainAccount a) => a.Split);
             break;
-            case UStVAKennzifferArt.BaseAmount:
+            case UStVAKennzifferArt.BemessungsgrundlageBeiDoppelKennzeichen:
             break;
-            case UStVAKennzifferArt.VATAmount:
+            case UStVAKennzifferArt.SteuerBeiDoppelkennzeichen:
             break;
-            case UStVAKennzifferArt.Undefined:
+            case UStVAKennzifferArt.NurSteuer:
             break;
         }
         return dialog;
@@ -164,7 +164,7 @@ namespace BellaZo.Finanzamt.UStVA2011
           IAccountType type = enumerator.Current;
           // Bookings are queried once per account type, each query filtered to the linked accounts
           // of that type; a missing Begin or End falls back to the default DateTime.
-          QueryByDateFieldParameter param = new QueryByDateFieldParameter(form.MandatoryClient, null, TransactionDataEnum.Principal, form.Begin.GetValueOrDefault(), form.End.GetValueOrDefault());
+          QueryByDateFieldParameter param = new QueryByDateFieldParameter(form.MandatoryClient, null, TransactionDataEnum.RealData, form.Begin.GetValueOrDefault(), form.End.GetValueOrDefault());
           param.Add(new AccountFilter(list.Where<IMainAccount>((IMainAccount a) => a.Type == type)));
           generator.AddRange(PluginTransactionDataFacade.GetAccountingCircles(param));
         }

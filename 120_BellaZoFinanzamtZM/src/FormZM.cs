@@ -201,7 +201,7 @@ namespace BellaZo.Finanzamt.ZM
 			}
 			// Export is enabled only when the chosen period is a quarter. A missing Begin or End
 			// is passed as DateTime.MinValue.
-			_buttonExport.Enabled = Util.IsQuartal(Begin.GetValueOrDefault(), End.GetValueOrDefault());
+			_buttonExport.Enabled = Lib.Util.IsQuartal(Begin.GetValueOrDefault(), End.GetValueOrDefault());
 		}
 
 		private void UpdateButton()

@@ -126,7 +126,7 @@ namespace BellaZo.Finanzamt.ZM
             ZMXmlWriter writer = new ZMXmlWriter();
             // Missing dates fall back to DateTime's default, so an unset Begin yields year 1.
             writer.Jahr = formZM.Begin.GetValueOrDefault().Year;
-            writer.Quart = Util.GetQuartal(formZM.Begin.GetValueOrDefault(), formZM.End.GetValueOrDefault());
+            writer.Quart = Lib.Util.GetQuartal(formZM.Begin.GetValueOrDefault(), formZM.End.GetValueOrDefault());
             // For example, a Quart of 3 gives the label "3. Quartal".
             writer.Quartal = writer.Quart + ". Quartal";
             writer.AddRange(formZM.GetSubtotals());
@@ -137,7 +137,7 @@ namespace BellaZo.Finanzamt.ZM
         private void form_DemandPercentAccounts(object sender, FormZM.PercentAccountsEventArgs e)
         {
             FormZM form = (FormZM)sender;
-            if (e.Action == FormZM.PercentAccountsEventArgs.ActionEnum.Load)
+            if (e.Action == FormZM.ZmAction.Load)
             {
                 Load(form, e);
             }
@@ -162,9 +162,9 @@ namespace BellaZo.Finanzamt.ZM
             // The query selects by last change date, from the period start up to
             // DateTime.MaxValue, not by booking date; the generator receives Begin and End and
             // applies the period itself.
-            QueryByDateFieldParameter q = new QueryByDateFieldParameter(mandatoryClient, (Assessment)null, TransactionDataEnum.Posted, form.Begin.GetValueOrDefault(), System.DateTime.MaxValue)
+            QueryByDateFieldParameter q = new QueryByDateFieldParameter(mandatoryClient, (Assessment)null, TransactionDataEnum.RealData, form.Begin.GetValueOrDefault(), System.DateTime.MaxValue)
             {
-                DateField = AccountingCircle.DateEnum.LastChange
+                DateField = AccountingCircle.DateEnum.CreationDate
             };
             // Cancellation circles are left out, so only the remaining posted transactions reach
             // the totals.
