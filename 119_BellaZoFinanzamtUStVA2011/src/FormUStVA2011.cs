@@ -195,15 +195,15 @@ namespace BellaZo.Finanzamt.UStVA2011
                 switch (_arts[subtotal.Kennziffer])
                 {
                     case UStVAKennzifferArt.KombinationBemessungsgrundlageUndSteuer:
-                        _amounts[subtotal.Kennziffer].Text = AccountingUnit.ToString(subtotal.Source);
-                        _taxes[subtotal.Kennziffer].Text = AccountingUnit.ToString(subtotal.Split);
+                        _amounts[subtotal.Kennziffer].Text = Format(subtotal.Source);
+                        _taxes[subtotal.Kennziffer].Text = Format(subtotal.Split);
                         break;
                     case UStVAKennzifferArt.SteuerBeiDoppelkennzeichen:
                     case UStVAKennzifferArt.NurSteuer:
-                        _amounts[subtotal.Kennziffer].Text = AccountingUnit.ToString(subtotal.Split);
+                        _amounts[subtotal.Kennziffer].Text = Format(subtotal.Split);
                         break;
                     default:
-                        _amounts[subtotal.Kennziffer].Text = AccountingUnit.ToString(subtotal.Source);
+                        _amounts[subtotal.Kennziffer].Text = Format(subtotal.Source);
                         break;
                 }
             }
@@ -276,6 +276,15 @@ namespace BellaZo.Finanzamt.UStVA2011
                 }
             }
             _tableLayoutPanel.ResumeLayout();
+        }
+
+        /// <summary>
+        /// The amount as the exporter reads it back: a number of the unit's digits and its
+        /// abbreviation.
+        /// </summary>
+        private string Format(decimal amount)
+        {
+            return amount.ToString("N", AccountingUnit.NumberFormatInfo) + " " + AccountingUnit.Abbreviation;
         }
 
         private void OnDemandSubtotals()

@@ -215,7 +215,8 @@ namespace BellaZo.MelnoFen.Lib
 
         /// <summary>
         /// Hands the methods of the window marked with <see cref="AddDataAttribute"/> the objects
-        /// of their type anew whenever a model stores or reads new ones, while the window is open.
+        /// of their type as it opens (where there are any) and anew whenever a model stores or
+        /// reads new ones, while the window is open.
         /// </summary>
         private void ObserveAddData(TForm form)
         {
@@ -233,6 +234,11 @@ namespace BellaZo.MelnoFen.Lib
 
         private void ObserveAddDataOf<T>(TForm form, System.Reflection.MethodInfo method)
         {
+            var available = PluginModelFacade.GetAvailable<T>().ToList();
+            if (available.Any())
+            {
+                method.Invoke(form, new object[] { available });
+            }
             EventHandler<TypedEnumerableEventArgs<T>> handler = (sender, e) =>
             {
                 if (form.IsDisposed || !form.IsHandleCreated)

@@ -87,6 +87,9 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.MelnoFen.Login.PluginLogin",
                 "BellaZo.Base.Management.PluginManagement", "BellaZo.Base.EditAccount.PluginEditAccount", "BellaZo.Base.History.PluginHistoryAccount",
                 "BellaZo.Base.ManageAccountingCircleControlling.PluginManageAccountingCircleControlling", "BellaZo.Base.SettingMandatoryClient.PluginSettingMandatoryClient",
+                "BellaZo.Connectors.ConnectorFacade.PluginContactFacade", "BellaZo.Connectors.Adapter.BellaZoKontakte.PluginAdapterBellaZoKontakte",
+                "BellaZo.Connectors.CreateContact.PluginCreateContact", "BellaZo.Connectors.ManageContactAccount.PluginManageContactAccount",
+                "BellaZo.Connectors.ManageSettings.PluginManageSettings", "BellaZo.Finanzamt.UStVA2011.PluginUStVA2011", "BellaZo.Finanzamt.ZM.PluginZM",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
