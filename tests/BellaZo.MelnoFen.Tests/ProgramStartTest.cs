@@ -104,6 +104,9 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Base.ReportReconciliation.PluginReconciliationDetails", "BellaZo.Base.ReportTAccounts.PluginReportTAccounts",
                 "BellaZo.Base.SearchAccountingCircles.PluginSearchAccountingCircles", "BellaZo.Base.ValidateSplits.PluginValidateSplits",
                 "BellaZo.Base.ValidateSplits.PluginValidateSplitsSourceDetails",
+                "BellaZo.Connectors.ConnectorFacade.PluginContactFacade", "BellaZo.Connectors.Adapter.BellaZoKontakte.PluginAdapterBellaZoKontakte",
+                "BellaZo.Connectors.CreateContact.PluginCreateContact", "BellaZo.Connectors.ManageContactAccount.PluginManageContactAccount",
+                "BellaZo.Connectors.ManageSettings.PluginManageSettings", "BellaZo.Finanzamt.UStVA2011.PluginUStVA2011", "BellaZo.Finanzamt.ZM.PluginZM",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
