@@ -2,6 +2,7 @@ using BellaZo.MelnoFen.Lib;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using Condition = BellaZo.MelnoFen.Lib.Condition;
 
 namespace BellaZo.Documents.Lib {
 	/// <summary>Hilfsklasse zur Behandlung von Drag- und Dropvorgängen.</summary>
