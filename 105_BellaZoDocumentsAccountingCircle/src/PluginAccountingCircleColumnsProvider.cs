@@ -17,7 +17,7 @@ namespace BellaZo.Documents.AccountingCircleColumnsProvider
         Width = 200,
         DefaultContextFunctionRank = "documents-show",
         DocumentExportMethod = "ExportDocuments")]
-    public sealed class PluginAccountingCircleColumnsProvider : Plugin, IPluginDocumentExportSupporter
+    public sealed partial class PluginAccountingCircleColumnsProvider : Plugin, IPluginDocumentExportSupporter
     {
         /// <summary>
         /// The validity of the cache in milliseconds.

@@ -17,6 +17,7 @@ using BellaZo.Documents.Lib;
 using BellaZo.Documents.AdapterDmsStarke.Properties;
 using BellaZo.MelnoFen.Lib;
 using DocumentInfo = BellaZo.Documents.Lib.DocumentInfo;
+using Util = BellaZo.MelnoFen.Lib.Util;
 
 namespace BellaZo.Documents.AdapterDmsStarke
 {

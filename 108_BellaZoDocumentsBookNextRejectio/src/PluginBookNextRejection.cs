@@ -7,6 +7,7 @@ using MelnoFen.Kernel.Attributes;
 using BellaZo.Base.Lib;
 using BellaZo.Documents.BookNextRejection.Properties;
 using BellaZo.Documents.Lib;
+using Constants = BellaZo.Documents.Lib.Constants;
 using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Documents.BookNextRejection

@@ -2,6 +2,7 @@ using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Interfaces;
 using BellaZo.Base.Lib;
 using BellaZo.Documents.Lib;
+using Constants = BellaZo.Documents.Lib.Constants;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.Lib.Attributes;
 using System;

@@ -504,7 +504,7 @@ namespace BellaZo.Documents.ViewModelConnector
                 ReceiveLinks = () =>
                 {
                     this.PluginModelFacade.Load<AccountingCircleLink>();
-                    return this.PluginModelFacade.GetAvailable<AccountingCircleLink>();
+                    return this.PluginModelFacade.GetAvailable<AccountingCircleLink>().ToList();
                 },
                 SendResult = (document, accountingCircle, message, draftToResolve) =>
                 {

@@ -16,7 +16,7 @@ namespace BellaZo.MelnoFen.Lib
     /// and time_creation; several objects at once as repeats). A row holds the id, the values in
     /// insert order, user_creation and time_creation.
     /// </summary>
-    public abstract class PluginModel<T> : Plugin, IPluginModel<T>, IModel where T : class
+    public abstract partial class PluginModel<T> : Plugin, IPluginModel<T>, IModel where T : class
     {
         private readonly List<T> _list = new List<T>();
         private readonly Dictionary<int, T> _objects = new Dictionary<int, T>();
@@ -111,7 +111,7 @@ namespace BellaZo.MelnoFen.Lib
             var count = _list.Count;
             try
             {
-                foreach (var table in PluginDirectData.ExecuteRead(Namespace, "select", GetSelectParams()))
+                foreach (var table in PluginDirectData.ExecuteRead(Namespace, SelectStatement, GetSelectParams()))
                 {
                     foreach (DataRow row in table.Rows)
                     {
@@ -194,7 +194,7 @@ namespace BellaZo.MelnoFen.Lib
             var list = objects.Cast<T>().ToList();
             list.ForEach(BeforeInsert);
             var parameters = list.SelectMany(o => ObjectToInsertParams(o).Concat(new object[] { user, time })).ToArray();
-            var id = PluginDirectData.ExecuteNonQuery(Namespace, "insert", parameters);
+            var id = PluginDirectData.ExecuteNonQuery(Namespace, InsertStatement, parameters);
             foreach (var obj in list)
             {
                 SetCreation(obj, id++, user, time);
