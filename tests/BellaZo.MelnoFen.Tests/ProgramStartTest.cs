@@ -87,10 +87,21 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.MelnoFen.Login.PluginLogin",
                 "BellaZo.Base.Management.PluginManagement", "BellaZo.Base.EditAccount.PluginEditAccount", "BellaZo.Base.History.PluginHistoryAccount",
                 "BellaZo.Base.ManageAccountingCircleControlling.PluginManageAccountingCircleControlling", "BellaZo.Base.SettingMandatoryClient.PluginSettingMandatoryClient",
+                "BellaZo.Documents.DatabaseMigrationScripts.PluginDatabaseMigrationScripts", "BellaZo.Documents.Facade.PluginFacade",
+                "BellaZo.Documents.AdapterBellaZo.PluginAdapterBellaZo", "BellaZo.Documents.AdapterDmsStarke.PluginAdapterDmsStarke",
+                "BellaZo.Documents.AdapterSelector.PluginAdapterSelector", "BellaZo.Documents.ModelAccountingCircleLink.PluginModelAccountingCircleLink",
+                "BellaZo.Documents.Pipe.PluginPipe", "BellaZo.Documents.BookNext.PluginBookNext", "BellaZo.Documents.BookNextRejection.PluginBookNextRejection",
+                "BellaZo.Documents.BookPipeCancellation.PluginBookPipeCancellation", "BellaZo.Documents.Explorer.PluginExplorer",
+                "BellaZo.Documents.ViewModelConnector.PluginViewModelConnector", "BellaZo.Documents.LinkAccountingCircle.PluginLinkAccountingCircle",
+                "BellaZo.Documents.ShowDocument.PluginShowDocument", "BellaZo.Documents.ShowAccountingHints.PluginShowAccountingHints",
+                "BellaZo.Documents.AccountingCircleColumnsProvider.PluginAccountingCircleColumnsProvider",
+                "BellaZo.Documents.ProviderTagHolderObjects.PluginTagProviderTagHolderObjects",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
             }
+            // The Documents' migrations (110) ran: their last script's index is there.
+            Assert.AreEqual(1, ProgramWithDatabase.Database.Query("SHOW INDEX FROM accounting_circle_link WHERE Key_name = 'ix_accounting_circle_link_external_dms'").Count);
         }
 
         /// <summary>
