@@ -109,6 +109,7 @@ namespace BellaZo.MelnoFen.Lib
             }
             _loading = true;
             var count = _list.Count;
+            var initial = false;
             try
             {
                 foreach (var table in PluginDirectData.ExecuteRead(Namespace, SelectStatement, GetSelectParams()))
@@ -121,7 +122,7 @@ namespace BellaZo.MelnoFen.Lib
                 if (!Loaded)
                 {
                     Loaded = true;
-                    InitialLoadComplete?.Invoke(this, EventArgs.Empty);
+                    initial = true;
                 }
             }
             finally
@@ -130,6 +131,11 @@ namespace BellaZo.MelnoFen.Lib
                 _row = null;
             }
             UpdateDependedData();
+            // Told once the dependent data are read too (the values of the settings, say).
+            if (initial)
+            {
+                InitialLoadComplete?.Invoke(this, EventArgs.Empty);
+            }
             if (_list.Count > count)
             {
                 OnCreated(_list.Skip(count).Cast<object>().ToList());

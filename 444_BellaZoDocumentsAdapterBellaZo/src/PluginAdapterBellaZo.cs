@@ -13,10 +13,11 @@ using MelnoFen.Kernel.Classes;
 namespace BellaZo.Documents.AdapterBellaZo
 {
     /// <summary>
-    /// The program's own storage of the documents, in its database (statements: Config): folders,
-    /// the documents' data with the time and user of their link, and their content in pieces of
-    /// at most a blob (Constants.BLOB_SIZE), a document at most Constants.MAX_SIZE. It has no
-    /// external DMS: the status calls do nothing.
+    /// The program's own storage of the documents, in its database (statements: Config), which
+    /// only reads and adds rows: folders and documents with their data by version and their
+    /// deletions, the documents' link time and user, and their content in pieces of at most a
+    /// blob (Constants.BLOB_SIZE), a document at most Constants.MAX_SIZE. It has no external DMS:
+    /// the status calls do nothing.
     /// </summary>
     public sealed class PluginAdapterBellaZo : Plugin, IPluginAdapterBellaZo
     {
@@ -51,7 +52,8 @@ namespace BellaZo.Documents.AdapterBellaZo
             {
                 var user = PluginAuth.Current;
                 var time = DateTime.Now;
-                folder.Id = PluginDirectData.ExecuteNonQuery(_namespace, "insert_folder", folder.Name, folder.Parent, user, time);
+                folder.Id = PluginDirectData.ExecuteNonQuery(_namespace, "insert_folder", user, time);
+                PluginDirectData.ExecuteNonQuery(_namespace, "insert_folder_data", folder.Id, folder.Name, folder.Parent, user, time);
                 folder.TimeCreation = time;
                 folder.UserCreation = user?.Name;
             });
@@ -72,11 +74,8 @@ namespace BellaZo.Documents.AdapterBellaZo
                 var time = DateTime.Now;
                 var hash = string.IsNullOrEmpty(document.Hash) && data.Length > 0 ? Uploader.GetHash(data) : document.Hash ?? string.Empty;
                 var size = data.Length > 0 ? data.Length : document.Size;
-                var id = PluginDirectData.ExecuteNonQuery(_namespace, "insert_document", document.Folder, document.Name, hash, size,
-                    document.AccountingDate, document.DocumentDate, document.DocumentNumber ?? string.Empty, document.AmountGross,
-                    document.AccountingText ?? string.Empty, document.AccountingHint ?? string.Empty, document.OrderNumber ?? string.Empty,
-                    document.DelivererName ?? string.Empty, document.DelivererNumber ?? string.Empty, Join(document.CostCenterNumbers),
-                    Join(document.AdditionalAccountReferences), document.IdExternalDms, user, time);
+                var id = PluginDirectData.ExecuteNonQuery(_namespace, "insert_document", hash, size, document.IdExternalDms, user, time);
+                InsertData(id, document, user, time);
 
                 var pieces = (data.Length + Constants.BLOB_SIZE - 1) / Constants.BLOB_SIZE;
                 for (var i = 0; i < pieces; i++)
@@ -85,7 +84,7 @@ namespace BellaZo.Documents.AdapterBellaZo
                     PluginDirectData.ExecuteNonQuery(_namespace, "insert_content", id, i, piece);
                     if (progress != null && progress(i + 1, pieces))
                     {
-                        PluginDirectData.ExecuteNonQuery(_namespace, "delete_document", id);
+                        PluginDirectData.ExecuteNonQuery(_namespace, "delete_document", id, user, DateTime.Now);
                         return 0;
                     }
                 }
@@ -102,7 +101,7 @@ namespace BellaZo.Documents.AdapterBellaZo
         public Task DeleteDocument(DocumentInfo document)
         {
             Condition.ArgumentIsNotNull(document, nameof(document));
-            return Task.Run(() => { PluginDirectData.ExecuteNonQuery(_namespace, "delete_document", document.Id); });
+            return Task.Run(() => { PluginDirectData.ExecuteNonQuery(_namespace, "delete_document", document.Id, PluginAuth.Current, DateTime.Now); });
         }
 
         /// <summary>
@@ -113,11 +112,11 @@ namespace BellaZo.Documents.AdapterBellaZo
             Condition.ArgumentIsNotNull(folder, nameof(folder));
             return Task.Run(() =>
             {
-                if (Convert.ToInt32(PluginDirectData.ExecuteScalar(_namespace, "count_folder_content", folder.Id)) > 0)
+                if (GetFolders().Result.Any(f => f.Parent == folder.Id) || ReadDocuments(0, folder.Id, 0).Any())
                 {
                     return false;
                 }
-                PluginDirectData.ExecuteNonQuery(_namespace, "delete_folder", folder.Id);
+                PluginDirectData.ExecuteNonQuery(_namespace, "delete_folder", folder.Id, PluginAuth.Current, DateTime.Now);
                 return true;
             });
         }
@@ -182,24 +181,37 @@ namespace BellaZo.Documents.AdapterBellaZo
 
         public Task SetStatusTransferredInExternalDms(int id) => Task.CompletedTask;
 
+        /// <summary>
+        /// The data of folders and documents are kept by version: a change stores a new version.
+        /// </summary>
         public Task Update(params Folder[] folders) => Task.Run(() =>
         {
+            var user = PluginAuth.Current;
+            var time = DateTime.Now;
             foreach (var folder in folders)
             {
-                PluginDirectData.ExecuteNonQuery(_namespace, "update_folder", folder.Name, folder.Parent, folder.Id);
+                PluginDirectData.ExecuteNonQuery(_namespace, "insert_folder_data", folder.Id, folder.Name, folder.Parent, user, time);
             }
         });
 
         public Task Update(params DocumentInfo[] documents) => Task.Run(() =>
         {
+            var user = PluginAuth.Current;
+            var time = DateTime.Now;
             foreach (var document in documents)
             {
-                PluginDirectData.ExecuteNonQuery(_namespace, "update_document", document.Folder, document.Name, document.AccountingDate,
-                    document.DocumentDate, document.DocumentNumber ?? string.Empty, document.AmountGross, document.AccountingText ?? string.Empty,
-                    document.AccountingHint ?? string.Empty, document.OrderNumber ?? string.Empty, document.DelivererName ?? string.Empty,
-                    document.DelivererNumber ?? string.Empty, Join(document.CostCenterNumbers), document.Id);
+                InsertData(document.Id, document, user, time);
             }
         });
+
+        private void InsertData(int id, DocumentInfo document, User user, DateTime time)
+        {
+            PluginDirectData.ExecuteNonQuery(_namespace, "insert_document_data", id, document.Folder, document.Name,
+                document.AccountingDate, document.DocumentDate, document.DocumentNumber ?? string.Empty, document.AmountGross,
+                document.AccountingText ?? string.Empty, document.AccountingHint ?? string.Empty, document.OrderNumber ?? string.Empty,
+                document.DelivererName ?? string.Empty, document.DelivererNumber ?? string.Empty, Join(document.CostCenterNumbers),
+                Join(document.AdditionalAccountReferences), user, time);
+        }
 
         private static DateTime? GetDate(object value) => value == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(value);
 
