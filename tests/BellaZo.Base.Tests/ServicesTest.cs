@@ -133,7 +133,8 @@ namespace BellaZo.Base.Tests
 
             ProgramWithDatabase.WithPlugins(() => Ui.Run(() => ((ControlStandard)control.Object).Dispose()), solver);
 
-            control.Verify(c => c.Set(new[] { solver }));
+            // Beside the solvers the program loads (113's link of a dropped document).
+            control.Verify(c => c.Set(It.Is<IPluginDragDropToAccountingCircleSolver[]>(s => s.Contains(solver))));
         }
 
         /// <summary>

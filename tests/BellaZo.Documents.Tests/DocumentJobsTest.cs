@@ -96,9 +96,9 @@ namespace BellaZo.Documents.Tests
                 BookingSteps.Enter(form, "8400", "1200", "119");
                 // The form asks to book (the document's accounting hint shows beside it).
                 BookingSteps.Book(form, DialogAnswerer.MessageBox("Buchen", DialogResult.Yes));
-                BookingSteps.Close(form);
-
+                // Closed once booked: closing the form ends the expectation of the document (108).
                 Ui.WaitUntil(() => held.Get(10014) != null, "Journal im DMS");
+                BookingSteps.Close(form);
                 var circle = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).Single();
                 Assert.AreEqual(circle.Journal, held.Get(10014));
                 Assert.AreEqual("4", held.Get(10019));
