@@ -16,7 +16,7 @@ namespace BellaZo.MelnoFen.Lib
     /// and time_creation; several objects at once as repeats). A row holds the id, the values in
     /// insert order, user_creation and time_creation.
     /// </summary>
-    public abstract class PluginModel<T> : Plugin, IPluginModel<T>, IModel where T : class
+    public abstract partial class PluginModel<T> : Plugin, IPluginModel<T>, IModel where T : class
     {
         private readonly List<T> _list = new List<T>();
         private readonly Dictionary<int, T> _objects = new Dictionary<int, T>();
@@ -109,9 +109,10 @@ namespace BellaZo.MelnoFen.Lib
             }
             _loading = true;
             var count = _list.Count;
+            var initial = false;
             try
             {
-                foreach (var table in PluginDirectData.ExecuteRead(Namespace, "select", GetSelectParams()))
+                foreach (var table in PluginDirectData.ExecuteRead(Namespace, SelectStatement, GetSelectParams()))
                 {
                     foreach (DataRow row in table.Rows)
                     {
@@ -121,7 +122,7 @@ namespace BellaZo.MelnoFen.Lib
                 if (!Loaded)
                 {
                     Loaded = true;
-                    InitialLoadComplete?.Invoke(this, EventArgs.Empty);
+                    initial = true;
                 }
             }
             finally
@@ -130,6 +131,11 @@ namespace BellaZo.MelnoFen.Lib
                 _row = null;
             }
             UpdateDependedData();
+            // Told once the dependent data are read too (the values of the settings, say).
+            if (initial)
+            {
+                InitialLoadComplete?.Invoke(this, EventArgs.Empty);
+            }
             if (_list.Count > count)
             {
                 OnCreated(_list.Skip(count).Cast<object>().ToList());
@@ -194,7 +200,7 @@ namespace BellaZo.MelnoFen.Lib
             var list = objects.Cast<T>().ToList();
             list.ForEach(BeforeInsert);
             var parameters = list.SelectMany(o => ObjectToInsertParams(o).Concat(new object[] { user, time })).ToArray();
-            var id = PluginDirectData.ExecuteNonQuery(Namespace, "insert", parameters);
+            var id = PluginDirectData.ExecuteNonQuery(Namespace, InsertStatement, parameters);
             foreach (var obj in list)
             {
                 SetCreation(obj, id++, user, time);
