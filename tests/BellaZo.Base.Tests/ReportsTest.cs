@@ -80,7 +80,13 @@ namespace BellaZo.Base.Tests
                 CollectionAssert.AreEqual(new[] { "Rechnung 1 1200 119/", "Rechnung 2 1200 50/" }, ReportAccountingCirclesTest.ReadRows(form));
 
                 var file = TempFile();
-                Ui.Run(() => form.GetExcelExporter().WriteToExcel(file), form);
+                Ui.Run(() =>
+                {
+                    // As the export sets it: the documents of the circles go beside the file.
+                    var exporter = form.GetExcelExporter();
+                    exporter.ExportDirectory = Path.GetDirectoryName(file);
+                    exporter.WriteToExcel(file);
+                }, form);
                 var sheet = ReadSheet(file);
                 Assert.IsTrue(sheet.Any(r => r.Contains("Rechnung 1") && r.Contains("119")), string.Join("\n", sheet));
                 Assert.IsTrue(sheet.Any(r => r.Contains("Rechnung 2") && r.Contains("50")), string.Join("\n", sheet));
