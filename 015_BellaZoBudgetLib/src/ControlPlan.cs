@@ -226,7 +226,7 @@ namespace BellaZo.Budget.Lib
             this._labelGroup = new System.Windows.Forms.Label();
             this._comboBoxAccountingUnit = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
             this._labelAccountingUnit = new System.Windows.Forms.Label();
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._controlComboBoxGroup = new BellaZo.Base.Lib.ControlComboBoxAccountTypeAccounts();
             this._comboBoxMandatoryClient = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
             this._labelAssessment = new System.Windows.Forms.Label();

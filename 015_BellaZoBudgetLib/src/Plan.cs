@@ -15,9 +15,9 @@ using System;
         private readonly List<IPosition> _positions = new List<IPosition>();
         private readonly List<IRow> _rows = new List<IRow>();
 
-        public IAccountingUnit AccountingUnit => FromLastDataIfAvailable(d => d.AccountingUnit);
+        public IAccountingUnit AccountingUnit => FromLastData(d => d.AccountingUnit);
 
-        public Assessment Assessment => FromLastDataIfAvailable(d => d.Assessment);
+        public Assessment Assessment => FromLastData(d => d.Assessment);
 
         public DateTime FirstPeriodBegin
         {

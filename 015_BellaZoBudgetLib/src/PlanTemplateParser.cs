@@ -98,7 +98,7 @@ public sealed class PlanTemplateParser
       return false;
       }
 
-    if (!columns[1].IsValidNumber())
+    if (!Util.IsValidNumber(columns[1]))
       {
       return false;
       }
