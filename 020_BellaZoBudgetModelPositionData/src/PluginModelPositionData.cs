@@ -63,17 +63,17 @@ namespace BellaZo.Budget.ModelPositionData
 
         LimitationEnum ReadLimitation(int column)
         {
-            // Only an exact "<" reads as Minimal; ">", empty, null or any other stored text reads
-            // as Maximal.
+            // Only an exact "<" reads as Less; ">", empty, null or any other stored text reads
+            // as Greater.
             return (ReadString(column)=="<") 
-                ? LimitationEnum.Minimal
-                : LimitationEnum.Maximal;
+                ? LimitationEnum.Less
+                : LimitationEnum.Greater;
         }
 
         string WriteLimitation(IPositionData data)
         {
-            // Every value other than Minimal is written as ">", so it reads back as Maximal.
-            return (data.Limitation == LimitationEnum.Minimal) 
+            // Every value other than Less is written as ">", so it reads back as Greater.
+            return (data.Limitation == LimitationEnum.Less) 
                 ? "<"
                 : ">";
         }
