@@ -97,7 +97,8 @@ namespace BellaZo.Budget.EditPeriods
                 Resources.QuestionTextCompressPeriods,
                 periods.Length,
                 periods.First().Begin.Date.ToShortDateString(),
-                periods.Last().End.Date.ToShortDateString()
+                periods.Last().End.Date.ToShortDateString(),
+                Resources.SaveActionName
                 );
         }
 
@@ -115,10 +116,11 @@ namespace BellaZo.Budget.EditPeriods
         {
             return string.Format(
                 Resources.MessageTextExpandPeriod,
+                toExpand.Begin.NumberOfMonth(toExpand.End),
                 toExpand,
                 result.PeriodsToCreate.Length,
                 result.LimitsToCreate.Length,
-                result.PeriodsToCreate.First()
+                result.PeriodsToCreate.First().Begin
                 );
         }
 
