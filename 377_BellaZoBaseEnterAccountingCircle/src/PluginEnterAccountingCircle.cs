@@ -157,6 +157,12 @@ namespace BellaZo.Base.EnterAccountingCircle
         protected override void Prepare(FormEnterAccountingCircle form)
         {
             form.Set(PluginAuth.Current);
+            // The form's master data; the units first, so that the grid can open its first entry
+            // line when the client is chosen.
+            form.AddRange(PluginModelFacade.GetAvailable<IAccountingUnit>());
+            form.AddRange(PluginModelFacade.GetAvailable<IDocumentType>());
+            form.AddRange(PluginModelFacade.GetAvailable<Assessment>());
+            form.AddRange(PluginModelFacade.GetAvailable<IMandatoryClient>());
             // Text templates are optional; without the plugin the form keeps its own default.
             if (Kernel.GetPlugin<IPluginAccountingCircleTextTemplates>() != null)
             {
@@ -472,6 +478,25 @@ namespace BellaZo.Base.EnterAccountingCircle
                 }
             }
             return completions;
+        }
+
+        /// <summary>
+        /// The row of the circle to complete that the completed row (as entered in the form) stands
+        /// for: not yet matched, with the same main accounts on both sides and the same amount; a row
+        /// with the same main accounts is taken when no amount matches. Null when none fits or there
+        /// is no circle to complete.
+        /// </summary>
+        private static AccountingCircleRow GetAccountingRowToComplete(AccountingCircle toComplete, AccountingCircleRow completed, AccountingCircleRow[] matched)
+        {
+            if (toComplete == null)
+            {
+                return null;
+            }
+            var candidates = toComplete.GetAccountingRows().Cast<AccountingCircleRow>()
+                .Where(r => !matched.Contains(r) && !r.IsSplit
+                            && r.DebitAccount == completed.DebitAccount && r.CreditAccount == completed.CreditAccount)
+                .ToList();
+            return candidates.FirstOrDefault(r => r.Amount == completed.Amount) ?? candidates.FirstOrDefault();
         }
 
         private AccountingCircle[] GetDuplicates(AccountingCircle accountingCircle)
@@ -900,7 +925,6 @@ namespace BellaZo.Base.EnterAccountingCircle
                 {
                     form.Invoke(new MethodInvoker(delegate
                     {
-                        form.Add(accountingCircle);
                         if (draftToDelete != null)
                         {
                             form.AddAndRemoveDraftAfterEdit(accountingCircle, draftToDelete);

@@ -10,7 +10,7 @@ namespace BellaZo.MelnoFen.Lib
     /// An editable combo box whose entries are values with column texts (the first column is
     /// shown); the column layout (captions, widths, alignments) is kept for the drop-down.
     /// </summary>
-    public class ComboBoxMelnoFen : ComboBox
+    public partial class ComboBoxMelnoFen : ComboBox
     {
         public ComboBoxMelnoFen()
         {

@@ -214,6 +214,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameAccountingMemo.
+        /// </summary>
+        public static string DisplayNameAccountingMemo {
+            get {
+                return ResourceManager.GetString("DisplayNameAccountingMemo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameAccountingSideCredit.
         /// </summary>
         public static string DisplayNameAccountingSideCredit {
@@ -399,6 +408,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameDocumentNumber {
             get {
                 return ResourceManager.GetString("DisplayNameDocumentNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameJournal.
+        /// </summary>
+        public static string DisplayNameJournal {
+            get {
+                return ResourceManager.GetString("DisplayNameJournal", resourceCulture);
             }
         }
         
