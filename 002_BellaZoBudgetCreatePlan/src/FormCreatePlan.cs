@@ -146,7 +146,7 @@ public sealed partial class FormCreatePlan : common::FormDialog
         // With exactly one unit there is nothing to choose, so its row is hidden.
         if (units_available.IsSingle())
         {
-            _tableLayoutPanel.HideRow(_ROW_ACCOUNTING_UNIT);
+            _tableLayoutPanel.SetRowVisible(_ROW_ACCOUNTING_UNIT, false, 0);
 
             _controlPlan.VisibleAccountingUnit = false;
         }
@@ -174,7 +174,7 @@ public sealed partial class FormCreatePlan : common::FormDialog
         // A single client leaves no choice, so the row is hidden after it is preselected.
         if (mc_available.IsSingle())
         {
-            _tableLayoutPanel.HideRow(_ROW_MANDATORY_CLIENT);
+            _tableLayoutPanel.SetRowVisible(_ROW_MANDATORY_CLIENT, false, 0);
 
             _controlPlan.VisibleMandatoryClient = false;
         }
@@ -202,7 +202,7 @@ public sealed partial class FormCreatePlan : common::FormDialog
         // single one stays visible.
         if (assessments_available.None())
         {
-            _tableLayoutPanel.HideRow(_ROW_ASSESSMENT);
+            _tableLayoutPanel.SetRowVisible(_ROW_ASSESSMENT, false, 0);
 
             _controlPlan.VisibleAssessment = false;
         }
@@ -283,7 +283,7 @@ public sealed partial class FormCreatePlan : common::FormDialog
 
     void SuggestNumber()
     {
-        PlanNumber = bl::Util.NextNumber(_plans.Available());
+        PlanNumber = Util.NextNumber(_plans.Available());
     }
 
     void _controlPlan_Changed(object sender, EventArgs e)

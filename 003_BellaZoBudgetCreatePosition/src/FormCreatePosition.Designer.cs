@@ -150,7 +150,7 @@ namespace BellaZo.Budget.CreatePosition
             // 
             // _controlSelectAccounts
             // 
-            this._controlSelectAccounts.AccountDegree = BellaZo.Base.Lib.AccountDegree.All;
+            this._controlSelectAccounts.AccountDegree = BellaZo.Base.Lib.AccountDegree.Undefined;
             this._controlSelectAccounts.AccountType = null;
             this._controlSelectAccounts.AutoCreateMenuForContext = false;
             this._tableLayoutPanel.SetColumnSpan(this._controlSelectAccounts, 2);

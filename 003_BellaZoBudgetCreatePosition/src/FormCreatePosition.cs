@@ -177,12 +177,12 @@ namespace BellaZo.Budget.CreatePosition
             if (PositionRow is not null)
             {
                 PositionNumber =
-                    Base.Lib.Util.NextNumber(PositionRow.GetAvailablePositions());
+                    Util.NextNumber(PositionRow.GetAvailablePositions());
             }
             else if (PositionPlan is not null)
             {
                 PositionNumber =
-                    Base.Lib.Util.NextNumber(PositionPlan.GetAvailableRootPositions());
+                    Util.NextNumber(PositionPlan.GetAvailableRootPositions());
             }
         }
 

@@ -12,7 +12,7 @@ namespace BellaZo.Budget.CreatePosition
 {
     [ContextFunction(typeof(IPlan), Category = ContextFunctionCategory.Modification, Rank = "/create/3position")]
     [ContextFunction(typeof(IRow), Category = ContextFunctionCategory.Modification, Rank = "/create/3position")]
-    public sealed class PluginCreatePosition : PluginFunctionChildForm<IPluginManagement, FormCreatePosition>
+    public sealed class PluginCreatePosition : PluginFunctionChildForm<BellaZo.Budget.Lib.IPluginManagement, FormCreatePosition>
     {
         #region construction
 
@@ -73,7 +73,7 @@ namespace BellaZo.Budget.CreatePosition
         protected override void Process(FormCreatePosition form)
         {
             var position = new Position(form.PositionPlan);
-            var data = new PositionData(position, form.PositionRow, form.PositionNumber, form.PositionName, form.PositionDescription, LimitationEnum.None);
+            var data = new PositionData(position, form.PositionRow, form.PositionNumber, form.PositionName, form.PositionDescription, LimitationEnum.Greater);
             position.Add(data);
 
             // The links are built once, before the transaction starts, so a repeated attempt saves

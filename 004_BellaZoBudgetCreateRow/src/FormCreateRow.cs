@@ -172,7 +172,7 @@ namespace BellaZo.Budget.CreateRow
       this._tableLayoutPanel0 = new System.Windows.Forms.TableLayoutPanel();
       this._comboBoxParentRow = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
       this._labelParentRow = new System.Windows.Forms.Label();
-      this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+      this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
       this._labelPlan = new System.Windows.Forms.Label();
       this._comboBoxPlan = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
       this._panelContent.SuspendLayout();

@@ -96,7 +96,7 @@ public partial class ControlLimits : ControlStandard
     }
     foreach (IPeriod period in _periods.Available().OrderBy(p => p.Begin))
     {
-      Row row = _grid.Rows.Add();
+      C1.Win.C1FlexGrid.Row row = _grid.Rows.Add();
 
       row[0] = period.Begin.ToMelnoFenDateString();
       row[1] = period.End.ToMelnoFenDateString();

@@ -34,7 +34,7 @@ namespace BellaZo.Budget.EditLimits
         {
             foreach (IPosition position in positions.Available())
             {
-                Row row = this._grid.Rows.Add();
+                C1.Win.C1FlexGrid.Row row = this._grid.Rows.Add();
                 row[0] = position.GetPredecessors().OfType<INumberNameDescriptionObject>().Concat(new IPosition[] { position }).NumberPath("-");
                 row[1] = position.Name;
                 row.UserData = position;

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace BellaZo.Budget.EditLimits
 {
-    public sealed class PluginEditPlanLimits : TemplatePluginControlContext<IPlan, ControlPlanLimits>, IPluginControl
+    public sealed class PluginEditPlanLimits : TemplatePluginControlContext<IPlan, ControlPlanLimits>, BellaZo.Budget.Lib.IPluginControl
     {
         #region Fields
 

@@ -9,7 +9,7 @@ using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Budget.EditPeriods
 {
-    public sealed class PluginEditPeriods : TemplatePluginControlContext<IPlan, ControlPeriods>, IPluginControl
+    public sealed class PluginEditPeriods : TemplatePluginControlContext<IPlan, ControlPeriods>, BellaZo.Budget.Lib.IPluginControl
     {
         [Requirement]
         public IPluginModelFacade PluginModelFacade { get; set; }

@@ -11,7 +11,7 @@ using static BellaZo.Budget.EditPlan.Properties.Resources;
 
 namespace BellaZo.Budget.EditPlan
 {
-    public sealed class PluginEditPlan : TemplatePluginControlContext<IPlan, ControlPlan>, IPluginControl
+    public sealed class PluginEditPlan : TemplatePluginControlContext<IPlan, ControlPlan>, BellaZo.Budget.Lib.IPluginControl
     {
         public PluginEditPlan()
         {

@@ -1,10 +1,11 @@
 using MelnoFen.Kernel.Attributes;
+using BellaZo.Base.Lib;
 using BellaZo.Budget.Lib;
 using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Budget.EditPosition
 {
-	public sealed class PluginEditPosition : TemplatePluginControlContext<IPosition, ControlNumberNameDescription>, BellaZo.Budget.Lib.IPluginControl
+	public sealed class PluginEditPosition : TemplatePluginControlContext<IPosition, BellaZo.Base.Lib.ControlNumberNameDescription>, BellaZo.Budget.Lib.IPluginControl
 	{
 
 		/// <include file='documentation.xml' path='PluginEditPositionDocumentation/PluginEditPositionClass[@name="constructor"]/*' />
@@ -28,8 +29,8 @@ namespace BellaZo.Budget.EditPosition
 
 		protected override void DefineAccess()
 		{
-			DefineAccess(accessPath    : "accounting/budget/edit_position",
-			             accessCaption : Properties.Resources.AccessCaption,
+			DefineAccess(path        : "accounting/budget/edit_position",
+			             caption     : Properties.Resources.AccessCaption,
 			             description   : Properties.Resources.AccessDescription
 			);
 		}

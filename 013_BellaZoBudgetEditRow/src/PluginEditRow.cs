@@ -8,7 +8,7 @@ namespace BellaZo.Budget.EditRow
     /// Edits the current budget row through a number, name and description form; properties marked
     /// [Requirement] must be supplied before the plug-in is used.
     /// </summary>
-    public sealed class PluginEditRow : TemplatePluginControlContext<IRow, ControlNumberNameDescription>, IPluginControl
+    public sealed class PluginEditRow : TemplatePluginControlContext<IRow, BellaZo.Base.Lib.ControlNumberNameDescription>, BellaZo.Budget.Lib.IPluginControl
     {
         public PluginEditRow()
             : base()
@@ -82,7 +82,7 @@ namespace BellaZo.Budget.EditRow
             var data = new RowData(this.Current, this.Current.ParentRow, this.BaseControl.DisplayNumber, this.BaseControl.DisplayName, this.BaseControl.DisplayDescription);
             // A fresh repeater clone is taken for each save, and the whole save runs inside its
             // delegate so it can be repeated as a unit.
-            PluginTransactionRepeater.Clone(Properties.Resources.SaveActionName).Start(delegate { ((IPluginModelFacadeBase)PluginModelFacade).Save<IRowData>(new IRowData[] { data }); });
+            PluginTransactionRepeater.Clone(Properties.Resources.SaveActionName).Start(delegate { PluginModelFacade.Save<IRowData>(new IRowData[] { data }); });
             return;
         }
     }

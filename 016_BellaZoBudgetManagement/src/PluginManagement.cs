@@ -24,7 +24,7 @@ namespace BellaZo.Budget.Management
     [ContextFunction(typeof(IRow), Resources = typeof(Resources), Caption = "CaptionHideAccounts", CanExecute = "CanExecuteHideAccounts", Execute = "ExecuteShowHideAccounts", Category = ContextFunctionCategory.Relation, Shortcut = Keys.Control | Keys.Shift | Keys.Subtract)]
     [ContextFunction(typeof(IPosition), Resources = typeof(Resources), Caption = "CaptionHideAccounts", CanExecute = "CanExecuteHideAccounts", Execute = "ExecuteShowHideAccounts", Category = ContextFunctionCategory.Relation, Shortcut = Keys.Control | Keys.Shift | Keys.Subtract)]
     [ContextFunction(typeof(LinkWrapped), Resources = typeof(Resources), Caption = "CaptionHideAccounts", CanExecute = "CanExecuteHideAccounts", Execute = "ExecuteShowHideAccounts", Category = ContextFunctionCategory.Relation, Shortcut = Keys.Control | Keys.Shift | Keys.Subtract)]
-    public sealed class PluginManagement : PluginFunctionForm<FormManagement>, IPluginManagement
+    public sealed class PluginManagement : PluginFunctionForm<FormManagement>, BellaZo.Budget.Lib.IPluginManagement
     {
         public PluginManagement() : base()
         {
@@ -166,7 +166,7 @@ namespace BellaZo.Budget.Management
         protected override void AddExtensions(FormManagement form)
         {
             // Adds the extensions of every loaded IPluginControl plug-in to the window.
-            foreach (var context in this.Kernel.GetPlugins<IPluginControl>().SelectMany(p => p.GetExtensions()))
+            foreach (var context in this.Kernel.GetPlugins<BellaZo.Budget.Lib.IPluginControl>().SelectMany(p => p.GetExtensions()))
             {
                 form.Add(context);
             }
@@ -230,7 +230,7 @@ namespace BellaZo.Budget.Management
             // Dropping an account on a row creates a new position under that row. The position
             // takes its number, name and description from the account and has no limitation.
             IPosition position = new Position(targetRow.Plan);
-            IPositionData data = new PositionData(position, targetRow, account.Number, account.Name, account.Description, LimitationEnum.None);
+            IPositionData data = new PositionData(position, targetRow, account.Number, account.Name, account.Description, LimitationEnum.Greater);
             ILink link = new Link(position, account);
 
             // Saved in dependency order: the position first, then its data, which refers to the

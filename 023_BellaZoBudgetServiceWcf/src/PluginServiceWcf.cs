@@ -47,7 +47,7 @@ namespace BellaZo.Budget.ServiceWcf
 #pragma warning restore 0649
 
         /// <inheritdoc/>
-        public override System.Type Contract => typeof(IBudgetServiceWcf);
+        public System.Type Contract => typeof(IBudgetServiceWcf);
 
         #region Web-Methods
 
@@ -400,9 +400,9 @@ namespace BellaZo.Budget.ServiceWcf
 
             Decimal result = 0;
 
-            // includeDynamic chooses the data set. CurrentSimple includes the simulation values
-            // and Base excludes them.
-            TransactionDataEnum transactionData = includeDynamic ? TransactionDataEnum.CurrentSimple : TransactionDataEnum.Base;
+            // includeDynamic chooses the data set. Both includes the simulation values
+            // and RealData excludes them.
+            TransactionDataEnum transactionData = includeDynamic ? TransactionDataEnum.Both : TransactionDataEnum.RealData;
 
             // Accounts are queried one account type at a time because each query is built from the
             // type's MandatoryClient. The amounts of all types are then summed into one total.

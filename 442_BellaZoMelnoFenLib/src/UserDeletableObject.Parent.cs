@@ -14,5 +14,10 @@ namespace BellaZo.MelnoFen.Lib
             Condition.ArgumentIsNotNull(parent, nameof(parent));
             AddImplicitDeletionGuide(parent);
         }
+
+        /// <summary>
+        /// The object this one belongs to (in a tree, it hangs below it); none by default.
+        /// </summary>
+        public virtual IUserDeletableObject Parent => null;
     }
 }

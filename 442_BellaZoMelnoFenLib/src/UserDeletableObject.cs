@@ -48,7 +48,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// The object this one belongs to; null for none.
         /// </summary>
-        internal virtual object ParentObject => null;
+        internal virtual object ParentObject => Parent;
 
         /// <summary>
         /// Orders by id.

@@ -114,7 +114,7 @@ public class FormCopyPlan : FormDialog {
 
   private void InitializeComponent() {
     _tableLayoutPanel0 = new TableLayoutPanel();
-    _controlNumberNameDescription = new ControlNumberNameDescription();
+    _controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
     _labelTemplate = new Label();
     _comboBoxTemplate = new ComboBoxVisibleUniqueObjectExtended();
     _labelLimits = new Label();
@@ -234,7 +234,7 @@ public class FormCopyPlan : FormDialog {
   }// InitializeComponent
 
   private TableLayoutPanel _tableLayoutPanel0;
-  private ControlNumberNameDescription _controlNumberNameDescription;
+  private BellaZo.Base.Lib.ControlNumberNameDescription _controlNumberNameDescription;
   private System.Windows.Forms.Label _labelTemplate;
   private ComboBoxVisibleUniqueObjectExtended _comboBoxTemplate;
   private System.Windows.Forms.Label _labelLimits;
