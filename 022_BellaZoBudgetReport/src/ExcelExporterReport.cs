@@ -144,7 +144,7 @@ namespace BellaZo.Budget.Report
             SetColumnWidths(new[] { 2, 10, 30 }.Concat(Enumerable.Repeat(15, GetColumnCount())).ToArray());
             HideColumns(periods);
             if (SelectedGroup != null) WriteGroup(SelectedGroup, 0, false);
-            else if (GroupingType == GroupingType.HierarchicalGroups) WriteGroups(plan.GetAvailableGroups());
+            else if (GroupingType == GroupingType.Separate) WriteGroups(plan.GetAvailableGroups());
             else WriteRootRowsAndPositions(null, 0, false);
             // The grand total row gets outline level 0 so it stays visible when every group in the
             // outline is collapsed.
@@ -184,7 +184,7 @@ namespace BellaZo.Budget.Report
                     FormatBorders(fromRow - 2, CurrentRowIndex);
                     FormatDetailWorkSheet();
                 }
-                else if (GroupingType == GroupingType.HierarchicalGroups)
+                else if (GroupingType == GroupingType.Separate)
                 {
                     int count = 2 * plan.GetAvailableGroups().Count() * plan.GetAvailablePeriods().Count() * plan.GetAvailablePositions().Count();
                     ReportProgress(count, count / 2, "Einzelbeträge zum Budgetreport werden exportiert");
@@ -360,7 +360,7 @@ namespace BellaZo.Budget.Report
             return new []
             {
                 new Tuple<string, string>(BudgetLibResources.DisplayNamePlan, plan.ToString()),
-                new Tuple<string, string>(BudgetLibResources.DisplayNameGroupingType, GroupingType == GroupingType.SingleGroup ? ((PlanAccount)SelectedGroup).Account.ToString() : GroupingType.ToDisplayName()),
+                new Tuple<string, string>(BudgetLibResources.DisplayNameGroupingType, GroupingType == GroupingType.Single ? ((PlanAccount)SelectedGroup).Account.ToString() : GroupingType.ToDisplayName()),
                 GetHeaderDetailTransactionData(TransactionData),
                 new Tuple<string,string>(BudgetLibResources.DisplayNameAdjustmentType, _report.AdjustmentType.ToDisplayName()),
             };
@@ -387,7 +387,7 @@ namespace BellaZo.Budget.Report
             return index;
         }
 
-        private string GetValueCaption() => TransactionData == TransactionDataEnum.Actual ? Resources.CaptionActual : Resources.CaptionForecast;
+        private string GetValueCaption() => TransactionData == TransactionDataEnum.RealData ? Resources.CaptionActual : Resources.CaptionForecast;
 
         private void HideColumns(List<IPeriod> periods)
         {
@@ -442,7 +442,7 @@ namespace BellaZo.Budget.Report
         {
             // A group with all-zero values is skipped entirely unless zero values must always be
             // shown. In that case it writes no row and no subtotal.
-            if (NullValueVisibility != NullValueVisibility.AlwaysShow && _report.AllZero(group)) return;
+            if (NullValueVisibility != NullValueVisibility.All && _report.AllZero(group)) return;
             int firstRow = CurrentRowIndex;
             SetOutlineLevel(_COLUMN_OUTLINE_LEVEL, outlineLevel, collapsed, false, -1);
             WriteStrings(_COLUMN_NUMBER, group.Number, group.Name);
@@ -500,7 +500,7 @@ namespace BellaZo.Budget.Report
 
         private void WritePosition(Group group, IPosition position, int outlineLevel, bool collapsed)
         {
-            if (NullValueVisibility != NullValueVisibility.AlwaysShow && _report.AllZero(position, group)) return;
+            if (NullValueVisibility != NullValueVisibility.All && _report.AllZero(position, group)) return;
             SetOutlineLevel(_COLUMN_OUTLINE_LEVEL, outlineLevel, collapsed, true, -1);
             WriteStrings(_COLUMN_NUMBER, position.Number, position.Name);
             List<IPeriod> periods = _report.GetPeriods();
@@ -573,7 +573,7 @@ namespace BellaZo.Budget.Report
 
         private void WriteRow(Group group, IRow row, int outlineLevel, bool collapsed)
         {
-            if (NullValueVisibility != NullValueVisibility.AlwaysShow && _report.AllZero(row, group)) return;
+            if (NullValueVisibility != NullValueVisibility.All && _report.AllZero(row, group)) return;
             int firstRow = CurrentRowIndex;
             SetOutlineLevel(_COLUMN_OUTLINE_LEVEL, outlineLevel, collapsed, false, -1);
             WriteRowNumberAndName(row);

@@ -163,7 +163,7 @@ namespace BellaZo.Budget.Report
         {
             get
             {
-                if (SelectedGroupingType != GroupingType.Group)
+                if (SelectedGroupingType != GroupingType.Single)
                 {
                     return null;
                 }
@@ -465,7 +465,7 @@ namespace BellaZo.Budget.Report
             // toolbar stays enabled when no plan is selected.
             if (SelectedPlan?.HasReportRightsForAllGroups(CurrentUser) == false)
             {
-                _toolStripNullValueVisibility.Set(NullValueVisibility.DiplayAsZero);
+                _toolStripNullValueVisibility.Set(NullValueVisibility.All);
                 _toolStripNullValueVisibility.Enabled = false;
             }
             else
@@ -513,7 +513,7 @@ namespace BellaZo.Budget.Report
 
         private string GetValueCaption()
         {
-            return TransactionData == TransactionDataEnum.Actual ? Resources.CaptionActual : Resources.CaptionForecast;
+            return TransactionData == TransactionDataEnum.RealData ? Resources.CaptionActual : Resources.CaptionForecast;
         }
 
         /// <summary>
@@ -643,7 +643,7 @@ namespace BellaZo.Budget.Report
                 {
                     Add(SelectedGroup);
                 }
-                else if (_controlGrouping.Selected == GroupingType.AllGroups)
+                else if (_controlGrouping.Selected == GroupingType.Separate)
                 {
                     foreach (Group g in _report.Plan.GetGroupsReportAccessGranted(CurrentUser).OrderByNumber())
                     {
@@ -812,12 +812,12 @@ namespace BellaZo.Budget.Report
                 Status = Resources.StatusNoAssessment;
                 _buttonExecute.Enabled = false;
             }
-            else if (SelectedPlan.GetAvailableGroups().None() && _controlGrouping.Selected != GroupingType.AnyGroup)
+            else if (SelectedPlan.GetAvailableGroups().None() && _controlGrouping.Selected != GroupingType.None)
             {
                 Status = Resources.StatusNoGroups;
                 _buttonExecute.Enabled = false;
             }
-            else if (_controlGrouping.Selected == GroupingType.Group && _controlGrouping.Group == null)
+            else if (_controlGrouping.Selected == GroupingType.Single && _controlGrouping.Group == null)
             {
                 Status = Resources.StatusSelectGroup;
                 _buttonExecute.Enabled = false;
@@ -1466,7 +1466,7 @@ namespace BellaZo.Budget.Report
             _controlGrouping.Location = new Point(104, 24);
             _controlGrouping.Margin = new Padding(0);
             _controlGrouping.Name = "_controlGrouping";
-            _controlGrouping.Selected = GroupingType.AnyGroup;
+            _controlGrouping.Selected = GroupingType.None;
             _controlGrouping.Size = new Size(852, 24);
             _controlGrouping.TabIndex = 3;
 

@@ -139,7 +139,7 @@ namespace BellaZo.Budget.Report {
         }
 
         public decimal GetLimit(IPosition position, IPeriod period, Group group) {
-            if (AdjustmentType == AdjustmentType.Real) {
+            if (AdjustmentType == AdjustmentType.None) {
                 return GetRealLimit(position, period, group);
             }
             if (AdjustmentType == AdjustmentType.Rolling) {
@@ -214,7 +214,7 @@ namespace BellaZo.Budget.Report {
 
             // For Excessive positions the amount is a minimum, so falling below it breaks the
             // limit; otherwise it is a maximum.
-            if (position.Limitation == LimitationEnum.Excessive) {
+            if (position.Limitation == LimitationEnum.Less) {
                 return value < limit;
             }
             return value > limit;
