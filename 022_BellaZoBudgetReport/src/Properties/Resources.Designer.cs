@@ -61,6 +61,33 @@ namespace BellaZo.Budget.Report.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Budgetbericht.
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Vergleicht die Limits eines Budgetplans mit den gebuchten Salden.
+        /// </summary>
+        internal static string AccessDescription {
+            get {
+                return ResourceManager.GetString("AccessDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Budgetbericht.
+        /// </summary>
+        internal static string AccessCaption {
+            get {
+                return ResourceManager.GetString("AccessCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named CaptionActual.
         /// </summary>
         internal static string CaptionActual {
