@@ -43,8 +43,8 @@ namespace BellaZo.Budget.Tests
                 var periods = Ui.Find<ControlPeriods>(f, "_controlPeriods");
                 foreach (var (begin, end) in new[] { (BudgetSteps.Begin, BudgetSteps.Middle), (BudgetSteps.Middle.AddDays(1), BudgetSteps.End) })
                 {
-                    periods.Begin = begin;
-                    periods.End = end;
+                    Ui.Find<DateTimePicker>(periods, "_dateTimePickerBegin").Value = begin;
+                    Ui.Find<DateTimePicker>(periods, "_dateTimePickerEnd").Value = end;
                     Ui.Find<Button>(periods, "_buttonAdd").PerformClick();
                 }
             }));
@@ -104,7 +104,7 @@ namespace BellaZo.Budget.Tests
         {
             var plugin = ProgramSteps.Get<PluginReport>();
             Ui.ClickMenu(Ui.Shown(ProgramSteps.Get<BellaZo.Budget.Management.PluginManagement>().MenuCaptionBase), Ui.Shown(plugin.Caption));
-            var form = Ui.WaitForForm<FormReport>();
+            var form = Ui.WaitForForm<BellaZo.Budget.Report.FormReport>();
             return Ui.Run(() =>
             {
                 var plan = Ui.Facade.GetAvailable<IPlan>().Single(p => p.Number == number);
