@@ -24,7 +24,6 @@ namespace BellaZo.Budget.Report
             AccessPath = "accounting/budget/report";
             AccessCaption = Resources.AccessCaption;
             AccessDescription = Resources.AccessDescription;
-            MenuPathBase = "/d_budget";
             MenuPath = "/d_budget/report";
             HelpTopic = "331.html";
         }

@@ -6,6 +6,7 @@ using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.Budget.Lib;
 using BellaZo.Budget.Management;
+using BellaZo.Budget.Report;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
@@ -134,6 +135,25 @@ namespace BellaZo.Budget.Tests
             }
             return (IPlan)plan;
         });
+
+        /// <summary>
+        /// The report of the plan as its window shows it for the plan chosen there.
+        /// </summary>
+        public static PlanReport ReportOf(string number)
+        {
+            var plugin = ProgramSteps.Get<PluginReport>();
+            Ui.ClickMenu(Ui.Shown(ProgramSteps.Get<BellaZo.Budget.Management.PluginManagement>().MenuCaptionBase), Ui.Shown(plugin.Caption));
+            var form = Ui.WaitForForm<BellaZo.Budget.Report.FormReport>();
+            return Ui.Run(() =>
+            {
+                var plan = Ui.Facade.GetAvailable<IPlan>().Single(p => p.Number == number);
+                form.Select(plan);
+                Ui.Find<Button>(form, "_buttonExecute").PerformClick();
+                var result = form.Report;
+                form.Close();
+                return result;
+            });
+        }
 
         private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
             items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));

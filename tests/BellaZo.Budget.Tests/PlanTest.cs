@@ -86,7 +86,7 @@ namespace BellaZo.Budget.Tests
                 data.DisplayName = "Kopie";
                 Ui.Find<CheckBox>(f, "_checkBoxLimits").Checked = true;
             }));
-            var report = ReportOf("P7101");
+            var report = BudgetSteps.ReportOf("P7101");
 
             var tree = Ui.Run(() => string.Join("; ", plan.GetAvailableRows().Select(r => r.Number + ": "
                 + string.Join(" ", r.GetAvailablePositions().SelectMany(p => p.GetCurrentlyUsedAccounts()).Select(a => a.Number)))));
@@ -95,25 +95,6 @@ namespace BellaZo.Budget.Tests
 
             Assert.AreEqual("1: 4000 4100; 2: 4200", tree);
             Assert.AreEqual("4000 100/70 0/0; 4100 200/0 250/300; 4200 0/0 0/0", figures);
-        }
-
-        /// <summary>
-        /// The report of the plan as its window shows it for the plan chosen there.
-        /// </summary>
-        private static PlanReport ReportOf(string number)
-        {
-            var plugin = ProgramSteps.Get<PluginReport>();
-            Ui.ClickMenu(Ui.Shown(ProgramSteps.Get<BellaZo.Budget.Management.PluginManagement>().MenuCaptionBase), Ui.Shown(plugin.Caption));
-            var form = Ui.WaitForForm<BellaZo.Budget.Report.FormReport>();
-            return Ui.Run(() =>
-            {
-                var plan = Ui.Facade.GetAvailable<IPlan>().Single(p => p.Number == number);
-                form.Select(plan);
-                Ui.Find<Button>(form, "_buttonExecute").PerformClick();
-                var result = form.Report;
-                form.Close();
-                return result;
-            });
         }
     }
 }
