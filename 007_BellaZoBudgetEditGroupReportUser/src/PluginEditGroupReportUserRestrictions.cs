@@ -28,7 +28,7 @@ namespace BellaZo.Budget.EditGroupReportUserRestrictions
 		Execute = "ExecuteAssignAllGroups",
 		Rank = "z1"
 		)]
-	public sealed class PluginEditGroupReportUserRestrictions : TemplatePluginControlContext<IPlan, ControlGroupReportUserRestrictions>
+	public sealed class PluginEditGroupReportUserRestrictions : TemplatePluginControlContext<IPlan, ControlGroupReportUserRestrictions>, BellaZo.Budget.Lib.IPluginControl
 	{
 		public PluginEditGroupReportUserRestrictions()
 			: base()

@@ -9,7 +9,7 @@ using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Budget.EditLimits
 {
-    public sealed class PluginEditLimits : TemplatePluginControlContext<IPosition, ControlLimits>
+    public sealed class PluginEditLimits : TemplatePluginControlContext<IPosition, ControlLimits>, BellaZo.Budget.Lib.IPluginControl
     {
         public PluginEditLimits()
         {

@@ -12,7 +12,7 @@ using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Budget.EditLinks
 {
-	public sealed class PluginEditLinks : TemplatePluginControlContext<IPosition, ControlSelectAccountsExtended>
+	public sealed class PluginEditLinks : TemplatePluginControlContext<IPosition, ControlSelectAccountsExtended>, BellaZo.Budget.Lib.IPluginControl
 	{
 		public PluginEditLinks()
 		{

@@ -34,6 +34,7 @@ namespace BellaZo.Budget.Report
         protected override void Prepare(FormReport form)
         {
             form.Text = Resources.MenuCaption;
+            form.SetCurrentUser(PluginAuth.Current);
             form.AddRange(PluginModelFacade.GetAvailable<Assessment>());
             form.AddRange(PluginModelFacade.GetAvailable<IPlan>().GetReportAccessIsGranted(PluginAuth.Current));
             form.DemandPlanReport += Form_DemandPlanReport;

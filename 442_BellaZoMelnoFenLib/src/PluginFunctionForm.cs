@@ -228,6 +228,10 @@ namespace BellaZo.MelnoFen.Lib
                 {
                     observe.MakeGenericMethod(parameters[0].ParameterType.GetGenericArguments()[0]).Invoke(this, new object[] { form, method });
                 }
+                else if (parameters.Length == 1)
+                {
+                    ObserveAddDataEach(form, method, parameters[0].ParameterType);
+                }
             }
         }
 

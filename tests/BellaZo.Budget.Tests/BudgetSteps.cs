@@ -60,9 +60,11 @@ namespace BellaZo.Budget.Tests
         {
             ((IPluginFunction)ProgramSteps.Get<PluginManagement>()).Call(new ArrayList { obj });
             var tabs = Ui.Find<TabControl>(form, "_tabControl");
-            var page = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == caption);
+            var page = tabs.TabPages.Cast<TabPage>().SingleOrDefault(p => p.Text == caption)
+                ?? throw new AssertFailedException(caption + " fehlt: " + string.Join(", ", tabs.TabPages.Cast<TabPage>().Select(p => p.Text)) + " / " + Ui.Find<ControlUserDeletableObjectTree>(form, "_controlTree").Selected);
             tabs.SelectedTab = page;
-            return (T)page.Controls[0];
+            return All(page).OfType<T>().FirstOrDefault() ?? throw new AssertFailedException(string.Join(", ", tabs.TabPages.Cast<TabPage>().Select(p => p.Text + ":" + string.Join("/", All(p).Select(c => c.GetType().Name))))
+                + " / " + Ui.Find<ControlUserDeletableObjectTree>(form, "_controlTree").Selected);
         });
 
         /// <summary>
@@ -142,7 +144,8 @@ namespace BellaZo.Budget.Tests
         public static PlanReport ReportOf(string number)
         {
             var plugin = ProgramSteps.Get<PluginReport>();
-            Ui.ClickMenu(Ui.Shown(ProgramSteps.Get<BellaZo.Budget.Management.PluginManagement>().MenuCaptionBase), Ui.Shown(plugin.Caption));
+            // As its entry in the main menu does (the budget window merges its menu there).
+            Ui.Run(() => ((IPluginFunction)plugin).Call(new ArrayList()));
             var form = Ui.WaitForForm<BellaZo.Budget.Report.FormReport>();
             return Ui.Run(() =>
             {
@@ -154,6 +157,9 @@ namespace BellaZo.Budget.Tests
                 return result;
             });
         }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
             items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));

@@ -45,7 +45,7 @@ namespace BellaZo.Budget.Tests
                 {
                     Ui.Find<DateTimePicker>(periods, "_dateTimePickerBegin").Value = begin;
                     Ui.Find<DateTimePicker>(periods, "_dateTimePickerEnd").Value = end;
-                    Ui.Find<Button>(periods, "_buttonAdd").PerformClick();
+                    Ui.Find<ToolStrip>(periods, "_toolStripActions").Items["_buttonAdd"].PerformClick();
                 }
             }));
             var plan = Ui.Run(() => Ui.Facade.GetAvailable<IPlan>().Single(p => p.Number == "P7100"));
