@@ -174,6 +174,7 @@ namespace BellaZo.Budget.Management
 
         protected override void Prepare(FormManagement form)
         {
+            form.AddRange(this.PluginModelFacade.GetAvailable<IPlan>());
             form.DemandMovePositionInPlan += form_DemandMovePositionInPlan;
             form.DemandMovePositionInRow += form_DemandMovePositionInRow;
             form.DemandMoveRowInPlan += form_DemandMoveRowInPlan;

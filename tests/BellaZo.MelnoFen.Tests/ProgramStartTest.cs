@@ -85,6 +85,8 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Base.TransactionDataRealData.PluginTransactionDataSinkRealData",
                 "BellaZo.Base.FacadeTransactionData.PluginFacadeTransactionData", "BellaZo.Base.ServiceWcfHosting.PluginServiceWcf",
                 "BellaZo.MelnoFen.Login.PluginLogin",
+                "BellaZo.Budget.DatabaseMigrationScripts.PluginDatabaseMigrationScripts", "BellaZo.Budget.ModelPlanData.PluginModelPlan",
+                "BellaZo.Budget.Management.PluginManagement", "BellaZo.Budget.Report.PluginReport", "BellaZo.Budget.ServiceWcf.PluginServiceWcf",
                 "BellaZo.Base.Management.PluginManagement", "BellaZo.Base.EditAccount.PluginEditAccount", "BellaZo.Base.History.PluginHistoryAccount",
                 "BellaZo.Base.ManageAccountingCircleControlling.PluginManageAccountingCircleControlling", "BellaZo.Base.SettingMandatoryClient.PluginSettingMandatoryClient",
             })

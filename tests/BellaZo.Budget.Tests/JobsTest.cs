@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.Budget.DeletionConfirmerAccountingUnit;
+using BellaZo.Budget.History;
+using BellaZo.Budget.Lib;
+using BellaZo.Budget.ServiceWcf;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.Budget.Tests
+{
+    /// <summary>
+    /// The other jobs of the budget on a plan saved as its forms save: the periods panel of the budget
+    /// window (010), the history (014), the WCF service of the Excel
+    /// add-in (023) and the veto on deleting a unit that a plan uses (006).
+    /// </summary>
+    [TestClass]
+    public class JobsTest
+    {
+        /// <summary>
+        /// 010: a period added in the plan's periods panel is saved with "Übernehmen".
+        /// </summary>
+        [TestMethod]
+        public void PeriodsPanel_AddsAPeriod()
+        {
+            var chart = ProgramSteps.CreateChart("7201");
+            var plan = BudgetSteps.CreatePlan(chart, "P7201", BudgetSteps.CreateAccount(chart, "4000", "Material"));
+            var form = BudgetSteps.OpenWindow();
+            var panel = BudgetSteps.Panel<ControlPeriods>(form, plan, "Períodos");
+
+            Ui.Run(() =>
+            {
+                Ui.Find<DateTimePicker>(panel, "_dateTimePickerBegin").Value = new DateTime(2025, 1, 1);
+                Ui.Find<DateTimePicker>(panel, "_dateTimePickerEnd").Value = new DateTime(2025, 6, 30);
+                Ui.Find<ToolStrip>(panel, "_toolStripActions").Items["_buttonAdd"].PerformClick();
+            });
+            BudgetSteps.Apply(form);
+
+            Assert.AreEqual("01.01.2024-30.06.2024, 01.07.2024-31.12.2024, 01.01.2025-30.06.2025",
+                Ui.Run(() => string.Join(", ", plan.GetAvailablePeriodsAscending().Select(p => p.Begin.ToString("dd.MM.yyyy") + "-" + p.End.ToString("dd.MM.yyyy")))));
+        }
+
+        /// <summary>
+        /// 014: the plan's change log lists its creation by the logged-in user.
+        /// </summary>
+        [TestMethod]
+        public void History_ListsThePlansCreation()
+        {
+            var chart = ProgramSteps.CreateChart("7203");
+            var plan = BudgetSteps.CreatePlan(chart, "P7203");
+
+            var modifications = Ui.Run(() => ProgramSteps.Get<PluginHistoryPlan>().Search(null, null, null, plan)
+                .Select(m => m.Type + " " + m.User).ToArray());
+
+            CollectionAssert.AreEqual(new[] { "Create " + Ui.Run(() => Ui.Auth.Current.ToString()) }, modifications);
+        }
+
+        /// <summary>
+        /// 023: the operations of the Excel add-in's service answer the plan's name and periods,
+        /// a position's limit and its booked amount.
+        /// </summary>
+        [TestMethod]
+        public void ServiceOperations_AnswerPlanLimitsAndAmounts()
+        {
+            var chart = ProgramSteps.CreateChart("7204");
+            var material = BudgetSteps.CreateAccount(chart, "4000", "Material");
+            BudgetSteps.Book(chart, material, new DateTime(2024, 3, 1), 70m);
+            var plan = BudgetSteps.CreatePlan(chart, "P7204", material);
+            ProgramSteps.Save(() =>
+            {
+                var position = plan.GetAvailablePositions().Single();
+                Ui.Facade.Save<ILimit>(new Limit(position, plan.GetAvailablePeriodsAscending().First(), null, 100m));
+            });
+            var service = ProgramSteps.Get<PluginServiceWcf>();
+
+            Assert.AreEqual("Plan P7204", service.GetPlanName("P7204"));
+            Assert.AreEqual(2, service.GetNumberOfPeriods("P7204"));
+            Assert.AreEqual(100m, service.GetLimitPeriod("P7204", null, "4000", null, 1));
+            Assert.AreEqual(70m, service.GetAmount("P7204", null, "4000", null, BudgetSteps.Begin, BudgetSteps.End, false));
+        }
+
+        /// <summary>
+        /// 006: a unit that a plan uses may not be deleted; the message names the plan.
+        /// </summary>
+        [TestMethod]
+        public void DeletionConfirmer_RefusesAUnitThatAPlanUses()
+        {
+            var chart = ProgramSteps.CreateChart("7205");
+            BudgetSteps.CreatePlan(chart, "P7205");
+
+            var result = Ui.Run(() => ProgramSteps.Get<PluginDeletionConfirmerAccountingUnit>().CanDelete(chart.Unit));
+
+            Assert.IsFalse(result.CanDelete);
+            StringAssert.Contains(result.Message, chart.Unit.ToString());
+        }
+    }
+}
