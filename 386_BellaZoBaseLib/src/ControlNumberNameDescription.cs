@@ -7,7 +7,7 @@ using BellaZo.MelnoFen.Lib;
 namespace BellaZo.Base.Lib
 {
 	[Obsolete]
-	public class ControlNumberNameDescription : ControlStandard
+	public partial class ControlNumberNameDescription : ControlStandard
 	{
 		private System.ComponentModel.IContainer components;
 		private ControlNumber _controlNumber;

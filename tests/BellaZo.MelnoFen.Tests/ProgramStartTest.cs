@@ -89,6 +89,8 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.ContinuousObligations.ModelContinuousObligationData.PluginModelContinuousObligation",
                 "BellaZo.ContinuousObligations.TransactionData.PluginModelTransactionDataSource",
                 "BellaZo.ContinuousObligations.Plugins.PluginShowAccountingCircleObligation",
+                "BellaZo.Budget.DatabaseMigrationScripts.PluginDatabaseMigrationScripts", "BellaZo.Budget.ModelPlanData.PluginModelPlan",
+                "BellaZo.Budget.Management.PluginManagement", "BellaZo.Budget.Report.PluginReport", "BellaZo.Budget.ServiceWcf.PluginServiceWcf",
                 "BellaZo.Base.Management.PluginManagement", "BellaZo.Base.EditAccount.PluginEditAccount", "BellaZo.Base.History.PluginHistoryAccount",
                 "BellaZo.Base.ManageAccountingCircleControlling.PluginManageAccountingCircleControlling", "BellaZo.Base.SettingMandatoryClient.PluginSettingMandatoryClient",
                 "BellaZo.Base.SettingNullValues.PluginSettingNullValues", "BellaZo.Base.SettingTransactionData.PluginSettingTransactionData",
