@@ -7,7 +7,7 @@ using BellaZo.MelnoFen.Lib;
 namespace BellaZo.Base.Lib
 {
 	[Obsolete]
-	public class ControlNumberNameDescription : ControlStandard
+	public partial class ControlNumberNameDescription : ControlStandard
 	{
 		private System.ComponentModel.IContainer components;
 		private ControlNumber _controlNumber;
@@ -142,6 +142,13 @@ namespace BellaZo.Base.Lib
 		{
 			get { return _labelNumberExtension.Text; }
 			set { _labelNumberExtension.Text = value; }
+		}
+
+		[DefaultValue(32767)]
+		public int DescriptionMaxLength
+		{
+			get { return _textBoxDescription.MaxLength; }
+			set { _textBoxDescription.MaxLength = value; }
 		}
 
 		[DefaultValue(22)]

@@ -222,6 +222,11 @@ namespace BellaZo.MelnoFen.Lib
         public IEnumerable<INumberNameDescriptionObject> GetValues() =>
             _listView.Items.Cast<ListViewItem>().Select(i => (INumberNameDescriptionObject)i.Tag).ToList();
 
+        /// <summary>
+        /// The listed objects of type T.
+        /// </summary>
+        public List<T> GetValues<T>() => GetValues().OfType<T>().ToList();
+
         public void Remove(object obj)
         {
             var item = FindItem(obj);

@@ -6,7 +6,7 @@ namespace BellaZo.MelnoFen.Lib
     /// <summary>
     /// Values by a pair of keys, like the cells of a grid by row and column.
     /// </summary>
-    public class HashGrid<TFirst, TSecond, TValue>
+    public partial class HashGrid<TFirst, TSecond, TValue>
     {
         private readonly Dictionary<KeyValuePair<TFirst, TSecond>, TValue> _values = new Dictionary<KeyValuePair<TFirst, TSecond>, TValue>();
 

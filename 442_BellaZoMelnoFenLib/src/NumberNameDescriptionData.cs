@@ -11,7 +11,7 @@ namespace BellaZo.MelnoFen.Lib
     /// with the tag token and its separator followed by the tags ("Merkmal 1=100;Merkmal 2"); they
     /// are cut from the description and read as <see cref="Tags"/>.
     /// </summary>
-    public class NumberNameDescriptionData : UserCreatedObject, INumberNameDescriptionObject, ITagHolderObject
+    public partial class NumberNameDescriptionData : UserCreatedObject, INumberNameDescriptionObject, ITagHolderObject
     {
         private readonly List<Tag> _tags = new List<Tag>();
 

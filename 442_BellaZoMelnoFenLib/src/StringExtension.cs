@@ -67,12 +67,16 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
-        /// Reads the text as a T: an enum member by name, or a value of another convertible
-        /// type (invariant culture).
+        /// Reads the text as a T: keys as a shortcut is written ("Control+F2"), an enum member by
+        /// name, or a value of another convertible type (invariant culture).
         /// </summary>
         public static T Parse<T>(this string s)
         {
             Condition.ArgumentIsNotNull(s, nameof(s));
+            if (typeof(T) == typeof(System.Windows.Forms.Keys))
+            {
+                return (T)new System.Windows.Forms.KeysConverter().ConvertFromInvariantString(s);
+            }
             return typeof(T).IsEnum
                 ? (T)Enum.Parse(typeof(T), s)
                 : (T)Convert.ChangeType(s, typeof(T), CultureInfo.InvariantCulture);

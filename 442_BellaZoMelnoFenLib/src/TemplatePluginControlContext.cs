@@ -103,6 +103,7 @@ namespace BellaZo.MelnoFen.Lib
                 Unregister();
             }
             Current = context as TObject;
+            Observe(Current);
             if (Current != null)
             {
                 Register();

@@ -358,6 +358,15 @@ namespace BellaZo.Base.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named DisplayNameContraAccount.
+        /// </summary>
+        public static string DisplayNameContraAccount {
+            get {
+                return ResourceManager.GetString("DisplayNameContraAccount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named DisplayNameDate.
         /// </summary>
         public static string DisplayNameDate {
@@ -507,6 +516,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameLegalForm_gGmbH {
             get {
                 return ResourceManager.GetString("DisplayNameLegalForm_gGmbH", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameMainAccount.
+        /// </summary>
+        public static string DisplayNameMainAccount {
+            get {
+                return ResourceManager.GetString("DisplayNameMainAccount", resourceCulture);
             }
         }
         
@@ -678,6 +696,15 @@ namespace BellaZo.Base.Lib.Properties {
         public static string DisplayNameShortLegalForm_gGmbH {
             get {
                 return ResourceManager.GetString("DisplayNameShortLegalForm_gGmbH", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DisplayNameSource.
+        /// </summary>
+        public static string DisplayNameSource {
+            get {
+                return ResourceManager.GetString("DisplayNameSource", resourceCulture);
             }
         }
         
