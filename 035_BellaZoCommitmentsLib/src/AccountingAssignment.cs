@@ -79,7 +79,7 @@ namespace BellaZo.Commitments.Lib
         /// </summary>
         public static List<IAccount> GetPathOptions(List<IAccount> path)
         {
-            var mainAccounts = path.Where(a => a.Degree == AccountDegree.Main).ToList();
+            var mainAccounts = path.Where(a => a.Degree == AccountDegree.Double).ToList();
             var result = new List<IAccount>();
             var stack = new Stack<IAccount>(path);
 

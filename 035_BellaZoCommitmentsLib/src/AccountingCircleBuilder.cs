@@ -138,7 +138,7 @@ namespace BellaZo.Commitments.Lib
 			}
 			// A net amount is raised by the commitment's percentage. For example, 100 at 19 %
 			// becomes 119.
-			if (position.AmountType == AmountType.Netto && commitment.GetSplitAccount() != null)
+			if (position.AmountType == AmountType.Net && commitment.GetSplitAccount() != null)
 			{
 				amountToResolve *= Decimal.One + commitment.GetSplitAccount().PercentBook / 100m;
 			}
@@ -277,14 +277,14 @@ namespace BellaZo.Commitments.Lib
 		{
 			decimal amount = (position.Amount * quantityToResolve);
 			decimal percentBook = position.GetPercentBook();
-			decimal divisor = ((position.AmountType != AmountType.Netto) ? (100m + percentBook) : 100m);
+			decimal divisor = ((position.AmountType != AmountType.Net) ? (100m + percentBook) : 100m);
 			return amount * (percentBook / divisor);
 		}
 
 		private static decimal GetAmountToResolveExplicit(IPosition position, int quantityToResolve)
 		{
 			decimal amount = (position.Amount * quantityToResolve);
-			if (position.AmountType == AmountType.Netto)
+			if (position.AmountType == AmountType.Net)
 			{
 				amount *= (100m + position.GetPercentCalc()) / 100m;
 			}
@@ -299,9 +299,9 @@ namespace BellaZo.Commitments.Lib
 
 		private static void SetSplit(AccountingCircleRow row, AccountingCircleRow rowSplit, AccountingSide side)
 		{
-			// Each row must have exactly one Sub3 account on that side; Single throws otherwise.
-			AccountingRowAccount rowAccount = row.GetAccountingRowAccountsBySide(side).Single((AccountingRowAccount a) => a.AccountDegree == AccountDegree.Sub3);
-			AccountingRowAccount splitRowAccount = rowSplit.GetAccountingRowAccountsBySide(side).Single((AccountingRowAccount a) => a.AccountDegree == AccountDegree.Sub3);
+			// Each row must have exactly one main account on that side; Single throws otherwise.
+			AccountingRowAccount rowAccount = row.GetAccountingRowAccountsBySide(side).Single((AccountingRowAccount a) => a.AccountDegree == AccountDegree.Double);
+			AccountingRowAccount splitRowAccount = rowSplit.GetAccountingRowAccountsBySide(side).Single((AccountingRowAccount a) => a.AccountDegree == AccountDegree.Double);
 			rowAccount.Split = splitRowAccount;
 			splitRowAccount.Source = rowAccount;
 		}

@@ -49,7 +49,7 @@ namespace BellaZo.Commitments.Lib
 
         public string DocumentNumber => FromLastData(d => d.DocumentNumber, string.Empty);
 
-        public IDocumentType DocumentType => FromLastDataIfAvailable(d => d.DocumentType);
+        public IDocumentType DocumentType => this.FromLastDataIfAvailable(d => d.DocumentType);
 
         public bool IsAccountingTemplateComplete
         {

@@ -32,7 +32,7 @@ namespace BellaZo.Commitments.Lib
         /// </summary>
         public IAccountType AccountType
         {
-            get { return FromLastDataIfAvailable(d => d.AccountType); }
+            get { return this.FromLastDataIfAvailable(d => d.AccountType); }
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace BellaZo.Commitments.Lib
         /// </summary>
         public IAccountType AccountTypePositions
         {
-            get { return FromLastDataIfAvailable(d => d.AccountTypePositions); }
+            get { return this.FromLastDataIfAvailable(d => d.AccountTypePositions); }
         }
 
         #endregion Eigenschaften

@@ -19,7 +19,7 @@ namespace BellaZo.Commitments.Lib
             : base(number, name, description, true, true)
         {
             // Both accounts and a real booking side are required. The constructor rejects null
-            // accounts and AccountingSide.None.
+            // accounts and AccountingSide.Undefined.
             if (type is null)
             {
                 throw new ArgumentNullException(nameof(type));
@@ -30,7 +30,7 @@ namespace BellaZo.Commitments.Lib
                 throw new ArgumentNullException(nameof(accountType));
             }
 
-            if (accountingSide == AccountingSide.None)
+            if (accountingSide == AccountingSide.Undefined)
             {
                 throw new ArgumentException(nameof(accountingSide));
             }

@@ -298,7 +298,7 @@ namespace BellaZo.Commitments.Lib
             this._tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this._labelDocumentType = new System.Windows.Forms.Label();
             this._comboBoxDocumentType = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._tableLayoutPanel.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -38,7 +38,7 @@ namespace BellaZo.Commitments.Lib
             this._labelAccountTypeCommitment = new System.Windows.Forms.Label();
             this._comboBoxAccountTypeCommitment = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
             this._tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._tableLayoutPanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -75,7 +75,7 @@ namespace BellaZo.Commitments.Lib
             this._controlAccountingSidePosition.Location = new System.Drawing.Point(432, 120);
             this._controlAccountingSidePosition.Margin = new System.Windows.Forms.Padding(0);
             this._controlAccountingSidePosition.Name = "_controlAccountingSidePosition";
-            this._controlAccountingSidePosition.Selected = BellaZo.Base.Lib.AccountingSide.None;
+            this._controlAccountingSidePosition.Selected = BellaZo.Base.Lib.AccountingSide.Undefined;
             this._controlAccountingSidePosition.ShowNone = false;
             this._controlAccountingSidePosition.Size = new System.Drawing.Size(168, 24);
             this._controlAccountingSidePosition.TabIndex = 12;
@@ -89,7 +89,7 @@ namespace BellaZo.Commitments.Lib
             this._controlAccountingSideCommitment.Location = new System.Drawing.Point(432, 96);
             this._controlAccountingSideCommitment.Margin = new System.Windows.Forms.Padding(0);
             this._controlAccountingSideCommitment.Name = "_controlAccountingSideCommitment";
-            this._controlAccountingSideCommitment.Selected = BellaZo.Base.Lib.AccountingSide.None;
+            this._controlAccountingSideCommitment.Selected = BellaZo.Base.Lib.AccountingSide.Undefined;
             this._controlAccountingSideCommitment.ShowNone = false;
             this._controlAccountingSideCommitment.Size = new System.Drawing.Size(168, 24);
             this._controlAccountingSideCommitment.TabIndex = 9;
@@ -220,6 +220,6 @@ namespace BellaZo.Commitments.Lib
         private System.Windows.Forms.Label _labelMandatoryClient;
         private BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended _comboBoxMandatoryClient;
         private System.Windows.Forms.TableLayoutPanel _tableLayoutPanel;
-        private BellaZo.MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+        private BellaZo.Base.Lib.ControlNumberNameDescription _controlNumberNameDescription;
     }
 }

@@ -61,7 +61,7 @@ namespace BellaZo.Commitments.Lib
             }
         }
 
-        [DefaultValue(AccountingSide.None)]
+        [DefaultValue(AccountingSide.Undefined)]
         public AccountingSide AccountingSide
         {
             get
@@ -180,7 +180,7 @@ namespace BellaZo.Commitments.Lib
 
             _comboBoxAccountTypeCommitment.Selected = null;
             _comboBoxAccountTypePosition.Selected = null;
-            _controlAccountingSideCommitment.Selected = BellaZo.Base.Lib.AccountingSide.None;
+            _controlAccountingSideCommitment.Selected = BellaZo.Base.Lib.AccountingSide.Undefined;
         }
         #endregion
         #region Publics
@@ -242,8 +242,8 @@ namespace BellaZo.Commitments.Lib
         {
             // Keeps the line-item side opposite to the commitment side. None maps to None, because
             // it has no opposite; any other side is flipped with Switch.
-            _controlAccountingSidePosition.Selected = _controlAccountingSideCommitment.Selected == BellaZo.Base.Lib.AccountingSide.None
-                ? BellaZo.Base.Lib.AccountingSide.None
+            _controlAccountingSidePosition.Selected = _controlAccountingSideCommitment.Selected == BellaZo.Base.Lib.AccountingSide.Undefined
+                ? BellaZo.Base.Lib.AccountingSide.Undefined
                 : _controlAccountingSideCommitment.Selected.Switch();
             OnChanged();
         }
@@ -259,8 +259,8 @@ namespace BellaZo.Commitments.Lib
             // Mirrors the line-item side back onto the commitment side with the same None rule, so
             // either box can drive the pair. Unlike the commitment handler, this one does not call
             // OnChanged itself.
-            _controlAccountingSideCommitment.Selected = _controlAccountingSidePosition.Selected == BellaZo.Base.Lib.AccountingSide.None
-                ? BellaZo.Base.Lib.AccountingSide.None
+            _controlAccountingSideCommitment.Selected = _controlAccountingSidePosition.Selected == BellaZo.Base.Lib.AccountingSide.Undefined
+                ? BellaZo.Base.Lib.AccountingSide.Undefined
                 : _controlAccountingSidePosition.Selected.Switch();
         }
         #endregion

@@ -1,7 +1,6 @@
 using C1.Win.C1FlexGrid;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.Runtime.Lib;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -183,7 +183,7 @@ namespace BellaZo.Commitments.Lib
             // Net amounts hold no tax, so the split share is taken from a base of 100. Gross
             // amounts include it, so the base is 100 plus the percent. Amount 119, 1 open, 19
             // percent gross gives 119 × 19/119 = 19.
-            var totalPercent = AmountType == AmountType.NetAmount ? 100 : 100 + percent;
+            var totalPercent = AmountType == AmountType.Net ? 100 : 100 + percent;
 
             return totalAmount*(percent/totalPercent);
         }
@@ -192,7 +192,7 @@ namespace BellaZo.Commitments.Lib
         {
             var result = Amount * (Quantity - QuantityResolved);
 
-            if (AmountType == AmountType.NetAmount)
+            if (AmountType == AmountType.Net)
             {
                 // Only net amounts are raised by the tax percent. Amount 100, 2 open, 19 percent
                 // gives 200 × 1.19 = 238. Gross amounts stay as they are.

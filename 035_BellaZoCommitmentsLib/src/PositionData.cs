@@ -7,7 +7,7 @@ namespace BellaZo.Commitments.Lib
     /// Immutable snapshot of an item's values. Only the item must be non-null; quantities, amount
     /// and text are stored unchecked, and text may be null.
     /// </summary>
-    public class PositionData : UserCreatedObject, IPositionData
+    public partial class PositionData : UserCreatedObject, IPositionData
     {
         public PositionData(IPosition position, int quantity, int resolvedQuantity, decimal amount, AmountType amountType, string text)
         {

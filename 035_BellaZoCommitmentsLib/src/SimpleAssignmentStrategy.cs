@@ -231,7 +231,7 @@ namespace BellaZo.Commitments.Lib
                     split.Selected = null;
                 }
 
-                split.SetEnabled(options.Cast<IAccount>().ToList());
+                split.SetEnabled(options.Cast<IAccount>().ToList(), true);
 
                 // A single remaining option is selected automatically; for example, if a main
                 // account allows only one split account, it becomes the selection.

@@ -1,24 +1,34 @@
+using System;
+
 namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
-    /// A deletable object that belongs to a parent: it counts as deleted as well once its parent
-    /// is deleted.
+    /// A deletable object whose values are kept as versions of data (<typeparamref name="TData"/>,
+    /// the last one holds the current values) and that may belong to a parent: it counts as
+    /// deleted as well once its parent is deleted. A new data version raises Changed.
     /// </summary>
-    public abstract class UserDeletableObject<TParent> : UserDeletableObject where TParent : class
+    public abstract class UserDeletableObject<TData> : VersionedDataObject<TData>, IChangeableObject where TData : class
     {
+        private readonly IUserDeletableObject _parent;
+
         protected UserDeletableObject()
         {
         }
 
-        protected UserDeletableObject(TParent parent)
+        protected UserDeletableObject(IUserDeletableObject parent)
         {
             Condition.ArgumentIsNotNull(parent, nameof(parent));
-            Parent = parent;
-            AddImplicitDeletionGuide(parent as IUserDeletableObject);
+            _parent = parent;
+            AddImplicitDeletionGuide(parent);
         }
 
-        public TParent Parent { get; }
+        public event EventHandler Changed;
 
-        internal override object ParentObject => Parent;
+        public override IUserDeletableObject Parent => _parent;
+
+        protected override void OnDataAdded(TData data)
+        {
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
     }
 }
