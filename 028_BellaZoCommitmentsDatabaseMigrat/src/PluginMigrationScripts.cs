@@ -2,7 +2,7 @@ namespace BellaZo.Commitments.DatabaseMigrationScripts
 {
     #region using directives
 
-    using MelnoFen.Kernel.Classes;
+    using global::MelnoFen.Kernel.Classes;
     using BellaZo.MelnoFen.Lib;
     using BellaZo.Commitments.DatabaseMigrationScripts.Properties;
     using System.Collections.Generic;

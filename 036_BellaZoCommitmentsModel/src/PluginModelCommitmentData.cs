@@ -1,4 +1,5 @@
 using System;
+using BellaZo.Base.Lib;
 using BellaZo.Commitments.Lib;
 using BellaZo.Commitments.Model.Properties;
 using BellaZo.MelnoFen.Lib;
