@@ -277,7 +277,7 @@ namespace BellaZo.Commitments.CreateCommitment
 
         #region Public
 
-        public void AddRange(List<ICommitmentType> commitmentTypes)
+        public void AddRange(IEnumerable<ICommitmentType> commitmentTypes)
         {
             this._comboBoxCommitmentType.Add<ICommitmentType>(commitmentTypes);
         }

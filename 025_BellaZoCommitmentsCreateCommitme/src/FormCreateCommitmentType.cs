@@ -84,7 +84,7 @@ namespace BellaZo.Commitments.CreateCommitmentType {
                 CanNotAccept(Resources.MissingAccountTypePosition);
                 return;
             }
-            if (AccountingSide == AccountingSide.Unknown) {
+            if (AccountingSide == AccountingSide.Undefined) {
                 CanNotAccept(Resources.MissingAccountingSide);
                 return;
             }

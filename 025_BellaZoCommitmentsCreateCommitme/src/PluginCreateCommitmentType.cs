@@ -6,13 +6,12 @@ using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.Commitments.Lib;
 using BellaZo.Commitments.CreateCommitmentType.Properties;
-using BellaZo.MelnoFen.Properties;
 
 namespace BellaZo.Commitments.CreateCommitmentType
 {
   public sealed class PluginCreateCommitmentType
     : PluginFunctionChildForm<
-    IPluginManagement, FormCreateCommitmentType>
+    BellaZo.Commitments.Interfaces.IPluginManagement, FormCreateCommitmentType>
   {
     public PluginCreateCommitmentType()
     {

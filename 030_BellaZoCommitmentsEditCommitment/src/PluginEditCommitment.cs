@@ -5,7 +5,7 @@ namespace BellaZo.Commitments.EditCommitment {
     using BellaZo.Commitments.Interfaces;
     using BellaZo.Commitments.Lib;
     using BellaZo.MelnoFen.Lib;
-    using MelnoFen.Kernel.Attributes;
+    using global::MelnoFen.Kernel.Attributes;
 
 	public sealed class PluginEditCommitment : TemplatePluginControlContext<ICommitment, ControlCommitment>, IPluginCommitmentControl
 	{

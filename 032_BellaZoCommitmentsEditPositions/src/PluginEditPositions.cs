@@ -84,8 +84,8 @@ namespace BellaZo.Commitments.EditPositions
         /// </summary>
         protected override void DefineAccess()
         {
-            DefineAccess(Resources.AccessPath_0, Resources.AccessCaption_0);
-            DefineAccess(Resources.AccessPath_1, Resources.AccessCaption_1);
+            DefineAccess(Resources.AccessPath_0, Resources.AccessCaption_0, "");
+            DefineAccess(Resources.AccessPath_1, Resources.AccessCaption_1, "");
             DefineAccess(Resources.AccessPath_2, Resources.AccessCaption_2, Resources.AccessDescription_2);
         }
 
@@ -285,7 +285,7 @@ namespace BellaZo.Commitments.EditPositions
             {
                 // A choice with nothing selected and no options cannot express an assignment and
                 // is skipped.
-                if (choice.Selected == null && choice.GetOptions().Count == 0)
+                if (choice.Selected == null && choice.GetOptions(false).Count == 0)
                 {
                     continue;
                 }

@@ -86,7 +86,7 @@ namespace BellaZo.Commitments.ShowCommitmentCircle
 
 
         [Requirement]
-        public IPluginManagement PluginManagement { get; set; }
+        public BellaZo.Commitments.Interfaces.IPluginManagement PluginManagement { get; set; }
 
         [Requirement]
         public IPluginModelFacade PluginModelFacade { get; set; }
