@@ -2,19 +2,22 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using BellaZo.MelnoFen.Lib.Attributes;
 using MelnoFen.Kernel.Classes;
 
 namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
-    /// Base of the plugins that are one context function on the objects of type T: the caption
-    /// for one object (CaptionSingular) or several (CaptionPlural), category, rank, image and
-    /// shortcut. Call runs the function on the objects of the context, Handle tells for each
-    /// object whether it applies. Each context gets its own <see cref="ContextFunction{T}"/>.
+    /// Base of the plugins that are one context function for the objects of type T: every
+    /// context gets a function of its own (<see cref="GetExtensions"/>), captioned CaptionSingular
+    /// for one object and CaptionPlural for several. Handle tells whether the function applies to
+    /// an object (it is offered only if it applies to each object of the context), Call does its
+    /// work; by default Call for several objects calls it for each.
     /// </summary>
-    public abstract class TemplatePluginContextFunction<T> : Plugin, IPluginContextFunction where T : class
+    public abstract class TemplatePluginContextFunction<T> : Plugin, IPluginContextFunction
+        where T : class
     {
+        private TemplatePluginContextFunctionExtension<T> _executing;
+
         public string CaptionPlural { get; protected set; }
 
         public string CaptionSingular { get; protected set; }
@@ -25,36 +28,47 @@ namespace BellaZo.MelnoFen.Lib
 
         public string Rank { get; protected set; }
 
-        public Keys Shortcut { get; protected set; }
-
-        public bool CanExecute(T t) => Handle(t);
-
-        public void Execute(T t) => Call(t);
-
-        public void Execute(IEnumerable<T> ts) => Call(ts);
-
         /// <summary>
-        /// The singular caption for one object, the plural one (or, without it, the singular) for
-        /// several.
+        /// The function is offered for one object only.
         /// </summary>
-        public string GetCaption(IEnumerable<T> ts) => ts.IsSingle() ? CaptionSingular : CaptionPlural ?? CaptionSingular;
+        public bool RestrictToSingleObject { get; protected set; }
+
+        public Keys Shortcut { get; protected set; }
 
         public IEnumerable<IContextExtension> GetExtensions()
         {
-            yield return new ContextFunction<T>(this, new ContextFunctionAttribute(typeof(T))
-            {
-                Caption = nameof(GetCaption),
-                Category = Category,
-                Rank = Rank,
-                Shortcut = Shortcut,
-            });
+            yield return new TemplatePluginContextFunctionExtension<T>(this);
         }
+
+        internal virtual bool CanExecute(IList<T> ts)
+        {
+            return ts.Count > 0 && (ts.Count == 1 || !RestrictToSingleObject) && ts.All(Handle);
+        }
+
+        internal void Execute(TemplatePluginContextFunctionExtension<T> extension, IList<T> ts)
+        {
+            _executing = extension;
+            try
+            {
+                if (ts.Count == 1)
+                {
+                    Call(ts[0]);
+                }
+                else
+                {
+                    Call(ts);
+                }
+            }
+            finally
+            {
+                _executing = null;
+            }
+        }
+
+        internal string GetCaption(IList<T> ts) => ts.Count > 1 && CaptionPlural != null ? CaptionPlural : CaptionSingular;
 
         protected abstract void Call(T t);
 
-        /// <summary>
-        /// Runs the function on each object, one after another.
-        /// </summary>
         protected virtual void Call(IEnumerable<T> ts)
         {
             foreach (var t in ts.ToList())
@@ -64,5 +78,13 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         protected virtual bool Handle(T t) => true;
+
+        /// <summary>
+        /// Asks the context of the running function to show the object.
+        /// </summary>
+        protected void OnDemand(object o)
+        {
+            _executing?.OnDemand(o);
+        }
     }
 }
