@@ -61,6 +61,60 @@ namespace BellaZo.Commitments.CreatePosition.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named AccessCaption.
+        /// </summary>
+        internal static string AccessCaption {
+            get {
+                return ResourceManager.GetString("AccessCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named AccessCaptionBase.
+        /// </summary>
+        internal static string AccessCaptionBase {
+            get {
+                return ResourceManager.GetString("AccessCaptionBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named AccessDescription.
+        /// </summary>
+        internal static string AccessDescription {
+            get {
+                return ResourceManager.GetString("AccessDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaption.
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaptionBase.
+        /// </summary>
+        internal static string MenuCaptionBase {
+            get {
+                return ResourceManager.GetString("MenuCaptionBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named SaveActionName.
+        /// </summary>
+        internal static string SaveActionName {
+            get {
+                return ResourceManager.GetString("SaveActionName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named StatusAccountingTemplateRootAssignmentNotComplete.
         /// </summary>
         internal static string StatusAccountingTemplateRootAssignmentNotComplete {
