@@ -61,6 +61,15 @@ namespace BellaZo.ZennoVel.CreateReminder.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named Caption.
+        /// </summary>
+        internal static string Caption {
+            get {
+                return ResourceManager.GetString("Caption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named MessageNoOpenItemsSelected.
         /// </summary>
         internal static string MessageNoOpenItemsSelected {

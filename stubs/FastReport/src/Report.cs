@@ -3,7 +3,8 @@
 // string, the registered data and the parameter values it is given; Prepare raises StartReport
 // (where the caller registers its data) and reads each data source through once, as preparing
 // pages would. No page is drawn: ShowPrepared shows nothing, Design opens no designer and reports
-// no change, and Export writes nothing into the stream.
+// no change, and Export writes nothing into the stream. The reports prepared in the process are
+// kept in order (Prepared), with their layout, rows and parameters, in place of printed pages.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +19,24 @@ namespace FastReport
         private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
         private readonly Dictionary<string, List<object>> _preparedRows = new Dictionary<string, List<object>>();
         private string _layout;
+
+        /// <summary>
+        /// The reports prepared in this process, in order.
+        /// </summary>
+        public static readonly List<Report> Prepared = new List<Report>();
+
+        /// <summary>
+        /// The rows of each data source as the last <see cref="Prepare"/> read them.
+        /// </summary>
+        public IDictionary<string, List<object>> PreparedRows => _preparedRows;
+
+        /// <summary>
+        /// The value set for the parameter; null if none.
+        /// </summary>
+        public object GetParameterValue(string name)
+        {
+            return _parameters.TryGetValue(name, out var value) ? value : null;
+        }
 
         /// <summary>
         /// Raised by <see cref="Prepare"/> before the data is read.
@@ -76,6 +95,10 @@ namespace FastReport
                     }
                 }
                 _preparedRows[source.Key] = rows;
+            }
+            lock (Prepared)
+            {
+                Prepared.Add(this);
             }
             return _layout != null;
         }
