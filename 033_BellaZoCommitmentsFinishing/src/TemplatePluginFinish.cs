@@ -9,7 +9,7 @@ namespace BellaZo.Commitments.Finishing
     /// Shared base for the finish add-ins: it holds the services both need and the check that runs
     /// before booking.
     /// </summary>
-    public abstract class TemplatePluginFinish<T> : TemplatePluginContextFunctionAccess<T>
+    public abstract class TemplatePluginFinish<T> : TemplatePluginContextFunctionAccess<T> where T : class
     {
         [Requirement]         public IPluginDefaultAccountingUnitResolver PluginDefaultAccountingUnitResolver { get; set; }
         [Requirement]         public IPluginHelpFile                      PluginHelpFile                      { get; set; }
