@@ -32,16 +32,6 @@ namespace BellaZo.Commitments.Lib
         #endregion
 
 
-        #region events
-
-        /// <summary>
-        /// Raised when the position is deleted.
-        /// </summary>
-        event EventHandler Deleted;
-
-        #endregion
-
-
         #region methods
 
         void Add(AccountingAssignment<Position> assignment);

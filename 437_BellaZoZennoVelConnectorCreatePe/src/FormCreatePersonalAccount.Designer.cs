@@ -32,7 +32,7 @@ namespace BellaZo.ZennoVel.ConnectorCreatePersonalAccount
       this._tableLayoutPanelTop = new global::System.Windows.Forms.TableLayoutPanel();
       this._textBoxTermOfPaymentTemplate = new global::System.Windows.Forms.TextBox();
       this._labelTermOfPaymentTemplate = new global::System.Windows.Forms.Label();
-      this._controlNumberNameDescription = new global::BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+      this._controlNumberNameDescription = new global::BellaZo.Base.Lib.ControlNumberNameDescription();
       this._comboBoxAccountClass = new global::BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
       this._labelAccountClass = new global::System.Windows.Forms.Label();
       this._controlNavigator = new global::BellaZo.Base.Lib.ControlNavigator();
@@ -154,7 +154,7 @@ namespace BellaZo.ZennoVel.ConnectorCreatePersonalAccount
       // 
       // _controlNavigator
       // 
-      this._controlNavigator.AccountDegree = global::BellaZo.Base.Lib.AccountDegree.Main;
+      this._controlNavigator.AccountDegree = global::BellaZo.Base.Lib.AccountDegree.Double;
       this._controlNavigator.AutoCreateMenuForContext = false;
       this._tableLayoutPanelTop.SetColumnSpan(this._controlNavigator, 3);
       this._controlNavigator.ContextMain = null;
@@ -301,7 +301,7 @@ namespace BellaZo.ZennoVel.ConnectorCreatePersonalAccount
     private global::System.Windows.Forms.TableLayoutPanel _tableLayoutPanelTop;
     private global::System.Windows.Forms.TextBox _textBoxTermOfPaymentTemplate;
     private global::System.Windows.Forms.Label _labelTermOfPaymentTemplate;
-    private global::BellaZo.MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+    private global::BellaZo.Base.Lib.ControlNumberNameDescription _controlNumberNameDescription;
     private global::BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended _comboBoxAccountClass;
     private global::System.Windows.Forms.Label _labelAccountClass;
     private global::BellaZo.Base.Lib.ControlNavigator _controlNavigator;

@@ -269,7 +269,7 @@ public partial class FormCreatePersonalAccount : FormDialog, ICustomFormatter
     {
       if (e.PropertyName == nameof(ViewModelContact.IsSavable))
         UpdateCanAccept();
-      else if (e.PropertyName == nameof(ViewModelContact.ContactType)) ProcessContactTypeChanged();
+      else if (e.PropertyName == "ContactType") ProcessContactTypeChanged();
     }
 
     /// <summary>

@@ -136,7 +136,7 @@ namespace BellaZo.ZennoVel.ConnectorCreatePersonalAccount
 
 			MainAccount account = new MainAccount(form.PersonalAccountAccountClass);
 			// Any "#" is stripped from the name before saving, so "A#B" is stored as "AB".
-			AccountData data = new AccountData(account, form.PersonalAccountNumber, form.PersonalAccountName.Replace("#", string.Empty), form.PersonalAccountDescription, DateTime.MinValue, AccountCategory.BalanceSheet, SubtotalCondition.NotReached, false, true, true);
+			AccountData data = new AccountData(account, form.PersonalAccountNumber, form.PersonalAccountName.Replace("#", string.Empty), form.PersonalAccountDescription, DateTime.MinValue, AccountCategory.Asset, SubtotalCondition.Normal, false, true, true);
 			TermOfPayment[] unsavedTerms = GetUnsavedTerms(form, account).ToArray();
 			IOpenItemAccount openItem = PluginServiceCreateOpenItem.CreateDynamicOpenItem(account, "0", "tmp", string.Empty, DateTime.Today);
 			

@@ -67,8 +67,8 @@ namespace BellaZo.ZennoVel.CreateInvoice
 			this._comboBoxAddress.TabIndex = 1;
 			this._comboBoxAddress.Changed += ComboBoxAddress_Changed;
 			// FormDialogInvoice
-			this.AcceptButton = base._acceptButton;
-			this.CancelButton = base._cancelButton;
+			this.AcceptButton = base._buttonOK;
+			this.CancelButton = base._buttonCancel;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(444, 376);
 			this.Controls.Add(this._groupBox);

@@ -18,7 +18,7 @@ namespace BellaZo.ZennoVel.CreateInvoice
 	/// An Implementation of IplugInCreateInvoice.
 	/// Provides an invoice creation from an AccountingCircle using Word.
 	/// </summary>
-	public sealed class PluginCreateInvoiceWithWord : TemplatePluginContextFunction<AccountingCircle>, IPluginCreateInvoiceWord
+	public sealed partial class PluginCreateInvoiceWithWord : TemplatePluginContextFunction<AccountingCircle>, IPluginCreateInvoiceWord
 	{
 		#region Properties
 
@@ -178,13 +178,13 @@ namespace BellaZo.ZennoVel.CreateInvoice
 
 				SetReceiverParameter(person, parameter);
 
-				SetAccountTypeParameter(accountings.Where(a => a.AccountDegree == AccountDegree.Def), parameter);
+				SetAccountTypeParameter(accountings.Where(a => a.AccountDegree == AccountDegree.Double), parameter);
 
 				SetAccountParameters(accountings, parameter);
 
-				SetSummaryParameter(accountings.Where(a => a.AccountDegree == AccountDegree.Aux), parameter);
+				SetSummaryParameter(accountings.Where(a => a.AccountDegree == AccountDegree.Double), parameter);
 
-				SetTermsOfPaymentParameter(payments.Where(a => a.AccountDegree == AccountDegree.Pos), parameter);
+				SetTermsOfPaymentParameter(payments.Where(a => a.AccountDegree == AccountDegree.OpenItem), parameter);
 				// This field must be built last so that its listing holds every other field,
 				// sorted by key.
 				parameter.Add(Resources.ParamAllFields, FieldValueForAllFields(parameter));
@@ -533,9 +533,9 @@ namespace BellaZo.ZennoVel.CreateInvoice
 
 		private static decimal GetPercentBook(IAccount account)
 		{
-			// Only aux-degree accounts carry a rate; this cast assumes every such account is an
+			// Only main accounts carry a rate; this cast assumes every such account is an
 			// IMainAccount.
-			return account.Degree == AccountDegree.Aux ? ((IMainAccount)account).PercentBook : decimal.Zero;
+			return account.Degree == AccountDegree.Double ? ((IMainAccount)account).PercentBook : decimal.Zero;
 		}
 
 		private static void SetTermsOfPaymentParameter(IEnumerable<AccountingRowAccount> accountings, StringDictionary parameter)
