@@ -1,0 +1,54 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.Commitments.Finishing;
+using BellaZo.Commitments.Lib;
+using BellaZo.Commitments.Management;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.Commitments.Tests
+{
+    [TestClass]
+    public class CommitmentTest
+    {
+        /// <summary>
+        /// 447 with 025, 024, 026: the window's menu creates a commitment type, a commitment of it
+        /// and two positions, which the tree and the models hold; the pages of the type (031),
+        /// the commitment (030) and the positions (032) store their edits with "Übernehmen".
+        /// </summary>
+        [TestMethod]
+        public void Window_CreatesTypeCommitmentAndTwoPositions_AndItsPagesStoreTheirEdits()
+        {
+            var chart = ProgramSteps.CreateChart("8501");
+            var window = CommitmentSteps.OpenWindow();
+            var type = CommitmentSteps.CreateType(window, chart, "1");
+            var commitment = CommitmentSteps.CreateCommitment(window, chart, type, "Wartung");
+            CommitmentSteps.CreatePosition(window, chart, commitment, 2, 50m, "Filter");
+            var oil = CommitmentSteps.CreatePosition(window, chart, commitment, 1, 30m, "Öl");
+
+            var typePage = CommitmentSteps.Page<ControlCommitmentType>(window, type, "Zweckbestimmung");
+            Ui.Run(() => Ui.Find<TextBox>(typePage, "_textBoxName").Text = "Serviceaufträge", window);
+            CommitmentSteps.Apply(window);
+            var commitmentPage = CommitmentSteps.Page<ControlCommitment>(window, commitment, "Verpflichtung");
+            Ui.Run(() => Ui.Find<TextBox>(commitmentPage, "_textBoxName").Text = "Jahreswartung", window);
+            CommitmentSteps.Apply(window);
+            var positions = CommitmentSteps.Page<ControlPositions>(window, commitment, "Positionen");
+            Ui.Run(() =>
+            {
+                var grid = CommitmentSteps.PositionGrid(positions);
+                CommitmentSteps.Type(grid, grid.Rows.Cast<C1.Win.C1FlexGrid.Row>().Single(r => r.UserData == oil).Index, "ColumnQuantity", "3");
+            }, window);
+            CommitmentSteps.Apply(window);
+
+            var read = Ui.Run(() => type.Name + ": " + commitment.Name + " (" + commitment.GetAssignedAccount().Number + "), "
+                + string.Join(", ", commitment.GetAvailablePositions().OrderBy(p => p.Id).Select(p => p.Quantity + " x " + p.Amount.ToString("0.00") + " " + p.Text + " (" + p.GetRootAccount().Number + ")"))
+                + "; " + commitment.Amount.ToString("0.00"));
+            Assert.AreEqual("Serviceaufträge: Jahreswartung (1200), 2 x 50.00 Filter (8400), 3 x 30.00 Öl (8400); 190.00", read);
+            CollectionAssert.AreEqual(new[] { "Aufträge 1", "Serviceaufträge" },
+                ProgramWithDatabase.Database.Query("SELECT `name` FROM `commitment_type_data` WHERE `commitment_type` = " + type.Id + " ORDER BY `id`").Select(r => r[0]).ToArray());
+        }
+    }
+}
