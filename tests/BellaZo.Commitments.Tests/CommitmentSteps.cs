@@ -124,6 +124,30 @@ namespace BellaZo.Commitments.Tests
         }
 
         /// <summary>
+        /// A commitment type with a commitment "Wartung" (document V1, booked on the bank) and its
+        /// positions (quantity and single amount, booked on the revenues), saved as the dialogs
+        /// save them.
+        /// </summary>
+        public static ICommitment Save(Chart chart, params (int Quantity, decimal Amount, string Text)[] positions) => ProgramSteps.Save(() =>
+        {
+            var type = new CommitmentType();
+            Ui.Facade.Save<ICommitmentType>(type);
+            Ui.Facade.Save<ICommitmentTypeData>(new CommitmentTypeData(type, chart.Client.Number, "Aufträge", "", chart.Type, AccountingSide.Debit, chart.Type));
+            var commitment = new Commitment(type);
+            Ui.Facade.Save<ICommitment>(commitment);
+            Ui.Facade.Save<ICommitmentData>(new CommitmentData(commitment, "1", "Wartung", "", Date, "Wartung", "", chart.DocumentType, Date, "V1"));
+            Ui.Facade.Save(new AccountingAssignment<ICommitment>(commitment, chart.Bank, null));
+            foreach (var item in positions)
+            {
+                var position = new Position(commitment);
+                Ui.Facade.Save<IPosition>(position);
+                Ui.Facade.Save<IPositionData>(new PositionData(position, item.Quantity, 0, item.Amount, AmountType.Net, item.Text));
+                Ui.Facade.Save(new AccountingAssignment<Position>(position, chart.Revenue, null));
+            }
+            return (ICommitment)commitment;
+        });
+
+        /// <summary>
         /// Selects the object in the window and returns the control of its page with the caption.
         /// </summary>
         public static T Page<T>(FormManagement window, object obj, string caption) where T : Control => Ui.Run(() =>
@@ -152,13 +176,11 @@ namespace BellaZo.Commitments.Tests
         public static void Answer<TForm>(Action<TForm> fill) where TForm : Form
         {
             var form = (TForm)Ui.WaitForForm(f => f is TForm && f.Modal, () => ProgramWithDatabase.Failure);
-            Ui.Run(() =>
-            {
-                fill(form);
-                var ok = Ui.Find<Button>(form, "_buttonOK");
-                Assert.IsTrue(ok.Enabled, form.Text + ": " + ((FormDialog)(Form)form).Status);
-                ok.PerformClick();
-            }, form);
+            Ui.Run(() => fill(form), form);
+            var ok = Ui.Run(() => Ui.Find<Button>(form, "_buttonOK"), form);
+            // A dialog may fill its lists in the background before it can be accepted.
+            Ui.WaitUntil(() => Ui.Run(() => ok.Enabled, form), form.Text + ": " + Ui.Run(() => ((FormDialog)(Form)form).Status, form));
+            Ui.Run(() => ok.PerformClick(), form);
             Ui.WaitUntil(() => Ui.Run(() => form.IsDisposed || !form.Visible), form.Text + " geschlossen");
         }
 

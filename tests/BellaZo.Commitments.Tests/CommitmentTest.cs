@@ -24,7 +24,7 @@ namespace BellaZo.Commitments.Tests
         {
             var chart = ProgramSteps.CreateChart("8501");
             var window = CommitmentSteps.OpenWindow();
-            var type = CommitmentSteps.CreateType(window, chart, "1");
+            var type = CommitmentSteps.CreateType(window, chart, "8501");
             var commitment = CommitmentSteps.CreateCommitment(window, chart, type, "Wartung");
             CommitmentSteps.CreatePosition(window, chart, commitment, 2, 50m, "Filter");
             var oil = CommitmentSteps.CreatePosition(window, chart, commitment, 1, 30m, "Öl");
@@ -47,7 +47,8 @@ namespace BellaZo.Commitments.Tests
                 + string.Join(", ", commitment.GetAvailablePositions().OrderBy(p => p.Id).Select(p => p.Quantity + " x " + p.Amount.ToString("0.00") + " " + p.Text + " (" + p.GetRootAccount().Number + ")"))
                 + "; " + commitment.Amount.ToString("0.00"));
             Assert.AreEqual("Serviceaufträge: Jahreswartung (1200), 2 x 50.00 Filter (8400), 3 x 30.00 Öl (8400); 190.00", read);
-            CollectionAssert.AreEqual(new[] { "Aufträge 1", "Serviceaufträge" },
+            Ui.Run(() => window.Close(), window);
+            CollectionAssert.AreEqual(new[] { "Aufträge 8501", "Serviceaufträge" },
                 ProgramWithDatabase.Database.Query("SELECT `name` FROM `commitment_type_data` WHERE `commitment_type` = " + type.Id + " ORDER BY `id`").Select(r => r[0]).ToArray());
         }
     }
