@@ -62,6 +62,8 @@ namespace BellaZo.Connectors.Adapter.BellaZoKontakte
             });
             Condition.IsValidOperationIf(id != 0, "Der Kontakt wurde nicht angelegt.");
             GetData()[id.ToString()] = data;
+            // The contact is connected by its id right after (437 creates and connects it).
+            contact.Id = id.ToString();
             return id.ToString();
         }
 
