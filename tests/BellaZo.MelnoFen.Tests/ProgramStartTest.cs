@@ -90,6 +90,10 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Connectors.ConnectorFacade.PluginContactFacade", "BellaZo.Connectors.Adapter.BellaZoKontakte.PluginAdapterBellaZoKontakte",
                 "BellaZo.Connectors.CreateContact.PluginCreateContact", "BellaZo.Connectors.ManageContactAccount.PluginManageContactAccount",
                 "BellaZo.Connectors.ManageSettings.PluginManageSettings", "BellaZo.Finanzamt.UStVA2011.PluginUStVA2011", "BellaZo.Finanzamt.ZM.PluginZM",
+                "BellaZo.Commitments.DatabaseMigrationScripts.PluginMigrationScripts", "BellaZo.Commitments.Model.PluginModelCommitment",
+                "BellaZo.Commitments.Management.PluginManagement", "BellaZo.Commitments.CreateVoucher.PluginCreateVoucher",
+                "BellaZo.ZennoVel.DatabaseMigrationScripts.PluginDatabaseMigrationScripts", "BellaZo.ZennoVel.CreateInvoice.PluginCreateInvoiceWithWord",
+                "BellaZo.ZennoVel.CreateReminder.PluginCreateReminder", "BellaZo.ZennoVel.ConnectorCreatePersonalAccount.PluginCreatePersonalAccount",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
