@@ -118,6 +118,10 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Documents.ShowDocument.PluginShowDocument", "BellaZo.Documents.ShowAccountingHints.PluginShowAccountingHints",
                 "BellaZo.Documents.AccountingCircleColumnsProvider.PluginAccountingCircleColumnsProvider",
                 "BellaZo.Documents.ProviderTagHolderObjects.PluginTagProviderTagHolderObjects",
+                "BellaZo.Commitments.DatabaseMigrationScripts.PluginMigrationScripts", "BellaZo.Commitments.Model.PluginModelCommitment",
+                "BellaZo.Commitments.Management.PluginManagement", "BellaZo.Commitments.CreateVoucher.PluginCreateVoucher",
+                "BellaZo.ZennoVel.DatabaseMigrationScripts.PluginDatabaseMigrationScripts", "BellaZo.ZennoVel.CreateInvoice.PluginCreateInvoiceWithWord",
+                "BellaZo.ZennoVel.CreateReminder.PluginCreateReminder", "BellaZo.ZennoVel.ConnectorCreatePersonalAccount.PluginCreatePersonalAccount",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
