@@ -1,5 +1,5 @@
 using System.IO;
-using BellaZo.Reports.Lib;
+using BellaZo.Base.ReportsLib;
 
 namespace BellaZo.Payment.Lib
 {

@@ -1,6 +1,6 @@
 using System.IO;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.Reports.Lib;
+using BellaZo.Base.ReportsLib;
 
 namespace BellaZo.Payment.Lib
 {
