@@ -5,7 +5,6 @@ namespace BellaZo.Payment.ModelBankingAccount
 
     using BellaZo.Base.Lib;
     using BellaZo.Connectors.Lib;
-    using BellaZo.Library.Lib;
     using BellaZo.Payment.Lib;
     using BellaZo.MelnoFen.Lib;
 

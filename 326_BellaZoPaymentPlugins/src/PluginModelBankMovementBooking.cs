@@ -1,12 +1,5 @@
-using BellaZo.Computing.Lib;
-using BellaZo.DateTimeLocal.Lib;
-using BellaZo.Output.Lib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Payment.Lib;
-using BellaZo.SortedKeyValue.Lib;
-using BellaZo.SQL.Lib;
-using BellaZo.Splitter.Lib;
-using BellaZo.Error.Lib;
 
 namespace BellaZo.Payment.Plugins
 {

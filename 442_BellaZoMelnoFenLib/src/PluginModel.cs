@@ -16,7 +16,7 @@ namespace BellaZo.MelnoFen.Lib
     /// and time_creation; several objects at once as repeats). A row holds the id, the values in
     /// insert order, user_creation and time_creation.
     /// </summary>
-    public abstract class PluginModel<T> : Plugin, IPluginModel<T>, IModel where T : class
+    public abstract partial class PluginModel<T> : Plugin, IPluginModel<T>, IModel where T : class
     {
         private readonly List<T> _list = new List<T>();
         private readonly Dictionary<int, T> _objects = new Dictionary<int, T>();

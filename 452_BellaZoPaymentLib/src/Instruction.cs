@@ -95,19 +95,19 @@ namespace BellaZo.Payment.Lib
 
         public BankContact Target { get; }
 
-        public string TargetAccountNumber => Target.Number;
+        public string TargetAccountNumber => Target.Number ?? string.Empty;
 
-        public string TargetBank => Target.Bank;
+        public string TargetBank => Target.Bank ?? string.Empty;
 
-        public string TargetBankCodeNumber => Target.BankCodeNumber;
+        public string TargetBankCodeNumber => Target.BankCodeNumber ?? string.Empty;
 
         public string TargetBic => Target.Bic ?? string.Empty;
 
-        public string TargetIban => Target.Iban;
+        public string TargetIban => Target.Iban ?? string.Empty;
 
-        public string TargetName => Target.Name;
+        public string TargetName => Target.Name ?? string.Empty;
 
-        public string TargetOwner => Target.Owner;
+        public string TargetOwner => Target.Owner ?? string.Empty;
 
         public DateTime? TransmissionTimestamp => Order?.TransmissionTime;
 
