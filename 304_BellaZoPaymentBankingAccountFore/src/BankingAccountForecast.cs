@@ -138,7 +138,7 @@ namespace BellaZo.Payment.BankingAccountForecast
             {
                 var accountFilter = new QueryByDateParameter(mandatoryClient)
                 {
-                    TransactionData = TransactionDataEnum.BookedOnly
+                    TransactionData = TransactionDataEnum.RealData
                 };
 
                 accountFilter.Add(new AccountFilter(accountGroup));
@@ -181,7 +181,7 @@ namespace BellaZo.Payment.BankingAccountForecast
             {
                 var accountFilter = new QueryByDateParameter(mandatoryClient)
                 {
-                    TransactionData = TransactionDataEnum.BookedOnly
+                    TransactionData = TransactionDataEnum.RealData
                 };
 
                 // Each available open item type gets its own booked-only query.

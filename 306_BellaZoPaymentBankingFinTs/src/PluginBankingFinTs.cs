@@ -160,7 +160,7 @@ namespace BellaZo.Payment.BankingFinTs
 
         public IEnumerable<BankMovement> GetMovements(BankingAccount bankingAccount)
         {
-            ArgumentIsType<BankingAccount>(bankingAccount, nameof(bankingAccount));
+            Condition.ArgumentIsType<BankingAccount>(bankingAccount, nameof(bankingAccount));
 
             BankMovementsTransferResult result = GetBankMovements((BankingAccountFinTs)bankingAccount);
 

@@ -66,7 +66,7 @@ namespace BellaZo.Payment.BookVeto
                 return result;
             }
 
-            result.Result = BookVetoResultEnum.VetoExists;
+            result.Result = BookVetoResultEnum.Veto;
             var sb = new StringBuilder();
             // An account with several blocking instructions is added and listed once per
             // instruction.

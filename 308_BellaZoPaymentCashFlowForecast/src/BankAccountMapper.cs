@@ -52,7 +52,7 @@ namespace BellaZo.Payment.CashFlowForecast
                 foreach (IGrouping<IAccountType, IMainAccount> grouping in bankAccounts.GroupBy(a => a.Type))
                 {
                     QueryByDateParameter queryParameter = new QueryByDateParameter(mandatoryClient, null,
-                        TransactionDataEnum.Closed, DateTime.Today.AddMonths(-13), DateTime.MaxValue);
+                        TransactionDataEnum.RealData, DateTime.Today.AddMonths(-13), DateTime.MaxValue);
                     queryParameter.Add(new AccountFilter(type, false));
                     queryParameter.Add(new AccountFilter(grouping));
 

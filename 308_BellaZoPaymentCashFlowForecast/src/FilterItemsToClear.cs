@@ -84,7 +84,7 @@ namespace BellaZo.Payment.CashFlowForecast
                     // item and used up. Example: +30 lost against a -50 item gives a clearing
                     // amount of 50 - 30 = 20 on DB.
                     var otherItemToClear = CreateItemToClear(balance, practices);
-                    if (otherItemToClear.ClearingSide == AccountingSide.DB)
+                    if (otherItemToClear.ClearingSide == AccountingSide.Debit)
                     {
                         otherItemToClear.ClearingAmount -= moveableAmount;
                     }
@@ -154,10 +154,10 @@ namespace BellaZo.Payment.CashFlowForecast
         {
             if (balance.Amount > 0.0M)
             {
-                return AccountingSide.CR;
+                return AccountingSide.Credit;
             }
 
-            return AccountingSide.DB;
+            return AccountingSide.Debit;
         }
 
         private static DateTime GetExpectedDate(Dictionary<IMainAccount, PaymentPractice> practices, SimpleBalance balance)
@@ -199,8 +199,8 @@ namespace BellaZo.Payment.CashFlowForecast
             var queries = new List<QueryByDateParameter>();
             foreach (var openItemAccountType in mandatoryClient.GetAvailableOpenItemTypes())
             {
-                var newQuery = new QueryByDateParameter(mandatoryClient) { TransactionData = TransactionDataEnum.Booked };
-                newQuery.Add(new AccountFilter(openItemAccountType, showClosedAccounts: false));
+                var newQuery = new QueryByDateParameter(mandatoryClient) { TransactionData = TransactionDataEnum.RealData };
+                newQuery.Add(new AccountFilter(openItemAccountType, false));
                 queries.Add(newQuery);
             }
 

@@ -17,8 +17,8 @@ namespace BellaZo.Payment.CashFlowForecast
             {
                 // Only cleared items are read, since settled items are what the delay is learned
                 // from.
-                var newQuery = new QueryByDateParameter(mandatoryClient) { TransactionData = TransactionDataEnum.Cleared };
-                newQuery.Add(new AccountFilter(mainAccountType.OpenItemAccountType, showClosedAccounts: false));
+                var newQuery = new QueryByDateParameter(mandatoryClient) { TransactionData = TransactionDataEnum.RealData };
+                newQuery.Add(new AccountFilter(mainAccountType.OpenItemAccountType, false));
                 queries.Add(newQuery);
             }
 

@@ -77,16 +77,16 @@ namespace BellaZo.Payment.CashFlowForecast
             // Queries for accounting circles skip this source while balances are fetched, because
             // the facade may ask every source including this one, and this source's own forecast
             // would otherwise feed back into the balances it is built from.
-            foreach (var query in queries.Where(query => query.TransactionData == TransactionDataEnum.AccountingCircle))
+            foreach (var query in queries.Where(query => query.TransactionData == TransactionDataEnum.Both))
             {
-                query.Skip(this);
+                query.Skip(new IPluginTransactionDataSource[] { this });
             }
 
             var simpleBalances = PluginTransactionDataFacade.GetSimpleBalances(queries);
 
             // The skip is undone afterwards so later queries reach this source again; an exception
             // from the facade call would leave the skip in place.
-            foreach (var query in queries.Where(query => query.TransactionData == TransactionDataEnum.AccountingCircle))
+            foreach (var query in queries.Where(query => query.TransactionData == TransactionDataEnum.Both))
             {
                 query.ClearSkip();
             }

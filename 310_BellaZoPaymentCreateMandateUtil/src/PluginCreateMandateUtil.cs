@@ -36,13 +36,13 @@ namespace BellaZo.Payment.CreateMandateUtil
 				mandateNumberNameDescription.Name,
 				mandateNumberNameDescription.Description,
 				dateSignature,
-				AccountCategory.AsOperating,
-				SubtotalCondition.Time,
+				AccountCategory.Nominal,
+				SubtotalCondition.Normal,
 				false,
 				true,
 				true));
 
-			return new Rule(RuleType.BranchInSubtotal, mainAccount, accountClass);
+			return new Rule(RuleType.Branch, mainAccount, accountClass);
 		}
 
 		private static AccountClass GetOrCreateAccountClass(IMainAccount account, IInternalAccountType mandates)

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using MelnoFen.Kernel.Attributes;
 using BellaZo.Base.Lib;
-using BellaZo.Base.Properties;
 using BellaZo.Connectors.Lib;
 using BellaZo.Payment.Lib;
 using BellaZo.Payment.Pipe.Properties;

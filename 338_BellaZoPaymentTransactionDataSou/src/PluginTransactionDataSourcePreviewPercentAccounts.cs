@@ -4,7 +4,7 @@ namespace BellaZo.Payment.TransactionDataSourcePercentAccounts
     using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Linq;
-    using MelnoFen.Kernel.Attributes;
+    using global::MelnoFen.Kernel.Attributes;
     using BellaZo.Base.BookLib;
     using BellaZo.Base.Lib;
     using BellaZo.Payment.Lib;
@@ -217,7 +217,7 @@ namespace BellaZo.Payment.TransactionDataSourcePercentAccounts
                 var query = CreateQuery(mandatoryClient, assessment, begin, end, grouped);
                 // The query is marked to skip this source so fetching transactions does not call
                 // back into this data source.
-                query.Skip(this);
+                query.Skip(new IPluginTransactionDataSource[] { this });
                 result.Add(query);
             }
             return result;
@@ -233,7 +233,7 @@ namespace BellaZo.Payment.TransactionDataSourcePercentAccounts
             var query = new QueryByDateFieldParameter(
                 mandatoryClient,
                 assessment,
-                TransactionDataEnum.All,
+                TransactionDataEnum.Both,
                 begin,
                 end);
             query.Add(new AccountFilter(accounts));

@@ -33,7 +33,7 @@ namespace BellaZo.Payment.DataExchangeMethodDta
         /// <summary>
         /// Verfahren zum Datenaustausch
         /// </summary>
-        public BankingType BankingType => BankingType.DTA;
+        public BankingType BankingType => BankingType.Dta;
 
         /// <summary>
         /// Authentifizierung
@@ -714,7 +714,7 @@ namespace BellaZo.Payment.DataExchangeMethodDta
             // is passed on.
             foreach (var group in instructions.ToList().Except(result.GetFailed().Select(i => i.Instruction)).GroupBy(i => i.Source))
             {
-                var builders = DtazvBuilder.CreateBuildersForGroups(bankingAccount, group, directory).ToList();
+                var builders = DtazvBuilder.CreateBuildersForGroups(bankingAccount, group, directory, true).ToList();
 
                 foreach (var builder in builders)
                 {
