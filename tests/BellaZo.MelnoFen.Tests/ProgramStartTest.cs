@@ -107,6 +107,19 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Connectors.ConnectorFacade.PluginContactFacade", "BellaZo.Connectors.Adapter.BellaZoKontakte.PluginAdapterBellaZoKontakte",
                 "BellaZo.Connectors.CreateContact.PluginCreateContact", "BellaZo.Connectors.ManageContactAccount.PluginManageContactAccount",
                 "BellaZo.Connectors.ManageSettings.PluginManageSettings", "BellaZo.Finanzamt.UStVA2011.PluginUStVA2011", "BellaZo.Finanzamt.ZM.PluginZM",
+                "BellaZo.Payment.ModelInstruction.PluginModelInstruction", "BellaZo.Payment.Plugins.PluginModelInstructionBooking",
+                "BellaZo.Payment.Plugins.PluginModelInstructionExecution", "BellaZo.Payment.Plugins.PluginModelInstructionOrder",
+                "BellaZo.Payment.ModelBankingAccount.PluginModelBankingAccount", "BellaZo.Payment.ModelBankMovement.PluginModelBankMovement",
+                "BellaZo.Payment.Plugins.PluginModelBankMovementBooking", "BellaZo.Payment.ModelPaymentSetting.PluginModelPaymentSetting",
+                "BellaZo.Payment.ModelTransferProtocol.PluginModelTransferProtocol", "BellaZo.Payment.ModelBankingContact.PluginModelBankingContact",
+                "BellaZo.Payment.ModelBankingContact.PluginModelBankingContactData", "BellaZo.Payment.DatabaseMigrationScripts.PluginDatabaseMigrationScripts",
+                "BellaZo.Payment.DataExchangeMethodDta.PluginBankingDta", "BellaZo.Payment.BankingFinTs.PluginBankingFinTs",
+                "BellaZo.Payment.BankingFacade.PluginBankingFacade", "BellaZo.Payment.OpenItemBalances.PluginOpenItemBalances",
+                "BellaZo.Payment.BookVeto.PluginBookVeto", "BellaZo.Payment.CreateMandateUtil.PluginCreateMandateUtil",
+                "BellaZo.Payment.DeletionConfirmerAccount.PluginDeletionConfirmerAccount", "BellaZo.Payment.Pipe.PluginPipe",
+                "BellaZo.Payment.SuggestBankMovementAllocation.PluginSuggestBankMovementAllocation",
+                "BellaZo.Payment.AllocationForecast.PluginAllocationForecast", "BellaZo.Payment.CashFlowForecast.PluginCashFlowForecast",
+                "BellaZo.Payment.TransactionDataSourcePercentAccounts.PluginTransactionDataSourcePreviewPercentAccounts",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
@@ -127,6 +140,24 @@ namespace BellaZo.MelnoFen.Tests
                 + "' AND TABLE_NAME LIKE 'continuous_obligation%'").Count);
             Assert.AreEqual(2, database.Query("SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + database.Name
                 + "' AND TABLE_NAME = 'continuous_obligation_data' AND COLUMN_NAME IN ('tags', 'memo')").Count);
+        }
+
+        /// <summary>
+        /// 311: the payment scripts (the tables and the 21 migrations after them) run on the new
+        /// database at the start; the payment tables are there with the columns of the last scripts.
+        /// </summary>
+        [TestMethod]
+        public void Start_RunsThePaymentScripts()
+        {
+            var database = ProgramWithDatabase.Database;
+
+            Assert.AreEqual(22, database.Query("SELECT 1 FROM `migration` WHERE `solution` = 'Payment'").Count);
+            Assert.AreEqual(1, database.Query("SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + database.Name
+                + "' AND TABLE_NAME = 'bank_movement' AND COLUMN_NAME = 'corr_name' AND CHARACTER_MAXIMUM_LENGTH = 255").Count);
+            Assert.AreEqual(16, database.Query("SELECT 1 FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + database.Name
+                + "' AND TABLE_NAME IN ('instruction', 'instruction_deletion', 'instruction_booking', 'instruction_execution', 'instruction_transmission', "
+                + "'banking_account', 'banking_account_deletion', 'bank_movement', 'bank_movement_booking', 'bank_movement_booking_deletion', "
+                + "'payment_setting', 'payment_setting_deletion', 'transfer_protocol', 'banking_contact', 'banking_contact_deletion', 'banking_contact_data')").Count);
         }
 
         /// <summary>
