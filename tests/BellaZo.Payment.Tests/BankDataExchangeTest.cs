@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
@@ -57,8 +58,8 @@ namespace BellaZo.Payment.Tests
 
             var read = PaymentSteps.ReadStatementFile(bankingAccount, path);
 
-            Assert.AreEqual("119,00 1119,00 Kunde A R-1 Rechnung|-50,00 1069,00 Stadtwerke Strom Maerz|-80,00 989,00 Lieferant C R-7",
-                string.Join("|", read.Select(m => m.Amount.ToString("0.00") + " " + m.Balance.ToString("0.00") + " " + m.CorrespondentName + " " + m.Purpose.Replace("SVWZ+", "").Replace("EREF+" + instruction.Uid + " ", ""))));
+            Assert.AreEqual("119.00 1119.00 Kunde A R-1 Rechnung|-50.00 1069.00 Stadtwerke Strom Maerz|-80.00 989.00 Lieferant C R-7",
+                string.Join("|", read.Select(m => m.Amount.ToString("0.00", CultureInfo.InvariantCulture) + " " + m.Balance.ToString("0.00", CultureInfo.InvariantCulture) + " " + m.CorrespondentName + " " + m.Purpose.Replace("SVWZ+", "").Replace("EREF+" + instruction.Uid + " ", ""))));
             CollectionAssert.AreEquivalent(read, Ui.Run(() => Ui.Facade.Select<BankMovement>(m => m.Account == chain.Chart.Bank)));
             Assert.AreSame(read[2], Ui.Run(() => instruction.BankMovement));
             Ui.WaitUntil(() => ProgramWithDatabase.Database.Query("SELECT file_information FROM transfer_protocol WHERE banking_account = " + bankingAccount.Id).Any(), "das Übertragungsprotokoll");

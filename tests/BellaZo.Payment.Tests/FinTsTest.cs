@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -46,6 +47,7 @@ namespace BellaZo.Payment.Tests
                 Ui.Facade.Save(contact.Current);
                 var account = new BankingAccountFinTs(chain.Chart.Bank, true, true, contact, contact.GetSupportedAccounts().Single().ToData());
                 Ui.Facade.Save(account);
+                Ui.Facade.Save(new PaymentSetting(chain.Chart.Client, null, chain.Chart.Bank, null, string.Empty, null, false, false, false, string.Empty, false, string.Empty));
                 return account;
             });
             var instruction = PaymentSteps.CreateInstruction(item, chain.Chart.Bank, DateTime.Today, -75m, "Lieferant F", "DE89370400440532013000");
@@ -53,7 +55,7 @@ namespace BellaZo.Payment.Tests
             var movements = Ui.Run(() => PaymentSteps.BankingFacade.UpdateMovements(bankingAccount).ToList());
             var result = Ui.Run(() => PaymentSteps.BankingFacade.Export(new[] { instruction }));
 
-            Assert.AreEqual("500,00 1500,00 Kunde X|-40,00 1460,00 Stadtwerke", string.Join("|", movements.Select(m => m.Amount.ToString("0.00") + " " + m.Balance.ToString("0.00") + " " + m.CorrespondentName)));
+            Assert.AreEqual("500.00 1500.00 Kunde X|-40.00 1460.00 Stadtwerke", string.Join("|", movements.Select(m => m.Amount.ToString("0.00", CultureInfo.InvariantCulture) + " " + m.Balance.ToString("0.00", CultureInfo.InvariantCulture) + " " + m.CorrespondentName)));
             Assert.AreSame(instruction, result.GetSucceeded().Single().Instruction);
             Assert.IsTrue(Ui.Run(() => instruction.Transmitted));
             var order = FinStandInBank.LoadAll().Single().Orders.Single();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
@@ -30,7 +31,7 @@ namespace BellaZo.Payment.Tests
 
             var forecast = Read(chain.Chart, "Liquiditätsvorschau");
 
-            Assert.AreEqual(DateTime.Today.AddDays(14).ToShortDateString() + " R-14 238,00 Erwartete Zahlung", forecast);
+            Assert.AreEqual(DateTime.Today.AddDays(14).ToString("yyyy-MM-dd") + " R-14 238.00 Erwartete Zahlung", forecast);
         }
 
         /// <summary>
@@ -47,7 +48,7 @@ namespace BellaZo.Payment.Tests
 
             var forecast = Read(chain.Chart, "Zahlungsanweisungen (Vorschau)");
 
-            Assert.AreEqual(DateTime.Today.AddDays(3).ToShortDateString() + " G-5 60,00 G-5 Posten G-5", forecast);
+            Assert.AreEqual(DateTime.Today.AddDays(3).ToString("yyyy-MM-dd") + " G-5 60.00 G-5 Posten G-5", forecast);
         }
 
         /// <summary>
@@ -59,7 +60,7 @@ namespace BellaZo.Payment.Tests
             var query = new QueryByDateFieldParameter(chart.Client, null, TransactionDataEnum.Both, DateTime.Today, DateTime.Today.AddDays(60));
             query.Add(new AccountFilter(chart.Bank));
             var circles = Ui.Run(() => ProgramSteps.TransactionData.GetAccountingCircles(query).GetResults(query).Where(c => c.Source.Caption == source).ToList());
-            return string.Join("|", circles.Select(c => c.AccountingDate.ToShortDateString() + " " + c.DocumentNumber + " " + c.Amount.ToString("0.00") + " " + c.Text));
+            return string.Join("|", circles.Select(c => c.AccountingDate.ToString("yyyy-MM-dd") + " " + c.DocumentNumber + " " + c.Amount.ToString("0.00", CultureInfo.InvariantCulture) + " " + c.Text));
         }
     }
 }

@@ -67,7 +67,7 @@ namespace BellaZo.Payment.Tests
             {
                 var type = chain.Chart.Client.CreateInternalAccountType(chain.Debtor.Type as IMainAccountType, false);
                 Ui.Facade.Save(type);
-                Ui.Facade.Save(new AccountTypeData(type, "M", "Mandate", ""));
+                Ui.Facade.Save(new InternalAccountTypeData(type, "M", "Mandate", "", null));
                 return type;
             });
 
