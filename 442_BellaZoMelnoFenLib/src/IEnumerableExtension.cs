@@ -35,10 +35,10 @@ namespace BellaZo.MelnoFen.Lib
             source.OrderBy(o => o.IsDefault ? 0 : 1);
 
         /// <summary>
-        /// The object with the highest id, the one stored last.
+        /// The object with the highest id, the one stored last; none (default) of an empty source.
         /// </summary>
         public static T Recent<T>(this IEnumerable<T> source) where T : IIdObject =>
-            source.Aggregate((recent, o) => o.Id > recent.Id ? o : recent);
+            source.Any() ? source.Aggregate((recent, o) => o.Id > recent.Id ? o : recent) : default(T);
 
         /// <summary>
         /// True when both hold the same elements, whatever their order and repetitions.

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
@@ -93,6 +94,34 @@ namespace BellaZo.Payment.Tests
 
             Assert.IsTrue(Ui.Run(() => movement.Booked));
             Assert.AreEqual(payment.Id, Ui.Run(() => movement.CircleId));
+        }
+
+        /// <summary>
+        /// A domestic transfer exported by files goes into a DTA file and, with the right, into
+        /// SEPA XML files (single and batch) in the folder chosen; the instruction is transmitted
+        /// with the DTA file as its note.
+        /// </summary>
+        [TestMethod]
+        public void ExportByFiles_WritesTheDtaAndSepaFilesAndTransmitsTheInstruction()
+        {
+            var chain = new OpenItemChain("2104", _date);
+            PaymentSteps.CreateBankingAccount(chain.Chart);
+            var item = chain.CreateOpenItem(chain.Debtor, "E-3");
+            var instruction = PaymentSteps.CreateInstruction(item, chain.Chart.Bank, DateTime.Today, -45m, "Lieferant G", "DE02120300000000202051");
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Zahlungen-" + Guid.NewGuid().ToString("N"))).FullName;
+
+            ExportResult result = null;
+            using (new DialogAnswerer(PaymentSteps.FolderDialog(folder)))
+            {
+                Ui.Post(() => result = PaymentSteps.BankingFacade.Export(new[] { instruction }));
+                Ui.WaitUntil(() => result != null, "der Export");
+            }
+
+            var file = result.GetSucceeded().Single().Group;
+            Assert.AreEqual(folder, Path.GetDirectoryName(file));
+            StringAssert.StartsWith(File.ReadAllText(file), "0128AGK37040044");
+            Assert.AreEqual(file, Ui.Run(() => instruction.Order.Note));
+            Assert.AreEqual(1, Directory.GetFiles(folder, "SCT-DE02120300000000202051 " + instruction.Uid + ".sepa.xml", SearchOption.AllDirectories).Length);
         }
     }
 }

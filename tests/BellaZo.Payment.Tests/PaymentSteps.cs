@@ -86,6 +86,28 @@ namespace BellaZo.Payment.Tests
             return read;
         }
 
+        /// <summary>
+        /// Answers the folder dialog of the file exchange with the folder: it is the folder the
+        /// exchange suggests (its setting), so the user confirms it.
+        /// </summary>
+        public static Func<Form, bool> FolderDialog(string folder)
+        {
+            var settings = Type.GetType("BellaZo.Payment.DataExchangeMethodDta.Properties.Settings, BellaZo.Payment.DataExchangeMethodDta", true);
+            var defaults = (System.Configuration.ApplicationSettingsBase)settings.GetProperty("Default").GetValue(null);
+            defaults["Path"] = folder;
+            return form =>
+            {
+                if (!AllControls(form).OfType<TreeView>().Any() || form.AcceptButton == null)
+                {
+                    return false;
+                }
+                form.BeginInvoke(new MethodInvoker(form.AcceptButton.PerformClick));
+                return true;
+            };
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
         private static string Amount(decimal amount) => amount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Replace('.', ',');
 
         private static void CollectionAssertSeen(DialogAnswerer answerer, string caption)
