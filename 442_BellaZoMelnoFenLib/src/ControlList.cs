@@ -9,7 +9,7 @@ namespace BellaZo.MelnoFen.Lib
     /// A list of the application: the objects in columns of a list filling the control (the one
     /// a drag and drop over the control hits), optionally with check boxes, ordered by a column.
     /// </summary>
-    public class ControlList : ControlStandard
+    public partial class ControlList : ControlStandard
     {
         private readonly ControlUserDeletableObjectList _list;
 
