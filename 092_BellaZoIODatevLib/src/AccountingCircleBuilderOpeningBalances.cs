@@ -62,9 +62,9 @@ namespace BellaZo.IO.Datev.Lib
         {
             // A positive aggregate posts to debit and a negative one to credit, always with the
             // absolute value, e.g. -250 becomes credit 250.
-            AccountingSide accountingSide = AccountingSide.debet;
+            AccountingSide accountingSide = AccountingSide.Debit;
             if (balance.Aggregate < 0)
-                accountingSide = AccountingSide.credit;
+                accountingSide = AccountingSide.Credit;
             accountingCircle.Add(accountingSide,
                                  _parameter.AccountBalances,
                                  balance.Account as IMainAccount,
@@ -154,10 +154,10 @@ namespace BellaZo.IO.Datev.Lib
             if (Math.Abs(balance.Aggregate) != tag.Amount)
                 return true;
 
-            if (balance.Aggregate > 0 && tag.AccountingSide == AccountingSide.debet)
+            if (balance.Aggregate > 0 && tag.AccountingSide == AccountingSide.Debit)
                 return true;
 
-            if (balance.Aggregate < 0 && tag.AccountingSide == AccountingSide.credit)
+            if (balance.Aggregate < 0 && tag.AccountingSide == AccountingSide.Credit)
                 return true;
 
             return false;

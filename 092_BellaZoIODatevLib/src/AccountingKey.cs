@@ -7,7 +7,7 @@ namespace BellaZo.IO.Datev.Lib
     /// <summary>
     /// Klassenschlüssel
     /// </summary>
-    public class AccountingKey : UserDeletableObject<AccountingKeyData>, IAccountingKey
+    public class AccountingKey : VersionedDataObject<AccountingKeyData>, IAccountingKey, INumberNameDescriptionObject
     {
         /// <summary>
         /// BellaZo-Konto, das zur Aufspaltung auf 0% verwendet wird (nur Beratervariante).
@@ -109,6 +109,13 @@ namespace BellaZo.IO.Datev.Lib
         /// <summary>
         /// A key also matches through its general-reversal key.
         /// </summary>
+        /// <summary>
+        /// In lists the key stands as number, its description as name.
+        /// </summary>
+        string INumberNameDescriptionObject.Number => Key;
+
+        string INumberNameDescriptionObject.Name => Description;
+
         public bool Match(string key)
         {
             return Key == key || KeyGeneralReversal == key;

@@ -9,7 +9,7 @@ namespace BellaZo.IO.Datev.Lib
     /// Every setting reads the most recent data entry, so a change means adding new data rather
     /// than editing the old entry.
     /// </summary>
-    public class BaseSettings : UserDeletableObject<IBaseSettingsData>, IBaseSettings
+    public class BaseSettings : VersionedDataObject<IBaseSettingsData>, IBaseSettings
     {
         public BaseSettings(IMandatoryClient bellaZoMandatoryClient)
         {

@@ -103,7 +103,7 @@ namespace BellaZo.IO.Datev.Lib
 		/// <summary>
 		/// Gets a value indicating whether this entity is an opening balance account or not.
 		/// </summary>
-		public bool IsOpeningBalanceAccount { get { return Name.Contains(Constants.TagOpeningBalanceAccount); } }
+		public bool IsOpeningBalanceAccount { get { return Name.Contains(Properties.Resources.TagAccountOpeningBalance); } }
 
 
 		/// <summary>

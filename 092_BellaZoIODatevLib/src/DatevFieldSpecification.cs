@@ -11,7 +11,7 @@ namespace BellaZo.IO.Datev.Lib
 	/// data version.
 	/// </summary>
 	public class DatevFieldSpecification
-		: UserDeletableObject<DatevFieldSpecificationData>, IDatevFieldSpecification
+		: VersionedDataObject<DatevFieldSpecificationData>, IDatevFieldSpecification
 	{
 		#region Constructors ************************************************
 		/// <summary>

@@ -12,7 +12,7 @@ namespace BellaZo.IO.Datev.Lib
 	/// number, name and description data.
 	/// </summary>
 	public class DatevFormat
-		: UserDeletableObject<IDatevFormatData>, IDatevFormat
+		: VersionedDataObject<IDatevFormatData>, IDatevFormat
 	{
 		#region Fields ******************************************************
 		/// <summary>

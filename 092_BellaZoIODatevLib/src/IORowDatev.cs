@@ -1,4 +1,3 @@
-using BellaZo.IO.Shared.Lib;
 using System.Linq;
 
 namespace BellaZo.IO.Datev.Lib

@@ -1,7 +1,6 @@
 using BellaZo.Base.Lib;
 using BellaZo.Connectors.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.Tax.Lib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,9 +36,9 @@ namespace BellaZo.IO.Datev.Lib
 		/// is the account, the last is the contra account, so with a single match both return that
 		/// same account.
 		/// </summary>
-		public IDatevAccount Account => GetDatevAccounts().FirstOrDefault(da => da.AccountType == DatevAccountType.MainAccount || da.AccountType == DatevAccountType.PersonalAccount);
+		public IDatevAccount Account => GetDatevAccounts().FirstOrDefault(da => da.AccountType == DatevAccountType.ImpersonalAccount || da.AccountType == DatevAccountType.PersonalAccount);
 
-		public IDatevAccount AccountContra => GetDatevAccounts().LastOrDefault(da => da.AccountType == DatevAccountType.MainAccount || da.AccountType == DatevAccountType.PersonalAccount);
+		public IDatevAccount AccountContra => GetDatevAccounts().LastOrDefault(da => da.AccountType == DatevAccountType.ImpersonalAccount || da.AccountType == DatevAccountType.PersonalAccount);
 
 		public IDatevAccount AccountCostCenter => GetDatevAccounts().FirstOrDefault(da => da.AccountType == DatevAccountType.Cost1Account);
 
@@ -298,6 +297,8 @@ namespace BellaZo.IO.Datev.Lib
 		/// accounts are silently dropped.
 		/// </summary>
 		public IEnumerable<IInternalAccount> GetBellaZoInternalAccounts() => AllInternalAccounts.Where(a => ImportInformation.HasAccountMapping(a)).Select(a => ImportInformation.GetAccountMapping(a).AccountBellaZo).Cast<IInternalAccount>();
+
+		private IInternalAccount GetBellaZoInternalAccount(IDatevAccount account) => ImportInformation.GetAccountMapping(account).AccountBellaZo as IInternalAccount;
 
 		public IMainAccount GetBellaZoMainAccount()
 		{

@@ -1,5 +1,4 @@
 using BellaZo.Base.Lib;
-using BellaZo.IO.Shared.Lib;
 using BellaZo.MelnoFen.Lib;
 using System.Collections.Generic;
 using System.Linq;

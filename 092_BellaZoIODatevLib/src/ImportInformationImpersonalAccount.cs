@@ -1,4 +1,3 @@
-using BellaZo.IO.Shared.Lib;
 
 namespace BellaZo.IO.Datev.Lib
 {

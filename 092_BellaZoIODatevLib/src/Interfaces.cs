@@ -10,7 +10,7 @@ namespace BellaZo.IO.Datev.Lib
     /// <summary>
     /// Number is a string, so leading zeros and non-numeric forms are kept as given.
     /// </summary>
-    public interface IDatevAccountClass : IUserDeletableObject
+    public interface IDatevAccountClass : IUserDeletableObject, INumberNameDescriptionObject
     {
         string                  Number
         {

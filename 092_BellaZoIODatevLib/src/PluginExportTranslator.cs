@@ -21,7 +21,7 @@ namespace BellaZo.IO.Datev.Lib
         {
             // Empty string fields are written as "" so the column keeps its type; other types stay
             // empty.
-            return fieldSpecification.TypeCode == TypeCode.String ? AddDoubleQuotationMark() : string.Empty;
+            return fieldSpecification.TypeCode == DatevTypeCode.String ? AddDoubleQuotationMark() : string.Empty;
         }
 
         protected string CreateFormatRow()

@@ -14,7 +14,7 @@ namespace BellaZo.MelnoFen.Lib
     /// (Prepare). Rights are defined in DefineAccess and applied in UpdateAccess whenever they
     /// change.
     /// </summary>
-    public abstract class TemplatePluginControlEditable<TControl> : Plugin, IPluginControl, IExtensionContext
+    public abstract partial class TemplatePluginControlEditable<TControl> : Plugin, IPluginControl, IExtensionContext
         where TControl : Control, new()
     {
         private TControl _control;

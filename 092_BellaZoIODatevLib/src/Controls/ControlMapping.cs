@@ -181,7 +181,7 @@ namespace BellaZo.IO.Datev.Lib.Controls
         }
         public IUserDeletableObject SelectedListViewItem
         {
-            get { return _controlListViewData.Selected; }
+            get { return _controlListViewData.Selected as IUserDeletableObject; }
         }
         public IMandatoryClient SelectedMandatoryClient
         {
@@ -779,7 +779,7 @@ namespace BellaZo.IO.Datev.Lib.Controls
             //
             // _controlNavigator
             //
-            this._controlNavigator.AccountDegree = AccountDegree.Degree3;
+            this._controlNavigator.AccountDegree = AccountDegree.OpenItem;
             this._controlNavigator.AutoCreateMenuForContext = false;
             this._controlNavigator.ContextMain = null;
             this._controlNavigator.DefaultContextMenuStrip = null;
