@@ -8,7 +8,7 @@ namespace BellaZo.IO.Datev.Lib
     /// A stored, versioned format that picks which field specifications of its
     /// DatevFormatSpecification are used and at which positions.
     /// </summary>
-    public interface IDatevFormat : IVersionedDataObject<IDatevFormatData>, INumberNameDescriptionObject
+    public interface IDatevFormat : IVersionedDataObject<IDatevFormatData>, IUserDeletableObject, INumberNameDescriptionObject
     {
         IDatevFormatSpecification DatevFormatSpecification { get; }
 

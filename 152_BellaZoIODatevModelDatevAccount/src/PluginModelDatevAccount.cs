@@ -42,7 +42,7 @@ namespace BellaZo.IO.Datev.ModelDatevAccount
             // The stored number is a decimal and is narrowed to Int32 here, so a stored value
             // outside the Int32 range makes Convert.ToInt32 throw an OverflowException instead of
             // yielding an account.
-            return new DatevAccount(mandatoryClient, new DatevAccountNumber(mandatoryClient.MandatoryNumber, Convert.ToInt32(number)), ReadString(3).ToEnumValue(),
+            return new DatevAccount(mandatoryClient, new DatevAccountNumber(Convert.ToInt32(number)), ReadString(3).ToEnumValue(),
                                                                                                                                          ReadString(4));
         }
         //--------------------------------------------------------------
