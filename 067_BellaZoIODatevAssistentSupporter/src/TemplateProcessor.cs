@@ -75,7 +75,7 @@ namespace BellaZo.IO.Datev.AssistentSupporter
             // CreateDatevAccountMapping
             var datevAccountMapping = new DatevAccountMapping(_baseProcessingResult.GetAccount(accountInformation)
                 , datevAccount
-                , MappingDirection.ImmisToDatev);
+                , MappingDirection.ToExternal);
 
             // Save
             _result.Add(datevAccountMapping);

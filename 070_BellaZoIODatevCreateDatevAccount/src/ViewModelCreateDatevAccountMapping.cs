@@ -116,13 +116,13 @@ namespace BellaZo.IO.Datev.CreateDatevAccountMapping
         /// An undirected link already covers the toSage direction, so either one blocks a second
         /// link from this ledger account.
         /// </summary>
-        private bool ExistMappingToExternal => _mappings.Any(m => m.AccountBellaZo == BellaZoAccount && (m.Direction == MappingDirection.undirected || m.Direction == MappingDirection.toSage));
+        private bool ExistMappingToExternal => _mappings.Any(m => m.AccountBellaZo == BellaZoAccount && (m.Direction == MappingDirection.Undirected || m.Direction == MappingDirection.ToExternal));
 
         /// <summary>
         /// The toBellaZo check keys on the DATEV account, while the toSage check keys on the
         /// ledger account.
         /// </summary>
-        private bool ExistMappingToBellaZo => _mappings.Any(m => m.AccountDatev == DatevAccount && (m.Direction == MappingDirection.undirected || m.Direction == MappingDirection.toBellaZo));
+        private bool ExistMappingToBellaZo => _mappings.Any(m => m.AccountDatev == DatevAccount && (m.Direction == MappingDirection.Undirected || m.Direction == MappingDirection.ToBellaZo));
 
         public bool IsCost1Allowed
         {
@@ -193,11 +193,11 @@ namespace BellaZo.IO.Datev.CreateDatevAccountMapping
 
         public bool IsImpersonalAccountAllowed => BellaZoAccount.Type.IsMainType();
 
-        private bool IsMappingDirectionToExternal => MappingDirection == MappingDirection.toSage;
+        private bool IsMappingDirectionToExternal => MappingDirection == MappingDirection.ToExternal;
 
-        private bool IsMappingDirectionToBellaZo => MappingDirection == MappingDirection.toBellaZo;
+        private bool IsMappingDirectionToBellaZo => MappingDirection == MappingDirection.ToBellaZo;
 
-        private bool IsMappingDirectionUndirected => MappingDirection == MappingDirection.undirected;
+        private bool IsMappingDirectionUndirected => MappingDirection == MappingDirection.Undirected;
 
         public bool IsPersonalAccountAllowed => BellaZoAccount.Type.IsMainType();
 
@@ -241,11 +241,11 @@ namespace BellaZo.IO.Datev.CreateDatevAccountMapping
             var datevMappings = _mappings.Where(m => m.AccountDatev == DatevAccount).ToArray();
             // An undirected link is allowed only if every existing link of the chosen DATEV
             // account is an export link and none of them is undirected.
-            if (!datevMappings.All(m => m.IsExportMapping) || !datevMappings.None(m => m.Direction == MappingDirection.undirected)) { return false; }
+            if (!datevMappings.All(m => m.IsExportMapping) || !datevMappings.None(m => m.Direction == MappingDirection.Undirected)) { return false; }
             var bellaZoMappings = _mappings.Where(m => m.AccountBellaZo == BellaZoAccount).ToArray();
             // The same holds on the BellaZo side: every existing link of this ledger account must
             // be an import link, none of them undirected.
-            if (!bellaZoMappings.All(m => m.IsImportMapping) || !bellaZoMappings.None(m => m.Direction == MappingDirection.undirected)) { return false; }
+            if (!bellaZoMappings.All(m => m.IsImportMapping) || !bellaZoMappings.None(m => m.Direction == MappingDirection.Undirected)) { return false; }
             return true;
         }
 

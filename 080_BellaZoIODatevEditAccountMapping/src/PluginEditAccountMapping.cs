@@ -141,11 +141,11 @@ namespace BellaZo.IO.Datev.EditAccountMapping
 
             if( ExistAnyMapping( accountBellaZo, accountDatev, accountMappingToExclude ) == true )
             {
-                mappingDirection = MappingDirection.Ambiguous;
+                mappingDirection = MappingDirection.Undirected;
             }
             else
             {
-                mappingDirection = MappingDirection.Standard;
+                mappingDirection = MappingDirection.Undirected;
             }
 
             return mappingDirection;

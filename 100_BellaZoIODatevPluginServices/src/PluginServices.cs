@@ -36,13 +36,13 @@ namespace BellaZo.IO.Datev.PluginServices
 		{
 			// Bidirectional mappings count for both directions, so they appear in this list and in
 			// the import list.
-			return GetAvailableAccountMappings(mandatoryClient).Where(m => m.Direction == MappingDirection.Bidirectional ||
-																  m.Direction == MappingDirection.ToExternalSystem).ToList();
+			return GetAvailableAccountMappings(mandatoryClient).Where(m => m.Direction == MappingDirection.Undirected ||
+																  m.Direction == MappingDirection.ToExternal).ToList();
 		}
 
 		public IEnumerable<IDatevAccountMapping> GetAvailableAccountMappingsToBellaZo(IMandatoryClient mandatoryClient)
 		{
-			return GetAvailableAccountMappings(mandatoryClient).Where(m => m.Direction == MappingDirection.Bidirectional ||
+			return GetAvailableAccountMappings(mandatoryClient).Where(m => m.Direction == MappingDirection.Undirected ||
 																  m.Direction == MappingDirection.ToBellaZo)
 														.ToList();
 		}
