@@ -52,7 +52,7 @@ namespace BellaZo.IO.Datev.EditAccountClassMapping
             BaseControl.Set(
                 accountClassesBellaZo.Select(ac => ac.Type).Distinct(),
                 accountClassesBellaZo,
-                (BaseControl.SelectedMapping == SelectionMapping.NotMapped) ? new List<IDatevAccountClassMapping>() : accountClassMappings);
+                (BaseControl.SelectedMapping == SelectionMapping.ShowNotMapped) ? new List<IDatevAccountClassMapping>() : accountClassMappings);
 
             BaseControl.ExpandAllNodesInTreeViewMandatoryClient();
         }
@@ -240,13 +240,13 @@ namespace BellaZo.IO.Datev.EditAccountClassMapping
             {
                 result = BaseControl.SelectedMandatoryClient
                     .GetAvailableAccountTypesByDegree(BaseControl.AccountDegree).SelectMany(at => at.GetAvailableAccountClasses());
-                if (BaseControl.SelectedMapping == SelectionMapping.Mapped)
+                if (BaseControl.SelectedMapping == SelectionMapping.ShowMapped)
                 {
                     // Mapped view keeps classes that have at least one mapping; the not-mapped
                     // view keeps the rest. Any other selection shows all classes.
                     result = result.Where(c => mappings.Any(m => m.AccountClassBellaZo.Equals(c)));
                 }
-                else if (BaseControl.SelectedMapping == SelectionMapping.NotMapped)
+                else if (BaseControl.SelectedMapping == SelectionMapping.ShowNotMapped)
                 {
                     result = result.Where(c => !mappings.Any(m => m.AccountClassBellaZo.Equals(c)));
                 }
@@ -308,7 +308,7 @@ namespace BellaZo.IO.Datev.EditAccountClassMapping
                 {
                     // In the mapped-only view the old own class node is removed as a whole; in the
                     // other views only the moved mapping is removed from it.
-                    if (this.BaseControl.SelectedMapping == SelectionMapping.Mapped)
+                    if (this.BaseControl.SelectedMapping == SelectionMapping.ShowMapped)
                     {
                         this.BaseControl.Remove(oldMapping.AccountClassBellaZo);
                     }

@@ -65,10 +65,10 @@ namespace BellaZo.IO.Datev.EditAccountMapping
                 IAccount[] relevantBellaZoAccounts = GetRelevantAccounts( mappings ).ToArray();
 
                 ////* Add mapping(s) and account(s) to control depending on the selected mapping view.
-                this.BaseControl.Set( types: relevantBellaZoAccounts.Select( a => a.Type ).Distinct().ToArray(),
-                                      classes: relevantBellaZoAccounts.Select( a => a.Class ).Distinct().ToArray(),
+                this.BaseControl.Set( accountTypes: relevantBellaZoAccounts.Select( a => a.Type ).Distinct().ToArray(),
+                                      accountClasseses: relevantBellaZoAccounts.Select( a => a.Class ).Distinct().ToArray(),
                                       accounts: relevantBellaZoAccounts,
-                                      mappings: this.BaseControl.SelectedMapping == SelectionMapping.Unassigned
+                                      accountMappings: this.BaseControl.SelectedMapping == SelectionMapping.ShowNotMapped
                                                     ? new IDatevAccountMapping[] {}
                                                     : mappings.Where( m => m.AccountBellaZo.Degree == this.BaseControl.AccountDegree ).ToArray() );
             }
@@ -96,7 +96,7 @@ namespace BellaZo.IO.Datev.EditAccountMapping
             // These view settings are set before base.Prepare, so the base class sees them during
             // its own preparation.
             this.BaseControl.IsModeAccountClassMapping = false;
-            this.BaseControl.SelectedMapping = SelectionMapping.All;
+            this.BaseControl.SelectedMapping = SelectionMapping.ShowAll;
 
             base.Prepare();
 
@@ -131,9 +131,9 @@ namespace BellaZo.IO.Datev.EditAccountMapping
         }
 
         /// <summary>
-        /// The direction is Ambiguous when either account already takes part in another mapping of
-        /// the same mandatory client, and Standard otherwise. The mapping that is being moved is
-        /// left out, so it does not count against itself.
+        /// Mappings made here are undirected, whether or not either account already takes part in
+        /// another mapping of the same mandatory client (the mapping that is being moved left out);
+        /// an import finds a DATEV account mapped more than once ambiguous.
         /// </summary>
         private MappingDirection AssignMappingDirection( IAccount accountBellaZo, IDatevAccount accountDatev, IDatevAccountMapping accountMappingToExclude = null )
         {
@@ -246,20 +246,17 @@ namespace BellaZo.IO.Datev.EditAccountMapping
                 result = accountBellaZo;
 
                 ////* Account category.
-                AccountCategory accountCategory = datevAccount.IsImpersonalAccount == true ? AccountCategory.Contra
-                                                                                           : AccountCategory.Standard;
+                AccountCategory accountCategory = datevAccount.IsImpersonalAccount == true ? AccountCategory.Nominal
+                                                                                           : AccountCategory.Asset;
 
                 ////* Creating account data.
-                AccountData accountDataBellaZo = new AccountData( parent: accountBellaZo,
+                AccountData accountDataBellaZo = new AccountData( account: accountBellaZo,
                                                                   number: datevAccount.Number,
                                                                   name: datevAccount.Name,
-                                                                  remarks: string.Empty,
-                                                                  validFrom: DateTime.Now,
+                                                                  description: string.Empty,
+                                                                  termStart: DateTime.Now,
                                                                   category: accountCategory,
-                                                                  subtotalCondition: SubtotalCondition.None,
-                                                                  useCostAccounting: false,
-                                                                  generateSuperiorNodes: true,
-                                                                  generateSubordinatedNodes: true );
+                                                                  splitSide: SubtotalCondition.Normal );
 
                 accountBellaZo.Add( accountDataBellaZo );
             }
@@ -443,12 +440,12 @@ namespace BellaZo.IO.Datev.EditAccountMapping
                                               .SelectMany( at => at.GetAvailableAccounts() );
 
                 ////* Fetch all assigned or unassigned accounts depending on current selected mapping type.
-                if( this.BaseControl.SelectedMapping.Equals( SelectionMapping.Assigned ) == true )
+                if( this.BaseControl.SelectedMapping.Equals( SelectionMapping.ShowMapped ) == true )
                 {
                     ////* Display only assigned accoounts.
                     relevantBellaZoAccounts = relevantBellaZoAccounts.Where( a => mappings.Any( m => m.AccountBellaZo.Equals( a ) ) );
                 }
-                else if( this.BaseControl.SelectedMapping.Equals( SelectionMapping.Unassigned ) == true )
+                else if( this.BaseControl.SelectedMapping.Equals( SelectionMapping.ShowNotMapped ) == true )
                 {
                     ////* Display only unassigned accounts.
                     relevantBellaZoAccounts = relevantBellaZoAccounts.Where( a => mappings.Any( m => m.AccountBellaZo.Equals( a ) ) == false );
@@ -494,7 +491,7 @@ namespace BellaZo.IO.Datev.EditAccountMapping
                 {
                     // In the Assigned view the old bellaZo account node is removed, because it
                     // may no longer have any mapping. Other views remove only the mapping.
-                    if( this.BaseControl.SelectedMapping == SelectionMapping.Assigned )
+                    if( this.BaseControl.SelectedMapping == SelectionMapping.ShowMapped )
                     {
                         this.BaseControl.Remove( oldMapping.AccountBellaZo );
                     }
@@ -660,7 +657,7 @@ namespace BellaZo.IO.Datev.EditAccountMapping
             {
                 IDatevAccountData accountDataDatev = datevAccount.GetLast();
 
-                datevAccount.Add( new DatevAccountData( parent: datevAccount,
+                datevAccount.Add( new DatevAccountData( datevAccount: datevAccount,
                                                         name: $"{accountBellaZo.Name} (RN)".LeftMax( 50 ),
                                                         keyTaxRatePercentage: accountDataDatev.KeyTaxRatePercentage,
                                                         isAutomatic: accountDataDatev.IsAutomatic ) );
@@ -685,18 +682,18 @@ namespace BellaZo.IO.Datev.EditAccountMapping
             if( bellazoAccounts.Any() )
             {
                 PluginPackageExecution.ExecuteInPackages( bellazoAccounts,
-                                                          maxSize: 1000,
-                                                          action: p => this.PluginModelFacade.Save( p.OfType<IAccount>()
+                                                          packageSize: 1000,
+                                                          executePart: p => this.PluginModelFacade.Save( p.OfType<IAccount>()
                                                                                                      .ToArray() ),
                                                           repeater: repeater,
-                                                          messageFormat: "Die BellaZo-Konten werden angelegt. {0}" );
+                                                          message: "Die BellaZo-Konten werden angelegt. {0}" );
 
                 PluginPackageExecution.ExecuteInPackages( bellazoAccounts.Select( a => a.GetLast() ),
-                                                          maxSize: 1000,
-                                                          action: p => this.PluginModelFacade.Save( p.OfType<AccountData>()
+                                                          packageSize: 1000,
+                                                          executePart: p => this.PluginModelFacade.Save( p.OfType<AccountData>()
                                                                                                    .ToArray() ),
                                                           repeater: repeater,
-                                                          messageFormat: "Die veränderlichen Daten für BellaZo-Konten werden angelegt. {0}" );
+                                                          message: "Die veränderlichen Daten für BellaZo-Konten werden angelegt. {0}" );
 
                 ////* Open item processing.
                 if( openItems.Any() )
@@ -708,61 +705,61 @@ namespace BellaZo.IO.Datev.EditAccountMapping
                     Rule[]         openItemRules = openItems.Select( oi => oi.GetAvailableBranchRules().First() ).ToArray();
 
                     PluginPackageExecution.ExecuteInPackages( openItemAccountClasses,
-                                                              maxSize: 1000,
-                                                              action: p => this.PluginModelFacade.Save( p.OfType<AccountClass>()
+                                                              packageSize: 1000,
+                                                              executePart: p => this.PluginModelFacade.Save( p.OfType<AccountClass>()
                                                                                                          .ToArray() ),
                                                               repeater: repeater,
-                                                              messageFormat: "Die Daten für OP-Verarbeitung werden angelegt (Schritt 1 von 4) {0}" );
+                                                              message: "Die Daten für OP-Verarbeitung werden angelegt (Schritt 1 von 4) {0}" );
 
                     PluginPackageExecution.ExecuteInPackages( openItems,
-                                                              maxSize: 1000,
-                                                              action: p => this.PluginModelFacade.Save( p.OfType<IOpenItemAccount>()
+                                                              packageSize: 1000,
+                                                              executePart: p => this.PluginModelFacade.Save( p.OfType<IOpenItemAccount>()
                                                                                                          .ToArray() ),
                                                               repeater: repeater,
-                                                              messageFormat: "Die Daten für OP-Verarbeitung werden angelegt (Schritt 2 von 4) {0}" );
+                                                              message: "Die Daten für OP-Verarbeitung werden angelegt (Schritt 2 von 4) {0}" );
 
                     PluginPackageExecution.ExecuteInPackages( openItemRules,
-                                                              maxSize: 1000,
-                                                              action: p => this.PluginModelFacade.Save( p.OfType<Rule>()
+                                                              packageSize: 1000,
+                                                              executePart: p => this.PluginModelFacade.Save( p.OfType<Rule>()
                                                                                                          .ToArray() ),
                                                               repeater: repeater,
-                                                              messageFormat: "Die Daten für OP-Verarbeitung werden angelegt (Schritt 3 von 4) {0}" );
+                                                              message: "Die Daten für OP-Verarbeitung werden angelegt (Schritt 3 von 4) {0}" );
 
                     PluginPackageExecution.ExecuteInPackages( openItems,
-                                                              maxSize: 1000,
-                                                              action: p => this.PluginModelFacade.Delete( p.OfType<IAccount>()
+                                                              packageSize: 1000,
+                                                              executePart: p => this.PluginModelFacade.Delete( p.OfType<IAccount>()
                                                                                                            .ToArray() ),
                                                               repeater: repeater,
-                                                              messageFormat: "Die Daten für OP-Verarbeitung werden angelegt (Schritt 4 von 4) {0}" );
+                                                              message: "Die Daten für OP-Verarbeitung werden angelegt (Schritt 4 von 4) {0}" );
                 }
             }
 
             if( datevAccounts.Any() == true )
             {
                 PluginPackageExecution.ExecuteInPackages( datevAccounts,
-                                                          maxSize: 1000,
-                                                          action: p => this.PluginModelFacade.Save( p.OfType<IDatevAccount>()
+                                                          packageSize: 1000,
+                                                          executePart: p => this.PluginModelFacade.Save( p.OfType<IDatevAccount>()
                                                                                                      .ToArray() ),
                                                           repeater: repeater,
-                                                          messageFormat: "Die DATEV-Konten werden angelegt. {0}" );
+                                                          message: "Die DATEV-Konten werden angelegt. {0}" );
             }
 
             if( datevAccountsData.Any() == true )
             {
                 PluginPackageExecution.ExecuteInPackages( datevAccountsData,
-                                                          maxSize: 1000,
-                                                          action: p => this.PluginModelFacade.Save( p.OfType<IDatevAccountData>()
+                                                          packageSize: 1000,
+                                                          executePart: p => this.PluginModelFacade.Save( p.OfType<IDatevAccountData>()
                                                                                                      .ToArray() ),
                                                           repeater: repeater,
-                                                          messageFormat: "Die veränderlichen Daten für DATEV-Konten werden angelegt. {0}" );
+                                                          message: "Die veränderlichen Daten für DATEV-Konten werden angelegt. {0}" );
             }
 
             PluginPackageExecution.ExecuteInPackages( mappings,
-                                                      maxSize: 1000,
-                                                      action: p => this.PluginModelFacade.Save( p.OfType<IDatevAccountMapping>()
+                                                      packageSize: 1000,
+                                                      executePart: p => this.PluginModelFacade.Save( p.OfType<IDatevAccountMapping>()
                                                                                                 .ToArray() ),
                                                       repeater: repeater,
-                                                      messageFormat: "Die Kontenzuordnungen werden angelegt. {0}" );
+                                                      message: "Die Kontenzuordnungen werden angelegt. {0}" );
         }
 
         /// <summary>
@@ -783,12 +780,12 @@ namespace BellaZo.IO.Datev.EditAccountMapping
             // degree, all dropped accounts must share one datev type, and that type must agree
             // with all mappings already on the target's account type. Any other degree rejects the
             // drop.
-            if( this.BaseControl.AccountDegree == AccountDegree.Second )
+            if( this.BaseControl.AccountDegree == AccountDegree.Internal )
             {
                 result = accounts.All( a => a.IsImpersonalAccount == true ||
                                             a.IsPersonalAccount == true );
             }
-            else if( this.BaseControl.AccountDegree == AccountDegree.Third )
+            else if( this.BaseControl.AccountDegree == AccountDegree.OpenItem )
             {
                 IAccountType accountType = this.GetAccountTypeFromTreeView( e );
 

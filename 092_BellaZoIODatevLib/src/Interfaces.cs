@@ -33,7 +33,7 @@ namespace BellaZo.IO.Datev.Lib
     /// the same account.
     /// </summary>
     public interface IDatevAccountData : IUserCreatedObject, ITagHolderObject,
-    INumberNameDescriptionObject
+    INumberNameDescriptionObject, IPackageExecutionObject
     {
         IDatevAccount           DatevAccount
         {

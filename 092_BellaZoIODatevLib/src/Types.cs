@@ -318,7 +318,7 @@ namespace BellaZo.IO.Datev.Lib
     /// the automatic flag. This interface also exposes derived classification flags.
     /// </summary>
     public interface IDatevAccount : IUserDeletableObject, INumberNameDescriptionObject,
-        IVersionedDataObject<IDatevAccountData>
+        IVersionedDataObject<IDatevAccountData>, IPackageExecutionObject
     {
         DatevAccountType AccountType
         {
@@ -389,7 +389,7 @@ namespace BellaZo.IO.Datev.Lib
     /// One mapping links one local account to one external account in a MappingDirection. It can
     /// also carry linked accounting keys.
     /// </summary>
-    public interface IDatevAccountMapping : IUserDeletableObject
+    public interface IDatevAccountMapping : IUserDeletableObject, IPackageExecutionObject
     {
         [Display(Name = nameof(Resources.DisplayNameAccountBellaZo), ResourceType = typeof(Resources))]
         [DisplayFormat(DataFormatString = "R")]

@@ -9,7 +9,7 @@ namespace BellaZo.Base.Lib
 	/// <summary>
 	/// Repräsentiert eine Kontenklasse.
 	/// </summary>
-	public class AccountClass : NumberNameDescriptionObject<AccountClassData>, IParent
+	public class AccountClass : NumberNameDescriptionObject<AccountClassData>, IParent, IPackageExecutionObject
 	{
 
 		public event EventHandler<TypedEventArgs<IChild>> AddedChild;

@@ -9,7 +9,7 @@ namespace BellaZo.Base.Lib
 	/// <summary>
 	/// Enthält aufbereitete Daten eines <see cref="Account"/>-Objektes.
 	/// </summary>
-	public sealed class AccountData : NumberNameDescriptionData
+	public sealed class AccountData : NumberNameDescriptionData, IPackageExecutionObject
 	{
 		/// <summary>
 		/// Erzeugt ein neues <see cref="AccountData"/>-Objekt.

@@ -10,7 +10,7 @@ namespace BellaZo.Base.Lib
 	/// Booking rule between two accounts; the constructor rejects any combination IsWellFormed
 	/// refuses, so every instance is well-formed.
 	/// </summary>
-	public class Rule : UserDeletableObject<IUserDeletableObject>
+	public class Rule : UserDeletableObject<IUserDeletableObject>, IPackageExecutionObject
 	{
 		public Rule(RuleType type, IAccount account1, IAccount account2)
 		{
