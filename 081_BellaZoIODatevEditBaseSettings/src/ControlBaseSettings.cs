@@ -1,5 +1,4 @@
 using BellaZo.Base.Lib;
-using BellaZo.Lib;
 using BellaZo.MelnoFen.Lib;
 using System;
 using System.Windows.Forms;

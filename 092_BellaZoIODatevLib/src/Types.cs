@@ -481,7 +481,7 @@ namespace BellaZo.IO.Datev.Lib
     /// The current values come through the versioned IBaseSettingsData. Unlike the data interface,
     /// this interface also exposes LengthPersonalAccounts.
     /// </summary>
-    public interface IBaseSettings : IVersionedDataObject<IBaseSettingsData>, IUserDeletableObject
+    public interface IBaseSettings : IVersionedDataObject<IBaseSettingsData>, IUserDeletableObject, IIdObject
     {
         [Display(Name = nameof(Resources.DisplayNameSettingsFiscalYearBeginn), ResourceType = typeof(Resources))]
         [DisplayFormat(DataFormatString = "d")]
