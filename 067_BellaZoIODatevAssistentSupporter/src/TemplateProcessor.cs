@@ -101,12 +101,12 @@ namespace BellaZo.IO.Datev.AssistentSupporter
             // becomes impersonal.
             if (IsImpersonalAccount(accountInformation))
             {
-                return DatevAccountType.Impersonal;
+                return DatevAccountType.ImpersonalAccount;
             }
 
             if (IsPersonalAccount(accountInformation))
             {
-                return DatevAccountType.Personal;
+                return DatevAccountType.PersonalAccount;
             }
 
             // A row whose type number is in neither default set stops the whole run.

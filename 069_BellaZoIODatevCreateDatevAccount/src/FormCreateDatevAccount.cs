@@ -54,12 +54,12 @@ namespace BellaZo.IO.Datev.CreateDatevAccount
 		private void Initialize()
 		{
 			_controlDatevAccount.AccountType = ViewModel.AccountType;
-			// None or Account presets allow impersonal and personal accounts; a Cost1 or Cost2
+			// An impersonal or personal preset allows both kinds of accounts; a Cost1 or Cost2
 			// preset allows only that cost type.
-			_controlDatevAccount.AllowTypeImpersonalAccount = (ViewModel.AccountType == DatevAccountType.None) || (ViewModel.AccountType == DatevAccountType.Account);
-			_controlDatevAccount.AllowTypePersonalAccount = (ViewModel.AccountType == DatevAccountType.None) || (ViewModel.AccountType == DatevAccountType.Account);
-			_controlDatevAccount.AllowTypeCost1 = (ViewModel.AccountType == DatevAccountType.Cost1);
-			_controlDatevAccount.AllowTypeCost2 = (ViewModel.AccountType == DatevAccountType.Cost2);
+			_controlDatevAccount.AllowTypeImpersonalAccount = (ViewModel.AccountType == DatevAccountType.ImpersonalAccount) || (ViewModel.AccountType == DatevAccountType.PersonalAccount);
+			_controlDatevAccount.AllowTypePersonalAccount = (ViewModel.AccountType == DatevAccountType.ImpersonalAccount) || (ViewModel.AccountType == DatevAccountType.PersonalAccount);
+			_controlDatevAccount.AllowTypeCost1 = (ViewModel.AccountType == DatevAccountType.Cost1Account);
+			_controlDatevAccount.AllowTypeCost2 = (ViewModel.AccountType == DatevAccountType.Cost2Account);
 		}
 		
 		#endregion
@@ -100,7 +100,7 @@ namespace BellaZo.IO.Datev.CreateDatevAccount
 			//
 			this._controlDatevAccount.AccountName = "";
 			this._controlDatevAccount.AccountNumber = "";
-			this._controlDatevAccount.AccountType = BellaZo.IO.Datev.Lib.DatevAccountType.None;
+			this._controlDatevAccount.AccountType = BellaZo.IO.Datev.Lib.DatevAccountType.ImpersonalAccount;
 			this._controlDatevAccount.AllowTypeCost1 = false;
 			this._controlDatevAccount.AllowTypeCost2 = false;
 			this._controlDatevAccount.AllowTypeImpersonalAccount = false;

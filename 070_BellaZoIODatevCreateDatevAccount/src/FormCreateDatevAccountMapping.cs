@@ -306,7 +306,7 @@ namespace BellaZo.IO.Datev.CreateDatevAccountMapping
 			// 
 			// _controlAccountType
 			// 
-			this._controlAccountType.AccountType = DatevAccountType.None;
+			this._controlAccountType.AccountType = DatevAccountType.ImpersonalAccount;
 			this._controlAccountType.AllowTypeCost1 = false;
 			this._controlAccountType.AllowTypeCost2 = false;
 			this._controlAccountType.AllowTypeImpersonalAccount = false;

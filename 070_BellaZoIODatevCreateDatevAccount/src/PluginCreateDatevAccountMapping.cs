@@ -56,9 +56,9 @@ namespace BellaZo.IO.Datev.CreateDatevAccountMapping {
         // Cost1 wins whenever it is allowed; Cost2 is chosen only when Cost1 is not. The first
         // operand is redundant but kept as written.
         if (vm.IsCost1Allowed && vm.IsCost2Allowed || vm.IsCost1Allowed) {
-          vm.DatevAccountType = DatevAccountType.Cost1;
+          vm.DatevAccountType = DatevAccountType.Cost1Account;
         } else if (vm.IsCost2Allowed) {
-          vm.DatevAccountType = DatevAccountType.Cost2;
+          vm.DatevAccountType = DatevAccountType.Cost2Account;
         }
       }
 

@@ -13,7 +13,7 @@ namespace BellaZo.MelnoFen.Lib
     /// an object (it is offered only if it applies to each object of the context), Call does its
     /// work; by default Call for several objects calls it for each.
     /// </summary>
-    public abstract class TemplatePluginContextFunction<T> : Plugin, IPluginContextFunction
+    public abstract partial class TemplatePluginContextFunction<T> : Plugin, IPluginContextFunction
         where T : class
     {
         private TemplatePluginContextFunctionExtension<T> _executing;

@@ -92,6 +92,10 @@ namespace BellaZo.MelnoFen.Lib
             Changed?.Invoke(this, EventArgs.Empty);
         }
 
-        private System.Collections.Generic.IList<T> GetObjects() => _context == null ? new T[0] : _context.GetAll<T>().ToList();
+        private System.Collections.Generic.IList<T> GetObjects()
+        {
+            _plugin.Context = _context;
+            return _context == null ? new T[0] : _context.GetAll<T>().ToList();
+        }
     }
 }
