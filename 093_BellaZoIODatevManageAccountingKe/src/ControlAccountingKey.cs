@@ -235,7 +235,7 @@ namespace BellaZo.IO.Datev.ManageAccountingKeys
       this._comboBoxTechNetGross.SelectedIndex = -1;
       this._comboBoxTechNetGross.Size = new System.Drawing.Size(98, 21);
       this._comboBoxTechNetGross.TabIndex = 15;
-      this._comboBoxTechNetGross.Widths = ((System.Collections.Generic.IEnumerable<int>)(new int[] {
+      this._comboBoxTechNetGross.Widths = ((new int[] {
             100}));
       // 
       // _controlDatePickerEnd
@@ -406,7 +406,7 @@ namespace BellaZo.IO.Datev.ManageAccountingKeys
       this._comboBoxReleationAccountingDocumentDaste.SelectedIndex = -1;
       this._comboBoxReleationAccountingDocumentDaste.Size = new System.Drawing.Size(98, 21);
       this._comboBoxReleationAccountingDocumentDaste.TabIndex = 14;
-      this._comboBoxReleationAccountingDocumentDaste.Widths = ((System.Collections.Generic.IEnumerable<int>)(new int[] {
+      this._comboBoxReleationAccountingDocumentDaste.Widths = ((new int[] {
             100}));
       // 
       // _comboBoxAccountContraPercentage0
