@@ -118,6 +118,15 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Documents.ShowDocument.PluginShowDocument", "BellaZo.Documents.ShowAccountingHints.PluginShowAccountingHints",
                 "BellaZo.Documents.AccountingCircleColumnsProvider.PluginAccountingCircleColumnsProvider",
                 "BellaZo.Documents.ProviderTagHolderObjects.PluginTagProviderTagHolderObjects",
+                "BellaZo.IO.Datev.DatabaseMigrationScripts.PluginMigrationScripts", "BellaZo.IO.Datev.ModelDatevAccount.PluginModelDatevAccount",
+                "BellaZo.IO.Datev.ModelDatevAccountMapping.PluginModelDatevAccountMapping", "BellaZo.IO.Datev.ModelBaseSettings.PluginModelBaseSettings",
+                "BellaZo.IO.Datev.ModelDatevFormat.PluginModelDatevFormat", "BellaZo.IO.Datev.ModelAccountingKey.PluginModelAccountingKey",
+                "BellaZo.IO.Datev.ModelDatevFormatSpecification.PluginDatevFormatSpecificationCreation",
+                "BellaZo.IO.Datev.EditAccountMapping.PluginEditAccountMapping", "BellaZo.IO.Datev.EditAccountClassMapping.PluginEditAccountClassMappings",
+                "BellaZo.IO.Datev.EditBaseSettings.PluginEditBaseSettings", "BellaZo.IO.Datev.Preferences.PluginControlPreferences",
+                "BellaZo.IO.Datev.Utilities.PluginControlUtilities", "BellaZo.IO.Datev.CreateDatevAccount.PluginCreateDatevAccount",
+                "BellaZo.IO.Datev.CreateDatevAccountMapping.PluginCreateDatevAccountMapping", "BellaZo.IO.Datev.HistorySettings.PluginHistoryDatevAccountMapping",
+                "BellaZo.IO.Datev.AssistentSupporter.PluginAssistentSupporter",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
@@ -140,6 +149,20 @@ namespace BellaZo.MelnoFen.Tests
                 + "' AND TABLE_NAME LIKE 'continuous_obligation%'").Count);
             Assert.AreEqual(2, database.Query("SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + database.Name
                 + "' AND TABLE_NAME = 'continuous_obligation_data' AND COLUMN_NAME IN ('tags', 'memo')").Count);
+        }
+
+        /// <summary>
+        /// 071: the seven DATEV scripts run on the new database at the start; the tables of the
+        /// models are there with the columns of the later scripts.
+        /// </summary>
+        [TestMethod]
+        public void Start_RunsTheDatevScripts()
+        {
+            var database = ProgramWithDatabase.Database;
+
+            Assert.AreEqual(7, database.Query("SELECT 1 FROM `migration` WHERE `solution` = 'DatevIO'").Count);
+            Assert.AreEqual(2, database.Query("SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + database.Name
+                + "' AND TABLE_NAME = 'datev_base_setting_data' AND COLUMN_NAME IN ('pair_number_bellazo_identity', 'export_exclude_pairs')").Count);
         }
 
         /// <summary>
