@@ -1,3 +1,4 @@
+using BellaZo.Payment.Lib;
 using System;
 using System.IO;
 using BellaZo.Base.Lib;
