@@ -10,7 +10,7 @@ namespace BellaZo.IO.Datev.Lib
     /// <summary>
     /// Number is a string, so leading zeros and non-numeric forms are kept as given.
     /// </summary>
-    public interface IDatevAccountClass : IUserDeletableObject
+    public interface IDatevAccountClass : IUserDeletableObject, INumberNameDescriptionObject
     {
         string                  Number
         {
@@ -33,7 +33,7 @@ namespace BellaZo.IO.Datev.Lib
     /// the same account.
     /// </summary>
     public interface IDatevAccountData : IUserCreatedObject, ITagHolderObject,
-    INumberNameDescriptionObject
+    INumberNameDescriptionObject, IPackageExecutionObject
     {
         IDatevAccount           DatevAccount
         {
