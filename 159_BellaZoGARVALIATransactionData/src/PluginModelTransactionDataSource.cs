@@ -331,8 +331,8 @@ namespace BellaZo.GARVALIA.TransactionData
                     return accountingCircles;
                 }
 
-                _ = Condition.ArgumentIs(assessmentItemsBase, items => items.Select(ai => ai.Proceeding).Distinct().IsSingle());
-                _ = Condition.ArgumentIsNotNull(assessment, "assessmentSchema");
+                Condition.ArgumentIs(assessmentItemsBase, items => items.Select(ai => ai.Proceeding).Distinct().IsSingle());
+                Condition.ArgumentIsNotNull(assessment, "assessmentSchema");
 
                 IEnumerable<IAssessmentItem> assessmentItems = GetAssesmentItemsIncludeParentAssesmentItemFromSubordinates(assessmentItemsBase);
 

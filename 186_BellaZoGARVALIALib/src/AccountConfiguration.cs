@@ -11,7 +11,7 @@ namespace BellaZo.GARVALIA.Lib
 	/// without data they fall back to null, empty or Soll.
 	/// </summary>
 	[DebuggerDisplay("Kontenkonfiguration {Id} ({Name})")]
-	public class AccountConfiguration : UserDeletableObject<IAccountConfigurationData>, IAccountConfiguration
+	public class AccountConfiguration : VersionedDataObject<IAccountConfigurationData>, IAccountConfiguration
 	{
 		private readonly List<IFunctionConfiguration> _functionConfigurations = new List<IFunctionConfiguration>();
 
@@ -44,7 +44,7 @@ namespace BellaZo.GARVALIA.Lib
 
 		public BellaZo.Base.Lib.IInternalAccount AccountDegreeInternal { get; }
 
-		public BellaZo.Base.Lib.AccountingSide AccountingSideAssessmentItem => HasData ? GetLast().AccountingSideAssessmentItem : BellaZo.Base.Lib.AccountingSide.Soll;
+		public BellaZo.Base.Lib.AccountingSide AccountingSideAssessmentItem => HasData ? GetLast().AccountingSideAssessmentItem : BellaZo.Base.Lib.AccountingSide.Debit;
 
 		public BellaZo.Base.Lib.IMainAccount AccountMonitoring => HasData ? GetLast().AccountMonitoring : null;
 

@@ -28,6 +28,11 @@ namespace BellaZo.GARVALIA.Lib {
     /// </remarks>
     public enum AccountConfigurationType {
         /// <summary>
+        /// No kind chosen yet (a configuration created in the preferences).
+        /// </summary>
+        UnSpecific = 0,
+
+        /// <summary>
         /// If the property received in the course of assessment sending asset funding, the value is 
         /// <c>AccountConfiguration.ACQUISITION.</c>
         /// </summary>

@@ -59,8 +59,8 @@ namespace BellaZo.GARVALIA.Lib
 			{
 				if(GetAssessmentItemsSubordinate().Any())
 					return true;
-				return HasTag(Constants.TagNameSpecialItemInFixedAssetComplete) 
-					|| HasTag(Constants.TagNameSpecialItemInFixedAssetPartial);
+				return this.HasTag(Constants.TagNameSpecialItemInFixedAssetComplete) 
+					|| this.HasTag(Constants.TagNameSpecialItemInFixedAssetPartial);
 			}
 		}
 
@@ -125,9 +125,9 @@ namespace BellaZo.GARVALIA.Lib
 		/// </summary>
 		public bool InInventoryOn(DateTime inventoryOn)
 		{
-			if(!HasTag(Constants.TagNameRetirement))
+			if(!this.HasTag(Constants.TagNameRetirement))
 				return true;
-			return GetTag(Constants.TagNameRetirement).GetValueAsDateTime() > inventoryOn;
+			return this.GetTag(Constants.TagNameRetirement).GetValueAsDateTime() > inventoryOn;
 		}
 
 		/// <summary>

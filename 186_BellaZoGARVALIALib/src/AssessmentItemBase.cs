@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.Extensions;
 
 namespace BellaZo.GARVALIA.Lib
 {

@@ -1,5 +1,4 @@
 namespace BellaZo.GARVALIA.Lib {
-    using MelnoFen.Lib.BaseFunction;
     using System.ComponentModel.DataAnnotations;
 
     /// <summary>
@@ -95,7 +94,20 @@ namespace BellaZo.GARVALIA.Lib {
         /// Views (standard) investment depreciation.
         /// </summary>  
         [Display(Name = "AssessmentItemDisplayAmountCalculationBasis", ResourceType = typeof(BellaZo.GARVALIA.Lib.Properties.Resources))]
-        AssessmentItemsWithAmountCalculationBasis = 61
+        AssessmentItemsWithAmountCalculationBasis = 61,
+
+        /// <summary>
+        /// The views that the management window's tool strip offers (ToolStripAssessmentItemView).
+        /// </summary>
+        AllInInventory = 71,
+
+        WithAssetValueOnPeriodEnd = 72,
+
+        WithSpecialItemsInInventory = 73,
+
+        RetirementsInPeriod = 74,
+
+        All = 99
     }
 
     /// <summary>

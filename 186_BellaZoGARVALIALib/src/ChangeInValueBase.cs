@@ -7,7 +7,7 @@ namespace BellaZo.GARVALIA.Lib {
     /// Represents the revaluation base of an <see cref="IAssessmentItemBase">assessment item</see> per 
     /// <see cref="IAssessmentSchema">assessment schema</see>.
     /// </summary>
-    public class ChangeInValueBase : UserDeletableObject<ChangeInValueBaseData>, IChangeInValueBase {
+    public class ChangeInValueBase : VersionedDataObject<ChangeInValueBaseData>, IChangeInValueBase {
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ChangeInValueBase" /> class.

@@ -7,6 +7,12 @@ namespace BellaZo.GARVALIA.Lib {
     /// </summary>
     public enum ContainerClass {
         /// <summary>
+        /// No class given: the configuration applies to main and subordinate items alike (the
+        /// extension methods below count zero as both).
+        /// </summary>
+        All = 0,
+
+        /// <summary>
         /// Main and Subordinate are the only classes that the two extension methods test for.
         /// </summary>
         Main = 1,

@@ -168,7 +168,7 @@ namespace BellaZo.GARVALIA.Lib
       }
     }
 
-    public bool IsAccountingSideAssigned { get { return _controlAccountingSideAssessmentItem.Selected != AccountingSide.UnSpecific; } }
+    public bool IsAccountingSideAssigned { get { return _controlAccountingSideAssessmentItem.Selected != AccountingSide.Undefined; } }
 
     public bool IsInternalAccountAssigned { get { return _comboBoxInternalAccount.Selected != null; } }
 
@@ -206,7 +206,7 @@ namespace BellaZo.GARVALIA.Lib
         // Periodic value changes need a concrete booking side, so UnSpecific blocks saving.
         if(this.IsPeriodicalCommitment)
         {
-          result &= _controlAccountingSideAssessmentItem.Selected != AccountingSide.UnSpecific;
+          result &= _controlAccountingSideAssessmentItem.Selected != AccountingSide.Undefined;
         }
 
         return result;
@@ -236,7 +236,7 @@ namespace BellaZo.GARVALIA.Lib
       {
         _textBoxName.Text = string.Empty;
         _checkBoxPeriodicalCommitment.Checked = false;
-        _controlAccountingSideAssessmentItem.Selected = AccountingSide.UnSpecific;
+        _controlAccountingSideAssessmentItem.Selected = AccountingSide.Undefined;
         // The default is monitoring on, the same as the designer setting.
         _checkBoxAccountMonitoring.Checked = true;
         _controlNavigatorAccountContra.Account = null;
@@ -553,7 +553,7 @@ namespace BellaZo.GARVALIA.Lib
       // 
       // _controlNavigatorAccountContra
       // 
-      this._controlNavigatorAccountContra.AccountDegree = BellaZo.Base.Lib.AccountDegree.Degree2;
+      this._controlNavigatorAccountContra.AccountDegree = BellaZo.Base.Lib.AccountDegree.Double;
       this._controlNavigatorAccountContra.AutoCreateMenuForContext = false;
       this._tableLayoutPanel.SetColumnSpan(this._controlNavigatorAccountContra, 5);
       this._controlNavigatorAccountContra.ContextMain = null;

@@ -1,5 +1,4 @@
 using BellaZo.Base.Lib;
-using BellaZo.GARVALIA.Contracts.Data;
 using BellaZo.MelnoFen.Lib;
 using System;
 using System.Collections.Generic;

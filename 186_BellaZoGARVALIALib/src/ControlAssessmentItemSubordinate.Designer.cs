@@ -147,7 +147,7 @@ namespace BellaZo.GARVALIA.Lib
 		{
 
 			Condition.ArgumentIsNotNull(assessmentItemSubordinate, "assessmentItemSubordinate",
-				Resources.MessageAssessmentItemSubordinateIsNull);
+				Properties.Resources.MessageAssessmentItemSubordinateIsNull);
 
 			_assessmentItemSubordinate = assessmentItemSubordinate;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
+using BellaZo.MelnoFen.Lib;
 using BellaZo.Base.Lib;
 using BellaZo.GARVALIA.Lib.Properties;
 using Res = BellaZo.GARVALIA.Lib.Properties.Resources;

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.GARVALIA.Lib
 {

@@ -2,6 +2,7 @@ namespace BellaZo.GARVALIA.Lib;
 
 using System.ComponentModel;
 using System.Windows.Forms;
+using BellaZo.MelnoFen.Lib;
 
 /// <summary>
 /// Radio buttons for choosing one container type; any choice can be hidden or disabled, and every

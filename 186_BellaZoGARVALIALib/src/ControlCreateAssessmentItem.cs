@@ -2,6 +2,7 @@ namespace BellaZo.GARVALIA.Lib
 {
     using System;
     using System.Windows.Forms;
+    using BellaZo.MelnoFen.Lib;
 
     public class ControlCreateAssessmentItem : ControlStandard
     {

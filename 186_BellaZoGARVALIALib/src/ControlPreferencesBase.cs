@@ -104,7 +104,7 @@ namespace BellaZo.GARVALIA.Lib
 			// Unlike the list overloads, this adds without a Contains check and then expands the
 			// new item's parent so it is visible.
 			_controlUserDeletableObjectTree.Add(newItem);
-			_controlUserDeletableObjectTree.Expand(newItem.Parent);
+			_controlUserDeletableObjectTree.Expand((newItem as UserDeletableObject)?.Parent);
 		}
 		public	void	Add(IEnumerable<IUserDeletableObject> items)
 		{

@@ -514,7 +514,7 @@ namespace BellaZo.GARVALIA.Lib
             // 
             // _controlNavigatorAccountTypeDegreeInternal
             // 
-            this._controlNavigatorAccountTypeDegreeInternal.AccountDegree = BellaZo.Base.Lib.AccountDegree.Bis4;
+            this._controlNavigatorAccountTypeDegreeInternal.AccountDegree = BellaZo.Base.Lib.AccountDegree.Internal;
             this._controlNavigatorAccountTypeDegreeInternal.AutoCreateMenuForContext = false;
             this._controlNavigatorAccountTypeDegreeInternal.ContextMain = null;
             this._controlNavigatorAccountTypeDegreeInternal.DefaultContextMenuStrip = null;
@@ -534,7 +534,7 @@ namespace BellaZo.GARVALIA.Lib
             // 
             // _controlNavigatorAccountTypeDegreeDouble
             // 
-            this._controlNavigatorAccountTypeDegreeDouble.AccountDegree = BellaZo.Base.Lib.AccountDegree.Bis3;
+            this._controlNavigatorAccountTypeDegreeDouble.AccountDegree = BellaZo.Base.Lib.AccountDegree.Double;
             this._controlNavigatorAccountTypeDegreeDouble.AutoCreateMenuForContext = false;
             this._controlNavigatorAccountTypeDegreeDouble.ContextMain = null;
             this._controlNavigatorAccountTypeDegreeDouble.DefaultContextMenuStrip = null;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.Management;
 
 namespace BellaZo.GARVALIA.Lib
 {

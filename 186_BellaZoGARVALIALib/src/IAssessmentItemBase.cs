@@ -6,7 +6,6 @@ using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Interfaces;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.Management;
 
 namespace BellaZo.GARVALIA.Lib
 {
@@ -14,7 +13,7 @@ namespace BellaZo.GARVALIA.Lib
 	/// Shared contract of assessment items and their supplements; most values are read per
 	/// assessment schema.
 	/// </summary>
-	public interface IAssessmentItemBase : IVersionedDataObject<IAssessmentItemData>, INumberNameDescriptionObject, IChild
+	public interface IAssessmentItemBase : IVersionedDataObject<IAssessmentItemData>, INumberNameDescriptionObject, IChild, IUserDeletableObject, ITagHolderObject
 	{
 		/// <summary>
 		/// Extra data carried over by migration; check HasAdditionalMigrationData before reading

@@ -10,7 +10,7 @@ namespace BellaZo.GARVALIA.Lib
 	/// Value-change basis of one assessment item under one assessment schema; its editable state is
 	/// held in the versioned data object.
 	/// </summary>
-	public interface IChangeInValueBase : IVersionedDataObject<ChangeInValueBaseData>
+	public interface IChangeInValueBase : IVersionedDataObject<ChangeInValueBaseData>, IUserDeletableObject
 	{
 		/// <summary>
 		/// Base amount from which the value change is calculated.

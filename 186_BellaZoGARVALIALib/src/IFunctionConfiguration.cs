@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.Management;
 using Resources = BellaZo.GARVALIA.Lib.Properties.Resources;
 
 namespace BellaZo.GARVALIA.Lib
@@ -10,7 +9,7 @@ namespace BellaZo.GARVALIA.Lib
 	/// Configuration that binds a value-change function to an account configuration and a working
 	/// plugin.
 	/// </summary>
-	public interface IFunctionConfiguration : IVersionedDataObject<FunctionConfigurationData>
+	public interface IFunctionConfiguration : IVersionedDataObject<FunctionConfigurationData>, IUserDeletableObject
 	{
 		/// Konto für Zinstilgungspläne.
 		/// Hiernach sind die Konfigurationen für periodische Verpflichtungen und eigene Verpflichtungen zu filtern.

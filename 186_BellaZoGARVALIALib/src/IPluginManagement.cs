@@ -3,7 +3,6 @@ using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Interfaces;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.ApplicationFrame;
 
 namespace BellaZo.GARVALIA.Lib
 {

@@ -4,7 +4,6 @@ using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Interfaces;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.Management;
 using IAccount = BellaZo.Base.Lib.IAccount;
 
 namespace BellaZo.GARVALIA.Lib

@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using MelnoFen.Kernel.Attributes;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.Management;
 
 namespace BellaZo.GARVALIA.Lib
 {
 	/// <summary>
 	/// Bestandsnachweis eines Sachzeitraumes.
 	/// </summary>
-	public interface IProceeding : IVersionedDataObject<IProceedingData>, IChild, INumberNameDescriptionObject
+	public interface IProceeding : IVersionedDataObject<IProceedingData>, IChild, INumberNameDescriptionObject, IUserDeletableObject
 	{
 		/// Gets the accounting unit.
 		IAccountingUnit AccountingUnit { get; }

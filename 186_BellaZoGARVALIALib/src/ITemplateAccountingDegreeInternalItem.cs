@@ -1,14 +1,13 @@
 using System;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.Management;
 
 namespace BellaZo.GARVALIA.Lib
 {
 	/// <summary>
 	/// One line of an internal posting template: account, share in percent and text.
 	/// </summary>
-	public interface ITemplateAccountingDegreeInternalItem : IVersionedDataObject<TemplateAccountingDegreeInternalItemData>,
+	public interface ITemplateAccountingDegreeInternalItem : IVersionedDataObject<TemplateAccountingDegreeInternalItemData>, IUserDeletableObject,
 		ICloneable
 	{
 		IInternalAccount Account { get; }

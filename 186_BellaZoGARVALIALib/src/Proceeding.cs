@@ -6,11 +6,7 @@ namespace BellaZo.GARVALIA.Lib
     using System.Linq;
     using System.Windows.Forms;
     using BellaZo.Base.Lib;
-    using BellaZo.GARVALIA.Kernel;
     using BellaZo.MelnoFen.Lib;
-    using BellaZo.MelnoFen.Lib.DataAnnotations;
-    using BellaZo.MelnoFen.Lib.GraphicalUserInterfaces.DesignResources;
-    using BellaZo.MelnoFen.Lib.ResourceManagement;
     
     public class ControlCreateInventoryCard : BellaZo.MelnoFen.Lib.ControlStandard
     {
@@ -236,7 +232,6 @@ namespace BellaZo.GARVALIA.Lib
     using System.Linq;
     using System.Windows.Forms;
     using BellaZo.Base.Lib;
-    using BellaZo.GARVALIA.Kernel;
     using BellaZo.MelnoFen.Lib;
     
     /// <summary>
@@ -251,7 +246,7 @@ namespace BellaZo.GARVALIA.Lib
         private System.ComponentModel.IContainer components;
 
         private System.Windows.Forms.TableLayoutPanel _tableLayoutPanelContent;
-        private ControlNumberNameDescription _controlNumberNameDescription;
+        private BellaZo.Base.Lib.ControlNumberNameDescription _controlNumberNameDescription;
         private ComboBoxVisibleUniqueObjectExtended _comboBoxDocumentType;
         private System.Windows.Forms.Label _labelDocumentType;
         
@@ -268,7 +263,7 @@ namespace BellaZo.GARVALIA.Lib
             
             // The account navigator is fixed to degree 3 and offers only account types that are
             // not managed. This pairs with the degree selectors hidden in the designer settings.
-            this._controlNavigatorAccountDepreciation.AccountDegree = AccountDegree.Account3;
+            this._controlNavigatorAccountDepreciation.AccountDegree = AccountDegree.Double;
             this._controlNavigatorAccountDepreciation.PredicateAccountType = at => !at.IsManaged;
             
             // Edits in any of the three inputs raise this control's single Changed event.
@@ -340,7 +335,7 @@ namespace BellaZo.GARVALIA.Lib
             this._tableLayoutPanelContent = new System.Windows.Forms.TableLayoutPanel();
             this._comboBoxDocumentType = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
             this._labelDocumentType = new System.Windows.Forms.Label();
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._controlNavigatorAccountDepreciation = new BellaZo.Base.Lib.ControlNavigator();
             this._tableLayoutPanelContent.SuspendLayout();
             this.SuspendLayout();
@@ -510,10 +505,7 @@ namespace BellaZo.GARVALIA.Lib
     using System.Drawing;
     using System.Windows.Forms;
     using BellaZo.Base.Lib;
-    using BellaZo.GARVALIA.Kernel;
     using BellaZo.MelnoFen.Lib;
-    using BellaZo.MelnoFen.Lib.ResourceManagement;
-    using BellaZo.MelnoFen.Lib.GraphicalUserInterfaces.DesignResources;
 
     /// <summary>
     /// Contains a complex for the configuration of a date-persistence.

@@ -10,7 +10,7 @@ namespace BellaZo.GARVALIA.Lib
 	/// from the last data record added.
 	/// </summary>
 	public class TemplateAccountingDegreeInternalItem :
-		UserDeletableObject<TemplateAccountingDegreeInternalItemData>,
+		VersionedDataObject<TemplateAccountingDegreeInternalItemData>,
 		ITemplateAccountingDegreeInternalItem
 	{
 		public TemplateAccountingDegreeInternalItem(IAssessmentItemBase assessmentItem, IInternalAccount account)

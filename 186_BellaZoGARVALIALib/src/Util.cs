@@ -40,7 +40,7 @@ namespace BellaZo.GARVALIA.Lib
 			return templates.Any(t => t.IsDivided);
 		}
 
-		public static string AssignNextNumber(IEnumerable<INumberNameDescriptionObject> knownObjects, bool excludeSeparator, bool fillLeftWith0, byte expectedLength)
+		public static string AssignNextNumber(IEnumerable<INumberNameDescriptionObject> knownObjects, bool excludeSeparator, bool fillLeftWith0, byte expectedLength = 0)
 		{
 			if (knownObjects == null || !knownObjects.Any())
 				return fillLeftWith0 ? "1".PadLeft(expectedLength, '0') : "1";
@@ -64,7 +64,7 @@ namespace BellaZo.GARVALIA.Lib
 					if (lastNumber != null)
 					{
 						var numberParts = lastNumber.Split(separators);
-						actualContractSchnr = Base.Lib.Util.Increment(excludeSeparator ? numberParts.First() : numberParts.Last());
+						actualContractSchnr = MelnoFen.Lib.Util.Increment(excludeSeparator ? numberParts.First() : numberParts.Last());
 						if (numberParts.Length > 1)
 						{
 							var indexOfSeparator = lastNumber.IndexOfAny(separators);
@@ -111,7 +111,8 @@ namespace BellaZo.GARVALIA.Lib
 		{
 			var mainAccount = new MainAccount(accountClass);
 			mainAccount.Add(
-				new AccountData(mainAccount, number, Resources.PrefixNameAssessmentItem + name, description));
+				new AccountData(mainAccount, number, Resources.PrefixNameAssessmentItem + name, description, System.DateTime.Today,
+					AccountCategory.Asset, SubtotalCondition.Normal));
 
 			return mainAccount;
 		}

@@ -14,7 +14,7 @@ namespace BellaZo.GARVALIA.Lib
         protected PluginWorkingFunction(string name, Guid guid, 
             bool isPeriodicalWorking, bool isFixedPeriodRequired, string description) 
         {
-            _ = Condition.ArgumentIs(name, n => (!string.IsNullOrEmpty(n)), nameof(name));
+            Condition.ArgumentIs(name, n => (!string.IsNullOrEmpty(n)), nameof(name));
 
             // A Guid's string form is never empty, so this check never throws, not even for
             // Guid.Empty.
