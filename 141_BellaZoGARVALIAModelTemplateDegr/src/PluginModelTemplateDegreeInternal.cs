@@ -1,7 +1,5 @@
 using BellaZo.MelnoFen.Lib;
-using HiPony;
 using BellaZo.Base.Lib;
-using BellaZo.Base.Service;
 using BellaZo.GARVALIA.Lib;
 
 

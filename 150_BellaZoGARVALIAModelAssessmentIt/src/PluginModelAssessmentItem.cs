@@ -2,7 +2,7 @@ namespace BellaZo.GARVALIA.ModelAssessmentItem
 {
     using System.Diagnostics.CodeAnalysis;
 
-    using MelnoFen.Kernel.Attributes;
+    using global::MelnoFen.Kernel.Attributes;
 
     using BellaZo.Base.Lib;
     using BellaZo.GARVALIA.Lib;

@@ -35,7 +35,7 @@ namespace BellaZo.GARVALIA.AssessmentItemCreation
 
 
 
-            var mainAccount = Util.CreateMainAccountForAssessmentItem(
+            var mainAccount = Lib.Util.CreateMainAccountForAssessmentItem(
                 number,
                 name,
                 description,
@@ -91,7 +91,7 @@ namespace BellaZo.GARVALIA.AssessmentItemCreation
             ContainerType containerType
         )
         {
-            var mainAccount = Util.CreateMainAccountForAssessmentItem(
+            var mainAccount = Lib.Util.CreateMainAccountForAssessmentItem(
                 number,
                 name,
                 description,

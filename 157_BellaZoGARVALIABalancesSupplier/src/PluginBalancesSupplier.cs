@@ -46,7 +46,7 @@ namespace BellaZo.GARVALIA.BalancesSupplier
 
             QueryByDateParameter queryByDateParameter = new QueryByDateParameter(assessmentItemBase.MandatoryClient,
                                                                                  assessment,
-                                                                                 TransactionDataEnum.DeterminedValue,
+                                                                                 TransactionDataEnum.RealData,
                                                                                  begin, end);
             List<IAccount> accounts;
             // A top-level item queries its main accounts with those of its subordinates; a
@@ -88,7 +88,7 @@ namespace BellaZo.GARVALIA.BalancesSupplier
 
             QueryByDateParameter queryByDateParameter = new QueryByDateParameter(proceeding.MandatoryClient,
                                                                                  assessment,
-                                                                                 TransactionDataEnum.DeterminedValue,
+                                                                                 TransactionDataEnum.RealData,
                                                                                  begin, end);
 
             // Montantes aplicáveis
@@ -178,7 +178,7 @@ namespace BellaZo.GARVALIA.BalancesSupplier
             var queryByDateFieldParameter = new QueryByDateFieldParameter(proceeding.MandatoryClient)
                                                 {
                                                     Assessment = assessmentSchema,
-                                                    TransactionData = TransactionDataEnum.DeterminedValue
+                                                    TransactionData = TransactionDataEnum.RealData
                                                 };
             queryByDateFieldParameter.AddRange(accountFilters);
             IEnumerable<AccountingCircle> notCanceledAccountingCircles =

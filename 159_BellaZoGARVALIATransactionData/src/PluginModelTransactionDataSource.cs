@@ -88,11 +88,11 @@ namespace BellaZo.GARVALIA.TransactionData
             IMainAccount account = rawData.AssessmentItem.MainAccount;
             IInternalAccount accountDegreeInternal = rawData.FunctionConfiguration.AccountConfiguration.AccountDegreeInternal;
             IMainAccount accountContra = rawData.FunctionConfiguration.AccountConfiguration.AccountContra;
-            ITemplateAccountingDegreeInternal[] templateAccountingDegreeInternals = Util.GetConsolidatedTemplatesDegreeInternal(rawData.AssessmentItem.GetCompleteTemplatesAccountingDegreeInternal()).ToArray();
+            ITemplateAccountingDegreeInternal[] templateAccountingDegreeInternals = Lib.Util.GetConsolidatedTemplatesDegreeInternal(rawData.AssessmentItem.GetCompleteTemplatesAccountingDegreeInternal()).ToArray();
 
             if (templateAccountingDegreeInternals.None())
             {
-                _ = CreateAccountingCircleRow(accountingCircle, accountingSide, account, accountContra, accountDegreeInternal, rawData.Amount, rawData.AssessmentItem.AccountingUnit);
+                CreateAccountingCircleRow(accountingCircle, accountingSide, account, accountContra, accountDegreeInternal, rawData.Amount, rawData.AssessmentItem.AccountingUnit);
             }
             else
             {
@@ -109,7 +109,7 @@ namespace BellaZo.GARVALIA.TransactionData
                 string.Empty,
                 user);
 
-            _ = accountingCircle.Add(accountingCircleData);
+            accountingCircle.Add(accountingCircleData);
 
             return accountingCircle;
         }
@@ -131,7 +131,7 @@ namespace BellaZo.GARVALIA.TransactionData
             decimal defaultAccountingUnit = accountingUnit.ToDefaultAccountingUnit(rawAmount);
             AccountingCircleRow accountingCircleRow = accountingCircle.Add(accountingSide, account, accountContra, defaultAccountingUnit, accountingUnit, defaultAccountingUnit);
 
-            _ = accountingCircleRow.Add(accountingSide, accountDegreeInternal);
+            accountingCircleRow.Add(accountingSide, accountDegreeInternal);
 
             return accountingCircleRow;
         }
@@ -188,7 +188,7 @@ namespace BellaZo.GARVALIA.TransactionData
 
                     // The template accounts are booked on the opposite side of the assessment
                     // item's side, and there is one entry per consolidated template on each row.
-                    _ = accountingCircleRow.Add(accountingSide.Switch(), templateItem.Account);
+                    accountingCircleRow.Add(accountingSide.Switch(), templateItem.Account);
                 }
             }
         }
@@ -244,7 +244,7 @@ namespace BellaZo.GARVALIA.TransactionData
         /// Takes only items contained in a proceeding, owned by one of the given mandatory clients,
         /// and having a change in value base for the schema.
         /// </summary>
-        private IEnumerable<IAssessmentItem> GetAssessmentItems(Assessment assessmentSchema, params IMandatoryClient[] mandatoryClients) => GetAssessmentItems(PluginModelFacade.GetAvailable<IAssessmentItemBase>().Where(ai => ai.ContainerType == ContainerType.Proceeding), mandatoryClients)
+        private IEnumerable<IAssessmentItem> GetAssessmentItems(Assessment assessmentSchema, params IMandatoryClient[] mandatoryClients) => GetAssessmentItems(PluginModelFacade.GetAvailable<IAssessmentItemBase>().Where(ai => ai.ContainerType == ContainerType.Main), mandatoryClients)
                 .Where(ai => ai.HasChangeInValueBase(assessmentSchema)).Cast<IAssessmentItem>().ToList();
 
         private static IEnumerable<IAssessmentItemBase> GetAssessmentItems(IEnumerable<IAssessmentItemBase> assessmentItems, params IMandatoryClient[] mandatoryClients) => assessmentItems.Where(ai => mandatoryClients.Contains(ai.MandatoryClient));
@@ -307,7 +307,7 @@ namespace BellaZo.GARVALIA.TransactionData
                 {
                     List<AccountingCircle> acTemp = GetAccountingCircles(parameter).ToList();
 
-                    _ = acTemp.SetSourceInformation(SourceId, SourceCaption);
+                    acTemp.SetSourceInformation(SourceId, SourceCaption);
 
                     ret.AddRange(parameter, acTemp);
                 }
@@ -343,7 +343,7 @@ namespace BellaZo.GARVALIA.TransactionData
                 accountingCircles.AddRange(CreateAccountingCircles(assessmentItems, assessment, end, documentDate));
 
                 // Labels every circle with this source's id and caption, as the query path does.
-                _ = accountingCircles.SetSourceInformation(SourceId, SourceCaption);
+                accountingCircles.SetSourceInformation(SourceId, SourceCaption);
 
                 PluginChangeInValueDataSupplier.BeforeStart -= PluginChangeInValueDataSupplier_BeforeStart;
             }

@@ -6,8 +6,8 @@ namespace BellaZo.GARVALIA.ChangeInValueDataSupplier
   using System.Collections.Generic;
   using System.Linq;
 
-  using MelnoFen.Kernel.Attributes;
-  using MelnoFen.Kernel.Classes;
+  using global::MelnoFen.Kernel.Attributes;
+  using global::MelnoFen.Kernel.Classes;
 
   using BellaZo.Base.Lib;
   using BellaZo.GARVALIA.ChangeInValueDataSupplier.Properties;
@@ -138,7 +138,7 @@ namespace BellaZo.GARVALIA.ChangeInValueDataSupplier
       IMandatoryClient mandatoryClient = mainAccounts.Select(account => account.MandatoryClient)
         .Distinct()
         .Single();
-      var parameter = new QueryByDateFieldParameter(mandatoryClient, assessment, TransactionDataEnum.EffectiveNormal, DateTime.MinValue, end);
+      var parameter = new QueryByDateFieldParameter(mandatoryClient, assessment, TransactionDataEnum.RealData, DateTime.MinValue, end);
       parameter.Add(new AccountFilter(mainAccounts));
       AccountingCircleResult result = this.PluginTransactionDataFacade.GetAccountingCircles(new[] { parameter });
       this._balances = new Dictionary<IAssessmentItemBase, List<SimpleBalance>>();
@@ -195,19 +195,18 @@ namespace BellaZo.GARVALIA.ChangeInValueDataSupplier
 
       if (workingFunction != null)
       {
-        // Convert.ToByte throws OverflowException for an exponent outside 0 to 255.
-        byte exponent = Convert.ToByte(assessmentItem.AccountingUnit.Exponent);
         decimal accumulatedTimeValue = 0;
         // Positive values are reduced and negative values are raised by the accumulated amount, so
         // the base moves toward zero whatever its sign.
         decimal timeValueFinal = periodData.TimeValue.CompareTo(0) > 0
                                    ? decimal.Subtract(periodData.TimeValue, accumulatedTimeValue)
                                    : decimal.Add(periodData.TimeValue, accumulatedTimeValue);
+        // A fixed-period function works with a rate per year: the rate overload, with the months
+        // of the period (12 for a calendar year).
         List<ChangeInValueAmount> changeInValueAmount = ((IPluginWorkingFunction)workingFunction).Execute(
           timeValueFinal,
-          (int)assessmentItem.GetChangeInValueRatePercentage(assessmentSchema),
-          periodData.Begin.NumberOfMonth(periodData.End),
-          exponent);
+          assessmentItem.GetChangeInValueRatePercentage(assessmentSchema),
+          periodData.Begin.NumberOfMonth(periodData.End));
 
         DateTime date = periodData.Begin;
         decimal accumulatedChangeInValueAmount = 0;
@@ -365,7 +364,7 @@ namespace BellaZo.GARVALIA.ChangeInValueDataSupplier
 
       foreach (AccountingCircle accountingCircle in accountingCircles)
       {
-        var parameter = new QueryByDateFieldParameter(store.MandatoryClient, store.Assessment, TransactionDataEnum.EffectiveNormal, DateTime.MinValue, accountingCircle.AccountingDate);
+        var parameter = new QueryByDateFieldParameter(store.MandatoryClient, store.Assessment, TransactionDataEnum.RealData, DateTime.MinValue, accountingCircle.AccountingDate);
         parameter.Add(new AccountFilter(account));
 
         balanceAccumulator.AddRange(accountingCircle.GetSimpleBalances(parameter));
@@ -456,7 +455,7 @@ namespace BellaZo.GARVALIA.ChangeInValueDataSupplier
 
       var periodData = new Dictionary<IAssessmentItemSubordinate, IEnumerable<PeriodValue>>();
 
-      if (((IAssessmentItemBase)assessmentItem).HasAssessmentItemSubordinate)
+      if (assessmentItem.HasAssessmentItemSubordinate)
       {
         foreach (IAssessmentItemSubordinate mainAccountSubordinate in assessmentItem.GetAssessmentItemsSubordinate())
         {
@@ -472,9 +471,9 @@ namespace BellaZo.GARVALIA.ChangeInValueDataSupplier
               .ToList();
             periodData.Add(mainAccountSubordinate, result);
 
-            // Gamma subordinates add their values into the main item's periods. Delta subordinates
+            // Preliminary subordinates add their values into the main item's periods. Break-condition subordinates
             // are only collected here and are applied below as break-up values.
-            if (((IAssessmentItemBase)mainAccountSubordinate).ContainerType == ContainerType.Gamma)
+            if (((IAssessmentItemBase)mainAccountSubordinate).ContainerType == ContainerType.Preliminary)
             {
               periodDataList = MergeMainPeriodData(periodDataList, result);
             }
@@ -482,10 +481,10 @@ namespace BellaZo.GARVALIA.ChangeInValueDataSupplier
         }
       }
 
-      if (periodData.Any(pair => ((IAssessmentItemBase)pair.Key).ContainerType == ContainerType.Delta))
+      if (periodData.Any(pair => ((IAssessmentItemBase)pair.Key).ContainerType == ContainerType.BreakCondition))
       {
         IEnumerable<PeriodValue> periodDataContainerDelta = MergePeriodData(
-          periodData.Where(pair => ((IAssessmentItemBase)pair.Key).ContainerType == ContainerType.Delta)
+          periodData.Where(pair => ((IAssessmentItemBase)pair.Key).ContainerType == ContainerType.BreakCondition)
             .SelectMany(pair => pair.Value));
         periodDataList = AssignBreakUpValues(periodDataList, periodDataContainerDelta);
       }

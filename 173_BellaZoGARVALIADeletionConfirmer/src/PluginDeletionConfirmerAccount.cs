@@ -3,10 +3,6 @@ using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.GARVALIA.Lib;
-using BellaZo.MelnoFen.Lib.ProvidableBaseDataTypes.CommonFacadeTypes;
-using BellaZo.Base.Lib.TypeUtilities;
-using BellaZo.Base.Lib.UtilitiesFramework.Common;
-using BellaZo.EvrebexApplication.Lib;
 using BellaZo.GARVALIA.DeletionConfirmerAccount.Properties;
 
 

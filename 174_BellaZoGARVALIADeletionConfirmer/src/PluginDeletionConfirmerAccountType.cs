@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.GARVALIA.Base.Lib;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.GARVALIA.DeletionConfirmerAccountType.Properties;
 

@@ -16,7 +16,7 @@ namespace BellaZo.GARVALIA.GeometricDegressiveDepreciation
     public sealed class PluginGeometricDegressiveDepreciation : PluginWorkingFunction
     {
         public PluginGeometricDegressiveDepreciation()
-            : base(Resources.CAPTION, new Guid("0f12aaac-2672-4f7d-ae22-06be851bc939"), true, Resources.DESCRIPTION)
+            : base(Resources.CAPTION, new Guid("0f12aaac-2672-4f7d-ae22-06be851bc939"), true, true, Resources.DESCRIPTION)
         {
         }
 

@@ -11,7 +11,7 @@ namespace BellaZo.GARVALIA.PluginBookVeto
 {
     public sealed class PluginBookVeto : Plugin, IPluginBookVeto
     {
-        [MelnoFen.Kernel.Attributes.Requirement]
+        [global::MelnoFen.Kernel.Attributes.Requirement]
         public IPluginModelFacade PluginModelFacade { get; set; }
 
         public BookVetoResult Check(AccountingCircle accountingCircle)
@@ -29,7 +29,7 @@ namespace BellaZo.GARVALIA.PluginBookVeto
             var existProceedings = GetProceedings(accountingCircle.MandatoryClient).None(p => HasAnyConfiguredAccount(p, accounts));
             if (!existProceedings)
                 return result;
-            result.Result = BookVetoResultEnum.Question;
+            result.Result = BookVetoResultEnum.AskToContinue;
             result.MessageText = string.Format(Properties.Resources.MessageTextMissingReleatedAccountsAskToContinue, accountingCircle.Assessment);
             return result;
         }
@@ -53,7 +53,7 @@ namespace BellaZo.GARVALIA.PluginBookVeto
             if (!existProceedings)
                 return result;
 
-            result.Result = BookVetoResultEnum.NotAllowed;
+            result.Result = BookVetoResultEnum.Veto;
             result.BookAssessmentNotAllowed = true;
             var sb = new StringBuilder();
             sb.AppendLine(string.Format(Properties.Resources.MessageTextPartAssessment, assessment));

@@ -338,7 +338,7 @@ namespace BellaZo.GARVALIA.ProceedingCreator
             var accountConfiguration = new AccountConfiguration(
                 proceeding, CreateAccountAssetHistorySheet(_ACCOUNT_NUMBER_ACQUISITION,
                 AccountConfigurationTypeExtension.ToAccountName(AccountConfigurationType.Acquisition),
-                proceeding.AccountTypeDegreeInternal), ContainerClass.None,
+                proceeding.AccountTypeDegreeInternal), ContainerClass.All,
                 false, AccountConfigurationType.Acquisition);
             var accountConfigurationData = new AccountConfigurationData(
                 accountConfiguration, CreateAccountMonitoring(_ACCOUNT_NUMBER_ACQUISITION,
@@ -362,14 +362,14 @@ namespace BellaZo.GARVALIA.ProceedingCreator
         {
             var accountConfiguration = new AccountConfiguration(
                 proceeding, CreateAccountAssetHistorySheet(_ACCOUNT_NUMBER_APPRECIATIONS,
-                AccountConfigurationTypeExtension.ToAccountName(AccountConfigurationType.Appreciations),
-                proceeding.AccountTypeDegreeInternal), ContainerClass.None,
-                false, AccountConfigurationType.Appreciations);
+                AccountConfigurationTypeExtension.ToAccountName(AccountConfigurationType.Appreciation),
+                proceeding.AccountTypeDegreeInternal), ContainerClass.All,
+                false, AccountConfigurationType.Appreciation);
             var accountConfigurationData = new AccountConfigurationData(
                 accountConfiguration, CreateAccountMonitoring(_ACCOUNT_NUMBER_APPRECIATIONS,
-                    GetCaptionAccountMonitoring(AccountConfigurationType.Appreciations),
+                    GetCaptionAccountMonitoring(AccountConfigurationType.Appreciation),
                     accountTypeAccountsMonitoring), GetAccountContraDifference(accountTypeAccountsMonitoring), true,
-                    AccountConfigurationType.Appreciations.ToDisplayName(), AccountingSide.Debit);
+                    AccountConfigurationType.Appreciation.ToDisplayName(), AccountingSide.Debit);
 
             // Persistieren.
             PluginModelFacade.Save(accountConfiguration);
@@ -390,13 +390,13 @@ namespace BellaZo.GARVALIA.ProceedingCreator
             var accountConfiguration = new AccountConfiguration(
                 proceeding, CreateAccountAssetHistorySheet(_ACCOUNT_NUMBER_DEPRECIATION,
                     AccountConfigurationTypeExtension.ToAccountName(AccountConfigurationType.Depreciation),
-                    proceeding.AccountTypeDegreeInternal), ContainerClass.None,
+                    proceeding.AccountTypeDegreeInternal), ContainerClass.All,
                 true, AccountConfigurationType.Depreciation);
             // No contra account is given here and the side is Unknown, unlike acquisition and
             // appreciation, which book on the debit side.
             var accountConfigurationData = new AccountConfigurationData(
                 accountConfiguration, accountDepreciation, null, false,
-                AccountConfigurationType.Depreciation.ToDisplayName(), AccountingSide.Unknown);
+                AccountConfigurationType.Depreciation.ToDisplayName(), AccountingSide.Undefined);
 
             // Persistieren.
             PluginModelFacade.Save(accountConfiguration);
@@ -416,13 +416,13 @@ namespace BellaZo.GARVALIA.ProceedingCreator
         {
             var accountConfiguration = new AccountConfiguration(
                 proceeding, CreateAccountAssetHistorySheet(_ACCOUNT_NUMBER_RETIREMENT, AccountConfigurationTypeExtension.ToAccountName(AccountConfigurationType.Retirement),
-                proceeding.AccountTypeDegreeInternal), ContainerClass.None,
+                proceeding.AccountTypeDegreeInternal), ContainerClass.All,
                 false, AccountConfigurationType.Retirement);
             var accountConfigurationData = new AccountConfigurationData(
                 accountConfiguration, CreateAccountMonitoring(_ACCOUNT_NUMBER_RETIREMENT,
                     GetCaptionAccountMonitoring(AccountConfigurationType.Retirement),
                     accountTypeAccountsMonitoring), GetAccountContraDifference(accountTypeAccountsMonitoring), true,
-                    AccountConfigurationType.Retirement.ToDisplayName(), AccountingSide.Unknown);
+                    AccountConfigurationType.Retirement.ToDisplayName(), AccountingSide.Undefined);
 
             // Persistieren.
             PluginModelFacade.Save(accountConfiguration);
@@ -459,7 +459,7 @@ namespace BellaZo.GARVALIA.ProceedingCreator
         {
             // Kontenstammdaten zum Haupbdkonto erstellen.
             var accountData = new AccountData(account, number, name, string.Empty, DateTime.Today.Date,
-                AccountCategory.Ledger, SubtotalCondition.Unprocessed, false, true, true);
+                AccountCategory.Asset, SubtotalCondition.Normal, false, true, true);
 
             PluginModelFacade.Save(accountData);
 

@@ -96,8 +96,8 @@ namespace BellaZo.GARVALIA.ServiceWcf
       {
          // An item without a retirement tag counts as in inventory; with one, only if retired
          // strictly after the given date.
-         return !assessmentItem.HasTag(Constants.TagNameRetirement) 
-               || assessmentItem.GetTag(Constants.TagNameRetirement).GetValueAsDateTime() > inventoryOn;
+         return !assessmentItem.HasTag(Lib.Constants.TagNameRetirement) 
+               || assessmentItem.GetTag(Lib.Constants.TagNameRetirement).GetValueAsDateTime() > inventoryOn;
       }
 
       private Tuple<String,String,String> AssessmentItemToTupleNumberNameTagsAsString(IAssessmentItemBase assessmentItem)
