@@ -70,11 +70,29 @@ namespace BellaZo.GARVALIA.LinearDepreciation.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named CaptionRounded.
+        /// </summary>
+        internal static string CaptionRounded {
+            get {
+                return ResourceManager.GetString("CaptionRounded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named Description.
         /// </summary>
         internal static string Description {
             get {
                 return ResourceManager.GetString("Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named DescriptionRounded.
+        /// </summary>
+        internal static string DescriptionRounded {
+            get {
+                return ResourceManager.GetString("DescriptionRounded", resourceCulture);
             }
         }
     }
