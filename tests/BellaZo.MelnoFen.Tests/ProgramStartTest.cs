@@ -118,6 +118,17 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Documents.ShowDocument.PluginShowDocument", "BellaZo.Documents.ShowAccountingHints.PluginShowAccountingHints",
                 "BellaZo.Documents.AccountingCircleColumnsProvider.PluginAccountingCircleColumnsProvider",
                 "BellaZo.Documents.ProviderTagHolderObjects.PluginTagProviderTagHolderObjects",
+                "BellaZo.GARVALIA.DatabaseMigrationScripts.PluginMigrationScripts", "BellaZo.GARVALIA.ModelProceeding.PluginModelProceeding",
+                "BellaZo.GARVALIA.ModelProceedingData.PluginModelProceedingData", "BellaZo.GARVALIA.ModelAssessmentItem.PluginModelAssessmentItem",
+                "BellaZo.GARVALIA.ModelChangeInValueBaseData.PluginModelChangeInValueBaseData", "BellaZo.GARVALIA.Lib.PluginWorkingFunctionBasicAddition",
+                "BellaZo.GARVALIA.LinearDepreciation.PluginLinearDepreciation", "BellaZo.GARVALIA.LinearDepreciation.PluginLinearDepreciationRounded",
+                "BellaZo.GARVALIA.GeometricDegressiveDepreciation.PluginGeometricDegressiveDepreciation",
+                "BellaZo.GARVALIA.ChangeInValueDataSupplier.PluginChangeInValueDataSupplier", "BellaZo.GARVALIA.BalancesSupplier.PluginBalancesSupplier",
+                "BellaZo.GARVALIA.TransactionData.PluginModelTransactionDataSource", "BellaZo.GARVALIA.ProceedingCreator.PluginProceedingCreator",
+                "BellaZo.GARVALIA.AssessmentItemCreation.PluginAssessmentItemCreation", "BellaZo.GARVALIA.PluginBookVeto.PluginBookVeto",
+                "BellaZo.GARVALIA.DeletionConfirmerAccount.PluginDeletionConfirmerAccount",
+                "BellaZo.GARVALIA.DeletionConfirmerAccountType.PluginDeletionConfirmerAccountType",
+                "BellaZo.GARVALIA.DeletionConfirmerDocumentType.PluginDeletionConfirmerDocumentType", "BellaZo.GARVALIA.ServiceWcf.PluginServiceWcf",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
@@ -140,6 +151,22 @@ namespace BellaZo.MelnoFen.Tests
                 + "' AND TABLE_NAME LIKE 'continuous_obligation%'").Count);
             Assert.AreEqual(2, database.Query("SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + database.Name
                 + "' AND TABLE_NAME = 'continuous_obligation_data' AND COLUMN_NAME IN ('tags', 'memo')").Count);
+        }
+
+        /// <summary>
+        /// 169: the three scripts of the fixed-asset accounting run on the new database at the
+        /// start; their tables (with the columns of the later two) are there.
+        /// </summary>
+        [TestMethod]
+        public void Start_RunsTheGarvaliaScripts()
+        {
+            var database = ProgramWithDatabase.Database;
+
+            Assert.AreEqual(3, database.Query("SELECT 1 FROM `migration` WHERE `solution` = 'GARVALIA'").Count);
+            Assert.AreEqual(18, database.Query("SELECT 1 FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + database.Name
+                + "' AND TABLE_NAME LIKE 'garvalia\\_%'").Count);
+            Assert.AreEqual(2, database.Query("SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + database.Name
+                + "' AND COLUMN_NAME IN ('rate_percentage', 'additional_migration_data')").Count);
         }
 
         /// <summary>

@@ -1,0 +1,126 @@
+using System;
+using System.Linq;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.GARVALIA.Lib;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using MelnoFen.Kernel.Classes;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.GARVALIA.Tests
+{
+    /// <summary>
+    /// A client of its own with a depreciation account and a proceeding made by the proceeding
+    /// creator (198), and the steps on its assets that the tests take: an asset made by the
+    /// item creation (155), its acquisition booked through the kernel's facade, and its
+    /// depreciation basis saved as the program saves (the basis dialog 160 and the preferences'
+    /// editors 166/176 are issue 26's).
+    /// </summary>
+    internal sealed class AssetSteps
+    {
+        private AssetSteps(string number, string proceedingNumber)
+        {
+            Chart = ProgramSteps.CreateChart(number);
+            Assessment = ProgramSteps.Save(() =>
+            {
+                var assessment = new Assessment();
+                Ui.Facade.Save(assessment);
+                Ui.Facade.Save(new AssessmentData(assessment, "G" + number, "Handelsrecht " + number, ""));
+                return assessment;
+            });
+            AccountDepreciation = ProgramSteps.Save(() =>
+            {
+                var account = new MainAccount(Chart.Class);
+                Ui.Facade.Save(account);
+                Ui.Facade.Save(new AccountData(account, "4830", "Abschreibungen", "", new DateTime(2000, 1, 1), AccountCategory.Nominal, SubtotalCondition.Normal));
+                return account;
+            });
+            Proceeding = Ui.Run(() =>
+            {
+                var creator = ProgramSteps.Get<IPluginProceedingCreator>();
+                creator.ProceedingNumber = proceedingNumber;
+                try
+                {
+                    return creator.Create(AccountDepreciation);
+                }
+                finally
+                {
+                    creator.ProceedingNumber = string.Empty;
+                }
+            });
+            Assert.IsNotNull(Proceeding, "Kein Verfahren angelegt:\n" + ProgramWithDatabase.Failure);
+        }
+
+        public IMainAccount AccountDepreciation { get; }
+
+        public Assessment Assessment { get; }
+
+        public Chart Chart { get; }
+
+        public IProceeding Proceeding { get; }
+
+        public IAccountConfiguration Configuration(AccountConfigurationType type) =>
+            Ui.Run(() => Proceeding.GetAvailableAccountConfigurations().Single(c => c.ConfigurationType == type));
+
+        /// <summary>
+        /// The client of the number with its proceeding; without a proceeding number the creator
+        /// gives its own ("01").
+        /// </summary>
+        public static AssetSteps Create(string number, string proceedingNumber = "") => new AssetSteps(number, proceedingNumber);
+
+        /// <summary>
+        /// An asset of the proceeding whose acquisition of the amount is booked on the day from
+        /// the bank, with a depreciation basis in the assessment by the working function.
+        /// </summary>
+        public IAssessmentItem CreateAsset(string number, decimal amount, DateTime acquired, string pluginId, short periods, short rate)
+        {
+            var asset = ProgramSteps.Save(() => ProgramSteps.Get<IPluginAssessmentItemCreation>().CreateAssessmentItem(Proceeding, null, number,
+                "Anlage " + number, "", Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First(), ContainerType.Main, false));
+            var user = Ui.Auth.Current;
+            var circle = new AccountingCircle(Chart.Unit, null, Chart.DocumentType, user);
+            circle.Add(new AccountingCircleData(acquired, acquired, "Z" + number, "Zugang " + number, string.Empty, user));
+            var row = new AccountingCircleRow(circle, amount, Chart.Unit, amount);
+            row.Add(AccountingSide.Debit, asset.MainAccount);
+            row.Add(AccountingSide.Debit, Configuration(AccountConfigurationType.Acquisition).AccountDegreeInternal);
+            row.Add(AccountingSide.Credit, Chart.Bank);
+            circle.Add(row);
+            ProgramSteps.TransactionData.Book(circle);
+            ProgramSteps.Save(() =>
+            {
+                var configuration = Configuration(AccountConfigurationType.Depreciation);
+                var function = configuration.GetAvailableFunctionConfigurations().FirstOrDefault(f => f.PluginId == pluginId);
+                if (function == null)
+                {
+                    function = new FunctionConfiguration(configuration, MicroKernel.Singleton.GetPlugins<IPluginWorkingFunction>().Single(w => w.PluginId == pluginId));
+                    Ui.Facade.Save(function);
+                    Ui.Facade.Save(new FunctionConfigurationData(function, function.WorkingFunction.Name));
+                }
+                var basis = new ChangeInValueBase(new AssessmentItemAssessmentSchemaLink(asset, Assessment));
+                Ui.Facade.Save(basis);
+                Ui.Facade.Save(new ChangeInValueBaseData(basis, function, acquired, periods, amount, rate, string.Empty));
+            });
+            return asset;
+        }
+
+        /// <summary>
+        /// The depreciation configuration books the asset on the credit side (its side is left open
+        /// by the proceeding creator and chosen in the preferences).
+        /// </summary>
+        public void BookDepreciationOnCredit() => ProgramSteps.Save(() =>
+        {
+            var configuration = Configuration(AccountConfigurationType.Depreciation);
+            Ui.Facade.Save(new AccountConfigurationData(configuration, configuration.AccountContra, null, false, configuration.Name, AccountingSide.Credit));
+        });
+
+        /// <summary>
+        /// The projected circles of the client in the assessment in the year, as the reports read
+        /// the dynamic data through the kernel's facade.
+        /// </summary>
+        public AccountingCircle[] ReadProjected(int year)
+        {
+            var query = new QueryByDateFieldParameter(Chart.Client, Assessment, TransactionDataEnum.Dynamic, new DateTime(year, 1, 1), new DateTime(year, 12, 31));
+            return ProgramSteps.TransactionData.GetAccountingCircles(query).GetResults(query).OrderBy(c => c.AccountingDate).ToArray();
+        }
+    }
+}
