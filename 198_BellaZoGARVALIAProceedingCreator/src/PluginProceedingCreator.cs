@@ -392,7 +392,7 @@ namespace BellaZo.GARVALIA.ProceedingCreator
                     AccountConfigurationTypeExtension.ToAccountName(AccountConfigurationType.Depreciation),
                     proceeding.AccountTypeDegreeInternal), ContainerClass.All,
                 true, AccountConfigurationType.Depreciation);
-            // No contra account is given here and the side is Unknown, unlike acquisition and
+            // No contra account is given here and the side is Undefined, unlike acquisition and
             // appreciation, which book on the debit side.
             var accountConfigurationData = new AccountConfigurationData(
                 accountConfiguration, accountDepreciation, null, false,
