@@ -22,7 +22,7 @@ namespace BellaZo.Mapping.Lib
         /// <summary>
         /// Konto-Filter.
         /// </summary>
-        public IAccount Account => FromLastDataIfAvailable(d => d.Account);
+        public IAccount Account => this.FromLastDataIfAvailable(d => d.Account);
 
         /// <summary>
         /// Detail-Bewertung für das Konto.
@@ -50,7 +50,7 @@ namespace BellaZo.Mapping.Lib
         /// <summary>
         /// Filter for transactiondata.
         /// </summary>
-        public TransactionDataEnum TransactionData => FromLastData(d => d.TransactionData, TransactionDataEnum.AllTransactions);
+        public TransactionDataEnum TransactionData => FromLastData(d => d.TransactionData, TransactionDataEnum.Both);
 
         /// <summary>
         /// Die Bedeutung dieser Spalte.

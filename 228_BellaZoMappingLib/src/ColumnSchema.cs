@@ -46,7 +46,7 @@ namespace BellaZo.Mapping.Lib
         /// <summary>
         /// Verschiedene Spalten könnten unterschiedliche Buchungsfilter haben.
         /// </summary>
-        public bool HasDynamicData => GetAvailableDataColumns().Any(c => c.TransactionData != TransactionDataEnum.AllTransactions);
+        public bool HasDynamicData => GetAvailableDataColumns().Any(c => c.TransactionData != TransactionDataEnum.Both);
 
         /// <summary>
         /// Verschiedene Spalten könnten unterschiedliche Kontofilter haben.

@@ -41,7 +41,7 @@ namespace BellaZo.Mapping.Lib
             this._controlDatePickerEnd = new ControlDatePicker();
             this._controlDatePickerBegin = new ControlDatePicker();
             this._labelEnd = new System.Windows.Forms.Label();
-            this._controlNumberNameDescription = new ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._labelTransactionData = new System.Windows.Forms.Label();
             this._labelBegin = new System.Windows.Forms.Label();
             this._labelType = new System.Windows.Forms.Label();

@@ -72,9 +72,9 @@ public partial class ControlColumn : ControlStandard
             ColumnAssessment = value?.Assessment;
             ColumnBeginValue = value?.Begin;
             ColumnEndValue = value?.End;
-            // A null column still resets the transaction data to Value, matching the property's
+            // A null column still resets the transaction data to Both, matching the property's
             // default, because the picker holds a non-nullable selection.
-            ColumnTransactionData = value.GetIfNotNull(v => v.TransactionData, TransactionDataEnum.Value);
+            ColumnTransactionData = value.GetIfNotNull(v => v.TransactionData, TransactionDataEnum.Both);
             ColumnFormula = value?.Formula;
         }
     }
@@ -164,7 +164,7 @@ public partial class ControlColumn : ControlStandard
     /// <summary>
     /// Buchungsdatenart.
     /// </summary>
-    [DefaultValue(TransactionDataEnum.Value)]
+    [DefaultValue(TransactionDataEnum.Both)]
     public TransactionDataEnum ColumnTransactionData
     {
         get => _controlTransactionDataEnum.Selected;

@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BellaZo.Libs;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.View.Lib;
 
 namespace BellaZo.Mapping.Lib
 {

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.Base.Lib;
 
 namespace BellaZo.Mapping.Lib {
     partial class ControlRow {
@@ -28,7 +29,7 @@ namespace BellaZo.Mapping.Lib {
             this._comboBoxAlternativeRow = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
             this._labelAlternativeRow = new System.Windows.Forms.Label();
             this._labelSwitch = new System.Windows.Forms.Label();
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._controlSwitchParent = new BellaZo.Mapping.Lib.ControlSwitchParent();
             this._labelAlternativeName = new System.Windows.Forms.Label();
             this._controlAlternativeNumber = new BellaZo.MelnoFen.Lib.ControlNumber();

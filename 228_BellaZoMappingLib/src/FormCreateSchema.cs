@@ -137,7 +137,7 @@ namespace BellaZo.Mapping.Lib
         private void SuggestNumber()
         {
             // Suggests from available schemas only, in line with the collision check.
-            this.SchemaNumber = BellaZo.Base.Lib.Util.NextNumber<TSchema>(this._schemas.Available());
+            this.SchemaNumber = BellaZo.MelnoFen.Lib.Util.NextNumber<TSchema>(this._schemas.Available());
         }
 
         protected override void Dispose(bool disposing)
@@ -156,7 +156,7 @@ namespace BellaZo.Mapping.Lib
             this._labelTemplate = new System.Windows.Forms.Label();
             this._labelClient = new System.Windows.Forms.Label();
             this._comboBoxClients = new BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended();
-            this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+            this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
             this._tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this._controlButtonTextBoxTemplate = new BellaZo.Base.Lib.ControlButtonTextBox();
             this._panelContent.SuspendLayout();

@@ -8,19 +8,20 @@ namespace BellaZo.Mapping.Lib
     /// Ties one account to a row; number, name and description come from the account, and the
     /// alternative row and switch come from the latest stored data.
     /// </summary>
-    public sealed class Link : UserDeletableObject<ILinkData>, ILink
+    public sealed class Link : VersionedDataObject<ILinkData>, ILink
     {
         private readonly IAccount account;
         private readonly IRow row;
 
-        public Link(IRow row, IAccount account) : base(row)
+        public Link(IRow row, IAccount account)
         {
             Condition.ArgumentIsNotNull(row, "row");
             Condition.ArgumentIsNotNull(account, "account");
 
             this.row = row;
             this.account = account;
-            // Links the account's deletion to this link.
+            // Links the row's and the account's deletion to this link.
+            this.AddImplicitDeletionGuide(row);
             this.AddImplicitDeletionGuide(account);
         }
 
