@@ -32,14 +32,14 @@ namespace BellaZo.Mapping.CheckRowSchemaForMissingAlternatives
             // Row->AlternativeRow ist null
             var availableRowsWithoutAlternativeRow = rowSchema
                 .GetAvailableRows()
-                .Where(r => r.Switch != Switch.Exclude && r.AlternativeRow == null);
+                .Where(r => r.Switch != Switch.Never && r.AlternativeRow == null);
 
             // Link->AlternativeRow ist null
             var availableLinksWithoutAlternativeRow =
                 rowSchema
                 .GetAvailableRows()
                 .SelectMany(r => r.GetAvailableLinks())
-                .Where(l => l.Switch != Switch.Exclude && l.AlternativeRow == null);
+                .Where(l => l.Switch != Switch.Never && l.AlternativeRow == null);
 
             var sb = new StringBuilder();
 

@@ -154,7 +154,7 @@ namespace BellaZo.Mapping.CreateColumn
         /// <summary>
         /// Der Typ der Daten (Soll/Haben/Saldo) in der Spalte.
         /// </summary>
-        [DefaultValue(TransactionDataEnum.Balance)]
+        [DefaultValue(TransactionDataEnum.Both)]
         public TransactionDataEnum ColumnTransactionData
         {
             get
@@ -246,17 +246,17 @@ namespace BellaZo.Mapping.CreateColumn
             {
                 CanNotAccept(Resources.StatusSelectColumnType);
             }
-            else if (_controlColumn.ColumnType.Equals(BellaZo.Mapping.Lib.ColumnType.DataColumn) &&
+            else if (_controlColumn.ColumnType.Equals(BellaZo.Mapping.Lib.ColumnType.Data) &&
                 _controlColumn.ColumnBeginValue == null)
             {
                 CanNotAccept(Resources.StatusSelectBegin);
             }
-            else if (_controlColumn.ColumnType.Equals(BellaZo.Mapping.Lib.ColumnType.DataColumn) &&
+            else if (_controlColumn.ColumnType.Equals(BellaZo.Mapping.Lib.ColumnType.Data) &&
                 _controlColumn.ColumnEndValue == null)
             {
                 CanNotAccept(Resources.StatusSelectEnd);
             }
-            else if (_controlColumn.ColumnType.Equals(BellaZo.Mapping.Lib.ColumnType.DataColumn) &&
+            else if (_controlColumn.ColumnType.Equals(BellaZo.Mapping.Lib.ColumnType.Data) &&
                 _controlColumn.ColumnEndValue < _controlColumn.ColumnBeginValue)
             {
                 // Both dates are known to be set here. The lifted < comparison yields false when
@@ -265,7 +265,7 @@ namespace BellaZo.Mapping.CreateColumn
                 CanNotAccept(Resources.StatusBeginAfterEnd);
             }
           
-            else if (_controlColumn.ColumnType.Equals(BellaZo.Mapping.Lib.ColumnType.FormulaColumn) &&
+            else if (_controlColumn.ColumnType.Equals(BellaZo.Mapping.Lib.ColumnType.Formula) &&
                     string.IsNullOrEmpty(_controlColumn.ColumnFormula))
             {
                 // Unlike the name, a formula of only whitespace passes this check.
@@ -370,7 +370,7 @@ namespace BellaZo.Mapping.CreateColumn
             this._controlColumn.ColumnName = "";
             this._controlColumn.ColumnNumber = "";
             this._tableLayoutPanel.SetColumnSpan(this._controlColumn, 2);
-            this._controlColumn.ColumnType = BellaZo.Mapping.Lib.ColumnType.DataColumn;
+            this._controlColumn.ColumnType = BellaZo.Mapping.Lib.ColumnType.Data;
             this._controlColumn.ContextMain = null;
             this._controlColumn.DefaultContextMenuStrip = null;
             this._controlColumn.Dock = System.Windows.Forms.DockStyle.Fill;

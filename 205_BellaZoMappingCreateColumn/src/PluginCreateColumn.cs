@@ -100,11 +100,11 @@ namespace BellaZo.Mapping.CreateColumn
             {
                 form.ColumnSchema = context.OfType<IColumnSchema>().Available().First();
 
-                form.ColumnTransactionData = TransactionDataEnum.Debet;
+                form.ColumnTransactionData = TransactionDataEnum.RealData;
             }
             else
             {
-                form.ColumnTransactionData = TransactionDataEnum.Debet;
+                form.ColumnTransactionData = TransactionDataEnum.RealData;
             }
         }
 

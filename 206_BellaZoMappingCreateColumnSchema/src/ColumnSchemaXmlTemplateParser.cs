@@ -13,7 +13,7 @@ namespace BellaZo.Mapping.CreateColumnSchema
     /// Turns each &lt;column&gt; element of a template into one Column holding exactly one
     /// ColumnData.
     /// </summary>
-    public sealed class ColumnSchemaXmlTemplateParser : TemplateParser
+    public sealed partial class ColumnSchemaXmlTemplateParser : TemplateParser
     {
         private readonly IColumnSchema _columnSchema;
         private readonly List<IAccountingUnit> _accountingUnits = new List<IAccountingUnit>();

@@ -132,7 +132,7 @@ namespace BellaZo.Mapping.CreateLinks {
             // _navigator
             //
 
-            this._navigator.AccountDegree = BellaZo.Base.Lib.AccountDegree.Minimum;
+            this._navigator.AccountDegree = BellaZo.Base.Lib.AccountDegree.Double;
             this._navigator.AutoCreateMenuForContext = false;
             this._tableLayoutPanel.SetColumnSpan(this._navigator, 2);
             this._navigator.ContextMain = null;
@@ -280,7 +280,7 @@ namespace BellaZo.Mapping.CreateLinks {
             this._controlSwitchParent.Location = new System.Drawing.Point(104, 120);
             this._controlSwitchParent.Margin = new System.Windows.Forms.Padding(0);
             this._controlSwitchParent.Name = "_controlSwitchParent";
-            this._controlSwitchParent.Selected = BellaZo.Mapping.Lib.Switch.No;
+            this._controlSwitchParent.Selected = BellaZo.Mapping.Lib.Switch.Never;
             this._controlSwitchParent.Size = new System.Drawing.Size(520, 24);
             this._controlSwitchParent.TabIndex = 5;
             this._controlSwitchParent.Changed += new System.EventHandler(this._controlSwitchParent_Changed);
@@ -295,7 +295,7 @@ namespace BellaZo.Mapping.CreateLinks {
             this._controlAccountLimitation.Location = new System.Drawing.Point(104, 96);
             this._controlAccountLimitation.Margin = new System.Windows.Forms.Padding(0);
             this._controlAccountLimitation.Name = "_controlAccountLimitation";
-            this._controlAccountLimitation.Selected = BellaZo.Mapping.Lib.AccountLimitation.Free;
+            this._controlAccountLimitation.Selected = BellaZo.Mapping.Lib.AccountLimitation.LimitationNotUsed;
             this._controlAccountLimitation.Size = new System.Drawing.Size(400, 24);
             this._controlAccountLimitation.TabIndex = 4;
             this._controlAccountLimitation.Changed += new System.EventHandler(this._controlAccountLimitation_Changed);

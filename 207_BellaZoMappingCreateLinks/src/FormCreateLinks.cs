@@ -26,7 +26,7 @@ namespace BellaZo.Mapping.CreateLinks {
 		public FormCreateLinks() {
 
 			InitializeComponent();
-			// The designer starts with Switch.No, so this hides the alternative row controls from
+			// The designer starts with Switch.Never, so this hides the alternative row controls from
 			// the start.
 			UpdateAlternative();
 		}
@@ -65,7 +65,7 @@ namespace BellaZo.Mapping.CreateLinks {
 			// degree. Load may later replace it with the remembered client.
 			if(_navigator.MandatoryClient == null && clients.Available().Any()) {
 				_navigator.MandatoryClient = clients.Available().First();
-				_navigator.AccountDegree = AccountDegree.Minimum;
+				_navigator.AccountDegree = AccountDegree.Double;
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace BellaZo.Mapping.CreateLinks {
 			else {
 				// The alternative row is required only when an exception is chosen, matching its
 				// visibility in UpdateAlternative.
-				if(Switch != Switch.No) {
+				if(Switch != Switch.Never) {
 					if(AlternativeRow == null) {
 						CanNotAccept(Properties.Resources.StatusSelectAlternativeRow);
 						return;
@@ -170,7 +170,7 @@ namespace BellaZo.Mapping.CreateLinks {
 
 		private void UpdateAlternative() {
 
-			Boolean visible = Switch != Switch.No;
+			Boolean visible = Switch != Switch.Never;
 
 			_labelAlternativeRow.Visible = visible;
 			_comboBoxAlternativeRow.Visible = visible;
@@ -205,12 +205,12 @@ namespace BellaZo.Mapping.CreateLinks {
 
 			// The tree stays empty until a client, a degree and a schema are all selected.
 			if(mandatoryClient != null && accountDegree != AccountDegree.Undefined && RowSchema != null) {
-				if(_controlAccountLimitation.Selected == AccountLimitation.Free) {
+				if(_controlAccountLimitation.Selected == AccountLimitation.LimitationNotUsed) {
 
 					// Except compares by default equality and also drops duplicate accounts.
 					AddToMandatoryClientTree(mandatoryClient.GetAvailableAccountsByDegree(accountDegree).Except(RowSchema.GetCurrentlyUsedAccounts()).ToList());
 				}
-				else if(_controlAccountLimitation.Selected == AccountLimitation.Balance) {
+				else if(_controlAccountLimitation.Selected == AccountLimitation.LimitationNotUsedAndBooked) {
 
 					IAccount[] balance = mandatoryClient.GetAvailableAccountsByDegree(accountDegree).Where(a => _balances.Any(b => b.Account == a)).ToArray();
 					IAccount[] used = RowSchema.GetCurrentlyUsedAccounts().ToArray();

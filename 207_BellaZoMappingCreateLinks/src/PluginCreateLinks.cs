@@ -176,13 +176,13 @@ namespace BellaZo.Mapping.CreateLinks
             // DateTime.MinValue to the last day of the current year.
             List<QueryByDateParameter> paramters = new List<QueryByDateParameter>()
             {
-                new QueryByDateFieldParameter(mandatoryClient, null, TransactionDataEnum.ProcessData, DateTime.MinValue, DateTime.Today.LastDayOfYear())
+                new QueryByDateFieldParameter(mandatoryClient, null, TransactionDataEnum.RealData, DateTime.MinValue, DateTime.Today.LastDayOfYear())
             };
 
             foreach (Assessment assessment in PluginModelFacade.GetAvailable<Assessment>())
             {
-                QueryByDateFieldParameter param = new QueryByDateFieldParameter(mandatoryClient, assessment, TransactionDataEnum.ProcessData, DateTime.MinValue, DateTime.Today.LastDayOfYear());
-                param.AssessmentRange = AssessmentRange.SpecifiedByAssessment;
+                QueryByDateFieldParameter param = new QueryByDateFieldParameter(mandatoryClient, assessment, TransactionDataEnum.RealData, DateTime.MinValue, DateTime.Today.LastDayOfYear());
+                param.AssessmentRange = AssessmentRange.Exlpicit;
                 paramters.Add(param);
             }
 

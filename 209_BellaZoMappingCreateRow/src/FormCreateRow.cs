@@ -137,7 +137,7 @@ namespace BellaZo.Mapping.CreateRow
             }
 
             // Any switch other than None needs an alternative row.
-            if (RowSwitch != Switch.None && RowAlternativeRow is null)
+            if (RowSwitch != Switch.Never && RowAlternativeRow is null)
             {
                 CanNotAccept(Resources.StatusSelectAlternativeRow);
                 return;
@@ -189,7 +189,7 @@ namespace BellaZo.Mapping.CreateRow
             // is nothing to count from.
             if (string.IsNullOrWhiteSpace(RowNumber) && !(RowParent is null))
             {
-               RowNumber = Base.Lib.Util.NextNumber(RowParent.GetAvailableRows());
+               RowNumber = MelnoFen.Lib.Util.NextNumber(RowParent.GetAvailableRows());
             }
         }
 
@@ -320,7 +320,7 @@ namespace BellaZo.Mapping.CreateRow
             this._controlRow.RowName = "";
             this._controlRow.RowNumber = "";
             this._tableLayoutPanel.SetRowSpan(this._controlRow, 7);
-            this._controlRow.RowSwitch = BellaZo.Mapping.Lib.Switch.None;
+            this._controlRow.RowSwitch = BellaZo.Mapping.Lib.Switch.Never;
             this._controlRow.Size = new System.Drawing.Size(522, 168);
             this._controlRow.TabIndex = 5;
             this._controlRow.Changed += new System.EventHandler(this._controlRow_Changed);

@@ -4,9 +4,7 @@ namespace BellaZo.Mapping.CreateRow
 	using BellaZo.Mapping.Lib;
 	using BellaZo.MelnoFen.Lib;
 	using BellaZo.MelnoFen.Lib.Attributes;
-	using BellaZo.MelnoFen.Reporting;
-	using BellaZo.MelnoFen.UserInterface;
-	using System.Collections;
+			using System.Collections;
 	using System.Linq;
 	using System.Windows.Forms;
 

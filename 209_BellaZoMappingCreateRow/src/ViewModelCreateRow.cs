@@ -1,6 +1,5 @@
 namespace BellaZo.Mapping.CreateRow
 {
-	using global::MelnoFen.Kernel.Guards;
 	using BellaZo.Base.Lib;
 	using BellaZo.Mapping.Lib;
 	using BellaZo.MelnoFen.Lib;
@@ -165,7 +164,7 @@ namespace BellaZo.Mapping.CreateRow
 			// even after Parent changes.
 			if(String.IsNullOrWhiteSpace(Number) && Parent != null)
 			{
-				Number = Parent.GetAvailableRows().NextNumber();
+				Number = Util.NextNumber(Parent.GetAvailableRows());
 			}
 		}
 

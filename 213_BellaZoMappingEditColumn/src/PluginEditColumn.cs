@@ -101,12 +101,12 @@ namespace BellaZo.Mapping.EditColumn
 			int count = 0;
 
 			count += !string.IsNullOrEmpty(this.BaseControl.ColumnNumber) ? 1 : 0;
-			count += this.BaseControl.ColumnType != ColumnType.Period || this.BaseControl.ColumnBeginValue != null ? 1 : 0;
-			count += this.BaseControl.ColumnType != ColumnType.Period || this.BaseControl.ColumnEndValue != null ? 1 : 0;
+			count += this.BaseControl.ColumnType != ColumnType.Data || this.BaseControl.ColumnBeginValue != null ? 1 : 0;
+			count += this.BaseControl.ColumnType != ColumnType.Data || this.BaseControl.ColumnEndValue != null ? 1 : 0;
 			// When either period bound is null the lifted comparison yields false, so a period
 			// column with a missing date is never savable; an end equal to the begin is accepted,
 			// e.g. both 2024-01-01.
-			count += this.BaseControl.ColumnType != ColumnType.Period || this.BaseControl.ColumnEndValue >= this.BaseControl.ColumnBeginValue ? 1 : 0;
+			count += this.BaseControl.ColumnType != ColumnType.Data || this.BaseControl.ColumnEndValue >= this.BaseControl.ColumnBeginValue ? 1 : 0;
 			count += this.BaseControl.ColumnType != ColumnType.Formula || !String.IsNullOrEmpty(this.BaseControl.ColumnFormula) ? 1 : 0;
 
 			// Each of the five checks adds one only when it holds, so saving needs all five;
@@ -127,7 +127,7 @@ namespace BellaZo.Mapping.EditColumn
 			// column without an explicit type.
 			IColumnData data = new ColumnData(this.Current, this.BaseControl.ColumnNumber,
 				this.BaseControl.ColumnName, this.BaseControl.ColumnDescription,
-				this.BaseControl.ColumnType ?? ColumnType.Period, this.BaseControl.ColumnAssessment,
+				this.BaseControl.ColumnType ?? ColumnType.Data, this.BaseControl.ColumnAssessment,
 				this.BaseControl.ColumnBeginValue, this.BaseControl.ColumnEndValue,
 				this.BaseControl.ColumnTransactionData, this.BaseControl.ColumnAccount,
 				this.BaseControl.ColumnFormula);

@@ -1,5 +1,6 @@
 using BellaZo.Mapping.Lib;
 using MelnoFen.Kernel.Attributes;
+using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Mapping.EditColumnSchema.Properties;
 

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using MelnoFen.Kernel.Attributes;
-using BellaZo.ControlTech.Lib;
-using BellaZo.ControlTech.Lib.Operation;
-using BellaZo.Globalization;
 using BellaZo.Mapping.Lib;
-using BellaZo.Operation.Manager;
 using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Mapping.EditLink
@@ -61,7 +57,7 @@ namespace BellaZo.Mapping.EditLink
 	    /// </summary>
 	    protected override bool IsSavable()
 	    {
-            return BaseControl.LinkSwitch == Switch.Straight || BaseControl.LinkAlternativeRow != null;
+            return BaseControl.LinkSwitch == Switch.Never || BaseControl.LinkAlternativeRow != null;
         }
 
 	    protected override void PrepareControl()

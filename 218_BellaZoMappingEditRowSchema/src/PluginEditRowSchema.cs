@@ -1,4 +1,5 @@
 using MelnoFen.Kernel.Attributes;
+using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Mapping.Lib;
 

@@ -138,7 +138,7 @@ namespace BellaZo.Mapping.Generator
         {
             // All-zero nodes are dropped, along with their whole subtree, unless null values must
             // always be shown.
-            if (NullValueVisibility != NullValueVisibility.Always && node.AllZero())
+            if (NullValueVisibility != NullValueVisibility.All && node.AllZero())
                 return;
 
             var isAccount = node.Object is ILinkedAccount;
@@ -193,13 +193,13 @@ namespace BellaZo.Mapping.Generator
 
         bool IsCollapsed(GeneratorTreeNode node)
         {
-            return _collapsed.Contains(node.Object);
+            return _collapsed.Contains(node.Object as INumberNameDescriptionObject);
         }
 
         IEnumerable<string> GetHeaderRowForAssessment()
         {
             return _report.ColumnSchema.GetAvailableColumns()
-                          .Select(c => c.Type == ColumnType.Value && c.Assessment != null ? c.Assessment.ToString() : string.Empty);
+                          .Select(c => c.Type == ColumnType.Data && c.Assessment != null ? c.Assessment.ToString() : string.Empty);
         }
 
         IEnumerable<string> GetHeaderRowForNumber()
@@ -211,17 +211,17 @@ namespace BellaZo.Mapping.Generator
         {
             // A value column shows its period. A begin or end without a value falls back to the
             // default date. Other columns show their formula.
-            return _report.ColumnSchema.GetAvailableColumns().Select(c => c.Type == ColumnType.Value ? $"{c.Begin.GetValueOrDefault().ToMelnoFenDateString()}-{c.End.GetValueOrDefault().ToMelnoFenDateString()}" : c.Formula);
+            return _report.ColumnSchema.GetAvailableColumns().Select(c => c.Type == ColumnType.Data ? $"{c.Begin.GetValueOrDefault().ToMelnoFenDateString()}-{c.End.GetValueOrDefault().ToMelnoFenDateString()}" : c.Formula);
         }
 
         IEnumerable<string> GetHeaderRowForTransactionData()
         {
-            return _report.ColumnSchema.GetAvailableColumns().Select(c => c.Type == ColumnType.Value ? c.TransactionData.ToDisplayName() : string.Empty);
+            return _report.ColumnSchema.GetAvailableColumns().Select(c => c.Type == ColumnType.Data ? c.TransactionData.ToDisplayName() : string.Empty);
         }
 
         IEnumerable<string> GetHeaderRowFormFilters()
         {
-            return _report.ColumnSchema.GetAvailableColumns().Select(c => c.Type == ColumnType.Value && c.Account != null ? c.Account.ToString() : string.Empty);
+            return _report.ColumnSchema.GetAvailableColumns().Select(c => c.Type == ColumnType.Data && c.Account != null ? c.Account.ToString() : string.Empty);
         }
 
         void WriteHeaderRowColumns()

@@ -1,6 +1,6 @@
 namespace BellaZo.Mapping.HistoryLink
 {
-    using MelnoFen.History.Classes;
+    using global::MelnoFen.History.Classes;
 
 	using BellaZo.Base.Lib;
 	using BellaZo.Mapping.Lib;

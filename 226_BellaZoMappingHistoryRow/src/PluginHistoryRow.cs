@@ -1,10 +1,9 @@
-using MelnoFen.Checkable;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace BellaZo.Mapping.HistoryRow
 {
-    public sealed class PluginHistoryRow : MelnoFen.History.Classes.PluginHistoryDataDeletable<Lib.IRow, Lib.IRowData>
+    public sealed class PluginHistoryRow : global::MelnoFen.History.Classes.PluginHistoryDataDeletable<Lib.IRow, Lib.IRowData>
     {
         public PluginHistoryRow()
         {

@@ -12,6 +12,7 @@ namespace BellaZo.Mapping.Lib
   public interface IColumn :
     INumberNameDescriptionObject,
     IUserDeletableObject,
+    IPackageExecutionObject,
     IVersionedDataObject<IColumnData>
   {
     /// <summary>

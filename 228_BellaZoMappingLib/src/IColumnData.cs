@@ -10,6 +10,7 @@ namespace BellaZo.Mapping.Lib
   /// </summary>
   public interface IColumnData :
     IUserCreatedObject,
+    IPackageExecutionObject,
     INumberNameDescriptionObject,
     ITagHolderObject
   {

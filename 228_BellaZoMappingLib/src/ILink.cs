@@ -9,6 +9,7 @@ namespace BellaZo.Mapping.Lib
   /// </summary>
   public interface ILink :
     IUserDeletableObject,
+    IPackageExecutionObject,
     INumberNameDescriptionObject,
     ILinkedAccount,
     IVersionedDataObject<ILinkData>
@@ -36,7 +37,8 @@ namespace BellaZo.Mapping.Lib
   /// Interface für die Ablagedaten einer berechneten Verknüpfung.
   /// </summary>
   public interface ILinkData :
-    IUserCreatedObject
+    IUserCreatedObject,
+    IPackageExecutionObject
   {
     /// <summary>
     /// Alternative Zeile

@@ -8,6 +8,7 @@ namespace BellaZo.Mapping.Lib
   /// Interface zum Basisdatenelement für eine Zeile.
   /// </summary>
   public interface IRow :
+    IIdObject,
     IVersionedDataObject<IRowData>,
     IUserDeletableObject,
     INumberNameDescriptionObject,

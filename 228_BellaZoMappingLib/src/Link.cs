@@ -36,6 +36,10 @@ namespace BellaZo.Mapping.Lib
         public string Description { get { return ((INumberNameDescriptionObject)this.account).Description; } }
         public string Name { get { return ((INumberNameDescriptionObject)this.account).Name; } }
         public string Number { get { return ((INumberNameDescriptionObject)this.account).Number; } }
+        /// <summary>
+        /// A link stands below its row.
+        /// </summary>
+        public override IUserDeletableObject Parent { get { return this.row; } }
         public IRow Row { get { return this.row; } }
         public IRowSchema Schema { get { return this.Row.Schema; } }
         public string StandardName { get { return this.Name; } }

@@ -18,6 +18,7 @@ namespace BellaZo.Mapping.Lib
     {
       Condition.ArgumentIsNotNull(schema, nameof(schema));
 
+      Schema = schema;
       Side = side;
     }
 
@@ -33,7 +34,12 @@ namespace BellaZo.Mapping.Lib
 
     public IRow ParentRow => FromLastData(d => d.Parent);
 
-    public IRowSchema Schema => (IRowSchema)Parent;
+    /// <summary>
+    /// A row stands below its parent row, a root row below its schema.
+    /// </summary>
+    public override IUserDeletableObject Parent => (IUserDeletableObject)ParentRow ?? Schema;
+
+    public IRowSchema Schema { get; }
 
     public AccountingSide Side { get; }
 

@@ -75,13 +75,13 @@ namespace BellaZo.Mapping.Management
                 // other than HK, NK and OP leave the text unchanged.
                 if (link.Schema.GetCurrentlyUsedAccounts().Select(a => a.Degree).Distinct().AreMultiple())
                 {
-                    if (((ILinkedAccount)link).Account.Degree == AccountDegree.HK)
+                    if (((ILinkedAccount)link).Account.Degree == AccountDegree.Double)
                         e.Argument.Text = "HK - " + e.Argument.Text;
 
-                    else if (((ILinkedAccount)link).Account.Degree == AccountDegree.NK)
+                    else if (((ILinkedAccount)link).Account.Degree == AccountDegree.Internal)
                         e.Argument.Text = "NK - " + e.Argument.Text;
 
-                    else if (((ILinkedAccount)link).Account.Degree == AccountDegree.OP)
+                    else if (((ILinkedAccount)link).Account.Degree == AccountDegree.OpenItem)
                         e.Argument.Text = "OP - " + e.Argument.Text;
                 }
             }
@@ -373,22 +373,22 @@ namespace BellaZo.Mapping.Management
             {
                 switch (row.Switch)
                 {
-                    case Switch.None: return 1;
-                    case Switch.Close: return 3;
-                    case Switch.Open: return 2;
-                    case Switch.Required: return 1;
-                    case Switch.Unrequired: return 1;
+                    case Switch.Never: return 1;
+                    case Switch.Progression: return 3;
+                    case Switch.Forward: return 2;
+                    case Switch.Debit: return 1;
+                    case Switch.Credit: return 1;
                 }
             }
             else if (obj is ILink link)
             {
                 switch (link.Switch)
                 {
-                    case Switch.None: return 4;
-                    case Switch.Close: return 10;
-                    case Switch.Open: return 7;
-                    case Switch.Required: return 6;
-                    case Switch.Unrequired: return 5;
+                    case Switch.Never: return 4;
+                    case Switch.Progression: return 10;
+                    case Switch.Forward: return 7;
+                    case Switch.Debit: return 6;
+                    case Switch.Credit: return 5;
                 }
             }
             return 0;

@@ -56,8 +56,8 @@ namespace BellaZo.Mapping.ModelColumnData
             var type = this.ReadEnum<Lib.ColumnType>(5);
             var assessment = this.Read<Base.Lib.Assessment>(6);
             // A missing start or end date is read as DateTime.MinValue.
-            var begin = this.ReadDateTime(7, DateTime.MinValue);
-            var end = this.ReadDateTime(8, DateTime.MinValue);
+            var begin = this.ReadValue(7) == null ? DateTime.MinValue : this.ReadDateTime(7);
+            var end = this.ReadValue(8) == null ? DateTime.MinValue : this.ReadDateTime(8);
             var transactionData = this.ReadEnum<Base.Lib.TransactionDataEnum>(9);
             var account = this.Read<Base.Lib.IAccount>(10);
             var formula = this.ReadString(11);

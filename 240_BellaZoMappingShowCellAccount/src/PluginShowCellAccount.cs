@@ -57,9 +57,9 @@ namespace BellaZo.Mapping.ShowCellAccount
         }
 
         /// <summary>
-        /// Cells entered by hand never offer this action.
+        /// Cells whose value is ignored at their place (switched away) never offer this action.
         /// </summary>
         protected override bool Handle(GeneratorCell cell) =>
-            cell.Type != CellType.Manual && cell.Row.Object is ILinkedAccount;
+            cell.Type != CellType.Ignored && cell.Row.Object is ILinkedAccount;
     }
 }

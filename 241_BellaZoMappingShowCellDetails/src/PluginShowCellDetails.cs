@@ -49,15 +49,15 @@ namespace BellaZo.Mapping.ShowCellDetails
     }
 
     /// <summary>
-    /// Only data cells carry the opening balance from the column's begin date. Other cells, or a
+    /// Only progression cells carry the opening balance from the column's begin date. Other cells, or a
     /// column without a begin date, use DateTime.MinValue, so nothing is earlier and every entry is
     /// listed.
     /// </summary>
-    private static DateTime GetCompressDate(GeneratorCell cell) => cell.Type == CellType.Data ? cell.Column.Begin.GetValueOrDefault() : DateTime.MinValue;
+    private static DateTime GetCompressDate(GeneratorCell cell) => cell.Type == CellType.ProgressionOnly ? cell.Column.Begin.GetValueOrDefault() : DateTime.MinValue;
 
     /// <summary>
-    /// Aggregate cells never offer this function.
+    /// Cells without a balance of their own (ignored or empty) never offer this function.
     /// </summary>
-    protected override Boolean Handle(GeneratorCell cell) => cell.Type != CellType.Aggregation && cell.Type != CellType.AggregatorColumn;
+    protected override Boolean Handle(GeneratorCell cell) => cell.Type != CellType.Ignored && cell.Type != CellType.Empty;
   }
 }

@@ -8,7 +8,7 @@ using System;
 
 namespace BellaZo.Mapping.TransferCell
 {
-    [ContextFunction(typeof(GeneratorCell), Resources = typeof(Properties.Resources), Caption = nameof(MenuCaption), CanExecute = nameof(CanTransfer), Execute = nameof(Transfer), Category = ContextFunctionCategory.Development, Rank = "base-40_book_40_transfer_balance")]
+    [ContextFunction(typeof(GeneratorCell), Resources = typeof(Properties.Resources), Caption = "MenuCaption", CanExecute = nameof(CanTransfer), Execute = nameof(Transfer), Category = ContextFunctionCategory.Development, Rank = "base-40_book_40_transfer_balance")]
     public sealed class PluginTransferCell : Plugin
     {
         [Requirement]
@@ -19,10 +19,10 @@ namespace BellaZo.Mapping.TransferCell
 
         /// <summary>
         /// Offered only for a nonzero number cell on a main account whose type resolves to a single
-        /// account type; string and date cells carry no amount to transfer.
+        /// account type; empty and ignored cells carry no amount to transfer.
         /// </summary>
         public bool CanTransfer(GeneratorCell cell)
-            => (cell.Account is IMainAccount) && cell.Account.Type.GetSet().IsSingle() && (cell.Type != CellType.String) && (cell.Type != CellType.Date) && (cell.Value != 0);
+            => (cell.Account is IMainAccount) && cell.Account.Type.GetSet().IsSingle() && (cell.Type != CellType.Empty) && (cell.Type != CellType.Ignored) && (cell.Value != 0);
 
         public void Transfer(GeneratorCell cell)
         {

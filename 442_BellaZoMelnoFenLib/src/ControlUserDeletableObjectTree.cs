@@ -10,7 +10,7 @@ namespace BellaZo.MelnoFen.Lib
     /// A tree of stored objects: each object stands under the object it belongs to (its parent,
     /// when that is in the tree), optionally with check boxes; deleted objects are not shown.
     /// </summary>
-    public class ControlUserDeletableObjectTree : ControlStandard
+    public partial class ControlUserDeletableObjectTree : ControlStandard
     {
         private readonly Dictionary<IUserDeletableObject, TreeNode> _nodes = new Dictionary<IUserDeletableObject, TreeNode>();
         private readonly TreeView _treeView;
@@ -44,7 +44,7 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public Func<IUserDeletableObject, int> ImageIndex { get; set; }
+        public ImageIndexCalculator ImageIndex { get; set; }
 
         [DefaultValue(null)]
         public ImageList ImageList
@@ -88,6 +88,7 @@ namespace BellaZo.MelnoFen.Lib
                 _treeView.Nodes.Add(node);
             }
             _nodes.Add(obj, node);
+            AfterTreeNodeCreated?.Invoke(this, new TypedEventArgs<TreeNode>(node));
             // Objects added before their parent move under it now.
             foreach (var orphan in _treeView.Nodes.Cast<TreeNode>().Where(n => n != node && ((n.Tag as UserDeletableObject)?.ParentObject == obj)).ToList())
             {

@@ -37,7 +37,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// The object this one belongs to; null for none.
         /// </summary>
-        public IUserDeletableObject Parent { get; }
+        public virtual IUserDeletableObject Parent { get; }
 
         internal override object ParentObject => Parent;
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using MelnoFen.Kernel.Attributes;
 
@@ -5,9 +6,10 @@ namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
     /// A context function that deletes an object through the models: offered for objects not
-    /// deleted yet; an object that its model does not allow to delete gets a message
-    /// (GetMessageTextNotDeletable), any other is deleted after the question (QuestionText with
-    /// the object as {0}) inside the transaction repeater, which asks ErrorText before a retry.
+    /// deleted yet; an object that its model does not allow to delete, or that a deletion
+    /// confirmer (<see cref="IPluginDeletionConfirmer"/>) vetoes, gets a message, any other is
+    /// deleted after the question (QuestionText with the object as {0}) inside the transaction
+    /// repeater, which asks ErrorText before a retry.
     /// </summary>
     public abstract class TemplatePluginContextFunctionDelete<T> : TemplatePluginContextFunctionAccess<T>
         where T : class
@@ -36,7 +38,15 @@ namespace BellaZo.MelnoFen.Lib
 
         protected override void Call(T t)
         {
-            if (PluginModelFacade.ExecuteAllowDeletePredicate(t))
+            var veto = Kernel.GetPlugins<IPluginDeletionConfirmer>()
+                .Where(c => c.Handle(typeof(T)))
+                .Select(c => c.CanDelete(t))
+                .FirstOrDefault(r => !r.CanDelete);
+            if (veto != null)
+            {
+                MessageBox.Show(veto.Message, ErrorCaption ?? CaptionSingular, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            else if (PluginModelFacade.ExecuteAllowDeletePredicate(t))
             {
                 if (ConfirmDeletion(t))
                 {

@@ -8,7 +8,7 @@ namespace BellaZo.MelnoFen.Lib
     /// Base of the stored objects that are marked as deleted instead of being removed. An object
     /// also counts as deleted once one of its deletion guides (e.g. what it belongs to) is deleted.
     /// </summary>
-    public abstract class UserDeletableObject : UserCreatedObject, IUserDeletableObject, IComparable
+    public abstract partial class UserDeletableObject : UserCreatedObject, IUserDeletableObject, IComparable
     {
         private readonly List<IUserDeletableObject> _deletionGuides = new List<IUserDeletableObject>();
         private DateTime _timeDeletion;
@@ -48,7 +48,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// The object this one belongs to; null for none.
         /// </summary>
-        internal virtual object ParentObject => null;
+        internal virtual object ParentObject => Parent;
 
         /// <summary>
         /// Orders by id.
