@@ -68,5 +68,32 @@ namespace BellaZo.Mapping.Generator.Properties {
                 return ResourceManager.GetString("AccessCaption", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string named AccessDescription.
+        /// </summary>
+        internal static string AccessDescription {
+            get {
+                return ResourceManager.GetString("AccessDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaption.
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaptionBase.
+        /// </summary>
+        internal static string MenuCaptionBase {
+            get {
+                return ResourceManager.GetString("MenuCaptionBase", resourceCulture);
+            }
+        }
     }
 }

@@ -61,6 +61,87 @@ namespace BellaZo.Mapping.Management.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named AccessCaption.
+        /// </summary>
+        internal static string AccessCaption {
+            get {
+                return ResourceManager.GetString("AccessCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named AccessCaptionBase.
+        /// </summary>
+        internal static string AccessCaptionBase {
+            get {
+                return ResourceManager.GetString("AccessCaptionBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named AccessDescription.
+        /// </summary>
+        internal static string AccessDescription {
+            get {
+                return ResourceManager.GetString("AccessDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named AccessDescriptionBase.
+        /// </summary>
+        internal static string AccessDescriptionBase {
+            get {
+                return ResourceManager.GetString("AccessDescriptionBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named ActionNameLink.
+        /// </summary>
+        internal static string ActionNameLink {
+            get {
+                return ResourceManager.GetString("ActionNameLink", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named ActionNameMoveLink.
+        /// </summary>
+        internal static string ActionNameMoveLink {
+            get {
+                return ResourceManager.GetString("ActionNameMoveLink", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named ActionNameMoveRow.
+        /// </summary>
+        internal static string ActionNameMoveRow {
+            get {
+                return ResourceManager.GetString("ActionNameMoveRow", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaption.
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaptionBase.
+        /// </summary>
+        internal static string MenuCaptionBase {
+            get {
+                return ResourceManager.GetString("MenuCaptionBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named QuestionLinkAccountCaption.
         /// </summary>
         internal static string QuestionLinkAccountCaption {
