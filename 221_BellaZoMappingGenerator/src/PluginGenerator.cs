@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using MelnoFen.Kernel.Attributes;
 using BellaZo.Base.Lib;
@@ -75,9 +77,19 @@ namespace BellaZo.Mapping.Generator
         {
             Condition.ArgumentIsNotNull(form, nameof(form));
 
-            return form.Generator == null
-                ? null
-                : new ExcelExporterGenerator(PluginModelFacade.Default<IAccountingUnit>(), form.ShownReport, form.Generator, null);
+            if (form.Generator == null)
+            {
+                return null;
+            }
+            // The window hides no column and collapses no row.
+            var exporter = new ExcelExporterGenerator(PluginModelFacade.Default<IAccountingUnit>(), form.ShownReport, form.Generator, null);
+            exporter.SetHiddenColumns(Enumerable.Empty<IColumn>());
+            exporter.SetCollapsed(new List<INumberNameDescriptionObject>());
+            // The values are coloured by sign as the grids of the reports show them.
+            exporter.TextColorPositive = SystemColors.ControlText;
+            exporter.TextColorNegative = Color.Red;
+            exporter.TextColorZero = SystemColors.ControlText;
+            return exporter;
         }
 
         private void Form_DemandExport(object sender, EventArgs e)

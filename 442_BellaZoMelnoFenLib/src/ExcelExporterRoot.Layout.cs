@@ -27,8 +27,9 @@ namespace BellaZo.MelnoFen.Lib
 
         /// <summary>
         /// Groups the current row at the level (written into the column); with hideCollapsed the
-        /// row is hidden while its group starts collapsed, and it is grouped at rowLevel instead of
-        /// level where that is not negative.
+        /// row is hidden while its group starts collapsed. Where rowLevel is not negative, the
+        /// column holds rowLevel instead: the row stays grouped at level but is summed up at
+        /// rowLevel (a subtotal row inside its group counts for the group above).
         /// </summary>
         protected void SetOutlineLevel(int column, int level, bool collapsed, bool hideCollapsed, int rowLevel)
         {
@@ -36,7 +37,7 @@ namespace BellaZo.MelnoFen.Lib
             CurrentRow.Hidden = hideCollapsed && collapsed;
             if (rowLevel >= 0)
             {
-                CurrentRow.OutlineLevel = rowLevel;
+                Worksheet.Cells[CurrentRowIndex, column].Value = rowLevel;
             }
         }
 

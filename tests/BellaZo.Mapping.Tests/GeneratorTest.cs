@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using BellaZo.Mapping.Generator;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
+using MelnoFen.Kernel.Classes;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using OfficeOpenXml;
+
+namespace BellaZo.Mapping.Tests
+{
+    /// <summary>
+    /// The report viewer (221) from the report menu, on the report of MappingData.
+    /// </summary>
+    [TestClass]
+    public class GeneratorTest
+    {
+        /// <summary>
+        /// Opens the viewer from the menu and runs the report; returns its window.
+        /// </summary>
+        internal static Form Generate(MappingData data)
+        {
+            Ui.ClickMenu(Ui.MenuOf("Report ausführen..."), "Report ausführen...");
+            Form form = Ui.WaitForForm<FormGenerator>();
+            Ui.Run(() =>
+            {
+                ((FormGenerator)form).Report = data.Report;
+                Ui.Find<Button>(form, "_buttonExecute").PerformClick();
+            }, form);
+            return form;
+        }
+
+        /// <summary>
+        /// The rows of the grid as "number|name|A|B" (names without their indentation).
+        /// </summary>
+        internal static string[] ReadGrid(Form form) => Ui.Run(() =>
+        {
+            var grid = Ui.Find<C1FlexGrid>(form, "_grid");
+            return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                .Select(r => string.Join("|", grid[r, 0], ((string)grid[r, 1]).Trim(), Amount(grid[r, 2]), Amount(grid[r, 3])))
+                .OrderBy(r => r, StringComparer.Ordinal).ToArray();
+        }, form);
+
+        private static string Amount(object value) => value is decimal || value is double ? Convert.ToDecimal(value).ToString("0") : value?.ToString() ?? string.Empty;
+
+        /// <summary>
+        /// The report shows the balances up to the end of each month of the accounts linked to
+        /// the rows (bank 100/150, cash 30/37), the rows above them their sums and the revenues
+        /// (a credit row) 130/187; its Excel export, calculated by EPPlus, holds the same figures in
+        /// the account rows and the subtotal rows (Σ) of each group.
+        /// </summary>
+        [TestMethod]
+        public void Generate_ShowsTheBalancesOfTheLinkedAccountsWithTheirSums_AndTheExcelExportHoldsThem()
+        {
+            var data = MappingData.Create("2701");
+            var form = Generate(data);
+            try
+            {
+                CollectionAssert.AreEqual(new[]
+                {
+                    "1000|Kasse|30|37", "11|Bankguthaben|100|150", "1200|Bank|100|150", "12|Kassenbestand|30|37",
+                    "1|Aktiva|130|187", "2|Erträge|130|187", "8400|Erlöse|130|187",
+                }, ReadGrid(form), string.Join("\n", ReadGrid(form)));
+
+                var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+                Ui.Run(() => MicroKernel.Singleton.GetPlugin<PluginGenerator>().GetExcelExporter((FormGenerator)form).WriteToExcel(file), form);
+                using (var package = new ExcelPackage(new FileInfo(file)))
+                {
+                    var sheet = package.Workbook.Worksheets.First();
+                    var rows = Enumerable.Range(1, sheet.Dimension.End.Row)
+                        .Where(r => sheet.Cells[r, 4].Value is double || sheet.Cells[r, 4].Formula.StartsWith("SUMIF"))
+                        .Select(r => string.Join("|", sheet.Cells[r, 2].Value, sheet.Cells[r, 3].Value, ExportedSheet.Value(sheet, r, 4).ToString("0"), ExportedSheet.Value(sheet, r, 5).ToString("0")))
+                        .ToArray();
+                    foreach (var expected in new[]
+                    {
+                        "1200|Bank|100|150", "1000|Kasse|30|37", "8400|Erlöse|130|187",
+                        "Σ|Bankguthaben|100|150", "Σ|Kassenbestand|30|37", "Σ|Aktiva|130|187", "Σ|Erträge|130|187",
+                    })
+                    {
+                        Assert.IsTrue(rows.Contains(expected), expected + " fehlt:\n" + string.Join("\n", rows));
+                    }
+                }
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+    }
+}
