@@ -91,6 +91,12 @@ namespace BellaZo.Mapping.Tests
             return row;
         }
 
+        /// <summary>
+        /// A new version of the row with another switch and alternative row.
+        /// </summary>
+        public static void SetSwitch(IRow row, Switch @switch, IRow alternative) => ProgramSteps.Save(() =>
+            Ui.Facade.Save(new RowData(row, row.ParentRow, row.Number, row.Name, "", @switch, alternative, "", "")));
+
         private IRow CreateRow(IRow parent, string number, string name, AccountingSide side) => CreateRow(RowSchema, parent, number, name, side);
 
         private static ILink CreateLink(IRow row, IAccount account)
