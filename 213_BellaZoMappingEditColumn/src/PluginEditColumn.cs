@@ -11,7 +11,7 @@ namespace BellaZo.Mapping.EditColumn
 	/// Plugin - Bearbeiten - Ges.C Element <br/>
 	/// Editierung des Pflichteingabe-Dialogs eines bekannten Ges.C Elements
 	/// </summary>
-	public sealed class PluginEditColumn : TemplatePluginControlContext<IColumn, ControlColumn>
+	public sealed class PluginEditColumn : TemplatePluginControlContext<IColumn, ControlColumn>, IPluginMappingControl
 	{
 		public PluginEditColumn() : base()
 		{

@@ -17,6 +17,15 @@ namespace BellaZo.Mapping.Tests
     /// </summary>
     internal static class MappingSteps
     {
+        /// <summary>
+        /// The first control of the type on the page that the window's editors show.
+        /// </summary>
+        public static T FindOnPage<T>(Form form) where T : Control =>
+            All(All(Ui.Find<ControlExtensionContextContainer>(form, "_controlExtensionContainer")).OfType<TabControl>().First().SelectedTab).OfType<T>().First();
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
         public static T Plugin<T>() where T : class => MicroKernel.Singleton.GetPlugins<IPlugin>().OfType<T>().Single();
 
         /// <summary>
