@@ -100,6 +100,10 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Base.ReportReconciliation.PluginReconciliationDetails", "BellaZo.Base.ReportTAccounts.PluginReportTAccounts",
                 "BellaZo.Base.SearchAccountingCircles.PluginSearchAccountingCircles", "BellaZo.Base.ValidateSplits.PluginValidateSplits",
                 "BellaZo.Base.ValidateSplits.PluginValidateSplitsSourceDetails",
+                "BellaZo.Mapping.DatabaseMigrationScripts.PluginDatabaseMigrationScripts", "BellaZo.Mapping.ModelReport.PluginModelReport",
+                "BellaZo.Mapping.ModelRowSchema.PluginModelRowSchema", "BellaZo.Mapping.ModelColumnSchema.PluginModelColumnSchema",
+                "BellaZo.Mapping.Management.PluginManagement", "BellaZo.Mapping.Generator.PluginGenerator",
+                "BellaZo.Mapping.CreateRowSchema.PluginCreateRowSchema", "BellaZo.Mapping.TransferCell.PluginTransferCell",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
