@@ -8,19 +8,20 @@ namespace BellaZo.Mapping.Lib
     /// Ties one account to a row; number, name and description come from the account, and the
     /// alternative row and switch come from the latest stored data.
     /// </summary>
-    public sealed class Link : UserDeletableObject<ILinkData>, ILink
+    public sealed class Link : VersionedDataObject<ILinkData>, ILink
     {
         private readonly IAccount account;
         private readonly IRow row;
 
-        public Link(IRow row, IAccount account) : base(row)
+        public Link(IRow row, IAccount account)
         {
             Condition.ArgumentIsNotNull(row, "row");
             Condition.ArgumentIsNotNull(account, "account");
 
             this.row = row;
             this.account = account;
-            // Links the account's deletion to this link.
+            // Links the row's and the account's deletion to this link.
+            this.AddImplicitDeletionGuide(row);
             this.AddImplicitDeletionGuide(account);
         }
 
@@ -35,6 +36,10 @@ namespace BellaZo.Mapping.Lib
         public string Description { get { return ((INumberNameDescriptionObject)this.account).Description; } }
         public string Name { get { return ((INumberNameDescriptionObject)this.account).Name; } }
         public string Number { get { return ((INumberNameDescriptionObject)this.account).Number; } }
+        /// <summary>
+        /// A link stands below its row.
+        /// </summary>
+        public override IUserDeletableObject Parent { get { return this.row; } }
         public IRow Row { get { return this.row; } }
         public IRowSchema Schema { get { return this.Row.Schema; } }
         public string StandardName { get { return this.Name; } }

@@ -88,6 +88,7 @@ namespace BellaZo.MelnoFen.Lib
                 _treeView.Nodes.Add(node);
             }
             _nodes.Add(obj, node);
+            AfterTreeNodeCreated?.Invoke(this, new TypedEventArgs<TreeNode>(node));
             // Objects added before their parent move under it now.
             foreach (var orphan in _treeView.Nodes.Cast<TreeNode>().Where(n => n != node && ((n.Tag as UserDeletableObject)?.ParentObject == obj)).ToList())
             {

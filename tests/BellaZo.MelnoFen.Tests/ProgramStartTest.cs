@@ -155,6 +155,10 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.GARVALIA.DeletionConfirmerAccount.PluginDeletionConfirmerAccount",
                 "BellaZo.GARVALIA.DeletionConfirmerAccountType.PluginDeletionConfirmerAccountType",
                 "BellaZo.GARVALIA.DeletionConfirmerDocumentType.PluginDeletionConfirmerDocumentType", "BellaZo.GARVALIA.ServiceWcf.PluginServiceWcf",
+                "BellaZo.Mapping.DatabaseMigrationScripts.PluginDatabaseMigrationScripts", "BellaZo.Mapping.ModelReport.PluginModelReport",
+                "BellaZo.Mapping.ModelRowSchema.PluginModelRowSchema", "BellaZo.Mapping.ModelColumnSchema.PluginModelColumnSchema",
+                "BellaZo.Mapping.Management.PluginManagement", "BellaZo.Mapping.Generator.PluginGenerator",
+                "BellaZo.Mapping.CreateRowSchema.PluginCreateRowSchema", "BellaZo.Mapping.TransferCell.PluginTransferCell",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
