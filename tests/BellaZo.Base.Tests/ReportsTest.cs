@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.ReportAccount;
 using BellaZo.Base.ReportBalanceList;
+using BellaZo.Base.ReportJournal;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
@@ -58,6 +59,35 @@ namespace BellaZo.Base.Tests
         }
 
         private static string TempFile() => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+
+        /// <summary>
+        /// 411 from the menu: the journal of the client from number 1 to 2 lists the row accounts
+        /// of both circles in booking order.
+        /// </summary>
+        [TestMethod]
+        public void Journal_ListsTheBookedCirclesOfTheClient()
+        {
+            var chart = BookTwoInvoices("1501");
+            var form = Open<FormJournal>("Journal...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = 1;
+                    form.End = 2;
+                    Ui.Find<Button>(form, "_buttonExecute").PerformClick();
+                }, form);
+                Ui.WaitUntil(() => ReportAccountingCirclesTest.ReadRows(form).Length == 4, "Journal gefüllt");
+
+                CollectionAssert.AreEqual(new[] { "Rechnung 1 1200 119/", "Rechnung 1 8400 /119", "Rechnung 2 1200 50/", "Rechnung 2 8400 /50" },
+                    ReportAccountingCirclesTest.ReadRows(form));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
 
         /// <summary>
         /// 402 from the menu: the sheet of the bank account over the day shows its two postings,

@@ -59,7 +59,10 @@ namespace BellaZo.Tests.Shared
                 {
                     throw new InvalidOperationException("Das Programm ist abgebrochen.", ex);
                 }
-                var form = Application.OpenForms.Cast<Form>().ToArray().LastOrDefault(f => f.IsHandleCreated && f.Visible && match(f));
+                // Mono shows a window as created while its handle is still being made on the UI
+                // thread; until its creating thread is set (InvokeRequired from here), Invoke on it
+                // runs on the calling thread, beside its Load on the UI thread.
+                var form = Application.OpenForms.Cast<Form>().ToArray().LastOrDefault(f => f.IsHandleCreated && f.InvokeRequired && f.Visible && match(f));
                 if (form != null)
                 {
                     return form;
