@@ -49,12 +49,12 @@ namespace BellaZo.Base.ReportCrossTable
             // fewer than the table written below; the header spans only up to this index.
             var indexLastVisibleColumn = GetIndexLastVisibleColumn();
 
-            WriteShapeHeader(0, indexLastVisibleColumn, Properties.Resources.AccessCrosstableCaption, _parameter.MandatoryClient.ToString());
+            WriteShapeHeader(1, indexLastVisibleColumn, Properties.Resources.AccessCrosstableCaption, _parameter.MandatoryClient.ToString());
 
             var headerDetails = GetHeaderDetails();
 
             CurrentRowIndex++;
-            WriteShapeHeaderDetails(headerDetails, CurrentRowIndex - 1, 0, indexLastVisibleColumn);
+            WriteShapeHeaderDetails(headerDetails, CurrentRowIndex - 1, 1, indexLastVisibleColumn);
 
             // Appending null to both lists adds a "not named" account as the last column and last
             // row; it uses the NotNamed number and name. The lists on the parameter are changed in

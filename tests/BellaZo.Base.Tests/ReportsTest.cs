@@ -26,7 +26,7 @@ namespace BellaZo.Base.Tests
         /// <summary>
         /// A chart with two invoices booked on the day (119 and 50 from the bank to the revenues).
         /// </summary>
-        private static Chart BookTwoInvoices(string clientNumber)
+        internal static Chart BookTwoInvoices(string clientNumber)
         {
             var chart = ProgramSteps.CreateChart(clientNumber);
             ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 119m, "Rechnung 1"));
@@ -58,7 +58,7 @@ namespace BellaZo.Base.Tests
             }
         }
 
-        private static string TempFile() => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+        internal static string TempFile() => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
 
         /// <summary>
         /// 411 from the menu: the journal of the client from number 1 to 2 lists the row accounts

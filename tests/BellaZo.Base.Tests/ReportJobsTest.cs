@@ -1,0 +1,319 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.CancelAccountingCircles;
+using BellaZo.Base.Lib;
+using BellaZo.Base.ReportBalanceList;
+using BellaZo.Base.ReportBalances;
+using BellaZo.Base.ReportCrossTable;
+using BellaZo.Base.ReportDetails;
+using BellaZo.Base.ReportOpList;
+using BellaZo.Base.ReportProtocol;
+using BellaZo.Base.ReportTAccounts;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.Base.Tests
+{
+    /// <summary>
+    /// The report jobs (404, 406-410, 412, 413, 416, 341, 427-429), opened like a user from the
+    /// report menu or the context menu of what they report on, on circles booked before.
+    /// </summary>
+    [TestClass]
+    public class ReportJobsTest
+    {
+        private static readonly DateTime _date = new DateTime(2024, 6, 12);
+
+        /// <summary>
+        /// 408 from the menu: the revenues (rows) against the debtor (columns) over the day give
+        /// the invoice's 119, and the export, saved where the user chooses, holds it.
+        /// </summary>
+        [TestMethod]
+        public void CrossTable_GivesTheRowAccountsAgainstTheColumnAccountsAndExportsThem()
+        {
+            var chart = ReportSteps.BookDebtorInvoice("1510", out var debtor);
+            var form = ReportsTest.Open<FormCrossTable>("Kreuztabelle...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = _date;
+                    form.End = _date;
+                    form.RowAccountType = chart.Type;
+                    form.ColumnAccountType = debtor.Type;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("119"), "Kreuztabelle gefüllt");
+                Assert.IsTrue(rows.Any(r => r.Contains("8400") && r.Contains("-119")), string.Join("\n", rows));
+
+                var file = ReportsTest.TempFile();
+                Ui.Post(() => Ui.Find<Button>(form, "_buttonExport").PerformClick());
+                ImportSteps.AnswerFileDialog(file);
+                Ui.WaitUntil(() => File.Exists(file), "Export geschrieben");
+                var sheet = ReportsTest.ReadSheet(file);
+                Assert.IsTrue(sheet.Any(r => r.Contains("8400") && r.Contains("-119")), string.Join("\n", sheet));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 406 through the context menu of balances: the window lists the bank's 169 and the
+        /// revenues' -169.
+        /// </summary>
+        [TestMethod]
+        public void Balances_ListTheBalancesOfTheContext()
+        {
+            var chart = ReportsTest.BookTwoInvoices("1511");
+            ContextMenu.Click("Salden anzeigen", ReportSteps.Balances(chart).Cast<object>().ToArray());
+            var form = Ui.WaitForForm<FormBalances>();
+            try
+            {
+                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("169"), "Salden");
+                Assert.IsTrue(rows.Any(r => r.Contains("1200") && r.Contains("169")), string.Join("\n", rows));
+                Assert.IsTrue(rows.Any(r => r.Contains("8400") && r.Contains("-169")), string.Join("\n", rows));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 404 through the context menu of the bank's balance opens the details (409) with both
+        /// invoices; a circle booked on the bank afterwards comes into the open window.
+        /// </summary>
+        [TestMethod]
+        public void BalanceDetails_ListTheCirclesOfTheBalanceAndTakeInNewOnes()
+        {
+            var chart = ReportsTest.BookTwoInvoices("1512");
+            ContextMenu.Click("Details anzeigen", ReportSteps.Balances(chart).Single(b => b.Account == chart.Bank));
+            var form = Ui.WaitForForm<FormDetails>();
+            try
+            {
+                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("Rechnung 2"), "Details");
+                Assert.IsTrue(rows.Any(r => r.Contains("Rechnung 1") && r.Contains("119")), string.Join("\n", rows));
+
+                ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 30m, "Rechnung 3"));
+                rows = ReportSteps.WaitForTexts(form, r => r.Contains("Rechnung 3"), "neue Buchung in den Details");
+                Assert.IsTrue(rows.Any(r => r.Contains("Rechnung 3") && r.Contains("30")), string.Join("\n", rows));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 407 through the context menu of a cancelled circle: the list shows the circle and its
+        /// cancellation (349), the rows of both.
+        /// </summary>
+        [TestMethod]
+        public void CancelationDetails_ShowTheCircleAndItsCancelation()
+        {
+            var chart = ProgramSteps.CreateChart("1513");
+            var circle = chart.CreateCircle(_date, 100m, "Rechnung");
+            ProgramSteps.TransactionData.Book(circle);
+            ContextMenu.Click("Buchung stornieren...", circle);
+            var cancel = Ui.WaitForForm<FormCancelation>();
+            Ui.Run(() => ((Button)cancel.AcceptButton).PerformClick(), cancel);
+            if (ProgramSteps.Get<IPluginBook>() != null)
+            {
+                ContextMenu.Answer("Neu erfassen", DialogResult.No);
+            }
+            Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length == 2, "Storno gebucht");
+
+            ContextMenu.Click("Stornodetails anzeigen", ProgramSteps.TransactionData.GetAccountingCircles(circle.Id).Single());
+            var form = Ui.WaitForForm(f => f is FormAccountingCircle && f.Text.StartsWith("Storno und stornierter Buchungskreis"), () => ProgramWithDatabase.Failure);
+            try
+            {
+                Ui.WaitUntil(() => ReportAccountingCirclesTest.ReadRows(form).Length == 4, "Storno und Buchung");
+                Assert.AreEqual("Rechnung 1200 100/; Rechnung 8400 /100; Storno: Rechnung 1200 -100/; Storno: Rechnung 8400 /-100",
+                    string.Join("; ", ReportAccountingCirclesTest.ReadRows(form)));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 413 from the menu: the protocol of the booked circles of the day lists the rows of both
+        /// invoices.
+        /// </summary>
+        [TestMethod]
+        public void Protocol_ListsTheCirclesOfThePeriod()
+        {
+            var chart = ReportsTest.BookTwoInvoices("1514");
+            var form = ReportsTest.Open<FormProtocol>(((IPluginFunction)ProgramSteps.Get<PluginReportProtocol>()).Caption);
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.TransactionData = TransactionDataEnum.RealData;
+                    Ui.Find<ComboBox>(form, "_comboBoxDateFilter").SelectedIndex = 1;
+                    form.Begin = _date;
+                    form.End = _date;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                Ui.WaitUntil(() => ReportAccountingCirclesTest.ReadRows(form).Length == 4, "Protokoll gefüllt");
+                CollectionAssert.AreEqual(new[] { "Rechnung 1 1200 119/", "Rechnung 1 8400 /119", "Rechnung 2 1200 50/", "Rechnung 2 8400 /50" },
+                    ReportAccountingCirclesTest.ReadRows(form));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 410 from the menu: the protocol of the drafts lists the draft saved, not the booked
+        /// circle.
+        /// </summary>
+        [TestMethod]
+        public void DraftsReport_ListsTheDraftsOfThePeriod()
+        {
+            var chart = ProgramSteps.CreateChart("1515");
+            ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 119m, "Gebucht"));
+            ProgramSteps.TransactionData.Draft(chart.CreateCircle(_date, 40m, "Entwurf"));
+            var form = ReportsTest.Open<FormProtocol>("Vorerfassungen...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Assert.IsTrue(form.ReportModeDraft);
+                    form.MandatoryClient = chart.Client;
+                    Ui.Find<ComboBox>(form, "_comboBoxDateFilter").SelectedIndex = 1;
+                    form.Begin = _date;
+                    form.End = _date;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                CollectionAssert.AreEqual(new[] { "Entwurf 1200 40/", "Entwurf 8400 /40" }, ReportAccountingCirclesTest.ReadRows(form));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 416 through the context menu of a circle: the T accounts of the bank and the revenues
+        /// hold the amount on their debit and credit side.
+        /// </summary>
+        [TestMethod]
+        public void TAccounts_ShowTheSidesOfTheCircle()
+        {
+            var chart = ProgramSteps.CreateChart("1516");
+            var circle = BookingSteps.BookCircle(chart, 119m, "Rechnung");
+            ContextMenu.Click("T-Konten anzeigen", circle);
+            var form = Ui.WaitForForm<FormTAccounts>();
+            try
+            {
+                var texts = ReportSteps.WaitForTexts(form, t => t.Contains("119"), "T-Konten");
+                Assert.AreEqual(2, texts.Count(t => t.Contains("119")), string.Join("\n", texts));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 412 from the menu: the open-item list of the debtors over the day shows the open item
+        /// with its 119.
+        /// </summary>
+        [TestMethod]
+        public void OpenItemList_ShowsTheOpenItemsOfTheDebtors()
+        {
+            var chart = ReportSteps.BookDebtorInvoice("1517", out var debtor);
+            var form = ReportsTest.Open<FormOpList>("Debitoren-Kreditoren-Liste...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.AccountType = (IMainAccountType)debtor.Type;
+                    form.Begin = _date;
+                    form.End = _date;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("R1"), "Offene Posten");
+                Assert.IsTrue(rows.Any(r => r.Contains("R1") && r.Contains("119")), string.Join("\n", rows));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 341 through 340: a circle list shows the column "Letzte Änderung" with the time of the
+        /// circle's last change of data, and nothing for a circle never changed.
+        /// </summary>
+        [TestMethod]
+        public void LastChangeColumn_ShowsWhenTheCircleWasChanged()
+        {
+            var chart = ProgramSteps.CreateChart("1518");
+            var changed = BookingSteps.BookCircle(chart, 119m, "Rechnung 1");
+            BookingSteps.BookCircle(chart, 50m, "Rechnung 2");
+            var data = ProgramSteps.TransactionData.CreateData(changed, _date, _date, "B1", "Rechnung 1 geändert", string.Empty);
+            var circles = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).ToArray();
+
+            System.Threading.Tasks.Task.Run(() => ProgramSteps.Get<IPluginReportAccountingCircles>().ShowAsync(circles, "Geänderte Rechnungen")).Wait();
+            var form = ReportAccountingCirclesTest.WaitForList("Geänderte Rechnungen");
+            try
+            {
+                ReportAccountingCirclesTest.ReadRows(form);
+                var lastChange = Ui.Run(() =>
+                {
+                    var grid = Ui.Find<C1FlexGrid>(form, "_grid");
+                    var column = Enumerable.Range(0, grid.Cols.Count).Single(c => grid.GetDataDisplay(0, c) == "Letzte Änderung");
+                    return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Where(r => grid.Rows[r].UserData != null)
+                        .Select(r => grid.GetDataDisplay(r, column)).Distinct().ToArray();
+                }, form);
+                CollectionAssert.AreEquivalent(new[] { data.TimeCreation.ToString(), string.Empty }, lastChange);
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 427, 428, 429: the null values, transaction data and value colours set on the trial
+        /// balance come back when it opens again.
+        /// </summary>
+        [TestMethod]
+        public void ViewSettings_OfAReport_AreRestoredWhenItOpensAgain()
+        {
+            var form = ReportsTest.Open<FormBalanceList>("Saldenliste...");
+            Ui.Run(() =>
+            {
+                form.NullValueVisibility = NullValueVisibility.HideZero;
+                form.TransactionData = TransactionDataEnum.Both;
+                form.TextColorNegative = Color.Purple;
+                form.Close();
+            }, form);
+
+            form = ReportsTest.Open<FormBalanceList>("Saldenliste...");
+            try
+            {
+                Assert.AreEqual("HideZero Both " + Color.Purple.ToArgb(),
+                    Ui.Run(() => form.NullValueVisibility + " " + form.TransactionData + " " + form.TextColorNegative.ToArgb(), form));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
+
+namespace BellaZo.Base.Tests
+{
+    /// <summary>
+    /// Steps of the report tests: the booked data they report on, the texts a report window
+    /// shows and its buttons.
+    /// </summary>
+    internal static class ReportSteps
+    {
+        public static readonly DateTime Date = new DateTime(2024, 6, 12);
+
+        /// <summary>
+        /// The texts that the window shows in its grids (rows below the fixed ones, cells joined
+        /// by "|", amounts without decimals) and lists, once one of them matches.
+        /// </summary>
+        public static string[] WaitForTexts(Form form, Func<string, bool> match, string what)
+        {
+            Ui.WaitUntil(() => Texts(form).Any(match), what);
+            return Texts(form);
+        }
+
+        public static string[] Texts(Form form) => Ui.Run(() => All(form).SelectMany(c =>
+        {
+            if (c is C1FlexGrid grid)
+            {
+                return Enumerable.Range(grid.Rows.Fixed, Math.Max(0, grid.Rows.Count - grid.Rows.Fixed)).Select(r => string.Join("|",
+                    Enumerable.Range(0, grid.Cols.Count).Select(col => grid[r, col] is decimal d ? d.ToString("0") : grid.GetDataDisplay(r, col))));
+            }
+            return c is ListView list ? list.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)))
+                : Enumerable.Empty<string>();
+        }).ToArray(), form);
+
+        private static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        public static SimpleBalance[] Balances(Chart chart)
+        {
+            var query = new QueryByDateParameter(chart.Client, null, TransactionDataEnum.RealData, Date, Date);
+            return ProgramSteps.TransactionData.GetSimpleBalances(query).GetBalances(query).ToArray();
+        }
+
+        public static void Click(Form form, string button) => Ui.Run(() => Ui.Find<Button>(form, button).PerformClick(), form);
+
+        /// <summary>
+        /// A chart with a debtor whose open item R1 holds an invoice of 119 against the revenues.
+        /// </summary>
+        public static Chart BookDebtorInvoice(string clientNumber, out MainAccount debtor)
+        {
+            var chart = ProgramSteps.CreateChart(clientNumber);
+            debtor = OpenItemSteps.CreateDebtor(chart);
+            OpenItemSteps.BookInvoice(chart, OpenItemSteps.CreateOpenItem(debtor, "R1", Date), Date, 119m, "Rechnung 1");
+            return chart;
+        }
+
+    }
+}
