@@ -43,6 +43,12 @@ namespace BellaZo.IO.Datev.EditBaseSettings
         [PlugIn]
         public IPluginTransactionRepeater PluginTransactionRepeater { get; set; }
 
+        /// <summary>
+        /// The page shows only among the DATEV preferences, which hand it the client (Set), not in
+        /// the windows that set their objects on every page.
+        /// </summary>
+        public override bool Handle(object context) => false;
+
         public override void Reset()
         {
             _viewModel.Reset();

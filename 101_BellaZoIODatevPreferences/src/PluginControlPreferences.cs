@@ -28,6 +28,12 @@ namespace BellaZo.IO.Datev.Preferences
         #region "Private methods"
 
         # region Extension handling 
+        /// <summary>
+        /// The page shows only in the import and export window, not in the windows that set their
+        /// objects on every page.
+        /// </summary>
+        public override bool Handle(object context) => false;
+
         public override void Reset()
         {
         }
