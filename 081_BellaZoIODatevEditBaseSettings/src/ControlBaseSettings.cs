@@ -35,6 +35,7 @@ namespace BellaZo.IO.Datev.EditBaseSettings
         _bindingSource.DataSource = value;
 
         SetupControlBellaZoMandatoryClient();
+        InitializeControlBellaZoMandatoryClient();
 
         value.PropertyChanged += ViewModel_PropertyChanged;
       }
@@ -77,6 +78,10 @@ namespace BellaZo.IO.Datev.EditBaseSettings
 
     private void ViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
+      // Mono's binding source does not follow the view model's changes (as .NET's does): the
+      // fields and buttons read the view model again.
+      _bindingSource.ResetBindings(false);
+
       // Keeps the combo box in step when the view model changes its client.
       if (e.PropertyName == nameof(ViewModel.BellaZoMandatoryClient))
       {

@@ -77,12 +77,14 @@ namespace BellaZo.IO.Datev.EditBaseSettings
         {
             var settings = GetSettings().ToArray();
             _viewModel = new ViewModelEditBaseSettings(settings);
-            BaseControl.ViewModel = _viewModel;
 
             // The first client is selected before the handler is attached, so this first selection
-            // does not raise OnChanged or MandatoryClientChanged.
+            // does not raise OnChanged or MandatoryClientChanged; and before the control binds the
+            // view model, so that its fields show the client's values, not zeros below their
+            // minimums.
             if (settings.Any())
                 _viewModel.BellaZoMandatoryClient = settings.First().BellaZoMandatoryClient;
+            BaseControl.ViewModel = _viewModel;
 
             _viewModel.PropertyChanged += ViewModel_PropertyChanged;
 

@@ -32,6 +32,9 @@ namespace BellaZo.IO.Datev.Module
         [Requirement]
         public IPluginModelDatevAccount PluginModelDatevAccount { get; set; }
 
+        [Requirement]
+        public IPluginDatevFormatSpecificationCreation PluginDatevFormatSpecificationCreation { get; set; }
+
         protected bool IsMandatoryClientSelected => SelectedMandatoryClient != null;
 
         protected IMandatoryClient SelectedMandatoryClient => BaseControl.SelectedMandatoryClient;
@@ -48,7 +51,7 @@ namespace BellaZo.IO.Datev.Module
             PluginModelFacade.Load<IDatevAccount>();
             PluginModelFacade.Load<IDatevAccountClassMapping>();
 
-            BaseControl.Add(PluginModelFacade.GetAvailable<IDatevFormat>().Where(f => f.DatevFormatSpecification.CanUseForImport).ToArray());
+            BaseControl.Add(Lib.Util.GetDatevFormats(PluginDatevFormatSpecificationCreation.GetImportableFormatSpecifications().ToArray()).ToArray());
             BaseControl.Set(PluginModelFacade.GetAvailable<IBaseSettings>());
             BaseControl.Add(PluginModelFacade.GetAvailable<IMandatoryClient>().ToArray());
 
