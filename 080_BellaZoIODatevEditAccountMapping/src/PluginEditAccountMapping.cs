@@ -780,7 +780,7 @@ namespace BellaZo.IO.Datev.EditAccountMapping
             // degree, all dropped accounts must share one datev type, and that type must agree
             // with all mappings already on the target's account type. Any other degree rejects the
             // drop.
-            if( this.BaseControl.AccountDegree == AccountDegree.Internal )
+            if( this.BaseControl.AccountDegree == AccountDegree.Double )
             {
                 result = accounts.All( a => a.IsImpersonalAccount == true ||
                                             a.IsPersonalAccount == true );

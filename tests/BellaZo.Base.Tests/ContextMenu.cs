@@ -30,11 +30,11 @@ namespace BellaZo.Base.Tests
 
         /// <summary>
         /// Closes the open window whose caption begins with the text (a message box or a dialog)
-        /// with the answer.
+        /// with the answer, once it runs modally (an answer before would be reset as it starts).
         /// </summary>
         public static void Answer(string caption, DialogResult answer)
         {
-            var form = Ui.WaitForForm(f => f.Text.StartsWith(caption), () => ProgramWithDatabase.Failure);
+            var form = Ui.WaitForForm(f => f.Modal && f.Text.StartsWith(caption), () => ProgramWithDatabase.Failure);
             Ui.Run(() => form.DialogResult = answer, form);
         }
 

@@ -74,13 +74,16 @@ namespace BellaZo.IO.Datev.Tests
             Ui.Run(() =>
             {
                 editor.BaseControl.SelectedMandatoryClient = chart.Client;
+                // The page opens at the open items: the user chooses the main accounts' degree.
+                Ui.Find<ControlNavigator>(editor.BaseControl, "_controlNavigator").AccountDegree = AccountDegree.Double;
                 editor.BaseControl.ExpandAllNodesInTreeViewMandatoryClient();
             }, editor.BaseControl);
 
-            DatevSteps.Drop(editor.BaseControl, chart.Revenue, datevAccount);
+            Assert.AreEqual(DragDropEffects.Move, DatevSteps.Drop(editor.BaseControl, chart.Revenue, datevAccount));
 
-            var mapping = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountMapping>().SingleOrDefault(m => m.AccountBellaZo == chart.Revenue));
-            Assert.IsNotNull(mapping, "Keine Zuordnung zum Konto 8400.");
+            // The mapping is saved in the background, behind the progress window.
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountMapping>().Any(m => m.AccountBellaZo == chart.Revenue)), "Zuordnung zum Konto 8400");
+            var mapping = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountMapping>().Single(m => m.AccountBellaZo == chart.Revenue));
             Assert.AreSame(datevAccount, mapping.AccountDatev);
             Assert.IsTrue(mapping.IsImportMapping && mapping.IsExportMapping, mapping.Direction.ToString());
             var history = Ui.Run(() => MicroKernel.Singleton.GetPlugins<IPluginHistory>().Single(p => p.Caption == "DATEV-Kontenzuordnungen")
