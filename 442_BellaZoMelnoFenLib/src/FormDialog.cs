@@ -111,22 +111,26 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// Mono's bindings do not read a value again when the bound object raises PropertyChanged
         /// (those of the .NET Framework do): the dialog has them read it, for itself (e.g. OK and
-        /// the status bound to a view model) and its controls.
+        /// the status bound to a view model) and its controls; until it closes, since a source that
+        /// outlives it (e.g. the settings its size is bound to) would else set it and the dialog
+        /// open after it in turn without end.
         /// </summary>
-        private static void ReadBoundValuesOnChange(Control control)
+        private void ReadBoundValuesOnChange(Control control)
         {
             foreach (Binding binding in control.DataBindings)
             {
                 var manager = binding.BindingManagerBase;
                 if (manager != null && manager.Count > 0 && manager.Current is INotifyPropertyChanged source)
                 {
-                    source.PropertyChanged += (sender, e) =>
+                    PropertyChangedEventHandler handler = (sender, e) =>
                     {
                         if (e.PropertyName == binding.BindingMemberInfo.BindingField)
                         {
                             binding.ReadValue();
                         }
                     };
+                    source.PropertyChanged += handler;
+                    FormClosed += (sender, e) => source.PropertyChanged -= handler;
                 }
             }
             foreach (Control child in control.Controls)
