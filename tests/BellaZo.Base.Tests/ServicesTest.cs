@@ -149,8 +149,10 @@ namespace BellaZo.Base.Tests
 
             ProgramWithDatabase.WithPlugins(() => kinds = ProgramSteps.Get<IPluginAccountingCircleTagCollector>().GetTagsKindAndDescription().Select(k => k.Item1).ToArray(), provider.Object);
 
+            // The providers of other parts (e.g. the DATEV tags, 066) join in too.
             CollectionAssert.AreEqual(new[] { "Tag.AccountingRowAccount.Completion", "Tag.AccountingCircle.Checked.Successfully",
-                "Tag.AccountingCircle.Checked.NotSuccessfully", "Tag.Datev.Export" }, kinds);
+                "Tag.AccountingCircle.Checked.NotSuccessfully" }, kinds.Take(3).ToArray());
+            CollectionAssert.Contains(kinds, "Tag.Datev.Export");
         }
     }
 
