@@ -103,7 +103,7 @@ namespace BellaZo.Documents.Tests
                 Assert.AreEqual(circle.Journal, held.Get(10014));
                 Assert.AreEqual("4", held.Get(10019));
                 Assert.AreEqual(3002, DocumentSteps.Facade.GetDocumentInfos(supplier.Id).Result.DocumentInfos.Single().IdExternalDms);
-                Assert.IsTrue(DocumentSteps.Facade.HasLinkedDocumentLoadNew(circle));
+                Assert.IsTrue(Ui.Run(() => DocumentSteps.Facade.HasLinkedDocumentLoadNew(circle)));
                 Ui.Run(() => Application.OpenForms.OfType<FormExplorer>().ToList().ForEach(f => f.Close()));
             }
             finally
@@ -163,7 +163,7 @@ namespace BellaZo.Documents.Tests
             ContextMenu.Answer("Neu erfassen", DialogResult.No);
 
             var pipe = ProgramSteps.Get<IPluginPipe>();
-            Ui.WaitUntil(() => !DocumentSteps.Facade.HasLinkedDocumentLoadNew(circle), "Verknüpfung gelöscht");
+            Ui.WaitUntil(() => !Ui.Run(() => DocumentSteps.Facade.HasLinkedDocumentLoadNew(circle)), "Verknüpfung gelöscht");
             Ui.WaitUntil(() => pipe.GetExpectedDocument()?.Id == document.Id, "Beleg erwartet");
             pipe.ResetExpectedDocumentData();
         }

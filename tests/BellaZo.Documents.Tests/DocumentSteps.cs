@@ -68,7 +68,7 @@ namespace BellaZo.Documents.Tests
                 });
                 Ui.WaitUntil(() => answerer.Done, "Frage zum Verknüpfen");
             }
-            Ui.WaitUntil(() => Facade.HasLinkedDocumentLoadNew(circle), "Verknüpfung gespeichert");
+            Ui.WaitUntil(() => Ui.Run(() => Facade.HasLinkedDocumentLoadNew(circle)), "Verknüpfung gespeichert");
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace BellaZo.Documents.Tests
             ContextMenu.Click("Belegverknüpfung lösen", circle);
             ContextMenu.Answer("Belegverknüpfung lösen", DialogResult.Yes);
 
-            Ui.WaitUntil(() => !DocumentSteps.Facade.HasLinkedDocumentLoadNew(circle), "Verknüpfung gelöst");
+            Ui.WaitUntil(() => !Ui.Run(() => DocumentSteps.Facade.HasLinkedDocumentLoadNew(circle)), "Verknüpfung gelöst");
             Assert.IsNotNull(DocumentSteps.Facade.GetDocumentInfo(document.Id, null).Result);
         }
 
