@@ -21,7 +21,7 @@ namespace BellaZo.Budget.Report
         public PluginReport()
         {
             Caption = Resources.MenuCaption;
-            AccessPath = "accounting/budget/report";
+            AccessPath = "accounting/budget-report";
             AccessCaption = Resources.AccessCaption;
             AccessDescription = Resources.AccessDescription;
             MenuPath = "/d_budget/report";

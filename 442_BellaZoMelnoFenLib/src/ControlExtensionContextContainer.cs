@@ -13,6 +13,7 @@ namespace BellaZo.MelnoFen.Lib
     public partial class ControlExtensionContextContainer : ControlStandard
     {
         private readonly List<IExtensionContext> _extensions = new List<IExtensionContext>();
+        private readonly HashSet<Control> _hosted = new HashSet<Control>();
         private readonly TabControl _tabControl;
         private object _current;
 
@@ -84,6 +85,7 @@ namespace BellaZo.MelnoFen.Lib
                 extension.Set(context);
                 var page = new TabPage(extension.Caption) { Tag = extension, Padding = new Padding(4) };
                 var control = extension.Control;
+                _hosted.Add(control);
                 control.Dock = DockStyle.Fill;
                 page.Controls.Add(control);
                 _tabControl.TabPages.Add(page);
@@ -100,6 +102,22 @@ namespace BellaZo.MelnoFen.Lib
         /// Sets the object; the flags of the caller's window do not change how the pages show it.
         /// </summary>
         public void Set(object context, bool keepModified, bool activate, bool refresh) => Set(context);
+
+        /// <summary>
+        /// The pages' controls go with the window, also those of pages taken off for another
+        /// object, so that the pages make them anew for the next window.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                foreach (var control in _hosted.Where(c => !c.IsDisposed).ToList())
+                {
+                    control.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
 
         private IEnumerable<IExtensionContext> GetShown() =>
             _tabControl.TabPages.Cast<TabPage>().Select(p => p.Tag).OfType<IExtensionContext>().ToList();

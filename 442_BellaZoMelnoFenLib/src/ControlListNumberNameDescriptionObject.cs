@@ -195,10 +195,18 @@ namespace BellaZo.MelnoFen.Lib
             }
         }
 
+        /// <summary>
+        /// Empties the list; a change is reported where a selected or checked object goes with
+        /// it (the selection and the checks are what Changed reports).
+        /// </summary>
         public void Clear()
         {
+            var changed = _listView.SelectedItems.Count > 0 || _listView.CheckedItems.Count > 0;
             _listView.Items.Clear();
-            RaiseChanged();
+            if (changed)
+            {
+                RaiseChanged();
+            }
         }
 
         public bool Contains(object obj) => FindItem(obj) != null;

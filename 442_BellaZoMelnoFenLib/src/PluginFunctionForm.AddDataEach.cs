@@ -27,13 +27,13 @@ namespace BellaZo.MelnoFen.Lib
                     return;
                 }
                 var created = e.Enumerable.ToList();
-                form.BeginInvoke(new MethodInvoker(() =>
+                AddLater(form, () =>
                 {
                     foreach (var obj in created.Where(o => !form.IsDisposed))
                     {
                         method.Invoke(form, new object[] { obj });
                     }
-                }));
+                });
             };
             PluginModelFacade.ObserveCreated(handler);
             form.FormClosed += (sender, e) => PluginModelFacade.RemoveObserver(handler);

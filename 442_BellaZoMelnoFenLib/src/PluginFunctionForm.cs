@@ -21,6 +21,7 @@ namespace BellaZo.MelnoFen.Lib
     {
         private readonly List<TForm> _forms = new List<TForm>();
         private readonly List<KeyValuePair<string, string>> _menuDefinitions = new List<KeyValuePair<string, string>>();
+        private readonly List<MethodInvoker> _pendingAdds = new List<MethodInvoker>();
         private readonly List<KeyValuePair<string, IPluginFunction>> _menuFunctions = new List<KeyValuePair<string, IPluginFunction>>();
         private bool _available = true;
 
@@ -88,6 +89,8 @@ namespace BellaZo.MelnoFen.Lib
             var form = Show();
             if (context != null && context.Count > 0 && form is FormStandard standard)
             {
+                // An object stored just before (a function's new one) is in the window first.
+                AddPending();
                 standard.Select(context[0]);
             }
         }
@@ -249,16 +252,40 @@ namespace BellaZo.MelnoFen.Lib
                 {
                     return;
                 }
-                form.BeginInvoke(new MethodInvoker(() =>
+                AddLater(form, () =>
                 {
                     if (!form.IsDisposed)
                     {
                         method.Invoke(form, new object[] { PluginModelFacade.GetAvailable<T>().ToList() });
                     }
-                }));
+                });
             };
             PluginModelFacade.ObserveCreated(handler);
             form.FormClosed += (sender, e) => PluginModelFacade.RemoveObserver(handler);
+        }
+
+        /// <summary>
+        /// The window takes the stored objects through its message queue, once the storing is
+        /// done; a call that shows one of them takes them before.
+        /// </summary>
+        private void AddLater(Form form, MethodInvoker add)
+        {
+            lock (_pendingAdds)
+            {
+                _pendingAdds.Add(add);
+            }
+            form.BeginInvoke(new MethodInvoker(AddPending));
+        }
+
+        private void AddPending()
+        {
+            List<MethodInvoker> adds;
+            lock (_pendingAdds)
+            {
+                adds = _pendingAdds.ToList();
+                _pendingAdds.Clear();
+            }
+            adds.ForEach(add => add());
         }
 
         private void Form_FormClosed(object sender, FormClosedEventArgs e)

@@ -28,10 +28,11 @@ namespace BellaZo.Budget.Tests
         public static readonly DateTime End = new DateTime(2024, 12, 31);
 
         /// <summary>
-        /// Opens the budget window through the main menu.
+        /// Opens the budget window anew through the main menu.
         /// </summary>
         public static FormManagement OpenWindow()
         {
+            CloseWindow();
             var management = ProgramSteps.Get<PluginManagement>();
             Ui.ClickMenu(Ui.Shown(management.MenuCaptionBase), Ui.Shown(management.Caption));
             return Ui.WaitForForm<FormManagement>();
@@ -41,16 +42,91 @@ namespace BellaZo.Budget.Tests
         /// Clicks the entry of the window's menu with the caption and answers the dialogs that
         /// follow (the function's dialog first).
         /// </summary>
-        public static void ClickWindowMenu(FormManagement form, string caption, params Func<Form, bool>[] answers)
+        public static void ClickWindowMenu(FormManagement form, string caption, params Func<Form, bool>[] answers) =>
+            Click(() => Items(form.MainMenuStrip.Items).Concat(Items(ProgramWithDatabase.Main.MainMenuStrip.Items))
+                .First(i => Ui.Shown(i.Text) == Ui.Shown(caption)).PerformClick(), answers);
+
+        /// <summary>
+        /// Clicks on the UI thread as the user does, answers the dialogs that follow and waits
+        /// until the click's work is done.
+        /// </summary>
+        public static void Click(Action click, params Func<Form, bool>[] answers)
         {
+            var clicked = false;
+            Exception failure = null;
             using (var answerer = new DialogAnswerer(answers))
             {
-                Ui.Post(() => Items(form.MainMenuStrip.Items).Concat(Items(ProgramWithDatabase.Main.MainMenuStrip.Items))
-                    .First(i => Ui.Shown(i.Text) == Ui.Shown(caption)).PerformClick());
-                Ui.WaitUntil(() => answerer.Done, "Dialoge beantwortet: " + caption);
+                Ui.Post(() =>
+                {
+                    try
+                    {
+                        click();
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                    }
+                    clicked = true;
+                });
+                Ui.WaitUntil(() => answerer.Done && clicked, "Dialoge beantwortet");
             }
-            Ui.Run(() => { }, form);
+            if (failure != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            }
         }
+
+        /// <summary>
+        /// Closes the budget window where it is open, so that its panels are made anew when it
+        /// opens (they read their lists when they are made).
+        /// </summary>
+        private static void CloseWindow() => Ui.Run(() => Application.OpenForms.OfType<FormManagement>().ToList().ForEach(f => f.Close()));
+
+        /// <summary>
+        /// The periods panel of a new plan of two half years, whose position has the limits 100
+        /// and 50.
+        /// </summary>
+        public static (FormManagement form, IPlan plan, ControlPeriods panel) OpenPeriods(string number)
+        {
+            var chart = ProgramSteps.CreateChart(number);
+            var plan = CreatePlan(chart, "P" + number, CreateAccount(chart, "4000", "Material"));
+            SaveLimits(plan, 100m, 50m);
+            var form = OpenWindow();
+            return (form, plan, Panel<ControlPeriods>(form, plan, "Períodos"));
+        }
+
+        public static void SelectPeriods(ControlPeriods panel, params int[] indices) => Ui.Run(() =>
+        {
+            foreach (var index in indices)
+            {
+                Ui.Find<ListView>(panel, "_listView").Items[index].Selected = true;
+            }
+        });
+
+        public static void ClickPeriods(ControlPeriods panel, string button, params Func<Form, bool>[] answers) =>
+            Click(() => Ui.Find<ToolStrip>(panel, "_toolStripActions").Items[button].PerformClick(), answers);
+
+        /// <summary>
+        /// The periods of the plan, ascending, as "begin-end".
+        /// </summary>
+        public static string Periods(IPlan plan) => Ui.Run(() => string.Join(", ", plan.GetAvailablePeriodsAscending()
+            .Select(p => p.Begin.ToString("dd.MM.yyyy") + "-" + p.End.ToString("dd.MM.yyyy"))));
+
+        /// <summary>
+        /// The current limits of the plan as "begin of their period: amount".
+        /// </summary>
+        public static string Limits(IPlan plan) => Ui.Run(() => string.Join(", ", plan.GetCurrentLimits().OrderBy(l => l.Period.Begin)
+            .Select(l => l.Period.Begin.ToString("dd.MM.yyyy") + ": " + l.Amount.ToString("0"))));
+
+        /// <summary>
+        /// Saves a limit of the plan's only position for each of its periods (in their order) that
+        /// has an amount.
+        /// </summary>
+        public static void SaveLimits(IPlan plan, params decimal[] amounts) => ProgramSteps.Save(() =>
+        {
+            var position = plan.GetAvailablePositions().Single();
+            Ui.Facade.Save<ILimit>(plan.GetAvailablePeriodsAscending().Zip(amounts, (p, a) => new Limit(position, p, null, a)).ToArray<ILimit>());
+        });
 
         /// <summary>
         /// Shows the object in the window, as "show in the budget window" does, and brings its
@@ -143,19 +219,42 @@ namespace BellaZo.Budget.Tests
         /// </summary>
         public static PlanReport ReportOf(string number)
         {
-            var plugin = ProgramSteps.Get<PluginReport>();
-            // As its entry in the main menu does (the budget window merges its menu there).
-            Ui.Run(() => ((IPluginFunction)plugin).Call(new ArrayList()));
-            var form = Ui.WaitForForm<BellaZo.Budget.Report.FormReport>();
+            var form = OpenReport(number);
             return Ui.Run(() =>
             {
-                var plan = Ui.Facade.GetAvailable<IPlan>().Single(p => p.Number == number);
-                form.Select(plan);
-                Ui.Find<Button>(form, "_buttonExecute").PerformClick();
                 var result = form.Report;
                 form.Close();
                 return result;
             });
+        }
+
+        /// <summary>
+        /// Opens the report window as its entry in the main menu does (the budget window merges
+        /// its menu there) and executes the report of the plan chosen there.
+        /// </summary>
+        public static BellaZo.Budget.Report.FormReport OpenReport(string number)
+        {
+            Ui.Run(() => ((IPluginFunction)ProgramSteps.Get<PluginReport>()).Call(new ArrayList()));
+            var form = Ui.WaitForForm<BellaZo.Budget.Report.FormReport>();
+            Ui.Run(() =>
+            {
+                form.Select(Ui.Facade.GetAvailable<IPlan>().Single(p => p.Number == number));
+                Ui.Find<Button>(form, "_buttonExecute").PerformClick();
+            });
+            return form;
+        }
+
+        /// <summary>
+        /// The rows of the first sheet of the written .xlsx, their non-empty cells joined by "|".
+        /// </summary>
+        public static string[] ReadSheet(string file)
+        {
+            using (var package = new OfficeOpenXml.ExcelPackage(new System.IO.FileInfo(file)))
+            {
+                var sheet = package.Workbook.Worksheets.First();
+                return Enumerable.Range(1, sheet.Dimension.End.Row).Select(r => string.Join("|", Enumerable.Range(1, sheet.Dimension.End.Column)
+                    .Select(c => sheet.Cells[r, c].Value).Where(v => v != null && v.ToString() != string.Empty))).ToArray();
+            }
         }
 
         private static System.Collections.Generic.IEnumerable<Control> All(Control control) =>

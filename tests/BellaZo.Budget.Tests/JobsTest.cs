@@ -3,10 +3,12 @@ using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
+using BellaZo.Budget.CreatePlan;
 using BellaZo.Budget.DeletionConfirmerAccountingUnit;
 using BellaZo.Budget.History;
 using BellaZo.Budget.Lib;
 using BellaZo.Budget.ServiceWcf;
+using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -14,8 +16,9 @@ namespace BellaZo.Budget.Tests
 {
     /// <summary>
     /// The other jobs of the budget on a plan saved as its forms save: the periods panel of the budget
-    /// window (010), the history (014), the WCF service of the Excel
-    /// add-in (023) and the veto on deleting a unit that a plan uses (006).
+    /// window (010), a plan from a template (002), the report's Excel export (022), the history
+    /// (014), the WCF service of the Excel add-in (023) and the veto on deleting a unit that a
+    /// plan uses (006).
     /// </summary>
     [TestClass]
     public class JobsTest
@@ -44,6 +47,54 @@ namespace BellaZo.Budget.Tests
         }
 
         /// <summary>
+        /// 002 with a plan template: its rows and positions are created with the plan, the
+        /// positions under the row whose number begins theirs.
+        /// </summary>
+        [TestMethod]
+        public void CreatePlan_FromATemplate_CreatesItsRowsAndPositions()
+        {
+            var chart = ProgramSteps.CreateChart("7202");
+            var form = BudgetSteps.OpenWindow();
+
+            BudgetSteps.ClickWindowMenu(form, ProgramSteps.Get<PluginCreatePlan>().Caption, DialogAnswerer.Dialog<FormCreatePlan>(f =>
+            {
+                f.PlanNumber = "P7202";
+                f.PlanName = "Vorlage";
+                f.PlanAccountingUnit = chart.Unit;
+                Ui.Find<Button>(f, "_buttonExpand").PerformClick();
+                Ui.Find<TextBox>(f, "_textBoxTemplate").Text = "Z\t1\tKosten\nP\t1.1\tMaterial\nP\t2\tMiete";
+            }));
+
+            Assert.AreEqual("1 Kosten: 1.1 Material; 2 Miete", Ui.Run(() =>
+            {
+                var plan = Ui.Facade.GetAvailable<IPlan>().Single(p => p.Number == "P7202");
+                return string.Join("; ", plan.GetAvailableRows().Select(r => r.Number + " " + r.Name + ": " + string.Join(" ", r.GetAvailablePositions().Select(p => p.Number + " " + p.Name)))
+                    .Concat(plan.GetAvailablePositions().Where(p => p.Row == null).Select(p => p.Number + " " + p.Name)));
+            }));
+        }
+
+        /// <summary>
+        /// 022: the report's Excel export writes the plan's position with its limit and balance.
+        /// </summary>
+        [TestMethod]
+        public void ReportExport_WritesLimitAndBalanceOfThePosition()
+        {
+            var chart = ProgramSteps.CreateChart("7206");
+            var material = BudgetSteps.CreateAccount(chart, "4000", "Material");
+            BudgetSteps.Book(chart, material, new DateTime(2024, 3, 1), 70m);
+            BudgetSteps.SaveLimits(BudgetSteps.CreatePlan(chart, "P7206", material), 100m);
+            var form = BudgetSteps.OpenReport("P7206");
+            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+
+            BudgetSteps.Click(() => Ui.Find<Button>(form, "_buttonExport").PerformClick(), DialogAnswerer.FileDialog(file));
+            Ui.Run(form.Close);
+
+            var sheet = BudgetSteps.ReadSheet(file);
+            // Level, number, name, limit and balance of each period (the differences are formulas).
+            CollectionAssert.Contains(sheet, "0|4000|Material|100|70|0|0", string.Join("\n", sheet));
+        }
+
+        /// <summary>
         /// 014: the plan's change log lists its creation by the logged-in user.
         /// </summary>
         [TestMethod]
@@ -69,11 +120,7 @@ namespace BellaZo.Budget.Tests
             var material = BudgetSteps.CreateAccount(chart, "4000", "Material");
             BudgetSteps.Book(chart, material, new DateTime(2024, 3, 1), 70m);
             var plan = BudgetSteps.CreatePlan(chart, "P7204", material);
-            ProgramSteps.Save(() =>
-            {
-                var position = plan.GetAvailablePositions().Single();
-                Ui.Facade.Save<ILimit>(new Limit(position, plan.GetAvailablePeriodsAscending().First(), null, 100m));
-            });
+            BudgetSteps.SaveLimits(plan, 100m);
             var service = ProgramSteps.Get<PluginServiceWcf>();
 
             Assert.AreEqual("Plan P7204", service.GetPlanName("P7204"));
