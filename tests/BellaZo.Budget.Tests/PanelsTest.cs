@@ -12,8 +12,8 @@ namespace BellaZo.Budget.Tests
 {
     /// <summary>
     /// The panels of the budget window beside its tree, edited and saved with "Übernehmen": the
-    /// plan (011), the accounts linked to a position (009) and the report users of the plan's
-    /// groups (007).
+    /// plan (011), the plan's limits (008), the accounts linked to a position (009) and the report
+    /// users of the plan's groups (007).
     /// </summary>
     [TestClass]
     public class PanelsTest
@@ -38,6 +38,22 @@ namespace BellaZo.Budget.Tests
             BudgetSteps.Apply(form);
 
             Assert.AreEqual("Neu: 1200 4000 8400", Ui.Run(() => plan.Name + ": " + string.Join(" ", plan.GetAvailableGroups().Select(g => g.Account.Number).OrderBy(n => n))));
+        }
+
+        /// <summary>
+        /// 008 on a plan: a limit typed into the grid of positions by periods is saved.
+        /// </summary>
+        [TestMethod]
+        public void PlanLimitsPanel_SavesATypedLimit()
+        {
+            var chart = ProgramSteps.CreateChart("7308");
+            var plan = BudgetSteps.CreatePlan(chart, "P7308", BudgetSteps.CreateAccount(chart, "4000", "Material"));
+            var form = BudgetSteps.OpenWindow();
+
+            BudgetSteps.TypeLimit(BudgetSteps.Panel<EditLimits.ControlPlanLimits>(form, plan, "Limits"), 0, 3, 80m);
+            BudgetSteps.Apply(form);
+
+            Assert.AreEqual("01.07.2024: 80", BudgetSteps.Limits(plan));
         }
 
         /// <summary>
