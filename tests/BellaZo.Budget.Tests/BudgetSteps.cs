@@ -144,6 +144,23 @@ namespace BellaZo.Budget.Tests
         });
 
         /// <summary>
+        /// Shows the target in the window and drops the object on its node of the tree, as the
+        /// user drags it there, answering the dialogs that follow.
+        /// </summary>
+        public static void Drop(FormManagement form, IUserDeletableObject target, object dropped, params Func<Form, bool>[] answers)
+        {
+            Ui.Run(() => ((IPluginFunction)ProgramSteps.Get<PluginManagement>()).Call(new ArrayList { target }));
+            var drop = typeof(FormManagement).GetMethod("ControlTree_DragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Click(() =>
+            {
+                var tree = Ui.Find<TreeView>(Ui.Find<ControlUserDeletableObjectTree>(form, "_controlTree"), "_treeView");
+                var node = Nodes(tree.Nodes).Single(n => n.Tag == target);
+                var point = tree.PointToScreen(new System.Drawing.Point(node.Bounds.X + 4, node.Bounds.Y + 4));
+                drop.Invoke(form, new object[] { tree, new DragEventArgs(new DataObject(dropped), 0, point.X, point.Y, DragDropEffects.Link, DragDropEffects.Link) });
+            }, answers);
+        }
+
+        /// <summary>
         /// Clicks "Übernehmen" of the window, which the edits of the panels must have enabled.
         /// </summary>
         public static void Apply(FormManagement form, params Func<Form, bool>[] answers)
@@ -259,6 +276,9 @@ namespace BellaZo.Budget.Tests
 
         private static System.Collections.Generic.IEnumerable<Control> All(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        private static System.Collections.Generic.IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) =>
+            nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
         private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
             items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));

@@ -16,7 +16,7 @@ namespace BellaZo.Budget.Tests
 {
     /// <summary>
     /// The other jobs of the budget on a plan saved as its forms save: the periods panel of the budget
-    /// window (010), a plan from a template (002), the report's Excel export (022), the history
+    /// window (010), accounts dropped on a position of its tree (016), a plan from a template (002), the report's Excel export (022), the history
     /// (014), the WCF service of the Excel add-in (023) and the veto on deleting a unit that a
     /// plan uses (006).
     /// </summary>
@@ -44,6 +44,24 @@ namespace BellaZo.Budget.Tests
 
             Assert.AreEqual("01.01.2024-30.06.2024, 01.07.2024-31.12.2024, 01.01.2025-30.06.2025",
                 Ui.Run(() => string.Join(", ", plan.GetAvailablePeriodsAscending().Select(p => p.Begin.ToString("dd.MM.yyyy") + "-" + p.End.ToString("dd.MM.yyyy")))));
+        }
+
+        /// <summary>
+        /// 016: accounts dropped on a position of the window's tree are linked to it. (Dropping
+        /// one account asks a question whose text is no format string, see README.)
+        /// </summary>
+        [TestMethod]
+        public void AccountsDroppedOnAPosition_AreLinkedToIt()
+        {
+            var chart = ProgramSteps.CreateChart("7207");
+            var accounts = new[] { BudgetSteps.CreateAccount(chart, "4100", "Personal"), BudgetSteps.CreateAccount(chart, "4200", "Miete") };
+            var plan = BudgetSteps.CreatePlan(chart, "P7207", BudgetSteps.CreateAccount(chart, "4000", "Material"));
+            var position = Ui.Run(() => plan.GetAvailablePositions().Single());
+            var form = BudgetSteps.OpenWindow();
+
+            BudgetSteps.Drop(form, position, accounts, DialogAnswerer.MessageBox("Связать", DialogResult.Yes));
+
+            Assert.AreEqual("4000 4100 4200", Ui.Run(() => string.Join(" ", position.GetCurrentlyUsedAccounts().Select(a => a.Number).OrderBy(n => n))));
         }
 
         /// <summary>
