@@ -50,6 +50,8 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// True for exactly one element.
         /// </summary>
+        public static bool HasAnyElementIsNull<T>(this IEnumerable<T> source) where T : class => source.Any(o => o == null);
+
         public static bool IsSingle<T>(this IEnumerable<T> source) => source != null && source.Any() && !source.Skip(1).Any();
     }
 }

@@ -28,7 +28,15 @@ namespace BellaZo.MelnoFen.Lib
 
         protected override void OnDataAdded(TData data)
         {
-            Changed?.Invoke(this, EventArgs.Empty);
+            OnChanged(EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Raises Changed, e.g. when a part of the object (not only its data) changed.
+        /// </summary>
+        protected virtual void OnChanged(EventArgs e)
+        {
+            Changed?.Invoke(this, e);
         }
     }
 }
