@@ -249,6 +249,11 @@ namespace BellaZo.MelnoFen.Lib
         protected virtual object[] ObjectToInsertParams(T obj) => new object[0];
 
         /// <summary>
+        /// The object of the id, from the model of TObject.
+        /// </summary>
+        protected TObject Lookup<TObject>(int id) => PluginModelFacadeUnsafe.Lookup<TObject>(id);
+
+        /// <summary>
         /// The object referenced by the id in column i, from the model of TObject; a value of
         /// type TObject itself is taken as it is.
         /// </summary>
