@@ -43,7 +43,7 @@ namespace BellaZo.Payroll.ImportDatevWage
         public IMandatoryClient
             MandatoryClient => _comboBoxMandatoryClient.Selected as IMandatoryClient;
         private void UpdateButtons() =>
-            _multiTextButtonIO.Enabled = Ready;
+            _buttonExecute.Enabled = Ready;
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)

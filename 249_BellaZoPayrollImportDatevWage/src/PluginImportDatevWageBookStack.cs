@@ -44,7 +44,7 @@ namespace BellaZo.Payroll.ImportDatevWage
             var specifications = PluginDatevFormatSupporter.GetFormatSpecifications();
 
             var datevFormat = new ImportFileExplorer(importFile, specifications
-                .Where(fs => fs.FormatType == FormatType.LodasBookStack)
+                .Where(fs => fs.FormatType == FormatType.BookStack)
                 .ToList()).TryCreateDatevFormat();
 
             // When no book stack specification matches, a message is shown and ImportStore is left

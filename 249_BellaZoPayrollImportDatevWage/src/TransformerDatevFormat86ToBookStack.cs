@@ -57,7 +57,7 @@ namespace BellaZo.Payroll.ImportDatevWage
 
         private IDatevAccount GetDatevAccount(ImportRowFormatDatev86 rowFormatDatev86)
         {
-            return new DatevAccount(_mandatoryClient, GetDatevAccountNumber(rowFormatDatev86.WageElementCode), DatevAccountType.Revenue);
+            return new DatevAccount(_mandatoryClient, GetDatevAccountNumber(rowFormatDatev86.WageElementCode), DatevAccountType.ImpersonalAccount);
         }
 
         private IDatevAccount GetDatevAccountCost1(ImportRowFormatDatev86 rowFormatDatev86)
@@ -65,7 +65,7 @@ namespace BellaZo.Payroll.ImportDatevWage
             return
                 string.IsNullOrWhiteSpace(rowFormatDatev86.EmployeeNumber)
                     ? null
-                    : new DatevAccount(_mandatoryClient, GetDatevAccountNumber(rowFormatDatev86.EmployeeNumber), DatevAccountType.CostCenter);
+                    : new DatevAccount(_mandatoryClient, GetDatevAccountNumber(rowFormatDatev86.EmployeeNumber), DatevAccountType.Cost1Account);
         }
 
         private static IDatevAccountNumber GetDatevAccountNumber(string accountNumber)
@@ -84,7 +84,7 @@ namespace BellaZo.Payroll.ImportDatevWage
 
         private IDatevAccount GetDummyDatevAccount()
         {
-            return new DatevAccount(_mandatoryClient, new DatevAccountNumber(_DUMMY_DATEV_ACCOUNT_NUMBER), DatevAccountType.Revenue);
+            return new DatevAccount(_mandatoryClient, new DatevAccountNumber(_DUMMY_DATEV_ACCOUNT_NUMBER), DatevAccountType.ImpersonalAccount);
         }
     }
 }

@@ -104,6 +104,15 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
+        /// True while the running work can be cancelled: the cancel button is offered.
+        /// </summary>
+        public bool CanCancel
+        {
+            get { return _buttonCancel.Enabled; }
+            set { _buttonCancel.Enabled = value; }
+        }
+
+        /// <summary>
         /// True when the settings allow to execute.
         /// </summary>
         public bool Ready

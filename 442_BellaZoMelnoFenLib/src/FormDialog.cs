@@ -77,7 +77,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// Enables OK; a status text given replaces the shown one, an empty one keeps it.
         /// </summary>
-        protected void CanAccept(string status)
+        protected void CanAccept(string status = "")
         {
             CanAcceptDialog = true;
             SetStatus(status);

@@ -43,6 +43,7 @@ namespace BellaZo.MelnoFen.Lib
                     _control = control;
                     control.Disposed += (sender, e) => Control_Disposed(control);
                     Prepare();
+                    UpdateAccess();
                 }
                 return _control;
             }
@@ -129,7 +130,19 @@ namespace BellaZo.MelnoFen.Lib
             PluginAuth.Define(path, caption, description);
         }
 
+        /// <summary>
+        /// Whether the current user has the right at path.
+        /// </summary>
+        protected bool Access(string path) => PluginAuth.Access(path);
+
         protected abstract void Prepare();
+
+        /// <summary>
+        /// Applies the user's rights to the prepared control.
+        /// </summary>
+        protected virtual void UpdateAccess()
+        {
+        }
 
         protected abstract void UnPrepare();
 
