@@ -17,6 +17,11 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         private bool _enabled = true;
 
+        /// <summary>
+        /// Asks for the object (e.g. the one the function worked on) to be shown.
+        /// </summary>
+        public event EventHandler<TypedEventArgs<object>> Demand;
+
         public event EventHandler EnabledChanged;
 
         public string Caption { get; protected set; }
@@ -31,6 +36,11 @@ namespace BellaZo.MelnoFen.Lib
 
         public virtual void Call(ArrayList context)
         {
+        }
+
+        protected void OnDemand(object o)
+        {
+            Demand?.Invoke(this, new TypedEventArgs<object>(o));
         }
 
         protected void OnEnabledChanged()
