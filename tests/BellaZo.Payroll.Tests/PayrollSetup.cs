@@ -1,0 +1,99 @@
+using System;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.Payroll.Lib;
+using BellaZo.Payroll.Model;
+using BellaZo.Tests.Shared;
+
+namespace BellaZo.Payroll.Tests
+{
+    /// <summary>
+    /// The payroll account system of a chart, saved as the program saves: the internal account
+    /// types of employees (101, 102), personnel groups (PG1), billings and causations below the
+    /// chart's main type, the accounts wage expense 6000, wage tax liability 1741, wage clearing
+    /// 1755, imputed result 6999 and overtime clearing 1756, the definition, the employees in PG1,
+    /// and the wage elements gross wage (code 100, expense 6000 for PG1), wage tax (code 200,
+    /// liability 1741) and bonus (no code yet, expense 6000 for PG1).
+    /// </summary>
+    internal sealed class PayrollSetup
+    {
+        public PayrollSetup(Chart chart)
+        {
+            var facade = Ui.Facade;
+            IInternalAccountType Type(string number, string name)
+            {
+                var type = chart.Client.CreateInternalAccountType(chart.Type, false);
+                facade.Save(type);
+                facade.Save(new InternalAccountTypeData(type, number, name, "", null));
+                return type;
+            }
+            InternalAccount Internal(IInternalAccountType type, string number, string name)
+            {
+                var accountClass = new AccountClass(type);
+                facade.Save(accountClass);
+                facade.Save(new AccountClassData(accountClass, number, name, ""));
+                var account = new InternalAccount(accountClass);
+                facade.Save(account);
+                facade.Save(new AccountData(account, number, name, "", new DateTime(2000, 1, 1), AccountCategory.Nominal, SubtotalCondition.Normal));
+                return account;
+            }
+            MainAccount Main(string number, string name, AccountCategory category)
+            {
+                var account = new MainAccount(chart.Class);
+                facade.Save(account);
+                facade.Save(new AccountData(account, number, name, "", new DateTime(2000, 1, 1), category, SubtotalCondition.Normal));
+                return account;
+            }
+            WageElement Element(string name)
+            {
+                var element = new WageElement();
+                facade.Save(element);
+                facade.Save(new WageElementData(element, name));
+                return element;
+            }
+
+            Employees = Type("10", "Mitarbeiter");
+            var groups = Type("11", "Personalgruppen");
+            var billings = Type("12", "Abrechnungsempfänger");
+            var causations = Type("13", "Verursacher");
+            Employee1 = Internal(Employees, "101", "Anna Lohn");
+            Employee2 = Internal(Employees, "102", "Bert Lohn");
+            Group = Internal(groups, "PG1", "Verwaltung");
+            Expense = Main("6000", "Löhne", AccountCategory.Nominal);
+            Tax = Main("1741", "Verbindlichkeiten Lohnsteuer", AccountCategory.Asset);
+            Clearing = Main("1755", "Lohnverrechnung", AccountCategory.Asset);
+            facade.Save(new AccountSystemDefinition(chart.Type, chart.Type, Employees, groups, billings, causations,
+                Clearing, Main("6999", "Kalkulatorisches Ergebnis", AccountCategory.Nominal), Main("1756", "Überstunden", AccountCategory.Asset)));
+            facade.Save(new PersonnelGroupAccountRule(Employee1, Group), new PersonnelGroupAccountRule(Employee2, Group));
+
+            Gross = Element("Bruttolohn");
+            facade.Save(new WageCodeWageElementLink(Gross, "100"));
+            facade.Save(new WageExpenseAccountRule(Gross, Group, Expense));
+            WageTax = Element("Lohnsteuer");
+            facade.Save(new WageCodeWageElementLink(WageTax, "200"));
+            facade.Save(new WageLiabilityAccountRule(WageTax, Tax));
+            Bonus = Element("Sonderzahlung");
+            facade.Save(new WageExpenseAccountRule(Bonus, Group, Expense));
+        }
+
+        public WageElement Bonus { get; }
+
+        public MainAccount Clearing { get; }
+
+        public InternalAccount Employee1 { get; }
+
+        public InternalAccount Employee2 { get; }
+
+        public IInternalAccountType Employees { get; }
+
+        public MainAccount Expense { get; }
+
+        public WageElement Gross { get; }
+
+        public InternalAccount Group { get; }
+
+        public MainAccount Tax { get; }
+
+        public WageElement WageTax { get; }
+    }
+}
