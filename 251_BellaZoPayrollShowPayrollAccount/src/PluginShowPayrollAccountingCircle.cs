@@ -1,8 +1,5 @@
 using MelnoFen.Kernel.Attributes;
-using MelnoFen.Kernel.Contracts.UI.Form;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.Kernel.Lib.Kernel;
-using BellaZo.IO.Lib;
 using BellaZo.Base.Lib;
 using BellaZo.Payroll.Lib;
 
