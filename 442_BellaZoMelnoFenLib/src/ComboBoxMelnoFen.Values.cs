@@ -13,6 +13,20 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         public IEnumerable<T> GetValues<T>() => Items.OfType<Entry>().Select(e => e.Value).OfType<T>().ToList();
 
+        /// <summary>
+        /// Replaces the entries by the values; columns holds one list per column with a text for
+        /// each value.
+        /// </summary>
+        public void SetValues<T>(IEnumerable<T> values, IList<string>[] columns)
+        {
+            Clear();
+            var list = values.ToList();
+            for (var i = 0; i < list.Count; i++)
+            {
+                Add(list[i], columns.Select(c => c[i]).ToArray());
+            }
+        }
+
         public void OpenCombo()
         {
             DroppedDown = true;

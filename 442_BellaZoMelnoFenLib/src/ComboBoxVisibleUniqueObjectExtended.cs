@@ -108,6 +108,11 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// Adds the objects of the list, in their order, to the given list and returns it.
         /// </summary>
+        /// <summary>
+        /// The objects of the entries, in the order of the list.
+        /// </summary>
+        public IEnumerable<INumberNameDescriptionObject> GetValues() => Items.OfType<Entry>().Select(e => e.Object).ToList();
+
         public List<T> CopyValues<T>(List<T> list)
         {
             Condition.ArgumentIsNotNull(list, nameof(list));
