@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.Kernel;
 using BellaZo.Base.Lib;
 using BellaZo.Payroll.Lib;
 

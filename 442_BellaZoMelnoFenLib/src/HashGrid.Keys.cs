@@ -14,6 +14,11 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// The second keys that hold a value with the first key (the columns of a row).
         /// </summary>
+        /// <summary>
+        /// The second keys of all values, each once.
+        /// </summary>
+        public IEnumerable<TSecond> GetKeysSecond() => _values.Keys.Select(k => k.Value).Distinct().ToList();
+
         public IEnumerable<TSecond> GetKeysSecond(TFirst first) =>
             _values.Keys.Where(k => EqualityComparer<TFirst>.Default.Equals(k.Key, first)).Select(k => k.Value).ToList();
     }

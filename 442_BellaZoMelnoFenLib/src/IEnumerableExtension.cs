@@ -52,6 +52,15 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         public static bool HasAnyElementIsNull<T>(this IEnumerable<T> source) where T : class => source.Any(o => o == null);
 
+        /// <summary>
+        /// The one element that matches; default when none or several match.
+        /// </summary>
+        public static T UniqueOrDefault<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+        {
+            var matches = source.Where(predicate).Take(2).ToList();
+            return matches.Count == 1 ? matches[0] : default(T);
+        }
+
         public static bool IsSingle<T>(this IEnumerable<T> source) => source != null && source.Any() && !source.Skip(1).Any();
     }
 }
