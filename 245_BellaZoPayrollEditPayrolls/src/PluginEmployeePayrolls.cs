@@ -11,7 +11,7 @@ namespace BellaZo.Payroll.EditPayrolls
     /// The payrolls of an employee account (ControlPayrolls), newest period first; a payroll
     /// chosen in the list is the context of its functions (edit, finish, show the circle).
     /// </summary>
-    public class PluginEmployeePayrolls : TemplatePluginControlContext<IInternalAccount, ControlPayrolls>
+    public class PluginEmployeePayrolls : TemplatePluginControlContext<IInternalAccount, ControlPayrolls>, IPluginManagementControl
     {
         public PluginEmployeePayrolls()
         {

@@ -6,7 +6,7 @@ using BellaZo.MelnoFen.Lib;
 
 namespace BellaZo.Payroll.EditRules;
 
-public class PluginEditWageLiabilityAccountRules : TemplatePluginControlContext<IMainAccount, ControlWageLiabilityAccountRule>
+public class PluginEditWageLiabilityAccountRules : TemplatePluginControlContext<IMainAccount, ControlWageLiabilityAccountRule>, IPluginManagementControl
 {
     [Requirement]
     public IPluginModelFacade PluginModelFacade { get; set; }

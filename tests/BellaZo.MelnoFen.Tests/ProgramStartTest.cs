@@ -159,6 +159,13 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Mapping.ModelRowSchema.PluginModelRowSchema", "BellaZo.Mapping.ModelColumnSchema.PluginModelColumnSchema",
                 "BellaZo.Mapping.Management.PluginManagement", "BellaZo.Mapping.Generator.PluginGenerator",
                 "BellaZo.Mapping.CreateRowSchema.PluginCreateRowSchema", "BellaZo.Mapping.TransferCell.PluginTransferCell",
+                "BellaZo.Payroll.DatabaseMigrationScripts.PluginMigrationScripts", "BellaZo.Payroll.AccountSystem.PluginPayrollAccountSystem",
+                "BellaZo.Payroll.Model.PluginModelPayroll", "BellaZo.Payroll.Model.PluginModelAccountSystemDefinition",
+                "BellaZo.Payroll.TransactionData.PluginAccountingCircle", "BellaZo.Payroll.FinishPayroll.PluginFinishPayroll",
+                "BellaZo.Payroll.ImportDatevWage.PluginImportDatevWageList86",
+                "BellaZo.Payroll.ImportAllokist.PluginImportAllokist", "BellaZo.Payroll.EditRules.PluginEditEmployeeRules",
+                "BellaZo.Payroll.EditPayrolls.PluginEmployeePayrolls", "BellaZo.Payroll.EditPayrolls.PluginEditPayrollData",
+                "BellaZo.Payroll.ShowPayrollAccountingCircle.PluginShowPayrollAccountingCircle",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);
