@@ -12,7 +12,7 @@ namespace BellaZo.Payroll.EditPayrolls
     /// element, its personnel group and average causation rate. Saving stores a new wage
     /// accounting for each changed account and a new data version when group or rate changed.
     /// </summary>
-    public class PluginEditPayrollData : TemplatePluginControlContext<BellaZo.Payroll.Lib.Payroll, ControlPayrollData>
+    public class PluginEditPayrollData : TemplatePluginControlContext<BellaZo.Payroll.Lib.Payroll, ControlPayrollData>, IPluginManagementControl
     {
         public PluginEditPayrollData()
         {

@@ -7,7 +7,7 @@ namespace BellaZo.Payroll.EditPayrolls
     using System.Linq;
     using global::MelnoFen.Kernel.Attributes;
 
-    public class PluginFunctionEditPayrollBillings : TemplatePluginControlContext<BellaZo.Payroll.Lib.Payroll, ControlProjectWeighting>
+    public class PluginFunctionEditPayrollBillings : TemplatePluginControlContext<BellaZo.Payroll.Lib.Payroll, ControlProjectWeighting>, IPluginManagementControl
     {
         public PluginFunctionEditPayrollBillings()
             :

@@ -60,7 +60,7 @@ namespace BellaZo.Payroll.EditRules
       protected override bool IsModified()
       {
          // Rules whose element now shows another account, or none, are deleted; elements without
-         // an old rule that now have an account get a new rule.
+         // an unchanged old rule that now have an account get a new rule.
          return RulesToDelete().Any() || NewAssignedElements().Any();
       }
 
@@ -82,8 +82,7 @@ namespace BellaZo.Payroll.EditRules
 
       private bool IsModified(WageExpenseAccountRule rule)
       {
-         // An element whose account changed appears only in the delete set here, not in
-         // NewAssignedElements, because it already had an old rule.
+         // An element whose account changed has its old rule deleted and gets a new one.
          return BaseControl[rule.Element] != rule.ExpenseAccount;
       }
 
@@ -94,7 +93,7 @@ namespace BellaZo.Payroll.EditRules
 
       private IEnumerable<WageElement> NewAssignedElements()
       {
-         var oldElements = OldRules().Select(r => r.Element).ToList();
+         var oldElements = OldRules().Where(r => !IsModified(r)).Select(r => r.Element).ToList();
          // Materialised so the result is fixed at call time instead of re-querying each time it is
          // enumerated.
          return BaseControl.SelectedElements().Except(oldElements).ToList();
