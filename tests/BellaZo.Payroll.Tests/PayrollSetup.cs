@@ -41,14 +41,14 @@ namespace BellaZo.Payroll.Tests
             Employees = Type(chart, "10", "Mitarbeiter");
             Groups = Type(chart, "11", "Personalgruppen");
             Billings = Type(chart, "12", "Abrechnungsempfänger");
-            var causations = Type(chart, "13", "Verursacher");
+            Causations = Type(chart, "13", "Verursacher");
             Employee1 = Internal(Employees, "101", "Anna Lohn");
             Employee2 = Internal(Employees, "102", "Bert Lohn");
             Group = Internal(Groups, "PG1", "Verwaltung");
             Expense = Main("6000", "Löhne", AccountCategory.Nominal);
             Tax = Main("1741", "Verbindlichkeiten Lohnsteuer", AccountCategory.Asset);
             Clearing = Main("1755", "Lohnverrechnung", AccountCategory.Asset);
-            facade.Save(new AccountSystemDefinition(chart.Type, chart.Type, Employees, Groups, Billings, causations,
+            facade.Save(new AccountSystemDefinition(chart.Type, chart.Type, Employees, Groups, Billings, Causations,
                 Clearing, Main("6999", "Kalkulatorisches Ergebnis", AccountCategory.Nominal), Main("1756", "Überstunden", AccountCategory.Asset)));
             facade.Save(new PersonnelGroupAccountRule(Employee1, Group), new PersonnelGroupAccountRule(Employee2, Group));
 
@@ -73,6 +73,8 @@ namespace BellaZo.Payroll.Tests
         public IInternalAccountType Employees { get; }
 
         public IInternalAccountType Billings { get; }
+
+        public IInternalAccountType Causations { get; }
 
         public IInternalAccountType Groups { get; }
 
