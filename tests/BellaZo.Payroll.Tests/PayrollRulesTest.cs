@@ -136,5 +136,36 @@ namespace BellaZo.Payroll.Tests
                 Ui.Run(form.Close);
             }
         }
+
+        /// <summary>
+        /// 245 payroll data: the average causation rate entered on a payroll's data page is its
+        /// rate, kept as a new data version.
+        /// </summary>
+        [TestMethod]
+        public void PayrollData_RateEntered_IsThePayrollsRate()
+        {
+            var setup = ProgramSteps.Save(() => new PayrollSetup(ProgramSteps.CreateChart("2807")));
+            var payroll = ProgramSteps.Save(() =>
+            {
+                var created = new Lib.Payroll(2026, 4, setup.Employee1);
+                Ui.Facade.Save(created);
+                Ui.Facade.Save(new PayrollData(created, setup.Group, 0m));
+                Ui.Facade.Save(new WageEntry(created, setup.Gross, 3000m));
+                return created;
+            });
+            var form = ManagementSteps.Show(payroll);
+            try
+            {
+                var page = ManagementSteps.Page<ControlPayrollData>(form, "Lohnzettel");
+                Ui.Run(() => page.AverageCausationRate = 45m);
+                ManagementSteps.Apply(form);
+
+                Assert.AreEqual(45m, Ui.Run(() => payroll.AverageCausationRate));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
     }
 }
