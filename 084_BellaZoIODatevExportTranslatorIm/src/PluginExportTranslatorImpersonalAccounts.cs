@@ -52,16 +52,16 @@ namespace BellaZo.IO.Datev.ExportTranslatorImpersonalAccounts
             var last = Format.DatevFormatSpecification.GetFieldSpecifications().Last();
             foreach (var field in Format.DatevFormatSpecification.GetFieldSpecifications())
             {
-                if (field.DatevField == DatevField.NumberGegenkonto)
+                if (field.DatevField == DatevField.AccountNumber)
                 {
                     row.Append(datevAccountMapping.AccountDatev.Number);
                 }
-                else if (field.DatevField == DatevField.Bezeichnung)
+                else if (field.DatevField == DatevField.ImpersonalAccountName)
                 {
                     // The name is cut to the field's maximum length before the quotes are added.
                     row.Append(AddDoubleQuotationMark(datevAccountMapping.AccountBellaZo.Name.LeftMax((int)field.MaxLength)));
                 }
-                else if (field.DatevField == DatevField.EULand_UStID)
+                else if (field.DatevField == DatevField.EuSalesTaxIdentificationNumber)
                 {
                     row.Append(AddDoubleQuotationMark(null));
                 }

@@ -76,14 +76,14 @@ namespace BellaZo.IO.Datev.ExportTranslatorPersonalAccounts
       // Unternehmensbezeichnung and sets Adressart to "0".
       if (contact == null)
       {
-        contact = new Contact { Type = ContactType.ContactTypeNoAssignment, Name = account.Name };
+        contact = new Contact { Type = ContactType.Organisation, Name = account.Name };
         exportInformation.HasCreatedUnspecificContactRecipientType0 = true;
       }
       // If mapping creation fails, the row is returned unmapped and without a Row string.
       // AreAccountsMapped stays false.
       if (mapping == null)
       {
-        mapping = CreateMapping(account, DatevAccountType.DebitorCreditor, exportInformation);
+        mapping = CreateMapping(account, DatevAccountType.PersonalAccount, exportInformation);
         if (mapping == null)
           return exportInformation;
       }
@@ -113,69 +113,69 @@ namespace BellaZo.IO.Datev.ExportTranslatorPersonalAccounts
           exportRow.Append(CreateEmptyInformation(fieldSpecification));
         else if (!exportBankContacts && IsBankContactField(fieldSpecification.DatevField))
           exportRow.Append(CreateEmptyInformation(fieldSpecification));
-        else if (fieldSpecification.DatevField == DatevField.Exportschluessel)
+        else if (fieldSpecification.DatevField == DatevField.AccountNumber)
           exportRow.Append(mapping.AccountDatev.Number);
-        else if (fieldSpecification.DatevField == DatevField.Firma)
+        else if (fieldSpecification.DatevField == DatevField.NameCompany)
           exportRow.Append(GetCompanyName(contact, exportInformation, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Vorname)
+        else if (fieldSpecification.DatevField == DatevField.ForeNameNaturalPerson)
           exportRow.Append(GetForeName(contact, exportInformation, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Name)
+        else if (fieldSpecification.DatevField == DatevField.NameNaturalPerson)
           exportRow.Append(GetLastName(contact, exportInformation, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Unternehmensbezeichnung)
+        else if (fieldSpecification.DatevField == DatevField.NameUnspecific)
           exportRow.Append(GetNameUnspecific(account, exportInformation, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Adressart)
+        else if (fieldSpecification.DatevField == DatevField.RecipientType)
           exportRow.Append(GetRecipientType(contact, exportInformation));
-        else if (fieldSpecification.DatevField == DatevField.Sprache)
+        else if (fieldSpecification.DatevField == DatevField.TagEuCountry)
           exportRow.Append(GetTagEuCountry(contact));
-        else if (fieldSpecification.DatevField == DatevField.UStIdNr)
+        else if (fieldSpecification.DatevField == DatevField.EuSalesTaxIdentificationNumber)
           exportRow.Append(GetEuSalesTaxIdNumber(contact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Adressen_Anrede)
+        else if (fieldSpecification.DatevField == DatevField.Salutation)
           exportRow.Append(GetSalutation(contact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Adressen_Akad_Grad)
+        else if (fieldSpecification.DatevField == DatevField.AcademicDegrees)
           exportRow.Append(GetAcademicDegrees(contact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Briefanrede)
+        else if (fieldSpecification.DatevField == DatevField.SalutationLetters)
           exportRow.Append(GetSalutationLetters(contact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Adress_Typ)
+        else if (fieldSpecification.DatevField == DatevField.AddressType)
           exportRow.Append(GetAddressType(GetMainAddress(contact), fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Strasse)
+        else if (fieldSpecification.DatevField == DatevField.Street)
           exportRow.Append(GetStreet(GetMainAddress(contact), fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Postfach)
+        else if (fieldSpecification.DatevField == DatevField.PoBox)
           exportRow.Append(GetPostOfficeBox(GetMainAddress(contact), fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Postleitzahl)
+        else if (fieldSpecification.DatevField == DatevField.PostalCode)
           exportRow.Append(GetPostalCode(GetMainAddress(contact), fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Ort)
+        else if (fieldSpecification.DatevField == DatevField.City)
           exportRow.Append(GetCity(GetMainAddress(contact), fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Land)
+        else if (fieldSpecification.DatevField == DatevField.TagAddressCountry)
           exportRow.Append(GetTagAddressCountry(GetMainAddress(contact), fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.AdresszusatzPostfach)
+        else if (fieldSpecification.DatevField == DatevField.AddressAddOn)
           exportRow.Append(GetAddressAddOn(GetMainAddress(contact), fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Rechnungskorr_Adresse)
+        else if (fieldSpecification.DatevField == DatevField.TagCorrespondenceAddress)
           exportRow.Append(GetTagCorrespondenceAddress(GetMainAddress(contact)));
-        else if (fieldSpecification.DatevField == DatevField.Telefon)
+        else if (fieldSpecification.DatevField == DatevField.Phone)
           exportRow.Append(GetCommunicationData(contact, CommunicationType.Phone, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Bemerkung)
-          exportRow.Append(GetCommunicationData(contact, CommunicationType.FaxNote, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.E_Mail)
-          exportRow.Append(GetCommunicationData(contact, CommunicationType.EMail, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Internet)
-          exportRow.Append(GetCommunicationData(contact, CommunicationType.WebsiteHome, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Bankleitzahl)
+        else if (fieldSpecification.DatevField == DatevField.Fax)
+          exportRow.Append(GetCommunicationData(contact, CommunicationType.Fax, fieldSpecification.MaxLength));
+        else if (fieldSpecification.DatevField == DatevField.Email)
+          exportRow.Append(GetCommunicationData(contact, CommunicationType.Mail, fieldSpecification.MaxLength));
+        else if (fieldSpecification.DatevField == DatevField.WebSite)
+          exportRow.Append(GetCommunicationData(contact, CommunicationType.Web, fieldSpecification.MaxLength));
+        else if (fieldSpecification.DatevField == DatevField.BankCodeNumber)
           exportRow.Append(GetBankCodeNumber(contact, ++countBankContact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Bankbezeichnung)
+        else if (fieldSpecification.DatevField == DatevField.BankName)
           exportRow.Append(GetBankName(contact, countBankContact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Bankkonto)
+        else if (fieldSpecification.DatevField == DatevField.BankAccountNumber)
           exportRow.Append(GetBankAccountNumber(contact, countBankContact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Bankland)
+        else if (fieldSpecification.DatevField == DatevField.TagBankEuCountry)
           exportRow.Append(GetTagEuCountryBankAccount(contact, countBankContact));
-        else if (fieldSpecification.DatevField == DatevField.IBAN)
+        else if (fieldSpecification.DatevField == DatevField.Iban)
           exportRow.Append(GetIban(contact, countBankContact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.SWIFT_Code)
+        else if (fieldSpecification.DatevField == DatevField.SwiftCode)
           exportRow.Append(GetBicCode(contact, countBankContact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.AbweichenderKontoinhaber)
+        else if (fieldSpecification.DatevField == DatevField.BankAccountDifferentOwner)
           exportRow.Append(GetBankAccountOwner(contact, countBankContact, fieldSpecification.MaxLength));
-        else if (fieldSpecification.DatevField == DatevField.Haupt_Bankverbindung)
+        else if (fieldSpecification.DatevField == DatevField.TagMainBankContact)
           exportRow.Append(GetTagMainBankAccount(countBankContact));
-        else if (fieldSpecification.DatevField == DatevField.Reserve_2)
+        else if (fieldSpecification.DatevField == DatevField.CustomerId)
           exportRow.Append(PluginExportTranslator.AddDoubleQuotationMark(contact.OtherDirectedNumber).LeftMax(fieldSpecification.MaxLength));
         else
           exportRow.Append(CreateEmptyInformation(fieldSpecification));
@@ -200,7 +200,7 @@ namespace BellaZo.IO.Datev.ExportTranslatorPersonalAccounts
     {
       if (ExistsAvailableImportMapping(account, datevAccountType))
         exportInformation.MappingToCreate = CreateAndAddAccountMapping(account,
-          GetAvailableImportAccountMapping(account, datevAccountType).AccountDatev, MappingDirection.Export);
+          GetAvailableImportAccountMapping(account, datevAccountType).AccountDatev, MappingDirection.ToExternal);
       else
         exportInformation.MappingToCreate = CreateDatevAccountAndAccountMapping(account, datevAccountType);
 
@@ -456,17 +456,17 @@ namespace BellaZo.IO.Datev.ExportTranslatorPersonalAccounts
 
     private static bool IsAddressField(DatevField datevField)
     {
-      return (datevField == DatevField.Strasse) || (datevField == DatevField.Postleitzahl)
-        || (datevField == DatevField.Ort) || (datevField == DatevField.Postfach)
-        || (datevField == DatevField.Land);
+      return (datevField == DatevField.Street) || (datevField == DatevField.PostalCode)
+        || (datevField == DatevField.City) || (datevField == DatevField.PoBox)
+        || (datevField == DatevField.TagAddressCountry);
     }
 
     private static bool IsBankContactField(DatevField datevField)
     {
-      return (datevField == DatevField.Bankleitzahl) || (datevField == DatevField.Bankbezeichnung)
-        || (datevField == DatevField.Bankkonto) || (datevField == DatevField.IBAN) || (datevField == DatevField.SWIFT_Code)
-        || (datevField == DatevField.Bankland) || (datevField == DatevField.AbweichenderKontoinhaber)
-        || (datevField == DatevField.Haupt_Bankverbindung);
+      return (datevField == DatevField.BankCodeNumber) || (datevField == DatevField.BankName)
+        || (datevField == DatevField.BankAccountNumber) || (datevField == DatevField.Iban) || (datevField == DatevField.SwiftCode)
+        || (datevField == DatevField.TagBankEuCountry) || (datevField == DatevField.BankAccountDifferentOwner)
+        || (datevField == DatevField.TagMainBankContact);
     }
 
     /// <summary>
@@ -475,11 +475,11 @@ namespace BellaZo.IO.Datev.ExportTranslatorPersonalAccounts
     /// </summary>
     private static bool IsCommunicationField(DatevField datevField)
     {
-      return (datevField == DatevField.Telefon) || (datevField == DatevField.Fax) || (datevField == DatevField.Internet)
-        || (datevField == DatevField.E_Mail) || (datevField == DatevField.Bedienernummer)
-        || (datevField == DatevField.Telefon2) || (datevField == DatevField.Telefon_GL) || (datevField == DatevField.Bemerkung)
-        || (datevField == DatevField.Sperre) || (datevField == DatevField.Bevollmaechtigter)
-        || (datevField == DatevField.Telebox) || (datevField == DatevField.Sonstige);
+      return (datevField == DatevField.Phone) || (datevField == DatevField.Fax) || (datevField == DatevField.WebSite)
+        || (datevField == DatevField.Email) || (datevField == DatevField.PhoneManagementNotice)
+        || (datevField == DatevField.PhoneNotice) || (datevField == DatevField.PhoneManagement) || (datevField == DatevField.Fax)
+        || (datevField == DatevField.EmailNotice) || (datevField == DatevField.WebSiteNotice)
+        || (datevField == DatevField.FaxNotice) || (datevField == DatevField.CommunicationMiscellaneous);
     }
   }
 }

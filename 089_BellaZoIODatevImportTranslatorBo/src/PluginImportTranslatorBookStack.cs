@@ -57,15 +57,15 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                 // SetRequired and the mandate lookup all depend on them. A blank or non-numeric
                 // value yields null and sets the matching Missing/Invalid flag instead of
                 // throwing.
-                IDatevAccount account = ReadAccountNumberAssginAccountTryAddMapping(DatevField.Konto, returnImportDatenModel);
-                IDatevAccount accountContra = ReadAccountNumberAssginAccountTryAddMapping(DatevField.GegenKonto, returnImportDatenModel);
+                IDatevAccount account = ReadAccountNumberAssginAccountTryAddMapping(DatevField.Account, returnImportDatenModel);
+                IDatevAccount accountContra = ReadAccountNumberAssginAccountTryAddMapping(DatevField.AccountContra, returnImportDatenModel);
 
                 AccountingSide accountingSide = ReadAccountingSide();
-                decimal amount = ReadAmount(DatevField.Umsatz);
+                decimal amount = ReadAmount(DatevField.AmountSales);
                 DateTime documentDate = ReadDocumentDate();
 
                 string accountingKey = ReadAccountingKey();
-                string generalReversalAffair = GetFieldAsString(DatevField.GeneralerUmsatzschluessel);
+                string generalReversalAffair = GetFieldAsString(DatevField.TagGeneralReversal);
 
                 // An explicit "1" in the general reversal field is kept as it is. Otherwise key 20
                 // or 80, or a configured reversal key, forces "1", and everything else becomes
@@ -91,8 +91,8 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                 // ordinary booking.
                 if (((account != null) && account.IsOpeningBalanceAccount) || ((accountContra != null) && accountContra.IsOpeningBalanceAccount))
                 {
-                    string bookingText = GetFieldAsString(DatevField.Buchungstext);
-                    if (Constants.TagsOpeningBalance.Split( ';' ).Any(t => bookingText.Contains(t)))
+                    string bookingText = GetFieldAsString(DatevField.BookingText);
+                    if (Lib.Properties.Resources.TagsOpeningBalance.Split( ';' ).Any(t => bookingText.Contains(t)))
                     {
                         if (documentDate.Date == documentDate.FirstDayOfYear().Date)
                         {
@@ -125,9 +125,9 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                 // call.
                 returnImportDatenModel.SetRequired(account, accountContra, amount, accountingSide, documentDate,
                                                    accountingKeyOut, accountingKey, generalReversalAffair);
-                returnImportDatenModel.TagCurrency = GetFieldAsString(DatevField.WKZUmsatz);
+                returnImportDatenModel.TagCurrency = GetFieldAsString(DatevField.TagCurrency);
                 returnImportDatenModel.ExchangeRate = ReadExchangeRate();
-                decimal amountBase = ReadAmount(DatevField.BasisUmsatz);
+                decimal amountBase = ReadAmount(DatevField.AmountSalesBase);
                 // Base amount and discount are negated for reversals, while the main amount is
                 // passed to SetRequired unchanged. For example, a base amount of 100 becomes -100
                 // on a reversal row.
@@ -136,11 +136,11 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                     amountBase = amountBase * -1;
                 }
                 returnImportDatenModel.AmountBase = amountBase;
-                returnImportDatenModel.TagCurrencyBase = GetFieldAsString(DatevField.WKZBasisUmsatz);
+                returnImportDatenModel.TagCurrencyBase = GetFieldAsString(DatevField.TagCurrencyBase);
 
                 if (!IgnoreInformationCostCenter)
                 {
-                    IDatevAccount costCenter = ReadAccountNumberAssginAccountTryAddMapping(DatevField.Kostenst1, returnImportDatenModel);
+                    IDatevAccount costCenter = ReadAccountNumberAssginAccountTryAddMapping(DatevField.CostCenter, returnImportDatenModel);
                     // A cost centre is only added when the row has none yet, so a cost centre
                     // already on the row from the account mappings is not overwritten.
                     if ((costCenter != null) && (!returnImportDatenModel.HasCostCenter))
@@ -151,23 +151,23 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
 
                 if (!IgnoreInformationCostObject)
                 {
-                    IDatevAccount costObject = ReadAccountNumberAssginAccountTryAddMapping(DatevField.Kostenst2, returnImportDatenModel);
+                    IDatevAccount costObject = ReadAccountNumberAssginAccountTryAddMapping(DatevField.CostObject, returnImportDatenModel);
                     if ((costObject != null) && (!returnImportDatenModel.HasCostObject))
                     {
                         returnImportDatenModel.Add(costObject);
                     }
                 }
 
-                returnImportDatenModel.DocumentNumber = GetFieldAsString(DatevField.BelegNummer);
-                returnImportDatenModel.DocumentNumber2 = GetFieldAsString(DatevField.BelegNummer2);
-                returnImportDatenModel.BookingText = GetFieldAsString(DatevField.Buchungstext);
-                decimal discount = ReadAmount(DatevField.SkontoBetrag);
+                returnImportDatenModel.DocumentNumber = GetFieldAsString(DatevField.DocumentField1);
+                returnImportDatenModel.DocumentNumber2 = GetFieldAsString(DatevField.DocumentField2);
+                returnImportDatenModel.BookingText = GetFieldAsString(DatevField.BookingText);
+                decimal discount = ReadAmount(DatevField.AmountDiscount);
                 if (returnImportDatenModel.IsGeneralReversalAffair)
                 {
                     discount = discount * -1;
                 }
                 returnImportDatenModel.Discount = discount;
-                returnImportDatenModel.IsOpenItemLock = GetFieldAsString(DatevField.ZahlungsreferenzFaelligkeitssperre) == "1";
+                returnImportDatenModel.IsOpenItemLock = GetFieldAsString(DatevField.TagOpenItemLock) == "1";
 
                 // This runs after the main fields are set, because the CareDataSupporter fallback
                 // inspects the partly filled row.
@@ -225,7 +225,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
             {
                 // The missing-mapping error is only reported for named additional account
                 // information. Care-derived lookups pass false here, so they stay silent.
-                if ((datevField == DatevField.Kontobeschriftung) && (identifier != null) && triggerIfNotMapping)
+                if ((datevField == DatevField.AdditionalInformationValue) && (identifier != null) && triggerIfNotMapping)
                 {
                     importData.FullImportInformation.ErrorsAdditionalAccountInformations
                         .Add(String.Format(Lib.Properties.Resources.ErrorImportMissingMappingAdditionalAccountInformation,
@@ -266,17 +266,17 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
         private bool ExistsValidAccountMappingTo(DatevAccountType datevAccountType, IDatevAccountNumber accountNumber)
         {
             Condition.ArgumentIs(datevAccountType,
-                                 t => t == DatevAccountType.Impersonal ||
-                                      t == DatevAccountType.Personal,
+                                 t => t == DatevAccountType.ImpersonalAccount ||
+                                      t == DatevAccountType.PersonalAccount,
                                  "datevAccountType", "");
 
-            DatevAccountType datevAccountTypeExclude = datevAccountType == DatevAccountType.Impersonal
-                                                           ? DatevAccountType.Personal
-                                                           : DatevAccountType.Impersonal;
+            DatevAccountType datevAccountTypeExclude = datevAccountType == DatevAccountType.ImpersonalAccount
+                                                           ? DatevAccountType.PersonalAccount
+                                                           : DatevAccountType.ImpersonalAccount;
 
             IDatevAccountMapping[] mappings = GetAvailableImportAccountMappings()
-                    .Where(m => (m.AccountDatev.AccountType == DatevAccountType.Impersonal) ||
-                                (m.AccountDatev.AccountType == DatevAccountType.Personal))
+                    .Where(m => (m.AccountDatev.AccountType == DatevAccountType.ImpersonalAccount) ||
+                                (m.AccountDatev.AccountType == DatevAccountType.PersonalAccount))
                     .ToArray();
 
             if (mappings.Any(m => DatevAccountMapping.IsValidMapping(m, accountNumber, datevAccountType, MandatoryClient)) &&
@@ -287,7 +287,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
 
             // When neither class matches by number, impersonal numbers starting with "4" are
             // accepted regardless of the mappings.
-            if ((datevAccountType == DatevAccountType.Impersonal) && accountNumber.ToString().StartsWith("4"))
+            if ((datevAccountType == DatevAccountType.ImpersonalAccount) && accountNumber.ToString().StartsWith("4"))
             {
                 return true;
             }
@@ -309,7 +309,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                 {
                     // false suppresses the missing-mapping error, because this account was derived
                     // by the CareDataSupporter rather than read from the file.
-                    return AssignAccountTryAddMapping(new DatevAccountNumber(accountNumber), DatevField.Kontobeschriftung,
+                    return AssignAccountTryAddMapping(new DatevAccountNumber(accountNumber), DatevField.AdditionalInformationValue,
                                                       importData, "Leistungsempfänger",
                                                       false);
                 }
@@ -333,7 +333,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                 if ((acc != null) && TryGetRawAccountNumber(acc.Number, out int rawAccountNumber))
                 {
                     return
-                            AssignAccountTryAddMapping(new DatevAccountNumber(rawAccountNumber), DatevField.Kontobeschriftung,
+                            AssignAccountTryAddMapping(new DatevAccountNumber(rawAccountNumber), DatevField.AdditionalInformationValue,
                                                        importData, "Informationsperiode",
                                                        false);
                 }
@@ -353,16 +353,16 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
         {
             switch (datevField)
             {
-                case DatevField.Konto:
-                case DatevField.GegenKonto:
+                case DatevField.Account:
+                case DatevField.AccountContra:
                     return GetDatevAccountTypeByAccountAccountContra(accountNumber);
 
-                case DatevField.Kostenst1:
-                    return DatevAccountType.CostCenter;
-                case DatevField.Kostenst2:
-                    return DatevAccountType.CostObject;
-                case DatevField.Kontobeschriftung:
-                    return DatevAccountType.ServiceRecipient;
+                case DatevField.CostCenter:
+                    return DatevAccountType.Cost1Account;
+                case DatevField.CostObject:
+                    return DatevAccountType.Cost2Account;
+                case DatevField.AdditionalInformationValue:
+                    return DatevAccountType.AdditionalInternalAccount;
             }
 
             // Only main-account, cost-centre, cost-object and service-recipient fields can carry
@@ -376,14 +376,14 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
             // neither class is treated as impersonal.
             if (IsImpersonalAccount(accountNumber))
             {
-                return DatevAccountType.Impersonal;
+                return DatevAccountType.ImpersonalAccount;
             }
             if (IsPersonalAccount(accountNumber))
             {
-                return DatevAccountType.Personal;
+                return DatevAccountType.PersonalAccount;
             }
 
-            return DatevAccountType.Impersonal;
+            return DatevAccountType.ImpersonalAccount;
         }
 
         private IInternalAccount GetMandateAccount(IORowDatevBookStack importData)
@@ -461,7 +461,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                 return accountNumber.Length <= HeaderRow.LengthImpersonalAccounts;
             }
 
-            return ExistsValidAccountMappingTo(DatevAccountType.Impersonal, accountNumber);
+            return ExistsValidAccountMappingTo(DatevAccountType.ImpersonalAccount, accountNumber);
         }
 
         private bool IsPersonalAccount(IDatevAccountNumber accountNumber)
@@ -471,7 +471,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                 return accountNumber.Length >= (HeaderRow.LengthImpersonalAccounts + 1);
             }
 
-            return ExistsValidAccountMappingTo(DatevAccountType.Personal, accountNumber);
+            return ExistsValidAccountMappingTo(DatevAccountType.PersonalAccount, accountNumber);
         }
 
         private string ProcessAccountingKey(string accountingKey)
@@ -529,7 +529,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                         if (account != null)
                         {
                             importData.ImportInformation.Add(new DatevAccountMapping(account, accountCareRecipient,
-                                                                                     MappingDirection.DatevToBellaZo));
+                                                                                     MappingDirection.ToBellaZo));
                         }
                     }
 
@@ -545,7 +545,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                         if ((account != null))
                         {
                             importData.ImportInformation.Add(new DatevAccountMapping(account, accountPeriod,
-                                                                                     MappingDirection.DatevToBellaZo));
+                                                                                     MappingDirection.ToBellaZo));
                         }
                     }
 
@@ -559,19 +559,19 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
         private Guid ReadAccountingGuid()
         {
             // An unparsable or empty GUID leaves Guid.Empty.
-            Guid.TryParse(GetFieldAsString(DatevField.GUID), out Guid ret);
+            Guid.TryParse(GetFieldAsString(DatevField.AccountingGuid), out Guid ret);
             return ret;
         }
 
         private string ReadAccountingKey()
         {
-            return GetFieldAsString(DatevField.BU);
+            return GetFieldAsString(DatevField.AccountingKey);
         }
 
         private AccountingSide ReadAccountingSide()
         {
             // Only "H" means credit. Empty or any other value falls back to debit.
-            return GetFieldAsString(DatevField.SollHaben) == "H" ? AccountingSide.Credit : AccountingSide.Debit;
+            return GetFieldAsString(DatevField.TagDebitCredit) == "H" ? AccountingSide.Credit : AccountingSide.Debit;
         }
 
         private IDatevAccount ReadAccountNumberAssginAccountTryAddMapping(DatevField datevField, IORowDatevBookStack importData)
@@ -580,11 +580,11 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
 
             if (String.IsNullOrWhiteSpace(value))
             {
-                if (datevField == DatevField.Konto)
+                if (datevField == DatevField.Account)
                 {
                     importData.FullImportInformation.MissingOrInvalidAccount = true;
                 }
-                else if (datevField == DatevField.GegenKonto)
+                else if (datevField == DatevField.AccountContra)
                 {
                     importData.FullImportInformation.MissingOrInvalidAccountContra = true;
                 }
@@ -594,19 +594,19 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
 
             if (!TryGetRawAccountNumber(value, out int accountNumber))
             {
-                if (datevField == DatevField.Konto)
+                if (datevField == DatevField.Account)
                 {
                     importData.FullImportInformation.MissingOrInvalidAccount = true;
                 }
-                else if (datevField == DatevField.GegenKonto)
+                else if (datevField == DatevField.AccountContra)
                 {
                     importData.FullImportInformation.MissingOrInvalidAccountContra = true;
                 }
-                else if (datevField == DatevField.Kostenst1)
+                else if (datevField == DatevField.CostCenter)
                 {
                     importData.FullImportInformation.InvalidAccountCostCenter = true;
                 }
-                else if (datevField == DatevField.Kostenst2)
+                else if (datevField == DatevField.CostObject)
                 {
                     importData.FullImportInformation.InvalidAccountCostObject = true;
                 }
@@ -648,7 +648,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                 return null;
             }
 
-            IDatevAccount account = AssignAccountTryAddMapping(new DatevAccountNumber(accountNumber), DatevField.Kontobeschriftung, importData, identifier);
+            IDatevAccount account = AssignAccountTryAddMapping(new DatevAccountNumber(accountNumber), DatevField.AdditionalInformationValue, importData, identifier);
             if (identifier == "Leistungsempfänger")
             {
                 importData.FullImportInformation.HasAccountMapping(account);
@@ -760,7 +760,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
 
         private DateTime ReadServiceDate()
         {
-            string value = GetFieldAsString(DatevField.Leistungsdatum);
+            string value = GetFieldAsString(DatevField.ServiceDate);
             // The service date must be exactly DDMMYYYY. For example, "15032024" becomes 15 March
             // 2024. Any other length gives MinValue.
             if (String.IsNullOrWhiteSpace(value) || value.Length != 8)
@@ -773,7 +773,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
 
         private DateTime ReadDocumentDate()
         {
-            var fieldValue = GetFieldAsString(DatevField.Belegdatum);
+            var fieldValue = GetFieldAsString(DatevField.DocumentDate);
             if (String.IsNullOrWhiteSpace(fieldValue))
             {
                 return DateTime.MinValue;
@@ -823,12 +823,12 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
 
         private decimal ReadExchangeRate()
         {
-            return ReadAmount(DatevField.Wechselkurs);
+            return ReadAmount(DatevField.ExchangeRate);
         }
 
         private string ReadMandateReferenceId()
         {
-            return GetFieldAsString(DatevField.MandatsID);
+            return GetFieldAsString(DatevField.SepaMandateReference);
         }
 
         /// <summary>
@@ -841,13 +841,13 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                                                                                 IORowDatevBookStack importData)
         {
             IDatevAccountMapping newMappingToPersonalAccount = GetAvailableImportAccountMappings().FirstOrDefault(
-                    m => m.AccountDatev.Number == missingAccount.Number && m.AccountDatev.AccountType == DatevAccountType.Personal);
+                    m => m.AccountDatev.Number == missingAccount.Number && m.AccountDatev.AccountType == DatevAccountType.PersonalAccount);
             if (newMappingToPersonalAccount != null)
             {
                 List<IDatevAccountMapping> mappingsTaken = GetAvailableImportAccountMappings()
                         .Where(
                                m => m.AccountBellaZo == newMappingToPersonalAccount.AccountBellaZo &&
-                                    m.AccountDatev.AccountType == DatevAccountType.Personal).OrderById()
+                                    m.AccountDatev.AccountType == DatevAccountType.PersonalAccount).OrderById()
                         .ToList();
                 if (mappingsTaken.AreMultiple())
                 {
@@ -867,7 +867,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
                         IDatevAccountMapping mappingToTake = mappingForDecision.Single();
 
                         IDatevAccountMapping newMapping = CreateAndAddAccountMapping(mappingToTake.AccountBellaZo, missingAccount,
-                                                                                     MappingDirection.DatevToBellaZo);
+                                                                                     MappingDirection.ToBellaZo);
 
                         importData.ImportInformation.Add(newMapping);
 

@@ -1,4 +1,3 @@
-using MelnoFen.Kernel.Data;
 using MelnoFen.Kernel.Interfaces;
 using BellaZo.IO.Datev.Lib;
 using BellaZo.MelnoFen.Lib;
@@ -33,7 +32,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorImpersonalAccounts
         {
             // Rows are only translated for the impersonal-account format type; any other format is
             // an error.
-            if (this.Format.DatevFormatSpecification.FormatType != FormatType.Datev_ImpersonalAccounts)
+            if (this.Format.DatevFormatSpecification.FormatType != FormatType.ImpersonalAccounts)
             {
                 throw new DatevIOException();
             }
@@ -77,10 +76,10 @@ namespace BellaZo.IO.Datev.ImportTranslatorImpersonalAccounts
 
                 switch (mapping.DatevFieldSpecification.DatevField)
                 {
-                    case DatevField.Account_Number:
-                        accountNumberFound = TryGetRawAccountNumber(valueString, ref accountNumber);
+                    case DatevField.AccountNumber:
+                        accountNumberFound = TryGetRawAccountNumber(valueString, out accountNumber);
                         break;
-                    case DatevField.Account_Name:
+                    case DatevField.ImpersonalAccountName:
                         accountName = valueString;
                         break;
                     default:

@@ -74,13 +74,13 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 			// recipient type is "2".
 			if (HasIORowPersonIndividualData())
 			{
-				contact.Type        = ContactType.PersonIndividual;
+				contact.Type        = ContactType.Individual;
 				contact.Surname     = GetNameIndividual();
-				contact.Forename    = GetFieldAsString(DatevField.NameTypeIndependent);
+				contact.Forename    = GetFieldAsString(DatevField.ForeNameNaturalPerson);
 				contact.Gender      = GetGender();
 				// This is set to true even when GetGender returns NotSpecified.
 				importInformation.IsGenderKnown = true;
-				contact.AcademicDegree = GetFieldAsString(DatevField.AcademicDegree);
+				contact.AcademicDegree = GetFieldAsString(DatevField.AcademicDegrees);
 				contact.Salutation     = GetFieldAsString(DatevField.Salutation);
 				contact.SalutationLetter = GetFieldAsString(DatevField.SalutationLetters);
 				if (string.IsNullOrEmpty(contact.SalutationLetter))
@@ -95,7 +95,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 			else
 			{
 				contact.Name			 = GetNameCompany();
-				contact.Type			 = ContactType.Company;
+				contact.Type			 = ContactType.Organisation;
 				contact.Salutation    = GetFieldAsString(DatevField.Salutation);
 				var salutationLetters = GetFieldAsString(DatevField.SalutationLetters);
 				contact.SalutationLetter = string.IsNullOrEmpty(salutationLetters) ? Resources.SalutationCompany : salutationLetters;
@@ -114,7 +114,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 		private Gender GetGender()
 		{
 			var result = GetGenderByForeNames();
-			if (result == Gender.NotSpecified)
+			if (result == Gender.Unknown)
 			{
 				result = GetGenderBySalutation();
 			}
@@ -124,11 +124,11 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 
 		private Gender GetGenderByForeNames()
 		{
-			var forenamesFullContact = GetFieldAsString(DatevField.NameTypeIndependent);
+			var forenamesFullContact = GetFieldAsString(DatevField.ForeNameNaturalPerson);
 
 			if (string.IsNullOrWhiteSpace(forenamesFullContact))
 			{
-				return Gender.NotSpecified;
+				return Gender.Unknown;
 			}
 
 			// Only the first part of a compound forename is compared, so "Anna-Lena" and "Anna
@@ -153,7 +153,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 				return Gender.Female;
 			}
 
-			return Gender.NotSpecified;
+			return Gender.Unknown;
 		}
 
 		private Gender GetGenderBySalutation(DatevField salutation = DatevField.Salutation)
@@ -184,26 +184,26 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 				return GetGenderBySalutation(DatevField.SalutationLetters);
 			}
 
-			return Gender.NotSpecified;
+			return Gender.Unknown;
 		}
 
 		private string GetNameCompany()
 		{
 			string result;
-			result = GetFieldAsString(DatevField.Name1OrCompanyName);
-			result = string.IsNullOrWhiteSpace(result) ? GetFieldAsString(DatevField.Name2) : result;
+			result = GetFieldAsString(DatevField.NameCompany);
+			result = string.IsNullOrWhiteSpace(result) ? GetFieldAsString(DatevField.NameUnspecific) : result;
 			return result;
 		}
 
 		private string GetNameIndividual()
 		{
-			var result = GetFieldAsString(DatevField.Name1OrIndividualName);
+			var result = GetFieldAsString(DatevField.NameNaturalPerson);
 			// Name2 is used as the individual surname only when the recipient type says
 			// individual; otherwise GetNameCompany may claim it.
 			if (string.IsNullOrWhiteSpace(result) &&
 			    GetRecipientType() == RecipientType.Individual)
 			{
-				result = GetFieldAsString(DatevField.Name2);
+				result = GetFieldAsString(DatevField.NameUnspecific);
 			}
 
 			return result;
@@ -211,20 +211,20 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 
 		private string GetNameUnspecific()
 		{
-			if (!Format.GetHasFieldMapping(DatevField.Name2))
+			if (!Format.GetHasFieldMapping(DatevField.NameUnspecific))
 			{
 				return string.Empty;
 			}
 
 			// Mapping positions are 1-based here, while GetIOFieldString takes a 0-based index.
-			return GetIOFieldString((byte) (Format.GetFieldMapping(DatevField.Name2).Position - 1));
+			return GetIOFieldString((byte) (Format.GetFieldMapping(DatevField.NameUnspecific).Position - 1));
 		}
 
 		private RecipientType GetRecipientType()
 		{
 			if (!Format.GetHasFieldMapping(DatevField.RecipientType))
 			{
-				return RecipientType.NotSpecified;
+				return RecipientType.UnKnown;
 			}
 
 			var result = GetIOFieldString((byte) (Format.GetFieldMapping(DatevField.RecipientType).Position - 1));
@@ -237,7 +237,7 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 
 			return result == "2"
 					   ? RecipientType.Company
-					   : RecipientType.NotSpecified;
+					   : RecipientType.UnKnown;
 		}
 
 		private bool HasAdditionalServiceRecipientAccountInformation(int number)
@@ -317,10 +317,10 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 		{
 			var street	 = GetFieldAsString(DatevField.Street);
 			var city    = GetFieldAsString(DatevField.City);
-			var zip     = GetFieldAsString(DatevField.ZipCode);
-			var area    = GetFieldAsString(DatevField.Area);
-			var country = Iso3166Country.GetCountryName(GetFieldAsString(DatevField.CountryCode));
-			var addOn   = GetFieldAsString(DatevField.AddressLine2);
+			var zip     = GetFieldAsString(DatevField.PostalCode);
+			var area    = GetFieldAsString(DatevField.City);
+			var country = Iso3166Country.GetCountryName(GetFieldAsString(DatevField.TagAddressCountry));
+			var addOn   = GetFieldAsString(DatevField.AddressAddOn);
 
 			// The country and the address line 2 alone do not create an address.
 			if (!string.IsNullOrWhiteSpace(street)
@@ -339,14 +339,14 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 
 				// Only the exact value "PF" marks a post office box; any other value gives a
 				// postal address.
-				if (GetFieldAsString(DatevField.Pobox) == "PF")
+				if (GetFieldAsString(DatevField.PoBox) == "PF")
 				{
-					address.Type = AddressType.PostOfficeBox;
+					address.Type = AddressType.Post;
 					address.IsPostOfficeBox = true;
 				}
 				else
 				{
-					address.Type = AddressType.Postal;
+					address.Type = AddressType.House;
 				}
 
 				contact.Addresses.Add(address);
@@ -385,21 +385,21 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 				// makes result 50, and the fields are looked up between 40 and 50.
 				result = (byte) (startIndex + 10);
 				bankCodeNumber = GetFieldAsString(DatevField.BankCodeNumber, startIndex, (byte) result);
-				var bank = GetFieldAsString(DatevField.Bank, startIndex, (byte) result);
+				var bank = GetFieldAsString(DatevField.BankName, startIndex, (byte) result);
 				var accountNumber = GetFieldAsString(DatevField.BankAccountNumber, startIndex, (byte) result);
-				var countryCode = GetFieldAsString(DatevField.BankCountryCode, startIndex, (byte) result);
+				var countryCode = GetFieldAsString(DatevField.TagBankEuCountry, startIndex, (byte) result);
 				iban = GetFieldAsString(DatevField.Iban, startIndex, (byte) result);
-				var bic = GetFieldAsString(DatevField.Bic, startIndex, (byte) result);
+				var bic = GetFieldAsString(DatevField.SwiftCode, startIndex, (byte) result);
 				// Semicolons and commas are removed from the owner name, not replaced, so "Doe,
 				// John" becomes "Doe John".
-				var owner = string.Concat(GetFieldAsString(DatevField.BankContactOwner, startIndex, (byte) result).Split(';', ','));
+				var owner = string.Concat(GetFieldAsString(DatevField.BankAccountDifferentOwner, startIndex, (byte) result).Split(';', ','));
 
 				if (string.IsNullOrWhiteSpace(owner))
 				{
 					owner = defaultOwner;
 				}
 
-				var mainAccount = GetFieldAsString(DatevField.BankIsMainAccount, startIndex, (byte) result) == "1";
+				var mainAccount = GetFieldAsString(DatevField.TagMainBankContact, startIndex, (byte) result) == "1";
 
 				var bankContact = new ImportInformationBankContact
 								  {
@@ -440,10 +440,10 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 
 		private void ReadCommunicationFields(Contact contact)
 		{
-			ProcessCommunicationData(GetFieldAsString(DatevField.Phone1),		CommunicationType.PhoneLine,			 contact);
-			ProcessCommunicationData(GetFieldAsString(DatevField.Mobile),		CommunicationType.MobilePhone,			 contact);
-			ProcessCommunicationData(GetFieldAsString(DatevField.EMail),		CommunicationType.ElectronicMailAddress, contact);
-			ProcessCommunicationData(GetFieldAsString(DatevField.InternetUrl),	CommunicationType.InternetUrl,			 contact);
+			ProcessCommunicationData(GetFieldAsString(DatevField.Phone),		CommunicationType.Phone,			 contact);
+			ProcessCommunicationData(GetFieldAsString(DatevField.PhoneManagement),		CommunicationType.Mobile,			 contact);
+			ProcessCommunicationData(GetFieldAsString(DatevField.Email),		CommunicationType.Mail, contact);
+			ProcessCommunicationData(GetFieldAsString(DatevField.WebSite),	CommunicationType.Web,			 contact);
 		}
 
 		private void ReadCustomerId(Contact contact)
@@ -481,32 +481,32 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 		{
 			// Any value other than "1" in the availability field gives Unknown, whatever the type
 			// field holds.
-			if (GetFieldAsString(DatevField.SepaDirectDebitMethodAvailable) == "1")
+			if (GetFieldAsString(DatevField.TagDirectDebit) == "1")
 			{
-				var typeField = GetFieldAsString(DatevField.SepaDirectDebitMethodType);
+				var typeField = GetFieldAsString(DatevField.TagDirectDebitType);
 				// "0" means basic and "1" means business. Any other value is Unknown.
 				if (typeField == "0")
 				{
-					importData.DirectDebitType = DirectDebitType.Basic;
+					importData.DirectDebitType = DirectDebitType.DirectDebitingService;
 				}
 				else if (typeField == "1")
 				{
-					importData.DirectDebitType = DirectDebitType.Business;
+					importData.DirectDebitType = DirectDebitType.DebitAdviceMandate;
 				}
 				else
 				{
-					importData.DirectDebitType = DirectDebitType.Unknown;
+					importData.DirectDebitType = DirectDebitType.None;
 				}
 			}
 			else
 			{
-				importData.DirectDebitType = DirectDebitType.Unknown;
+				importData.DirectDebitType = DirectDebitType.None;
 			}
 		}
 
 		private void ReadEuSalesTaxIdentificationNumber(Contact contact)
 		{
-			contact.TaxIdNumber = GetFieldAsString(DatevField.EuTaxIdNumber);
+			contact.TaxIdNumber = GetFieldAsString(DatevField.EuSalesTaxIdentificationNumber);
 		}
 
 		#endregion

@@ -24,6 +24,13 @@ namespace BellaZo.IO.Datev.Lib
             return accountType.ToString();
         }
 
+        /// <summary>
+        /// The caption of an account of the type named by the identifier of its kind (e.g. an
+        /// additional account "Leistungsempfänger"); without one, the type's caption.
+        /// </summary>
+        public static string ToCaption(this DatevAccountType accountType, string identifier) =>
+            string.IsNullOrWhiteSpace(identifier) ? accountType.ToCaption() : identifier;
+
         public static string ToDatabaseStringValue(this DatevAccountType accountType) => accountType.ToString();
 
         public static DatevAccountType ToEnumValue(this string value) => (DatevAccountType)Enum.Parse(typeof(DatevAccountType), value, true);

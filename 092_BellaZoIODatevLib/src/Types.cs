@@ -389,7 +389,7 @@ namespace BellaZo.IO.Datev.Lib
     /// One mapping links one local account to one external account in a MappingDirection. It can
     /// also carry linked accounting keys.
     /// </summary>
-    public interface IDatevAccountMapping : IUserDeletableObject, IPackageExecutionObject
+    public interface IDatevAccountMapping : IUserDeletableObject, IPackageExecutionObject, IIdObject
     {
         [Display(Name = nameof(Resources.DisplayNameAccountBellaZo), ResourceType = typeof(Resources))]
         [DisplayFormat(DataFormatString = "R")]

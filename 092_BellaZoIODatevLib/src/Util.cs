@@ -18,7 +18,7 @@ namespace BellaZo.IO.Datev.Lib
         /// <summary>
         /// From Format Specifications to Formats.
         /// </summary>
-        public static IEnumerable<IDatevFormat> GetDatevFormats(IDatevFormatSpecification[] formatSpecifications)
+        public static IEnumerable<IDatevFormat> GetDatevFormats(this IDatevFormatSpecification[] formatSpecifications)
         {
             Condition.ArgumentIsNotNull(formatSpecifications, nameof(formatSpecifications));
 
@@ -28,9 +28,9 @@ namespace BellaZo.IO.Datev.Lib
         }
 
         /// <summary>
-        /// A null item becomes an empty quoted field, so AddQuotes() yields two quote characters.
+        /// A null item becomes an empty quoted field, so AddQuotes(null) yields two quote characters.
         /// </summary>
-        public static string AddQuotes(string item = null)
+        public static string AddQuotes(this string item)
         {
             item = item ?? String.Empty;
 

@@ -1,3 +1,4 @@
+using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Classes;
 using BellaZo.IO.Datev.Lib;
 using System;
@@ -7,12 +8,15 @@ namespace BellaZo.IO.Datev.ImportTranslatorSelector {
     /// Hands back one of three injected translators by format; it builds none itself, so the
     /// matching property must be set before GetTranslator is called.
     /// </summary>
-    public sealed class PluginImportTanslatorSelector : Plugin {
+    public sealed class PluginImportTanslatorSelector : Plugin, IPluginImportTranslatorSelector {
 
+        [Requirement]
         public IPluginImportTranslatorBookStack 
             PluginImportTranslatorBookStack { get; set; }
+        [Requirement]
         public IPluginImportTranslatorImpersonalAccounts 
             PluginImportTranslatorImpersonalAccounts { get; set; }
+        [Requirement]
         public IPluginImportTranslatorPersonalAccounts 
             PluginImportTranslatorPersonalAccounts { get; set; }
 
