@@ -549,15 +549,15 @@ namespace BellaZo.IO.Datev.AccountingCircleBuilder
 
         private IAccountingKey GetAccountingKey(
             IAccountingKey[] candidates, IIORowDatevBookStack importData,
-            AccountingKeyDescriptor keyDescriptor = AccountingKeyDescriptor.Key)
+            AccountingKeyDescriptor keyDescriptor = AccountingKeyDescriptor.MainKey)
         {
             if (candidates.None())
             {
-                if (keyDescriptor == AccountingKeyDescriptor.Key)
+                if (keyDescriptor == AccountingKeyDescriptor.MainKey)
                     importData.FullImportInformation.AccountingKeyNotConfigured = true;
-                else if (keyDescriptor == AccountingKeyDescriptor.Sub1)
+                else if (keyDescriptor == AccountingKeyDescriptor.SubKey1)
                     importData.FullImportInformation.AccountingKeySub1NotConfigured = true;
-                else if (keyDescriptor == AccountingKeyDescriptor.Sub2)
+                else if (keyDescriptor == AccountingKeyDescriptor.SubKey2)
                     importData.FullImportInformation.AccountingKeySub2NotConfigured = true;
                 return null;
             }
@@ -567,11 +567,11 @@ namespace BellaZo.IO.Datev.AccountingCircleBuilder
             // one.
             if (!keySelector.HasUniqueAccountingKey(candidates, importData.AccountingDate, importData.DocumentDate))
             {
-                if (keyDescriptor == AccountingKeyDescriptor.Key)
+                if (keyDescriptor == AccountingKeyDescriptor.MainKey)
                     importData.FullImportInformation.AccountingKeyNotUnique = true;
-                else if (keyDescriptor == AccountingKeyDescriptor.Sub1)
+                else if (keyDescriptor == AccountingKeyDescriptor.SubKey1)
                     importData.FullImportInformation.AccountingKeySub1NotUnique = true;
-                else if (keyDescriptor == AccountingKeyDescriptor.Sub2)
+                else if (keyDescriptor == AccountingKeyDescriptor.SubKey2)
                     importData.FullImportInformation.AccountingKeySub2NotUnique = true;
                 return null;
             }
@@ -588,10 +588,10 @@ namespace BellaZo.IO.Datev.AccountingCircleBuilder
         private IEnumerable<IMainAccount> GetAccountsToSplitUseSubKeys(IIORowDatevBookStack importData)
         {
             var assignedAccounts = new List<IMainAccount>();
-            var accountSplit = GetAccountToSplitUseSubKeys(importData, AccountingKeyDescriptor.Sub1);
+            var accountSplit = GetAccountToSplitUseSubKeys(importData, AccountingKeyDescriptor.SubKey1);
             if (accountSplit != null)
                 assignedAccounts.Add(accountSplit);
-            accountSplit = GetAccountToSplitUseSubKeys(importData, AccountingKeyDescriptor.Sub2);
+            accountSplit = GetAccountToSplitUseSubKeys(importData, AccountingKeyDescriptor.SubKey2);
             if (accountSplit != null)
                 assignedAccounts.Add(accountSplit);
             return assignedAccounts;
@@ -600,8 +600,8 @@ namespace BellaZo.IO.Datev.AccountingCircleBuilder
         private IMainAccount GetAccountToSplitUseSubKeys(
             IIORowDatevBookStack importData, AccountingKeyDescriptor keyDescriptor)
         {
-            if (keyDescriptor == AccountingKeyDescriptor.Key) return null;
-            var subKey = keyDescriptor == AccountingKeyDescriptor.Sub1 ? importData.AssignedAccountingKey.KeySub1 : importData.AssignedAccountingKey.KeySub2;
+            if (keyDescriptor == AccountingKeyDescriptor.MainKey) return null;
+            var subKey = keyDescriptor == AccountingKeyDescriptor.SubKey1 ? importData.AssignedAccountingKey.KeySub1 : importData.AssignedAccountingKey.KeySub2;
             var accountingKeys = _configuredAccountingKeys.Where(k => k.Match(subKey.Key)).ToArray();
             var accountingKey = GetAccountingKey(accountingKeys, importData, keyDescriptor);
             return GetAccountToSplit(accountingKey, importData);
@@ -714,7 +714,7 @@ namespace BellaZo.IO.Datev.AccountingCircleBuilder
         {
             decimal amount;
             decimal amountBase;
-            if (importData.AssignedAccountingKey.NetGross == NetGrossEnum.NetAmount)
+            if (importData.AssignedAccountingKey.NetGross == NetGrossEnum.Net)
             {
                 amount = importData.Amount;
                 // Net key: the imported amount is the net value and the tax is derived from it.

@@ -5,7 +5,7 @@ using System.Text;
 using BellaZo.Base.Lib;
 using BellaZo.IO.Datev.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.Base.Reporting.Lib;
+using BellaZo.Base.ReportsLib;
 
 namespace BellaZo.IO.Datev.ExportTranslatorBookStack
 {
@@ -30,7 +30,7 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
             // purpose written in the header.
             Assessment assessment = accountingCircles.First().Assessment;
 
-            Condition.ArgumentsAre(accountingCircles, ac => ac.Assessment == assessment);
+            Condition.ArgumentsAre(accountingCircles, ac => ac.Assessment == assessment, nameof(accountingCircles));
 
             int accountingCirclesCount = accountingCircles.Length;
             // The header covers the range from the earliest to the latest accounting date of the
@@ -115,45 +115,45 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
             string tagAccountingDate = string.Empty;
             foreach (var specification in Format.DatevFormatSpecification.GetFieldSpecifications())
             {
-                if (specification.DatevField == DatevField.Umsatz)
+                if (specification.DatevField == DatevField.AmountSales)
                 {
                     sb.Append(ProcessAmountSales(amount, accountingRow));
                 }
-                else if (specification.DatevField == DatevField.HS)
+                else if (specification.DatevField == DatevField.TagDebitCredit)
                 {
                     sb.Append(ProcessTagDebitCredit(amount).AddQuotes());
                 }
-                else if (specification.DatevField == DatevField.Wkz)
+                else if (specification.DatevField == DatevField.TagCurrency)
                 {
                     sb.Append(ProcessTagCurrency(accountingRow.AccountingUnit).AddQuotes());
                 }
-                else if (specification.DatevField == DatevField.WkzBasisBetrag)
+                else if (specification.DatevField == DatevField.TagCurrencyBase)
                 {
                     sb.Append(ProcessTagCurrencyBase(accountingRow.AccountingUnit).AddQuotes());
                 }
-                else if (specification.DatevField == DatevField.Kurs)
+                else if (specification.DatevField == DatevField.ExchangeRate)
                 {
                     sb.Append(ProcessExchangeRate(accountingRow));
                 }
-                else if (specification.DatevField == DatevField.BasisUmsatz)
+                else if (specification.DatevField == DatevField.AmountSalesBase)
                 {
                     sb.Append(ProcessAmountSalesBase(amount, accountingRow));
                 }
-                else if (specification.DatevField == DatevField.Konto)
+                else if (specification.DatevField == DatevField.Account)
                 {
                     record.DatevAccount = ProcessAccount(accountingRow);
                     sb.Append(record.DatevAccount.Number);
                 }
-                else if (specification.DatevField == DatevField.Gegenkonto)
+                else if (specification.DatevField == DatevField.AccountContra)
                 {
                     record.DatevAccountContra = ProcessAccountContra(accountingRow);
                     sb.Append(record.DatevAccountContra.Number);
                 }
-                else if (specification.DatevField == DatevField.BuSchluessel)
+                else if (specification.DatevField == DatevField.AccountingKey)
                 {
                     sb.Append(accountingKey.AddQuotes());
                 }
-                else if (specification.DatevField == DatevField.Belegdatum)
+                else if (specification.DatevField == DatevField.DocumentDate)
                 {
                     // Belegdatum holds the later of the two dates as ddMM, so a booking made after
                     // the document date carries its accounting day.
@@ -166,11 +166,11 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
                         sb.Append(accountingRow.DocumentDate.ToString("ddMM"));
                     }
                 }
-                else if (specification.DatevField == DatevField.Belegfeld1)
+                else if (specification.DatevField == DatevField.DocumentField1)
                 {
                     sb.Append(ProcessDocumentField1(accountingRow, specification).AddQuotes());
                 }
-                else if (specification.DatevField == DatevField.Buchungstext)
+                else if (specification.DatevField == DatevField.BookingText)
                 {
                     sb.Append(ProcessBookingText(accountingRow, specification).AddQuotes());
                 }
@@ -182,19 +182,19 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
                 {
                     sb.Append(ProcessDocumentInfoValue(accountingRow, specification, settings).AddQuotes());
                 }
-                else if (specification.DatevField == DatevField.Kostenstelle)
+                else if (specification.DatevField == DatevField.CostCenter)
                 {
                     sb.Append(ProcessCostCenterCostObject(accountingRow, specification, record).AddQuotes());
                 }
-                else if (specification.DatevField == DatevField.Kostenobjekt)
+                else if (specification.DatevField == DatevField.CostObject)
                 {
                     sb.Append(ProcessCostCenterCostObject(accountingRow, specification, record).AddQuotes());
                 }
-                else if (isEu13b_accountingKey && specification.DatevField == DatevField.AusgangsumsatzIstVersteuertNach13b)
+                else if (isEu13b_accountingKey && specification.DatevField == DatevField.Issue_LL)
                 {
                     sb.Append(ProcessTagIssue13b(accountingRow));
                 }
-                else if (isEu13b_accountingKey && specification.DatevField == DatevField.FunktionZusatzinformation13b)
+                else if (isEu13b_accountingKey && specification.DatevField == DatevField.FunctionAddOn_LL)
                 {
                     sb.Append(ProcessFunctionAddOn13b(accountingKey));
                 }
@@ -206,16 +206,16 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
                 {
                     sb.Append(ProcessBellaZoIdentity(accountingRow, specification).AddQuotes());
                 }
-                else if (specification.DatevField == DatevField.Zusatzinformation && AreSepaMandateInformationAvailable(accountingRow, settings))
+                else if (specification.DatevField == DatevField.SepaMandateReference && AreSepaMandateInformationAvailable(accountingRow, settings))
                 {
                     sb.Append(ProcessSepaMandate(accountingRow, settings).AddQuotes());
                 }
-                else if (specification.DatevField == DatevField.KzAbgabeuNuR)
+                else if (specification.DatevField == DatevField.TagFixed)
                 {
                     // This flag field is always written as zero.
                     sb.Append("0");
                 }
-                else if (specification.DatevField == DatevField.DatumAbr)
+                else if (specification.DatevField == DatevField.ServiceDate)
                 {
                     string value;
                     // The second date field stays empty when accounting and document date are
@@ -237,11 +237,11 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
                     tagAccountingDate = value;
                     sb.Append(tagAccountingDate);
                 }
-                else if (specification.DatevField == DatevField.DatumAbr2)
+                else if (specification.DatevField == DatevField.DateTaxPeriod)
                 {
                     sb.Append(tagAccountingDate);
                 }
-                else if (specification.DatevField == DatevField.GenerelleUmkehr)
+                else if (specification.DatevField == DatevField.TagGeneralReversal)
                 {
                     // Defaults to "0" for callers that pass no reversal tag.
                     sb.Append(tagGeneralReversal.AddQuotes());
@@ -291,13 +291,13 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
 
         private static bool IsRequestedFieldDocumentInfoKind(IDatevFieldSpecification specification, ExportParameter settings)
         {
-            return specification.DatevField == DatevField.ZusatzinformationArt
+            return specification.DatevField == DatevField.DocumentInformationType
                 && specification.GetNames().Any(n => n == $"Beleginfo - Art {settings.PairNumberDocumentInfoDocuments}");
         }
 
         private static bool IsRequestedFieldDocumentInfoValue(IDatevFieldSpecification specification, ExportParameter settings)
         {
-            return specification.DatevField == DatevField.ZusatzinformationInhalt
+            return specification.DatevField == DatevField.DocumentInformationValue
                 && specification.GetNames().Any(n => n == $"Beleginfo - Inhalt {settings.PairNumberDocumentInfoDocuments}");
         }
 
@@ -314,8 +314,8 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
                 : GetAvailableExportAccountMappings().First(m => m.AccountBellaZo == percentageAccountBellaZoCredit).AccountDatev.KeyTaxRatePercentage;
 
             string tagAccountingKey = isCanceling ?
-                AccountingKeyUtil.TranslateToAccountingKeyGeneralReversal(keyTaxRatePercentageToTranslate, KeyTaxRatePercentage.Unknown)
-                : AccountingKeyUtil.TranslateToAccountingKey(keyTaxRatePercentageToTranslate, KeyTaxRatePercentage.Unknown);
+                AccountingKeyUtil.TranslateToAccountingKeyGeneralReversal(keyTaxRatePercentageToTranslate, KeyTaxRatePercentage.None)
+                : AccountingKeyUtil.TranslateToAccountingKey(keyTaxRatePercentageToTranslate, KeyTaxRatePercentage.None);
 
             return CreateDataRow(accountingRow, accountingRow.Amount, tagAccountingKey, settings);
         }
@@ -349,7 +349,7 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
                 exportLogicDetail.AddNotMapped(notMappedAccounts);
                 // The report is attached to the first row that books the first unmapped account,
                 // so the message can point at a concrete row.
-                exportLogicDetail.AccountingRow = accountingCircle.GetAccountingRowAccounts(notMappedAccounts.First()).First().AccountingRow;
+                exportLogicDetail.AccountingRow = (AccountingCircleRow)accountingCircle.GetAccountingRowAccounts(notMappedAccounts.First()).First().AccountingRow;
                 exportInformation.Add(exportLogicDetail);
                 return exportInformation;
             }
@@ -435,7 +435,7 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
                     // A parent key marked NoSalesTax keeps the net row amount; any other key adds
                     // the debit split, so with both sides split only the debit split's amount is
                     // counted once.
-                    decimal amount = parentKey.NetGross == NetGrossEnum.NoSalesTax ? 
+                    decimal amount = parentKey.NetGross == NetGrossEnum.Net ? 
                         currentAccountingRow.Amount
                         : currentAccountingRow.Amount + currentAccountingRow.GetSplit(AccountingSide.Debit).Amount;
                     exportInformation.Add(CreateDataRow(currentAccountingRow, amount, parentKey.Key, settings, exportLogic.GetTagGeneralReversal()));
@@ -615,12 +615,12 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
             {
                 KeyTaxRatePercentage keyTaxRatePercentageToTranslate = GetAvailableExportAccountMappings().First(m => m.AccountBellaZo == percentageAccountBellaZo).AccountDatev.KeyTaxRatePercentage;
                 string tagAccountingKey = isCanceling ? 
-                    AccountingKeyUtil.TranslateToAccountingKeyGeneralReversal(keyTaxRatePercentageToTranslate, KeyTaxRatePercentage.Unknown) 
-                    : AccountingKeyUtil.TranslateToAccountingKey(keyTaxRatePercentageToTranslate, KeyTaxRatePercentage.Unknown);
+                    AccountingKeyUtil.TranslateToAccountingKeyGeneralReversal(keyTaxRatePercentageToTranslate, KeyTaxRatePercentage.None) 
+                    : AccountingKeyUtil.TranslateToAccountingKey(keyTaxRatePercentageToTranslate, KeyTaxRatePercentage.None);
 
                 // Without a known rate or key, the main row and the split row go out as two rows;
                 // otherwise one row with the summed amount.
-                if (keyTaxRatePercentageToTranslate == KeyTaxRatePercentage.Unknown || string.IsNullOrEmpty(tagAccountingKey))
+                if (keyTaxRatePercentageToTranslate == KeyTaxRatePercentage.None || string.IsNullOrEmpty(tagAccountingKey))
                 {
                     result.Add(CreateDataRow(accountingRow, accountingRow.Amount, tagAccountingKey, settings));
                     result.Add(CreateDataRow((AccountingCircleRow)splitRow, splitRow.Amount, tagAccountingKey, settings));
@@ -703,8 +703,8 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
                 return false;
             }
 
-            KeyTaxRatePercentage keyTaxRatePercentageDebit = datevAccountDebit?.KeyTaxRatePercentage ?? KeyTaxRatePercentage.Unknown;
-            KeyTaxRatePercentage keyTaxRatePercentageCredit = datevAccountCredit?.KeyTaxRatePercentage ?? KeyTaxRatePercentage.Unknown;
+            KeyTaxRatePercentage keyTaxRatePercentageDebit = datevAccountDebit?.KeyTaxRatePercentage ?? KeyTaxRatePercentage.None;
+            KeyTaxRatePercentage keyTaxRatePercentageCredit = datevAccountCredit?.KeyTaxRatePercentage ?? KeyTaxRatePercentage.None;
 
             // The case holds when one side has zero percent and the opposite side maps to an EU or
             // 13b sales tax rate.
@@ -738,7 +738,7 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
 
             IDatevAccount datevAccountDebit = GetAvailableExportAccountMappings().First(m => m.AccountBellaZo == percentageAccountBellaZoDebit).AccountDatev;
             IDatevAccount datevAccountCredit = GetAvailableExportAccountMappings().First(m => m.AccountBellaZo == percentageAccountBellaZoCredit).AccountDatev;
-            if (datevAccountDebit.KeyTaxRatePercentage == KeyTaxRatePercentage.Unknown || datevAccountCredit.KeyTaxRatePercentage == KeyTaxRatePercentage.Unknown)
+            if (datevAccountDebit.KeyTaxRatePercentage == KeyTaxRatePercentage.None || datevAccountCredit.KeyTaxRatePercentage == KeyTaxRatePercentage.None)
             {
                 return false;
             }
@@ -818,7 +818,7 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
 
         private string ProcessCostCenterCostObject(AccountingCircleRow accountingRow, IDatevFieldSpecification specification, IExportInformationBookStack exportInformation)
         {
-            DatevAccountType datevAccountType = specification.DatevField == DatevField.Kostenstelle ? DatevAccountType.CostCenter : DatevAccountType.CostObject;
+            DatevAccountType datevAccountType = specification.DatevField == DatevField.CostCenter ? DatevAccountType.Cost1Account : DatevAccountType.Cost2Account;
 
             AccountingRowAccount[] rowAccountsDebit = this.GetInternalAccountingRowAccountsWithMapping(accountingRow, AccountingSide.Debit, datevAccountType).ToArray();
             AccountingRowAccount[] rowAccountsCredit = this.GetInternalAccountingRowAccountsWithMapping(accountingRow, AccountingSide.Credit, datevAccountType).ToArray();

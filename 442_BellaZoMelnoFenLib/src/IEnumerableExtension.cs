@@ -51,5 +51,10 @@ namespace BellaZo.MelnoFen.Lib
         /// True for exactly one element.
         /// </summary>
         public static bool IsSingle<T>(this IEnumerable<T> source) => source != null && source.Any() && !source.Skip(1).Any();
+
+        /// <summary>
+        /// True when any element is null.
+        /// </summary>
+        public static bool HasAnyElementIsNull<T>(this IEnumerable<T> source) where T : class => source.Any(o => o == null);
     }
 }

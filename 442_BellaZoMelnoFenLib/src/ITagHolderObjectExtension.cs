@@ -13,6 +13,12 @@ namespace BellaZo.MelnoFen.Lib
             return holder.Tags.Any(t => t.Name == name);
         }
 
+        public static bool HasTag(this ITagHolderObject holder, string name, string value)
+        {
+            Condition.ArgumentIsNotNull(holder, nameof(holder));
+            return holder.Tags.Any(t => t.Name == name && t.Value == value);
+        }
+
         /// <summary>
         /// The first tag of the name; null when the holder has none.
         /// </summary>
