@@ -189,7 +189,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                 // Util.AssignFileInfo fills the builder with the reason on failure; that text
                 // becomes Status, so this getter has a side effect and Status is only meaningful
                 // after a validity check returned false.
-                if (Util.AssignFileInfo(_textBoxFileName.Text.Trim(), result, IOType.Import, true) == null)
+                if (Lib.Util.AssignFileInfo(_textBoxFileName.Text.Trim(), result, IOType.Import, true) == null)
                 {
                     _status = result.ToString();
                     return false;
@@ -626,13 +626,13 @@ namespace BellaZo.IO.Datev.PresentationImport
             // panels hidden after the reset above.
             switch (SelectedFormat.DatevFormatSpecification.FormatType)
             {
-                case FormatType.AccountsImpersonal:
+                case FormatType.ImpersonalAccounts:
                     _panelImportOptionsImpersonalAccounts.Visible = true;
                     break;
-                case FormatType.AccountsPersonal:
+                case FormatType.PersonalAccounts:
                     _panelImportOptionsPersonalAccounts.Visible = true;
                     break;
-                case FormatType.MovementDataDocument:
+                case FormatType.BookStack:
                     _panelImportOptionsBookStack.Visible = true;
                     break;
             }

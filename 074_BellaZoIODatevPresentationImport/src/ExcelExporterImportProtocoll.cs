@@ -76,7 +76,7 @@ namespace BellaZo.IO.Datev.PresentationImport
         /// </summary>
         private System.Collections.Generic.IEnumerable<IIORowDatevBookStack> GetImportDataOrdered()
         {
-            if (_reportParameter.Consolidation == Consolidation.ByCostCenter)
+            if (_reportParameter.Consolidation == Consolidation.SalaryCost1)
             {
                 // Rows without a cost centre sort by "#" plus their row number; "#" sorts before
                 // digits and letters, so they come before rows that have one, and as strings "#10"
@@ -84,7 +84,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                 return _reportParameter.ImportData.OrderBy(id => id.HasCostCenter ? id.AccountCostCenter.Number : "#" + id.RowNumber);
             };
 
-            if (_reportParameter.Consolidation == Consolidation.ByCostObject)
+            if (_reportParameter.Consolidation == Consolidation.SalaryCost2)
             {
                 return _reportParameter.ImportData.OrderBy(id => id.HasCostObject ? id.AccountCostObject.Number : "#" + id.RowNumber);
             }

@@ -6,6 +6,7 @@ using BellaZo.Connectors.Lib;
 using BellaZo.IO.Datev.Lib;
 using BellaZo.IO.Datev.Module;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.Payment.Lib;
 using Subsembly.Sepa;
 using System;
 using System.Collections.Generic;
@@ -224,11 +225,11 @@ namespace BellaZo.IO.Datev.PresentationImport
             BaseControl.Add(PluginModelFacade.GetAvailable<IDocumentType>().ToArray());
             BaseControl.AddCostCenters(
                 PluginModelFacade.GetAvailable<IDatevAccountMapping>()
-                .Where(m => m.AccountDatev.AccountType == DatevAccountType.Cost1)
+                .Where(m => m.AccountDatev.AccountType == DatevAccountType.Cost1Account)
                 .Select(m => m.AccountDatev));
             BaseControl.AddCostObjects(
                 PluginModelFacade.GetAvailable<IDatevAccountMapping>()
-                .Where(m => m.AccountDatev.AccountType == DatevAccountType.Cost2)
+                .Where(m => m.AccountDatev.AccountType == DatevAccountType.Cost2Account)
                 .Select(m => m.AccountDatev));
             BaseControl.SettingChanged += BaseControl_SettingChanged;
             BaseControl.FileNameChanged += BaseControl_FileNameChanged;
@@ -724,8 +725,8 @@ namespace BellaZo.IO.Datev.PresentationImport
                     storeAccountData.BellaZoAccountData.Name,
                     string.Empty,
                     DateTime.Today,
-                    AccountCategory.Debitor,
-                    SubtotalCondition.OnlyTotal, false, true, true);
+                    AccountCategory.Asset,
+                    SubtotalCondition.Normal, false, true, true);
 
                 // The account, its data, then the DATEV account, its data and the mapping are
                 // saved in that order, so each row exists before the rows that refer to it. The
@@ -739,16 +740,16 @@ namespace BellaZo.IO.Datev.PresentationImport
                 var datevAccount = new DatevAccount(
                     bellaZoAccount.MandatoryClient,
                     new DatevAccountNumber(number),
-                    DatevAccountType.ServiceRecipient,
+                    DatevAccountType.AdditionalInternalAccount,
                     "Leistungsempfänger");
 
                 var datevAccountData = new DatevAccountData(
                     datevAccount,
                     storeAccountData.BellaZoAccountData.Name,
-                    KeyTaxRatePercentage.Zero,
+                    KeyTaxRatePercentage.None,
                     false);
 
-                var mapping = new DatevAccountMapping(bellaZoAccount, datevAccount, MappingDirection.BothDirection);
+                var mapping = new DatevAccountMapping(bellaZoAccount, datevAccount, MappingDirection.Undirected);
 
                 PluginModelFacade.Save(
                     datevAccount);
@@ -769,12 +770,12 @@ namespace BellaZo.IO.Datev.PresentationImport
         {
             var importParameter = new ImportParameter(BaseControl.SelectedMandatoryClient, BaseControl.SelectedFormat, fileInfo);
 
-            if (importParameter.FormatType == FormatType.Account)
+            if (importParameter.FormatType == FormatType.ImpersonalAccounts)
             {
                 importParameter.UpdateImpersonalAccountsAccountName = BaseControl.UpdateImpersonalAccountsAccountName;
                 importParameter.TryCreateMissingMappingByAccountNumber = BaseControl.TryCreateMissingMappingByAccountNumber;
             }
-            else if (importParameter.FormatType == FormatType.People)
+            else if (importParameter.FormatType == FormatType.PersonalAccounts)
             {
                 importParameter.UpdatePersonalAccountsAccountName = BaseControl.UpdatePersonalAccountsAccountName;
                 importParameter.UpdateContactNames = BaseControl.UpdateContactNames;
@@ -1126,14 +1127,14 @@ namespace BellaZo.IO.Datev.PresentationImport
             AccountClass accountClass = ioRow.ImportInformation.GetAccountClassMapping(ioRow.DatevAccount).AccountClassBellaZo;
             storeAccountData.BellaZoAccount = CreateMainAccount(accountClass);
             storeAccountData.BellaZoAccountData = CreateAccountData(storeAccountData.BellaZoAccount, ioRow.DatevAccount,
-                accountClass, accountCategory, SubtotalCondition.OnlyTotal);
+                accountClass, accountCategory, SubtotalCondition.Normal);
             IDatevAccount datevAccount = PluginModelDatevAccount.LookupAvailable(ioRow.DatevAccount.AccountNumber, datevAccountType, ioRow.DatevAccount.MandatoryClient);
 
             if (datevAccount.IsNotNull())
             {
                 if (datevAccount.Name != ioRow.DatevAccount.Name)
                 {
-                    storeAccountData.DatevAccountData = new DatevAccountData(datevAccount, ioRow.DatevAccount.Name, KeyTaxRatePercentage.Zero, false);
+                    storeAccountData.DatevAccountData = new DatevAccountData(datevAccount, ioRow.DatevAccount.Name, KeyTaxRatePercentage.None, false);
                 }
             }
             else
@@ -1680,7 +1681,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                 if (mainAccounts.IsSingle())
                 {
                     row.ImportInformation.Add(
-                        new DatevAccountMapping(mainAccounts.Single(), row.DatevAccount, MappingDirection.BothDirection));
+                        new DatevAccountMapping(mainAccounts.Single(), row.DatevAccount, MappingDirection.Undirected));
                 }
             }
         }
@@ -1706,7 +1707,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                 return;
             }
 
-            if (settings.FormatType == FormatType.Account)
+            if (settings.FormatType == FormatType.ImpersonalAccounts)
             {
                 if (importData.Any(id => !id.CanImport) && settings.TryCreateMissingMappingByAccountNumber)
                 {
@@ -1714,7 +1715,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                 }
             }
 
-            if (settings.FormatType == FormatType.Account || settings.FormatType == FormatType.People)
+            if (settings.FormatType == FormatType.ImpersonalAccounts || settings.FormatType == FormatType.PersonalAccounts)
             {
                 int overAll = importData.Length;
                 int canNotImport = importData.Count(id => id.CanImport == false);
@@ -1741,8 +1742,8 @@ namespace BellaZo.IO.Datev.PresentationImport
             {
                 switch (settings.FormatType)
                 {
-                    case FormatType.Account:
-                    case FormatType.People:
+                    case FormatType.ImpersonalAccounts:
+                    case FormatType.PersonalAccounts:
                         ImportDatevAccounts(importData.OfType<IIORowDatevAccount>().ToArray(), settings);
                         break;
 
@@ -1878,7 +1879,7 @@ namespace BellaZo.IO.Datev.PresentationImport
         private static IInternalAccount CreateInternalAccount(AccountClass accountClass, string number, string name)
         {
             var internalAccount = new InternalAccount(accountClass);
-            internalAccount.Add(new AccountData(internalAccount, number, name, string.Empty, DateTime.Now, AccountCategory.Debitor, SubtotalCondition.OnlyTotal, false, true, true));
+            internalAccount.Add(new AccountData(internalAccount, number, name, string.Empty, DateTime.Now, AccountCategory.Asset, SubtotalCondition.Normal, false, true, true));
             return internalAccount;
         }
 
@@ -1993,10 +1994,10 @@ namespace BellaZo.IO.Datev.PresentationImport
                 var mainAccount = new MainAccount(datevAccountClassMapping.AccountClassBellaZo);
 
                 AccountData mainAccountData = CreateAccountData(mainAccount, datevAccount, datevAccountClassMapping.AccountClassBellaZo,
-                    AccountCategory.Debitor, SubtotalCondition.OnlyTotal);
+                    AccountCategory.Asset, SubtotalCondition.Normal);
 
                 mainAccount.Add(mainAccountData);
-                var datevAccountMapping = new DatevAccountMapping(mainAccount, datevAccount, MappingDirection.BothDirection);
+                var datevAccountMapping = new DatevAccountMapping(mainAccount, datevAccount, MappingDirection.Undirected);
                 mappings.Add(datevAccountMapping);
                 row.ImportInformation.Add(datevAccountMapping);
             }
@@ -2025,7 +2026,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                 // The dynamic split rules are saved first so that booking can refer to them. The
                 // client is taken from the first row of the first circle.
                 dynamicRulesMandates = toSave.First().GetAccountingRows().First().MandatoryClient.GetAvailableMainAccounts()
-                    .Where(a => a.UseAnySplits).SelectMany(a => a.GetRules(RuleType.AccountLink)).Where(r => r.IsDynamic).ToArray();
+                    .Where(a => a.UseAnySplits).SelectMany(a => a.GetRules(RuleType.Split)).Where(r => r.IsDynamic).ToArray();
             }
 
             var accountingCircles = new List<Base.Lib.AccountingCircle>();
@@ -2132,7 +2133,7 @@ namespace BellaZo.IO.Datev.PresentationImport
 
                     if (mapping.AccountDatev.Name != ioRow.DatevAccount.Name)
                     {
-                        storeAccountData.DatevAccountData = new DatevAccountData(mapping.AccountDatev, ioRow.DatevAccount.Name, KeyTaxRatePercentage.Zero, false);
+                        storeAccountData.DatevAccountData = new DatevAccountData(mapping.AccountDatev, ioRow.DatevAccount.Name, KeyTaxRatePercentage.None, false);
                     }
 
                     if (settings.UpdatePersonalAccountsAccountName && mapping.AccountBellaZo.Name != ioRow.DatevAccount.Name)
@@ -2152,7 +2153,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                 }
                 else
                 {
-                    storeAccountData = GetImportStoreAccountData(ioRow, DatevAccountType.Debitor, AccountCategory.Debitor);
+                    storeAccountData = GetImportStoreAccountData(ioRow, DatevAccountType.PersonalAccount, AccountCategory.Asset);
                     newContact = ioRow.Contact;
                 }
 
@@ -2294,7 +2295,7 @@ namespace BellaZo.IO.Datev.PresentationImport
 
                     if (mapping.AccountDatev.Name != ioRow.DatevAccount.Name)
                     {
-                        storeAccountData.DatevAccountData = new DatevAccountData(mapping.AccountDatev, ioRow.DatevAccount.Name, KeyTaxRatePercentage.Zero, false);
+                        storeAccountData.DatevAccountData = new DatevAccountData(mapping.AccountDatev, ioRow.DatevAccount.Name, KeyTaxRatePercentage.None, false);
                     }
 
                     if (settings.UpdateImpersonalAccountsAccountName && mapping.AccountBellaZo.Name != ioRow.DatevAccount.Name)
@@ -2315,7 +2316,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                 }
                 else
                 {
-                    storeAccountData = GetImportStoreAccountData(ioRow, DatevAccountType.Creditor, AccountCategory.Creditor);
+                    storeAccountData = GetImportStoreAccountData(ioRow, DatevAccountType.PersonalAccount, AccountCategory.Asset);
                 }
 
                 using (var transactionScope = new TransactionScope())
@@ -2486,7 +2487,7 @@ namespace BellaZo.IO.Datev.PresentationImport
         private void GenerateExcelReport(ReportParameter reportSettings)
         {
             var exporter = new ExcelExporterImportProtocoll(PluginModelFacade.Default<IAccountingUnit>(), reportSettings);
-            PluginMdi.MdiParent.Invoke((MethodInvoker)(() => { exporter.StartExport(PresentationImport.Properties.Resources.Caption, GetReportFileName(reportSettings)); }));
+            PluginMdi.MdiParent.Invoke((MethodInvoker)(() => { exporter.StartExport(PresentationImport.Properties.Resources.Caption, GetReportFileName(reportSettings), false); }));
         }
 
         private string GetReportFileName(ReportParameter reportSettings)
@@ -2578,7 +2579,7 @@ namespace BellaZo.IO.Datev.PresentationImport
         }
 
         /// <summary>
-        /// Without an IBAN a foreign bank account cannot be checked. It is flagged CanCancel rather
+        /// Without an IBAN a foreign bank account cannot be checked. It is taken (CanImport) rather
         /// than refused.
         /// </summary>
         private static void ValidateOtherCountriesBankContact(ImportInformationBankContact bankContactInformation)
@@ -2589,7 +2590,7 @@ namespace BellaZo.IO.Datev.PresentationImport
             }
             else
             {
-                bankContactInformation.CanCancel = true;
+                bankContactInformation.CanImport = true;
             }
         }
     }

@@ -12,9 +12,16 @@ namespace BellaZo.IO.Datev.Lib
     {
         /// <summary>
         /// Returns an empty string for kinds outside the four handled ones; isDative only changes
-        /// the result for BookStack and Balances.
+        /// the result for BookStack and Balances. postfixHyphen puts " -" after a caption, as a
+        /// status line leads with it.
         /// </summary>
-        public static string GetCaptionFormatSpecificationPlural(this FormatType formatType, bool isDative = false)
+        public static string GetCaptionFormatSpecificationPlural(this FormatType formatType, bool isDative = false, bool postfixHyphen = false)
+        {
+            var caption = GetCaptionFormatSpecificationPlural(formatType, isDative);
+            return postfixHyphen && caption.Length > 0 ? caption + " -" : caption;
+        }
+
+        private static string GetCaptionFormatSpecificationPlural(FormatType formatType, bool isDative)
         {
             switch (formatType)
             {

@@ -318,7 +318,7 @@ namespace BellaZo.IO.Datev.Lib
     /// the automatic flag. This interface also exposes derived classification flags.
     /// </summary>
     public interface IDatevAccount : IUserDeletableObject, INumberNameDescriptionObject,
-        IVersionedDataObject<IDatevAccountData>, IPackageExecutionObject
+        IVersionedDataObject<IDatevAccountData>, IPackageExecutionObject, IIdObject
     {
         DatevAccountType AccountType
         {

@@ -30,6 +30,11 @@ namespace BellaZo.MelnoFen.Lib
         public string[] Captions { get; set; } = new string[0];
 
         /// <summary>
+        /// The number of columns of an entry that the list shows.
+        /// </summary>
+        public int ColumnCount { get; set; } = 1;
+
+        /// <summary>
         /// The number of entries shown in the drop-down; 0 for the default.
         /// </summary>
         [DefaultValue(0)]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 
@@ -25,6 +26,7 @@ namespace BellaZo.MelnoFen.Lib
         private bool _isImport = true;
         private bool _locked;
         private bool _ready;
+        private string[] _fileNames = new string[0];
 
         public ControlFileIO()
         {
@@ -70,6 +72,30 @@ namespace BellaZo.MelnoFen.Lib
         /// The filter of the dialog that chooses the file ("description|pattern").
         /// </summary>
         public string FileFilter { get; set; } = string.Empty;
+
+        /// <summary>
+        /// True when the dialog of an import may choose several files (FileNames).
+        /// </summary>
+        public bool AllowMultiSelect { get; set; }
+
+        /// <summary>
+        /// The folder the dialog opens in when no file is chosen yet.
+        /// </summary>
+        public string InitialDirectory { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The files chosen in the dialog; the file name typed in otherwise.
+        /// </summary>
+        public IEnumerable<string> FileNames => _fileNames.Length > 0 ? _fileNames : new[] { FileName };
+
+        /// <summary>
+        /// Whether the work that runs may be cancelled (the cancel button is offered).
+        /// </summary>
+        public bool CanCancel
+        {
+            get { return _buttonCancel.Enabled; }
+            set { _buttonCancel.Enabled = value; }
+        }
 
         public string FileName
         {
@@ -137,15 +163,22 @@ namespace BellaZo.MelnoFen.Lib
             {
                 dialog.Filter = FileFilter ?? string.Empty;
                 dialog.FileName = FileName;
+                dialog.InitialDirectory = InitialDirectory ?? string.Empty;
+                if (dialog is OpenFileDialog openFileDialog)
+                {
+                    openFileDialog.Multiselect = AllowMultiSelect;
+                }
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     FileName = dialog.FileName;
+                    _fileNames = dialog.FileNames;
                 }
             }
         }
 
         private void TextBoxFileName_TextChanged(object sender, EventArgs e)
         {
+            _fileNames = new string[0];
             FileNameChanged?.Invoke(this, EventArgs.Empty);
             // The file of an import is one of its settings; the file name of an export follows
             // its settings (379 suggests it when they change) and is no setting itself.

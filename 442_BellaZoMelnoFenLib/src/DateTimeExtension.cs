@@ -30,6 +30,11 @@ namespace BellaZo.MelnoFen.Lib
         public static DateTime FirstDayOfYear(this DateTime date) => new DateTime(date.Year, 1, 1);
 
         /// <summary>
+        /// The month and year, e.g. "Januar 2024" in German.
+        /// </summary>
+        public static string ToMonthString(this DateTime date) => date.ToString("MMMM yyyy");
+
+        /// <summary>
         /// True for a date without time of day.
         /// </summary>
         public static bool IsCleanDate(this DateTime date) => date == date.Date;

@@ -55,6 +55,12 @@ namespace BellaZo.MelnoFen.Lib
             panel.SetRowVisible(panel.GetRow(control), visible, height);
 
         /// <summary>
+        /// Hides the row of the control.
+        /// </summary>
+        public static void HideRow(this TableLayoutPanel panel, Control control) =>
+            panel.SetRowVisible(panel.GetRow(control), false, 0);
+
+        /// <summary>
         /// Shows or hides every row the control spans.
         /// </summary>
         public static void SetRowsVisible(this TableLayoutPanel panel, Control control, bool visible, int height)

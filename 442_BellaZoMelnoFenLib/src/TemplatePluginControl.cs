@@ -129,6 +129,16 @@ namespace BellaZo.MelnoFen.Lib
             PluginAuth.Define(path, caption, description);
         }
 
+        /// <summary>
+        /// Defines the right at path with its caption only (a node of the rights' tree).
+        /// </summary>
+        protected void DefineAccess(string path, string caption)
+        {
+            PluginAuth.Define(path, caption, string.Empty);
+        }
+
+        protected bool Access(string path) => PluginAuth.Access(path);
+
         protected abstract void Prepare();
 
         protected abstract void UnPrepare();

@@ -7,7 +7,7 @@ namespace BellaZo.MelnoFen.Lib
         /// longer on overflow ("0999" gives "1000", "A-09" gives "A-10", "99" gives "100"); a text
         /// without trailing digits gets "1" appended.
         /// </summary>
-        public static string Increment(string text)
+        public static string Increment(this string text)
         {
             text = text ?? string.Empty;
             var digits = text.ToCharArray();
