@@ -598,9 +598,9 @@ namespace BellaZo.IO.Datev.PresentationExport
         private void UpdateControlNavigatorAccountOpeningBalances()
         {
             _controlNavigatorAccountOpeningBalances.MandatoryClient = MandatoryClient;
-            // Opening balances are booked against a level-3 account, so the navigator is
+            // Opening balances are booked against a main account, so the navigator is
             // restricted to that degree whenever its client is set.
-            _controlNavigatorAccountOpeningBalances.AccountDegree = AccountDegree.Level3;
+            _controlNavigatorAccountOpeningBalances.AccountDegree = AccountDegree.Double;
         }
 
         /// <summary>

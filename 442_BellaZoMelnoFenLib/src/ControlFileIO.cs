@@ -89,6 +89,15 @@ namespace BellaZo.MelnoFen.Lib
         public IEnumerable<string> FileNames => _fileNames.Length > 0 ? _fileNames : new[] { FileName };
 
         /// <summary>
+        /// The width of the first column (the caption of the file).
+        /// </summary>
+        public float WidthFristColumn
+        {
+            get { return _labelFileName.Width; }
+            set { _labelFileName.Width = (int)value; }
+        }
+
+        /// <summary>
         /// Whether the work that runs may be cancelled (the cancel button is offered).
         /// </summary>
         public bool CanCancel
