@@ -6,7 +6,7 @@ namespace BellaZo.IO.Datev.Lib
     /// <summary>
     /// Stored record of one import or export run, together with its raw data and a hash of it.
     /// </summary>
-    public interface IIOProtocol : IUserCreatedObject, INumberNameDescriptionObject
+    public interface IIOProtocol : IUserCreatedObject, INumberNameDescriptionObject, IIdObject
     {
         string FileName { get; }
         FormatType FormatType { get; }

@@ -12,6 +12,11 @@ namespace BellaZo.MelnoFen.Lib
         [DefaultValue(BorderStyle.Fixed3D)]
         public BorderStyle BorderStyle { get; set; } = BorderStyle.Fixed3D;
 
+        /// <summary>
+        /// The width of the number column of the drop-down list.
+        /// </summary>
+        public int WidthColumnNumber { get; set; }
+
         public string[] Captions { get; set; } = new string[0];
     }
 }

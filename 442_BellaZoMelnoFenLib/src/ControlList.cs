@@ -57,6 +57,8 @@ namespace BellaZo.MelnoFen.Lib
             set { _list.ColumnFormats = value; }
         }
 
+        public void SetComparer(string columnName, System.Collections.IComparer comparer) => _list.SetComparer(columnName, comparer);
+
         public string[] ColumnNames
         {
             get { return _list.ColumnNames; }

@@ -16,6 +16,7 @@ namespace BellaZo.MelnoFen.Lib
         private HorizontalAlignment[] _columnAlignments = { HorizontalAlignment.Left, HorizontalAlignment.Left };
         private string[] _columnCaptions = { "Nummer", "Name" };
         private string[] _columnFormats = { "number", "name" };
+        private readonly System.Collections.Generic.Dictionary<string, System.Collections.IComparer> _comparers = new System.Collections.Generic.Dictionary<string, System.Collections.IComparer>();
         private int[] _columnWidths = { 92, 312 };
         private ICustomFormatter _formatter;
         private int _columnCount;
@@ -294,6 +295,15 @@ namespace BellaZo.MelnoFen.Lib
             return new ListViewItem(texts) { Tag = obj, ImageIndex = ImageIndexer?.Invoke(obj) ?? -1 };
         }
 
+        /// <summary>
+        /// Sorts the column of the name by the objects of the rows, compared by the comparer.
+        /// </summary>
+        public void SetComparer(string columnName, System.Collections.IComparer comparer)
+        {
+            Condition.ArgumentIsNotNull(columnName, nameof(columnName));
+            _comparers[columnName] = comparer;
+        }
+
         private ListViewItem FindItem(object obj) => _listView.Items.Cast<ListViewItem>().FirstOrDefault(i => ReferenceEquals(i.Tag, obj));
 
         private void ListView_ColumnClick(object sender, ColumnClickEventArgs e)
@@ -302,7 +312,10 @@ namespace BellaZo.MelnoFen.Lib
             {
                 return;
             }
-            var items = _listView.Items.Cast<ListViewItem>().OrderBy(i => i.SubItems[e.Column].Text, StringComparer.CurrentCulture).ToArray();
+            var column = e.Column < ColumnNames.Length ? ColumnNames[e.Column] : null;
+            var items = column != null && _comparers.TryGetValue(column, out var comparer)
+                ? _listView.Items.Cast<ListViewItem>().OrderBy(i => i.Tag, Comparer<object>.Create(comparer.Compare)).ToArray()
+                : _listView.Items.Cast<ListViewItem>().OrderBy(i => i.SubItems[e.Column].Text, StringComparer.CurrentCulture).ToArray();
             _listView.Items.Clear();
             _listView.Items.AddRange(items);
         }

@@ -59,6 +59,8 @@ namespace BellaZo.MelnoFen.Lib
 
         public static IOrderedEnumerable<T> OrderById<T>(this IEnumerable<T> source) where T : IIdObject => source.OrderBy(o => o.Id);
 
+        public static IOrderedEnumerable<T> OrderByIdDescending<T>(this IEnumerable<T> source) where T : IIdObject => source.OrderByDescending(o => o.Id);
+
         public static IOrderedEnumerable<T> OrderByNumber<T>(this IEnumerable<T> source) where T : INumberNameDescriptionObject =>
             source.OrderBy(o => o.Number, StringComparer.Ordinal);
 

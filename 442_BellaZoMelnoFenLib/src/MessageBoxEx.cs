@@ -7,6 +7,9 @@ namespace BellaZo.MelnoFen.Lib
     /// </summary>
     public static partial class MessageBoxEx
     {
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) =>
+            Show(text, caption, buttons, MessageBoxIcon.None);
+
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             var owner = Form.ActiveForm;
