@@ -287,7 +287,7 @@ namespace BellaZo.IO.Datev.PresentationExport
             {
                 return false;
             }
-            if (BaseControl.IsFormatTypeBookStackSelected && (!BaseControl.IsDatePeriodSelected || BaseControl.Assessment == null))
+            if (BaseControl.IsFormatTypeBookStackSelected && !BaseControl.IsDatePeriodSelected)
             {
                 return false;
             }
@@ -306,10 +306,7 @@ namespace BellaZo.IO.Datev.PresentationExport
         {
             var ready = IsReady();
             BaseControl.Ready = ready;
-            Status = ready ? Properties.Resources.StatusReadyToExport
-                : BaseControl.IsFormatSelected && BaseControl.IsFormatTypeBookStackSelected && BaseControl.Assessment == null && BaseControl.IsMandatoryClientSelected
-                    ? Properties.Resources.StatusEnterAssessment
-                    : BaseControl.Status;
+            Status = ready ? Properties.Resources.StatusReadyToExport : BaseControl.Status;
         }
 
         private void Translator_ProgressNextIORow(object sender, TypedEventArgs<int> e)

@@ -159,6 +159,22 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Mapping.ModelRowSchema.PluginModelRowSchema", "BellaZo.Mapping.ModelColumnSchema.PluginModelColumnSchema",
                 "BellaZo.Mapping.Management.PluginManagement", "BellaZo.Mapping.Generator.PluginGenerator",
                 "BellaZo.Mapping.CreateRowSchema.PluginCreateRowSchema", "BellaZo.Mapping.TransferCell.PluginTransferCell",
+                "BellaZo.IO.Datev.AccountingCircleBuilder.PluginAccountingCircleBuilder",
+                "BellaZo.IO.Datev.PresentationImport.PluginControlDatevImport", "BellaZo.IO.Datev.PresentationExport.PluginControlDatevExport",
+                "BellaZo.IO.Datev.Utilities.ExportRejected.PluginControlDatevExportRejected",
+                "BellaZo.IO.Datev.ImportTranslatorSelector.PluginImportTanslatorSelector",
+                "BellaZo.IO.Datev.ImportTranslatorBookStack.PluginImportTranslatorBookStack",
+                "BellaZo.IO.Datev.ImportTranslatorImpersonalAccounts.PluginImportTranslatorImpersonalAccounts",
+                "BellaZo.IO.Datev.ImportTranslatorPersonalAccounts.PluginImportTranslatorPersonalAccounts",
+                "BellaZo.IO.Datev.ExportTranslatorBookStack.PluginExportTranslatorBookStack",
+                "BellaZo.IO.Datev.ExportTranslatorImpersonalAccounts.PluginExportTranslatorImpersonalAccounts",
+                "BellaZo.IO.Datev.ExportTranslatorPersonalAccounts.PluginExportTranslatorPersonalAccounts",
+                "BellaZo.IO.Datev.DeleteTagAccountingCircleExcludeFromExport.PluginDeleteTagAccountingCircleExcludeFromExport",
+                "BellaZo.IO.Datev.TagAccountingCircleExcludeFromExport.PluginTagAccountingCircleExcludeFromExport",
+                "BellaZo.IO.Datev.FilterAccountingCircles.PluginFilterAccountingCircles",
+                "BellaZo.IO.Datev.HandleImportByBuggyConfiguration.PluginHandleImportByBuggyConfiguration",
+                "BellaZo.IO.Datev.ManageTagCorrectionAfterRejection.PluginManageTagCorrectionAfterRejection",
+                "BellaZo.IO.Datev.ReportAccountingCirclesOnBookstackRow.PluginReportAccountingCirclesOnBookStackRow",
             })
             {
                 Assert.IsTrue(trace.Split('\n').Any(l => l.Contains("Initialisiert: ") && l.TrimEnd().EndsWith(" " + plugin)), plugin + " nicht initialisiert:\n" + trace);

@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.IO.Datev.Lib;
+using BellaZo.IO.Datev.PresentationExport;
+using BellaZo.IO.Datev.PresentationImport;
+using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+
+namespace BellaZo.IO.Datev.Tests
+{
+    /// <summary>
+    /// Steps of the DATEV import and export pages as a user takes them: the DATEV settings of a
+    /// client (base settings, DATEV accounts mapped to its accounts), a file written as DATEV writes
+    /// it, choosing it on the import page and executing, exporting from the export page; every
+    /// question on the way answered yes.
+    /// </summary>
+    internal static class DatevImportExportSteps
+    {
+        public const string HeaderBookStack = "\"EXTF\";700;21;\"Buchungsstapel\";9;;;;;;29098;55003;20240101;4;20240101;20241231;\"Test\";;1;;;\"EUR\"";
+
+        public const string NamesBookStack = "Umsatz;S/H;WKZ Umsatz;Kurs;Basis-Umsatz;WKZ Basis-Umsatz;Konto;Gegenkonto;BU-Schlüssel;Belegdatum;Belegfeld 1;Belegfeld 2;Skonto;Buchungstext";
+
+        /// <summary>
+        /// The DATEV settings of the chart's client: client 55003 of consultant 29098, impersonal
+        /// accounts of 4 digits, and the DATEV accounts 1200 and 8400 mapped to its Bank and Erlöse
+        /// in both directions.
+        /// </summary>
+        public static void SetUpDatev(Chart chart) => ProgramSteps.Save(() =>
+        {
+            var settings = new BaseSettings(chart.Client);
+            Ui.Facade.Save<IBaseSettings>(settings);
+            var data = new BaseSettingsData(settings, 55003, 29098, new DateTime(2024, 1, 1), 4, false, "1", false);
+            Ui.Facade.Save<IBaseSettingsData>(data);
+            foreach (var pair in new[] { Tuple.Create(1200, "Bank", (IAccount)chart.Bank), Tuple.Create(8400, "Erlöse", (IAccount)chart.Revenue) })
+            {
+                var account = new DatevAccount(chart.Client, new DatevAccountNumber(pair.Item1), DatevAccountType.ImpersonalAccount, name: pair.Item2);
+                Ui.Facade.Save<IDatevAccount>(account);
+                Ui.Facade.Save(account.Data.ToArray());
+                Ui.Facade.Save<IDatevAccountMapping>(new DatevAccountMapping(pair.Item3, account));
+            }
+        });
+
+        /// <summary>
+        /// A DATEV file of the rows in the encoding the import reads (Encoding.Default).
+        /// </summary>
+        public static string WriteFile(string name, params string[] rows)
+        {
+            var file = Path.Combine(Path.GetTempPath(), "bellazo-datev-" + Guid.NewGuid().ToString("N").Substring(0, 8) + "-" + name);
+            File.WriteAllLines(file, rows, Encoding.Default);
+            return file;
+        }
+
+        /// <summary>
+        /// Chooses the file on the import page for the client (bookings with the chart's document
+        /// type), waits until the page is ready and executes, answering every question yes; returns
+        /// once the import has run.
+        /// </summary>
+        public static void Import(Chart chart, string file)
+        {
+            var page = DatevSteps.OpenPage<PluginControlDatevImport>();
+            Ui.Run(() => Ui.Find<TextBox>(page.BaseControl, "_textBoxFileName").Text = file, page.BaseControl);
+            Ui.WaitUntil(() => Ui.Run(() => page.BaseControl.SelectedFormat != null), "das Format der Datei erkannt ist");
+            Ui.Run(() =>
+            {
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxMandatoryClient").Selected = chart.Client;
+                var documentTypes = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxDocumentType");
+                if (documentTypes.Contains(chart.DocumentType))
+                {
+                    documentTypes.Selected = chart.DocumentType;
+                }
+            }, page.BaseControl);
+            Ui.WaitUntil(() => Ui.Run(() => page.BaseControl.Ready), "die Importseite bereit ist: " + page.Status);
+
+            using (var answerer = new DialogAnswerer(Enumerable.Range(0, 10).Select(i => (Func<Form, bool>)AnswerYes).ToArray()))
+            {
+                Ui.Run(() => Ui.Find<Button>(page.BaseControl, "_buttonExecute").PerformClick(), page.BaseControl);
+                Ui.WaitUntil(() => !page.IsRunning && Ui.Run(() => !page.BaseControl.Locked), "der Import gelaufen ist");
+            }
+        }
+
+        /// <summary>
+        /// Exports the bookings of the client in the year from the export page into the file,
+        /// answering every question yes; returns the status the page shows then.
+        /// </summary>
+        public static string Export(Chart chart, int year, string file)
+        {
+            var page = DatevSteps.OpenPage<PluginControlDatevExport>();
+            Ui.Run(() =>
+            {
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxMandatoryClient").Selected = chart.Client;
+                page.BaseControl.Format = ProgramSteps.Get<IPluginDatevFormatSpecificationCreation>().GetFormatSpecifications()
+                    .Where(s => s.FormatType == FormatType.BookStack).ToArray().GetDatevFormats().Single();
+                page.BaseControl.PeriodBegin = new DateTime(year, 1, 1);
+                page.BaseControl.PeriodEnd = new DateTime(year, 12, 31);
+                page.BaseControl.FileName = file;
+            }, page.BaseControl);
+            Ui.WaitUntil(() => Ui.Run(() => page.BaseControl.Ready), "die Exportseite bereit ist: " + page.Status);
+
+            using (new DialogAnswerer(Enumerable.Range(0, 5).Select(i => (Func<Form, bool>)AnswerYes).ToArray()))
+            {
+                Ui.Run(() => Ui.Find<Button>(page.BaseControl, "_buttonExecute").PerformClick(), page.BaseControl);
+            }
+            return page.Status;
+        }
+
+        /// <summary>
+        /// The booked rows of the client: document number, text and amount, in journal order.
+        /// </summary>
+        public static string[] ReadBookings(IMandatoryClient client) => Ui.Run(() =>
+            ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(client))
+                .SelectMany(c => c.GetAccountingRows()).Cast<AccountingCircleRow>().OrderBy(r => r.Journal)
+                .Select(r => r.AccountingCircle.AccountingDate.ToString("dd.MM.yyyy") + " " + r.DebitAccount?.Number + "/" + r.CreditAccount?.Number + " " + r.Amount.ToString("0.00"))
+                .ToArray());
+
+        private static bool AnswerYes(Form form)
+        {
+            form.DialogResult = form.AcceptButton != null || form.Controls.Count > 0 ? DialogResult.Yes : DialogResult.OK;
+            return true;
+        }
+    }
+}

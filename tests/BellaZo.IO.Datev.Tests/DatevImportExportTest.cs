@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.IO.Datev.Lib;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using static BellaZo.IO.Datev.Tests.DatevImportExportSteps;
+
+namespace BellaZo.IO.Datev.Tests
+{
+    /// <summary>
+    /// The DATEV import (074 with 139, 089-091, 065) and export (072 with 083) of the started
+    /// program: files as DATEV writes them, imported into accounts and booked circles the journal
+    /// shows, and exported again.
+    /// </summary>
+    [TestClass]
+    public class DatevImportExportTest
+    {
+        [TestCleanup]
+        public void CloseImportExportWindow() => Ui.Run(() =>
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "FormImportExport").ToList())
+            {
+                form.Close();
+            }
+        });
+
+        /// <summary>
+        /// A bookings file of two rows and a row without its account is imported into two booked
+        /// circles (the row without an account stays out); exporting them writes a DATEV bookings
+        /// file that another client imports with the same amounts.
+        /// </summary>
+        [TestMethod]
+        public void BookStack_Imported_IsBookedAndExportedIntoAFileAnotherClientImports()
+        {
+            var chart = ProgramSteps.CreateChart("2401");
+            SetUpDatev(chart);
+            var file = WriteFile("EXTF_Buchungsstapel.csv", HeaderBookStack, NamesBookStack,
+                "100,00;S;\"EUR\";;;;1200;8400;;1503;\"RE1\";;;\"Miete\"",
+                "250,50;H;\"EUR\";;;;1200;8400;;1603;\"RE2\";;;\"Gutschrift\"",
+                "75,00;S;\"EUR\";;;;;8400;;1703;\"RE3\";;;\"ohne Konto\"");
+
+            Import(chart, file);
+
+            var booked = ReadBookings(chart.Client);
+            CollectionAssert.AreEqual(new[] { "15.03.2024 1200/8400 100.00", "16.03.2024 8400/1200 250.50" },
+                booked.Select(b => b.Replace(',', '.')).ToArray(), string.Join(" | ", booked));
+
+            var exported = Path.ChangeExtension(WriteFile("EXTF_Export.csv"), ".csv");
+            Export(chart, 2024, exported);
+            var rows = File.ReadAllLines(exported, Encoding.Default);
+            Assert.AreEqual(4, rows.Length, string.Join(Environment.NewLine, rows));
+            StringAssert.StartsWith(rows[0], "\"EXTF\"");
+
+            var other = ProgramSteps.CreateChart("2402");
+            SetUpDatev(other);
+            Import(other, exported);
+
+            CollectionAssert.AreEqual(booked, ReadBookings(other.Client));
+        }
+    
+        /// <summary>
+        /// An impersonal-accounts file of two accounts and a row without its name gives the client
+        /// the two DATEV accounts with their names; the row without a name stays out.
+        /// </summary>
+        [TestMethod]
+        public void ImpersonalAccounts_Imported_AreTheClientsDatevAccounts()
+        {
+            var chart = ProgramSteps.CreateChart("2403");
+            SetUpDatev(chart);
+            var file = WriteFile("EXTF_Sachkonten.csv", "\"EXTF\";700;20;\"Kontenbeschriftungen\";2;;;;;;29098;55003;20240101;4",
+                "Konto;Kontobeschriftung;Sprach-ID", "1300;\"Forderungen\";", "1400;\"Sonstige Verbindlichkeiten\";", "1500;;");
+
+            Import(chart, file);
+
+            var accounts = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccount>().Where(a => a.MandatoryClient == chart.Client && a.AccountNumber.ToString() != "1200" && a.AccountNumber.ToString() != "8400")
+                .Select(a => a.AccountNumber + " " + a.Name).OrderBy(a => a).ToArray());
+            CollectionAssert.AreEqual(new[] { "1300 Forderungen", "1400 Sonstige Verbindlichkeiten" }, accounts, string.Join(" | ", accounts));
+        }
+    }
+}
