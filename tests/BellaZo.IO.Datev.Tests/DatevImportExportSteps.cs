@@ -31,20 +31,20 @@ namespace BellaZo.IO.Datev.Tests
         /// accounts of 4 digits, and the DATEV accounts 1200 and 8400 mapped to its Bank and Erlöse
         /// in both directions.
         /// </summary>
-        public static void SetUpDatev(Chart chart) => ProgramSteps.Save(() =>
+        public static void SetUpDatev(Chart chart)
         {
-            var settings = new BaseSettings(chart.Client);
-            Ui.Facade.Save<IBaseSettings>(settings);
-            var data = new BaseSettingsData(settings, 55003, 29098, new DateTime(2024, 1, 1), 4, false, "1", false);
-            Ui.Facade.Save<IBaseSettingsData>(data);
+            ProgramSteps.Save(() =>
+            {
+                var settings = new BaseSettings(chart.Client);
+                Ui.Facade.Save<IBaseSettings>(settings);
+                Ui.Facade.Save<IBaseSettingsData>(new BaseSettingsData(settings, 55003, 29098, new DateTime(2024, 1, 1), 4, false, "1", false));
+            });
             foreach (var pair in new[] { Tuple.Create(1200, "Bank", (IAccount)chart.Bank), Tuple.Create(8400, "Erlöse", (IAccount)chart.Revenue) })
             {
-                var account = new DatevAccount(chart.Client, new DatevAccountNumber(pair.Item1), DatevAccountType.ImpersonalAccount, name: pair.Item2);
-                Ui.Facade.Save<IDatevAccount>(account);
-                Ui.Facade.Save(account.Data.ToArray());
-                Ui.Facade.Save<IDatevAccountMapping>(new DatevAccountMapping(pair.Item3, account));
+                var account = DatevSteps.CreateDatevAccount(chart.Client, pair.Item1, pair.Item2);
+                ProgramSteps.Save(() => Ui.Facade.Save<IDatevAccountMapping>(new DatevAccountMapping(pair.Item3, account)));
             }
-        });
+        }
 
         /// <summary>
         /// A DATEV file of the rows in the encoding the import reads (Encoding.Default).
@@ -64,21 +64,22 @@ namespace BellaZo.IO.Datev.Tests
         public static void Import(Chart chart, string file)
         {
             var page = DatevSteps.OpenPage<PluginControlDatevImport>();
-            Ui.Run(() => Ui.Find<TextBox>(page.BaseControl, "_textBoxFileName").Text = file, page.BaseControl);
-            Ui.WaitUntil(() => Ui.Run(() => page.BaseControl.SelectedFormat != null), "das Format der Datei erkannt ist");
-            Ui.Run(() =>
+            using (new DialogAnswerer(Enumerable.Range(0, 10).Select(i => (Func<Form, bool>)AnswerYes).ToArray()))
             {
-                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxMandatoryClient").Selected = chart.Client;
-                var documentTypes = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxDocumentType");
-                if (documentTypes.Contains(chart.DocumentType))
+                // The page reads the chosen file (locked meanwhile) and finds its format.
+                Ui.Run(() => Ui.Find<TextBox>(page.BaseControl, "_textBoxFileName").Text = file, page.BaseControl);
+                Ui.WaitUntil(() => Ui.Run(() => !page.BaseControl.Locked && page.BaseControl.SelectedFormat != null), "das Format der Datei erkannt ist");
+                Ui.Run(() =>
                 {
-                    documentTypes.Selected = chart.DocumentType;
-                }
-            }, page.BaseControl);
-            Ui.WaitUntil(() => Ui.Run(() => page.BaseControl.Ready), "die Importseite bereit ist: " + page.Status);
+                    SelectClient(page.BaseControl, chart.Client, () => page.BaseControl.Add(Ui.Facade.GetAvailable<IMandatoryClient>().ToArray()));
+                    var documentTypes = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxDocumentType");
+                    if (documentTypes.Contains(chart.DocumentType))
+                    {
+                        documentTypes.Selected = chart.DocumentType;
+                    }
+                }, page.BaseControl);
+                Ui.WaitUntil(() => Ui.Run(() => page.BaseControl.Ready), "die Importseite bereit ist: " + page.Status);
 
-            using (var answerer = new DialogAnswerer(Enumerable.Range(0, 10).Select(i => (Func<Form, bool>)AnswerYes).ToArray()))
-            {
                 Ui.Run(() => Ui.Find<Button>(page.BaseControl, "_buttonExecute").PerformClick(), page.BaseControl);
                 Ui.WaitUntil(() => !page.IsRunning && Ui.Run(() => !page.BaseControl.Locked), "der Import gelaufen ist");
             }
@@ -93,9 +94,12 @@ namespace BellaZo.IO.Datev.Tests
             var page = DatevSteps.OpenPage<PluginControlDatevExport>();
             Ui.Run(() =>
             {
-                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxMandatoryClient").Selected = chart.Client;
-                page.BaseControl.Format = ProgramSteps.Get<IPluginDatevFormatSpecificationCreation>().GetFormatSpecifications()
-                    .Where(s => s.FormatType == FormatType.BookStack).ToArray().GetDatevFormats().Single();
+                SelectClient(page.BaseControl, chart.Client, () => page.BaseControl.Add(Ui.Facade.GetAvailable<IMandatoryClient>().ToArray()));
+                var formats = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxFormat");
+                for (var index = 0; index < formats.Items.Count && page.BaseControl.Format?.DatevFormatSpecification.FormatType != FormatType.BookStack; index++)
+                {
+                    formats.SelectedIndex = index;
+                }
                 page.BaseControl.PeriodBegin = new DateTime(year, 1, 1);
                 page.BaseControl.PeriodEnd = new DateTime(year, 12, 31);
                 page.BaseControl.FileName = file;
@@ -117,6 +121,20 @@ namespace BellaZo.IO.Datev.Tests
                 .SelectMany(c => c.GetAccountingRows()).Cast<AccountingCircleRow>().OrderBy(r => r.Journal)
                 .Select(r => r.AccountingCircle.AccountingDate.ToString("dd.MM.yyyy") + " " + r.DebitAccount?.Number + "/" + r.CreditAccount?.Number + " " + r.Amount.ToString("0.00"))
                 .ToArray());
+
+        /// <summary>
+        /// Chooses the client in the page's list; a client created after the page listed the
+        /// clients is listed first, as opening the page anew does.
+        /// </summary>
+        private static void SelectClient(Control page, IMandatoryClient client, Action listClients)
+        {
+            var clients = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page, "_comboBoxMandatoryClient");
+            if (!clients.Contains(client))
+            {
+                listClients();
+            }
+            clients.Selected = client;
+        }
 
         private static bool AnswerYes(Form form)
         {

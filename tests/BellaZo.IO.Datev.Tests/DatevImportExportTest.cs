@@ -20,6 +20,18 @@ namespace BellaZo.IO.Datev.Tests
     [TestClass]
     public class DatevImportExportTest
     {
+        /// <summary>
+        /// The program reads DATEV amounts ("100,00") in the culture of the machine it runs on, a
+        /// German one: so does the started program here.
+        /// </summary>
+        [ClassInitialize]
+        public static void RunInGerman(TestContext context)
+        {
+            var german = new System.Globalization.CultureInfo("de-DE");
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = german;
+            Ui.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture = german);
+        }
+
         [TestCleanup]
         public void CloseImportExportWindow() => Ui.Run(() =>
         {
@@ -47,8 +59,7 @@ namespace BellaZo.IO.Datev.Tests
             Import(chart, file);
 
             var booked = ReadBookings(chart.Client);
-            CollectionAssert.AreEqual(new[] { "15.03.2024 1200/8400 100.00", "16.03.2024 8400/1200 250.50" },
-                booked.Select(b => b.Replace(',', '.')).ToArray(), string.Join(" | ", booked));
+            CollectionAssert.AreEqual(new[] { "15.03.2024 1200/8400 100,00", "16.03.2024 8400/1200 250,50" }, booked, string.Join(" | ", booked));
 
             var exported = Path.ChangeExtension(WriteFile("EXTF_Export.csv"), ".csv");
             Export(chart, 2024, exported);
@@ -60,7 +71,8 @@ namespace BellaZo.IO.Datev.Tests
             SetUpDatev(other);
             Import(other, exported);
 
-            CollectionAssert.AreEqual(booked, ReadBookings(other.Client));
+            var bookedAgain = ReadBookings(other.Client);
+            CollectionAssert.AreEqual(booked, bookedAgain, string.Join(" | ", bookedAgain) + Environment.NewLine + string.Join(Environment.NewLine, rows));
         }
     
         /// <summary>
@@ -72,6 +84,7 @@ namespace BellaZo.IO.Datev.Tests
         {
             var chart = ProgramSteps.CreateChart("2403");
             SetUpDatev(chart);
+            ProgramSteps.Save(() => Ui.Facade.Save<IDatevAccountClassMapping>(new DatevAccountClassMapping(chart.Class, 1, 4, DatevAccountType.ImpersonalAccount)));
             var file = WriteFile("EXTF_Sachkonten.csv", "\"EXTF\";700;20;\"Kontenbeschriftungen\";2;;;;;;29098;55003;20240101;4",
                 "Konto;Kontobeschriftung;Sprach-ID", "1300;\"Forderungen\";", "1400;\"Sonstige Verbindlichkeiten\";", "1500;;");
 
