@@ -9,6 +9,7 @@ using BellaZo.IO.Datev.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using static BellaZo.IO.Datev.Tests.DatevImportExportSteps;
+using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 
 namespace BellaZo.IO.Datev.Tests
 {
@@ -93,6 +94,41 @@ namespace BellaZo.IO.Datev.Tests
             var accounts = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccount>().Where(a => a.MandatoryClient == chart.Client && a.AccountNumber.ToString() != "1200" && a.AccountNumber.ToString() != "8400")
                 .Select(a => a.AccountNumber + " " + a.Name).OrderBy(a => a).ToArray());
             CollectionAssert.AreEqual(new[] { "1300 Forderungen", "1400 Sonstige Verbindlichkeiten" }, accounts, string.Join(" | ", accounts));
+        }
+    
+        /// <summary>
+        /// 103 and the export: a booked circle excluded from the export in its context menu (the
+        /// question answered yes) stays out of the exported bookings file; the other circle is in.
+        /// </summary>
+        [TestMethod]
+        public void Circle_ExcludedFromTheExport_StaysOutOfTheExportedFile()
+        {
+            var chart = ProgramSteps.CreateChart("2404");
+            SetUpDatev(chart);
+            var circles = ProgramSteps.Save(() =>
+            {
+                var list = new System.Collections.Generic.List<AccountingCircle>
+                {
+                    chart.CreateCircle(new DateTime(2024, 5, 2), 40, "Ausgeschlossen"),
+                    chart.CreateCircle(new DateTime(2024, 5, 3), 60, "Exportiert")
+                };
+                ProgramSteps.TransactionData.Book(list);
+                return list;
+            });
+            const string caption = "Buchungskreis vom DATEV-Export ausschließen";
+
+            ContextMenu.Click(caption, circles[0]);
+            ContextMenu.Answer(caption, DialogResult.Yes);
+            var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
+            Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesExludedExplicitFromExport().Any(t => t.Target == circles[0])), "der Kreis gekennzeichnet ist");
+            ContextMenu.Answer(caption, DialogResult.OK);
+
+            var file = Path.ChangeExtension(WriteFile("EXTF_Ausschluss.csv"), ".csv");
+            Export(chart, 2024, file);
+
+            var rows = File.ReadAllLines(file, Encoding.Default);
+            Assert.AreEqual(3, rows.Length, string.Join(Environment.NewLine, rows));
+            StringAssert.StartsWith(rows[2], "60,00;");
         }
     }
 }
