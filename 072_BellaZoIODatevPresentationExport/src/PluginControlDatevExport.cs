@@ -89,7 +89,8 @@ namespace BellaZo.IO.Datev.PresentationExport
             BaseControl.SettingChanged += BaseControl_SettingChanged;
             BaseControl.FileNameChanged += BaseControl_SettingChanged;
             BaseControl.Execute += BaseControl_Execute;
-            SetStatus();
+            // A client and format the page preselects show their account types at once.
+            BaseControl_MandatoryClientChanged(this, EventArgs.Empty);
         }
 
         protected override void UnPrepare()

@@ -89,19 +89,34 @@ namespace BellaZo.IO.Datev.Tests
         /// Exports the bookings of the client in the year from the export page into the file,
         /// answering every question yes; returns the status the page shows then.
         /// </summary>
-        public static string Export(Chart chart, int year, string file)
+        public static string Export(Chart chart, int year, string file) => Export(chart, file, FormatType.BookStack, page =>
+        {
+            page.BaseControl.PeriodBegin = new DateTime(year, 1, 1);
+            page.BaseControl.PeriodEnd = new DateTime(year, 12, 31);
+        });
+
+        /// <summary>
+        /// Exports the chart's data of the format from the export page into the file, with the
+        /// settings the action makes, answering every question yes; returns the page's status.
+        /// </summary>
+        public static string Export(Chart chart, string file, FormatType formatType, Action<PluginControlDatevExport> settings)
         {
             var page = DatevSteps.OpenPage<PluginControlDatevExport>();
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxFormat").IsHandleCreated), "die Exportseite gezeigt ist");
             Ui.Run(() =>
             {
-                SelectClient(page.BaseControl, chart.Client, () => page.BaseControl.Add(Ui.Facade.GetAvailable<IMandatoryClient>().ToArray()));
                 var formats = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxFormat");
-                for (var index = 0; index < formats.Items.Count && page.BaseControl.Format?.DatevFormatSpecification.FormatType != FormatType.BookStack; index++)
+                for (var index = 0; index < formats.Items.Count && page.BaseControl.Format?.DatevFormatSpecification.FormatType != formatType; index++)
                 {
                     formats.SelectedIndex = index;
                 }
-                page.BaseControl.PeriodBegin = new DateTime(year, 1, 1);
-                page.BaseControl.PeriodEnd = new DateTime(year, 12, 31);
+                SelectClient(page.BaseControl, chart.Client, () => page.BaseControl.Add(Ui.Facade.GetAvailable<IMandatoryClient>().ToArray()));
+            }, page.BaseControl);
+            // The options of the format show once the page has laid them out.
+            Ui.WaitUntil(() => Ui.Run(() => page.BaseControl.Format?.DatevFormatSpecification.FormatType == formatType), "das Format gewählt ist");
+            Ui.Run(() =>
+            {
+                settings(page);
                 page.BaseControl.FileName = file;
             }, page.BaseControl);
             Ui.WaitUntil(() => Ui.Run(() => page.BaseControl.Ready), "die Exportseite bereit ist: " + page.Status);
@@ -128,7 +143,8 @@ namespace BellaZo.IO.Datev.Tests
         /// </summary>
         private static void SelectClient(Control page, IMandatoryClient client, Action listClients)
         {
-            var clients = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page, "_comboBoxMandatoryClient");
+            var clients = (ComboBoxVisibleUniqueObjectExtended)page.GetType()
+                .GetField("_comboBoxMandatoryClient", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(page);
             if (!clients.Contains(client))
             {
                 listClients();

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.IO.Datev.Lib;
+using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using static BellaZo.IO.Datev.Tests.DatevImportExportSteps;
@@ -129,6 +130,45 @@ namespace BellaZo.IO.Datev.Tests
             var rows = File.ReadAllLines(file, Encoding.Default);
             Assert.AreEqual(3, rows.Length, string.Join(Environment.NewLine, rows));
             StringAssert.StartsWith(rows[2], "60,00;");
+        }
+    
+        /// <summary>
+        /// 091: a personal-accounts file of two companies gives the client the two DATEV personal
+        /// accounts with their names.
+        /// </summary>
+        [TestMethod]
+        public void PersonalAccounts_Imported_AreTheClientsDatevAccounts()
+        {
+            var chart = ProgramSteps.CreateChart("2405");
+            SetUpDatev(chart);
+            ProgramSteps.Save(() => Ui.Facade.Save<IDatevAccountClassMapping>(new DatevAccountClassMapping(chart.Class, 1, 5, DatevAccountType.PersonalAccount)));
+            var file = WriteFile("EXTF_Personenkonten.csv", "\"EXTF\";700;16;\"Debitoren/Kreditoren\";4;;;;;;29098;55003;20240101;4",
+                "Konto;Name (Adressattyp Unternehmen)", "10000;\"Muster GmbH\"", "10001;\"Beispiel AG\"");
+
+            Import(chart, file);
+
+            var accounts = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccount>().Where(a => a.MandatoryClient == chart.Client && a.AccountType == DatevAccountType.PersonalAccount)
+                .Select(a => a.AccountNumber + " " + a.Name).OrderBy(a => a).ToArray());
+            CollectionAssert.AreEqual(new[] { "10000 Muster GmbH", "10001 Beispiel AG" }, accounts, string.Join(" | ", accounts));
+        }
+
+        /// <summary>
+        /// 084 on the export page: the impersonal accounts of the chosen account type that are
+        /// mapped to DATEV accounts are written with their DATEV numbers and names.
+        /// </summary>
+        [TestMethod]
+        public void ImpersonalAccounts_Exported_AreWrittenWithTheirDatevNumbers()
+        {
+            var chart = ProgramSteps.CreateChart("2406");
+            SetUpDatev(chart);
+            var file = Path.ChangeExtension(WriteFile("EXTF_Sachkonten_Export.csv"), ".csv");
+
+            Export(chart, file, FormatType.ImpersonalAccounts, page =>
+                Ui.Find<ControlUserDeletableObjectList>(page.BaseControl, "_controlListViewAccountTypes").SetChecked(new object[] { chart.Type }));
+
+            var rows = File.ReadAllLines(file, Encoding.Default);
+            var accountRows = string.Join("|", rows.Skip(2).OrderBy(r => r));
+            Assert.AreEqual("1200;\"Bank\";|8400;\"Erlöse\";", accountRows, string.Join(Environment.NewLine, rows));
         }
     }
 }
