@@ -138,6 +138,16 @@ namespace BellaZo.IO.Datev.Tests
                 .ToArray());
 
         /// <summary>
+        /// A circle of the chart booked on 3 June 2024.
+        /// </summary>
+        public static AccountingCircle BookCircle(Chart chart) => ProgramSteps.Save(() =>
+        {
+            var circle = chart.CreateCircle(new DateTime(2024, 6, 3), 80, "Korrektur");
+            ProgramSteps.TransactionData.Book(circle);
+            return circle;
+        });
+
+        /// <summary>
         /// Chooses the client in the page's list; a client created after the page listed the
         /// clients is listed first, as opening the page anew does.
         /// </summary>

@@ -170,5 +170,43 @@ namespace BellaZo.IO.Datev.Tests
             var accountRows = string.Join("|", rows.Skip(2).OrderBy(r => r));
             Assert.AreEqual("1200;\"Bank\";|8400;\"Erlöse\";", accountRows, string.Join(Environment.NewLine, rows));
         }
+    
+        /// <summary>
+        /// 078: the exclusion from the export is lifted from a circle's context menu (the
+        /// question answered yes): the circle is no longer tagged.
+        /// </summary>
+        [TestMethod]
+        public void ExclusionFromTheExport_Lifted_IsGone()
+        {
+            var chart = ProgramSteps.CreateChart("2407");
+            SetUpDatev(chart);
+            var circle = BookCircle(chart);
+            var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
+            ProgramSteps.Save(() => tagging.SetTagsExcludeFromExportExplicit(new[] { circle }));
+            const string caption = "Ausschluss vom DATEV-Export aufheben";
+
+            ContextMenu.Click(caption, circle);
+            ContextMenu.Answer(caption, DialogResult.Yes);
+            Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesExludedExplicitFromExport().All(t => t.Target != circle)), "die Kennzeichnung gelöscht ist");
+            ContextMenu.Answer(caption, DialogResult.OK);
+        }
+
+        /// <summary>
+        /// 094: a booked circle is tagged as a correction after a rejection from its context menu
+        /// (the question answered yes).
+        /// </summary>
+        [TestMethod]
+        public void CorrectionAfterRejection_Tagged_IsTheCirclesTag()
+        {
+            var chart = ProgramSteps.CreateChart("2408");
+            SetUpDatev(chart);
+            var circle = BookCircle(chart);
+            var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
+
+            ContextMenu.Click("Buchungskreis als Korrektur nach Abweisung kennzeichnen", circle);
+            ContextMenu.Answer("Korrektur nach Abweisung", DialogResult.Yes);
+            Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesCorrectionAfterRejection().Any(t => t.Target == circle)), "der Kreis gekennzeichnet ist");
+            ContextMenu.Answer("Korrektur nach Abweisung", DialogResult.OK);
+        }
     }
 }
