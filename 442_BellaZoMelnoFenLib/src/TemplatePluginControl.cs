@@ -131,6 +131,14 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
+        /// Defines the right at path with its caption only (a node of the rights' tree).
+        /// </summary>
+        protected void DefineAccess(string path, string caption)
+        {
+            PluginAuth.Define(path, caption, string.Empty);
+        }
+
+        /// <summary>
         /// Whether the current user has the right at path.
         /// </summary>
         protected bool Access(string path) => PluginAuth.Access(path);

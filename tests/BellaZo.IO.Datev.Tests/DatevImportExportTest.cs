@@ -1,0 +1,212 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.IO.Datev.Lib;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using static BellaZo.IO.Datev.Tests.DatevImportExportSteps;
+using ContextMenu = BellaZo.Base.Tests.ContextMenu;
+
+namespace BellaZo.IO.Datev.Tests
+{
+    /// <summary>
+    /// The DATEV import (074 with 139, 089-091, 065) and export (072 with 083) of the started
+    /// program: files as DATEV writes them, imported into accounts and booked circles the journal
+    /// shows, and exported again.
+    /// </summary>
+    [TestClass]
+    public class DatevImportExportTest
+    {
+        /// <summary>
+        /// The program reads DATEV amounts ("100,00") in the culture of the machine it runs on, a
+        /// German one: so does the started program here.
+        /// </summary>
+        [ClassInitialize]
+        public static void RunInGerman(TestContext context)
+        {
+            var german = new System.Globalization.CultureInfo("de-DE");
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = german;
+            Ui.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture = german);
+        }
+
+        [TestCleanup]
+        public void CloseImportExportWindow() => Ui.Run(() =>
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "FormImportExport").ToList())
+            {
+                form.Close();
+            }
+        });
+
+        /// <summary>
+        /// A bookings file of two rows and a row without its account is imported into two booked
+        /// circles (the row without an account stays out); exporting them writes a DATEV bookings
+        /// file that another client imports with the same amounts.
+        /// </summary>
+        [TestMethod]
+        public void BookStack_Imported_IsBookedAndExportedIntoAFileAnotherClientImports()
+        {
+            var chart = ProgramSteps.CreateChart("2401");
+            SetUpDatev(chart);
+            var file = WriteFile("EXTF_Buchungsstapel.csv", HeaderBookStack, NamesBookStack,
+                "100,00;S;\"EUR\";;;;1200;8400;;1503;\"RE1\";;;\"Miete\"",
+                "250,50;H;\"EUR\";;;;1200;8400;;1603;\"RE2\";;;\"Gutschrift\"",
+                "75,00;S;\"EUR\";;;;;8400;;1703;\"RE3\";;;\"ohne Konto\"");
+
+            Import(chart, file);
+
+            var booked = ReadBookings(chart.Client);
+            CollectionAssert.AreEqual(new[] { "15.03.2024 1200/8400 100,00", "16.03.2024 8400/1200 250,50" }, booked, string.Join(" | ", booked));
+
+            var exported = Path.ChangeExtension(WriteFile("EXTF_Export.csv"), ".csv");
+            Export(chart, 2024, exported);
+            var rows = File.ReadAllLines(exported, Encoding.Default);
+            Assert.AreEqual(4, rows.Length, string.Join(Environment.NewLine, rows));
+            StringAssert.StartsWith(rows[0], "\"EXTF\"");
+
+            var other = ProgramSteps.CreateChart("2402");
+            SetUpDatev(other);
+            Import(other, exported);
+
+            var bookedAgain = ReadBookings(other.Client);
+            CollectionAssert.AreEqual(booked, bookedAgain, string.Join(" | ", bookedAgain) + Environment.NewLine + string.Join(Environment.NewLine, rows));
+        }
+    
+        /// <summary>
+        /// An impersonal-accounts file of two accounts and a row without its name gives the client
+        /// the two DATEV accounts with their names; the row without a name stays out.
+        /// </summary>
+        [TestMethod]
+        public void ImpersonalAccounts_Imported_AreTheClientsDatevAccounts()
+        {
+            var chart = ProgramSteps.CreateChart("2403");
+            SetUpDatev(chart);
+            ProgramSteps.Save(() => Ui.Facade.Save<IDatevAccountClassMapping>(new DatevAccountClassMapping(chart.Class, 1, 4, DatevAccountType.ImpersonalAccount)));
+            var file = WriteFile("EXTF_Sachkonten.csv", "\"EXTF\";700;20;\"Kontenbeschriftungen\";2;;;;;;29098;55003;20240101;4",
+                "Konto;Kontobeschriftung;Sprach-ID", "1300;\"Forderungen\";", "1400;\"Sonstige Verbindlichkeiten\";", "1500;;");
+
+            Import(chart, file);
+
+            var accounts = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccount>().Where(a => a.MandatoryClient == chart.Client && a.AccountNumber.ToString() != "1200" && a.AccountNumber.ToString() != "8400")
+                .Select(a => a.AccountNumber + " " + a.Name).OrderBy(a => a).ToArray());
+            CollectionAssert.AreEqual(new[] { "1300 Forderungen", "1400 Sonstige Verbindlichkeiten" }, accounts, string.Join(" | ", accounts));
+        }
+    
+        /// <summary>
+        /// 103 and the export: a booked circle excluded from the export in its context menu (the
+        /// question answered yes) stays out of the exported bookings file; the other circle is in.
+        /// </summary>
+        [TestMethod]
+        public void Circle_ExcludedFromTheExport_StaysOutOfTheExportedFile()
+        {
+            var chart = ProgramSteps.CreateChart("2404");
+            SetUpDatev(chart);
+            var circles = ProgramSteps.Save(() =>
+            {
+                var list = new System.Collections.Generic.List<AccountingCircle>
+                {
+                    chart.CreateCircle(new DateTime(2024, 5, 2), 40, "Ausgeschlossen"),
+                    chart.CreateCircle(new DateTime(2024, 5, 3), 60, "Exportiert")
+                };
+                ProgramSteps.TransactionData.Book(list);
+                return list;
+            });
+            const string caption = "Buchungskreis vom DATEV-Export ausschließen";
+
+            ContextMenu.Click(caption, circles[0]);
+            ContextMenu.Answer(caption, DialogResult.Yes);
+            var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
+            Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesExludedExplicitFromExport().Any(t => t.Target == circles[0])), "der Kreis gekennzeichnet ist");
+            ContextMenu.Answer(caption, DialogResult.OK);
+
+            var file = Path.ChangeExtension(WriteFile("EXTF_Ausschluss.csv"), ".csv");
+            Export(chart, 2024, file);
+
+            var rows = File.ReadAllLines(file, Encoding.Default);
+            Assert.AreEqual(3, rows.Length, string.Join(Environment.NewLine, rows));
+            StringAssert.StartsWith(rows[2], "60,00;");
+        }
+    
+        /// <summary>
+        /// 091: a personal-accounts file of two companies gives the client the two DATEV personal
+        /// accounts with their names.
+        /// </summary>
+        [TestMethod]
+        public void PersonalAccounts_Imported_AreTheClientsDatevAccounts()
+        {
+            var chart = ProgramSteps.CreateChart("2405");
+            SetUpDatev(chart);
+            ProgramSteps.Save(() => Ui.Facade.Save<IDatevAccountClassMapping>(new DatevAccountClassMapping(chart.Class, 1, 5, DatevAccountType.PersonalAccount)));
+            var file = WriteFile("EXTF_Personenkonten.csv", "\"EXTF\";700;16;\"Debitoren/Kreditoren\";4;;;;;;29098;55003;20240101;4",
+                "Konto;Name (Adressattyp Unternehmen)", "10000;\"Muster GmbH\"", "10001;\"Beispiel AG\"");
+
+            Import(chart, file);
+
+            var accounts = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccount>().Where(a => a.MandatoryClient == chart.Client && a.AccountType == DatevAccountType.PersonalAccount)
+                .Select(a => a.AccountNumber + " " + a.Name).OrderBy(a => a).ToArray());
+            CollectionAssert.AreEqual(new[] { "10000 Muster GmbH", "10001 Beispiel AG" }, accounts, string.Join(" | ", accounts));
+        }
+
+        /// <summary>
+        /// 084 on the export page: the impersonal accounts of the chosen account type that are
+        /// mapped to DATEV accounts are written with their DATEV numbers and names.
+        /// </summary>
+        [TestMethod]
+        public void ImpersonalAccounts_Exported_AreWrittenWithTheirDatevNumbers()
+        {
+            var chart = ProgramSteps.CreateChart("2406");
+            SetUpDatev(chart);
+            var file = Path.ChangeExtension(WriteFile("EXTF_Sachkonten_Export.csv"), ".csv");
+
+            Export(chart, file, FormatType.ImpersonalAccounts, page =>
+                Ui.Find<ControlUserDeletableObjectList>(page.BaseControl, "_controlListViewAccountTypes").SetChecked(new object[] { chart.Type }));
+
+            var rows = File.ReadAllLines(file, Encoding.Default);
+            var accountRows = string.Join("|", rows.Skip(2).OrderBy(r => r));
+            Assert.AreEqual("1200;\"Bank\";|8400;\"Erlöse\";", accountRows, string.Join(Environment.NewLine, rows));
+        }
+    
+        /// <summary>
+        /// 078: the exclusion from the export is lifted from a circle's context menu (the
+        /// question answered yes): the circle is no longer tagged.
+        /// </summary>
+        [TestMethod]
+        public void ExclusionFromTheExport_Lifted_IsGone()
+        {
+            var chart = ProgramSteps.CreateChart("2407");
+            SetUpDatev(chart);
+            var circle = BookCircle(chart);
+            var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
+            ProgramSteps.Save(() => tagging.SetTagsExcludeFromExportExplicit(new[] { circle }));
+            const string caption = "Ausschluss vom DATEV-Export aufheben";
+
+            ContextMenu.Click(caption, circle);
+            ContextMenu.Answer(caption, DialogResult.Yes);
+            Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesExludedExplicitFromExport().All(t => t.Target != circle)), "die Kennzeichnung gelöscht ist");
+            ContextMenu.Answer(caption, DialogResult.OK);
+        }
+
+        /// <summary>
+        /// 094: a booked circle is tagged as a correction after a rejection from its context menu
+        /// (the question answered yes).
+        /// </summary>
+        [TestMethod]
+        public void CorrectionAfterRejection_Tagged_IsTheCirclesTag()
+        {
+            var chart = ProgramSteps.CreateChart("2408");
+            SetUpDatev(chart);
+            var circle = BookCircle(chart);
+            var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
+
+            ContextMenu.Click("Buchungskreis als Korrektur nach Abweisung kennzeichnen", circle);
+            ContextMenu.Answer("Korrektur nach Abweisung", DialogResult.Yes);
+            Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesCorrectionAfterRejection().Any(t => t.Target == circle)), "der Kreis gekennzeichnet ist");
+            ContextMenu.Answer("Korrektur nach Abweisung", DialogResult.OK);
+        }
+    }
+}
