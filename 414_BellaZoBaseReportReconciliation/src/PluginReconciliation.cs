@@ -40,6 +40,13 @@ namespace BellaZo.Base.ReportReconciliation
         [Requirement]
         public IPluginReportException ReportException { get; set; }
 
+        public override void Start()
+        {
+            _cache.ReceiveCurrentAccountingCircles = PluginTransactionDataFacade.GetAccountingCircles;
+            _cache.ReceiveCurrentSimpleBalances = PluginTransactionDataFacade.GetSimpleBalances;
+            PluginTransactionDataFacade.Booked += PluginTransactionDataFacade_Booked;
+        }
+
         protected override void Prepare(FormReconciliation form)
         {
             form.AddDatePeriods(PluginDatePeriods.GetDatePeriods().ToArray());

@@ -67,6 +67,8 @@ namespace BellaZo.Base.ValidateSplits
 		protected override void Prepare(FormSplitValidation form)
 		{
 			form.AddDatePeriods(PluginDatePeriods.GetDatePeriods().ToArray());
+			_validator.ReceiveAccountingCircles = PluginTransactionDataFacade.GetAccountingCircles;
+			_validator.ReceiveSimpleBalances = PluginTransactionDataFacade.GetSimpleBalances;
 
 			// Running the report is driven by the form's demand event; nothing loads until the
 			// user asks.

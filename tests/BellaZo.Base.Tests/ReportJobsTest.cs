@@ -12,6 +12,9 @@ using BellaZo.Base.ReportCrossTable;
 using BellaZo.Base.ReportDetails;
 using BellaZo.Base.ReportOpList;
 using BellaZo.Base.ReportProtocol;
+using BellaZo.Base.ReportReconciliation;
+using BellaZo.Base.ReportsLib;
+using BellaZo.Base.ValidateSplits;
 using BellaZo.Base.ReportTAccounts;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
@@ -256,6 +259,143 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 414 from the menu: the debtor reconciled against the revenues over the day: the invoice
+        /// (119 on both sides) reconciles, a cash sale of 30 stands as revenue without a debtor
+        /// (under its contra account, the bank); its details (context menu of its row) list the sale.
+        /// </summary>
+        [TestMethod]
+        public void Reconciliation_ShowsTheCompensationAgainstTheNominalAccountsAndItsDetails()
+        {
+            var chart = ReportSteps.BookDebtorInvoice("1519", out var debtor);
+            ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 30m, "Barverkauf"));
+            var form = ReportsTest.Open<FormReconciliation>("Verrechnungsliste...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = _date;
+                    form.End = _date;
+                    var compensation = Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_comboBoxCompensationAccounts");
+                    compensation.AccountType = debtor.Type;
+                    compensation.SetAccounts(new List<IAccount> { debtor });
+                    var nominal = Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_comboBoxNominalAccounts");
+                    nominal.AccountType = chart.Type;
+                    nominal.SetAccounts(new List<IAccount> { chart.Revenue });
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("Posten"), "Verrechnungsliste");
+                Assert.IsTrue(rows.Any(r => r.StartsWith("1|") && r.EndsWith("|119|")), string.Join("\n", rows));
+                Assert.IsTrue(rows.Any(r => r.StartsWith("3|") && r.EndsWith("|-149|")), string.Join("\n", rows));
+                Assert.IsTrue(rows.Any(r => r.StartsWith("1200|") && r.Contains("30|1 Posten")), string.Join("\n", rows));
+
+                var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+                var subtotal = Ui.Run(() =>
+                {
+                    var subtotals = Ui.Find<ControlSubtotalGrid>(form, "_grid");
+                    var grid = ReportSteps.Grid(subtotals);
+                    grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                        .Single(r => Enumerable.Range(0, grid.Cols.Count).Any(c => grid.GetDataDisplay(r, c).Contains("Posten")));
+                    return subtotals.Context.Get<ReconciliationSubtotal>();
+                }, form);
+                ContextMenu.Click("Verrechnungsdetails", subtotal);
+                var details = Ui.WaitForForm(f => f is FormDetails && !open.Contains(f), () => ProgramWithDatabase.Failure);
+                try
+                {
+                    var texts = ReportSteps.WaitForTexts(details, r => r.Contains("Barverkauf"), "Verrechnungsdetails");
+                    Assert.IsTrue(texts.Any(r => r.Contains("Barverkauf") && r.Contains("30")), string.Join("\n", texts));
+                }
+                finally
+                {
+                    Ui.Run(details.Close);
+                }
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 417 from the menu: the circles of the day whose text contains "2" open in a list: the
+        /// second invoice only.
+        /// </summary>
+        [TestMethod]
+        public void Search_ListsTheCirclesWhoseTextMatches()
+        {
+            var chart = ReportsTest.BookTwoInvoices("1520");
+            var form = ReportsTest.Open<FormSearchAccountingCircles>("Buchungskreise suchen...");
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+            Ui.Run(() =>
+            {
+                form.MandatoryClient = chart.Client;
+                Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date;
+                Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").End = _date;
+                var filter = Ui.Find<ControlFilterPartAccountingCircleData>(form, "_controlFirstFilter");
+                Ui.Find<ComboBoxMelnoFen>(Ui.Find<ControlAccountingCircleDataStringProperty>(filter, "_controlAccountingCircleDataStringProperty"),
+                    "_comboBoxMelnoFenAccountingCircleDataStringProperty").SelectedIndex = (int)AccountingCircleDataStringProperty.AccountingText;
+                Ui.Find<ComboBoxMelnoFen>(Ui.Find<ControlOperatorTextComparison>(filter, "_controlOperatorTextComparison"),
+                    "_comboBoxMelnoFenOperatorComparison").SelectedIndex = (int)OperatorTextComparison.Contains;
+                Ui.Find<TextBox>(filter, "_textBoxValue").Text = "2";
+            }, form);
+            ReportSteps.Click(form, "_buttonSearch");
+            var list = Ui.WaitForForm(f => f is FormAccountingCircle && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            try
+            {
+                CollectionAssert.AreEqual(new[] { "Rechnung 2 1200 50/", "Rechnung 2 8400 /50" }, ReportAccountingCirclesTest.ReadRows(list));
+            }
+            finally
+            {
+                Ui.Run(list.Close);
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 436 from the menu: a split account (19 %) that took 19 from the bank over the day shows
+        /// its 19 booked and cleaned in the split validation.
+        /// </summary>
+        [TestMethod]
+        public void SplitValidation_ShowsTheAmountsOfTheSplitAccounts()
+        {
+            var chart = ProgramSteps.CreateChart("1521");
+            var split = ProgramSteps.Save(() =>
+            {
+                var account = MainAccount.CreateSplitAccount(chart.Class, 19m, 19m);
+                Ui.Facade.Save(account);
+                Ui.Facade.Save(new AccountData(account, "1576", "Vorsteuer", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+                return account;
+            });
+            var user = ProgramSteps.Get<IPluginAuth>().Current;
+            var circle = new AccountingCircle(chart.Unit, null, chart.DocumentType, user);
+            circle.Add(new AccountingCircleData(_date, _date, "B1", "Vorsteuer", string.Empty, user));
+            var row = new AccountingCircleRow(circle, 19m, chart.Unit, 19m);
+            row.Add(AccountingSide.Debit, split);
+            row.Add(AccountingSide.Credit, chart.Bank);
+            circle.Add(row);
+            ProgramSteps.TransactionData.Book(circle);
+
+            var form = ReportsTest.Open<FormSplitValidation>("Splitprüfung...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = _date;
+                    form.End = _date;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                // Booked and cleaned 19, all of it without a source, so all of it a difference.
+                var rows = ReportSteps.WaitForTexts(form, r => r.StartsWith("Σ|Vorsteuer"), "Splitprüfung");
+                CollectionAssert.Contains(rows, "Σ|Vorsteuer|19|0|0|19|19|0|0|19|", string.Join("\n", rows));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
         /// 341 through 340: a circle list shows the column "Letzte Änderung" with the time of the
         /// circle's last change of data, and nothing for a circle never changed.
         /// </summary>
@@ -265,7 +405,7 @@ namespace BellaZo.Base.Tests
             var chart = ProgramSteps.CreateChart("1518");
             var changed = BookingSteps.BookCircle(chart, 119m, "Rechnung 1");
             BookingSteps.BookCircle(chart, 50m, "Rechnung 2");
-            var data = ProgramSteps.TransactionData.CreateData(changed, _date, _date, "B1", "Rechnung 1 geändert", string.Empty);
+            ProgramSteps.TransactionData.CreateData(changed, _date, _date, "B1", "Rechnung 1 geändert", string.Empty);
             var circles = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).ToArray();
 
             System.Threading.Tasks.Task.Run(() => ProgramSteps.Get<IPluginReportAccountingCircles>().ShowAsync(circles, "Geänderte Rechnungen")).Wait();
@@ -280,7 +420,10 @@ namespace BellaZo.Base.Tests
                     return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Where(r => grid.Rows[r].UserData != null)
                         .Select(r => grid.GetDataDisplay(r, column)).Distinct().ToArray();
                 }, form);
-                CollectionAssert.AreEquivalent(new[] { data.TimeCreation.ToString(), string.Empty }, lastChange);
+                // The time as stored (the database keeps whole seconds).
+                var stored = ProgramSteps.TransactionData.GetAccountingCircles(changed.Id).Single().GetLast();
+                Assert.AreEqual("Rechnung 1 geändert", stored.Text);
+                CollectionAssert.AreEquivalent(new[] { stored.TimeCreation.ToString(), string.Empty }, lastChange);
             }
             finally
             {

@@ -37,6 +37,11 @@ namespace BellaZo.Base.Tests
                 : Enumerable.Empty<string>();
         }).ToArray(), form);
 
+        /// <summary>
+        /// The grid that the control shows.
+        /// </summary>
+        public static C1FlexGrid Grid(Control control) => All(control).OfType<C1FlexGrid>().First();
+
         private static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         public static SimpleBalance[] Balances(Chart chart)
