@@ -130,7 +130,8 @@ namespace BellaZo.Base.Tests
 
         /// <summary>
         /// 405 from the menu: the trial balance of the main accounts over the day gives the bank
-        /// 169 and the revenues -169 in the rows of their account type.
+        /// 169 and the revenues -169 in the rows of their account type, with its subtotals; its
+        /// Excel export, saved where the user chooses, holds them.
         /// </summary>
         [TestMethod]
         public void BalanceList_GivesTheBalancesOfTheAccounts()
@@ -149,6 +150,15 @@ namespace BellaZo.Base.Tests
                 var rows = ReadGrid(form);
                 Assert.IsTrue(rows.Any(r => r.StartsWith("1200|Bank|") && r.Contains("169")), string.Join("\n", rows));
                 Assert.IsTrue(rows.Any(r => r.StartsWith("8400|Erlöse|") && r.Contains("-169")), string.Join("\n", rows));
+                Assert.IsTrue(rows.Any(r => r.StartsWith("Σ|")), string.Join("\n", rows));
+
+                var file = TempFile();
+                Ui.Post(() => Ui.Find<Button>(form, "_buttonExport").PerformClick());
+                ImportSteps.AnswerFileDialog(file);
+                Ui.WaitUntil(() => File.Exists(file), "Export geschrieben");
+                var sheet = ReadSheet(file);
+                Assert.IsTrue(sheet.Any(r => r.Contains("|1200|Bank|") && r.EndsWith("|169")), string.Join("\n", sheet));
+                Assert.IsTrue(sheet.Any(r => r.Contains("|8400|Erlöse|") && r.EndsWith("|-169")), string.Join("\n", sheet));
             }
             finally
             {
