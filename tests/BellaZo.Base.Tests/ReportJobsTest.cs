@@ -432,15 +432,26 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 427, 428, 429: the null values, transaction data and value colours set on the trial
-        /// balance come back when it opens again.
+        /// 422, 427, 428, 429: the period, null values, transaction data and value colours set on
+        /// the trial balance come back when it opens again, and shape the booked amounts it then
+        /// shows: the columns of zeros hidden, the revenues' -169 in the colour of negative values.
         /// </summary>
         [TestMethod]
-        public void ViewSettings_OfAReport_AreRestoredWhenItOpensAgain()
+        public void ViewSettings_OfAReport_AreRestoredAndShapeItsAmounts()
         {
+            var chart = ReportsTest.BookTwoInvoices("1522");
+            ProgramSteps.Save(() =>
+            {
+                var cash = new MainAccount(chart.Class);
+                Ui.Facade.Save(cash);
+                Ui.Facade.Save(new AccountData(cash, "1000", "Kasse", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+                return cash;
+            });
             var form = ReportsTest.Open<FormBalanceList>("Saldenliste...");
             Ui.Run(() =>
             {
+                form.Begin = _date;
+                form.End = _date;
                 form.NullValueVisibility = NullValueVisibility.HideZero;
                 form.TransactionData = TransactionDataEnum.Both;
                 form.TextColorNegative = Color.Purple;
@@ -450,12 +461,34 @@ namespace BellaZo.Base.Tests
             form = ReportsTest.Open<FormBalanceList>("Saldenliste...");
             try
             {
-                Assert.AreEqual("HideZero Both " + Color.Purple.ToArgb(),
-                    Ui.Run(() => form.NullValueVisibility + " " + form.TransactionData + " " + form.TextColorNegative.ToArgb(), form));
+                Assert.AreEqual(_date + " " + _date + " HideZero Both " + Color.Purple.ToArgb(),
+                    Ui.Run(() => form.Begin + " " + form.End + " " + form.NullValueVisibility + " " + form.TransactionData + " " + form.TextColorNegative.ToArgb(), form));
+                Ui.Run(() => form.MandatoryClient = chart.Client, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                ReportSteps.WaitForTexts(form, r => r.StartsWith("8400|"), "Saldenliste");
+                var shown = Ui.Run(() =>
+                {
+                    var grid = Ui.Find<C1FlexGrid>(form, "_grid");
+                    // As the user opens the account type's node.
+                    grid.Rows[Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(r => grid.GetDataDisplay(r, 0) == "1")].Node.Expanded = true;
+                    return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Where(r => grid.Rows[r].Visible)
+                        .Select(r => grid.GetDataDisplay(r, 0) + ":" + string.Join("|", Enumerable.Range(0, grid.Cols.Count).Where(c => grid.Cols[c].Visible && grid[r, c] is decimal).Select(c =>
+                            ((decimal)grid[r, c]).ToString("0") + (grid.GetCellRange(r, c).Style?.ForeColor == Color.Purple ? " lila" : string.Empty))))
+                        .ToArray();
+                }, form);
+                // The unbooked cash account is hidden; the booked accounts show their amounts.
+                CollectionAssert.IsSubsetOf(new[] { "1200:0|0|0|0|169|0|169|169", "8400:0|0|0|0|0|169|-169 lila|-169 lila" }, shown, string.Join("\n", shown));
+                Assert.IsFalse(shown.Any(r => r.StartsWith("1000:")), string.Join("\n", shown));
             }
             finally
             {
-                Ui.Run(form.Close);
+                Ui.Run(() =>
+                {
+                    form.NullValueVisibility = NullValueVisibility.All;
+                    form.TransactionData = TransactionDataEnum.RealData;
+                    form.TextColorNegative = Color.Black;
+                    form.Close();
+                }, form);
             }
         }
     }
