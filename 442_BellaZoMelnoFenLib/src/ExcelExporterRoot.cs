@@ -192,6 +192,12 @@ namespace BellaZo.MelnoFen.Lib
             {
                 return;
             }
+            if (!string.IsNullOrWhiteSpace(FileNameFromAdditionalSetup))
+            {
+                // The setup names the file; it is written (and opened) in the folder of the file given.
+                file = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(file)), Util.ToValidFileName(FileNameFromAdditionalSetup) + _EXTENSION);
+                FileNameFromAdditionalSetup = file;
+            }
             if (string.IsNullOrEmpty(ExportDirectory))
             {
                 ExportDirectory = Path.GetDirectoryName(Path.GetFullPath(file));

@@ -129,6 +129,45 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 402's mass export ("Seriendruck"): the dialog takes the sheet's type and period; its
+        /// workbook (written for printing) holds a sheet per account with its postings.
+        /// </summary>
+        [TestMethod]
+        public void AccountSheet_MassExportWritesASheetPerAccount()
+        {
+            var chart = BookTwoInvoices("1504");
+            var form = Open<FormAccount>("Einzelkontenblatt...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.Begin = _date;
+                    form.End = _date;
+                    form.Select(chart.Bank);
+                }, form);
+                ReportAccountingCirclesTest.ReadRows(form);
+                var before = Directory.GetFiles(Path.GetTempPath(), "Massenexport - 1504*.xlsx");
+                Ui.Post(() => Ui.Find<ToolStrip>(form, "_toolStripMassExport").Items["_toolStripButtonPrint"].PerformClick());
+                var dialog = Ui.WaitForForm<FormMassExport>();
+                Ui.Run(() => ((Button)dialog.AcceptButton).PerformClick(), dialog);
+                string file = null;
+                Ui.WaitUntil(() => (file = Directory.GetFiles(Path.GetTempPath(), "Massenexport - 1504*.xlsx").Except(before).FirstOrDefault()) != null, "Massenexport geschrieben");
+                Ui.WaitUntil(() => !Ui.Run(() => Application.OpenForms.OfType<DialogProgress>().Any()), "Export beendet");
+                using (var package = new ExcelPackage(new FileInfo(file)))
+                {
+                    Func<string, string> sheet = name => string.Join("|", package.Workbook.Worksheets[name].Cells.Select(c => c.Text));
+                    StringAssert.Contains(sheet("1200"), "Rechnung 2");
+                    StringAssert.Contains(sheet("1200"), "169");
+                    StringAssert.Contains(sheet("8400"), "Rechnung 1");
+                }
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
         /// 405 from the menu: the trial balance of the main accounts over the day gives the bank
         /// 169 and the revenues -169 in the rows of their account type, with its subtotals; its
         /// Excel export, saved where the user chooses, holds them.
