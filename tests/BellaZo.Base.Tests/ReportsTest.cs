@@ -146,12 +146,13 @@ namespace BellaZo.Base.Tests
                     form.Select(chart.Bank);
                 }, form);
                 ReportAccountingCirclesTest.ReadRows(form);
-                var before = Directory.GetFiles(Path.GetTempPath(), "Massenexport - 1504*.xlsx");
+                // Named after client, type and period: a file of an earlier run goes first.
+                Array.ForEach(Directory.GetFiles(Path.GetTempPath(), "Massenexport - 1504*.xlsx"), File.Delete);
                 Ui.Post(() => Ui.Find<ToolStrip>(form, "_toolStripMassExport").Items["_toolStripButtonPrint"].PerformClick());
                 var dialog = Ui.WaitForForm<FormMassExport>();
                 Ui.Run(() => ((Button)dialog.AcceptButton).PerformClick(), dialog);
                 string file = null;
-                Ui.WaitUntil(() => (file = Directory.GetFiles(Path.GetTempPath(), "Massenexport - 1504*.xlsx").Except(before).FirstOrDefault()) != null, "Massenexport geschrieben");
+                Ui.WaitUntil(() => (file = Directory.GetFiles(Path.GetTempPath(), "Massenexport - 1504*.xlsx").FirstOrDefault()) != null, "Massenexport geschrieben");
                 Ui.WaitUntil(() => !Ui.Run(() => Application.OpenForms.OfType<DialogProgress>().Any()), "Export beendet");
                 using (var package = new ExcelPackage(new FileInfo(file)))
                 {
