@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using BellaZo.Base.CancelAccountingCircles;
 using BellaZo.Base.Lib;
 using BellaZo.Base.ReportBalanceList;
 using BellaZo.Base.ReportBalances;
@@ -16,6 +15,7 @@ using BellaZo.Base.ReportReconciliation;
 using BellaZo.Base.ReportsLib;
 using BellaZo.Base.ValidateSplits;
 using BellaZo.Base.ReportTAccounts;
+using BellaZo.Book.Lib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
@@ -117,7 +117,7 @@ namespace BellaZo.Base.Tests
 
         /// <summary>
         /// 407 through the context menu of a cancelled circle: the list shows the circle and its
-        /// cancellation (349), the rows of both.
+        /// cancellation, the rows of both.
         /// </summary>
         [TestMethod]
         public void CancelationDetails_ShowTheCircleAndItsCancelation()
@@ -125,14 +125,12 @@ namespace BellaZo.Base.Tests
             var chart = ProgramSteps.CreateChart("1513");
             var circle = chart.CreateCircle(_date, 100m, "Rechnung");
             ProgramSteps.TransactionData.Book(circle);
-            ContextMenu.Click("Buchung stornieren...", circle);
-            var cancel = Ui.WaitForForm<FormCancelation>();
-            Ui.Run(() => ((Button)cancel.AcceptButton).PerformClick(), cancel);
-            if (ProgramSteps.Get<IPluginBook>() != null)
+            // The reversal as 349 creates it (its dialog has its own test).
+            ProgramSteps.TransactionData.Book(AccountingCircleCreator.CreateFrom(circle, new AccountingCircleCreationOptions(ProgramSteps.Get<IPluginAuth>().Current)
             {
-                ContextMenu.Answer("Neu erfassen", DialogResult.No);
-            }
-            Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length == 2, "Storno gebucht");
+                EnforceCancellation = true, AccountingDate = _date, DocumentDate = _date, DocumentNumber = "B2",
+                DocumentType = chart.DocumentType, Text = "Storno: Rechnung"
+            }));
 
             ContextMenu.Click("Stornodetails anzeigen", ProgramSteps.TransactionData.GetAccountingCircles(circle.Id).Single());
             var form = Ui.WaitForForm(f => f is FormAccountingCircle && f.Text.StartsWith("Storno und stornierter Buchungskreis"), () => ProgramWithDatabase.Failure);

@@ -149,8 +149,10 @@ namespace BellaZo.Base.Tests
 
             ProgramWithDatabase.WithPlugins(() => kinds = ProgramSteps.Get<IPluginAccountingCircleTagCollector>().GetTagsKindAndDescription().Select(k => k.Item1).ToArray(), provider.Object);
 
+            // The providers of other parts (in the whole build) add theirs.
             CollectionAssert.AreEqual(new[] { "Tag.AccountingRowAccount.Completion", "Tag.AccountingCircle.Checked.Successfully",
-                "Tag.AccountingCircle.Checked.NotSuccessfully", "Tag.Datev.Export" }, kinds);
+                "Tag.AccountingCircle.Checked.NotSuccessfully" }, kinds.Take(3).ToArray());
+            CollectionAssert.Contains(kinds, "Tag.Datev.Export");
         }
     }
 
