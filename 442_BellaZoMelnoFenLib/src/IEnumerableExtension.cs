@@ -48,11 +48,6 @@ namespace BellaZo.MelnoFen.Lib
         public static bool SetEquals<T>(this IEnumerable<T> source, IEnumerable<T> other) => new HashSet<T>(source).SetEquals(other);
 
         /// <summary>
-        /// True for exactly one element.
-        /// </summary>
-        public static bool HasAnyElementIsNull<T>(this IEnumerable<T> source) where T : class => source.Any(o => o == null);
-
-        /// <summary>
         /// The one element that matches; default when none or several match.
         /// </summary>
         public static T UniqueOrDefault<T>(this IEnumerable<T> source, Func<T, bool> predicate)

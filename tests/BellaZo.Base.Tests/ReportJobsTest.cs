@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using BellaZo.Base.CancelAccountingCircles;
 using BellaZo.Base.Lib;
 using BellaZo.Base.ReportBalanceList;
 using BellaZo.Base.ReportBalances;
@@ -12,7 +11,11 @@ using BellaZo.Base.ReportCrossTable;
 using BellaZo.Base.ReportDetails;
 using BellaZo.Base.ReportOpList;
 using BellaZo.Base.ReportProtocol;
+using BellaZo.Base.ReportReconciliation;
+using BellaZo.Base.ReportsLib;
+using BellaZo.Base.ValidateSplits;
 using BellaZo.Base.ReportTAccounts;
+using BellaZo.Book.Lib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
@@ -114,7 +117,7 @@ namespace BellaZo.Base.Tests
 
         /// <summary>
         /// 407 through the context menu of a cancelled circle: the list shows the circle and its
-        /// cancellation (349), the rows of both.
+        /// cancellation, the rows of both.
         /// </summary>
         [TestMethod]
         public void CancelationDetails_ShowTheCircleAndItsCancelation()
@@ -122,14 +125,12 @@ namespace BellaZo.Base.Tests
             var chart = ProgramSteps.CreateChart("1513");
             var circle = chart.CreateCircle(_date, 100m, "Rechnung");
             ProgramSteps.TransactionData.Book(circle);
-            ContextMenu.Click("Buchung stornieren...", circle);
-            var cancel = Ui.WaitForForm<FormCancelation>();
-            Ui.Run(() => ((Button)cancel.AcceptButton).PerformClick(), cancel);
-            if (ProgramSteps.Get<IPluginBook>() != null)
+            // The reversal as 349 creates it (its dialog has its own test).
+            ProgramSteps.TransactionData.Book(AccountingCircleCreator.CreateFrom(circle, new AccountingCircleCreationOptions(ProgramSteps.Get<IPluginAuth>().Current)
             {
-                ContextMenu.Answer("Neu erfassen", DialogResult.No);
-            }
-            Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length == 2, "Storno gebucht");
+                EnforceCancellation = true, AccountingDate = _date, DocumentDate = _date, DocumentNumber = "B2",
+                DocumentType = chart.DocumentType, Text = "Storno: Rechnung"
+            }));
 
             ContextMenu.Click("Stornodetails anzeigen", ProgramSteps.TransactionData.GetAccountingCircles(circle.Id).Single());
             var form = Ui.WaitForForm(f => f is FormAccountingCircle && f.Text.StartsWith("Storno und stornierter Buchungskreis"), () => ProgramWithDatabase.Failure);
@@ -256,6 +257,143 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 414 from the menu: the debtor reconciled against the revenues over the day: the invoice
+        /// (119 on both sides) reconciles, a cash sale of 30 stands as revenue without a debtor
+        /// (under its contra account, the bank); its details (context menu of its row) list the sale.
+        /// </summary>
+        [TestMethod]
+        public void Reconciliation_ShowsTheCompensationAgainstTheNominalAccountsAndItsDetails()
+        {
+            var chart = ReportSteps.BookDebtorInvoice("1519", out var debtor);
+            ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 30m, "Barverkauf"));
+            var form = ReportsTest.Open<FormReconciliation>("Verrechnungsliste...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = _date;
+                    form.End = _date;
+                    var compensation = Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_comboBoxCompensationAccounts");
+                    compensation.AccountType = debtor.Type;
+                    compensation.SetAccounts(new List<IAccount> { debtor });
+                    var nominal = Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_comboBoxNominalAccounts");
+                    nominal.AccountType = chart.Type;
+                    nominal.SetAccounts(new List<IAccount> { chart.Revenue });
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("Posten"), "Verrechnungsliste");
+                Assert.IsTrue(rows.Any(r => r.StartsWith("1|") && r.EndsWith("|119|")), string.Join("\n", rows));
+                Assert.IsTrue(rows.Any(r => r.StartsWith("3|") && r.EndsWith("|-149|")), string.Join("\n", rows));
+                Assert.IsTrue(rows.Any(r => r.StartsWith("1200|") && r.Contains("30|1 Posten")), string.Join("\n", rows));
+
+                var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+                var subtotal = Ui.Run(() =>
+                {
+                    var subtotals = Ui.Find<ControlSubtotalGrid>(form, "_grid");
+                    var grid = ReportSteps.Grid(subtotals);
+                    grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                        .Single(r => Enumerable.Range(0, grid.Cols.Count).Any(c => grid.GetDataDisplay(r, c).Contains("Posten")));
+                    return subtotals.Context.Get<ReconciliationSubtotal>();
+                }, form);
+                ContextMenu.Click("Verrechnungsdetails", subtotal);
+                var details = Ui.WaitForForm(f => f is FormDetails && !open.Contains(f), () => ProgramWithDatabase.Failure);
+                try
+                {
+                    var texts = ReportSteps.WaitForTexts(details, r => r.Contains("Barverkauf"), "Verrechnungsdetails");
+                    Assert.IsTrue(texts.Any(r => r.Contains("Barverkauf") && r.Contains("30")), string.Join("\n", texts));
+                }
+                finally
+                {
+                    Ui.Run(details.Close);
+                }
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 417 from the menu: the circles of the day whose text contains "2" open in a list: the
+        /// second invoice only.
+        /// </summary>
+        [TestMethod]
+        public void Search_ListsTheCirclesWhoseTextMatches()
+        {
+            var chart = ReportsTest.BookTwoInvoices("1520");
+            var form = ReportsTest.Open<FormSearchAccountingCircles>("Buchungskreise suchen...");
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+            Ui.Run(() =>
+            {
+                form.MandatoryClient = chart.Client;
+                Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date;
+                Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").End = _date;
+                var filter = Ui.Find<ControlFilterPartAccountingCircleData>(form, "_controlFirstFilter");
+                Ui.Find<ComboBoxMelnoFen>(Ui.Find<ControlAccountingCircleDataStringProperty>(filter, "_controlAccountingCircleDataStringProperty"),
+                    "_comboBoxMelnoFenAccountingCircleDataStringProperty").SelectedIndex = (int)AccountingCircleDataStringProperty.AccountingText;
+                Ui.Find<ComboBoxMelnoFen>(Ui.Find<ControlOperatorTextComparison>(filter, "_controlOperatorTextComparison"),
+                    "_comboBoxMelnoFenOperatorComparison").SelectedIndex = (int)OperatorTextComparison.Contains;
+                Ui.Find<TextBox>(filter, "_textBoxValue").Text = "2";
+            }, form);
+            ReportSteps.Click(form, "_buttonSearch");
+            var list = Ui.WaitForForm(f => f is FormAccountingCircle && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            try
+            {
+                CollectionAssert.AreEqual(new[] { "Rechnung 2 1200 50/", "Rechnung 2 8400 /50" }, ReportAccountingCirclesTest.ReadRows(list));
+            }
+            finally
+            {
+                Ui.Run(list.Close);
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 436 from the menu: a split account (19 %) that took 19 from the bank over the day shows
+        /// its 19 booked and cleaned in the split validation.
+        /// </summary>
+        [TestMethod]
+        public void SplitValidation_ShowsTheAmountsOfTheSplitAccounts()
+        {
+            var chart = ProgramSteps.CreateChart("1521");
+            var split = ProgramSteps.Save(() =>
+            {
+                var account = MainAccount.CreateSplitAccount(chart.Class, 19m, 19m);
+                Ui.Facade.Save(account);
+                Ui.Facade.Save(new AccountData(account, "1576", "Vorsteuer", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+                return account;
+            });
+            var user = ProgramSteps.Get<IPluginAuth>().Current;
+            var circle = new AccountingCircle(chart.Unit, null, chart.DocumentType, user);
+            circle.Add(new AccountingCircleData(_date, _date, "B1", "Vorsteuer", string.Empty, user));
+            var row = new AccountingCircleRow(circle, 19m, chart.Unit, 19m);
+            row.Add(AccountingSide.Debit, split);
+            row.Add(AccountingSide.Credit, chart.Bank);
+            circle.Add(row);
+            ProgramSteps.TransactionData.Book(circle);
+
+            var form = ReportsTest.Open<FormSplitValidation>("Splitprüfung...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = _date;
+                    form.End = _date;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                // Booked and cleaned 19, all of it without a source, so all of it a difference.
+                var rows = ReportSteps.WaitForTexts(form, r => r.StartsWith("Σ|Vorsteuer"), "Splitprüfung");
+                CollectionAssert.Contains(rows, "Σ|Vorsteuer|19|0|0|19|19|0|0|19|", string.Join("\n", rows));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
         /// 341 through 340: a circle list shows the column "Letzte Änderung" with the time of the
         /// circle's last change of data, and nothing for a circle never changed.
         /// </summary>
@@ -265,7 +403,7 @@ namespace BellaZo.Base.Tests
             var chart = ProgramSteps.CreateChart("1518");
             var changed = BookingSteps.BookCircle(chart, 119m, "Rechnung 1");
             BookingSteps.BookCircle(chart, 50m, "Rechnung 2");
-            var data = ProgramSteps.TransactionData.CreateData(changed, _date, _date, "B1", "Rechnung 1 geändert", string.Empty);
+            ProgramSteps.TransactionData.CreateData(changed, _date, _date, "B1", "Rechnung 1 geändert", string.Empty);
             var circles = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).ToArray();
 
             System.Threading.Tasks.Task.Run(() => ProgramSteps.Get<IPluginReportAccountingCircles>().ShowAsync(circles, "Geänderte Rechnungen")).Wait();
@@ -280,7 +418,10 @@ namespace BellaZo.Base.Tests
                     return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Where(r => grid.Rows[r].UserData != null)
                         .Select(r => grid.GetDataDisplay(r, column)).Distinct().ToArray();
                 }, form);
-                CollectionAssert.AreEquivalent(new[] { data.TimeCreation.ToString(), string.Empty }, lastChange);
+                // The time as stored (the database keeps whole seconds).
+                var stored = ProgramSteps.TransactionData.GetAccountingCircles(changed.Id).Single().GetLast();
+                Assert.AreEqual("Rechnung 1 geändert", stored.Text);
+                CollectionAssert.AreEquivalent(new[] { stored.TimeCreation.ToString(), string.Empty }, lastChange);
             }
             finally
             {
@@ -289,15 +430,26 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 427, 428, 429: the null values, transaction data and value colours set on the trial
-        /// balance come back when it opens again.
+        /// 422, 427, 428, 429: the period, null values, transaction data and value colours set on
+        /// the trial balance come back when it opens again, and shape the booked amounts it then
+        /// shows: the columns of zeros hidden, the revenues' -169 in the colour of negative values.
         /// </summary>
         [TestMethod]
-        public void ViewSettings_OfAReport_AreRestoredWhenItOpensAgain()
+        public void ViewSettings_OfAReport_AreRestoredAndShapeItsAmounts()
         {
+            var chart = ReportsTest.BookTwoInvoices("1522");
+            ProgramSteps.Save(() =>
+            {
+                var cash = new MainAccount(chart.Class);
+                Ui.Facade.Save(cash);
+                Ui.Facade.Save(new AccountData(cash, "1000", "Kasse", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+                return cash;
+            });
             var form = ReportsTest.Open<FormBalanceList>("Saldenliste...");
             Ui.Run(() =>
             {
+                form.Begin = _date;
+                form.End = _date;
                 form.NullValueVisibility = NullValueVisibility.HideZero;
                 form.TransactionData = TransactionDataEnum.Both;
                 form.TextColorNegative = Color.Purple;
@@ -307,12 +459,34 @@ namespace BellaZo.Base.Tests
             form = ReportsTest.Open<FormBalanceList>("Saldenliste...");
             try
             {
-                Assert.AreEqual("HideZero Both " + Color.Purple.ToArgb(),
-                    Ui.Run(() => form.NullValueVisibility + " " + form.TransactionData + " " + form.TextColorNegative.ToArgb(), form));
+                Assert.AreEqual(_date + " " + _date + " HideZero Both " + Color.Purple.ToArgb(),
+                    Ui.Run(() => form.Begin + " " + form.End + " " + form.NullValueVisibility + " " + form.TransactionData + " " + form.TextColorNegative.ToArgb(), form));
+                Ui.Run(() => form.MandatoryClient = chart.Client, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                ReportSteps.WaitForTexts(form, r => r.StartsWith("8400|"), "Saldenliste");
+                var shown = Ui.Run(() =>
+                {
+                    var grid = Ui.Find<C1FlexGrid>(form, "_grid");
+                    // As the user opens the account type's node.
+                    grid.Rows[Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(r => grid.GetDataDisplay(r, 0) == "1")].Node.Expanded = true;
+                    return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Where(r => grid.Rows[r].Visible)
+                        .Select(r => grid.GetDataDisplay(r, 0) + ":" + string.Join("|", Enumerable.Range(0, grid.Cols.Count).Where(c => grid.Cols[c].Visible && grid[r, c] is decimal).Select(c =>
+                            ((decimal)grid[r, c]).ToString("0") + (grid.GetCellRange(r, c).Style?.ForeColor == Color.Purple ? " lila" : string.Empty))))
+                        .ToArray();
+                }, form);
+                // The unbooked cash account is hidden; the booked accounts show their amounts.
+                CollectionAssert.IsSubsetOf(new[] { "1200:0|0|0|0|169|0|169|169", "8400:0|0|0|0|0|169|-169 lila|-169 lila" }, shown, string.Join("\n", shown));
+                Assert.IsFalse(shown.Any(r => r.StartsWith("1000:")), string.Join("\n", shown));
             }
             finally
             {
-                Ui.Run(form.Close);
+                Ui.Run(() =>
+                {
+                    form.NullValueVisibility = NullValueVisibility.All;
+                    form.TransactionData = TransactionDataEnum.RealData;
+                    form.TextColorNegative = Color.Black;
+                    form.Close();
+                }, form);
             }
         }
     }
