@@ -99,7 +99,7 @@ namespace BellaZo.Documents.Tests
                 // Closed once booked: closing the form ends the expectation of the document (108).
                 Ui.WaitUntil(() => held.Get(10014) != null, "Journal im DMS");
                 BookingSteps.Close(form);
-                // The DMS hears of the journal inside the booking's transaction, before it is committed.
+                // The DMS may hear of the journal before the booking is committed and readable.
                 Ui.WaitUntil(() => ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).Any(), "Buchung");
                 var circle = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).Single();
                 Assert.AreEqual(circle.Journal, held.Get(10014));
