@@ -162,7 +162,7 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Payroll.DatabaseMigrationScripts.PluginMigrationScripts", "BellaZo.Payroll.AccountSystem.PluginPayrollAccountSystem",
                 "BellaZo.Payroll.Model.PluginModelPayroll", "BellaZo.Payroll.Model.PluginModelAccountSystemDefinition",
                 "BellaZo.Payroll.TransactionData.PluginAccountingCircle", "BellaZo.Payroll.FinishPayroll.PluginFinishPayroll",
-                "BellaZo.Payroll.ImportDatevWage.PluginImportDatevWageList86",
+                "BellaZo.Payroll.ImportDatevWage.PluginImportDatevWageList86", "BellaZo.Payroll.ImportDatevWage.PluginImportDatevWageBookStack",
                 "BellaZo.Payroll.ImportAllokist.PluginImportAllokist", "BellaZo.Payroll.EditRules.PluginEditEmployeeRules",
                 "BellaZo.Payroll.EditPayrolls.PluginEmployeePayrolls", "BellaZo.Payroll.EditPayrolls.PluginEditPayrollData",
                 "BellaZo.Payroll.ShowPayrollAccountingCircle.PluginShowPayrollAccountingCircle",
