@@ -12,7 +12,7 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 	/// <summary>
 	/// Description of ControlAccountMonitoringBooking.
 	/// </summary>
-	public partial class ControlAccountMonitoringBooking : BellaZo.GARVALIA.Lib.ControlStandard
+	public partial class ControlAccountMonitoringBooking : BellaZo.MelnoFen.Lib.ControlStandard
 	{
 		#region member
 
@@ -586,7 +586,7 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 			_dateSuggestions = dateSuggestions;
 			// A container class is taken only when the account monitoring is unique in the
 			// proceeding. Otherwise it is Undefined.
-			var containerClass = proceeding.IsUniqueAccountMonitoring(accountMonitoring) ? proceeding.GetAvailableAccountConfigurationsWithAccountMonitoring(accountMonitoring).First().ContainerClass : ContainerClass.Undefined;
+			var containerClass = proceeding.IsUniqueAccountMonitoring(accountMonitoring) ? proceeding.GetAvailableAccountConfigurationsWithAccountMonitoring(accountMonitoring).First().ContainerClass : ContainerClass.All;
 			_controlAssessmentItemPreSelection.Set(proceeding, selectedAssessmentSchema, containerClass);
 
 			if (selectedAssessmentItem != null)

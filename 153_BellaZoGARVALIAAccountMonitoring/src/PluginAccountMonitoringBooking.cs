@@ -85,7 +85,7 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 			if (assessment != null) {
 				var qp = new QueryByDateParameter(assessmentItem.MandatoryClient) {
 					Assessment = assessment,
-					TransactionData = TransactionDataEnum.Booked
+					TransactionData = TransactionDataEnum.RealData
 				};
 				qp.Add(new AccountFilter(assessmentItem.MainAccount));
 				var balances = PluginTransactionDataFacade.GetFullBalances(qp);
@@ -110,7 +110,7 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 		{
 			var proceeding = Context.Get<IProceeding>();
 			var user = PluginAuth.Current;
-			var assessments = Util.GetAvailableAssessmentSchemes(PluginModelFacade);
+			var assessments = Lib.Util.GetAvailableAssessmentSchemes(PluginModelFacade);
 			var form = (FormAccountMonitoringBooking)sender;
 			var bookingValues = e.Argument;
 			// Booking into a locked period is allowed only for users holding that right.
@@ -119,7 +119,7 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 			_createdAssessmentItem = null;
 			IAssessmentItemBase assessmentItem;
 			if (form.IsNewAssessmentItemSelected) {
-				assessmentItem = PluginAssessmentItemCreation.CreateAssessmentItem(proceeding, null, form.ValueAssessmentItemNumber, form.ValueAssessmentItemName, form.ValueAssessmentItemDescription, form.ValueAssessmentItemAccountClass, ContainerType.File, !form.ValueAssessmentItemIsCreateInventoryCard);
+				assessmentItem = PluginAssessmentItemCreation.CreateAssessmentItem(proceeding, null, form.ValueAssessmentItemNumber, form.ValueAssessmentItemName, form.ValueAssessmentItemDescription, form.ValueAssessmentItemAccountClass, ContainerType.Main, !form.ValueAssessmentItemIsCreateInventoryCard);
 				bookingValues.AssessmentItem = assessmentItem;
 				_createdAssessmentItem = assessmentItem;
 			} else if (form.IsNewAssessmentItemSubordinateSelected) {
@@ -135,7 +135,7 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 						// date is given; otherwise the subordinate item is created without it.
 						if (form.ValueAutomaticClosingBegin.HasValue) {
 							// for every assessment or pick ...
-							foreach (var availableAssessment in Util.GetAvailableAssessmentSchemes(PluginModelFacade)) {
+							foreach (var availableAssessment in Lib.Util.GetAvailableAssessmentSchemes(PluginModelFacade)) {
 								// Only the scheme chosen on the form is handled unless booking
 								// runs for all schemes.
 								if (bookingValues.PerformForAllAssessmentSchemes || bookingValues.AssessmentSchema == availableAssessment) {
@@ -212,10 +212,10 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 			// Rebuilt on every call so each opened form works on current circles; every available
 			// scheme gets a key, even with no circles.
 			_accountingCircles.Clear();
-			foreach (var assessment in Util.GetAvailableAssessmentSchemes(PluginModelFacade).AsParallel()) {
+			foreach (var assessment in Lib.Util.GetAvailableAssessmentSchemes(PluginModelFacade).AsParallel()) {
 				var parameter = new QueryByDateFieldParameter(proceeding.MandatoryClient) {
 					Assessment = assessment,
-					TransactionData = TransactionDataEnum.Booked
+					TransactionData = TransactionDataEnum.RealData
 				};
 				parameter.Add(new AccountFilter(openItem));
 				_accountingCircles.Add(assessment, PluginTransactionDataFacade.GetAccountingCircles(parameter).ToList());
@@ -226,7 +226,7 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 		{
 			try {
 				using (var transactionScope = new TransactionScope()) {
-					foreach (var assessment in Util.GetAvailableAssessmentSchemes(PluginModelFacade)) {
+					foreach (var assessment in Lib.Util.GetAvailableAssessmentSchemes(PluginModelFacade)) {
 						if (bookingValues.PerformForAllAssessmentSchemes || bookingValues.AssessmentSchema == assessment) {
 							var changeInValueBase = new ChangeInValueBase(new AssessmentItemAssessmentSchemaLink(bookingValues.AssessmentItem, assessment));
 							var changeInValueBaseData = new ChangeInValueBaseData(changeInValueBase, form.ValueChangeInValueFunctionConfiguration, form.ValueChangeInValueBegin, form.ValueChangeInValuePeriods, form.ValueChangeInValueStartingAmount, 0, form.ValueChangeInValueNotice);
@@ -301,9 +301,9 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 		{
 			// The caller passes only non-empty circle lists, so First never meets an empty
 			// sequence here; the client is taken from the first circle.
-			var filter = new QueryByDateParameter(accountingCircles.First().MandatoryClient, assessment, TransactionDataEnum.Booked, DateTime.MinValue, DateTime.MaxValue);
+			var filter = new QueryByDateParameter(accountingCircles.First().MandatoryClient, assessment, TransactionDataEnum.RealData, DateTime.MinValue, DateTime.MaxValue);
 			filter.Add(new AccountFilter(account));
-			var simpleBalance = new SimpleBalance(PluginDefaultAccountingUnitResolver.AccountingUnit, assessment, DateTime.MinValue, DateTime.MaxValue, account, TransactionDataEnum.Booked);
+			var simpleBalance = new SimpleBalance(PluginDefaultAccountingUnitResolver.AccountingUnit, assessment, DateTime.MinValue, DateTime.MaxValue, account, TransactionDataEnum.RealData);
 			foreach (var ac in accountingCircles) {
 				// The first balance of each circle is added up into one balance over the full date
 				// range.
@@ -315,7 +315,7 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 		private SimpleBalance GetSimpleBalance(IOpenItemAccount account, Assessment assessment)
 		{
 			// Zero balance for a scheme without circles, so every scheme still shows up.
-			return new SimpleBalance(PluginDefaultAccountingUnitResolver.AccountingUnit, assessment, DateTime.MinValue, DateTime.MaxValue, account, TransactionDataEnum.Booked);
+			return new SimpleBalance(PluginDefaultAccountingUnitResolver.AccountingUnit, assessment, DateTime.MinValue, DateTime.MaxValue, account, TransactionDataEnum.RealData);
 		}
 
 		private IEnumerable<SimpleBalance> GetSimpleBalances(IOpenItemAccount account, IProceeding proceeding)

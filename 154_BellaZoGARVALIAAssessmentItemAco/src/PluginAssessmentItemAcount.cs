@@ -15,7 +15,7 @@ namespace BellaZo.GARVALIA.AssessmentItemAcount
         public PluginAssessmentItemAcount()
         {
             CaptionSingular = Resources.Caption;
-            CaptionPlural = Caption;
+            CaptionPlural = CaptionSingular;
             Category = ContextFunctionCategory.Read;
             AccessCaption = Resources.AccessCaption;
             AccessDescription = Resources.AccessDescription;
@@ -37,7 +37,7 @@ namespace BellaZo.GARVALIA.AssessmentItemAcount
             var assessment = Context.Get<Assessment>();
             // The query spans from DateTime.MinValue to today, so any circle dated after today is
             // not considered as the start.
-            var queryByDateFieldParameter = new QueryByDateFieldParameter(client, assessment, TransactionDataEnum.Opening, DateTime.MinValue, DateTime.Today);
+            var queryByDateFieldParameter = new QueryByDateFieldParameter(client, assessment, TransactionDataEnum.RealData, DateTime.MinValue, DateTime.Today);
             queryByDateFieldParameter.Add(new AccountFilter(assessmentItem.MainAccount));
             var result = PluginTransactionDataFacade.GetAccountingCircles(queryByDateFieldParameter);
             // With no accounting circle found, the report start stays null instead of falling back
@@ -46,7 +46,7 @@ namespace BellaZo.GARVALIA.AssessmentItemAcount
             DateTime? beginningCircleDate = result.Any() ? result.First().AccountingDate : (DateTime?) null;
             // The report ends on the last day of the current year, not today, so later bookings in
             // this year are included.
-            PluginReportAccount.Show(assessmentItem.MainAccount, assessmentItem.AccountingUnit, assessment, TransactionDataEnum.Opening, beginningCircleDate, DateTime.Today.LastDayOfYear());
+            PluginReportAccount.Show(assessmentItem.MainAccount, assessmentItem.AccountingUnit, assessment, TransactionDataEnum.RealData, beginningCircleDate, DateTime.Today.LastDayOfYear());
         }
 
         protected override bool Handle(IAssessmentItemBase assessmentItem)

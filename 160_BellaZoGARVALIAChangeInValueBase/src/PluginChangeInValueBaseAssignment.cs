@@ -106,7 +106,7 @@ namespace BellaZo.GARVALIA.ChangeInValueBaseAssignment
 			var begin = DateTime.MinValue;
 			var end = form.ChangeInValueStartingDate;
 			var assessmentItem = form.SelectedAssessmentItem;
-			var assessmentSchemes = Util.GetAvailableAssessmentSchemes(PluginModelFacade);
+			var assessmentSchemes = Lib.Util.GetAvailableAssessmentSchemes(PluginModelFacade);
 
 			var selectedAssessmentSchema = form.SelectedAssessmentSchema;
 			var allowAllAssessmentSchemes = true;
@@ -300,7 +300,7 @@ namespace BellaZo.GARVALIA.ChangeInValueBaseAssignment
 			// Every value is read from the form before the repeater starts, so retries reuse the
 			// same inputs.
 			var assessmentSchemes = form.ProcessForAllAssessmentSchemes
-				? Util.GetAvailableAssessmentSchemes(PluginModelFacade).ToArray()
+				? Lib.Util.GetAvailableAssessmentSchemes(PluginModelFacade).ToArray()
 				: new[] { form.SelectedAssessmentSchema };
 			// Stops without saving when no schemes are available.
 			if (!assessmentSchemes.Any())

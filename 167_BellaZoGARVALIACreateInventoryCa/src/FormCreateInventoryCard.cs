@@ -40,9 +40,9 @@ namespace BellaZo.GARVALIA.CreateInventoryCard
 			IProceeding proceeding,
 			IAssessmentItem assessmentItem)
 		{
-			ArgumentIsNotNull(proceeding, nameof(proceeding));
+			Condition.ArgumentIsNotNull(proceeding, nameof(proceeding));
 			// A null item is allowed; a given item must be exclusive.
-			ArgumentIs(
+			Condition.ArgumentIs(
 				assessmentItem,
 				ai => ai == null || ai.IsExclusiveAssessmentItem,
 				nameof(assessmentItem),

@@ -125,7 +125,7 @@ namespace BellaZo.GARVALIA.DeleteAssessmentItem
 
         private IEnumerable<FullBalance> GetBalances(IAssessmentItemBase assessmentItem)
         {
-            var assessmentSchemas = Util.GetAvailableAssessmentSchemes(base.PluginModelFacade);
+            var assessmentSchemas = Lib.Util.GetAvailableAssessmentSchemes(base.PluginModelFacade);
 
             var fullBalancesResults = new List<FullBalance>();
 
@@ -135,7 +135,7 @@ namespace BellaZo.GARVALIA.DeleteAssessmentItem
             {
                 var queryParameters = new QueryByDateParameter(assessmentItem.MandatoryClient)
                 {
-                    TransactionData = TransactionDataEnum.Balance,
+                    TransactionData = TransactionDataEnum.RealData,
                     Assessment = assessmentSchema
                 };
                 queryParameters.Add(new AccountFilter(assessmentItem.MainAccount));

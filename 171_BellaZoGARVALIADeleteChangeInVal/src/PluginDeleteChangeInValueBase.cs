@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Lib.FormFactory;
 using BellaZo.Base.Lib;
 namespace BellaZo.GARVALIA.DeleteChangeInValueBase
 {

@@ -1,6 +1,5 @@
 using BellaZo.Base.Lib;
 using BellaZo.GARVALIA.Lib;
-using BellaZo.Lib;
 using BellaZo.MelnoFen.Lib;
 using MelnoFen.Kernel.Attributes;
 using BellaZo.GARVALIA.EditAccountConfiguration.Properties;

@@ -46,7 +46,7 @@ namespace BellaZo.GARVALIA.EditTemplateAccountingDegreeInternal {
 		/// </summary>
 		public bool AreTemplatesComplete { get { return this._templates.None(template => !template.IsComplete); } }
 
-		public bool AreTemplatesValid { get { return Util.AreTemplatesAccountingDegreeInternalValid(this._templates); } }
+		public bool AreTemplatesValid { get { return Lib.Util.AreTemplatesAccountingDegreeInternalValid(this._templates); } }
 
 		/// <summary>
 		/// An empty cell reads as an empty string.
@@ -58,7 +58,7 @@ namespace BellaZo.GARVALIA.EditTemplateAccountingDegreeInternal {
 		private Row CurrentRow { get { return this._grid.Row > this._grid.Rows.Fixed - 1 ? this._grid.Rows[this._grid.Row] : null; } }
 		private ITemplateAccountingDegreeInternal CurrentTemplate { get { return this.IsCursorInTemplateRow ? ((RowCol)this.CurrentRow).UserData as ITemplateAccountingDegreeInternal : null; } }
 		private ITemplateAccountingDegreeInternalItem CurrentTemplateItem { get { return this.IsCursorInTemplateItemRow ? ((RowCol)this.CurrentRow).UserData as ITemplateAccountingDegreeInternalItem : null; } }
-		public bool HasAnyDividedTemplate { get { return Util.AsAnyDividedTemplateAccountingDegreeInternal(this._templates); } }
+		public bool HasAnyDividedTemplate { get { return Lib.Util.AsAnyDividedTemplateAccountingDegreeInternal(this._templates); } }
 		private bool HasNewOrModifiedTemplate { get { return this.TemplateItemsToAdd.Any() || this.TemplateItemsDataToAdd.Any() || this.TemplateItemsToDelete.Any(); } }
 		private bool HasNoneTemplates { get { return this._templates.None(); } }
 		public int IndexColumnAccount { get { return ((RowCol)this._grid.Cols[_COLUMN_ACCOUNT]).Index; } }
@@ -257,7 +257,7 @@ namespace BellaZo.GARVALIA.EditTemplateAccountingDegreeInternal {
 			}
 		}
 
-		public ITemplateAccountingDegreeInternal GetFirstDividedTemplate() { return Util.GetFirstDividedTemplateAccountingDegreeInternal(this._templates); }
+		public ITemplateAccountingDegreeInternal GetFirstDividedTemplate() { return Lib.Util.GetFirstDividedTemplateAccountingDegreeInternal(this._templates); }
 
 		public void Set(IAssessmentItemBase assessmentItem) {
 			if (assessmentItem != null) {

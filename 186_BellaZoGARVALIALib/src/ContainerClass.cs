@@ -26,6 +26,13 @@ namespace BellaZo.GARVALIA.Lib {
         AssessmentItemSubordinateProvided = Subordinate, //--- Wertermittlungszeitraum vorhanden
 
         /// <summary>
+        /// The class of the configurations that apply to assessment items resp. their supplements
+        /// (same values as Main and Subordinate).
+        /// </summary>
+        AssessmentItem = Main,
+        AssessmentItemSubordinate = Subordinate,
+
+        /// <summary>
         /// Values from 10 upwards mark data that is present, not the kind of item.
         /// </summary>
         ChangeInValueBaseProvided = 10, 

@@ -13,8 +13,13 @@ namespace BellaZo.GARVALIA.Lib
 	/// Shared contract of assessment items and their supplements; most values are read per
 	/// assessment schema.
 	/// </summary>
-	public interface IAssessmentItemBase : IVersionedDataObject<IAssessmentItemData>, INumberNameDescriptionObject, IChild, IUserDeletableObject, ITagHolderObject
+	public interface IAssessmentItemBase : IVersionedDataObject<IAssessmentItemData>, INumberNameDescriptionObject, IChild, IUserDeletableObject, ITagHolderObject, IIdObject
 	{
+		/// <summary>
+		/// False while the item may not be deleted (it is deleted or has data that stays).
+		/// </summary>
+		bool IsDeletable { get; }
+
 		/// <summary>
 		/// Extra data carried over by migration; check HasAdditionalMigrationData before reading
 		/// it.

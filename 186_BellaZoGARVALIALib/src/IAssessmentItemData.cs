@@ -8,7 +8,7 @@ namespace BellaZo.GARVALIA.Lib
 	/// <summary>
 	/// Editable data of an assessment item, with a back reference to it.
 	/// </summary>
-	public interface IAssessmentItemData :  INumberNameDescriptionObject
+	public interface IAssessmentItemData :  INumberNameDescriptionObject, IUserCreatedObject
 	{
 		[Display(Name = nameof(Resources.DisplayNameControlAmountContainer), ResourceType = typeof(Resources))]
 		IAssessmentItemBase AssessmentItem { get; }

@@ -10,7 +10,7 @@ namespace BellaZo.GARVALIA.Lib
 	/// Editable data of a proceeding; the Has flags decide whether each container exists, and the
 	/// Name values give its caption.
 	/// </summary>
-	public interface IProceedingData : INumberNameDescriptionObject
+	public interface IProceedingData : INumberNameDescriptionObject, IUserCreatedObject
 	{
 		[Display(Name = nameof(Resources.DisplayNameProceedingContainerBreakCondition), ResourceType = typeof(Resources))]
 		bool HasContainerBreakCondition { get; }

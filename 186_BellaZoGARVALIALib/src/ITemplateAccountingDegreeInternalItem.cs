@@ -7,7 +7,7 @@ namespace BellaZo.GARVALIA.Lib
 	/// <summary>
 	/// One line of an internal posting template: account, share in percent and text.
 	/// </summary>
-	public interface ITemplateAccountingDegreeInternalItem : IVersionedDataObject<TemplateAccountingDegreeInternalItemData>, IUserDeletableObject,
+	public interface ITemplateAccountingDegreeInternalItem : IVersionedDataObject<TemplateAccountingDegreeInternalItemData>, IUserDeletableObject, IIdObject,
 		ICloneable
 	{
 		IInternalAccount Account { get; }

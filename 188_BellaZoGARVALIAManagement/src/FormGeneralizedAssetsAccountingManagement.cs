@@ -40,7 +40,7 @@ namespace BellaZo.GARVALIA.Management
 		private Label _labelProceeding;
 		private ControlUserDeletableObjectTree _controlTreeViewAssessmentItems;
 		private GroupBox _groupBoxAssessmentItem;
-		private ControlNumberNameDescription _controlNumberNameDescription;
+		private Lib.ControlNumberNameDescription _controlNumberNameDescription;
 
 		#endregion
 
@@ -340,7 +340,7 @@ namespace BellaZo.GARVALIA.Management
 		private void ControlExtensionContextContainer_StateChanged(object sender, TypedEventArgs<IExtensionContext> e)
 		{
 			UpdateButtons();
-			UpdateStatus(e.Argument.Status);
+			UpdateStatus(((IExtensionStatus)e.Argument).Status);
 		}
 
 		private void ControlNumberNameDescription_Changed(object sender, EventArgs e)
@@ -551,7 +551,7 @@ namespace BellaZo.GARVALIA.Management
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormGeneralizedAssetsAccountingManagement));
 			_panelAssessmentItemCommonData = new Panel();
 			_groupBoxAssessmentItem = new GroupBox();
-			_controlNumberNameDescription = new ControlNumberNameDescription();
+			_controlNumberNameDescription = new Lib.ControlNumberNameDescription();
 			_panelButtons = new Panel();
 			_flowLayoutPanel = new FlowLayoutPanel();
 			_buttonSave = new Button();

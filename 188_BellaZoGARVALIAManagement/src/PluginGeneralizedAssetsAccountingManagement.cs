@@ -11,7 +11,7 @@ using BellaZo.GARVALIA.Lib;
 
 namespace BellaZo.GARVALIA.Management
 {
-    public sealed class PluginGeneralizedAssetsAccountingManagement : PluginFunctionForm<FormGeneralizedAssetsAccountingManagement>, IPluginManagement
+    public sealed class PluginGeneralizedAssetsAccountingManagement : PluginFunctionForm<FormGeneralizedAssetsAccountingManagement>, Lib.IPluginManagement
     {
         public PluginGeneralizedAssetsAccountingManagement()
         {
@@ -77,11 +77,11 @@ namespace BellaZo.GARVALIA.Management
             // These two names are listed first with their display formats.
             var requestedTags = new List<Tag>()
             {
-                new Tag(Constants.TagNameRetirement, null) 
+                new Tag(Lib.Constants.TagNameRetirement, null) 
                 { 
                     RequestedFormat = TagFormat.Checkbox 
                 },
-                new Tag(Constants.TagNameSpecialItemInFixedAssetPartial, null)
+                new Tag(Lib.Constants.TagNameSpecialItemInFixedAssetPartial, null)
                 {
                     RequestedFormat = TagFormat.Note 
                 },

@@ -29,7 +29,7 @@ namespace BellaZo.GARVALIA.ManagementAccountMonitoring
   public IPluginAuth PluginAuth { get; set; }
 
   [Requirement]
-  public IPluginManagement PluginManagement { get; set; }
+  public Lib.IPluginManagement PluginManagement { get; set; }
 
   [Requirement]
   public IPluginMdi PluginMdi { get; set; }
@@ -97,11 +97,11 @@ namespace BellaZo.GARVALIA.ManagementAccountMonitoring
      // assumes _form is the form that raised the request.
      var mainAccount = _form.SelectedAccount;
      List<IOpenItemAccount> openItems = mainAccount.GetAvailableOpenItems().ToList();
-     foreach (var assessment in Util.GetAvailableAssessmentSchemes(PluginModelFacade))
+     foreach (var assessment in Lib.Util.GetAvailableAssessmentSchemes(PluginModelFacade))
      {
       var queryByDateParameter = new QueryByDateParameter(mainAccount.MandatoryClient)
       {
-       Assessment = assessment, TransactionData = TransactionDataEnum.Normal
+       Assessment = assessment, TransactionData = TransactionDataEnum.RealData
       };
       queryByDateParameter.Add(new AccountFilter(openItems));
       balances.AddRange(RpPluginTransactionDataFacade.GetFullBalances(queryByDateParameter));
@@ -187,7 +187,7 @@ namespace BellaZo.GARVALIA.ManagementAccountMonitoring
   {
    var areas = PluginModelFacade.GetAvailable<IProceeding>();
    var assessments =
-    Util.GetAvailableAssessmentSchemes(PluginModelFacade).OrderBy(@as => @as.Number).ToList();
+    Lib.Util.GetAvailableAssessmentSchemes(PluginModelFacade).OrderBy(@as => @as.Number).ToList();
    // Only one monitoring window exists per MDI parent; a second request activates it instead of
    // opening another.
    var form = PluginMdi.MdiParent.MdiChildren.OfType<FormAccountMonitoring>().FirstOrDefault();

@@ -1,5 +1,6 @@
 using System;
 using BellaZo.GARVALIA.Lib;
+using BellaZo.MelnoFen.Lib;
 using BellaZo.GARVALIA.MigrationAdditionalData.Properties;
 
 namespace BellaZo.GARVALIA.MigrationAdditionalData

@@ -108,7 +108,7 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             ReportParameter param = reportGenerator.ReportParameter;
 
             // ------------------------------------------ Balances ----------------------------------------------
-            QueryByDateParameter pram2 = CreateQueryParameter(param, TransactionDataEnum.RealReceiptsExpected);
+            QueryByDateParameter pram2 = CreateQueryParameter(param, TransactionDataEnum.Both);
             // Two AccountFilters are added: assessment item main accounts (without subordinate
             // items) and the dynamic-data column accounts.
             pram2.Add(new AccountFilter(param.Proceeding.GetAvailableAssessmentItems().Select(ai => ai.MainAccount)));
@@ -131,12 +131,12 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             ReportParameter param = reportGenerator.ReportParameter;
 
             // ------------------------------------------ Balances ----------------------------------------------
-            QueryByDateParameter parameter = CreateQueryParameter(param, TransactionDataEnum.RealReceiptsOnly);
+            QueryByDateParameter parameter = CreateQueryParameter(param, TransactionDataEnum.RealData);
             // Unlike the expected-receipts query, this one includes subordinate assessment items.
             parameter.Add(new AccountFilter(param.Proceeding.GetAvailableAssessmentItemsSubordinateIncluded().Select(ai => ai.MainAccount)));
             // Dynamic accounts are added only when the basis is RealReceiptsOnly; otherwise
             // AssignColumnsRealAndDynamicData queries them separately under RealReceiptsExpected.
-            parameter.Add(new AccountFilter(GetColumnAccounts(param.Proceeding, param.TransactionDataBasis == TransactionDataEnum.RealReceiptsOnly)));
+            parameter.Add(new AccountFilter(GetColumnAccounts(param.Proceeding, param.TransactionDataBasis == TransactionDataEnum.RealData)));
             reportGenerator.AddColumnBalances(PluginTransactionDataFacade.GetFullBalances(new[] { parameter }));
             // --------------------------------------------------------------------------------------------------
         }
@@ -255,7 +255,7 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             try
             {
                 // Perform asynchronous data retrieval (in parallel) and successor tasks
-                if (reportParameter.TransactionDataBasis == TransactionDataEnum.RealReceiptsOnly)
+                if (reportParameter.TransactionDataBasis == TransactionDataEnum.RealData)
                 {
                     ExecuteInSingleTask(generator, scheduler, cancellationTokenSource);
                 }
@@ -336,13 +336,13 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             // grows past it.
             List<IInternalAccount> accounts = new List<IInternalAccount>(5);
 
-            accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Periodic));
-            accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Onetime));
-            accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Statement));
-            accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Supplementation));
+            accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Acquisition));
+            accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Retirement));
+            accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Transfer));
+            accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Appreciation));
             if (includeAccountsWithDynamicData)
             {
-                accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Dynamic));
+                accounts.AddRange(proceeding.GetAvailableAccounts(AccountConfigurationType.Depreciation));
             }
 
             return accounts;
@@ -359,7 +359,7 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
         /// </returns>
         private static IEnumerable<IInternalAccount> GetColumnAccountsWithDynamicData(IProceeding proceeding)
         {
-            return proceeding.GetAvailableAccounts(AccountConfigurationType.Dynamic);
+            return proceeding.GetAvailableAccounts(AccountConfigurationType.Depreciation);
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
                 return;
             }
 
-            generator.Form.Progress = generator.ReportParameter.TransactionDataBasis == TransactionDataEnum.RealReceiptsOnly ? _PROGRESS_DATA_LOADED_SINGLE_TASK : _PROGRESS_DATA_LOADED_MULTIPLE_TASK;
+            generator.Form.Progress = generator.ReportParameter.TransactionDataBasis == TransactionDataEnum.RealData ? _PROGRESS_DATA_LOADED_SINGLE_TASK : _PROGRESS_DATA_LOADED_MULTIPLE_TASK;
             generator.Form.Status = Resources.StatusCreatingReport;
             // The form's Set builds the grid from the generator; Status is cleared afterwards so
             // that StatusCreatingReport shows only while this runs.

@@ -4,7 +4,6 @@ using BellaZo.Base.Lib;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.Mapping.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.GARVALIA.RpReports;
 
 namespace BellaZo.GARVALIA.AssetHistorySheet
 {

@@ -23,7 +23,7 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             // May be null; ReportGenerator.HasRowSchema branches on it.
             RowSchema = rowSchema;
             // Defaults to AccountingGroup; callers may change it through the setter.
-            TransactionDataBasis = TransactionDataEnum.AccountingGroup;
+            TransactionDataBasis = TransactionDataEnum.RealData;
         }
 
 

@@ -77,26 +77,26 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
                 assessmentItems = ReportGenerator.ReportParameter.Proceeding.GetAvailableAssessmentItems();
             }
 
-            if (view == AssessmentItemView.Inventory)
+            if (view == AssessmentItemView.AllInInventory)
             {
                 // With no period end set, inventory is taken as of today.
                 assessmentItems = assessmentItems.WhereInInventory(ReportGenerator.Form.End.GetValueOrDefault(DateTime.Today));
             }
-            else if (view == AssessmentItemView.Assets)
+            else if (view == AssessmentItemView.WithAssetValueOnPeriodEnd)
             {
                 assessmentItems = assessmentItems.Where(HasAssetValueOnPeriodEnd);
             }
-            else if (view == AssessmentItemView.SpecialItems)
+            else if (view == AssessmentItemView.WithSpecialItemsInInventory)
             {
                 assessmentItems = assessmentItems.WhereHasSpecialItemOnInventory(ReportGenerator.Form.End.GetValueOrDefault(DateTime.Today));
             }
-            else if (view == AssessmentItemView.Subordinate)
+            else if (view == AssessmentItemView.SpecialItemsWithAssetValueOnPeriodBegin)
             {
                 // A subordinate item is kept if its balance before the period begins is non-zero;
                 // negative balances count too.
                 assessmentItemsSubordinate = assessmentItemsSubordinate.Where(HasAssetValueOnPeriodBegin);
             }
-            else if (view == AssessmentItemView.Retirements)
+            else if (view == AssessmentItemView.RetirementsInPeriod)
             {
                 assessmentItems = assessmentItems.WhereRetirementInPeriod(ReportGenerator.Form.Begin.GetValueOrDefault(), ReportGenerator.Form.End.GetValueOrDefault());
             }
@@ -152,7 +152,7 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
                     "01",
                     BellaZo.GARVALIA.Lib.Properties.Resources.CaptionAssessmentItem,
                     string.Empty,
-                    Switch.None,
+                    Switch.Never,
                     null,
                     string.Empty,
                     string.Empty

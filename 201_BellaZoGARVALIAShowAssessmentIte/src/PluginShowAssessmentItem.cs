@@ -12,8 +12,8 @@ using static BellaZo.MelnoFen.Lib.ContextFunctionCategory;
 
 namespace BellaZo.GARVALIA.ShowAssessmentItem
 {
-    [ContextFunction(typeof(IMainAccount), Category = Account, Rank = "garvalia")]
-    [ContextFunction(typeof(GeneratorCell), Category = Account, Rank = "garvalia")]
+    [ContextFunction(typeof(IMainAccount), Category = ContextFunctionCategory.Account, Rank = "garvalia")]
+    [ContextFunction(typeof(GeneratorCell), Category = ContextFunctionCategory.Account, Rank = "garvalia")]
     public sealed class PluginShowAssessmentItem : PluginFunction
     {
         public PluginShowAssessmentItem()
@@ -21,7 +21,7 @@ namespace BellaZo.GARVALIA.ShowAssessmentItem
             Caption = Resources.Caption;
         }
 
-        [Requirement] public IPluginManagement PluginGarvaliaManagement { get; set; }
+        [Requirement] public Lib.IPluginManagement PluginGarvaliaManagement { get; set; }
 
         [Requirement] public IPluginModelFacade PluginModelFacade { get; set; }
 

@@ -28,6 +28,11 @@ namespace BellaZo.Mapping.Lib
     /// <summary>
     /// Nur der Verlauf.
     /// </summary>
-    ProgressionOnly = 4
+    ProgressionOnly = 4,
+
+    /// <summary>
+    /// Ein Kommentar (Text ohne Saldo).
+    /// </summary>
+    Comment = 5
   }
 }

@@ -37,6 +37,12 @@ namespace BellaZo.Base.Lib
         public decimal Aggregate => DebitAggregate - CreditAggregate;
 
         /// <summary>
+        /// The internal account among the balance's accounts (a fixed asset's balance has one); null
+        /// if it has none.
+        /// </summary>
+        public IInternalAccount InternalAccount => Accounts.OfType<IInternalAccount>().FirstOrDefault();
+
+        /// <summary>
         /// Dátum, k torému došlo ješte ku saldovaniu obratov.
         /// </summary>
         public DateTime BalanceDate

@@ -29,6 +29,11 @@ namespace BellaZo.MelnoFen.Lib
         public int MinDropDownWidth { get; set; }
 
         /// <summary>
+        /// How the box sizes itself in a layout that sizes automatically (set by designers).
+        /// </summary>
+        public AutoSizeMode AutoSizeMode { get; set; }
+
+        /// <summary>
         /// The selection cannot be changed by the user.
         /// </summary>
         public bool ReadOnly

@@ -104,7 +104,11 @@ namespace BellaZo.MelnoFen.Lib
         private IEnumerable<IExtensionContext> GetShown() =>
             _tabControl.TabPages.Cast<TabPage>().Select(p => p.Tag).OfType<IExtensionContext>().ToList();
 
-        private void Extension_Changed(object sender, EventArgs e) => OnChanged();
+        private void Extension_Changed(object sender, EventArgs e)
+        {
+            OnChanged();
+            OnStateChanged(sender as IExtensionContext);
+        }
 
         private void Extension_Demand(object sender, TypedEventArgs<object> e) => Demand?.Invoke(this, e);
     }

@@ -134,6 +134,14 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// Defines the right at path; UpdateAccess runs whenever its access changes.
         /// </summary>
+        /// <summary>
+        /// Defines a right that only groups the rights below it (no description of its own).
+        /// </summary>
+        protected void DefineAccess(string path, string caption)
+        {
+            PluginAuth.Define(path, caption, string.Empty);
+        }
+
         protected void DefineAccess(string path, string caption, string description)
         {
             PluginAuth.Define(path, caption, description, (sender, e) => AccessChanged());
