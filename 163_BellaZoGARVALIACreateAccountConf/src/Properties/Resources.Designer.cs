@@ -61,6 +61,15 @@ namespace BellaZo.GARVALIA.CreateAccountConfiguration.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named Caption.
+        /// </summary>
+        internal static string Caption {
+            get {
+                return ResourceManager.GetString("Caption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named StatusAccountTypeAssignmentNotValid.
         /// </summary>
         internal static string StatusAccountTypeAssignmentNotValid {

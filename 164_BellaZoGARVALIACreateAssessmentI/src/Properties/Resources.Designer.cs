@@ -61,6 +61,42 @@ namespace BellaZo.GARVALIA.CreateAssessmentItem.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named AccessCaption.
+        /// </summary>
+        internal static string AccessCaption {
+            get {
+                return ResourceManager.GetString("AccessCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named AccessDescription.
+        /// </summary>
+        internal static string AccessDescription {
+            get {
+                return ResourceManager.GetString("AccessDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named Caption.
+        /// </summary>
+        internal static string Caption {
+            get {
+                return ResourceManager.GetString("Caption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MenuCaptionNew.
+        /// </summary>
+        internal static string MenuCaptionNew {
+            get {
+                return ResourceManager.GetString("MenuCaptionNew", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named StatusEnterAccountClass.
         /// </summary>
         internal static string StatusEnterAccountClass {

@@ -61,6 +61,15 @@ namespace BellaZo.GARVALIA.CreateFunctionConfiguration.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named Caption.
+        /// </summary>
+        internal static string Caption {
+            get {
+                return ResourceManager.GetString("Caption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named StatusMissingName.
         /// </summary>
         internal static string StatusMissingName {

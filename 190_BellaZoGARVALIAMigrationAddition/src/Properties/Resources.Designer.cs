@@ -61,6 +61,15 @@ namespace BellaZo.GARVALIA.MigrationAdditionalData.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named Caption.
+        /// </summary>
+        internal static string Caption {
+            get {
+                return ResourceManager.GetString("Caption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named CaptionAccountAssignment.
         /// </summary>
         internal static string CaptionAccountAssignment {
