@@ -104,6 +104,26 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
+        /// The invoice of an asset to be activated: an open item of the number on the monitoring
+        /// account of the acquisitions, its amount booked on the day against the bank.
+        /// </summary>
+        public IOpenItemAccount BookInvoice(string number, decimal amount, DateTime date)
+        {
+            var monitoring = Ui.Run(() => Configuration(AccountConfigurationType.Acquisition).AccountContra);
+            var openItem = ProgramSteps.Save(() => ProgramSteps.Get<IPluginServiceCreateOpenItem>().CreateOpenItem(monitoring, number, "Rechnung " + number, "", date));
+            var user = Ui.Auth.Current;
+            var circle = new AccountingCircle(Chart.Unit, null, Chart.DocumentType, user);
+            circle.Add(new AccountingCircleData(date, date, number, "Rechnung " + number, string.Empty, user));
+            var row = new AccountingCircleRow(circle, amount, Chart.Unit, amount);
+            row.Add(AccountingSide.Debit, monitoring);
+            row.Add(AccountingSide.Debit, openItem);
+            row.Add(AccountingSide.Credit, Chart.Bank);
+            circle.Add(row);
+            ProgramSteps.TransactionData.Book(circle);
+            return openItem;
+        }
+
+        /// <summary>
         /// The depreciation configuration books the asset on the credit side (its side is left open
         /// by the proceeding creator and chosen in the preferences).
         /// </summary>

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
+using BellaZo.MelnoFen.Lib;
 
-namespace BellaZo.MelnoFen.Lib
+namespace BellaZo.GARVALIA.Lib
 {
     /// <summary>
     /// Base of the explorer windows: a left panel (the objects, e.g. a tree), a splitter and a

@@ -1,4 +1,6 @@
-namespace BellaZo.MelnoFen.Lib
+using BellaZo.MelnoFen.Lib;
+
+namespace BellaZo.GARVALIA.Lib
 {
     /// <summary>
     /// A plugin whose pages edit the objects of a preferences page (its extensions are shown

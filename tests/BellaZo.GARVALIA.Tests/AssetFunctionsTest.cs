@@ -1,0 +1,143 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.GARVALIA.Lib;
+using BellaZo.GARVALIA.Management;
+using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using MelnoFen.Kernel.Classes;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.GARVALIA.Tests
+{
+    /// <summary>
+    /// The asset management window of issue 26 and the context functions on assets, their
+    /// depreciation bases, accounts and proceedings, as the user reaches them.
+    /// </summary>
+    [TestClass]
+    public class AssetFunctionsTest
+    {
+        private const string LINEAR = "d75016eb-7cef-4000-a6ac-aad558c9ef2c";
+
+        /// <summary>
+        /// 188 with its tabs (156, 177, 178, 181, 185): the window shows the asset of the
+        /// proceeding selected, its tabs in the assessment and on the balances tab its value.
+        /// </summary>
+        [TestMethod]
+        public void Management_ShowsTheAssetWithItsTabs()
+        {
+            var steps = AssetSteps.Create("2620");
+            var asset = steps.CreateAsset("M1", 700m, new DateTime(2024, 2, 1), LINEAR, 10, 0);
+
+            var form = ShowManagement(asset, steps.Assessment);
+
+            Assert.AreSame(steps.Proceeding, Ui.Run(() => form.SelectedProceeding, form));
+            Assert.AreEqual("M1", Ui.Run(() => form.ValueNumber, form));
+            var tabs = Ui.Run(() => Ui.Find<TabControl>(form, "_tabControl").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray(), form);
+            CollectionAssert.IsSubsetOf(new[] { "Salden", "Inventarkarten", "Abschreibungsgrundlage", "Buchhaltungsgrad-Bildschirm bearbeiten" }, tabs, string.Join(", ", tabs));
+        }
+
+        /// <summary>
+        /// 172: a proceeding without assets is deleted after the question.
+        /// </summary>
+        [TestMethod]
+        public void DeleteProceeding_DeletesAProceedingWithoutAssets()
+        {
+            var steps = AssetSteps.Create("2621", "P2621");
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Verfahren löschen", DialogResult.Yes)))
+            {
+                AssetHistoryTest.Click(ContextFunctionCategory.Delete, "Verfahren löschen", steps.Proceeding);
+                Ui.WaitUntil(() => answerer.Done, "Frage");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => steps.Proceeding.IsDeleted), "Verfahren gelöscht");
+        }
+
+        /// <summary>
+        /// 170: an asset without bookings is deleted with its account after the question.
+        /// </summary>
+        [TestMethod]
+        public void DeleteAssessmentItem_DeletesAnAssetWithoutBookings()
+        {
+            var steps = AssetSteps.Create("2622");
+            var asset = ProgramSteps.Save(() => ProgramSteps.Get<IPluginAssessmentItemCreation>().CreateAssessmentItem(steps.Proceeding, null, "D1", "Anlage D1", "",
+                steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First(), ContainerType.Main, false));
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Anlage löschen", DialogResult.Yes)))
+            {
+                AssetHistoryTest.Click(ContextFunctionCategory.Delete, "Anlage löschen", asset);
+                Ui.WaitUntil(() => answerer.Done, "Frage");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => asset.IsDeleted), "Anlage gelöscht");
+            Assert.IsFalse(Ui.Run(() => steps.Proceeding.GetAvailableAssessmentItems().Any(ai => ai.Number == "D1")));
+        }
+
+        /// <summary>
+        /// 171: the depreciation basis of an asset in the assessment is deleted after the question.
+        /// </summary>
+        [TestMethod]
+        public void DeleteChangeInValueBase_DeletesTheBasisInTheAssessment()
+        {
+            var steps = AssetSteps.Create("2623");
+            var asset = steps.CreateAsset("B1", 600m, new DateTime(2024, 1, 1), LINEAR, 6, 0);
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Abschreibungsgrundlage löschen", DialogResult.OK)))
+            {
+                AssetHistoryTest.Click(ContextFunctionCategory.Delete, "Abschreibungsgrundlage löschen", asset, steps.Assessment);
+                Ui.WaitUntil(() => answerer.Done, "Frage");
+            }
+
+            Ui.WaitUntil(() => !Ui.Run(() => asset.HasChangeInValueBase(steps.Assessment)), "Grundlage gelöscht");
+        }
+
+        /// <summary>
+        /// 201: the context function of an asset's account shows the asset in the management
+        /// window.
+        /// </summary>
+        [TestMethod]
+        public void ShowAssessmentItem_ShowsTheAssetOfTheAccount()
+        {
+            var steps = AssetSteps.Create("2624");
+            var asset = steps.CreateAsset("S1", 500m, new DateTime(2024, 3, 1), LINEAR, 5, 0);
+            var open = Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().ToArray());
+
+            AssetHistoryTest.Click(ContextFunctionCategory.Account, "Anlage anzeigen", Ui.Run(() => asset.MainAccount));
+
+            Ui.WaitUntil(() => Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().Any(f => f.ValueNumber == "S1")), "Anlage S1 im Fenster");
+        }
+
+        /// <summary>
+        /// 154: the context function of an asset in the assessment opens the account report of
+        /// its account.
+        /// </summary>
+        [TestMethod]
+        public void AssessmentItemAccount_OpensTheReportOfTheAssetsAccount()
+        {
+            var steps = AssetSteps.Create("2625");
+            var asset = steps.CreateAsset("K1", 400m, new DateTime(2024, 4, 1), LINEAR, 4, 0);
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+
+            AssetHistoryTest.Click(ContextFunctionCategory.Read, "Konto anzeigen", asset, steps.Assessment);
+
+            var form = Ui.WaitForForm(f => !open.Contains(f) && f.GetType().Name == "FormAccount", () => ProgramWithDatabase.Failure);
+            Ui.Run(form.Close, form);
+        }
+
+        /// <summary>
+        /// The management window, shown for the asset in the assessment (as 201 and the asset's
+        /// functions show it), once it shows the asset.
+        /// </summary>
+        internal static FormGeneralizedAssetsAccountingManagement ShowManagement(IAssessmentItemBase asset, Assessment assessment)
+        {
+            Ui.Run(() => MicroKernel.Singleton.GetPlugins<PluginGeneralizedAssetsAccountingManagement>().Single().Show(asset, assessment));
+            var form = (FormGeneralizedAssetsAccountingManagement)Ui.WaitForForm(f => f is FormGeneralizedAssetsAccountingManagement, () => ProgramWithDatabase.Failure);
+            Ui.WaitUntil(() => Ui.Run(() => form.ValueNumber == asset.Number, form), "Anlage " + asset.Number);
+            return form;
+        }
+    }
+}
