@@ -55,6 +55,9 @@ namespace BellaZo.GARVALIA.ChangeInValuePersistence
                 form.Add(PluginModelFacade.GetAvailable<IProceeding>().Where(p => !p.IsDeleted).OrderByNumber());
                 form.Add(Lib.Util.GetAvailableAssessmentSchemes(PluginModelFacade));
                 form.DemandUpdateView += Form_DemandUpdateView;
+                // The dialog preselects a proceeding and an assessment as they are added (without
+                // asking for its view): their assets are shown at once.
+                Form_DemandUpdateView(form, System.EventArgs.Empty);
                 if (form.ShowDialog(PluginMdi.MdiParent) == DialogResult.OK)
                 {
                     var accountingCircles = PluginModelTransactionDataSource.GetAccountingCircles(form.SelectedAssessmentItems.ToArray(),

@@ -18,6 +18,8 @@ namespace BellaZo.GARVALIA.Lib
         /// <summary>
         /// Der Konstruktor der Klasse <see cref="ControlAssessmentItemPreSelection"/> wird aufgerufen.
         /// </summary>
+        private bool _entering;
+
         public ControlAssessmentItemPreSelection()
         {
             this.InitializeComponent();
@@ -496,10 +498,19 @@ namespace BellaZo.GARVALIA.Lib
         private void ControlAssessmentItemPreselection_Enter(object sender, EventArgs e)
         {
             // Focus goes to the number field only when a name is already present, for example
-            // after ValueName was assigned.
-            if (IsNameAssigned)
+            // after ValueName was assigned. Mono raises Enter of this control again while the
+            // focus moves to the number field inside it; that nested Enter is ignored.
+            if (IsNameAssigned && !_entering)
             {
-                _controlNumberNameDescription.SetFocusToNumber();
+                _entering = true;
+                try
+                {
+                    _controlNumberNameDescription.SetFocusToNumber();
+                }
+                finally
+                {
+                    _entering = false;
+                }
             }
         }
 

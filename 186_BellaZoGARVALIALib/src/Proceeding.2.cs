@@ -243,7 +243,7 @@ namespace BellaZo.GARVALIA.Lib
         /// Erfassungsmerkmalkarteikarten enthält.
         /// </summary>
         /// <returns>Eine Auflistung der definierten Erfassungsmerkmalkarteikarten</returns>
-        public IEnumerable<IAssessmentItemBase> GetAssessmentItemsSubordinateIncluded() => _assessmentItems.Where(ai => ai.ContainerType != ContainerType.Main)
+        public IEnumerable<IAssessmentItemBase> GetAssessmentItemsSubordinateIncluded() => _assessmentItems
                 .OrderBy(ai => ai.Number);
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace BellaZo.GARVALIA.Tests
             var steps = AssetSteps.Create("2620");
             var asset = steps.CreateAsset("M1", 700m, new DateTime(2024, 2, 1), LINEAR, 10, 0);
 
-            var form = ShowManagement(asset, steps.Assessment);
+            var form = ManagementSteps.ShowManagement(asset, steps.Assessment);
 
             Assert.AreSame(steps.Proceeding, Ui.Run(() => form.SelectedProceeding, form));
             Assert.AreEqual("M1", Ui.Run(() => form.ValueNumber, form));
@@ -50,7 +50,7 @@ namespace BellaZo.GARVALIA.Tests
 
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Verfahren löschen", DialogResult.Yes)))
             {
-                AssetHistoryTest.Click(ContextFunctionCategory.Delete, "Verfahren löschen", steps.Proceeding);
+                ManagementSteps.Click(ContextFunctionCategory.Delete, "Verfahren löschen", steps.Proceeding);
                 Ui.WaitUntil(() => answerer.Done, "Frage");
             }
 
@@ -69,7 +69,7 @@ namespace BellaZo.GARVALIA.Tests
 
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Anlage löschen", DialogResult.Yes)))
             {
-                AssetHistoryTest.Click(ContextFunctionCategory.Delete, "Anlage löschen", asset);
+                ManagementSteps.Click(ContextFunctionCategory.Delete, "Anlage löschen", asset);
                 Ui.WaitUntil(() => answerer.Done, "Frage");
             }
 
@@ -88,7 +88,7 @@ namespace BellaZo.GARVALIA.Tests
 
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Abschreibungsgrundlage löschen", DialogResult.OK)))
             {
-                AssetHistoryTest.Click(ContextFunctionCategory.Delete, "Abschreibungsgrundlage löschen", asset, steps.Assessment);
+                ManagementSteps.Click(ContextFunctionCategory.Delete, "Abschreibungsgrundlage löschen", asset, steps.Assessment);
                 Ui.WaitUntil(() => answerer.Done, "Frage");
             }
 
@@ -106,7 +106,7 @@ namespace BellaZo.GARVALIA.Tests
             var asset = steps.CreateAsset("S1", 500m, new DateTime(2024, 3, 1), LINEAR, 5, 0);
             var open = Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().ToArray());
 
-            AssetHistoryTest.Click(ContextFunctionCategory.Account, "Anlage anzeigen", Ui.Run(() => asset.MainAccount));
+            ManagementSteps.Click(ContextFunctionCategory.Account, "Anlage anzeigen", Ui.Run(() => asset.MainAccount));
 
             Ui.WaitUntil(() => Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().Any(f => f.ValueNumber == "S1")), "Anlage S1 im Fenster");
         }
@@ -122,22 +122,10 @@ namespace BellaZo.GARVALIA.Tests
             var asset = steps.CreateAsset("K1", 400m, new DateTime(2024, 4, 1), LINEAR, 4, 0);
             var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
 
-            AssetHistoryTest.Click(ContextFunctionCategory.Read, "Konto anzeigen", asset, steps.Assessment);
+            ManagementSteps.Click(ContextFunctionCategory.Read, "Konto anzeigen", asset, steps.Assessment);
 
             var form = Ui.WaitForForm(f => !open.Contains(f) && f.GetType().Name == "FormAccount", () => ProgramWithDatabase.Failure);
             Ui.Run(form.Close, form);
-        }
-
-        /// <summary>
-        /// The management window, shown for the asset in the assessment (as 201 and the asset's
-        /// functions show it), once it shows the asset.
-        /// </summary>
-        internal static FormGeneralizedAssetsAccountingManagement ShowManagement(IAssessmentItemBase asset, Assessment assessment)
-        {
-            Ui.Run(() => MicroKernel.Singleton.GetPlugins<PluginGeneralizedAssetsAccountingManagement>().Single().Show(asset, assessment));
-            var form = (FormGeneralizedAssetsAccountingManagement)Ui.WaitForForm(f => f is FormGeneralizedAssetsAccountingManagement, () => ProgramWithDatabase.Failure);
-            Ui.WaitUntil(() => Ui.Run(() => form.ValueNumber == asset.Number, form), "Anlage " + asset.Number);
-            return form;
         }
     }
 }

@@ -1,20 +1,8 @@
 using System;
-using System.Collections;
 using System.Linq;
-using System.Windows.Forms;
-using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
-using BellaZo.GARVALIA.AccountMonitoringBooking;
-using BellaZo.GARVALIA.AssetHistorySheet;
-using BellaZo.GARVALIA.ChangeInValueBaseAssignment;
-using BellaZo.GARVALIA.ChangeInValuePersistence;
 using BellaZo.GARVALIA.Lib;
-using BellaZo.GARVALIA.Management;
-using BellaZo.MelnoFen.Database.Tests;
-using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
-using C1.Win.C1FlexGrid;
-using MelnoFen.Kernel.Classes;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.GARVALIA.Tests
@@ -39,147 +27,15 @@ namespace BellaZo.GARVALIA.Tests
             steps.BookDepreciationOnCredit();
             var openItem = steps.BookInvoice("R2610", 1200m, new DateTime(2024, 1, 10));
 
-            var asset = Activate(steps, openItem, "H1", 1200m, new DateTime(2024, 1, 15));
+            var asset = ManagementSteps.Activate(steps, openItem, "H1", 1200m, new DateTime(2024, 1, 15));
             Assert.AreEqual(1200m, Ui.Run(() => ProgramSteps.Get<IPluginBalancesSupplier>().GetFullBalances(asset, steps.Assessment).Sum(b => b.Aggregate)));
 
-            AssignBasis(steps, asset, new DateTime(2024, 1, 15), 12);
+            ManagementSteps.AssignBasis(steps, asset, new DateTime(2024, 1, 15), 12);
             Assert.IsTrue(Ui.Run(() => asset.HasChangeInValueBase(steps.Assessment)));
 
-            Persist(steps, new DateTime(2024, 3, 31));
+            ManagementSteps.Persist(steps, new DateTime(2024, 3, 31));
 
-            CollectionAssert.AreEqual(new[] { "H1 1200.00 -300.00 0.00 900.00" }, ReadSheet(steps, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31)));
-        }
-
-        /// <summary>
-        /// Clicks the entry of the context menu of the objects (the functions of the category); the
-        /// click is posted, since the entry may open a dialog.
-        /// </summary>
-        internal static void Click(ContextFunctionCategory category, string caption, params object[] objects)
-        {
-            var items = Ui.Run(() =>
-            {
-                var context = new Context { Category = category, ToolStrip = new ContextMenuStrip() };
-                context.AddRange(objects);
-                return context.ToolStrip.Items.Cast<ToolStripItem>().ToArray();
-            });
-            var item = items.SingleOrDefault(i => i.Text == caption);
-            Assert.IsNotNull(item, caption + " fehlt im Kontextmenü: " + string.Join(", ", items.Select(i => i.Text)));
-            Ui.Post(item.PerformClick);
-        }
-
-        /// <summary>
-        /// 153: the context function of the open item (with the proceeding in the context) opens
-        /// the activation; a new asset of the number takes the amount on the day.
-        /// </summary>
-        private static IAssessmentItem Activate(AssetSteps steps, IOpenItemAccount openItem, string number, decimal amount, DateTime date)
-        {
-            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
-            Click(ContextFunctionCategory.NegativePositionReporting, "Offenen Posten aktivieren", openItem, steps.Proceeding);
-            var form = (FormAccountMonitoringBooking)Ui.WaitForForm(f => f is FormAccountMonitoringBooking && !open.Contains(f), () => ProgramWithDatabase.Failure);
-            try
-            {
-                Ui.Run(() =>
-                {
-                    Ui.Find<RadioButton>(form, "_radioButtonNew").Checked = true;
-                    Ui.Find<ControlNumber>(form, "_controlNumber").Value = number;
-                    Ui.Find<TextBox>(form, "_textBoxName").Text = "Anlage " + number;
-                    var classes = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAccountClass");
-                    classes.Selected = steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First();
-                    Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAssessmentSchema").Selected = steps.Assessment;
-                    Ui.Find<ControlAccountingAmount>(form, "_controlAccountingAmount").Value = amount;
-                    Ui.Find<ControlDatePicker>(form, "_controlDatePickerAccountingDate").Date = date;
-                    Ui.Find<TextBox>(form, "_textBoxAccountingText").Text = "Aktivierung " + number;
-                }, form);
-                var book = Ui.Run(() => Ui.Find<Button>(form, "_buttonBookFinish"), form);
-                Assert.IsTrue(Ui.Run(() => book.Enabled, form), Ui.Run(() => form.Status, form));
-                Ui.Run(book.PerformClick, form);
-                Ui.WaitUntil(() => Ui.Run(() => steps.Proceeding.GetAvailableAssessmentItems().Any(ai => ai.Number == number)), "Anlage " + number);
-                return Ui.Run(() => steps.Proceeding.GetAvailableAssessmentItems().Single(ai => ai.Number == number));
-            }
-            finally
-            {
-                Ui.Run(() => { if (!form.IsDisposed) form.Close(); }, form);
-            }
-        }
-
-        /// <summary>
-        /// 160: the context function of the asset in the assessment assigns the linear
-        /// depreciation of the proceeding from the day over the months.
-        /// </summary>
-        private static void AssignBasis(AssetSteps steps, IAssessmentItem asset, DateTime begin, short periods)
-        {
-            // The management window shows the asset in the assessment: it reads its balances.
-            Ui.Run(() => MicroKernel.Singleton.GetPlugins<PluginGeneralizedAssetsAccountingManagement>().Single().Show(asset, steps.Assessment));
-            Ui.WaitUntil(() => Ui.Run(() => asset.HasAnyBalance(steps.Assessment)), "Salden der Anlage");
-            var linear = Ui.Run(() => steps.Configuration(AccountConfigurationType.Depreciation).GetAvailableFunctionConfigurations().First());
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormChangeInValueBaseAssignment>(form =>
-            {
-                Ui.Find<ControlDatePicker>(form, "_controlDatePickerBegin").Date = begin;
-                Ui.Find<NumericUpDown>(form, "_numericUpDownPeriods").Value = periods;
-                Ui.Find<ComboBoxMelnoFen>(form, "_comboBoxChangeInValueMethod").Selected = linear;
-                Ui.Find<ControlAccountingAmount>(form, "_controlAmount").Value = 1200m;
-            })))
-            {
-                Click(ContextFunctionCategory.BasicData, "Änderungen im Wert festlegen...", asset, steps.Assessment);
-                Ui.WaitUntil(() => answerer.Done, "Abschreibungsgrundlage");
-            }
-            Ui.WaitUntil(() => Ui.Run(() => asset.HasChangeInValueBase(steps.Assessment)), "Abschreibungsgrundlage gespeichert");
-        }
-
-        /// <summary>
-        /// 162: the function of the management window's menu books the depreciation of the
-        /// proceeding's assets in the assessment up to the day.
-        /// </summary>
-        private static void Persist(AssetSteps steps, DateTime until)
-        {
-            var function = MicroKernel.Singleton.GetPlugins<PluginChangeInValuePersistence>().Single();
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormChangeInValuePersistence>(form =>
-            {
-                var navigator = Ui.Find<ControlNavigatorProceedingAssessmentSchema>(form, "_controlNavigator");
-                navigator.SelectProceeding = steps.Proceeding;
-                navigator.SelectedAssessmentSchema = steps.Assessment;
-                var list = Ui.Find<ControlList>(form, "_controlListAssessmentItems");
-                list.SetChecked(list.GetValues<object>());
-                Ui.Find<ControlDatePicker>(form, "_controlDatePickerAccountingDate").Date = until;
-                Ui.Find<ControlDatePicker>(form, "_controlDatePickerDocumentDate").Date = until;
-            })))
-            {
-                Ui.Post(() => function.Call(new ArrayList()));
-                Ui.WaitUntil(() => answerer.Done, "Abschreibungen buchen");
-            }
-        }
-
-        /// <summary>
-        /// 199: the sheet of the proceeding in the assessment for the period (booked data): per
-        /// asset its number, acquisition, depreciation in the period, book values at begin and end.
-        /// </summary>
-        private static string[] ReadSheet(AssetSteps steps, DateTime begin, DateTime end)
-        {
-            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
-            Ui.Run(() => MicroKernel.Singleton.GetPlugins<PluginReportAssetHistorySheet>().Single().Call(new ArrayList()));
-            var form = (FormAssetHistorySheet)Ui.WaitForForm(f => f is FormAssetHistorySheet && !open.Contains(f), () => ProgramWithDatabase.Failure);
-            try
-            {
-                Ui.Run(() =>
-                {
-                    var selector = Ui.Find<ControlSelector>(form, "_controlSelector");
-                    selector.SelectProceeding = steps.Proceeding;
-                    selector.SelectedAssessmentSchema = steps.Assessment;
-                    var period = Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker");
-                    period.Begin = begin;
-                    period.End = end;
-                    Ui.Find<ToolStrip>(form, "_toolStrip").Items["_toolStripButtonReport"].PerformClick();
-                }, form);
-                var grid = Ui.Run(() => Ui.Find<C1FlexGrid>(form, "_grid"), form);
-                Ui.WaitUntil(() => Ui.Run(() => !form.Updating && grid.Rows.Count > grid.Rows.Fixed, form), "Anlagenspiegel");
-                return Ui.Run(() => Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Where(r => grid.Rows[r].UserData is IAccount)
-                    .Select(r => string.Join(" ", new[] { grid[r, 0].ToString() }.Concat(new[] { 3, 7, 8, 9 }.Select(c => ((decimal)grid[r, c]).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)))))
-                    .ToArray(), form);
-            }
-            finally
-            {
-                Ui.Run(form.Close, form);
-            }
+            Assert.AreEqual("H1 1200.00 -300.00 0.00 900.00", string.Join("; ", ManagementSteps.ReadSheet(steps, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31))));
         }
     }
 }
