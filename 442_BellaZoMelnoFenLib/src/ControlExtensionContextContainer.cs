@@ -107,7 +107,12 @@ namespace BellaZo.MelnoFen.Lib
         private void Extension_Changed(object sender, EventArgs e)
         {
             OnChanged();
-            OnStateChanged(sender as IExtensionContext);
+            // Only the pages shown tell their state (a page being made for the object is not
+            // filled yet).
+            if (sender is IExtensionContext extension && GetShown().Contains(extension))
+            {
+                OnStateChanged(extension);
+            }
         }
 
         private void Extension_Demand(object sender, TypedEventArgs<object> e) => Demand?.Invoke(this, e);

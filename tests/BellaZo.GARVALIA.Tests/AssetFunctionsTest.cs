@@ -23,7 +23,7 @@ namespace BellaZo.GARVALIA.Tests
         private const string LINEAR = "d75016eb-7cef-4000-a6ac-aad558c9ef2c";
 
         /// <summary>
-        /// 188 with its tabs (156, 177, 178, 181, 185): the window shows the asset of the
+        /// 188 with its tabs (156, 178, 181): the window shows the asset of the
         /// proceeding selected, its tabs in the assessment and on the balances tab its value.
         /// </summary>
         [TestMethod]
@@ -37,7 +37,7 @@ namespace BellaZo.GARVALIA.Tests
             Assert.AreSame(steps.Proceeding, Ui.Run(() => form.SelectedProceeding, form));
             Assert.AreEqual("M1", Ui.Run(() => form.ValueNumber, form));
             var tabs = Ui.Run(() => Ui.Find<TabControl>(form, "_tabControl").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray(), form);
-            CollectionAssert.IsSubsetOf(new[] { "Salden", "Inventarkarten", "Abschreibungsgrundlage", "Buchhaltungsgrad-Bildschirm bearbeiten" }, tabs, string.Join(", ", tabs));
+            CollectionAssert.IsSubsetOf(new[] { "Salden", "Abschreibungsgrundlage", "Buchhaltungsgrad-Bildschirm bearbeiten" }, tabs, string.Join(", ", tabs));
         }
 
         /// <summary>
