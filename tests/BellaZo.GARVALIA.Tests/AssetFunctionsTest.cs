@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
+using BellaZo.GARVALIA.CreateFunctionConfiguration;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.GARVALIA.Management;
 using BellaZo.MelnoFen.Database.Tests;
@@ -109,6 +110,30 @@ namespace BellaZo.GARVALIA.Tests
             ManagementSteps.Click(ContextFunctionCategory.Account, "Anlage anzeigen", Ui.Run(() => asset.MainAccount));
 
             Ui.WaitUntil(() => Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().Any(f => f.ValueNumber == "S1")), "Anlage S1 im Fenster");
+        }
+
+        /// <summary>
+        /// 166: the context function of an account configuration in the preferences creates a
+        /// function configuration with the working function chosen.
+        /// </summary>
+        [TestMethod]
+        public void CreateFunctionConfiguration_AddsTheChosenWorkingFunction()
+        {
+            var steps = AssetSteps.Create("2626");
+            var configuration = steps.Configuration(AccountConfigurationType.Depreciation);
+            var geometric = MicroKernel.Singleton.GetPlugins<IPluginWorkingFunction>().Single(w => w.PluginId == "0f12aaac-2672-4f7d-ae22-06be851bc939");
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateFunctionConfiguration>(form =>
+            {
+                Ui.Find<TextBox>(form, "_textBoxWorkingName").Text = "Degressiv 2626";
+                Ui.Find<ComboBoxMelnoFen>(form, "_comboBoxMelnoFenWorkingFunction").Selected = geometric;
+            })))
+            {
+                ManagementSteps.Click(ContextFunctionCategory.BasicData, "Funktionskonfiguration anlegen...", configuration);
+                Ui.WaitUntil(() => answerer.Done, "Dialog");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => configuration.GetAvailableFunctionConfigurations().Any(f => f.Name == "Degressiv 2626" && f.WorkingFunction == geometric)), "Funktionskonfiguration");
         }
 
         /// <summary>
