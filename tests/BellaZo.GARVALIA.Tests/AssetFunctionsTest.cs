@@ -6,6 +6,7 @@ using BellaZo.Base.Tests;
 using BellaZo.GARVALIA.CreateFunctionConfiguration;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.GARVALIA.Management;
+using BellaZo.GARVALIA.PreferencesManagement;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
@@ -134,6 +135,36 @@ namespace BellaZo.GARVALIA.Tests
             }
 
             Ui.WaitUntil(() => Ui.Run(() => configuration.GetAvailableFunctionConfigurations().Any(f => f.Name == "Degressiv 2626" && f.WorkingFunction == geometric)), "Funktionskonfiguration");
+        }
+
+        /// <summary>
+        /// 197 with its editors (176, 179, 180): the preferences page lists the proceedings with
+        /// their account and function configurations; a proceeding chosen shows its editor.
+        /// </summary>
+        [TestMethod]
+        public void Preferences_ListTheProceedingsWithTheirEditors()
+        {
+            var steps = AssetSteps.Create("2627", "P2627");
+            var page = MicroKernel.Singleton.GetPlugins<PluginControlPreferences>().Single();
+
+            // The page as the settings dialog shows it.
+            var host = Ui.Run(() =>
+            {
+                var form = new Form();
+                form.Controls.Add(page.BaseControl);
+                form.Show();
+                return form;
+            });
+            var tabs = Ui.Run(() =>
+            {
+                var tree = Ui.Find<ControlUserDeletableObjectTree>(page.BaseControl, "_controlUserDeletableObjectTree");
+                Assert.IsTrue(tree.Contains(steps.Proceeding) && tree.Contains(steps.Configuration(AccountConfigurationType.Depreciation)));
+                tree.Select(steps.Proceeding);
+                return Ui.Find<TabControl>(page.BaseControl, "_tabControl").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
+            });
+
+            Ui.Run(host.Close);
+            CollectionAssert.Contains(tabs, "Verfahren", string.Join(", ", tabs));
         }
 
         /// <summary>
