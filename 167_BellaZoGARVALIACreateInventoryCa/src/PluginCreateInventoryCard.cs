@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using System.Transactions;
 using System.Windows.Forms;
 using MelnoFen.Kernel.Attributes;
@@ -38,7 +39,8 @@ namespace BellaZo.GARVALIA.CreateInventoryCard
 
         public override void Call(ArrayList context)
         {
-            var proceeding = (PluginMdi.ActiveFormStandard as FormGeneralizedAssetsAccountingManagement)?.SelectedProceeding;
+            // The management window (one at a time) whose menu holds this function.
+            var proceeding = (PluginManagement as PluginFunctionForm<FormGeneralizedAssetsAccountingManagement>)?.GetForms().FirstOrDefault()?.SelectedProceeding;
             if (proceeding == null)
             {
                 return;

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
+using BellaZo.GARVALIA.CreateAssessmentItem;
 using BellaZo.GARVALIA.CreateFunctionConfiguration;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.GARVALIA.Management;
@@ -165,6 +166,34 @@ namespace BellaZo.GARVALIA.Tests
 
             Ui.Run(host.Close);
             CollectionAssert.Contains(tabs, "Verfahren", string.Join(", ", tabs));
+        }
+
+        /// <summary>
+        /// 164: the function of the management window's menu creates an asset of the proceeding
+        /// the window shows, with its account.
+        /// </summary>
+        [TestMethod]
+        public void CreateAssessmentItem_CreatesAnAssetOfTheWindowsProceeding()
+        {
+            var steps = AssetSteps.Create("2628");
+            ManagementSteps.ShowManagement(steps.CreateAsset("N0", 100m, new DateTime(2024, 1, 1), LINEAR, 10, 0), steps.Assessment);
+            var function = MicroKernel.Singleton.GetPlugins<PluginCreateAssessmentItem>().Single();
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateAssessmentItem>(form =>
+            {
+                foreach (var fields in form.Controls.Find("_controlNumberNameDescription", true).OfType<Lib.ControlNumberNameDescription>())
+                {
+                    fields.ValueNumber = "N1";
+                    fields.ValueName = "Anlage N1";
+                }
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAccountClass").Selected = steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First();
+            })))
+            {
+                Ui.Post(() => function.Call(new System.Collections.ArrayList()));
+                Ui.WaitUntil(() => answerer.Done, "Dialog");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<IAssessmentItemBase>().Any(ai => ai.Proceeding == steps.Proceeding && ai.Number == "N1" && ai.MainAccount != null)), "Anlage N1");
         }
 
         /// <summary>
