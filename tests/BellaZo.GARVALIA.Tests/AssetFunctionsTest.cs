@@ -44,6 +44,28 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
+        /// 190: an asset taken over by a migration shows the data it carried over on a tab of its
+        /// own.
+        /// </summary>
+        [TestMethod]
+        public void MigrationAdditionalData_ShowsTheMigratedDataOfTheAsset()
+        {
+            var steps = AssetSteps.Create("2629");
+            var asset = steps.CreateAsset("G1", 300m, new DateTime(2024, 1, 1), LINEAR, 3, 0);
+            ProgramSteps.Save(() => Ui.Facade.Save(new AssessmentItemData(asset, "G1", "Anlage G1", "", "{\"Location\":\"Halle 3\"}")));
+
+            var form = ManagementSteps.ShowManagement(asset, steps.Assessment);
+
+            var items = Ui.Run(() =>
+            {
+                var tabs = Ui.Find<TabControl>(form, "_tabControl");
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Migrationsdaten");
+                return Ui.Find<ListView>(tabs.SelectedTab, "_listViewData").Items.Cast<ListViewItem>().SelectMany(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>()).Select(i => i.Text).ToArray();
+            }, form);
+            CollectionAssert.Contains(items, "Halle 3", string.Join(", ", items));
+        }
+
+        /// <summary>
         /// 172: a proceeding without assets is deleted after the question.
         /// </summary>
         [TestMethod]
