@@ -122,7 +122,16 @@ namespace BellaZo.MelnoFen.Lib
         private IEnumerable<IExtensionContext> GetShown() =>
             _tabControl.TabPages.Cast<TabPage>().Select(p => p.Tag).OfType<IExtensionContext>().ToList();
 
-        private void Extension_Changed(object sender, EventArgs e) => OnChanged();
+        private void Extension_Changed(object sender, EventArgs e)
+        {
+            OnChanged();
+            // Only the pages shown tell their state (a page being made for the object is not
+            // filled yet).
+            if (sender is IExtensionContext extension && GetShown().Contains(extension))
+            {
+                OnStateChanged(extension);
+            }
+        }
 
         private void Extension_Demand(object sender, TypedEventArgs<object> e) => Demand?.Invoke(this, e);
     }

@@ -1,0 +1,238 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.GARVALIA.CreateAssessmentItem;
+using BellaZo.GARVALIA.CreateFunctionConfiguration;
+using BellaZo.GARVALIA.Lib;
+using BellaZo.GARVALIA.Management;
+using BellaZo.GARVALIA.PreferencesManagement;
+using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.MelnoFen.Lib;
+using BellaZo.Tests.Shared;
+using MelnoFen.Kernel.Classes;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace BellaZo.GARVALIA.Tests
+{
+    /// <summary>
+    /// The asset management window of issue 26 and the context functions on assets, their
+    /// depreciation bases, accounts and proceedings, as the user reaches them.
+    /// </summary>
+    [TestClass]
+    public class AssetFunctionsTest
+    {
+        private const string LINEAR = "d75016eb-7cef-4000-a6ac-aad558c9ef2c";
+
+        /// <summary>
+        /// 188 with its tabs (156, 178, 181): the window shows the asset of the
+        /// proceeding selected, its tabs in the assessment and on the balances tab its value.
+        /// </summary>
+        [TestMethod]
+        public void Management_ShowsTheAssetWithItsTabs()
+        {
+            var steps = AssetSteps.Create("2620");
+            var asset = steps.CreateAsset("M1", 700m, new DateTime(2024, 2, 1), LINEAR, 10, 0);
+
+            var form = ManagementSteps.ShowManagement(asset, steps.Assessment);
+
+            Assert.AreSame(steps.Proceeding, Ui.Run(() => form.SelectedProceeding, form));
+            Assert.AreEqual("M1", Ui.Run(() => form.ValueNumber, form));
+            var tabs = Ui.Run(() => Ui.Find<TabControl>(form, "_tabControl").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray(), form);
+            CollectionAssert.IsSubsetOf(new[] { "Salden", "Abschreibungsgrundlage", "Buchhaltungsgrad-Bildschirm bearbeiten" }, tabs, string.Join(", ", tabs));
+        }
+
+        /// <summary>
+        /// 190: an asset taken over by a migration shows the data it carried over on a tab of its
+        /// own.
+        /// </summary>
+        [TestMethod]
+        public void MigrationAdditionalData_ShowsTheMigratedDataOfTheAsset()
+        {
+            var steps = AssetSteps.Create("2629");
+            var asset = steps.CreateAsset("G1", 300m, new DateTime(2024, 1, 1), LINEAR, 3, 0);
+            ProgramSteps.Save(() => Ui.Facade.Save(new AssessmentItemData(asset, "G1", "Anlage G1", "", "{\"Location\":\"Halle 3\"}")));
+
+            var form = ManagementSteps.ShowManagement(asset, steps.Assessment);
+
+            var items = Ui.Run(() =>
+            {
+                var tabs = Ui.Find<TabControl>(form, "_tabControl");
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Migrationsdaten");
+                return Ui.Find<ListView>(tabs.SelectedTab, "_listViewData").Items.Cast<ListViewItem>().SelectMany(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>()).Select(i => i.Text).ToArray();
+            }, form);
+            CollectionAssert.Contains(items, "Halle 3", string.Join(", ", items));
+        }
+
+        /// <summary>
+        /// 172: a proceeding without assets is deleted after the question.
+        /// </summary>
+        [TestMethod]
+        public void DeleteProceeding_DeletesAProceedingWithoutAssets()
+        {
+            var steps = AssetSteps.Create("2621", "P2621");
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Verfahren löschen", DialogResult.Yes)))
+            {
+                ManagementSteps.Click(ContextFunctionCategory.Delete, "Verfahren löschen", steps.Proceeding);
+                Ui.WaitUntil(() => answerer.Done, "Frage");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => steps.Proceeding.IsDeleted), "Verfahren gelöscht");
+        }
+
+        /// <summary>
+        /// 170: an asset without bookings is deleted with its account after the question.
+        /// </summary>
+        [TestMethod]
+        public void DeleteAssessmentItem_DeletesAnAssetWithoutBookings()
+        {
+            var steps = AssetSteps.Create("2622");
+            var asset = ProgramSteps.Save(() => ProgramSteps.Get<IPluginAssessmentItemCreation>().CreateAssessmentItem(steps.Proceeding, null, "D1", "Anlage D1", "",
+                steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First(), ContainerType.Main, false));
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Anlage löschen", DialogResult.Yes)))
+            {
+                ManagementSteps.Click(ContextFunctionCategory.Delete, "Anlage löschen", asset);
+                Ui.WaitUntil(() => answerer.Done, "Frage");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => asset.IsDeleted), "Anlage gelöscht");
+            Assert.IsFalse(Ui.Run(() => steps.Proceeding.GetAvailableAssessmentItems().Any(ai => ai.Number == "D1")));
+        }
+
+        /// <summary>
+        /// 171: the depreciation basis of an asset in the assessment is deleted after the question.
+        /// </summary>
+        [TestMethod]
+        public void DeleteChangeInValueBase_DeletesTheBasisInTheAssessment()
+        {
+            var steps = AssetSteps.Create("2623");
+            var asset = steps.CreateAsset("B1", 600m, new DateTime(2024, 1, 1), LINEAR, 6, 0);
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Abschreibungsgrundlage löschen", DialogResult.OK)))
+            {
+                ManagementSteps.Click(ContextFunctionCategory.Delete, "Abschreibungsgrundlage löschen", asset, steps.Assessment);
+                Ui.WaitUntil(() => answerer.Done, "Frage");
+            }
+
+            Ui.WaitUntil(() => !Ui.Run(() => asset.HasChangeInValueBase(steps.Assessment)), "Grundlage gelöscht");
+        }
+
+        /// <summary>
+        /// 201: the context function of an asset's account shows the asset in the management
+        /// window.
+        /// </summary>
+        [TestMethod]
+        public void ShowAssessmentItem_ShowsTheAssetOfTheAccount()
+        {
+            var steps = AssetSteps.Create("2624");
+            var asset = steps.CreateAsset("S1", 500m, new DateTime(2024, 3, 1), LINEAR, 5, 0);
+            var open = Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().ToArray());
+
+            ManagementSteps.Click(ContextFunctionCategory.Account, "Anlage anzeigen", Ui.Run(() => asset.MainAccount));
+
+            Ui.WaitUntil(() => Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().Any(f => f.ValueNumber == "S1")), "Anlage S1 im Fenster");
+        }
+
+        /// <summary>
+        /// 166: the context function of an account configuration in the preferences creates a
+        /// function configuration with the working function chosen.
+        /// </summary>
+        [TestMethod]
+        public void CreateFunctionConfiguration_AddsTheChosenWorkingFunction()
+        {
+            var steps = AssetSteps.Create("2626");
+            var configuration = steps.Configuration(AccountConfigurationType.Depreciation);
+            var geometric = MicroKernel.Singleton.GetPlugins<IPluginWorkingFunction>().Single(w => w.PluginId == "0f12aaac-2672-4f7d-ae22-06be851bc939");
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateFunctionConfiguration>(form =>
+            {
+                Ui.Find<TextBox>(form, "_textBoxWorkingName").Text = "Degressiv 2626";
+                Ui.Find<ComboBoxMelnoFen>(form, "_comboBoxMelnoFenWorkingFunction").Selected = geometric;
+            })))
+            {
+                ManagementSteps.Click(ContextFunctionCategory.BasicData, "Funktionskonfiguration anlegen...", configuration);
+                Ui.WaitUntil(() => answerer.Done, "Dialog");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => configuration.GetAvailableFunctionConfigurations().Any(f => f.Name == "Degressiv 2626" && f.WorkingFunction == geometric)), "Funktionskonfiguration");
+        }
+
+        /// <summary>
+        /// 197 with its editors (176, 179, 180): the preferences page lists the proceedings with
+        /// their account and function configurations; a proceeding chosen shows its editor.
+        /// </summary>
+        [TestMethod]
+        public void Preferences_ListTheProceedingsWithTheirEditors()
+        {
+            var steps = AssetSteps.Create("2627", "P2627");
+            var page = MicroKernel.Singleton.GetPlugins<PluginControlPreferences>().Single();
+
+            // The page as the settings dialog shows it.
+            var host = Ui.Run(() =>
+            {
+                var form = new Form();
+                form.Controls.Add(page.BaseControl);
+                form.Show();
+                return form;
+            });
+            var tabs = Ui.Run(() =>
+            {
+                var tree = Ui.Find<ControlUserDeletableObjectTree>(page.BaseControl, "_controlUserDeletableObjectTree");
+                Assert.IsTrue(tree.Contains(steps.Proceeding) && tree.Contains(steps.Configuration(AccountConfigurationType.Depreciation)));
+                tree.Select(steps.Proceeding);
+                return Ui.Find<TabControl>(page.BaseControl, "_tabControl").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
+            });
+
+            Ui.Run(host.Close);
+            CollectionAssert.Contains(tabs, "Verfahren", string.Join(", ", tabs));
+        }
+
+        /// <summary>
+        /// 164: the function of the management window's menu creates an asset of the proceeding
+        /// the window shows, with its account.
+        /// </summary>
+        [TestMethod]
+        public void CreateAssessmentItem_CreatesAnAssetOfTheWindowsProceeding()
+        {
+            var steps = AssetSteps.Create("2628");
+            ManagementSteps.ShowManagement(steps.CreateAsset("N0", 100m, new DateTime(2024, 1, 1), LINEAR, 10, 0), steps.Assessment);
+            var function = MicroKernel.Singleton.GetPlugins<PluginCreateAssessmentItem>().Single();
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateAssessmentItem>(form =>
+            {
+                foreach (var fields in form.Controls.Find("_controlNumberNameDescription", true).OfType<Lib.ControlNumberNameDescription>())
+                {
+                    fields.ValueNumber = "N1";
+                    fields.ValueName = "Anlage N1";
+                }
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAccountClass").Selected = steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First();
+            })))
+            {
+                Ui.Post(() => function.Call(new System.Collections.ArrayList()));
+                Ui.WaitUntil(() => answerer.Done, "Dialog");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<IAssessmentItemBase>().Any(ai => ai.Proceeding == steps.Proceeding && ai.Number == "N1" && ai.MainAccount != null)), "Anlage N1");
+        }
+
+        /// <summary>
+        /// 154: the context function of an asset in the assessment opens the account report of
+        /// its account.
+        /// </summary>
+        [TestMethod]
+        public void AssessmentItemAccount_OpensTheReportOfTheAssetsAccount()
+        {
+            var steps = AssetSteps.Create("2625");
+            var asset = steps.CreateAsset("K1", 400m, new DateTime(2024, 4, 1), LINEAR, 4, 0);
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+
+            ManagementSteps.Click(ContextFunctionCategory.Read, "Konto anzeigen", asset, steps.Assessment);
+
+            var form = Ui.WaitForForm(f => !open.Contains(f) && f.GetType().Name == "FormAccount", () => ProgramWithDatabase.Failure);
+            Ui.Run(form.Close, form);
+        }
+    }
+}
