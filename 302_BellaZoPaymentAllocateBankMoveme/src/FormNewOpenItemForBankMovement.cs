@@ -12,7 +12,7 @@ namespace BellaZo.Payment.AllocateBankMovements {
 		private System.Windows.Forms.GroupBox _groupBoxPurpose;
 		private System.Windows.Forms.Label _labelDescription;
 		private System.Windows.Forms.RichTextBox _richTextBoxPurpose;
-		private BellaZo.MelnoFen.Lib.ControlNumberNameDescription _controlNumberNameDescription;
+		private BellaZo.Base.Lib.ControlNumberNameDescription _controlNumberNameDescription;
 		private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
 
 		///	<summary>
@@ -161,7 +161,7 @@ namespace BellaZo.Payment.AllocateBankMovements {
 			this._labelDescription = new System.Windows.Forms.Label();
 			this._groupBoxOpenItem = new System.Windows.Forms.GroupBox();
 			this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
-			this._controlNumberNameDescription = new BellaZo.MelnoFen.Lib.ControlNumberNameDescription();
+			this._controlNumberNameDescription = new BellaZo.Base.Lib.ControlNumberNameDescription();
 			this._panelContent.SuspendLayout();
 			this._groupBoxPurpose.SuspendLayout();
 			this._groupBoxOpenItem.SuspendLayout();

@@ -38,10 +38,7 @@ namespace BellaZo.MelnoFen.Lib
 
         protected override void Call(T t)
         {
-            var veto = Kernel.GetPlugins<IPluginDeletionConfirmer>()
-                .Where(c => c.Handle(typeof(T)))
-                .Select(c => c.CanDelete(t))
-                .FirstOrDefault(r => !r.CanDelete);
+            var veto = GetDeletionVeto(t);
             if (veto != null)
             {
                 MessageBox.Show(veto.Message, ErrorCaption ?? CaptionSingular, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -58,6 +55,16 @@ namespace BellaZo.MelnoFen.Lib
                 MessageBox.Show(GetMessageTextNotDeletable(t), ErrorCaption ?? CaptionSingular, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
+
+        /// <summary>
+        /// Whether no deletion confirmer vetoes deleting the object.
+        /// </summary>
+        protected bool CheckExtendedDeletionConfirmations(T t) => GetDeletionVeto(t) == null;
+
+        private DeletionConfirmationResult GetDeletionVeto(T t) => Kernel.GetPlugins<IPluginDeletionConfirmer>()
+            .Where(c => c.Handle(typeof(T)))
+            .Select(c => c.CanDelete(t))
+            .FirstOrDefault(r => !r.CanDelete);
 
         /// <summary>
         /// Asks whether to delete; No is the default button.

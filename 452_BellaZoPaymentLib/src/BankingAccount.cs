@@ -6,9 +6,10 @@ namespace BellaZo.Payment.Lib
     /// <summary>
     /// A main account that is a bank account, with how its data is exchanged with the bank (see
     /// BankingType): its bank details, whether it is booked persistently (movements booked as real
-    /// circles) or dynamically, and whether it is the client's default bank account.
+    /// circles) or dynamically, and whether it is the client's default bank account. Its number
+    /// and description are the bank account's, so banking accounts order by them.
     /// </summary>
-    public abstract class BankingAccount : UserDeletableObject, IDefaultObject
+    public abstract class BankingAccount : UserDeletableObject, IDefaultObject, INumberNameDescriptionObject
     {
         protected BankingAccount(IMainAccount account, bool persistentBooking, bool isDefault)
         {
@@ -45,6 +46,10 @@ namespace BellaZo.Payment.Lib
         public abstract string Owner { get; }
 
         public bool PersistentBooking { get; }
+
+        string INumberNameDescriptionObject.Number => Account.Number;
+
+        string INumberNameDescriptionObject.Description => Account.Description;
 
         /// <summary>
         /// The bank details as text, as they are stored.
