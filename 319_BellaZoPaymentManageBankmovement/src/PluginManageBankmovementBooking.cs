@@ -75,7 +75,7 @@ namespace BellaZo.Payment.ManageBankmovementBooking
             // The date range starts and ends on the entry date, so only circles of that one day
             // are searched. Create is expected to return exactly one parameter for a single
             // account.
-            QueryByDateFieldParameter query = QueryByDateFieldParameter.Create(bankingAccount.Account.MandatoryClient, null, TransactionDataEnum.AccountingCircles, bankMovement.EntryDate, bankMovement.EntryDate, new IMainAccount[] { bankingAccount.Account }).Single();
+            QueryByDateFieldParameter query = QueryByDateFieldParameter.Create(bankingAccount.Account.MandatoryClient, null, TransactionDataEnum.RealData, bankMovement.EntryDate, bankMovement.EntryDate, new IMainAccount[] { bankingAccount.Account }).Single();
             // All bookings of the same bank account are loaded, not only this movement's, to find
             // circles that are already taken.
             List<BankMovementBooking> bookings = PluginModelFacade.GetAvailable<BankMovementBooking>().Where(b => b.BankMovement.Account == bankingAccount.Account).ToList();

@@ -49,8 +49,8 @@ namespace BellaZo.Payment.ManageMandateAccountType
       {
         var setting = GetPaymentSetting(accountType);
 
-        var mandates = accountType.MandatoryClient.CreateInternalAccountType(accountType, show: true);
-        var mandatesData = new InternalAccountTypeData(mandates, Resources.MandateAccountTypeNumber, Resources.MandateAccountTypeName, string.Empty, accountType, show: true);
+        var mandates = accountType.MandatoryClient.CreateInternalAccountType(accountType, true);
+        var mandatesData = new InternalAccountTypeData(mandates, Resources.MandateAccountTypeNumber, Resources.MandateAccountTypeName, string.Empty, accountType, true);
         var rule = new AccountTypeRule(accountType, mandates);
 
         // With no setting for this client yet, a new one is built with every option off and every

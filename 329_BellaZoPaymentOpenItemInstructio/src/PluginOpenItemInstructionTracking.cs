@@ -9,7 +9,6 @@ using BellaZo.Payment.Lib;
 using BellaZo.Payment.OpenItemInstructionTracking.Properties;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.Lib.Attributes;
-using BellaZo.Rpic.Lib;
 using MelnoFen.Kernel.Attributes;
 using MelnoFen.Kernel.Classes;
 
