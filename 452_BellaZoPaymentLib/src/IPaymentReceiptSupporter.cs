@@ -1,3 +1,4 @@
+using MelnoFen.Kernel.Interfaces;
 using System.Collections.Generic;
 
 namespace BellaZo.Payment.Lib
@@ -5,7 +6,7 @@ namespace BellaZo.Payment.Lib
     /// <summary>
     /// Offers the names of the templates of acceptance and payout receipts.
     /// </summary>
-    public interface IPaymentReceiptSupporter
+    public interface IPaymentReceiptSupporter : IPlugin
     {
         IEnumerable<string> GetNamesTemplatesAcceptanceReceipts();
 
