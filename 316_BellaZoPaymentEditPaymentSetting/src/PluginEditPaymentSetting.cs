@@ -12,21 +12,21 @@ namespace BellaZo.Payment.EditPaymentSetting
 {
 	public sealed class PluginEditPaymentSetting : TemplatePluginControlContext<IMandatoryClient, ControlEditPaymentSetting> , IPluginManagementControl
 	{
-		[MelnoFen.Kernel.Attributes.Requirement]
+		[global::MelnoFen.Kernel.Attributes.Requirement]
 		public IPluginModelFacade PluginModelFacade
 		{
 			get;
 			set;
 		}
 
-		[MelnoFen.Kernel.Attributes.Requirement]
+		[global::MelnoFen.Kernel.Attributes.Requirement]
 		public IPluginPayment PluginPayment
 		{
 			get;
 			set;
 		}
 
-		[MelnoFen.Kernel.Attributes.Requirement]
+		[global::MelnoFen.Kernel.Attributes.Requirement]
 		public IPluginTransactionRepeater PluginTransactionRepeater
 		{
 			get;
@@ -212,7 +212,7 @@ namespace BellaZo.Payment.EditPaymentSetting
 			res.Add(PluginModelFacade.GetAvailable<IMandatoryClient>());
 			res.MandatoryClient = Current;
 			res.ShowMandatoryClient = false;
-			res.AccountDegree = AccountDegree.Main;
+			res.AccountDegree = AccountDegree.Double;
 			res.ShowAccountDegree = false;
 			res.PredicateAccountType = t => ((IMainAccountType)t).OpenItem;
 			return res;

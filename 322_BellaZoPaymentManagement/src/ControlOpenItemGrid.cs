@@ -15,7 +15,6 @@ using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 
 using BellaZo.Base.Lib;
-using BellaZo.Base.Formatting;
 using BellaZo.Connectors.Lib;
 using BellaZo.Payment.Lib;
 using BellaZo.Payment.Management.Properties;
@@ -1363,7 +1362,7 @@ namespace BellaZo.Payment.Management
 
 			DateTime date;
 			// An unparsable date changes nothing, and the cell is not rewritten.
-			if (Base.Lib.Util.TryParse(text, out date) && args.Date != date)
+			if (BellaZo.MelnoFen.Lib.Util.TryParse(text, out date) && args.Date != date)
 			{
 				args.Lookup = null;
 				args.Style = _grid.Styles["User"];

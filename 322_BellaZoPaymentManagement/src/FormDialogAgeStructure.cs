@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Payment.Lib;
 using BellaZo.MelnoFen.Lib;
-using BellaZo.MelnoFen.Utilities;
 
 namespace BellaZo.Payment.Management
 {

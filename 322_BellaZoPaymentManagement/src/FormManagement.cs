@@ -141,7 +141,7 @@ namespace BellaZo.Payment.Management
         public bool VisibleMandatoryClient
         {
             get => _tableLayoutPanel.IsVisibleRow(_labelMandatoryClient);
-            set => _tableLayoutPanel.SetRowVisible(_labelMandatoryClient, value);
+            set => _tableLayoutPanel.SetRowVisible(_labelMandatoryClient, value, 24);
         }
 
         public void Accept(List<Instruction> instructions)
@@ -295,7 +295,7 @@ namespace BellaZo.Payment.Management
         {
             if (MandatoryClient != null)
             {
-                GetExcelExporter().StartExport(Text, GetExportFileName());
+                GetExcelExporter().StartExport(Text, GetExportFileName(), false);
             }
         }
         void FormManagement_FormClosing(object sender, FormClosingEventArgs e)
@@ -391,7 +391,7 @@ namespace BellaZo.Payment.Management
         {
             if (MandatoryClient != null)
             {
-                GetExcelExporter().PrintPreview(GetExportFileName());
+                GetExcelExporter().PrintPreview(GetExportFileName(), false);
             }
         }
         /// <summary>

@@ -233,7 +233,7 @@ namespace BellaZo.Payment.Management
                 // determines its amount.
                 var balance = new SimpleBalance(accountingUnit, null, DateTime.MinValue, DateTime.MaxValue,
                     accounts.Select(a => new AccountOption(a)).ToList(),
-                    TransactionDataEnum.WithValueDates);
+                    TransactionDataEnum.RealData);
                 balance.Add(new SimpleBalance.Part(instruction.Paying, accountingUnit, instruction.Paying, instruction.Date, instruction.Date, false, false));
 
                 ab.Add(oia, balance);

@@ -143,7 +143,7 @@ namespace BellaZo.Payment.Management
 
             DateTime termsStart = FindTermsStart(join);
 
-            var accountData = new AccountData(join.OpenItem, purpose, note, Properties.Resources.TextAutomaticOffseting, termsStart, join.OpenItem.MainAccount.Category);
+            var accountData = new AccountData(join.OpenItem, purpose, note, Properties.Resources.TextAutomaticOffseting, termsStart, join.OpenItem.MainAccount.Category, SubtotalCondition.Normal);
             PluginModelFacade.Save(accountData);
         }
 

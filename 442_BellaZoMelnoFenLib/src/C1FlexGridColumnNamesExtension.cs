@@ -5,7 +5,7 @@ using C1.Win.C1FlexGrid;
 namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
-    /// The names of a grid's columns.
+    /// The names and captions of a grid's columns.
     /// </summary>
     public static class C1FlexGridColumnNamesExtension
     {
@@ -16,6 +16,15 @@ namespace BellaZo.MelnoFen.Lib
         {
             Condition.ArgumentIsNotNull(grid, nameof(grid));
             return grid.Cols.Cast<Column>().Where(c => !string.IsNullOrEmpty(c.Name)).Select(c => c.Name).ToList();
+        }
+
+        /// <summary>
+        /// The captions of the named columns, visible or not, in their order.
+        /// </summary>
+        public static IEnumerable<string> GetColumnCaptions(this C1FlexGrid grid)
+        {
+            Condition.ArgumentIsNotNull(grid, nameof(grid));
+            return grid.Cols.Cast<Column>().Where(c => !string.IsNullOrEmpty(c.Name)).Select(c => c.Caption).ToList();
         }
     }
 }

@@ -40,6 +40,30 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
+        /// Collapses every node of the grid's tree.
+        /// </summary>
+        public static void CollapseAll(this C1FlexGrid grid)
+        {
+            Condition.ArgumentIsNotNull(grid, nameof(grid));
+            for (var row = grid.Rows.Fixed; row < grid.Rows.Count; row++)
+            {
+                if (grid.Rows[row].IsNode)
+                {
+                    grid.Rows[row].Node.Collapsed = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The current data row; null on a fixed row or without one.
+        /// </summary>
+        public static Row GetCurrentRow(this C1FlexGrid grid)
+        {
+            Condition.ArgumentIsNotNull(grid, nameof(grid));
+            return grid.Row >= grid.Rows.Fixed && grid.Row < grid.Rows.Count ? grid.Rows[grid.Row] : null;
+        }
+
+        /// <summary>
         /// True while a data row (no fixed row) is selected.
         /// </summary>
         public static bool IsDataSelected(this C1FlexGrid grid)

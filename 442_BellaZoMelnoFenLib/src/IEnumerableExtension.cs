@@ -31,7 +31,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// The default objects first; otherwise the order stays.
         /// </summary>
-        public static IEnumerable<T> OrderByDefault<T>(this IEnumerable<T> source) where T : IDefaultObject =>
+        public static IOrderedEnumerable<T> OrderByDefault<T>(this IEnumerable<T> source) where T : IDefaultObject =>
             source.OrderBy(o => o.IsDefault ? 0 : 1);
 
         /// <summary>
