@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BellaZo.Base.Lib;
-using BellaZo.Payment.GUI;
 using BellaZo.Payment.History;
 using BellaZo.Payment.History.Properties;
 using MelnoFen.History.Classes;
@@ -56,7 +55,7 @@ namespace BellaZo.Payment.History
 					var difference = new Difference(Resources.DisplayNameIsBooked, false, true);
 					// The entry is stamped with the booking's creator and time, not the
 					// movement's, so it sorts and filters as a separate event.
-					var modification = new Modification(ModificationTypeEnum.Updated, modified, modified.Booking.UserCreation, modified.Booking.TimeCreation, difference);
+					var modification = new Modification(ModificationTypeEnum.Alter, modified, modified.Booking.UserCreation, modified.Booking.TimeCreation, difference);
 
 					modifications.Add(modification);
 				}

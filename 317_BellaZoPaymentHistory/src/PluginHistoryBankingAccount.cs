@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BellaZo.Base.Lib;
-using BellaZo.Payment.GUI;
 using BellaZo.Payment.History;
 using BellaZo.Payment.History.Properties;
 using MelnoFen.History.Classes;
@@ -32,7 +31,7 @@ namespace BellaZo.Payment.History
 		{
 			// Anything that is not a BankingAccountDta is reported as FinTS, so a further account
 			// subclass would show as FinTS unless this check is extended.
-			var type = (created is BankingAccountDta ? BankingType.DTA : BankingType.FinTS);
+			var type = (created is BankingAccountDta ? BankingType.Dta : BankingType.FinTs);
 
 			return base.GetCreationDifferences(created).Concat(new []
 			{

@@ -1,4 +1,3 @@
-using BellaZo.Payment.GUI;
 using BellaZo.Payment.History;
 using BellaZo.Payment.History.Properties;
 using MelnoFen.History.Classes;

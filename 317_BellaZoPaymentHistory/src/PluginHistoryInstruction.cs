@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using BellaZo.Payment.GUI;
 using BellaZo.Payment.History;
 using BellaZo.Payment.History.Properties;
 using MelnoFen.History.Classes;
@@ -38,7 +37,7 @@ namespace BellaZo.Payment.History
 				if (user == null || modified.Execution.UserCreation == user)
 				{
 					var difference = new Difference(Resources.DisplayNameExecuted, false, true);
-					var modification = new Modification(ModificationTypeEnum.Updated, modified, modified.Execution.UserCreation, modified.Execution.TimeCreation, difference);
+					var modification = new Modification(ModificationTypeEnum.Alter, modified, modified.Execution.UserCreation, modified.Execution.TimeCreation, difference);
 
 					modifications.Add(modification);
 				}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BellaZo.Base.Lib;
-using BellaZo.Payment.GUI;
 using BellaZo.Payment.History;
 using BellaZo.Payment.History.Properties;
 using MelnoFen.History.Classes;

@@ -6,6 +6,7 @@ using BellaZo.Payment.Lib;
 using BellaZo.Payment.ManageMandates.Properties;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.Lib.Attributes;
+using MelnoFen.Kernel.Attributes;
 using Resources = BellaZo.Payment.ManageMandates.Properties.Resources;
 
 namespace BellaZo.Payment.ManageMandates
@@ -47,16 +48,16 @@ namespace BellaZo.Payment.ManageMandates
             // Unlocking saves a new version that copies number, name, category, split side and the
             // latest term start from the mandate, changing only isLocked to false.
             var accountData = new AccountData(
-                mandate: mandate, 
+                account: mandate, 
                 number: mandate.Number,
                 name: mandate.Name,
                 description: GetDescription(mandate),
-                start: mandate.GetLast().TermStart, 
+                termStart: mandate.GetLast().TermStart, 
                 category: mandate.Category,
                 splitSide: mandate.GetLast().SplitSide,
                 isLocked: false,
-                createRules: true,
-                createVersion: true);
+                allowTags: true,
+                createTags: true);
             
             PluginModelFacade.Save(accountData);
         }
@@ -148,16 +149,16 @@ namespace BellaZo.Payment.ManageMandates
             var recentAccountData = BaseControl.SelectedMandate!.GetLast();
             
             var accountData = new AccountData(
-                mandate: BaseControl.SelectedMandate, 
+                account: BaseControl.SelectedMandate, 
                 number: BaseControl.MandateNumber,
                 name: BaseControl.MandateName,
                 description: BaseControl.MandateDescription,
-                start: BaseControl.MandateStart, 
+                termStart: BaseControl.MandateStart, 
                 category: recentAccountData.Category,
                 splitSide: recentAccountData.SplitSide,
                 isLocked: recentAccountData.IsLocked,
-                createRules: true,
-                createVersion: true);
+                allowTags: true,
+                createTags: true);
             
             PluginModelFacade.Save(accountData);
         }
@@ -176,7 +177,7 @@ namespace BellaZo.Payment.ManageMandates
             // A new rule is added to the list only when it is a mandate rule whose first account
             // is the account shown and whose second account has this client's mandate account
             // type.
-            bool isMandateRule(Rule r) => r.Type == RuleType.Mandate
+            bool isMandateRule(Rule r) => r.Type == RuleType.Branch
                 && r.Account1 == Current
                 && r.Account2.Type == GetAccountTypeMandates(Current.MandatoryClient);
 
