@@ -126,7 +126,7 @@ namespace BellaZo.Payment.ReverseProjection
 		{
 			// The client is taken from the first account; callers pass a non-empty list, and First
 			// throws on an empty one.
-			QueryByDateFieldParameter parameter = new QueryByDateFieldParameter(accounts.First().MandatoryClient) { TransactionData = TransactionDataEnum.Available };
+			QueryByDateFieldParameter parameter = new QueryByDateFieldParameter(accounts.First().MandatoryClient) { TransactionData = TransactionDataEnum.Both };
 			parameter.Add(new AccountFilter(accounts));
 
 			return this.PluginTransactionDataFacade.GetAccountingCircles(parameter);
@@ -138,7 +138,7 @@ namespace BellaZo.Payment.ReverseProjection
 			AccountingRowAccount diffOpenItemRowAccount = accountingCircle.GetAccountingRowAccounts().Where(ra => mainAccount.GetAvailableOpenItems().Contains(ra.Account)).First();
 			// Only simple main accounts on the opposite side of the open item row count as counter
 			// accounts.
-			IList<IAccount> contraAccounts = diffOpenItemRowAccount.AccountingRow.GetAccountingRowAccounts().Where(a => a.AccountDegree == AccountDegree.MainSimple && !(a.Side == diffOpenItemRowAccount.Side)).Select(a => a.Account).ToList();
+			IList<IAccount> contraAccounts = diffOpenItemRowAccount.AccountingRow.GetAccountingRowAccounts().Where(a => a.AccountDegree == AccountDegree.Double && !(a.Side == diffOpenItemRowAccount.Side)).Select(a => a.Account).ToList();
 			IEnumerable<AccountingCircle> contraAccountingCircles = contraAccounts.Any() ? this.GetAccountingCircles(contraAccounts).Where(c => !c.IsCancelation) : new List<AccountingCircle>();
 
 			return contraAccountingCircles;
@@ -156,7 +156,7 @@ namespace BellaZo.Payment.ReverseProjection
 				return new SimpleBalance[0];
 			}
 
-			QueryByDateFieldParameter parameter = new QueryByDateFieldParameter(mainAccount.MandatoryClient) { TransactionData = TransactionDataEnum.Available };
+			QueryByDateFieldParameter parameter = new QueryByDateFieldParameter(mainAccount.MandatoryClient) { TransactionData = TransactionDataEnum.Both };
 			parameter.Add(new AccountFilter(openItemAccounts));
 
 			IEnumerable<SimpleBalance> balances = this.PluginTransactionDataFacade.GetSimpleBalances(parameter).Where(b => b.Amount != Decimal.Zero);

@@ -59,7 +59,7 @@ namespace BellaZo.Payment.ReverseProjection
 				return null;
 			}
 			// Rows spread over several counter circles give no single source to reverse.
-			if (mainAndSimpleAccountingRowAccounts.Select(a => a.AccountingRow.AccountingCircle).Distinct().AreMultiple())
+			if (mainAndSimpleAccountingRowAccounts.Select(a => ((AccountingCircleRow)a.AccountingRow).AccountingCircle).Distinct().AreMultiple())
 			{
 				return null;
 			}
@@ -182,7 +182,7 @@ namespace BellaZo.Payment.ReverseProjection
 			=> accountingRowAccounts.FirstOrDefault(a => a.Split != null).GetIfNotNull(a => a.Split.MainAccount);
 
 		private static Boolean IsMain(AccountingRowAccount accountingRowAccount)
-			=> accountingRowAccount.Account != null && accountingRowAccount.Account.Degree == AccountDegree.Main;
+			=> accountingRowAccount.Account != null && accountingRowAccount.Account.Degree == AccountDegree.Double;
 
 		/// <summary>
 		/// True only for main accounts that neither split nor use open items.

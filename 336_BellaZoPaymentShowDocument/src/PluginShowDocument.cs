@@ -8,7 +8,6 @@ using MelnoFen.Kernel.Classes;
 using BellaZo.Base.Lib;
 using BellaZo.Documents.Lib;
 using BellaZo.Payment.Lib;
-using BellaZo.Process.Lib;
 
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.Lib.Attributes;
