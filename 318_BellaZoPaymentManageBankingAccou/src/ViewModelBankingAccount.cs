@@ -10,9 +10,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 using BellaZo.Base.Lib;
-using BellaZo.Base.Win.Forms;
 using BellaZo.Connectors.Lib;
-using BellaZo.Payment.Forms;
 using BellaZo.Payment.Lib;
 using BellaZo.MelnoFen.Lib;
 

@@ -16,5 +16,10 @@ namespace BellaZo.MelnoFen.Lib
                 collection.Add(item);
             }
         }
+
+        /// <summary>
+        /// Adds the items given one by one.
+        /// </summary>
+        public static void AddRange<T>(this ObservableCollection<T> collection, params T[] items) => AddRange(collection, (IEnumerable<T>)items);
     }
 }

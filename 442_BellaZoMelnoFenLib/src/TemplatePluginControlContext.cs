@@ -71,6 +71,12 @@ namespace BellaZo.MelnoFen.Lib
         [Requirement]
         public IPluginAuth PluginAuth { get; set; }
 
+        /// <summary>
+        /// Gives the dialogs the control opens their help topic.
+        /// </summary>
+        [Requirement]
+        public IPluginHelpFile PluginHelpFile { get; set; }
+
         public int Rank { get; protected set; }
 
         public bool Savable => Modified && IsSavable();
