@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Xml.Serialization;
-using ptLib;
 
 namespace BellaZo.Payment.EditInstructionsPipe {
   /// <summary>Interaktionslogik für WpfControlInstruction.xaml</summary>
