@@ -14,6 +14,12 @@ namespace BellaZo.Payment.OpenItemBalances
     /// </summary>
     public sealed class PluginOpenItemBalances : Plugin, IPluginOpenItemBalances
     {
+        /// <summary>
+        /// The allocation forecast (303) clears open items by the instructions not yet transmitted,
+        /// which are what the balances are asked for: it stays out of them.
+        /// </summary>
+        private static readonly System.Guid _ALLOCATION_FORECAST = new System.Guid("75D33C6A-1AE7-41E0-960F-8C3E1876E774");
+
         [Requirement]
         public IPluginTransactionDataFacade PluginTransactionDataFacade { get; set; }
 
@@ -39,6 +45,7 @@ namespace BellaZo.Payment.OpenItemBalances
                 {
                     var query = new QueryByDateParameter(mandatoryClient) { TransactionData = transactionData };
                     query.Add(new AccountFilter(type, false));
+                    query.Skip(Kernel.GetPlugins<IPluginTransactionDataSource>().Where(s => s.GetSourceInformations().Any(i => i.Guid == _ALLOCATION_FORECAST)).ToArray());
                     return query;
                 })
                 .ToArray();

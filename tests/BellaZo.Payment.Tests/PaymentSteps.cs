@@ -106,6 +106,30 @@ namespace BellaZo.Payment.Tests
             };
         }
 
+        /// <summary>
+        /// The client's payment setting with its transit account (if given) and every option off,
+        /// saved as the settings page saves it.
+        /// </summary>
+        public static PaymentSetting CreatePaymentSetting(IMandatoryClient client, IMainAccount payment = null) => ProgramSteps.Save(() =>
+        {
+            var setting = new PaymentSetting(client, null, payment, null, string.Empty, null, false, false, false, string.Empty, false, string.Empty);
+            Ui.Facade.Save(setting);
+            return setting;
+        });
+
+        /// <summary>
+        /// Opens the payment window as its menu entry does, picks the client and waits until its open
+        /// items are loaded.
+        /// </summary>
+        public static Management.FormManagement ShowPaymentWindow(IMandatoryClient client)
+        {
+            var form = Ui.Run(() => global::MelnoFen.Kernel.Classes.MicroKernel.Singleton.GetPlugin<Management.PluginManagement>().Show());
+            Ui.Run(() => Ui.Find<MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient").Selected = (MelnoFen.Lib.INumberNameDescriptionObject)client);
+            var grid = Ui.Find<Management.ControlOpenItemGrid>(form, "_controlOpenItemGrid");
+            Ui.WaitUntil(() => Ui.Run(() => grid.Enabled && grid.ViewSupporter.GetAllOpenItemBalanceData().Any()), "die offenen Posten im Zahlungsverkehr");
+            return form;
+        }
+
         private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
         private static string Amount(decimal amount) => amount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Replace('.', ',');
