@@ -8,12 +8,13 @@ using BellaZo.Payment.Lib;
 using BellaZo.Payment.ReportBankAccount;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 
 namespace BellaZo.Payment.Tests
 {
     /// <summary>
     /// The bank statement report (331): the movements of a banking account in a period, updated
-    /// from the bank through the banking facade.
+    /// from the bank through the banking facade; the tracking of an open item's instruction (329).
     /// </summary>
     [TestClass]
     public class StatementReportTest
@@ -47,6 +48,28 @@ namespace BellaZo.Payment.Tests
 
             Assert.AreEqual("Kunde A 119.00 1119.00|Stadtwerke -50.00 1069.00", Ui.Run(() => string.Join("|", form.GetMovements()
                 .Select(m => m.CorrespondentName + " " + m.Amount.ToString("0.00", CultureInfo.InvariantCulture) + " " + m.Balance.ToString("0.00", CultureInfo.InvariantCulture)))));
+            Ui.Run(() => form.Close());
+        }
+
+        /// <summary>
+        /// The tracking of an open item's instruction that was transmitted shows its life cycle:
+        /// allocated, accepted and transmitted, not yet executed (329).
+        /// </summary>
+        [TestMethod]
+        public void Tracking_ShowsTheLifeCycleOfTheOpenItemsInstruction()
+        {
+            var chain = new OpenItemChain("2205", _date);
+            PaymentSteps.CreateBankingAccount(chain.Chart);
+            var item = chain.CreateOpenItem(chain.Debtor, "R-9");
+            var instruction = PaymentSteps.CreateInstruction(item, chain.Chart.Bank, _date, -30m, "Lieferant T", "DE02120300000000202051");
+            ProgramSteps.Save(() => Ui.Facade.Save(new InstructionOrder(instruction, _date, _date, "Test")));
+
+            ContextMenu.Click("Verfolgung der Zahlungsanweisung", item);
+            var form = Ui.WaitForForm<OpenItemInstructionTracking.FormInstructionTracking>();
+
+            var text = Ui.Run(() => form.RichTextBox.Text);
+            StringAssert.Contains(text, "Angenommen am");
+            StringAssert.Contains(text, "Übertragen, noch nicht ausgeführt");
             Ui.Run(() => form.Close());
         }
     }
