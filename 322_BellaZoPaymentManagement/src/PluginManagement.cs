@@ -33,6 +33,7 @@ namespace BellaZo.Payment.Management
             AccessDescription = Properties.Resources.AccessDescription;
 
             MenuPathBase = "/e_payment";
+            MenuCaptionBase = Properties.Resources.PaymentList;
             MenuPath = "/e_payment/payment";
 
             // Only one form is allowed, and the event handlers rely on this when they fetch it

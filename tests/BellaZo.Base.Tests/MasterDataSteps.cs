@@ -22,7 +22,7 @@ namespace BellaZo.Base.Tests
         {
             using (var context = CreateContext(target))
             {
-                context.GetContextFunctions().First(f => f.Caption == caption && f.Visible).Execute();
+                context.GetContextFunctions().First(f => f.Visible && f.Caption == caption).Execute();
             }
         });
 
@@ -35,7 +35,7 @@ namespace BellaZo.Base.Tests
         {
             using (var context = CreateContext(target))
             {
-                return context.GetContextFunctions().Any(f => f.Caption == caption && f.Visible);
+                return context.GetContextFunctions().Any(f => f.Visible && f.Caption == caption);
             }
         });
 

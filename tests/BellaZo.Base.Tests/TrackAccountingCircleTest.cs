@@ -20,7 +20,7 @@ namespace BellaZo.Base.Tests
         {
             var context = new Context { ToolStrip = new ContextMenuStrip() };
             context.Add(o);
-            context.GetContextFunctions().Single(f => f.Caption == caption).Execute();
+            context.GetContextFunctions().Where(f => f.Enabled).Single(f => f.Caption == caption).Execute();
         });
 
         private static string[] ReadTrackedRows()
