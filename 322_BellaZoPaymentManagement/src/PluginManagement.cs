@@ -33,6 +33,7 @@ namespace BellaZo.Payment.Management
             AccessDescription = Properties.Resources.AccessDescription;
 
             MenuPathBase = "/e_payment";
+            MenuCaptionBase = Properties.Resources.PaymentList;
             MenuPath = "/e_payment/payment";
 
             // Only one form is allowed, and the event handlers rely on this when they fetch it
@@ -143,7 +144,7 @@ namespace BellaZo.Payment.Management
 
             DateTime termsStart = FindTermsStart(join);
 
-            var accountData = new AccountData(join.OpenItem, purpose, note, Properties.Resources.TextAutomaticOffseting, termsStart, join.OpenItem.MainAccount.Category);
+            var accountData = new AccountData(join.OpenItem, purpose, note, Properties.Resources.TextAutomaticOffseting, termsStart, join.OpenItem.MainAccount.Category, SubtotalCondition.Normal);
             PluginModelFacade.Save(accountData);
         }
 
