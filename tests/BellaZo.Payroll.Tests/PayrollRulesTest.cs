@@ -167,5 +167,43 @@ namespace BellaZo.Payroll.Tests
                 Ui.Run(form.Close);
             }
         }
+
+        /// <summary>
+        /// 245 payroll data: the account chosen in a wage entry's account cell on a payroll's data
+        /// page is the payroll's account of the wage element.
+        /// </summary>
+        [TestMethod]
+        public void PayrollData_AccountChosenInTheCell_IsTheElementsAccount()
+        {
+            var setup = ProgramSteps.Save(() => new PayrollSetup(ProgramSteps.CreateChart("2808")));
+            var bonuses = ProgramSteps.Save(() => setup.Main("6100", "Sonderzahlungen", AccountCategory.Nominal));
+            var payroll = ProgramSteps.Save(() =>
+            {
+                var created = new Lib.Payroll(2026, 5, setup.Employee1);
+                Ui.Facade.Save(created);
+                Ui.Facade.Save(new PayrollData(created, setup.Group, 0m));
+                Ui.Facade.Save(new WageEntry(created, setup.Gross, 3000m));
+                return created;
+            });
+            var form = ManagementSteps.Show(payroll);
+            try
+            {
+                var page = ManagementSteps.Page<ControlPayrollData>(form, "Lohnzettel");
+                Ui.Run(() =>
+                {
+                    var grid = Ui.Find<C1FlexGrid>(page, "_grid");
+                    grid.StartEditing(grid.Rows.Fixed, grid.Cols["ColumnAccount"].Index);
+                    ((ComboBoxVisibleUniqueObject)grid.Editor).Selected = bonuses;
+                    grid.FinishEditing();
+                });
+                ManagementSteps.Apply(form);
+
+                Assert.AreSame(bonuses, Ui.Run(() => payroll.GetAccount(setup.Gross)));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
     }
 }

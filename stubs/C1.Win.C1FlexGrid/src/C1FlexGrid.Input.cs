@@ -38,7 +38,7 @@ namespace C1.Win.C1FlexGrid
         /// of BeforeEdit or StartEdit cancelled.</summary>
         public bool StartEditing(int row, int col) => BeginEditCore(row, col, null);
 
-        /// <summary>Writes the editor's text to the cell and closes the editor.</summary>
+        /// <summary>Writes the editor's text (an IC1EmbeddedEditor's value) to the cell and closes the editor.</summary>
         public void FinishEditing() => FinishEditingCore(false);
 
         /// <summary>Closes the editor; with cancel the cell keeps its value.</summary>
@@ -373,8 +373,9 @@ namespace C1.Win.C1FlexGrid
                     }
                 }
             }
-            else
+            else if (!(editor is IC1EmbeddedEditor))
             {
+                // An editor holding objects is preset by its callers (BeforeEdit, StartEdit).
                 editor.Text = text;
             }
 
@@ -449,18 +450,25 @@ namespace C1.Win.C1FlexGrid
                         return true;
                     }
 
-                    var text = _editor == _comboEditor ? _comboEditor.SelectedItem?.ToString() ?? _comboEditor.Text : _editor.Text;
-                    var type = Cols[col].DataType;
-                    value = text;
-                    if (type != null && !TryConvert(text, type, out value))
+                    if (_editor is IC1EmbeddedEditor embedded)
                     {
-                        if (_editor == _textEditor)
-                        {
-                            _editor.Focus();
-                            return false;
-                        }
-
+                        value = embedded.C1EditorGetValue();
+                    }
+                    else
+                    {
+                        var text = _editor == _comboEditor ? _comboEditor.SelectedItem?.ToString() ?? _comboEditor.Text : _editor.Text;
+                        var type = Cols[col].DataType;
                         value = text;
+                        if (type != null && !TryConvert(text, type, out value))
+                        {
+                            if (_editor == _textEditor)
+                            {
+                                _editor.Focus();
+                                return false;
+                            }
+
+                            value = text;
+                        }
                     }
                 }
 
