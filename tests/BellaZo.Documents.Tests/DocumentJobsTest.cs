@@ -104,6 +104,7 @@ namespace BellaZo.Documents.Tests
                 var circle = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).Single();
                 Assert.AreEqual(circle.Journal, held.Get(10014));
                 Assert.AreEqual("4", held.Get(10019));
+                Ui.WaitUntil(() => DocumentSteps.Facade.GetDocumentInfos(supplier.Id).Result.DocumentInfos.Any(), "Beleg am Konto");
                 Assert.AreEqual(3002, DocumentSteps.Facade.GetDocumentInfos(supplier.Id).Result.DocumentInfos.Single().IdExternalDms);
                 Assert.IsTrue(Ui.Run(() => DocumentSteps.Facade.HasLinkedDocumentLoadNew(circle)));
                 Ui.Run(() => Application.OpenForms.OfType<FormExplorer>().ToList().ForEach(f => f.Close()));
