@@ -119,6 +119,17 @@ namespace BellaZo.MelnoFen.Lib
 
         public void Add<T>(T t) => Add((object)t);
 
+        /// <summary>
+        /// Makes the object the context's only one.
+        /// </summary>
+        public void Set(object o)
+        {
+            var update = BeginUpdate();
+            Clear();
+            Add(o);
+            EndUpdate(update);
+        }
+
         public void AddContextFunction(IEnumerable<IContextExtension> extensions)
         {
             Condition.ArgumentIsNotNull(extensions, nameof(extensions));
