@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportAccountingCircleTags;
 using BellaZo.Base.ReportBalanceList;
 using BellaZo.Base.ReportBalances;
 using BellaZo.Base.ReportCrossTable;
@@ -24,7 +25,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.Base.Tests
 {
     /// <summary>
-    /// The report jobs (404, 406-410, 412, 413, 416, 341, 427-429), opened like a user from the
+    /// The report jobs (403, 404, 406-410, 412, 413, 416, 341, 427-429), opened like a user from the
     /// report menu or the context menu of what they report on, on circles booked before.
     /// </summary>
     [TestClass]
@@ -221,6 +222,30 @@ namespace BellaZo.Base.Tests
             {
                 var texts = ReportSteps.WaitForTexts(form, t => t.Contains("119"), "T-Konten");
                 Assert.AreEqual(2, texts.Count(t => t.Contains("119")), string.Join("\n", texts));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 403 through the context menu of a tagged circle: the window lists its tag by the kind's
+        /// description, with the user who set it.
+        /// </summary>
+        [TestMethod]
+        public void Tags_ListTheTagsOfTheCircle()
+        {
+            var chart = ProgramSteps.CreateChart("1517");
+            var circle = BookingSteps.BookCircle(chart, 119m, "Rechnung");
+            var user = Ui.Run(() => ProgramSteps.Get<IPluginTagging<AccountingCircle>>().Set(new TagParams<AccountingCircle>
+                { Target = circle, Kind = "Tag.AccountingCircle.Checked.Successfully" }).Single().UserCreation);
+            ContextMenu.Click("Merkmale / Auszeichnungen anzeigen", circle);
+            var form = Ui.WaitForForm<FormTags>();
+            try
+            {
+                var texts = ReportSteps.WaitForTexts(form, t => t.StartsWith("Erfolgreich geprüft|"), "Merkmale");
+                Assert.IsTrue(texts.Single().EndsWith("|" + user.Login + ", " + user.Name + "||"), texts.Single());
             }
             finally
             {

@@ -104,6 +104,7 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Base.ReportJournal.PluginReportJournal", "BellaZo.Base.ReportOpList.PluginReportOpList",
                 "BellaZo.Base.ReportProtocol.PluginReportProtocol", "BellaZo.Base.ReportReconciliation.PluginReconciliation",
                 "BellaZo.Base.ReportReconciliation.PluginReconciliationDetails", "BellaZo.Base.ReportTAccounts.PluginReportTAccounts",
+                "BellaZo.Base.ReportAccountingCircleTags.PluginReportAccountingCircleTags",
                 "BellaZo.Base.SearchAccountingCircles.PluginSearchAccountingCircles", "BellaZo.Base.ValidateSplits.PluginValidateSplits",
                 "BellaZo.Base.ValidateSplits.PluginValidateSplitsSourceDetails",
                 "BellaZo.Connectors.ConnectorFacade.PluginContactFacade", "BellaZo.Connectors.Adapter.BellaZoKontakte.PluginAdapterBellaZoKontakte",
