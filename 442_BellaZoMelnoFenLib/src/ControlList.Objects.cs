@@ -21,6 +21,11 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
+        /// The listed object itself (of any kind).
+        /// </summary>
+        private static object Unwrap(INumberNameDescriptionObject listed) => listed is ListedObject other ? other.Value : listed;
+
+        /// <summary>
         /// An object of any kind in the list.
         /// </summary>
         private sealed class ListedObject : INumberNameDescriptionObject

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace BellaZo.MelnoFen.Lib
@@ -100,10 +101,10 @@ namespace BellaZo.MelnoFen.Lib
 
         public void AddRange(IEnumerable<INumberNameDescriptionObject> objects) => _list.AddRange(objects);
 
-        public IEnumerable<INumberNameDescriptionObject> GetChecked() => _list.GetChecked();
+        public IEnumerable<object> GetChecked() => _list.GetChecked().Select(Unwrap).ToList();
 
-        public List<T> GetValues<T>() => _list.GetValues<T>();
+        public List<T> GetValues<T>() => _list.GetValues().Select(Unwrap).OfType<T>().ToList();
 
-        public void SetChecked(IEnumerable<object> objects) => _list.SetChecked(objects);
+        public void SetChecked(IEnumerable<object> objects) => _list.SetChecked(_list.GetValues().Where(o => objects.Contains(Unwrap(o))).ToList());
     }
 }

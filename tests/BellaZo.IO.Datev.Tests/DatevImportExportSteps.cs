@@ -8,9 +8,12 @@ using BellaZo.Base.Tests;
 using BellaZo.IO.Datev.Lib;
 using BellaZo.IO.Datev.PresentationExport;
 using BellaZo.IO.Datev.PresentationImport;
+using BellaZo.IO.Datev.Utilities;
+using BellaZo.IO.Datev.Utilities.ExportRejected;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
+using MelnoFen.Kernel.Classes;
 
 namespace BellaZo.IO.Datev.Tests
 {
@@ -29,15 +32,16 @@ namespace BellaZo.IO.Datev.Tests
         /// <summary>
         /// The DATEV settings of the chart's client: client 55003 of consultant 29098, impersonal
         /// accounts of 4 digits, and the DATEV accounts 1200 and 8400 mapped to its Bank and Erlöse
-        /// in both directions.
+        /// in both directions; with the identity, exports write each row's journal number into the
+        /// additional information 1 and imports read it back.
         /// </summary>
-        public static void SetUpDatev(Chart chart)
+        public static void SetUpDatev(Chart chart, bool identity = false)
         {
             ProgramSteps.Save(() =>
             {
                 var settings = new BaseSettings(chart.Client);
                 Ui.Facade.Save<IBaseSettings>(settings);
-                Ui.Facade.Save<IBaseSettingsData>(new BaseSettingsData(settings, 55003, 29098, new DateTime(2024, 1, 1), 4, false, "1", false));
+                Ui.Facade.Save<IBaseSettingsData>(new BaseSettingsData(settings, 55003, 29098, new DateTime(2024, 1, 1), 4, identity, "1", false));
             });
             foreach (var pair in new[] { Tuple.Create(1200, "Bank", (IAccount)chart.Bank), Tuple.Create(8400, "Erlöse", (IAccount)chart.Revenue) })
             {
@@ -145,6 +149,71 @@ namespace BellaZo.IO.Datev.Tests
             var circle = chart.CreateCircle(new DateTime(2024, 6, 3), 80, "Korrektur");
             ProgramSteps.TransactionData.Book(circle);
             return circle;
+        });
+
+        /// <summary>
+        /// Exports the client's bookings of 2024, opens the page of rejected exports (073) on the
+        /// utilities page (104), chooses the export there and reads it back in (the question
+        /// answered yes); returns the page once it lists the export's rows.
+        /// </summary>
+        public static ControlDatevExportRejected ReadExportBack(Chart chart)
+        {
+            Export(chart, 2024, Path.ChangeExtension(WriteFile("EXTF_Abweisung.csv"), ".csv"));
+            DatevSteps.OpenPage<PluginControlUtilities>();
+            var control = Ui.Run(() => MicroKernel.Singleton.GetPlugins<IPluginExtensionUtilities>().OfType<PluginControlDatevExportRejected>().Single().BaseControl);
+            var exports = Ui.Find<ComboBoxVisibleUniqueObject>(control, "_comboBoxExports");
+            IIOProtocol protocol = null;
+            Ui.WaitUntil(() => (protocol = Ui.Run(() => exports.GetValues().OfType<IIOProtocol>().FirstOrDefault(p => p.MandatoryClient == chart.Client), control)) != null, "der Export gelistet ist");
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("abgewiesene Buchungen", DialogResult.Yes)))
+            {
+                Ui.Post(() => exports.Selected = protocol);
+                Ui.WaitUntil(() => answerer.Done, "die Frage nach dem Einlesen");
+            }
+            Ui.WaitUntil(() => ExportedRows(control).Any(), "die Zeilen des Exports gelistet sind");
+            return control;
+        }
+
+        /// <summary>
+        /// The rows of the export that the page of rejected exports lists.
+        /// </summary>
+        public static IIORowDatevBookStack[] ExportedRows(ControlDatevExportRejected control) =>
+            Ui.Run(() => Ui.Find<ControlList>(control, "_controlListExportedRows").GetValues<IIORowDatevBookStack>().ToArray(), control);
+
+        /// <summary>
+        /// Client 1 (the client whose accounts 087 and 086 name), once a test process: its chart,
+        /// the account 14011 of its account type 30 (14061 beside it) and an internal account of
+        /// its internal account type 1-200.
+        /// </summary>
+        public static readonly Lazy<Tuple<Chart, MainAccount, InternalAccount>> ClientOne = new Lazy<Tuple<Chart, MainAccount, InternalAccount>>(() =>
+        {
+            var chart = ProgramSteps.CreateChart("1");
+            return ProgramSteps.Save(() =>
+            {
+                var facade = Ui.Facade;
+                var type = chart.Client.CreateMainAccountType(false);
+                facade.Save(type);
+                facade.Save(new AccountTypeData(type, "30", "Verrechnung", ""));
+                var accountClass = new AccountClass(type);
+                facade.Save(accountClass);
+                facade.Save(new AccountClassData(accountClass, "30", "Verrechnung", ""));
+                var accounts = new[] { "14011", "14061" }.Select(number =>
+                {
+                    var account = new MainAccount(accountClass);
+                    facade.Save(account);
+                    facade.Save(new AccountData(account, number, "Verrechnung " + number, "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+                    return account;
+                }).ToArray();
+                var internalType = chart.Client.CreateInternalAccountType(chart.Type, false);
+                facade.Save(internalType);
+                facade.Save(new InternalAccountTypeData(internalType, "1-200", "Debitoren", "", null));
+                var internalClass = new AccountClass(internalType);
+                facade.Save(internalClass);
+                facade.Save(new AccountClassData(internalClass, "1", "Debitoren", ""));
+                var debtor = new InternalAccount(internalClass);
+                facade.Save(debtor);
+                facade.Save(new AccountData(debtor, "10000", "Debitor", "", new DateTime(2000, 1, 1), AccountCategory.Nominal, SubtotalCondition.Normal));
+                return Tuple.Create(chart, accounts[0], debtor);
+            });
         });
 
         /// <summary>

@@ -5,7 +5,9 @@ using System.Text;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
+using BellaZo.Book.Lib;
 using BellaZo.IO.Datev.Lib;
+using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -207,6 +209,95 @@ namespace BellaZo.IO.Datev.Tests
             ContextMenu.Answer("Korrektur nach Abweisung", DialogResult.Yes);
             Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesCorrectionAfterRejection().Any(t => t.Target == circle)), "der Kreis gekennzeichnet ist");
             ContextMenu.Answer("Korrektur nach Abweisung", DialogResult.OK);
+        }
+
+        /// <summary>
+        /// 073 on the utilities page: the row of an export read back in and rejected (the question
+        /// answered yes) is cancelled: its circle is tagged as rejected and the journal shows the
+        /// cancellation beside it.
+        /// </summary>
+        [TestMethod]
+        public void ExportedRow_Rejected_IsCancelledAndTagged()
+        {
+            var chart = ProgramSteps.CreateChart("2409");
+            SetUpDatev(chart, true);
+            var circle = BookCircle(chart);
+            var page = ReadExportBack(chart);
+
+            using (var answerer = new DialogAnswerer(
+                DialogAnswerer.MessageBox("abgewiesene Buchungen", DialogResult.Yes),
+                DialogAnswerer.MessageBox("abgewiesene Buchungen", DialogResult.No)))
+            {
+                Ui.Post(() =>
+                {
+                    Ui.Find<ControlList>(page, "_controlListExportedRows").SetChecked(ExportedRows(page));
+                    Ui.Find<Button>(page, "_buttonReject").PerformClick();
+                });
+                Ui.WaitUntil(() => answerer.Done, "die Abweisung");
+            }
+
+            var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
+            Assert.IsTrue(Ui.Run(() => tagging.GetTaggedAccountingCirclesRejected().Any(t => t.Target == circle)));
+            var booked = ReadBookings(chart.Client);
+            CollectionAssert.AreEqual(new[] { "03.06.2024 1200/8400 80,00", "03.06.2024 1200/8400 -80,00" }, booked, string.Join(" | ", booked));
+        }
+
+        /// <summary>
+        /// 087: a circle of client 1 booked (by the import with BU 55) on 14011 of its account type
+        /// 30 is corrected from its context menu (the question answered yes): it is cancelled and
+        /// booked anew on 14061.
+        /// </summary>
+        [TestMethod]
+        public void ImportWithKey55_Corrected_IsRebookedOnTheRightAccount()
+        {
+            var one = DatevImportExportSteps.ClientOne.Value;
+            var circle = ProgramSteps.Save(() =>
+            {
+                var date = new DateTime(2024, 7, 1);
+                var created = new AccountingCircle(one.Item1.Unit, null, one.Item1.DocumentType, Ui.Auth.Current);
+                created.Add(new AccountingCircleData(date, date, "B1", "BU 55", string.Empty, Ui.Auth.Current));
+                var row = new AccountingCircleRow(created, 30, one.Item1.Unit, 30);
+                row.Add(AccountingSide.Debit, one.Item2);
+                row.Add(AccountingSide.Credit, one.Item1.Revenue);
+                created.Add(row);
+                ProgramSteps.TransactionData.Book(created);
+                return created;
+            });
+            const string caption = "Import mit BU 55 korrigieren";
+
+            ContextMenu.Click(caption, circle);
+            ContextMenu.Answer(caption, DialogResult.Yes);
+            ContextMenu.Answer(caption, DialogResult.No);
+
+            var booked = ReadBookings(one.Item1.Client).Where(b => b.StartsWith("01.07.2024")).ToArray();
+            CollectionAssert.AreEqual(new[] { "01.07.2024 14011/8400 30,00", "01.07.2024 14011/8400 -30,00", "01.07.2024 14061/8400 30,00" }, booked, string.Join(" | ", booked));
+        }
+
+        /// <summary>
+        /// 086: a circle and its cancellation (tagged as a pair for the export) of which only the
+        /// cancellation books an account of client 1's type 1-200 are shown by the first filter of
+        /// the pairs' context menu.
+        /// </summary>
+        [TestMethod]
+        public void CancellationPairWithAChangedCostCentre_IsShownByTheFilter()
+        {
+            var one = DatevImportExportSteps.ClientOne.Value;
+            var pair = ProgramSteps.Save(() =>
+            {
+                var circle = one.Item1.CreateCircle(new DateTime(2024, 8, 1), 20, "Paar");
+                ProgramSteps.TransactionData.Book(circle);
+                var cancellation = AccountingCircleCancelationUtil.CreateCancelationCircles(new[] { circle }, "Storno", Ui.Auth.Current).Single();
+                cancellation.GetAccountingRows().Cast<AccountingCircleRow>().Single().Add(AccountingSide.Debit, one.Item3);
+                ProgramSteps.TransactionData.Book(cancellation);
+                ProgramSteps.Get<IPluginTagging<AccountingCircle>>().Set(new[] { new TagParams<AccountingCircle>
+                    { Target = circle, Kind = "Datev.ExcludeFromExportPairEqualIgnoreInternalAccounts.Tag", Value = cancellation.Id.ToString() } });
+                return new[] { circle, cancellation };
+            });
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+
+            ContextMenu.Click("DATEV: Storno-Paare mit geänderter KOST1 (Kontenart 1-200)", pair.Cast<object>().ToArray());
+            var list = Ui.WaitForForm(f => f.GetType().Name == "FormAccountingCircle" && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            Ui.Run(list.Close, list);
         }
     }
 }

@@ -61,6 +61,15 @@ namespace BellaZo.IO.Datev.ReportAccountingCirclesOnBookstackRow.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Buchungskreise anzeigen.
+        /// </summary>
+        internal static string Caption {
+            get {
+                return ResourceManager.GetString("Caption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named TextDetails.
         /// </summary>
         internal static string TextDetails {
