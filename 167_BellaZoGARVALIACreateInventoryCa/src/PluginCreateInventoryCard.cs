@@ -52,7 +52,7 @@ namespace BellaZo.GARVALIA.CreateInventoryCard
                 if (form.ShowDialog(PluginMdi.MdiParent) == DialogResult.OK)
                 {
                     var parent = form.ValueParentAssessmentItem;
-                    var inventoryCard = new AssessmentItem(proceeding, parent, null, ContainerType.Main, false);
+                    var inventoryCard = new AssessmentItem(proceeding, parent, null, ContainerType.None, false);
                     var inventoryCardData = new AssessmentItemData(inventoryCard, form.ValueNumber, form.ValueName, form.ValueDescription, null, true, true);
                     inventoryCard.Add(inventoryCardData);
                     using (var scope = new TransactionScope())

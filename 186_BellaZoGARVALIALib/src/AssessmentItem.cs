@@ -26,14 +26,14 @@ namespace BellaZo.GARVALIA.Lib
 			: base(proceeding, parent, mainAccount, containerType)
 		{
 			// An exclusive item must be a Main container and top-level, and a child of an
-			// exclusive item must also be Main, since it is an inventory card.
+			// exclusive item must be None, since it is an inventory card.
 			if(exclusiveAssessmentItem && containerType != ContainerType.Main)
 				throw new ArgumentException("containerType, exclusiveAssessmentItem", Properties.Resources.CaptionAssessmentItem + ":" + Properties.Resources.MessageContainerTypeMainRequired);
 
 			if(exclusiveAssessmentItem && parent != null)
 				throw new ArgumentException("exclusiveAssessmentItem", Properties.Resources.CaptionAssessmentItem + ":" + Properties.Resources.MessageParentNotAllowed);
 
-			if(parent != null && parent.IsExclusiveAssessmentItem && containerType != ContainerType.Main)
+			if(parent != null && parent.IsExclusiveAssessmentItem && containerType != ContainerType.None)
 				throw new ArgumentException("containerType", Properties.Resources.CaptionAssessmentItem + ":" + Properties.Resources.MessageInventoryCardRequired);
 			IsExclusiveAssessmentItem = exclusiveAssessmentItem;
 		}

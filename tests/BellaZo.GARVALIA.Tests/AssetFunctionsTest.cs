@@ -219,6 +219,34 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
+        /// 167: the function of the management window's menu creates an inventory card (no
+        /// account of its own) under an exclusive asset of the window's proceeding.
+        /// </summary>
+        [TestMethod]
+        public void CreateInventoryCard_CreatesACardUnderTheExclusiveAsset()
+        {
+            var steps = AssetSteps.Create("2629");
+            var asset = ProgramSteps.Save(() => ProgramSteps.Get<IPluginAssessmentItemCreation>().CreateAssessmentItem(steps.Proceeding, null, "E0", "Anlage E0", "",
+                steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First(), ContainerType.Main, true));
+            ManagementSteps.ShowManagement(asset, steps.Assessment);
+            var function = MicroKernel.Singleton.GetPlugins<CreateInventoryCard.PluginCreateInventoryCard>().Single();
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<CreateInventoryCard.FormCreateInventoryCard>(form =>
+            {
+                var fields = form.Controls.Find("_controlNumberNameDescription", true).OfType<Lib.ControlNumberNameDescription>().First();
+                fields.ValueNumber = "K1";
+                fields.ValueName = "Karte K1";
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAssessmentItems").Selected = (INumberNameDescriptionObject)asset;
+            })))
+            {
+                Ui.Post(() => function.Call(new System.Collections.ArrayList()));
+                Ui.WaitUntil(() => answerer.Done, "Dialog");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<IAssessmentItemBase>().Any(ai => ai.Number == "K1" && ai.IsExclusiveInventoryCard && ai.ParentAssessmentItem == asset)), "Karte K1");
+        }
+
+        /// <summary>
         /// 154: the context function of an asset in the assessment opens the account report of
         /// its account.
         /// </summary>
