@@ -62,7 +62,17 @@ namespace BellaZo.Tests.Shared
                 // Mono shows a window as created while its handle is still being made on the UI
                 // thread; until its creating thread is set (InvokeRequired from here), Invoke on it
                 // runs on the calling thread, beside its Load on the UI thread.
-                var form = Application.OpenForms.Cast<Form>().ToArray().LastOrDefault(f => f.IsHandleCreated && f.InvokeRequired && f.Visible && match(f));
+                Form[] open;
+                try
+                {
+                    open = Application.OpenForms.Cast<Form>().ToArray();
+                }
+                catch (InvalidOperationException)
+                {
+                    // The UI thread opened or closed a window while the list was read.
+                    continue;
+                }
+                var form = open.LastOrDefault(f => f.IsHandleCreated && f.InvokeRequired && f.Visible && match(f));
                 if (form != null)
                 {
                     return form;
