@@ -77,5 +77,33 @@ namespace BellaZo.Payment.AllocateBankMovements.Properties {
                 return ResourceManager.GetString("StatusNewOpenItemMissingNumber", resourceCulture);
             }
         }
+    
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Offenen Posten anlegen.
+        /// </summary>
+        internal static string ActionNameCreate {
+            get {
+                return ResourceManager.GetString("ActionNameCreate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Offenen Posten für Bankbewegung anlegen....
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Für diese Bankbewegung wurde kein Hauptkonto mit offenen Posten gefunden..
+        /// </summary>
+        internal static string MessageNoAccountText {
+            get {
+                return ResourceManager.GetString("MessageNoAccountText", resourceCulture);
+            }
+        }
     }
 }
