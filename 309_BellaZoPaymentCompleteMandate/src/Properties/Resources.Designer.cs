@@ -77,5 +77,33 @@ namespace BellaZo.Payment.CompleteMandate.Properties {
                 return ResourceManager.GetString("StatusSelectMandate", resourceCulture);
             }
         }
+    
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SEPA-Mandat festlegen....
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Für das Hauptkonto des offenen Postens gibt es kein freies SEPA-Mandat..
+        /// </summary>
+        internal static string MessageNoMandateText {
+            get {
+                return ResourceManager.GetString("MessageNoMandateText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mandat festgelegt.
+        /// </summary>
+        internal static string TextAccounting {
+            get {
+                return ResourceManager.GetString("TextAccounting", resourceCulture);
+            }
+        }
     }
 }
