@@ -61,6 +61,7 @@ namespace BellaZo.Payment.CompleteMandate
                 var amount = Math.Abs(supporter.Balance.Amount);
                 var circle = new AccountingCircle(accountingUnit, null, null, PluginAuth.Current);
                 var row = new AccountingCircleRow(circle, amount, accountingUnit, amount);
+                circle.Add(row);
                 row.Add(AccountingSide.Debit, mainAccount, supporter.OpenItem, form.Mandate);
                 row.Add(AccountingSide.Credit, mainAccount, supporter.OpenItem);
                 circle.Add(new AccountingCircleData(DateTime.Today, DateTime.Today, supporter.OpenItem.Number, Resources.TextAccounting, string.Empty, PluginAuth.Current));

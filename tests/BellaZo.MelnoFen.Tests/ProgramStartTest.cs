@@ -147,7 +147,7 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Payment.ReportBankAccount.PluginReportBankingAccount", "BellaZo.Payment.ReportBankAccount.PluginReportBankingAccountFromContext",
                 "BellaZo.Payment.ReverseProjection.PluginReverseProjection", "BellaZo.Payment.ShowAccountingCircleForBankMovement.PluginShowAccountingCircleForBankMovement",
                 "BellaZo.Payment.ShowDocument.PluginShowDocument", "BellaZo.Payment.UpdateBankAccountOwner.PluginUpdateBankAccountOwner",
-                "BellaZo.Payment.AllocateBankMovements.PluginAllocateBankMovement",
+                "BellaZo.Payment.AllocateBankMovements.PluginAllocateBankMovement", "BellaZo.Payment.CompleteMandate.PluginCompleteMandate",
                 "BellaZo.IO.Datev.DatabaseMigrationScripts.PluginMigrationScripts", "BellaZo.IO.Datev.ModelDatevAccount.PluginModelDatevAccount",
                 "BellaZo.IO.Datev.ModelDatevAccountMapping.PluginModelDatevAccountMapping", "BellaZo.IO.Datev.ModelBaseSettings.PluginModelBaseSettings",
                 "BellaZo.IO.Datev.ModelDatevFormat.PluginModelDatevFormat", "BellaZo.IO.Datev.ModelAccountingKey.PluginModelAccountingKey",
