@@ -79,6 +79,15 @@ namespace BellaZo.MelnoFen.Lib
         public static bool Search(this C1FlexGrid grid, string text)
         {
             Condition.ArgumentIsNotNull(grid, nameof(grid));
+            return Search(grid, text, grid.Cols.Count);
+        }
+
+        /// <summary>
+        /// Selects the next row (after the current one) with a cell of the first columns that
+        /// contains the text; false when there is none.
+        /// </summary>
+        internal static bool Search(C1FlexGrid grid, string text, int columns)
+        {
             if (string.IsNullOrEmpty(text))
             {
                 return false;
@@ -88,7 +97,7 @@ namespace BellaZo.MelnoFen.Lib
             for (var i = 1; i <= rows; i++)
             {
                 var row = grid.Rows.Fixed + (start - grid.Rows.Fixed + i) % rows;
-                for (var col = 0; col < grid.Cols.Count; col++)
+                for (var col = 0; col < columns; col++)
                 {
                     var value = grid.GetDataDisplay(row, col);
                     if (value != null && value.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0)
