@@ -26,6 +26,9 @@ namespace BellaZo.Documents.Tests
     public class DocumentJobsTest
     {
         private const string ADAPTER_SETTING = "BellaZo.Documents.Dms.Adapter.Name";
+        // Without it the explorer reads every shown DMS document again in the background, which
+        // may reset the folder that booking has just chosen for the document.
+        private const string NAMES_FROM_SEARCH_SETTING = "BellaZo.Documents.Dms.Adapter.QualifiedDocumentName.FromSearchResult";
 
         /// <summary>
         /// The explorer of Stammdaten > Belege shows the folders; a folder made in it is stored,
@@ -76,6 +79,7 @@ namespace BellaZo.Documents.Tests
             held.Set(10017, "7300");
             DocumentsSetup.Server.Documents.Add(held);
             ProgramSteps.Get<IPluginSettingsManagement>().SaveSetting(ADAPTER_SETTING, Constants.ADAPTER_NAME_DMS_STARKE);
+            ProgramSteps.Get<IPluginSettingsManagement>().SaveSetting(NAMES_FROM_SEARCH_SETTING, "1");
             try
             {
                 var vm = DocumentSteps.OpenExplorer();
@@ -112,6 +116,7 @@ namespace BellaZo.Documents.Tests
             finally
             {
                 ProgramSteps.Get<IPluginSettingsManagement>().ClearSetting(ADAPTER_SETTING);
+                ProgramSteps.Get<IPluginSettingsManagement>().ClearSetting(NAMES_FROM_SEARCH_SETTING);
             }
         }
 
