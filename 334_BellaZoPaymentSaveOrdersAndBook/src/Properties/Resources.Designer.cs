@@ -95,5 +95,42 @@ namespace BellaZo.Payment.SaveOrdersAndBook.Properties {
                 return ResourceManager.GetString("StatusReady", resourceCulture);
             }
         }
+    
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Zahlungsanweisungen buchen.
+        /// </summary>
+        internal static string ActionNameBook {
+            get {
+                return ResourceManager.GetString("ActionNameBook", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Zahlungsanweisung buchen....
+        /// </summary>
+        internal static string MenuCaption {
+            get {
+                return ResourceManager.GetString("MenuCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Zahlungsanweisungen buchen....
+        /// </summary>
+        internal static string MenuCaptionPlural {
+            get {
+                return ResourceManager.GetString("MenuCaptionPlural", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Für den Mandanten der Zahlungsanweisung ist kein Transitkonto definiert..
+        /// </summary>
+        internal static string MessageNoTransitText {
+            get {
+                return ResourceManager.GetString("MessageNoTransitText", resourceCulture);
+            }
+        }
     }
 }
