@@ -149,6 +149,7 @@ namespace BellaZo.MelnoFen.Tests
                 "BellaZo.Payment.ReverseProjection.PluginReverseProjection", "BellaZo.Payment.ShowAccountingCircleForBankMovement.PluginShowAccountingCircleForBankMovement",
                 "BellaZo.Payment.ShowDocument.PluginShowDocument", "BellaZo.Payment.UpdateBankAccountOwner.PluginUpdateBankAccountOwner",
                 "BellaZo.Payment.AllocateBankMovements.PluginAllocateBankMovement", "BellaZo.Payment.CompleteMandate.PluginCompleteMandate",
+                "BellaZo.Payment.SaveOrdersAndBook.PluginSaveOrdersAndBook",
                 "BellaZo.IO.Datev.DatabaseMigrationScripts.PluginMigrationScripts", "BellaZo.IO.Datev.ModelDatevAccount.PluginModelDatevAccount",
                 "BellaZo.IO.Datev.ModelDatevAccountMapping.PluginModelDatevAccountMapping", "BellaZo.IO.Datev.ModelBaseSettings.PluginModelBaseSettings",
                 "BellaZo.IO.Datev.ModelDatevFormat.PluginModelDatevFormat", "BellaZo.IO.Datev.ModelAccountingKey.PluginModelAccountingKey",
