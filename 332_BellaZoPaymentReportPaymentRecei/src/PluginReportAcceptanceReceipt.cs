@@ -219,9 +219,7 @@ namespace BellaZo.Payment.ReportPaymentReceipt
                             // ReportPaymentReceipt throws, the items already done stay tagged and
                             // the rest are neither reported nor tagged.
                             PluginTaggingAccountingCircle.Set(
-                                accountingCircle,
-                                GetTagName(),
-                                oi.Number);
+                                new TagParams<AccountingCircle> { Target = accountingCircle, Kind = GetTagName(), Value = oi.Number });
                         });
                 }
             }
@@ -342,7 +340,7 @@ namespace BellaZo.Payment.ReportPaymentReceipt
         {
             return notReported != 0
                 ? string.Format(
-                    Resources.MessageTextHints,
+                    Resources.MessageTextNotReprotedReceipts,
                     notReported,
                     Resources.CaptionAcceptanceMultiple)
                 : string.Empty;

@@ -199,7 +199,7 @@ namespace BellaZo.Payment.ReportPaymentReceipt
             }
             else
             {
-                return FileExporter.SuccessAction.Ignore;
+                return FileExporter.SuccessAction.Nothing;
             }
         }
 

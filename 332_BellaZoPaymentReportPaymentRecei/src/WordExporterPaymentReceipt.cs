@@ -92,9 +92,9 @@ namespace BellaZo.Payment.ReportPaymentReceipt
 			PT::Condition.ArgumentIsNotNull(openItem, "openItem");
 			PT::Condition.ArgumentIsNotNull(contactTarget, "contactTarget");
 			PT::Condition.ArgumentIsNotNull(reporter, "reporter");
-            // AccountingSide.None is rejected. The side chooses which rows count as internal
+            // AccountingSide.Undefined is rejected. The side chooses which rows count as internal
             // accounts, and its switch gives the open item's side.
-            PT::Condition.ArgumentIs(accountingSideInternalAccounts, side => side != Base::AccountingSide.None, "accountingSideInternalAccounts", "");
+            PT::Condition.ArgumentIs(accountingSideInternalAccounts, side => side != Base::AccountingSide.Undefined, "accountingSideInternalAccounts", "");
 		}
 
 		private void _Set(Base::AccountingCircle accountingCircle,
@@ -282,8 +282,8 @@ namespace BellaZo.Payment.ReportPaymentReceipt
 			// this open item.
 			var row2 = _accountingCircle.GetAccountingRows().FirstOrDefault(r => r.GetOpenItemAccountingRowAccounts().Any(ra => ra.Account != _openItem && ra.Account.Number == _openItem.Number));
 			// The other row counts only if its amount equals the open item's row and it books a
-			// debtor on the internal-accounts side.
-			if (null != row2 && row2.Amount == row1.Amount && row2.GetAccountingRowAccountsBySide(_accountingSideInternalAccounts).Any(ra => ra.AccountDegree == Base::AccountDegree.Debtor))
+			// main account (debtor) on the internal-accounts side.
+			if (null != row2 && row2.Amount == row1.Amount && row2.GetAccountingRowAccountsBySide(_accountingSideInternalAccounts).Any(ra => ra.AccountDegree == Base::AccountDegree.Double))
 				return row2;
 
             return null;
