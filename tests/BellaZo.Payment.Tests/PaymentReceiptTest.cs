@@ -67,6 +67,30 @@ namespace BellaZo.Payment.Tests
             StringAssert.Contains(text, "Rechnung E-1");
         }
 
+        /// <summary>
+        /// A main account tagged "Geldkonto" is a money account: money received on an open item
+        /// offers the payout receipt and no acceptance receipt.
+        /// </summary>
+        [TestMethod]
+        public void MoneyAccountTag_ChoosesTheReceiptOfAPayment()
+        {
+            var chain = new OpenItemChain("3323", _date);
+            CreateContact(chain.Debtor, "Kunde A GmbH");
+            var bank = chain.Chart.Bank;
+            ProgramSteps.Save(() =>
+            {
+                bank.Add(new AccountData(bank, "1200", "Bank", "#Merkmale:Geldkonto", new DateTime(2024, 2, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+                Ui.Facade.Save(bank.GetLast());
+            });
+            var item = chain.CreateOpenItem(chain.Debtor, "R-9");
+            var circle = chain.Book("Zahlung R-9", 50m, new IAccount[] { bank }, new IAccount[] { chain.Debtor, item });
+
+            var entries = ContextMenu.Entries(circle);
+
+            CollectionAssert.Contains(entries, "Auszahlungsanordnung erstellen");
+            CollectionAssert.DoesNotContain(entries, "Annahmeanordnung erstellen");
+        }
+
         private static void CreateContact(object account, string name) => Ui.Run(() =>
         {
             var facade = ProgramSteps.Get<IPluginContactFacade>();
