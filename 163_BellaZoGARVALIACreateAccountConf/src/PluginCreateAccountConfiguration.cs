@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using System.Windows.Forms;
+using BellaZo.Base.Lib;
 using MelnoFen.Kernel.Attributes;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.MelnoFen.Lib;
@@ -37,11 +40,33 @@ namespace BellaZo.GARVALIA.CreateAccountConfiguration
                 form.Set(proceeding);
                 if (form.ShowDialog(PluginMdi.MdiParent) == DialogResult.OK)
                 {
-                    var data = form.ValueAccountConfigurationData;
-                    PluginModelFacade.Save(form.AccountConfiguration);
-                    PluginModelFacade.Save(data);
+                    // The dialog offers no internal account (nor, with monitoring, a contra
+                    // account) for a new configuration: both are created under its name and the
+                    // next number of the proceeding's internal accounts.
+                    var number = Lib.Util.AssignNextNumber(proceeding.AccountTypeDegreeInternal.GetAvailableAccounts().OrderBy(a => a.Number), true, false);
+                    var internalAccount = (IInternalAccount)CreateAccount(new InternalAccount(proceeding.AccountTypeDegreeInternal.GetAvailableAccountClasses().First()), number, form.ConfigurationName);
+                    var accountContra = form.IsAccountMonitoringSelected
+                        ? (IMainAccount)CreateAccount(new MainAccount(proceeding.AccountTypeAccountsMonitoring.GetAvailableAccountClasses().First()), number, form.ConfigurationName)
+                        : form.AccountContra;
+                    var configuration = new AccountConfiguration(proceeding, internalAccount, form.ContainerClass, form.IsPeriodicalCommitment, AccountConfigurationType.UnSpecific);
+                    PluginModelFacade.Save(configuration);
+                    PluginModelFacade.Save(new AccountConfigurationData(configuration, accountContra, form.AccountContraDifference, form.IsAccountMonitoringSelected, form.ConfigurationName, form.AccountingSide));
                 }
             }
+        }
+
+        /// <summary>
+        /// Saves the account with its data and adds it to its class (as the proceeding creator
+        /// makes its accounts).
+        /// </summary>
+        private Account CreateAccount(Account account, string number, string name)
+        {
+            PluginModelFacade.Save(account);
+            var accountData = new AccountData(account, number, name, string.Empty, DateTime.Today, AccountCategory.Asset, SubtotalCondition.Normal, false, true, true);
+            PluginModelFacade.Save(accountData);
+            account.Add(accountData);
+            account.Class.Add(account);
+            return account;
         }
 
         /// <summary>

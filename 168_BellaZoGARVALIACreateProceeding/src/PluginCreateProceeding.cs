@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using MelnoFen.Kernel.Attributes;
 using BellaZo.Base.Lib;
@@ -40,7 +41,7 @@ namespace BellaZo.GARVALIA.CreateProceeding
             using (var form = new FormCreateProceeding())
             {
                 form.Add(PluginModelFacade.GetAvailable<IMandatoryClient>());
-                form.Add(PluginModelFacade.GetAvailable<IDocumentType>());
+                form.Add(PluginModelFacade.GetAvailable<IDocumentType>().Where(dt => dt.AutoGeneration));
                 form.Add(PluginModelFacade.GetAvailable<IProceeding>());
                 if (form.ShowDialog(PluginMdi.MdiParent) == DialogResult.OK)
                 {

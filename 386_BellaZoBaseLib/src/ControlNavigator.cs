@@ -306,7 +306,7 @@ namespace BellaZo.Base.Lib
 			_comboBoxAccountType.Clear();
 			if (MandatoryClient != null)
 			{
-				var types = ShowAccountDegree && AccountDegree != AccountDegree.Undefined
+				var types = AccountDegree != AccountDegree.Undefined
 					? MandatoryClient.GetAvailableAccountTypesByDegree(AccountDegree)
 					: MandatoryClient.GetAvailableAccountTypes();
 				_comboBoxAccountType.Add(types.Where(t => PredicateAccountType == null || PredicateAccountType(t)).OrderBy(t => t.Number));
