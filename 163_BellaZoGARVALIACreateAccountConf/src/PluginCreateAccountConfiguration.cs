@@ -10,8 +10,8 @@ namespace BellaZo.GARVALIA.CreateAccountConfiguration
 {
     /// <summary>
     /// Creates an account configuration of a proceeding (context function of the proceedings in
-    /// the preferences): the dialog asks for its internal account, name, contra accounts and side,
-    /// and both the configuration and its data are stored.
+    /// the preferences): the dialog asks for its name, contra accounts and side; its internal
+    /// account is created, and both the configuration and its data are stored.
     /// </summary>
     public sealed class PluginCreateAccountConfiguration : TemplatePluginContextFunctionAccess<IProceeding>
     {
