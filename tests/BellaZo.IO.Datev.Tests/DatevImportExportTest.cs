@@ -243,6 +243,27 @@ namespace BellaZo.IO.Datev.Tests
         }
 
         /// <summary>
+        /// 102 on the page of rejected exports: "Buchungskreise anzeigen" in the context menu of an
+        /// exported row read back in opens the list of the row's circle, titled with its line.
+        /// </summary>
+        [TestMethod]
+        public void ExportedRow_CirclesShown_OpensTheListOfItsCircle()
+        {
+            var chart = ProgramSteps.CreateChart("2410");
+            SetUpDatev(chart, true);
+            var circle = BookCircle(chart);
+            var row = ExportedRows(ReadExportBack(chart)).Single();
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+
+            ContextMenu.Click("Buchungskreise anzeigen", row);
+            var list = (FormAccountingCircle)Ui.WaitForForm(f => f is FormAccountingCircle && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            Ui.WaitUntil(() => Ui.Run(() => list.GetAccountingCircles().Any(), list), "die Liste den Kreis zeigt");
+            var shown = Ui.Run(() => list.Text + ": " + string.Join(", ", list.GetAccountingCircles().Select(c => c.Id)), list);
+            Ui.Run(list.Close, list);
+            Assert.AreEqual("Buchungskreise zur Zeile " + (row.RowNumber + 2) + " des Buchungsstapels: " + circle.Id, shown);
+        }
+
+        /// <summary>
         /// 087: a circle of client 1 booked (by the import with BU 55) on 14011 of its account type
         /// 30 is corrected from its context menu (the question answered yes): it is cancelled and
         /// booked anew on 14061.
