@@ -228,12 +228,16 @@ namespace BellaZo.IO.Datev.Tests
                 DialogAnswerer.MessageBox("abgewiesene Buchungen", DialogResult.Yes),
                 DialogAnswerer.MessageBox("abgewiesene Buchungen", DialogResult.No)))
             {
+                // The job goes on after the last answer (it unchecks the rows on its page): it is
+                // waited for, lest the window close under it and it make the page anew then.
+                var rejected = false;
                 Ui.Post(() =>
                 {
                     Ui.Find<ControlList>(page, "_controlListExportedRows").SetChecked(ExportedRows(page));
                     Ui.Find<Button>(page, "_buttonReject").PerformClick();
+                    rejected = true;
                 });
-                Ui.WaitUntil(() => answerer.Done, "die Abweisung");
+                Ui.WaitUntil(() => answerer.Done && rejected, "die Abweisung");
             }
 
             var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
