@@ -228,18 +228,43 @@ namespace BellaZo.IO.Datev.Tests
                 DialogAnswerer.MessageBox("abgewiesene Buchungen", DialogResult.Yes),
                 DialogAnswerer.MessageBox("abgewiesene Buchungen", DialogResult.No)))
             {
+                // The job goes on after the last answer (it unchecks the rows on its page): it is
+                // waited for, lest the window close under it and it make the page anew then.
+                var rejected = false;
                 Ui.Post(() =>
                 {
                     Ui.Find<ControlList>(page, "_controlListExportedRows").SetChecked(ExportedRows(page));
                     Ui.Find<Button>(page, "_buttonReject").PerformClick();
+                    rejected = true;
                 });
-                Ui.WaitUntil(() => answerer.Done, "die Abweisung");
+                Ui.WaitUntil(() => answerer.Done && rejected, "die Abweisung");
             }
 
             var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
             Assert.IsTrue(Ui.Run(() => tagging.GetTaggedAccountingCirclesRejected().Any(t => t.Target == circle)));
             var booked = ReadBookings(chart.Client);
             CollectionAssert.AreEqual(new[] { "03.06.2024 1200/8400 80,00", "03.06.2024 1200/8400 -80,00" }, booked, string.Join(" | ", booked));
+        }
+
+        /// <summary>
+        /// 102 on the page of rejected exports: "Buchungskreise anzeigen" in the context menu of an
+        /// exported row read back in opens the list of the row's circle, titled with its line.
+        /// </summary>
+        [TestMethod]
+        public void ExportedRow_CirclesShown_OpensTheListOfItsCircle()
+        {
+            var chart = ProgramSteps.CreateChart("2410");
+            SetUpDatev(chart, true);
+            var circle = BookCircle(chart);
+            var row = ExportedRows(ReadExportBack(chart)).Single();
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+
+            ContextMenu.Click("Buchungskreise anzeigen", row);
+            var list = (FormAccountingCircle)Ui.WaitForForm(f => f is FormAccountingCircle && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            Ui.WaitUntil(() => Ui.Run(() => list.GetAccountingCircles().Any(), list), "die Liste den Kreis zeigt");
+            var shown = Ui.Run(() => list.Text + ": " + string.Join(", ", list.GetAccountingCircles().Select(c => c.Id)), list);
+            Ui.Run(list.Close, list);
+            Assert.AreEqual("Buchungskreise zur Zeile " + (row.RowNumber + 2) + " des Buchungsstapels: " + circle.Id, shown);
         }
 
         /// <summary>
