@@ -17,7 +17,16 @@ namespace BellaZo.MelnoFen.Lib
         public ControlList()
         {
             _list = new ControlUserDeletableObjectList { Name = "_list", Dock = DockStyle.Fill };
-            _list.Changed += (sender, e) => OnChanged();
+            _list.Changed += (sender, e) =>
+            {
+                // Objects of any kind are listed wrapped; their context functions need them too.
+                var values = _list.Context.GetAll<ListedObject>().Select(o => o.Value).Except(_list.Context.GetAll<object>()).ToList();
+                if (values.Any())
+                {
+                    _list.Context.AddRange(values);
+                }
+                OnChanged();
+            };
             Controls.Add(_list);
         }
 

@@ -40,8 +40,8 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// The control builds its context menu from the context functions of its context.
         /// </summary>
-        [DefaultValue(false)]
-        public bool AutoCreateMenuForContext { get; set; }
+        [DefaultValue(true)]
+        public bool AutoCreateMenuForContext { get; set; } = true;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

@@ -256,10 +256,21 @@ namespace BellaZo.IO.Datev.Tests
             var chart = ProgramSteps.CreateChart("2410");
             SetUpDatev(chart, true);
             var circle = BookCircle(chart);
-            var row = ExportedRows(ReadExportBack(chart)).Single();
+            var page = ReadExportBack(chart);
+            var row = ExportedRows(page).Single();
             var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
 
-            ContextMenu.Click("Buchungskreise anzeigen", row);
+            // The entry of the context menu of the row chosen in the page's list.
+            var rows = Ui.Find<ControlUserDeletableObjectList>(page, "_list");
+            Ui.Run(() => rows.Selected = rows.GetValues().Single(), page);
+            Ui.WaitUntil(() => Ui.Run(() => rows.Context.Contains<IIORowDatevBookStack>(), page), "die Zeile gewählt ist");
+            Ui.Run(() =>
+            {
+                rows.ContextMenuStrip.Show(rows, 1, 1);
+                var item = rows.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Buchungskreise anzeigen");
+                rows.ContextMenuStrip.Close();
+                page.BeginInvoke(new MethodInvoker(item.PerformClick));
+            }, page);
             var list = (FormAccountingCircle)Ui.WaitForForm(f => f is FormAccountingCircle && !open.Contains(f), () => ProgramWithDatabase.Failure);
             Ui.WaitUntil(() => Ui.Run(() => list.GetAccountingCircles().Any(), list), "die Liste den Kreis zeigt");
             var shown = Ui.Run(() => list.Text + ": " + string.Join(", ", list.GetAccountingCircles().Select(c => c.Id)), list);
