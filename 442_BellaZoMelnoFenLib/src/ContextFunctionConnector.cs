@@ -89,7 +89,12 @@ namespace BellaZo.MelnoFen.Lib
 
         public string GetCaption(T t) => GetCaption(t == null ? new T[0] : new[] { t });
 
-        public string GetCaption(IEnumerable<T> ts) => (GetValue(_attribute.Caption ?? _DEFAULT_CAPTION, ts?.ToArray() ?? new T[0]) as string) ?? string.Empty;
+        /// <summary>
+        /// The caption as GetValue finds it; without Resources a caption naming no member is the
+        /// text itself.
+        /// </summary>
+        public string GetCaption(IEnumerable<T> ts) => (GetValue(_attribute.Caption ?? _DEFAULT_CAPTION, ts?.ToArray() ?? new T[0]) as string)
+            ?? (_attribute.Resources == null ? _attribute.Caption : null) ?? string.Empty;
 
         public Image GetImage(T t) => GetValue(_attribute.Image ?? _DEFAULT_IMAGE, t == null ? new T[0] : new[] { t }) as Image;
 
