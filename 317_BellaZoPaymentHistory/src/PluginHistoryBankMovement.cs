@@ -33,7 +33,7 @@ namespace BellaZo.Payment.History
 			{
 				var mainAccount = (IMainAccount)related;
 
-				return base.GetHandles(related).Where(bm => bm.Account == mainAccount).ToList();
+				return GetHandles().Where(bm => bm.Account == mainAccount).ToList();
 			}
 			else
 			{

@@ -48,7 +48,7 @@ namespace BellaZo.Payment.History
 			{
 				var mainAccount = (IMainAccount)related;
 
-				return base.GetHandles(related).Where(ba => ba.Account == mainAccount).ToList();
+				return GetHandles().Where(ba => ba.Account == mainAccount).ToList();
 			}
 			else
 			{

@@ -32,7 +32,7 @@ namespace BellaZo.Payment.History
 			{
 				var mandatoryClient = (IMandatoryClient)related;
 
-				return base.GetHandles(related).Where(s => s.MandatoryClient == mandatoryClient).ToList();
+				return GetHandles().Where(s => s.MandatoryClient == mandatoryClient).ToList();
 			}
 			else
 			{
