@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.Payment.ReportBankAccount;
+using BellaZo.Tests.Shared;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using ContextMenu = BellaZo.Base.Tests.ContextMenu;
+
+namespace BellaZo.Payment.Tests
+{
+    /// <summary>
+    /// A bank movement and the circle booked for it, through their context functions: the circle
+    /// assigned to the movement and the assignment removed (319), the booked circle shown (335),
+    /// the bank statement opened from the circle (331) and the balances of the circles checked
+    /// against the movements (331).
+    /// </summary>
+    [TestClass]
+    public class BankMovementBookingTest
+    {
+        private static readonly DateTime _date = new DateTime(2024, 3, 15);
+
+        [TestMethod]
+        public void Movement_IsAssignedItsCircle_ShowsIt_AndTheCirclesBalancesContinue()
+        {
+            var chain = new OpenItemChain("2601", _date);
+            PaymentSteps.CreateBankingAccount(chain.Chart);
+            PaymentSteps.CreatePaymentSetting(chain.Chart.Client);
+            var item = chain.CreateOpenItem(chain.Debtor, "R-1");
+            chain.Book("Rechnung 1", 119m, new IAccount[] { chain.Debtor, item }, new IAccount[] { chain.Chart.Revenue });
+            var payment = chain.Book("Zahlung", 119m, new IAccount[] { chain.Chart.Bank }, new IAccount[] { chain.Debtor, item });
+            var movement = PaymentJobSteps.SaveMovement(chain.Chart.Bank, _date, 119m, 1119m, "Kunde A", "R-1 Rechnung");
+
+            var open = PaymentJobSteps.OpenForms();
+            using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("Buchung zuordnen", DialogResult.Yes)))
+            {
+                ContextMenu.Click("Vorhandenen Buchungskreis zuordnen...", movement);
+                Ui.WaitUntil(() => answerer.Done, "die Frage der Zuordnung");
+            }
+            CollectionAssert.AreEqual(new[] { payment.Id }, PaymentJobSteps.WaitForList(open).Select(c => c.Id).ToArray());
+            Assert.AreEqual(payment.Id, Ui.Run(() => movement.CircleId));
+
+            open = PaymentJobSteps.OpenForms();
+            ContextMenu.Click("Buchung anzeigen", movement);
+            CollectionAssert.AreEqual(new[] { payment.Id }, PaymentJobSteps.WaitForList(open).Select(c => c.Id).ToArray());
+
+            open = PaymentJobSteps.OpenForms();
+            ContextMenu.Click("Bankkontoauszug " + _date.ToString("Y"), payment);
+            var statement = PaymentJobSteps.WaitForNew<FormReportBankingAccount>(open);
+            Ui.WaitUntil(() => Ui.Run(() => statement.GetMovements().Contains(movement), statement), "die Kontobewegung im Bankkontoauszug");
+            Assert.AreEqual(new DateTime(2024, 3, 1), Ui.Run(() => statement.Begin, statement));
+            Ui.Run(statement.Close, statement);
+
+            string shown = null;
+            using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("", DialogResult.OK, text => shown = text)))
+            {
+                ContextMenu.Click("Saldenkontinuität prüfen", payment);
+                Ui.WaitUntil(() => answerer.Done, "die Prüfung der Saldenkontinuität");
+            }
+            StringAssert.Contains(shown, "sind durchgängig.");
+
+            using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("Zuordnung entfernen", DialogResult.Yes)))
+            {
+                ContextMenu.Click("Vorhandene Zuordnung entfernen...", movement);
+                Ui.WaitUntil(() => answerer.Done, "die Frage zum Entfernen");
+            }
+            Ui.WaitUntil(() => !Ui.Run(() => movement.Booked), "die entfernte Zuordnung");
+            CollectionAssert.AreEqual(new[] { "Vorhandenen Buchungskreis zuordnen..." }, ContextMenu.Entries(movement).Where(e => e.StartsWith("Vorhandene")).ToArray());
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BellaZo.Base.Lib;
+using BellaZo.Base.Tests;
+using BellaZo.Payment.Lib;
+using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
+
+namespace BellaZo.Payment.Tests
+{
+    /// <summary>
+    /// Steps of the tests of the payment jobs: a bank movement of the day, message boxes answered
+    /// by their text, windows opened by a job and the cells a grid shows.
+    /// </summary>
+    internal static class PaymentJobSteps
+    {
+        public static BankMovement SaveMovement(IMainAccount bank, DateTime date, decimal amount, decimal balance, string name, string purpose, string endToEndId = "") => ProgramSteps.Save(() =>
+        {
+            var movement = new BankMovement(bank, "37040044", "532013000", "", "", name, "", "166", amount, "EUR", date, date, endToEndId, "", "", new[] { purpose }) { Balance = balance };
+            Ui.Facade.Save(movement);
+            return movement;
+        });
+
+        /// <summary>
+        /// Closes the message box whose caption holds the caption with the answer; its text is
+        /// kept in shown.
+        /// </summary>
+        public static Func<Form, bool> MessageBox(string caption, DialogResult answer, Action<string> shown = null) => form =>
+        {
+            var field = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (field == null || !form.Text.Contains(caption))
+            {
+                return false;
+            }
+            shown?.Invoke((string)field.GetValue(form));
+            form.DialogResult = answer;
+            return true;
+        };
+
+        public static Form[] OpenForms() => Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+
+        /// <summary>
+        /// The window of the type that opens now, not one open before.
+        /// </summary>
+        public static T WaitForNew<T>(Form[] open) where T : Form =>
+            (T)Ui.WaitForForm(f => f is T && !open.Contains(f), () => ProgramWithDatabase.Failure);
+
+        /// <summary>
+        /// The circle list that a job opens now, once it shows its circles.
+        /// </summary>
+        public static AccountingCircle[] WaitForList(Form[] open)
+        {
+            var list = WaitForNew<FormAccountingCircle>(open);
+            Ui.WaitUntil(() => Ui.Run(() => list.GetAccountingCircles().Any(), list), "die Buchungsliste");
+            var circles = Ui.Run(() => list.GetAccountingCircles().ToArray(), list);
+            Ui.Run(list.Close, list);
+            return circles;
+        }
+
+        /// <summary>
+        /// The shown cells of the grid's rows below its fixed rows, each row's non-empty cells
+        /// joined by blanks, the rows by "|".
+        /// </summary>
+        public static string Cells(C1FlexGrid grid) => string.Join("|", Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+            .Select(r => string.Join(" ", Enumerable.Range(0, grid.Cols.Count).Select(c => grid.GetDataDisplay(r, c)).Where(s => !string.IsNullOrWhiteSpace(s)))));
+    }
+}
