@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
@@ -14,8 +15,8 @@ namespace BellaZo.Payment.Tests
     /// <summary>
     /// A bank movement and the circle booked for it, through their context functions: the circle
     /// assigned to the movement and the assignment removed (319), the booked circle shown (335),
-    /// the bank statement opened from the circle (331) and the balances of the circles checked
-    /// against the movements (331).
+    /// the bank statement opened from the circle and from the bank account and exported to Excel
+    /// (331), and the balances of the circles checked against the movements (331).
     /// </summary>
     [TestClass]
     public class BankMovementBookingTest
@@ -51,7 +52,18 @@ namespace BellaZo.Payment.Tests
             var statement = PaymentJobSteps.WaitForNew<FormReportBankingAccount>(open);
             Ui.WaitUntil(() => Ui.Run(() => statement.GetMovements().Contains(movement), statement), "die Kontobewegung im Bankkontoauszug");
             Assert.AreEqual(new DateTime(2024, 3, 1), Ui.Run(() => statement.Begin, statement));
+            var export = Path.Combine(Path.GetTempPath(), "Bankkontoauszug-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            using (new DialogAnswerer(DialogAnswerer.FileDialog(export)))
+            {
+                Ui.Post(() => Ui.Find<Button>(statement, "_buttonExport").PerformClick());
+                Ui.WaitUntil(() => File.Exists(export) && new FileInfo(export).Length > 0, "der Export des Bankkontoauszugs");
+            }
+            StringAssert.Contains(PaymentJobSteps.Sheet(export), "|15.03.2024 15.03.2024 R-1 Rechnung 119.00 € EUR 166 532013000 37040044 Kunde A ");
             Ui.Run(statement.Close, statement);
+
+            open = PaymentJobSteps.OpenForms();
+            ContextMenu.Click("Bankkontoauszug", chain.Chart.Bank);
+            Ui.Run(PaymentJobSteps.WaitForNew<FormReportBankingAccount>(open).Close);
 
             string shown = null;
             using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("", DialogResult.OK, text => shown = text)))

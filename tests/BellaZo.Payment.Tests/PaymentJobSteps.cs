@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -7,6 +8,7 @@ using BellaZo.Base.Tests;
 using BellaZo.Payment.Lib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
+using OfficeOpenXml;
 
 namespace BellaZo.Payment.Tests
 {
@@ -65,5 +67,18 @@ namespace BellaZo.Payment.Tests
         /// </summary>
         public static string Cells(C1FlexGrid grid) => string.Join("|", Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
             .Select(r => string.Join(" ", Enumerable.Range(0, grid.Cols.Count).Select(c => grid.GetDataDisplay(r, c)).Where(s => !string.IsNullOrWhiteSpace(s)))));
+
+        /// <summary>
+        /// The texts of the first sheet's cells of the .xlsx file, row by row.
+        /// </summary>
+        public static string Sheet(string file)
+        {
+            using (var package = new ExcelPackage(new FileInfo(file)))
+            {
+                var sheet = package.Workbook.Worksheets.First();
+                return string.Join("|", Enumerable.Range(1, sheet.Dimension.End.Row)
+                    .Select(r => string.Join(" ", Enumerable.Range(1, sheet.Dimension.End.Column).Select(c => sheet.Cells[r, c].Text).Where(t => t != ""))).Where(l => l != ""));
+            }
+        }
     }
 }

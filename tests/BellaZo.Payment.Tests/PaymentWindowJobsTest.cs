@@ -11,7 +11,6 @@ using BellaZo.Payment.Management;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using OfficeOpenXml;
 
 namespace BellaZo.Payment.Tests
 {
@@ -75,13 +74,13 @@ namespace BellaZo.Payment.Tests
                 Ui.Post(() => Ui.Find<Button>(form, "_buttonExport").PerformClick());
                 Ui.WaitUntil(() => File.Exists(export) && new FileInfo(export).Length > 0, "der Excel-Export");
             }
-            StringAssert.Contains(Sheet(export), "3 Kreditoren 70000 Lieferant J 30.00 € H|1 E-1 Posten E-1 ");
+            StringAssert.Contains(PaymentJobSteps.Sheet(export), "3 Kreditoren 70000 Lieferant J 30.00 € H|1 E-1 Posten E-1 ");
 
             var previews = Directory.GetFiles(Path.GetTempPath(), "*.xlsx");
             Ui.Run(() => Ui.Find<Button>(form, "_buttonPrint").PerformClick());
             var preview = Directory.GetFiles(Path.GetTempPath(), "*.xlsx").Except(previews).Single();
             StringAssert.StartsWith(Path.GetFileName(preview), "Zahlungsverkehr 2606 Muster GmbH");
-            Assert.AreEqual(Sheet(export), Sheet(preview));
+            Assert.AreEqual(PaymentJobSteps.Sheet(export), PaymentJobSteps.Sheet(preview));
 
             using (new DialogAnswerer(PaymentSteps.FolderDialog(folder)))
             {
@@ -96,17 +95,5 @@ namespace BellaZo.Payment.Tests
             Ui.Run(() => form.Close());
         }
 
-        /// <summary>
-        /// The texts of the first sheet's cells, row by row.
-        /// </summary>
-        private static string Sheet(string file)
-        {
-            using (var package = new ExcelPackage(new FileInfo(file)))
-            {
-                var sheet = package.Workbook.Worksheets.First();
-                return string.Join("|", Enumerable.Range(1, sheet.Dimension.End.Row)
-                    .Select(r => string.Join(" ", Enumerable.Range(1, sheet.Dimension.End.Column).Select(c => sheet.Cells[r, c].Text).Where(t => t != ""))).Where(l => l != ""));
-            }
-        }
     }
 }
