@@ -51,49 +51,53 @@ namespace BellaZo.Payment.Tests
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Zahlungen-" + Guid.NewGuid().ToString("N"))).FullName;
 
             var form = PaymentSteps.ShowPaymentWindow(chain.Chart.Client);
-            var grid = Ui.Find<ControlOpenItemGrid>(form, "_controlOpenItemGrid");
-            Ui.Run(() => Ui.Find<ToolStrip>(form, "_toolStripAllocate").Items.OfType<ToolStripDropDownItem>().SelectMany(i => i.DropDownItems.Cast<ToolStripItem>()).Single(i => i.Name == "_toolStripMenuItemAllocateAllPerDate").PerformClick());
-            Ui.Run(() => grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Name == "_toolStripMenuItemAcceptAllAllocated").PerformClick());
-            Ui.Run(() => Ui.Find<Button>(form, "_buttonSave").PerformClick());
-            Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<Instruction>().Count(i => i.OpenItem.MainAccount == creditor)) == 2, "die gespeicherten Anweisungen");
-
-            var subtotals = Ui.Run(() => PaymentJobSteps.Cells(Ui.Find<C1FlexGrid>(Ui.Find<ControlBankSubtotals>(form, "_controlBankSubtotals"), "_grid")));
-            StringAssert.StartsWith(subtotals, "1200 - Bank 0.00 0.00 0.00 30.00 H 30.00 H 30.00 H 30.00 H 30.00 H|");
-
-            string ages = null;
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormDialogAgeStructure>(f => ages = PaymentJobSteps.Cells(Ui.Find<C1FlexGrid>(f, "_grid")))))
+            try
             {
-                Ui.Post(() => grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Name == "_toolStripMenuItemAgeStructure").PerformClick());
-                Ui.WaitUntil(() => answerer.Done, "die Altersstruktur");
-            }
-            StringAssert.Contains(ages, "|Σ 0 20.00 20.00 50.00 50.00|");
+                var grid = Ui.Find<ControlOpenItemGrid>(form, "_controlOpenItemGrid");
+                Ui.Run(() => Ui.Find<ToolStrip>(form, "_toolStripAllocate").Items.OfType<ToolStripDropDownItem>().SelectMany(i => i.DropDownItems.Cast<ToolStripItem>()).Single(i => i.Name == "_toolStripMenuItemAllocateAllPerDate").PerformClick());
+                Ui.Run(() => grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Name == "_toolStripMenuItemAcceptAllAllocated").PerformClick());
+                Ui.Run(() => Ui.Find<Button>(form, "_buttonSave").PerformClick());
+                Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<Instruction>().Count(i => i.OpenItem.MainAccount == creditor)) == 2, "die gespeicherten Anweisungen");
 
-            var export = Path.Combine(folder, "Offene Posten.xlsx");
-            using (new DialogAnswerer(DialogAnswerer.FileDialog(export)))
+                var subtotals = Ui.Run(() => PaymentJobSteps.Cells(Ui.Find<C1FlexGrid>(Ui.Find<ControlBankSubtotals>(form, "_controlBankSubtotals"), "_grid")));
+                StringAssert.StartsWith(subtotals, "1200 - Bank 0.00 0.00 0.00 30.00 H 30.00 H 30.00 H 30.00 H 30.00 H|");
+
+                string ages = null;
+                using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormDialogAgeStructure>(f => ages = PaymentJobSteps.Cells(Ui.Find<C1FlexGrid>(f, "_grid")))))
+                {
+                    Ui.Post(() => grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Name == "_toolStripMenuItemAgeStructure").PerformClick());
+                    Ui.WaitUntil(() => answerer.Done, "die Altersstruktur");
+                }
+                StringAssert.Contains(ages, "|Σ 0 20.00 20.00 50.00 50.00|");
+
+                var export = Path.Combine(folder, "Offene Posten.xlsx");
+                using (new DialogAnswerer(DialogAnswerer.FileDialog(export)))
+                {
+                    Ui.Post(() => Ui.Find<Button>(form, "_buttonExport").PerformClick());
+                    Ui.WaitUntil(() => File.Exists(export) && new FileInfo(export).Length > 0, "der Excel-Export");
+                }
+                StringAssert.Contains(PaymentJobSteps.Sheet(export), "3 Kreditoren 70000 Lieferant J 30.00 € H|1 E-1 Posten E-1 ");
+
+                var previews = Directory.GetFiles(Path.GetTempPath(), "*.xlsx");
+                Ui.Run(() => Ui.Find<Button>(form, "_buttonPrint").PerformClick());
+                var preview = Directory.GetFiles(Path.GetTempPath(), "Zahlungsverkehr 2606 Muster GmbH*.xlsx").Except(previews).Single();
+                Assert.AreEqual(PaymentJobSteps.Sheet(export), PaymentJobSteps.Sheet(preview));
+
+                using (new DialogAnswerer(PaymentSteps.FolderDialog(folder)))
+                {
+                    Ui.WaitUntil(() => Ui.Run(() => Ui.Find<Button>(form, "_buttonExecute").Enabled), "die freigegebene Ausführung");
+                    Ui.Post(() => Ui.Find<Button>(form, "_buttonExecute").PerformClick());
+                    Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<Instruction>().Any(i => i.OpenItem.MainAccount == creditor && i.Transmitted)), "die übertragene Anweisung");
+                }
+                var joined = Ui.Run(() => Ui.Facade.GetAvailable<Instruction>().Single(i => i.OpenItem.MainAccount == creditor));
+                Assert.AreEqual("-30 E-1 Posten E-1 G-1 Posten G-1", joined.Paying.ToString("0") + " " + joined.Purpose);
+                CollectionAssert.DoesNotContain(new[] { invoice, creditNote }, joined.OpenItem);
+                Assert.AreEqual(1, Directory.GetFiles(folder, "SCT-DE64120300000001234567 " + joined.Uid + ".sepa.xml", SearchOption.AllDirectories).Length);
+            }
+            finally
             {
-                Ui.Post(() => Ui.Find<Button>(form, "_buttonExport").PerformClick());
-                Ui.WaitUntil(() => File.Exists(export) && new FileInfo(export).Length > 0, "der Excel-Export");
+                Ui.Post(form.Close);
             }
-            StringAssert.Contains(PaymentJobSteps.Sheet(export), "3 Kreditoren 70000 Lieferant J 30.00 € H|1 E-1 Posten E-1 ");
-
-            var previews = Directory.GetFiles(Path.GetTempPath(), "*.xlsx");
-            Ui.Run(() => Ui.Find<Button>(form, "_buttonPrint").PerformClick());
-            var preview = Directory.GetFiles(Path.GetTempPath(), "*.xlsx").Except(previews).Single();
-            StringAssert.StartsWith(Path.GetFileName(preview), "Zahlungsverkehr 2606 Muster GmbH");
-            Assert.AreEqual(PaymentJobSteps.Sheet(export), PaymentJobSteps.Sheet(preview));
-
-            using (new DialogAnswerer(PaymentSteps.FolderDialog(folder)))
-            {
-                Ui.WaitUntil(() => Ui.Run(() => Ui.Find<Button>(form, "_buttonExecute").Enabled), "die freigegebene Ausführung");
-                Ui.Post(() => Ui.Find<Button>(form, "_buttonExecute").PerformClick());
-                Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<Instruction>().Any(i => i.OpenItem.MainAccount == creditor && i.Transmitted)), "die übertragene Anweisung");
-            }
-            var joined = Ui.Run(() => Ui.Facade.GetAvailable<Instruction>().Single(i => i.OpenItem.MainAccount == creditor));
-            Assert.AreEqual("-30 E-1 Posten E-1 G-1 Posten G-1", joined.Paying.ToString("0") + " " + joined.Purpose);
-            CollectionAssert.DoesNotContain(new[] { invoice, creditNote }, joined.OpenItem);
-            Assert.AreEqual(1, Directory.GetFiles(folder, "SCT-DE64120300000001234567 " + joined.Uid + ".sepa.xml", SearchOption.AllDirectories).Length);
-            Ui.Run(() => form.Close());
         }
-
     }
 }
