@@ -150,6 +150,8 @@ namespace BellaZo.MelnoFen.Lib
                 _extensions.Add(extension);
                 UpdateItem(extension);
             }
+            // Functions added to a context that already holds objects learn of them.
+            OnChanged();
         }
 
         public void AddRange<T>(IEnumerable<T> ts)

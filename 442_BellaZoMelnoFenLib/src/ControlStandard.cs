@@ -14,6 +14,7 @@ namespace BellaZo.MelnoFen.Lib
     {
         private int _labelWidth = 100;
         private int _updateLevel;
+        private ContextMenuStrip _menuForContext;
 
         public ControlStandard()
         {
@@ -145,7 +146,7 @@ namespace BellaZo.MelnoFen.Lib
         protected override void OnContextMenuStripChanged(EventArgs e)
         {
             base.OnContextMenuStripChanged(e);
-            if (!AutoCreateMenuForContext && ContextMenuStrip != null)
+            if (ContextMenuStrip != null && ContextMenuStrip != _menuForContext)
             {
                 Context.ToolStrip = ContextMenuStrip;
             }
@@ -156,10 +157,9 @@ namespace BellaZo.MelnoFen.Lib
             base.OnCreateControl();
             if (AutoCreateMenuForContext && ContextMenuStrip == null)
             {
-                var menu = new ContextMenuStrip();
+                var menu = _menuForContext = new ContextMenuStrip();
                 menu.Opening += (sender, e) =>
                 {
-                    menu.Items.Clear();
                     Context.ToolStrip = menu;
                     if (menu.Items.Count == 0 && DefaultContextMenuStrip != null)
                     {
