@@ -58,11 +58,6 @@ namespace BellaZo.Payment.Lib
         public bool IsCorrespondentDebit => Paying > 0m;
 
         /// <summary>
-        /// Only an instruction not yet transmitted may be deleted.
-        /// </summary>
-        public bool IsDeletable => !Transmitted;
-
-        /// <summary>
         /// Transmitted to the bank and neither executed nor booked yet.
         /// </summary>
         public bool IsOpen => !IsDeleted && Transmitted && !Executed && !Booked;
