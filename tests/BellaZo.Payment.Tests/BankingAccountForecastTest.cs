@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.Payment.Lib;
@@ -36,7 +35,7 @@ namespace BellaZo.Payment.Tests
             var instruction = PaymentSteps.CreateInstruction(item, chain.Chart.Bank, DateTime.Today.AddDays(2), -45m, "Lieferant U", "DE02120300000000202051");
             ProgramSteps.Save(() => Ui.Facade.Save(new InstructionOrder(instruction, DateTime.Today, DateTime.Today.AddDays(2), "Test")));
 
-            var circles = Read(chain.Chart);
+            var circles = PaymentSteps.ReadForecast(chain.Chart, SourceInstruction);
             Assert.AreEqual(DateTime.Today.AddDays(2).ToString("yyyy-MM-dd") + " U-7 45.00", string.Join("|", circles.Select(c => c.AccountingDate.ToString("yyyy-MM-dd") + " " + c.DocumentNumber + " " + c.Amount.ToString("0.00", CultureInfo.InvariantCulture))));
 
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Zahlungsanweisung löschen", DialogResult.Yes)))
@@ -46,18 +45,7 @@ namespace BellaZo.Payment.Tests
             }
             Ui.WaitUntil(() => Ui.Run(() => instruction.IsDeleted), "das Löschen der Zahlungsanweisung");
 
-            Assert.AreEqual(0, Read(chain.Chart).Length);
-        }
-
-        /// <summary>
-        /// The circles of the instructions' source on the bank account in the next 60 days, as the
-        /// reports read them (booked and dynamic data).
-        /// </summary>
-        private static AccountingCircle[] Read(Chart chart)
-        {
-            var query = new QueryByDateFieldParameter(chart.Client, null, TransactionDataEnum.Both, DateTime.Today, DateTime.Today.AddDays(60));
-            query.Add(new AccountFilter(chart.Bank));
-            return Ui.Run(() => ProgramSteps.TransactionData.GetAccountingCircles(query).GetResults(query).Where(c => c.Source.Id == SourceInstruction).ToArray());
+            Assert.AreEqual(0, PaymentSteps.ReadForecast(chain.Chart, SourceInstruction).Length);
         }
     }
 }

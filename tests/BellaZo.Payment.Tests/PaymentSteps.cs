@@ -118,6 +118,17 @@ namespace BellaZo.Payment.Tests
         });
 
         /// <summary>
+        /// The circles of a source on the chart's bank account in the next 60 days, as the reports
+        /// read them (booked and dynamic data).
+        /// </summary>
+        public static AccountingCircle[] ReadForecast(Chart chart, string sourceId)
+        {
+            var query = new QueryByDateFieldParameter(chart.Client, null, TransactionDataEnum.Both, DateTime.Today, DateTime.Today.AddDays(60));
+            query.Add(new AccountFilter(chart.Bank));
+            return Ui.Run(() => ProgramSteps.TransactionData.GetAccountingCircles(query).GetResults(query).Where(c => c.Source.Id == sourceId).ToArray());
+        }
+
+        /// <summary>
         /// Opens the payment window as its menu entry does, picks the client and waits until its open
         /// items are loaded.
         /// </summary>
