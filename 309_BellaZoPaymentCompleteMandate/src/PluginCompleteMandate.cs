@@ -59,7 +59,7 @@ namespace BellaZo.Payment.CompleteMandate
                 }
                 var accountingUnit = PluginModelFacade.Default<IAccountingUnit>();
                 var amount = Math.Abs(supporter.Balance.Amount);
-                var circle = new AccountingCircle(accountingUnit, null, null, PluginAuth.Current);
+                var circle = new AccountingCircle(accountingUnit, null, PluginModelFacade.Default<IDocumentType>(), PluginAuth.Current);
                 var row = new AccountingCircleRow(circle, amount, accountingUnit, amount);
                 circle.Add(row);
                 row.Add(AccountingSide.Debit, mainAccount, supporter.OpenItem, form.Mandate);
