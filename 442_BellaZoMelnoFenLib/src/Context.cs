@@ -151,7 +151,10 @@ namespace BellaZo.MelnoFen.Lib
                 UpdateItem(extension);
             }
             // Functions added to a context that already holds objects learn of them.
-            OnChanged();
+            if (Count > 0)
+            {
+                OnChanged();
+            }
         }
 
         public void AddRange<T>(IEnumerable<T> ts)
