@@ -56,8 +56,11 @@ namespace BellaZo.MelnoFen.Lib
         public event EventHandler Executed;
 
         /// <summary>
-        /// The functions shown: those of this category and the general ones (Report); a context of
-        /// category Report shows all.
+        /// The functions shown: a context of category Report shows all; another category narrows
+        /// the menu to the functions of that category and the general ones (Report) while one of
+        /// its category is offered for the objects (visible). Where none is, the category only
+        /// names the kind of list (the program's lists name kinds that no function has), and all
+        /// the functions offered for its objects show.
         /// </summary>
         public ContextFunctionCategory Category
         {
@@ -135,7 +138,8 @@ namespace BellaZo.MelnoFen.Lib
             Condition.ArgumentIsNotNull(extensions, nameof(extensions));
             Condition.ArgumentsAreNotNull(extensions, nameof(extensions));
 
-            foreach (var extension in extensions.ToList())
+            var added = extensions.ToList();
+            foreach (var extension in added)
             {
                 var e = new TypedCancelEventArgs<IContextExtension>(extension);
                 BeforeAddContextFunction?.Invoke(this, e);
@@ -149,6 +153,10 @@ namespace BellaZo.MelnoFen.Lib
                 extension.Discarded += Extension_Discarded;
                 _extensions.Add(extension);
                 UpdateItem(extension);
+            }
+            if (added.Any(e => e.Category == Category))
+            {
+                UpdateItems();
             }
             // Functions added to a context that already holds objects learn of them.
             if (Count > 0)
@@ -316,7 +324,21 @@ namespace BellaZo.MelnoFen.Lib
             Executed?.Invoke(this, EventArgs.Empty);
         }
 
-        private void Extension_Changed(object sender, EventArgs e) => UpdateItem((IContextExtension)sender);
+        /// <summary>
+        /// A function of the context's category may narrow or widen the menu as it shows or hides.
+        /// </summary>
+        private void Extension_Changed(object sender, EventArgs e)
+        {
+            var extension = (IContextExtension)sender;
+            if (extension.Category == Category && Category != ContextFunctionCategory.Report)
+            {
+                UpdateItems();
+            }
+            else
+            {
+                UpdateItem(extension);
+            }
+        }
 
         private void Extension_Demand(object sender, TypedEventArgs<object> e) => Demand?.Invoke(this, e);
 
@@ -325,7 +347,7 @@ namespace BellaZo.MelnoFen.Lib
         private bool IsShown(IContextExtension extension) =>
             _toolStrip != null && extension.Visible
             && (Category == ContextFunctionCategory.Report || extension.Category == ContextFunctionCategory.Report
-                || extension.Category == Category);
+                || extension.Category == Category || !_extensions.Any(e => e.Category == Category && e.Visible));
 
         private void RemoveItem(IContextExtension extension)
         {

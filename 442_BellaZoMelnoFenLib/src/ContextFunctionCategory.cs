@@ -1,9 +1,10 @@
 namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
-    /// The group of a context function. A context shows the functions of its own category; the
-    /// first member, Report, is the general one: a context of category Report shows every
-    /// function, and a function of category Report shows in every context.
+    /// The group of a context function. The first member, Report, is the general one: a context of
+    /// category Report shows every function, and a function of category Report shows in every
+    /// context. A context of another category shows the functions of its own category (with the
+    /// general ones) where such a function is offered for its objects, else all (Context.Category).
     /// </summary>
     public enum ContextFunctionCategory
     {
