@@ -19,7 +19,9 @@ namespace BellaZo.MelnoFen.Lib
         public ControlUserDeletableObjectTree()
         {
             _treeView = new TreeView { Name = "_treeView", Dock = DockStyle.Fill, HideSelection = false };
-            _treeView.AfterSelect += (sender, e) => OnChanged();
+            _treeView.AfterSelect += (sender, e) => SelectionChanged();
+            // A right-click selects the node it is on, so that the menu offers that object's functions.
+            _treeView.NodeMouseClick += (sender, e) => _treeView.SelectedNode = e.Button == MouseButtons.Right ? e.Node : _treeView.SelectedNode;
             _treeView.AfterCheck += TreeView_AfterCheck;
             _treeView.BeforeCheck += (sender, e) => e.Cancel = ReadOnly && e.Action != TreeViewAction.Unknown;
             _treeView.DoubleClick += (sender, e) => OnDoubleClick(e);
@@ -194,6 +196,22 @@ namespace BellaZo.MelnoFen.Lib
                     _updating--;
                 }
             }
+        }
+
+        /// <summary>
+        /// The selected object is the context's, whose functions the tree's menu offers.
+        /// </summary>
+        private void SelectionChanged()
+        {
+            if (Selected != null)
+            {
+                Context.Set((object)Selected);
+            }
+            else
+            {
+                Context.Clear();
+            }
+            OnChanged();
         }
 
         private static bool IsBelow(TreeNode node, TreeNode ancestor)
