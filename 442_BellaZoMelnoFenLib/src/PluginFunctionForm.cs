@@ -183,7 +183,7 @@ namespace BellaZo.MelnoFen.Lib
 
         /// <summary>
         /// The functions registered at the plugin as a menu of the window, which merges into the
-        /// main menu while the window is active.
+        /// main menu while the window is active; they are called with the window's context.
         /// </summary>
         private void AddMenu(TForm form)
         {
@@ -210,7 +210,9 @@ namespace BellaZo.MelnoFen.Lib
             builder.ItemClicked += (sender, e) =>
             {
                 var registration = _menuFunctions.FirstOrDefault(f => f.Key == e.Argument);
-                registration.Value?.Call(new ArrayList());
+                // The function works on what the window works on (its selection).
+                var context = (form as FormStandard)?.Context;
+                registration.Value?.Call(context == null ? new ArrayList() : new ArrayList { context });
             };
             form.Controls.Add(builder.MenuStrip);
             form.MainMenuStrip = builder.MenuStrip;
