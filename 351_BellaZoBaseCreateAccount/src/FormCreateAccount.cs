@@ -264,8 +264,13 @@ namespace BellaZo.Base.CreateAccount
         {
             get => _tableLayoutPanel.IsVisibleRow(_controlNavigator);
 
-            // 24 matches the absolute row height used by the layout's rows.
-            set => _tableLayoutPanel.SetRowsVisible(_controlNavigator, value, 24);
+            // The navigator's first row is the client's; 24 matches the absolute row height used
+            // by the layout's rows.
+            set
+            {
+                _controlNavigator.ShowMandatoryClient = value;
+                _tableLayoutPanel.SetRowVisible(_controlNavigator, value, 24);
+            }
         }
 
         #endregion

@@ -27,7 +27,8 @@ namespace BellaZo.MelnoFen.Lib
 
         /// <summary>
         /// Rows before the row that have no style of their own (a table laid out from resources,
-        /// which Mono cannot read) get the style of such rows, AutoSize.
+        /// which Mono cannot read) get the style of such rows, AutoSize. A control that spans
+        /// further rows stays shown in them.
         /// </summary>
         public static void SetRowVisible(this TableLayoutPanel panel, int row, bool visible, int height)
         {
@@ -40,7 +41,7 @@ namespace BellaZo.MelnoFen.Lib
             panel.RowStyles[row] = new RowStyle(SizeType.Absolute, visible ? height : 0);
             foreach (Control control in panel.Controls)
             {
-                if (panel.GetRow(control) == row)
+                if (panel.GetRow(control) == row && panel.GetRowSpan(control) <= 1)
                 {
                     control.Visible = visible;
                 }
@@ -70,6 +71,7 @@ namespace BellaZo.MelnoFen.Lib
             {
                 panel.SetRowVisible(row, visible, height);
             }
+            control.Visible = visible;
         }
     }
 }
