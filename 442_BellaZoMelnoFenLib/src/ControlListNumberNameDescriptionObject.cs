@@ -30,7 +30,7 @@ namespace BellaZo.MelnoFen.Lib
                 Name = "_listView", Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false
             };
             _listView.SelectedIndexChanged += ListView_SelectedIndexChanged;
-            _listView.ItemDrag += (sender, e) => DoDragDrop(((ListViewItem)e.Item).Tag, DragDropEffects.Copy | DragDropEffects.Move);
+            _listView.ItemDrag += (sender, e) => DoDragDrop(GetDragData((ListViewItem)e.Item), DragDropEffects.Copy | DragDropEffects.Move);
             _listView.DragEnter += (sender, e) => OnDragEnter(e);
             _listView.DragOver += (sender, e) => OnDragOver(e);
             _listView.DragDrop += (sender, e) => OnDragDrop(e);
@@ -326,6 +326,21 @@ namespace BellaZo.MelnoFen.Lib
                 : _listView.Items.Cast<ListViewItem>().OrderBy(i => i.SubItems[e.Column].Text, StringComparer.CurrentCulture).ToArray();
             _listView.Items.Clear();
             _listView.Items.AddRange(items);
+        }
+
+        /// <summary>
+        /// A drag carries the object dragged and, as an ArrayList, the selected objects with it.
+        /// </summary>
+        private DataObject GetDragData(ListViewItem item)
+        {
+            var objects = new System.Collections.ArrayList(_listView.SelectedItems.Cast<ListViewItem>().Select(i => i.Tag).ToList());
+            if (!objects.Contains(item.Tag))
+            {
+                objects.Add(item.Tag);
+            }
+            var data = new DataObject(item.Tag);
+            data.SetData(typeof(System.Collections.ArrayList), objects);
+            return data;
         }
 
         private void ListView_SelectedIndexChanged(object sender, EventArgs e)
