@@ -115,6 +115,24 @@ namespace BellaZo.Mapping.CreateRowSchema.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named MessageFormatExceptionCaption.
+        /// </summary>
+        internal static string MessageFormatExceptionCaption {
+            get {
+                return ResourceManager.GetString("MessageFormatExceptionCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named MessageFormatExceptionText.
+        /// </summary>
+        internal static string MessageFormatExceptionText {
+            get {
+                return ResourceManager.GetString("MessageFormatExceptionText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named ShortcutKeys.
         /// </summary>
         internal static string ShortcutKeys {
