@@ -245,6 +245,8 @@ namespace BellaZo.Mapping.CreateLinks {
 
 			UpdateCanAccept();
 			UpdateComboBox();
+			// The accounts offered depend on the schema's links.
+			UpdateTreeView();
 		}
 
 		private void _comboBoxRow_Changed(Object sender, EventArgs e) => UpdateCanAccept();
