@@ -200,6 +200,7 @@ namespace BellaZo.Mapping.CreateRow
             // and none at all when no schema is selected.
             _controlRow.Clear();
             _comboBoxParentRow.Clear();
+            _wrapper.Clear();
 
             if (!(_comboBoxRowSchema.Selected is null))
             {
