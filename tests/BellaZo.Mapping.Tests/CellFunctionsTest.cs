@@ -4,34 +4,32 @@ using BellaZo.Base.ReportAccount;
 using BellaZo.Base.ReportDetails;
 using BellaZo.Base.TransferBalance;
 using BellaZo.Base.Tests;
-using BellaZo.Mapping.Generator;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 
 namespace BellaZo.Mapping.Tests
 {
     /// <summary>
-    /// The context functions of a report's cell (239-242): on the bank's January cell.
+    /// The context functions of a report's cell (239-242) from the grid's context menu, on the
+    /// bank's January cell.
     /// </summary>
     [TestClass]
     public class CellFunctionsTest
     {
         private static MappingData _data;
         private static Form _form;
-        private static object _cell;
+        private static int _row;
 
         [ClassInitialize]
         public static void Generate(TestContext context)
         {
             _data = MappingData.Create("2761");
             _form = GeneratorTest.Generate(_data);
-            _cell = Ui.Run(() =>
+            _row = Ui.Run(() =>
             {
                 var grid = Ui.Find<C1FlexGrid>(_form, "_grid");
-                var row = Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, 0] == "1200");
-                return (object)((FormGenerator)_form).GetCell(row, 2);
+                return Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, 0] == "1200");
             }, _form);
         }
 
@@ -41,7 +39,7 @@ namespace BellaZo.Mapping.Tests
         [TestMethod]
         public void AccountSheet_OpensTheAccountOfTheCell()
         {
-            ContextMenu.Click("Einzelkontenblatt", _cell);
+            MappingSteps.ClickCell(_form, _row, 2, "Einzelkontenblatt");
             var form = Ui.WaitForForm<FormAccount>();
             Ui.Run(form.Close);
         }
@@ -49,7 +47,7 @@ namespace BellaZo.Mapping.Tests
         [TestMethod]
         public void Details_OpenTheDetailsOfTheCell()
         {
-            ContextMenu.Click("Details", _cell);
+            MappingSteps.ClickCell(_form, _row, 2, "Details");
             var form = Ui.WaitForForm<FormDetails>();
             Ui.Run(form.Close);
         }
@@ -60,7 +58,7 @@ namespace BellaZo.Mapping.Tests
         [TestMethod]
         public void OpenItemList_IsOfferedOnlyForAccountsWithOpenItems()
         {
-            CollectionAssert.DoesNotContain(ContextMenu.Entries(_cell), "Offene-Posten-Liste");
+            CollectionAssert.DoesNotContain(MappingSteps.CellEntries(_form, _row, 2), "Offene-Posten-Liste");
         }
 
         /// <summary>
@@ -69,7 +67,7 @@ namespace BellaZo.Mapping.Tests
         [TestMethod]
         public void TransferBalance_HandsTheAmountOfTheCellOn()
         {
-            ContextMenu.Click("Saldo übertragen...", _cell);
+            MappingSteps.ClickCell(_form, _row, 2, "Saldo übertragen...");
             var form = (FormTransfer)Ui.WaitForForm(f => f.Modal && f is FormTransfer, () => ProgramWithDatabase.Failure);
             var amount = Ui.Run(() => form.Amount, form);
             Ui.Run(() => form.DialogResult = DialogResult.Cancel, form);

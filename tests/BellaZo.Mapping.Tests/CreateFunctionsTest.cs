@@ -3,11 +3,9 @@ using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.Mapping.CreateColumn;
-using BellaZo.Mapping.CreateColumnSchema;
 using BellaZo.Mapping.CreateLinks;
 using BellaZo.Mapping.CreateReport;
 using BellaZo.Mapping.CreateRow;
-using BellaZo.Mapping.CreateRowSchema;
 using BellaZo.Mapping.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -15,55 +13,111 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.Mapping.Tests
 {
     /// <summary>
-    /// The create functions of the report management's menu (208, 463, 209, 207, 205; 206 in
-    /// ExportTest), each answered as the user fills its dialog.
+    /// The create functions of the report management window (463, 208 from its menu; 209, 207,
+    /// 205 from the context menu of the row or schema; 206 in ExportTest), each answered as the
+    /// user fills its dialog. MappingData makes its schemas and report through the same menu.
     /// </summary>
     [TestClass]
     public class CreateFunctionsTest
     {
+        /// <summary>
+        /// A new schema has a top row for each side, below which the rows are created.
+        /// </summary>
         [TestMethod]
-        public void CreateRowSchema_SavesTheSchemaWithTheSuggestedNumber()
+        public void CreateRowSchema_GivesTheSchemaATopRowForEachSide()
         {
-            MappingSteps.Call<PluginCreateRowSchema>();
-            MappingSteps.Create<FormCreateSchema<IRowSchema>>(form =>
-                Ui.Find<ControlNumberNameDescription>(form, "_controlNumberNameDescription").DisplayName = "GuV neu");
+            var form = MappingSteps.OpenManagement();
+            try
+            {
+                var schema = MappingData.CreateRowSchema(form, "Z2710", "GuV neu");
+                var rows = Ui.Run(() => schema.GetAvailableRows().Select(r => r.Number + " " + r.Name + " " + r.Side + " " + (r.ParentRow == null)).ToArray());
+                CollectionAssert.AreEqual(new[] { "1 Soll Debit True", "2 Haben Credit True" }, rows);
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
+        }
 
-            var schema = Ui.Run(() => Ui.Facade.GetAvailable<IRowSchema>().Single(s => s.Name == "GuV neu"));
-            Assert.IsFalse(string.IsNullOrEmpty(schema.Number));
+        /// <summary>
+        /// A template that isn't one of the export's is refused, and no schema is saved.
+        /// </summary>
+        [TestMethod]
+        public void CreateRowSchema_RefusesATemplateOfAnotherFormat()
+        {
+            var file = ImportSteps.File("zeilen2715.xml", "<template version=\"1.0\" />");
+            var form = MappingSteps.OpenManagement();
+            try
+            {
+                MappingSteps.Create<FormCreateSchema<IRowSchema>>(form, "Zeilen-Schema...", dialog =>
+                {
+                    Ui.Find<ControlNumberNameDescription>(dialog, "_controlNumberNameDescription").DisplayNumber = "Z2715";
+                    Ui.Find<ControlNumberNameDescription>(dialog, "_controlNumberNameDescription").DisplayName = "Alt";
+                    dialog.SchemaTemplate = file;
+                });
+                ImportSteps.Answer("Fehlerhafte Datei", DialogResult.OK);
+                MappingSteps.WaitForWork();
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
+            Assert.IsFalse(Ui.Run(() => Ui.Facade.GetAvailable<IRowSchema>().Any(s => s.Number == "Z2715")));
         }
 
         [TestMethod]
         public void CreateReport_SavesTheReportOnTheChosenSchemas()
         {
             var data = MappingData.Create("2711");
-            MappingSteps.Call<PluginCreateReport>();
-            MappingSteps.Create<FormCreateReport>(form =>
+            var form = MappingSteps.OpenManagement();
+            try
             {
-                var control = Ui.Find<BellaZo.Mapping.Lib.ControlReport>(form, "_controlReport");
-                control.ReportName = "Kurzbilanz";
-                control.ReportRowSchema = data.RowSchema;
-                control.ReportColumnSchema = data.ColumnSchema;
-            });
-
-            var report = Ui.Run(() => Ui.Facade.GetAvailable<IReport>().Single(r => r.Name == "Kurzbilanz"));
-            Assert.AreSame(data.RowSchema, report.RowSchema);
-            Assert.AreSame(data.ColumnSchema, report.ColumnSchema);
+                MappingSteps.Create<FormCreateReport>(form, "Report...", dialog =>
+                {
+                    var control = Ui.Find<BellaZo.Mapping.Lib.ControlReport>(dialog, "_controlReport");
+                    control.ReportNumber = "K2711";
+                    control.ReportName = "Kurzbilanz";
+                    control.ReportRowSchema = data.RowSchema;
+                    control.ReportColumnSchema = data.ColumnSchema;
+                });
+                var report = MappingSteps.Created(() => Ui.Facade.GetAvailable<IReport>().SingleOrDefault(r => r.Name == "Kurzbilanz"));
+                Assert.AreSame(data.RowSchema, report.RowSchema);
+                Assert.AreSame(data.ColumnSchema, report.ColumnSchema);
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
         }
 
+        /// <summary>
+        /// The row's context menu opens the dialog on the row as parent; the new row takes the
+        /// parent's side (the revenues' credit side).
+        /// </summary>
         [TestMethod]
         public void CreateRow_AddsTheRowBelowTheRowOfTheContext()
         {
             var data = MappingData.Create("2712");
-            MappingSteps.Call<PluginCreateRow>(data.Assets);
-            MappingSteps.Create<FormCreateRow>(form =>
+            var form = MappingSteps.OpenManagement();
+            try
             {
-                form.RowNumber = "13";
-                Ui.Find<ControlNumberNameDescription>(form, "_controlNumberNameDescription").DisplayName = "Forderungen";
-            });
+                MappingSteps.ClickContext(form, data.Revenues, "Create row...");
+                MappingSteps.Confirm<FormCreateRow>(dialog =>
+                {
+                    Assert.AreSame(data.Revenues, dialog.RowParent);
+                    dialog.RowNumber = "22";
+                    Ui.Find<ControlNumberNameDescription>(dialog, "_controlNumberNameDescription").DisplayName = "Zinserträge";
+                });
+                MappingSteps.Created(() => data.Revenues.GetAvailableRows().FirstOrDefault(r => r.Number == "22"));
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
 
-            var row = Ui.Run(() => data.Assets.GetAvailableRows().Single(r => r.Number == "13"));
-            Assert.AreEqual("Forderungen", row.Name);
-            Assert.AreEqual(AccountingSide.Debit, row.Side);
+            var row = Ui.Run(() => data.Revenues.GetAvailableRows().Single(r => r.Number == "22"));
+            Assert.AreEqual("Zinserträge", row.Name);
+            Assert.AreEqual(AccountingSide.Credit, row.Side);
         }
 
         [TestMethod]
@@ -77,12 +131,21 @@ namespace BellaZo.Mapping.Tests
                 Ui.Facade.Save(new AccountData(giro, "1210", "Girokonto", "", MappingData.January, AccountCategory.Asset, SubtotalCondition.Normal));
                 return giro;
             });
-            MappingSteps.Call<PluginCreateLinks>(data.BankRow);
-            MappingSteps.Create<FormCreateLinks>(form =>
+            var form = MappingSteps.OpenManagement();
+            try
             {
-                Ui.Find<ControlNavigator>(form, "_navigator").MandatoryClient = data.Chart.Client;
-                Ui.Find<ControlMandatoryClientTree>(form, "_controlMandatoryClientTree").Check(new IAccount[] { account });
-            });
+                MappingSteps.ClickContext(form, data.BankRow, "Create/Link ...");
+                MappingSteps.Confirm<FormCreateLinks>(dialog =>
+                {
+                    Ui.Find<ControlNavigator>(dialog, "_navigator").MandatoryClient = data.Chart.Client;
+                    MappingSteps.CheckAccount(dialog, account);
+                });
+                MappingSteps.Created(() => data.BankRow.GetAvailableLinks().FirstOrDefault(l => l.Account == account));
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
 
             CollectionAssert.AreEqual(new[] { "1200", "1210" }, Ui.Run(() => data.BankRow.GetAvailableLinks().Select(l => l.Number).ToArray()));
         }
@@ -94,14 +157,23 @@ namespace BellaZo.Mapping.Tests
         public void CreateColumn_AddsAFormulaColumnThatTheReportComputes()
         {
             var data = MappingData.Create("2714");
-            MappingSteps.Call<PluginCreateColumn>(data.ColumnSchema);
-            MappingSteps.Create<FormCreateColumn>(form =>
+            var form = MappingSteps.OpenManagement();
+            try
             {
-                form.ColumnNumber = "C";
-                form.ColumnName = "Summe";
-                form.ColumnType = ColumnType.Formula;
-                form.ColumnFormula = "A+B";
-            });
+                MappingSteps.ClickContext(form, data.ColumnSchema, "Spalte...");
+                MappingSteps.Confirm<FormCreateColumn>(dialog =>
+                {
+                    dialog.ColumnNumber = "C";
+                    dialog.ColumnName = "Summe";
+                    dialog.ColumnType = ColumnType.Formula;
+                    dialog.ColumnFormula = "A+B";
+                });
+                MappingSteps.Created(() => data.ColumnSchema.GetAvailableColumns().FirstOrDefault(c => c.Number == "C"));
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
 
             var form2 = GeneratorTest.Generate(data);
             try

@@ -1,39 +1,51 @@
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using BellaZo.Base.Tests;
-using BellaZo.Mapping.CreateColumnSchema;
 using BellaZo.Mapping.Lib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 
 namespace BellaZo.Mapping.Tests
 {
     /// <summary>
-    /// The XML export of row and column schemas (219, 220) through their save dialogs, and the
-    /// creation of a column schema from the exported template (206).
+    /// The XML export of row and column schemas (219, 220) from the schema's context menu through
+    /// their save dialogs, and the creation of a schema from the exported template (463, 206).
     /// </summary>
     [TestClass]
     public class ExportTest
     {
+        /// <summary>
+        /// The exported row schema, given with its client as the template of a new one, gives the
+        /// same rows with the same links.
+        /// </summary>
         [TestMethod]
-        public void ExportRowSchema_WritesTheRowsWithTheirLinkedAccounts()
+        public void ExportRowSchema_WritesATemplateThatCreatesTheSameRowsAndLinks()
         {
             var data = MappingData.Create("2731");
             var file = ImportSteps.Path("zeilen2731.xml");
+            var form = MappingSteps.OpenManagement();
+            try
+            {
+                MappingSteps.Export(form, data.RowSchema, "Zeilen-Schema exportieren...", file);
+                var rows = XDocument.Load(file).Root.Descendants("row")
+                    .Select(r => (string)r.Attribute("standardnumber") + " " + (string)r.Attribute("accountingside") + " "
+                        + string.Join(",", r.Elements("link").Select(l => (string)l.Attribute("account"))))
+                    .ToArray();
+                CollectionAssert.AreEqual(new[] { "1 debit ", "11 debit 1200", "12 debit 1000", "2 credit ", "21 credit 8400" }, rows);
 
-            ContextMenu.Click("Zeilen-Schema exportieren...", data.RowSchema);
-            ImportSteps.AnswerFileDialog(file);
-            ImportSteps.Answer("Export", DialogResult.OK);
-
-            var rows = XDocument.Load(file).Root.Descendants("row")
-                .Select(r => (string)r.Attribute("standardnumber") + " " + (string)r.Attribute("accountingside") + " "
-                    + string.Join(",", r.Elements("link").Select(l => (string)l.Attribute("account"))))
-                .ToArray();
-            CollectionAssert.AreEqual(new[] { "1 debit ", "11 debit 1200", "12 debit 1000", "2 credit 8400" }, rows);
+                var copy = MappingData.CreateRowSchema(form, "K2731", "Bilanz kopiert", dialog =>
+                {
+                    Ui.Find<ComboBoxVisibleUniqueObjectExtended>(dialog, "_comboBoxClients").Selected = data.Chart.Client;
+                    dialog.SchemaTemplate = file;
+                });
+                CollectionAssert.AreEqual(MappingSteps.Rows(data.RowSchema), MappingSteps.Rows(copy));
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
         }
 
         /// <summary>
@@ -44,17 +56,22 @@ namespace BellaZo.Mapping.Tests
         {
             var data = MappingData.Create("2732");
             var file = ImportSteps.Path("spalten2732.xml");
-            ContextMenu.Click("Spalten-Schema exportieren...", data.ColumnSchema);
-            ImportSteps.AnswerFileDialog(file);
-            ImportSteps.Answer("Export", DialogResult.OK);
-
-            MappingSteps.Call<PluginCreateColumnSchema>();
-            MappingSteps.Create<FormCreateSchema<IColumnSchema>>(form =>
+            var form = MappingSteps.OpenManagement();
+            try
             {
-                Ui.Find<BellaZo.Base.Lib.ControlNumberNameDescription>(form, "_controlNumberNameDescription").DisplayName = "Monate kopiert";
-                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxClients").Selected = data.Chart.Client;
-                form.SchemaTemplate = file;
-            });
+                MappingSteps.Export(form, data.ColumnSchema, "Spalten-Schema exportieren...", file);
+                MappingSteps.Create<FormCreateSchema<IColumnSchema>>(form, "Spaltenschema..", dialog =>
+                {
+                    Ui.Find<BellaZo.Base.Lib.ControlNumberNameDescription>(dialog, "_controlNumberNameDescription").DisplayName = "Monate kopiert";
+                    Ui.Find<ComboBoxVisibleUniqueObjectExtended>(dialog, "_comboBoxClients").Selected = data.Chart.Client;
+                    dialog.SchemaTemplate = file;
+                });
+                MappingSteps.Created(() => Ui.Facade.GetAvailable<IColumnSchema>().FirstOrDefault(s => s.Name == "Monate kopiert"));
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
 
             var columns = Ui.Run(() => Ui.Facade.GetAvailable<IColumnSchema>().Single(s => s.Name == "Monate kopiert").GetAvailableColumns()
                 .Select(c => c.Number + " " + c.Name + " " + c.Type + " " + c.Begin.Value.ToString("dd.MM.") + "-" + c.End.Value.ToString("dd.MM."))

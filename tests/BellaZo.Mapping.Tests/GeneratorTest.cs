@@ -3,11 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using BellaZo.Base.Tests;
 using BellaZo.Mapping.Generator;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
-using MelnoFen.Kernel.Classes;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using OfficeOpenXml;
 
@@ -26,11 +26,8 @@ namespace BellaZo.Mapping.Tests
         {
             Ui.ClickMenu(Ui.MenuOf("Report ausführen..."), "Report ausführen...");
             Form form = Ui.WaitForForm<FormGenerator>();
-            Ui.Run(() =>
-            {
-                ((FormGenerator)form).Report = data.Report;
-                Ui.Find<Button>(form, "_buttonExecute").PerformClick();
-            }, form);
+            Ui.Run(() => ((FormGenerator)form).Report = data.Report, form);
+            Assert.IsTrue(MappingSteps.Click(Ui.Run(() => Ui.Find<Button>(form, "_buttonExecute"), form)));
             return form;
         }
 
@@ -50,8 +47,8 @@ namespace BellaZo.Mapping.Tests
         /// <summary>
         /// The report shows the balances up to the end of each month of the accounts linked to
         /// the rows (bank 100/150, cash 30/37), the rows above them their sums and the revenues
-        /// (a credit row) 130/187; its Excel export, calculated by EPPlus, holds the same figures in
-        /// the account rows and the subtotal rows (Σ) of each group.
+        /// (a credit row) 130/187; its Excel export (the window's button and save dialog) holds the
+        /// same figures in the account rows and the subtotal rows (Σ) of each group.
         /// </summary>
         [TestMethod]
         public void Generate_ShowsTheBalancesOfTheLinkedAccountsWithTheirSums_AndTheExcelExportHoldsThem()
@@ -63,11 +60,16 @@ namespace BellaZo.Mapping.Tests
                 CollectionAssert.AreEqual(new[]
                 {
                     "1000|Kasse|30|37", "11|Bankguthaben|100|150", "1200|Bank|100|150", "12|Kassenbestand|30|37",
-                    "1|Aktiva|130|187", "2|Erträge|130|187", "8400|Erlöse|130|187",
+                    "1|Soll|130|187", "21|Umsatzerlöse|130|187", "2|Haben|130|187", "8400|Erlöse|130|187",
                 }, ReadGrid(form), string.Join("\n", ReadGrid(form)));
 
                 var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
-                Ui.Run(() => MicroKernel.Singleton.GetPlugin<PluginGenerator>().GetExcelExporter((FormGenerator)form).WriteToExcel(file), form);
+                var export = Ui.Run(() => Ui.Find<Button>(form, "_buttonExport"), form);
+                Assert.IsTrue(MappingSteps.CanClick(export));
+                Ui.Post(export.PerformClick);
+                ImportSteps.AnswerFileDialog(file);
+                Ui.WaitUntil(() => File.Exists(file), "exportiert");
+                MappingSteps.WaitForWork();
                 using (var package = new ExcelPackage(new FileInfo(file)))
                 {
                     var sheet = package.Workbook.Worksheets.First();
@@ -78,7 +80,7 @@ namespace BellaZo.Mapping.Tests
                     foreach (var expected in new[]
                     {
                         "1200|Bank|100|150", "1000|Kasse|30|37", "8400|Erlöse|130|187",
-                        "Σ|Bankguthaben|100|150", "Σ|Kassenbestand|30|37", "Σ|Aktiva|130|187", "Σ|Erträge|130|187",
+                        "Σ|Bankguthaben|100|150", "Σ|Kassenbestand|30|37", "Σ|Soll|130|187", "Σ|Umsatzerlöse|130|187", "Σ|Haben|130|187",
                     })
                     {
                         Assert.IsTrue(rows.Contains(expected), expected + " fehlt:\n" + string.Join("\n", rows));

@@ -1,7 +1,5 @@
-using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Mapping.Lib;
-using BellaZo.Mapping.Management;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -14,40 +12,23 @@ namespace BellaZo.Mapping.Tests
     [TestClass]
     public class ManagementTest
     {
-        /// <summary>
-        /// Changes the name on the visible page of the selected object and saves it with the
-        /// window's button.
-        /// </summary>
-        private static void Rename(Form form, object selected, string name)
-        {
-            Ui.Run(() =>
-            {
-                ((FormManagement)form).Select(selected);
-                MappingSteps.FindOnPage<ControlNumberNameDescription>(form).DisplayName = name;
-                var save = Ui.Find<Button>(form, "_buttonSave");
-                Assert.IsTrue(save.Enabled, "Übernehmen ist gesperrt.");
-                save.PerformClick();
-            }, form);
-        }
-
         [TestMethod]
         public void Management_EditsTheReportARowAndAColumnOnTheirPages()
         {
             var data = MappingData.Create("2741");
-            Ui.ClickMenu(Ui.MenuOf("Reportverwaltung..."), "Reportverwaltung...");
-            Form form = Ui.WaitForForm<FormManagement>();
+            var form = MappingSteps.OpenManagement();
             try
             {
-                Rename(form, data.Report, "Bilanz kurz");
-                Rename(form, data.CashRow, "Kasse und Schecks");
-                Rename(form, data.January31, "Jänner");
+                MappingSteps.Edit<ControlNumberNameDescription>(form, data.Report, page => page.DisplayName = "Bilanz kurz");
+                MappingSteps.Edit<ControlNumberNameDescription>(form, data.CashRow, page => page.DisplayName = "Kasse und Schecks");
+                MappingSteps.Edit<ControlNumberNameDescription>(form, data.January31, page => page.DisplayName = "Jänner");
 
                 Assert.AreEqual("Bilanz kurz|Kasse und Schecks|Jänner", Ui.Run(() => data.Report.Name + "|" + data.CashRow.Name + "|" + data.January31.Name));
                 Assert.AreSame(data.RowSchema, Ui.Run(() => data.Report.RowSchema));
             }
             finally
             {
-                Ui.Run(form.Close);
+                MappingSteps.Close(form);
             }
         }
     }

@@ -1,7 +1,13 @@
 using System;
+using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
+using BellaZo.Mapping.CreateColumn;
+using BellaZo.Mapping.CreateLinks;
+using BellaZo.Mapping.CreateReport;
+using BellaZo.Mapping.CreateRow;
 using BellaZo.Mapping.Lib;
+using BellaZo.Mapping.Management;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using MelnoFen.Kernel.Classes;
@@ -10,10 +16,11 @@ namespace BellaZo.Mapping.Tests
 {
     /// <summary>
     /// A chart with a cash account beside bank and revenues, four circles booked in January and
-    /// February 2024 (bank 100 and 50, cash 30 and 7, each from the revenues), and a report on it:
-    /// the row schema "1 Aktiva" (debit) with the rows "11 Bankguthaben" (bank) and
-    /// "12 Kassenbestand" (cash), and "2 Erträge" (credit, revenues); the column schema holds the
-    /// data columns "A" (January) and "B" (February). Saved as the program saves it.
+    /// February 2024 (bank 100 and 50, cash 30 and 7, each from the revenues), and a report on it,
+    /// made as the user makes it in the report management window: the row schema "Z..." with its
+    /// top rows "1 Soll" and "2 Haben", the rows "11 Bankguthaben" (bank) and "12 Kassenbestand"
+    /// (cash) below the first and "21 Umsatzerlöse" (revenues) below the second, linked to their
+    /// accounts; the column schema "S..." with the data columns "A" (January) and "B" (February).
     /// </summary>
     internal sealed class MappingData
     {
@@ -28,28 +35,38 @@ namespace BellaZo.Mapping.Tests
                 Cash = new MainAccount(Chart.Class);
                 Ui.Facade.Save(Cash);
                 Ui.Facade.Save(new AccountData(Cash, "1000", "Kasse", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
-
-                RowSchema = new RowSchema();
-                Ui.Facade.Save(RowSchema);
-                Ui.Facade.Save(new RowSchemaData(RowSchema, "Z" + number, "Bilanz " + number, ""));
-                Assets = CreateRow(null, "1", "Aktiva", AccountingSide.Debit);
-                BankRow = CreateRow(Assets, "11", "Bankguthaben", AccountingSide.Debit);
-                CashRow = CreateRow(Assets, "12", "Kassenbestand", AccountingSide.Debit);
-                Revenues = CreateRow(null, "2", "Erträge", AccountingSide.Credit);
-                BankLink = CreateLink(BankRow, Chart.Bank);
-                CreateLink(CashRow, Cash);
-                CreateLink(Revenues, Chart.Revenue);
-
-                ColumnSchema = new ColumnSchema();
-                Ui.Facade.Save(ColumnSchema);
-                Ui.Facade.Save(new ColumnSchemaData(ColumnSchema, "S" + number, "Monate " + number, ""));
-                January31 = CreateColumn("A", "Januar", January);
-                CreateColumn("B", "Februar", February);
-
-                Report = new Report();
-                Ui.Facade.Save(Report);
-                Ui.Facade.Save(new ReportData(Report, "R" + number, "Bilanz " + number, "", RowSchema, ColumnSchema));
             });
+            var form = MappingSteps.OpenManagement();
+            try
+            {
+                RowSchema = CreateRowSchema(form, "Z" + number, "Bilanz " + number);
+                Assets = Ui.Run(() => RowSchema.GetAvailableRootRows().First());
+                Revenues = Ui.Run(() => RowSchema.GetAvailableRootRows().Last());
+                BankRow = CreateRow(form, Assets, "11", "Bankguthaben");
+                CashRow = CreateRow(form, Assets, "12", "Kassenbestand");
+                RevenueRow = CreateRow(form, Revenues, "21", "Umsatzerlöse");
+                BankLink = CreateLink(form, BankRow, Chart.Bank);
+                CreateLink(form, CashRow, Cash);
+                CreateLink(form, RevenueRow, Chart.Revenue);
+
+                ColumnSchema = CreateColumnSchema(form, "S" + number, "Monate " + number);
+                January31 = CreateColumn(form, "A", "Januar", January);
+                CreateColumn(form, "B", "Februar", February);
+
+                MappingSteps.Create<FormCreateReport>(form, "Report...", dialog =>
+                {
+                    var control = Ui.Find<BellaZo.Mapping.Lib.ControlReport>(dialog, "_controlReport");
+                    control.ReportNumber = "R" + number;
+                    control.ReportName = "Bilanz " + number;
+                    control.ReportRowSchema = RowSchema;
+                    control.ReportColumnSchema = ColumnSchema;
+                });
+                Report = MappingSteps.Created(() => Ui.Facade.GetAvailable<IReport>().SingleOrDefault(r => r.Number == "R" + number));
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
             Book(Chart.Bank, new DateTime(2024, 1, 10), 100m);
             Book(Cash, new DateTime(2024, 1, 20), 30m);
             Book(Chart.Bank, new DateTime(2024, 2, 5), 50m);
@@ -60,59 +77,110 @@ namespace BellaZo.Mapping.Tests
 
         public MainAccount Cash { get; private set; }
 
-        public IRowSchema RowSchema { get; private set; }
+        public IRowSchema RowSchema { get; }
 
-        public IRow Assets { get; private set; }
+        /// <summary>
+        /// The top row of the debit side.
+        /// </summary>
+        public IRow Assets { get; }
 
-        public IRow BankRow { get; private set; }
+        public IRow BankRow { get; }
 
-        public IRow CashRow { get; private set; }
+        public IRow CashRow { get; }
 
-        public IRow Revenues { get; private set; }
+        /// <summary>
+        /// The top row of the credit side.
+        /// </summary>
+        public IRow Revenues { get; }
 
-        public ILink BankLink { get; private set; }
+        public IRow RevenueRow { get; }
 
-        public IColumnSchema ColumnSchema { get; private set; }
+        public ILink BankLink { get; }
+
+        public IColumnSchema ColumnSchema { get; }
 
         /// <summary>
         /// The January column.
         /// </summary>
-        public IColumn January31 { get; private set; }
+        public IColumn January31 { get; }
 
-        public IReport Report { get; private set; }
+        public IReport Report { get; }
 
         public static MappingData Create(string number) => new MappingData(number);
 
-        public static IRow CreateRow(IRowSchema schema, IRow parent, string number, string name, AccountingSide side, Switch @switch = Switch.Never, IRow alternative = null)
+        /// <summary>
+        /// Erstellen > Zeilen-Schema... with the number and name typed in.
+        /// </summary>
+        public static IRowSchema CreateRowSchema(FormManagement form, string number, string name, Action<FormCreateSchema<IRowSchema>> fill = null)
         {
-            var row = new Row(schema, side);
-            Ui.Facade.Save(row);
-            Ui.Facade.Save(new RowData(row, parent, number, name, "", @switch, alternative, "", ""));
-            return row;
+            MappingSteps.Create<FormCreateSchema<IRowSchema>>(form, "Zeilen-Schema...", dialog =>
+            {
+                var control = Ui.Find<ControlNumberNameDescription>(dialog, "_controlNumberNameDescription");
+                control.DisplayNumber = number;
+                control.DisplayName = name;
+                fill?.Invoke(dialog);
+            });
+            return MappingSteps.Created(() => Ui.Facade.GetAvailable<IRowSchema>().SingleOrDefault(s => s.Number == number));
         }
 
         /// <summary>
-        /// A new version of the row with another switch and alternative row.
+        /// Erstellen > Create row... with the schema and the parent row chosen in the dialog.
         /// </summary>
-        public static void SetSwitch(IRow row, Switch @switch, IRow alternative) => ProgramSteps.Save(() =>
-            Ui.Facade.Save(new RowData(row, row.ParentRow, row.Number, row.Name, "", @switch, alternative, "", "")));
-
-        private IRow CreateRow(IRow parent, string number, string name, AccountingSide side) => CreateRow(RowSchema, parent, number, name, side);
-
-        private static ILink CreateLink(IRow row, IAccount account)
+        public static IRow CreateRow(FormManagement form, IRow parent, string number, string name)
         {
-            var link = new Link(row, account);
-            Ui.Facade.Save(link);
-            Ui.Facade.Save(new LinkData(link, Switch.Never, null));
-            return link;
+            MappingSteps.Create<FormCreateRow>(form, "Create row...", dialog =>
+            {
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(dialog, "_comboBoxRowSchema").Selected = parent.Schema;
+                dialog.RowParent = parent;
+                dialog.RowNumber = number;
+                Ui.Find<ControlNumberNameDescription>(dialog, "_controlNumberNameDescription").DisplayName = name;
+            });
+            return MappingSteps.Created(() => parent.GetAvailableRows().SingleOrDefault(r => r.Number == number));
         }
 
-        private IColumn CreateColumn(string number, string name, DateTime begin)
+        /// <summary>
+        /// Erstellen > Create/Link ... with the schema and row chosen and the account checked among
+        /// the client's accounts not linked yet.
+        /// </summary>
+        private ILink CreateLink(FormManagement form, IRow row, IAccount account)
         {
-            var column = new Column(ColumnSchema);
-            Ui.Facade.Save(column);
-            Ui.Facade.Save(new ColumnData(column, number, name, "", ColumnType.Data, null, begin, begin.AddMonths(1).AddDays(-1), TransactionDataEnum.Both, null, null));
-            return column;
+            MappingSteps.Create<FormCreateLinks>(form, "Create/Link ...", dialog =>
+            {
+                dialog.RowSchema = row.Schema;
+                dialog.Row = row;
+                Ui.Find<ControlNavigator>(dialog, "_navigator").MandatoryClient = Chart.Client;
+                MappingSteps.CheckAccount(dialog, account);
+            });
+            return MappingSteps.Created(() => row.GetAvailableLinks().SingleOrDefault(l => l.Account == account));
+        }
+
+        private IColumnSchema CreateColumnSchema(FormManagement form, string number, string name)
+        {
+            MappingSteps.Create<FormCreateSchema<IColumnSchema>>(form, "Spaltenschema..", dialog =>
+            {
+                var control = Ui.Find<ControlNumberNameDescription>(dialog, "_controlNumberNameDescription");
+                control.DisplayNumber = number;
+                control.DisplayName = name;
+            });
+            return MappingSteps.Created(() => Ui.Facade.GetAvailable<IColumnSchema>().SingleOrDefault(s => s.Number == number));
+        }
+
+        /// <summary>
+        /// Erstellen > Spalte...: a data column of the month that begins on the day.
+        /// </summary>
+        private IColumn CreateColumn(FormManagement form, string number, string name, DateTime begin)
+        {
+            MappingSteps.Create<FormCreateColumn>(form, "Spalte...", dialog =>
+            {
+                dialog.ColumnSchema = ColumnSchema;
+                dialog.ColumnNumber = number;
+                dialog.ColumnName = name;
+                dialog.ColumnType = ColumnType.Data;
+                dialog.ColumnTransactionData = TransactionDataEnum.Both;
+                dialog.ColumnBeginValue = begin;
+                dialog.ColumnEndValue = begin.AddMonths(1).AddDays(-1);
+            });
+            return MappingSteps.Created(() => ColumnSchema.GetAvailableColumns().SingleOrDefault(c => c.Number == number));
         }
 
         private void Book(IAccount debit, DateTime date, decimal amount)

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
+using BellaZo.Mapping.CreateLinks;
 using BellaZo.Mapping.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -10,8 +11,9 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.Mapping.Tests
 {
     /// <summary>
-    /// The context functions on a row schema and its rows (202, 203, 204, 211) and the veto on
-    /// deleting an assessment that a column uses (212), from the context menu.
+    /// The context functions on a row schema and its rows (202, 203, 204, 211) from the context
+    /// menu of the report management's explorer, and the veto on deleting an assessment that a
+    /// column uses (212).
     /// </summary>
     [TestClass]
     public class RowSchemaFunctionsTest
@@ -20,59 +22,99 @@ namespace BellaZo.Mapping.Tests
         public void CheckForCircles_ShowsTheRowsOfTheCircle()
         {
             var data = MappingData.Create("2721");
-            ContextMenu.Click("Zeilen-Schema auf Zirkelbezüge prüfen", data.RowSchema);
-            StringAssert.Contains(ImportSteps.Answer("Kein Zirkelbezug", DialogResult.OK), "Z2721");
+            var form = MappingSteps.OpenManagement();
+            try
+            {
+                MappingSteps.ClickContext(form, data.RowSchema, "Zeilen-Schema auf Zirkelbezüge prüfen");
+                StringAssert.Contains(ImportSteps.Answer("Kein Zirkelbezug", DialogResult.OK), "Z2721");
 
-            // Aktiva takes the cash row, which lies below it, as its alternative row.
-            MappingData.SetSwitch(data.Assets, Switch.Debit, data.CashRow);
-            ContextMenu.Click("Zeilen-Schema auf Zirkelbezüge prüfen", data.RowSchema);
-            var message = ImportSteps.Answer("Zirkelbezug", DialogResult.OK);
-            StringAssert.Contains(message, "1 Aktiva");
-            StringAssert.Contains(message, "1-12 Kassenbestand");
+                // The bank row and the cash row take each other as their alternative row.
+                MappingSteps.SetSwitch(form, data.BankRow, Switch.Debit, data.CashRow);
+                MappingSteps.SetSwitch(form, data.CashRow, Switch.Debit, data.BankRow);
+                MappingSteps.ClickContext(form, data.RowSchema, "Zeilen-Schema auf Zirkelbezüge prüfen");
+                var message = ImportSteps.Answer("Zirkelbezug", DialogResult.OK);
+                StringAssert.Contains(message, "1-11 Bankguthaben");
+                StringAssert.Contains(message, "1-12 Kassenbestand");
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
         }
 
+        /// <summary>
+        /// The bank, linked to the bank row, is linked to the cash row too (all accounts offered).
+        /// </summary>
         [TestMethod]
         public void CheckForDuplicateAccounts_ListsTheAccountLinkedTwice()
         {
             var data = MappingData.Create("2722");
-            ProgramSteps.Save(() =>
+            var form = MappingSteps.OpenManagement();
+            try
             {
-                var link = new Link(data.CashRow, data.Chart.Bank);
-                Ui.Facade.Save(link);
-                Ui.Facade.Save(new LinkData(link, Switch.Never, null));
-            });
-            ContextMenu.Click("Zeilen-Schema auf doppelte Konten prüfen", data.RowSchema);
-            var message = ImportSteps.Answer(string.Empty, DialogResult.OK);
+                MappingSteps.ClickContext(form, data.CashRow, "Create/Link ...");
+                var dialog = Ui.WaitForForm(f => f.Modal && f is FormCreateLinks, () => ProgramWithDatabase.Failure);
+                Ui.Run(() =>
+                {
+                    Ui.Find<ControlNavigator>(dialog, "_navigator").MandatoryClient = data.Chart.Client;
+                    Ui.Find<ControlAccountLimitation>(dialog, "_controlAccountLimitation").Selected = AccountLimitation.LimitationNone;
+                }, dialog);
+                MappingSteps.WaitForAccount(dialog, data.Chart.Bank);
+                MappingSteps.Confirm<FormCreateLinks>(links => MappingSteps.CheckAccount(links, data.Chart.Bank));
+                MappingSteps.Created(() => data.CashRow.GetAvailableLinks().FirstOrDefault(l => l.Account == data.Chart.Bank));
 
-            StringAssert.Contains(message, "1200 - Bank");
-            StringAssert.Contains(message, "1-11 Bankguthaben");
-            StringAssert.Contains(message, "1-12 Kassenbestand");
-            Assert.IsFalse(message.Contains("1000"), message);
+                MappingSteps.ClickContext(form, data.RowSchema, "Zeilen-Schema auf doppelte Konten prüfen");
+                var message = ImportSteps.Answer(string.Empty, DialogResult.OK);
+
+                StringAssert.Contains(message, "1200 - Bank");
+                StringAssert.Contains(message, "1-11 Bankguthaben");
+                StringAssert.Contains(message, "1-12 Kassenbestand");
+                Assert.IsFalse(message.Contains("1000"), message);
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
         }
 
         [TestMethod]
         public void CheckForMissingAlternatives_ListsTheSwitchedRowWithoutAlternative()
         {
             var data = MappingData.Create("2723");
-            MappingData.SetSwitch(data.BankRow, Switch.Debit, null);
-            ContextMenu.Click("Zeilen-Schema auf fehlende Alternativzeilen prüfen", data.RowSchema);
+            var form = MappingSteps.OpenManagement();
+            try
+            {
+                MappingSteps.SetSwitch(form, data.BankRow, Switch.Debit, null);
+                MappingSteps.ClickContext(form, data.RowSchema, "Zeilen-Schema auf fehlende Alternativzeilen prüfen");
 
-            Assert.AreEqual("1-11 Bankguthaben", ImportSteps.Answer(string.Empty, DialogResult.OK).Trim());
+                Assert.AreEqual("1-11 Bankguthaben", ImportSteps.Answer(string.Empty, DialogResult.OK).Trim());
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
         }
 
         /// <summary>
-        /// A row below another can be deleted; a root row is not offered.
+        /// A row below another can be deleted; a top row is not offered.
         /// </summary>
         [TestMethod]
         public void DeleteRow_DeletesTheRowAfterTheQuestion()
         {
             var data = MappingData.Create("2724");
-            CollectionAssert.DoesNotContain(ContextMenu.Entries(data.Assets), "Zeile löschen");
+            var form = MappingSteps.OpenManagement();
+            try
+            {
+                CollectionAssert.DoesNotContain(MappingSteps.ContextEntries(form, data.Assets), "Zeile löschen");
 
-            ContextMenu.Click("Zeile löschen", data.CashRow);
-            ImportSteps.Answer("Zeile löschen", DialogResult.Yes);
-
-            Ui.WaitUntil(() => Ui.Run(() => data.CashRow.IsDeleted), "Zeile gelöscht");
+                MappingSteps.ClickContext(form, data.CashRow, "Zeile löschen");
+                ImportSteps.Answer("Zeile löschen", DialogResult.Yes);
+                Ui.WaitUntil(() => Ui.Run(() => data.CashRow.IsDeleted), "Zeile gelöscht");
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
             Assert.AreEqual("11", Ui.Run(() => string.Join(",", data.Assets.GetAvailableRows().Select(r => r.Number))));
         }
 
