@@ -191,7 +191,9 @@ namespace BellaZo.MelnoFen.Lib
             {
                 return;
             }
-            var builder = new ComponentMenuBuilder { MenuStrip = new MenuStrip { Visible = false } };
+            // Flow, as the main menu: Mono's merge keeps the place an item has in this hidden strip,
+            // and a stacked strip leaves an entry wider than the window out (shown nowhere).
+            var builder = new ComponentMenuBuilder { MenuStrip = new MenuStrip { Visible = false, LayoutStyle = ToolStripLayoutStyle.Flow } };
             foreach (var definition in _menuDefinitions.OrderBy(d => d.Key))
             {
                 if (!builder.Contains(definition.Key))
