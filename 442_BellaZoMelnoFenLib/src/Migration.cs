@@ -15,7 +15,11 @@ namespace BellaZo.MelnoFen.Lib
         /// </summary>
         public bool IntermediateCanAccept { get; set; }
 
-        public int Number { get; set; }
+        /// <summary>
+        /// The number on that date, 1 unless set (the scripts are named by date and number, the
+        /// first of a day ending in 1).
+        /// </summary>
+        public int Number { get; set; } = 1;
 
         public bool Save { get; set; } = true;
 
