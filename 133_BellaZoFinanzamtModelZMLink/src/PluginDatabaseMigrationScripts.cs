@@ -15,7 +15,7 @@ namespace BellaZo.Finanzamt.ModelZMLink
 
         public IEnumerable<Migration> GetMigrations()
         {
-            yield return new Migration { Solution = _SOLUTION, Date = new DateTime(2011, 1, 1), Script = Properties.Resources.Initialization };
+            yield return new Migration { Solution = _SOLUTION, Date = new DateTime(2013, 1, 1), Script = Properties.Resources.Initialization };
         }
     }
 }
