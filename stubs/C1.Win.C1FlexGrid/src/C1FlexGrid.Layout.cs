@@ -150,15 +150,16 @@ namespace C1.Win.C1FlexGrid
                 return new HitTestInfo(col < Cols.Fixed ? HitTestTypeEnum.RowHeader : HitTestTypeEnum.ColumnHeader, row, col);
             }
 
-            if (col < Cols.Fixed)
-            {
-                return new HitTestInfo(HitTestTypeEnum.RowHeader, row, col);
-            }
-
+            // The tree's buttons work in a fixed column too.
             var cell = GetCellRect(row, col);
             if (TreeButtonRect(row, col, cell).Contains(point))
             {
                 return new HitTestInfo(HitTestTypeEnum.TreeButton, row, col);
+            }
+
+            if (col < Cols.Fixed)
+            {
+                return new HitTestInfo(HitTestTypeEnum.RowHeader, row, col);
             }
 
             if (HasCheckBox(row, col) && CheckBoxRect(row, col, cell).Contains(point))

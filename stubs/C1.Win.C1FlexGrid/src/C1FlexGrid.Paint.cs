@@ -305,7 +305,7 @@ namespace C1.Win.C1FlexGrid
             }
 
             var content = Rectangle.FromLTRB(textRect.Left + 2, textRect.Top + 1, textRect.Right - 2, textRect.Bottom - 1);
-            if (!fixedCell && col == Tree.Column)
+            if (row >= Rows.Fixed && col == Tree.Column)
             {
                 var indent = TreeIndent(Rows[row]);
                 var button = TreeButtonRect(row, col, rect);

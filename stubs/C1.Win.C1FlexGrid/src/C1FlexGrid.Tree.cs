@@ -16,7 +16,8 @@ namespace C1.Win.C1FlexGrid
 
         internal void SetCollapsed(Row row, bool collapsed)
         {
-            if (!row.IsNode || row.CollapsedValue == collapsed)
+            // A node that heads no rows has nothing to hide: it stays expanded.
+            if (!row.IsNode || row.CollapsedValue == collapsed || (collapsed && TreeEnd(row.Index) == row.Index + 1))
             {
                 return;
             }
