@@ -150,7 +150,7 @@ namespace C1.Win.C1FlexGrid
                     _resizeStartWidth = Cols[hit.Column].WidthDisplay;
                     break;
                 case HitTestTypeEnum.TreeButton:
-                    SelectCore(hit.Row, hit.Column, hit.Row, hit.Column, false);
+                    SelectCore(hit.Row, Math.Max(hit.Column, Cols.Fixed), hit.Row, Math.Max(hit.Column, Cols.Fixed), false);
                     SetCollapsed(Rows[hit.Row], !Rows[hit.Row].CollapsedValue);
                     break;
                 case HitTestTypeEnum.Checkbox:
@@ -416,6 +416,23 @@ namespace C1.Win.C1FlexGrid
                 {
                     _textEditor.SelectAll();
                 }
+            }
+            else if (typed != null && editor is ComboBox list && list.DropDownStyle == ComboBoxStyle.DropDownList)
+            {
+                // The typed key goes on in the editor: a list selects the first entry it starts, a box keeps typing after it.
+                var position = list.FindString(typed);
+                if (position >= 0)
+                {
+                    list.SelectedIndex = position;
+                }
+            }
+            else if (typed != null && editor is ComboBox box)
+            {
+                box.Select(box.Text.Length, 0);
+            }
+            else if (typed != null && editor is TextBoxBase textBox)
+            {
+                textBox.Select(textBox.TextLength, 0);
             }
 
             Repaint();
