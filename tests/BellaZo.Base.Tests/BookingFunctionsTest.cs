@@ -12,14 +12,15 @@ namespace BellaZo.Base.Tests
 {
     /// <summary>
     /// The context functions that open the booking form or act on drafts (343, 344, 347, 365,
-    /// 401) and the book pipe of 393, clicked in a context menu of circles like a user.
+    /// 401) and the book pipe of 393, clicked in the context menu of a circle's row in the journal
+    /// or in the drafts' list (Vorerfassungen) like a user.
     /// </summary>
     [TestClass]
     public class BookingFunctionsTest
     {
         /// <summary>
-        /// 377 with 344: a draft saved from the booking form is booked through "Entwurf buchen"
-        /// and the draft is gone.
+        /// 377 with 344: a draft saved from the booking form is booked through "Entwurf buchen" in
+        /// the context menu of its row in Berichte > Vorerfassungen, and the draft is gone.
         /// </summary>
         [TestMethod]
         public void DraftSavedFromTheForm_IsBookedThroughBookDraft()
@@ -40,8 +41,10 @@ namespace BellaZo.Base.Tests
             }
             Assert.IsFalse(ProgramSteps.ReadJournal(chart.Client).Any());
 
-            BookingSteps.ClickContextFunction(ProgramSteps.ReadDrafts(chart, BookingSteps.Date), ContextFunctionCategory.Accounting, "Entwurf buchen",
+            var drafts = ReportSteps.Drafts(chart.Client, BookingSteps.Date);
+            BookingSteps.ClickContextFunction(ContextMenu.Select(drafts, "Miete Mai"), "Entwurf buchen",
                 DialogAnswerer.MessageBox("Entwurf buchen", DialogResult.Yes), DialogAnswerer.MessageBox("Entwurf buchen", DialogResult.OK));
+            ReportSteps.Close(drafts);
 
             CollectionAssert.AreEqual(new[] { "1 E131 Miete Mai 50" }, ProgramSteps.ReadJournal(chart.Client));
             Assert.IsFalse(ProgramSteps.ReadDrafts(chart, BookingSteps.Date).Any());
@@ -72,8 +75,8 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 365: "Entwurf löschen" deletes the draft after the question; the offered recall is
-        /// declined.
+        /// 365: "Entwurf löschen" in the context menu of the draft's row in Berichte >
+        /// Vorerfassungen deletes it after the question; the offered recall is declined.
         /// </summary>
         [TestMethod]
         public void DeleteDraft_DeletesTheDraft()
@@ -81,23 +84,28 @@ namespace BellaZo.Base.Tests
             var chart = ProgramSteps.CreateChart("133");
             ProgramSteps.TransactionData.Draft(chart.CreateCircle(BookingSteps.Date, 80m, "Entwurf"));
 
-            BookingSteps.ClickContextFunction(ProgramSteps.ReadDrafts(chart, BookingSteps.Date), ContextFunctionCategory.Delete, "Entwurf löschen",
+            var drafts = ReportSteps.Drafts(chart.Client, BookingSteps.Date);
+            BookingSteps.ClickContextFunction(ContextMenu.Select(drafts, "Entwurf"), "Entwurf löschen",
                 DialogAnswerer.MessageBox("Entwurf löschen", DialogResult.Yes), DialogAnswerer.MessageBox("Entwurf zurückholen", DialogResult.No));
+            ReportSteps.Close(drafts);
 
             Assert.IsFalse(ProgramSteps.ReadDrafts(chart, BookingSteps.Date).Any());
         }
 
         /// <summary>
-        /// 401: "Zurückholen" takes a booked circle into the booking form; booked again, the form's
-        /// duplicate check asks first, and the second booking follows in the journal.
+        /// 401: "Zurückholen" in the context menu of a circle's row in Berichte > Journal takes it
+        /// into the booking form; booked again, the form's duplicate check asks first, and the
+        /// second booking follows in the journal.
         /// </summary>
         [TestMethod]
         public void RecalledCircle_IsBookedAgainAfterTheDuplicateQuestion()
         {
             var chart = ProgramSteps.CreateChart("134");
-            var circle = BookingSteps.BookCircle(chart, 70m, "Miete Juni");
+            BookingSteps.BookCircle(chart, 70m, "Miete Juni");
 
-            var form = BookingSteps.OpenThrough(new object[] { circle }, ContextFunctionCategory.EDIT, "Zurückholen");
+            var journal = ReportSteps.Journal(chart.Client, 1);
+            var form = BookingSteps.OpenThrough(ContextMenu.Select(journal, "Miete Juni"), "Zurückholen");
+            ReportSteps.Close(journal);
             try
             {
                 Assert.AreEqual("1200", BookingSteps.Cell(form, 0, BookingSteps.DEBIT_ACCOUNT));
@@ -112,17 +120,17 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 347: "Umbuchen" on the bank's row account opens the booking form with the amount on the
-        /// other side of the bank; the user enters the account it goes to and books.
+        /// 347: "Umbuchen" on the bank's row in the journal opens the booking form with the amount
+        /// on the other side of the bank; the user enters the account it goes to and books.
         /// </summary>
         [TestMethod]
         public void Transfer_BooksTheRowAccountsAmountToTheEnteredAccount()
         {
             var chart = ProgramSteps.CreateChart("135");
             var circle = BookingSteps.BookCircle(chart, 60m, "Einlage");
-            var bank = circle.GetAccountingRows().Single().GetAccountingRowAccountsBySide(AccountingSide.Debit).Single();
-
-            var form = BookingSteps.OpenThrough(new object[] { bank }, ContextFunctionCategory.Commit, "Umbuchen");
+            var journal = ReportSteps.Journal(chart.Client, 1);
+            var form = BookingSteps.OpenThrough(ContextMenu.Select(journal, "1200"), "Umbuchen");
+            ReportSteps.Close(journal);
             try
             {
                 Assert.AreEqual("1200", BookingSteps.Cell(form, 0, BookingSteps.CREDIT_ACCOUNT));
@@ -140,8 +148,9 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 343 with 377: "Buchung ergänzen" opens a booked circle in the form in completion mode;
-        /// the cost centre entered on the bank's line is booked as completion of the circle.
+        /// 343 with 377: "Buchung ergänzen" on the circle's row in the journal opens it in the form
+        /// in completion mode; the cost centre entered on the bank's line is booked as completion
+        /// of the circle.
         /// </summary>
         [TestMethod]
         public void Completion_AddsTheEnteredCostCentreToTheBookedCircle()
@@ -166,7 +175,9 @@ namespace BellaZo.Base.Tests
             });
             var circle = BookingSteps.BookCircle(chart, 40m, "Porto");
 
-            var form = BookingSteps.OpenThrough(new object[] { circle }, ContextFunctionCategory.Batch, "Buchung ergänzen");
+            var journal = ReportSteps.Journal(chart.Client, 1);
+            var form = BookingSteps.OpenThrough(ContextMenu.Select(journal, "Porto"), "Buchung ergänzen");
+            ReportSteps.Close(journal);
             try
             {
                 BookingSteps.Type(form, BookingSteps.Line(form, BookingSteps.DEBIT_TYPE, "2"), BookingSteps.DEBIT_ACCOUNT, "K200");

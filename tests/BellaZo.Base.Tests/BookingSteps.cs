@@ -110,27 +110,14 @@ namespace BellaZo.Base.Tests
         public static void Close(Form form) => Ui.Run(() => form.Close(), form);
 
         /// <summary>
-        /// Clicks the context function with the caption in the context menu of the objects, as a
-        /// list of them offers it (its functions of the category), and answers the questions that
-        /// follow.
+        /// Clicks the entry with the caption in the context menu of the list (its selected row),
+        /// and answers the questions that follow.
         /// </summary>
-        public static void ClickContextFunction(object[] objects, ContextFunctionCategory category, string caption, params Func<Form, bool>[] answers)
+        public static void ClickContextFunction(Control list, string caption, params Func<Form, bool>[] answers)
         {
             using (var answerer = new DialogAnswerer(answers))
             {
-                Ui.Post(() =>
-                {
-                    var menu = new ContextMenuStrip();
-                    var context = new Context { Category = category };
-                    context.ToolStrip = menu;
-                    foreach (var o in objects)
-                    {
-                        context.Add(o);
-                    }
-                    var item = menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == caption);
-                    Assert.IsTrue(item.Enabled, caption);
-                    item.PerformClick();
-                });
+                ContextMenu.Click(list, caption);
                 Ui.WaitUntil(() => answerer.Done, "Fragen beantwortet");
             }
         }
@@ -146,12 +133,12 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// The booking form as the context function opens it.
+        /// The booking form as the context function of the list's selected row opens it.
         /// </summary>
-        public static FormEnterAccountingCircle OpenThrough(object[] objects, ContextFunctionCategory category, string caption)
+        public static FormEnterAccountingCircle OpenThrough(Control list, string caption)
         {
             var open = OpenForms();
-            ClickContextFunction(objects, category, caption);
+            ClickContextFunction(list, caption);
             // The new form, once it shows the lines it was opened with.
             var form = WaitForNew(open);
             Ui.WaitUntil(() => Ui.Run(() => Lines(Grid(form)).Any(l => Grid(form).GetDataDisplay(l, DEBIT_ACCOUNT) != "" || Grid(form).GetDataDisplay(l, CREDIT_ACCOUNT) != ""), form), caption);

@@ -14,8 +14,9 @@ namespace BellaZo.Base.Tests
         private static readonly DateTime _date = new DateTime(2024, 4, 16);
 
         /// <summary>
-        /// 349 through the circle's context menu: the cancellation form, confirmed, books the
-        /// reversal of the circle with the cancellation text, and the circle refers to it.
+        /// 349 through the context menu of the circle's row in Berichte > Journal: the
+        /// cancellation form, confirmed, books the reversal of the circle with the cancellation
+        /// text, and the circle refers to it.
         /// </summary>
         [TestMethod]
         public void Cancel_BooksTheReversalOfTheCircle()
@@ -24,7 +25,8 @@ namespace BellaZo.Base.Tests
             var circle = chart.CreateCircle(_date, 100m, "Rechnung");
             ProgramSteps.TransactionData.Book(circle);
 
-            ContextMenu.Click("Buchung stornieren...", circle);
+            var journal = ReportSteps.Journal(chart.Client, 1);
+            ContextMenu.Click(ContextMenu.Select(journal, "Rechnung"), "Buchung stornieren...");
             var form = Ui.WaitForForm<FormCancelation>();
             Ui.Run(() => ((Button)form.AcceptButton).PerformClick(), form);
             if (ProgramSteps.Get<IPluginBook>() != null)
@@ -33,8 +35,10 @@ namespace BellaZo.Base.Tests
             }
 
             Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length == 2, "Storno gebucht");
+            ReportSteps.Close(journal);
             CollectionAssert.AreEqual(new[] { "1 B1 Rechnung 100", "2 B1 Storno: Rechnung -100" }, ProgramSteps.ReadJournal(chart.Client));
-            Assert.IsTrue(ProgramSteps.TransactionData.GetAccountingCircles(circle.IdCanceling.Value).Single().IsCancelation);
+            var cancelled = ProgramSteps.TransactionData.GetAccountingCircles(circle.Id).Single();
+            Assert.IsTrue(ProgramSteps.TransactionData.GetAccountingCircles(cancelled.IdCanceling.Value).Single().IsCancelation);
         }
 
         /// <summary>
@@ -50,11 +54,13 @@ namespace BellaZo.Base.Tests
             ProgramSteps.TransactionData.Book(circle);
             ProgramSteps.Save(() => Ui.Facade.Save(new MandatoryClientData(chart.Client, "184", "Muster GmbH", "", new DateTime(2024, 12, 31), new DateTime(2024, 12, 31))));
 
-            ContextMenu.Click("Buchung stornieren...", circle);
+            var journal = ReportSteps.Journal(chart.Client, 1);
+            ContextMenu.Click(ContextMenu.Select(journal, "Rechnung"), "Buchung stornieren...");
             ContextMenu.Answer("Buchung stornieren Buchen", DialogResult.OK);
+            ReportSteps.Close(journal);
 
             CollectionAssert.AreEqual(new[] { "1 B1 Rechnung 100" }, ProgramSteps.ReadJournal(chart.Client));
-            Assert.IsNull(circle.IdCanceling);
+            Assert.IsNull(ProgramSteps.TransactionData.GetAccountingCircles(circle.Id).Single().IdCanceling);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace BellaZo.Base.Tests
         private static readonly DateTime _date = new DateTime(2024, 4, 18);
 
         /// <summary>
-        /// 350 through the debtor's context menu: the clearing window lists the debtor's invoice
+        /// 350 through the context menu of the debtor's node in Kontenverwaltung's tree: the clearing window lists the debtor's invoice
         /// and payment; with both chosen, Book asks for the clearing circle's data and books it,
         /// and it books both open items, whose balances are zero.
         /// </summary>
@@ -28,9 +28,7 @@ namespace BellaZo.Base.Tests
             OpenItemSteps.BookInvoice(chart, invoice, _date, 100m, "Rechnung");
             OpenItemSteps.BookPayment(chart, payment, _date, 100m, "Zahlung");
 
-            ContextMenu.Click("Offene Posten ausziffern", debtor);
-            var form = Ui.WaitForForm<FormClearOpenItems>();
-            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled, form), "Offene Posten gelistet");
+            var form = OpenItemSteps.ClearingWindow(debtor);
             Ui.Run(() => form.Select(invoice, payment), form);
             Ui.Post(Ui.Find<Button>(form, "_buttonBook").PerformClick);
             var data = Ui.WaitForForm<FormAccountingCircleData>();

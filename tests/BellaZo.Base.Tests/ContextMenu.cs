@@ -1,30 +1,59 @@
+using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.Base.Tests
 {
     /// <summary>
-    /// The context menu of objects as the program's lists show it: a context with its menu strip,
-    /// filled with the kernel's context functions (261) for the objects.
+    /// The context menu of the program's lists and trees as a right-click opens it: the menu of
+    /// the control (or of the nearest control around it that has one), filled by the program with
+    /// the functions of the objects selected in it.
     /// </summary>
     internal static class ContextMenu
     {
         /// <summary>
-        /// The captions of the entries that the menu shows (those that can execute).
+        /// Selects the row of the grid that shows the text in one of its cells (as a right-click on
+        /// it does) and returns the grid.
         /// </summary>
-        public static string[] Entries(params object[] objects) => Ui.Run(() => Open(objects).Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
+        public static C1FlexGrid Select(C1FlexGrid grid, string text) => Ui.Run(() =>
+        {
+            var row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                .First(r => Enumerable.Range(0, grid.Cols.Count).Any(c => grid.GetDataDisplay(r, c) == text));
+            grid.Select(row, grid.Cols.Fixed);
+            return grid;
+        }, grid);
 
         /// <summary>
-        /// Clicks the entry; the click is posted, since the entry may open a dialog.
+        /// The captions of the entries that the menu of the control shows.
         /// </summary>
-        public static void Click(string caption, params object[] objects)
+        public static string[] Entries(Control control) => Ui.Run(() =>
         {
-            var items = Ui.Run(() => Open(objects).Items.Cast<ToolStripItem>().ToArray());
+            var menu = Open(control);
+            var entries = menu.Items.OfType<ToolStripMenuItem>().Select(i => i.Text).ToArray();
+            menu.Close();
+            return entries;
+        }, control);
+
+        /// <summary>
+        /// Clicks the entry of the control's menu; the click is posted, since the entry may open a
+        /// dialog.
+        /// </summary>
+        public static void Click(Control control, string caption)
+        {
+            var items = Ui.Run(() =>
+            {
+                var menu = Open(control);
+                var shown = menu.Items.OfType<ToolStripMenuItem>().ToArray();
+                menu.Close();
+                return shown;
+            }, control);
             var item = items.SingleOrDefault(i => i.Text == caption);
             Assert.IsNotNull(item, caption + " fehlt im Kontextmenü: " + string.Join(", ", items.Select(i => i.Text)));
+            Assert.IsTrue(Ui.Run(() => item.Enabled, control), caption + " ist gesperrt.");
             Ui.Post(item.PerformClick);
         }
 
@@ -38,11 +67,15 @@ namespace BellaZo.Base.Tests
             Ui.Run(() => form.DialogResult = answer, form);
         }
 
-        private static ToolStrip Open(object[] objects)
+        private static ContextMenuStrip Open(Control control)
         {
-            var context = new Context { Category = ContextFunctionCategory.Report, ToolStrip = new ContextMenuStrip() };
-            context.AddRange(objects);
-            return context.ToolStrip;
+            var owner = control;
+            while (owner.ContextMenuStrip == null)
+            {
+                owner = owner.Parent ?? throw new InvalidOperationException(control.Name + " hat kein Kontextmenü.");
+            }
+            owner.ContextMenuStrip.Show(owner, Point.Empty);
+            return owner.ContextMenuStrip;
         }
     }
 }

@@ -51,14 +51,21 @@ namespace BellaZo.Base.Tests
             Assert.AreEqual("1 Konten, 2 Erlöskonten", Ui.Run(() => string.Join(", ", chart.Type.GetAvailableAccountClasses().OrderBy(c => c.Number).Select(c => c.Number + " " + c.Name))));
         }
 
+        /// <summary>
+        /// 351 from Kontenverwaltung's own menu (Create > Anlegen, merged into the main menu while
+        /// the window is active): the dialog takes the class selected in the tree, and the account
+        /// is stored in it.
+        /// </summary>
         [TestMethod]
         public void CreateAccount_InItsDialog_IsStoredInTheClass()
         {
             var chart = ProgramSteps.CreateChart("412");
 
-            MasterDataSteps.Execute(chart.Class, MasterDataSteps.Caption<PluginCreateAccount>());
+            ManagementSteps.Tree(chart.Class);
+            Ui.ClickMenu("Create", MasterDataSteps.Caption<PluginCreateAccount>());
             MasterDataSteps.Confirm<FormCreateAccount>(form =>
             {
+                Assert.AreSame(chart.Class, form.AccountClass);
                 var control = MasterDataSteps.Find<ControlAccount>(form, "_controlAccount");
                 control.AccountNumber = "1800";
                 control.AccountName = "Kasse";

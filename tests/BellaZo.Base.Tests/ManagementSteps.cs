@@ -28,6 +28,23 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// The tree of the management window, shown with the object ("In Kontenverwaltung
+        /// anzeigen"), with the object's node selected as a right-click on it selects it.
+        /// </summary>
+        public static TreeView Tree(object obj)
+        {
+            var form = Show(obj);
+            return Ui.Run(() =>
+            {
+                var tabs = Ui.Find<TabControl>(Ui.Find<ControlAccountTabs>(form, "_controlAccountTabs"), "_tabControl");
+                var tree = tabs.SelectedTab.Controls.Find("_treeView", true).OfType<TreeView>().First();
+                tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Tag == obj);
+                return tree;
+            });
+        }
+
+
+        /// <summary>
         /// The captions of the pages shown for the selected object, in their order.
         /// </summary>
         public static string[] Pages(FormManagement form) => Ui.Run(() => Tabs(form).TabPages.Cast<TabPage>().Select(p => p.Text).ToArray());

@@ -18,20 +18,28 @@ namespace BellaZo.Base.Tests
         /// Runs the context function with the caption on the object; the dialogs it opens stay open
         /// for the test.
         /// </summary>
-        public static void Execute(object target, string caption) => Ui.Post(() =>
+        public static void Execute(object target, string caption)
         {
-            using (var context = CreateContext(target))
+            if (InTree(target))
             {
-                context.GetContextFunctions().First(f => f.Visible && f.Caption == caption).Execute();
+                ContextMenu.Click(ManagementSteps.Tree(target), caption);
+                return;
             }
-        });
+            Ui.Post(() =>
+            {
+                using (var context = CreateContext(target))
+                {
+                    context.GetContextFunctions().First(f => f.Visible && f.Caption == caption).Execute();
+                }
+            });
+        }
 
         /// <summary>
         /// The caption of a function plugin, as its menu and context menu show it.
         /// </summary>
         public static string Caption<T>() where T : class, global::MelnoFen.Kernel.Interfaces.IPlugin => ((IPluginFunction)ProgramSteps.Get<T>()).Caption;
 
-        public static bool IsOffered(object target, string caption) => Ui.Run(() =>
+        public static bool IsOffered(object target, string caption) => InTree(target) ? ContextMenu.Entries(ManagementSteps.Tree(target)).Contains(caption) : Ui.Run(() =>
         {
             using (var context = CreateContext(target))
             {
@@ -98,6 +106,12 @@ namespace BellaZo.Base.Tests
             Ui.Facade.Save(account.GetLast());
             return account;
         }
+
+        /// <summary>
+        /// Types, classes and accounts are offered their functions in the tree of Stammdaten >
+        /// Kontenverwaltung (its context menu).
+        /// </summary>
+        private static bool InTree(object target) => target is IAccountType || target is AccountClass || target is IAccount;
 
         private static Context CreateContext(object target)
         {

@@ -12,7 +12,7 @@ namespace BellaZo.Base.Tests
     public class PrintLabelTest
     {
         /// <summary>
-        /// 400 through the circle's context menu: with the label 99010 chosen, the circle's label
+        /// 400 through the context menu of the circle's row in the journal: with the label 99010 chosen, the circle's label
         /// is printed through 286 on the Dymo stand-in's printer with the circle's fields, its
         /// accounts and amounts line by line.
         /// </summary>
@@ -24,7 +24,8 @@ namespace BellaZo.Base.Tests
             ProgramSteps.TransactionData.Book(circle);
             var printed = DymoLabelSoftware.Jobs.Count;
 
-            ContextMenu.Click("Buchungsetikett drucken...", circle);
+            var journal = ReportSteps.Journal(chart.Client, 1);
+            ContextMenu.Click(ContextMenu.Select(journal, "Etikett"), "Buchungsetikett drucken...");
             var form = Ui.WaitForForm<FormPrintAccountingCircleLabel>();
             Ui.Run(() =>
             {
@@ -34,6 +35,7 @@ namespace BellaZo.Base.Tests
             }, form);
 
             Ui.WaitUntil(() => DymoLabelSoftware.Jobs.Count > printed, "Druck des Etiketts");
+            ReportSteps.Close(journal);
             var job = DymoLabelSoftware.Jobs.Last();
             StringAssert.StartsWith(job, "Druck 1x ");
             foreach (var field in new[] { "ID=AC" + circle.Id, "Buchungsdatum=" + circle.AccountingDate.ToShortDateString(), "Belegnummer=B1", "Buchungstext=Etikett", "Journal=1",

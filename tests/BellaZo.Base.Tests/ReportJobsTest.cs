@@ -70,43 +70,47 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 406 through the context menu of balances: the window lists the bank's 169 and the
-        /// revenues' -169.
+        /// 406 through the context menu of an open item's row in the clearing window: the window
+        /// lists the balance of the open item R1, 119.
         /// </summary>
         [TestMethod]
         public void Balances_ListTheBalancesOfTheContext()
         {
-            var chart = ReportsTest.BookTwoInvoices("1511");
-            ContextMenu.Click("Salden anzeigen", ReportSteps.Balances(chart).Cast<object>().ToArray());
+            ReportSteps.BookDebtorInvoice("1511", out var debtor);
+            var clearing = OpenItemSteps.ClearingWindow(debtor);
+            ContextMenu.Click(OpenItemSteps.OpenItemRow(clearing, "R1"), "Salden anzeigen");
             var form = Ui.WaitForForm<FormBalances>();
             try
             {
-                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("169"), "Salden");
-                Assert.IsTrue(rows.Any(r => r.Contains("1200") && r.Contains("169")), string.Join("\n", rows));
-                Assert.IsTrue(rows.Any(r => r.Contains("8400") && r.Contains("-169")), string.Join("\n", rows));
+                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("119"), "Salden");
+                Assert.IsTrue(rows.Any(r => r.Contains("R1") && r.Contains("119")), string.Join("\n", rows));
             }
             finally
             {
                 Ui.Run(form.Close);
+                Ui.Run(clearing.Close);
             }
         }
 
         /// <summary>
-        /// 404 through the context menu of the bank's balance opens the details (409) with both
-        /// invoices; a circle booked on the bank afterwards comes into the open window.
+        /// 404 through the context menu of an open item's row in the clearing window opens the
+        /// details (409) with its invoice; a circle booked on the open item afterwards comes into
+        /// the open window.
         /// </summary>
         [TestMethod]
         public void BalanceDetails_ListTheCirclesOfTheBalanceAndTakeInNewOnes()
         {
-            var chart = ReportsTest.BookTwoInvoices("1512");
-            ContextMenu.Click("Details anzeigen", ReportSteps.Balances(chart).Single(b => b.Account == chart.Bank));
+            var chart = ReportSteps.BookDebtorInvoice("1512", out var debtor);
+            var clearing = OpenItemSteps.ClearingWindow(debtor);
+            ContextMenu.Click(OpenItemSteps.OpenItemRow(clearing, "R1"), "Details anzeigen");
+            Ui.Run(clearing.Close);
             var form = Ui.WaitForForm<FormDetails>();
             try
             {
-                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("Rechnung 2"), "Details");
+                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("Rechnung 1"), "Details");
                 Assert.IsTrue(rows.Any(r => r.Contains("Rechnung 1") && r.Contains("119")), string.Join("\n", rows));
 
-                ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 30m, "Rechnung 3"));
+                OpenItemSteps.BookInvoice(chart, debtor.GetAvailableOpenItems().Single(), _date, 30m, "Rechnung 3");
                 rows = ReportSteps.WaitForTexts(form, r => r.Contains("Rechnung 3"), "neue Buchung in den Details");
                 Assert.IsTrue(rows.Any(r => r.Contains("Rechnung 3") && r.Contains("30")), string.Join("\n", rows));
             }
@@ -117,8 +121,8 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 407 through the context menu of a cancelled circle: the list shows the circle and its
-        /// cancellation, the rows of both.
+        /// 407 through the context menu of a cancelled circle's row in the journal: the list shows
+        /// the circle and its cancellation, the rows of both.
         /// </summary>
         [TestMethod]
         public void CancelationDetails_ShowTheCircleAndItsCancelation()
@@ -133,7 +137,9 @@ namespace BellaZo.Base.Tests
                 DocumentType = chart.DocumentType, Text = "Storno: Rechnung"
             }));
 
-            ContextMenu.Click("Stornodetails anzeigen", ProgramSteps.TransactionData.GetAccountingCircles(circle.Id).Single());
+            var journal = ReportSteps.Journal(chart.Client, 2, true);
+            ContextMenu.Click(ContextMenu.Select(journal, "Rechnung"), "Stornodetails anzeigen");
+            ReportSteps.Close(journal);
             var form = Ui.WaitForForm(f => f is FormAccountingCircle && f.Text.StartsWith("Storno und stornierter Buchungskreis"), () => ProgramWithDatabase.Failure);
             try
             {
@@ -208,15 +214,17 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 416 through the context menu of a circle: the T accounts of the bank and the revenues
+        /// 416 through the context menu of a circle's row in the journal: the T accounts of the bank and the revenues
         /// hold the amount on their debit and credit side.
         /// </summary>
         [TestMethod]
         public void TAccounts_ShowTheSidesOfTheCircle()
         {
             var chart = ProgramSteps.CreateChart("1516");
-            var circle = BookingSteps.BookCircle(chart, 119m, "Rechnung");
-            ContextMenu.Click("T-Konten anzeigen", circle);
+            BookingSteps.BookCircle(chart, 119m, "Rechnung");
+            var journal = ReportSteps.Journal(chart.Client, 1);
+            ContextMenu.Click(ContextMenu.Select(journal, "Rechnung"), "T-Konten anzeigen");
+            ReportSteps.Close(journal);
             var form = Ui.WaitForForm<FormTAccounts>();
             try
             {
@@ -230,7 +238,7 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 403 through the context menu of a tagged circle: the window lists its tag by the kind's
+        /// 403 through the context menu of a tagged circle's row in the journal: the window lists its tag by the kind's
         /// description, with the user who set it.
         /// </summary>
         [TestMethod]
@@ -240,7 +248,9 @@ namespace BellaZo.Base.Tests
             var circle = BookingSteps.BookCircle(chart, 119m, "Rechnung");
             var user = Ui.Run(() => ProgramSteps.Get<IPluginTagging<AccountingCircle>>().Set(new TagParams<AccountingCircle>
                 { Target = circle, Kind = "Tag.AccountingCircle.Checked.Successfully" }).Single().UserCreation);
-            ContextMenu.Click("Merkmale / Auszeichnungen anzeigen", circle);
+            var journal = ReportSteps.Journal(chart.Client, 1);
+            ContextMenu.Click(ContextMenu.Select(journal, "Rechnung"), "Merkmale / Auszeichnungen anzeigen");
+            ReportSteps.Close(journal);
             var form = Ui.WaitForForm<FormTags>();
             try
             {
@@ -313,15 +323,14 @@ namespace BellaZo.Base.Tests
                 Assert.IsTrue(rows.Any(r => r.StartsWith("1200|") && r.Contains("30|1 Posten")), string.Join("\n", rows));
 
                 var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
-                var subtotal = Ui.Run(() =>
+                var grid = Ui.Run(() =>
                 {
-                    var subtotals = Ui.Find<ControlSubtotalGrid>(form, "_grid");
-                    var grid = ReportSteps.Grid(subtotals);
-                    grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
-                        .Single(r => Enumerable.Range(0, grid.Cols.Count).Any(c => grid.GetDataDisplay(r, c).Contains("Posten")));
-                    return subtotals.Context.Get<ReconciliationSubtotal>();
+                    var subtotals = ReportSteps.Grid(Ui.Find<ControlSubtotalGrid>(form, "_grid"));
+                    subtotals.Row = Enumerable.Range(subtotals.Rows.Fixed, subtotals.Rows.Count - subtotals.Rows.Fixed)
+                        .Single(r => Enumerable.Range(0, subtotals.Cols.Count).Any(c => subtotals.GetDataDisplay(r, c).Contains("Posten")));
+                    return subtotals;
                 }, form);
-                ContextMenu.Click("Verrechnungsdetails", subtotal);
+                ContextMenu.Click(grid, "Verrechnungsdetails");
                 var details = Ui.WaitForForm(f => f is FormDetails && !open.Contains(f), () => ProgramWithDatabase.Failure);
                 try
                 {

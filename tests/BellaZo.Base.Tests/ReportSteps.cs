@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportJournal;
+using BellaZo.Base.ReportProtocol;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
 
@@ -51,6 +53,51 @@ namespace BellaZo.Base.Tests
         }
 
         public static void Click(Form form, string button) => Ui.Run(() => Ui.Find<Button>(form, button).PerformClick(), form);
+
+        /// <summary>
+        /// Berichte > Journal... of the client, journal numbers 1 to the end, executed; its grid.
+        /// Cancelled circles show where the toolbar's button for them is pressed.
+        /// </summary>
+        public static C1FlexGrid Journal(IMandatoryClient client, int end, bool cancelled = false)
+        {
+            var form = ReportsTest.Open<FormJournal>("Journal...");
+            Ui.Run(() =>
+            {
+                form.ShowCancelation = cancelled;
+                form.MandatoryClient = client;
+                form.Begin = 1;
+                form.End = end;
+            }, form);
+            return Execute(form);
+        }
+
+        /// <summary>
+        /// Berichte > Vorerfassungen... (the drafts) of the client on the day, executed; its grid.
+        /// </summary>
+        public static C1FlexGrid Drafts(IMandatoryClient client, DateTime date)
+        {
+            var form = ReportsTest.Open<FormProtocol>("Vorerfassungen...");
+            Ui.Run(() =>
+            {
+                form.MandatoryClient = client;
+                Ui.Find<ComboBox>(form, "_comboBoxDateFilter").SelectedIndex = 1;
+                form.Begin = date;
+                form.End = date;
+            }, form);
+            return Execute(form);
+        }
+
+        /// <summary>
+        /// Closes the window of the grid.
+        /// </summary>
+        public static void Close(Control grid) => Ui.Run(() => grid.FindForm().Close(), grid);
+
+        private static C1FlexGrid Execute(Form form)
+        {
+            Click(form, "_buttonExecute");
+            ReportAccountingCirclesTest.ReadRows(form);
+            return Ui.Find<C1FlexGrid>(form, "_grid");
+        }
 
         /// <summary>
         /// A chart with a debtor whose open item R1 holds an invoice of 119 against the revenues.

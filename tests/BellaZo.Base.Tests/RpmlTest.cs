@@ -5,8 +5,10 @@ using System.Windows.Forms;
 using BellaZo.Base.ExportAccountingCircleAsRpml;
 using BellaZo.Base.ImportRpml;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportsLib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.Base.Tests
@@ -17,8 +19,9 @@ namespace BellaZo.Base.Tests
         private static readonly DateTime _date = new DateTime(2024, 4, 10);
 
         /// <summary>
-        /// 378 with 384: circles booked on one client, saved as one RPML file through the context
-        /// menu of a list holding them, are imported through the RPML page of the import window
+        /// 378 with 384: circles booked on one client, found by Berichte > Buchungskreise suchen
+        /// (text contains "Rechnung") and saved as one RPML file through the context menu of the
+        /// result list with all its rows selected, are imported through the RPML page of the import window
         /// into another client (chosen in place of the file's): they are booked there on its
         /// accounts of the same numbers, with the same texts and amounts.
         /// </summary>
@@ -29,19 +32,29 @@ namespace BellaZo.Base.Tests
             var target = ProgramSteps.CreateChart("611");
             ProgramSteps.TransactionData.Book(source.CreateCircle(_date, 119m, "Rechnung 1"));
             ProgramSteps.TransactionData.Book(source.CreateCircle(_date, 50m, "Rechnung 2"));
-            var circles = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(source.Client)).ToArray();
             var file = ImportSteps.Path("circles.xml");
 
-            var menu = Ui.Run(() =>
+            var search = ReportsTest.Open<FormSearchAccountingCircles>("Buchungskreise suchen...");
+            Ui.Run(() =>
             {
-                var context = new Context { Category = ContextFunctionCategory.Report, ToolStrip = new ContextMenuStrip() };
-                context.AddRange(circles);
-                return context.ToolStrip;
-            });
-            Ui.Post(() => menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Buchungskreise als RPML speichern...").PerformClick());
+                search.MandatoryClient = source.Client;
+                var period = Ui.Find<ControlPeriodPicker>(search, "_controlPeriodPicker");
+                period.Begin = _date;
+                period.End = _date;
+                Ui.Find<ComboBox>(search, "_comboBoxMelnoFenAccountingCircleDataStringProperty").SelectedIndex = (int)AccountingCircleDataStringProperty.AccountingText;
+                Ui.Find<ComboBox>(search, "_comboBoxMelnoFenOperatorComparison").SelectedIndex = (int)OperatorTextComparison.Contains;
+                Ui.Find<TextBox>(search, "_textBoxValue").Text = "Rechnung";
+                Ui.Find<Button>(search, "_buttonSearch").PerformClick();
+            }, search);
+            var found = Ui.WaitForForm(f => f is FormAccountingCircle && f.Text.Contains("Rechnung"), () => ProgramWithDatabase.Failure);
+            Assert.AreEqual(4, ReportAccountingCirclesTest.ReadRows(found).Length);
+            var grid = Ui.Find<C1FlexGrid>(found, "_grid");
+            Ui.Run(grid.SelectAll, grid);
+            ContextMenu.Click(grid, "Buchungskreise als RPML speichern...");
             ImportSteps.AnswerFileDialog(file);
             Ui.WaitUntil(() => File.Exists(file), "RPML-Datei gespeichert");
-            Ui.Run(() => menu.Dispose());
+            Ui.Run(found.Close, found);
+            Ui.Run(search.Close, search);
 
             var page = ImportSteps.OpenPage(ImportSteps.Plugin<PluginImportRpml>());
             Ui.Run(() =>

@@ -13,7 +13,7 @@ namespace BellaZo.Base.Tests
         private static readonly DateTime _date = new DateTime(2024, 4, 10);
 
         /// <summary>
-        /// 430 through the open item's context menu: of two invoices on one open item the first
+        /// 430 through the context menu of the open item's row in the clearing window (Offene Posten ausziffern): of two invoices on one open item the first
         /// keeps it; the second is reversed and booked again on a new open item of the debtor,
         /// named after its text.
         /// </summary>
@@ -25,7 +25,8 @@ namespace BellaZo.Base.Tests
             OpenItemSteps.BookInvoice(chart, item, _date, 100m, "Rechnung 1");
             OpenItemSteps.BookInvoice(chart, item, _date, 50m, "Rechnung 2");
 
-            ContextMenu.Click("Offenen Posten aufteilen...", item);
+            var form = OpenItemSteps.ClearingWindow(item.MainAccount as MainAccount);
+            ContextMenu.Click(OpenItemSteps.OpenItemRow(form, "R-1"), "Offenen Posten aufteilen...");
             ContextMenu.Answer("Offenen Posten aufteilen", DialogResult.Yes);
 
             Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length == 4, "Aufteilung gebucht");
@@ -34,6 +35,7 @@ namespace BellaZo.Base.Tests
             var created = split.GetOpenItems(AccountingSide.Debit).Single();
             Assert.AreNotSame(item, created);
             Assert.AreEqual("R-1 Rechnung 2", created.Number + " " + created.Name);
+            Ui.Run(form.Close, form);
         }
     }
 }

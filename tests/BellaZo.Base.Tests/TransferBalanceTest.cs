@@ -14,9 +14,9 @@ namespace BellaZo.Base.Tests
         private static readonly DateTime _date = new DateTime(2024, 4, 12);
 
         /// <summary>
-        /// 435 through the balance's context menu: the transfer form proposes the bank's balance
-        /// and text; with the transit account and a document number chosen, it books the balance
-        /// over, and only the transit account holds a debit balance.
+        /// 435 through the context menu of an open item's row in the clearing window (Offene Posten
+        /// ausziffern): the transfer form proposes the open item's balance and text; with the
+        /// transit account and a document number chosen, it books the balance over onto it.
         /// </summary>
         [TestMethod]
         public void TransferBalance_BooksTheBalanceOntoTheChosenAccount()
@@ -29,11 +29,12 @@ namespace BellaZo.Base.Tests
                 Ui.Facade.Save(new AccountData(account, "1360", "Geldtransit", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
                 return account;
             });
-            ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 119m, "Zahlung"));
-            var query = new QueryByDateParameter(chart.Client, null, TransactionDataEnum.RealData, _date, _date);
-            var balance = ProgramSteps.TransactionData.GetSimpleBalances(query).GetBalances(query).Single(b => b.Account.Number == "1200");
+            var debtor = OpenItemSteps.CreateDebtor(chart);
+            var item = OpenItemSteps.CreateOpenItem(debtor, "R-1", _date);
+            OpenItemSteps.BookInvoice(chart, item, _date, 119m, "Rechnung");
+            var clearing = OpenItemSteps.ClearingWindow(debtor);
 
-            ContextMenu.Click("Saldo umbuchen...", balance);
+            ContextMenu.Click(OpenItemSteps.OpenItemRow(clearing, "R-1"), "Saldo umbuchen...");
             var form = Ui.WaitForForm<FormTransfer>();
             Ui.Run(() =>
             {
@@ -45,9 +46,11 @@ namespace BellaZo.Base.Tests
             }, form);
 
             Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length == 2, "Umbuchung gebucht");
-            Assert.AreEqual("2 U1 Umbuchung " + chart.Bank + " 119", ProgramSteps.ReadJournal(chart.Client)[1]);
+            Ui.Run(clearing.Close, clearing);
+            Assert.AreEqual("2 U1 Umbuchung " + item + " 119", ProgramSteps.ReadJournal(chart.Client)[1]);
+            var query = new QueryByDateParameter(chart.Client, null, TransactionDataEnum.RealData, _date, _date);
             var balances = ProgramSteps.TransactionData.GetSimpleBalances(query).GetBalances(query);
-            Assert.AreEqual("1360 119", string.Join("; ", balances.Where(b => b.Amount > 0m).Select(b => b.Account.Number + " " + b.Amount.ToString("0"))));
+            Assert.AreEqual("0 119", balances.Single(b => b.Account == item).Amount.ToString("0") + " " + balances.Single(b => b.Account == transit).Amount.ToString("0"));
         }
     }
 }
