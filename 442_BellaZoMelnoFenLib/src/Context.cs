@@ -225,6 +225,21 @@ namespace BellaZo.MelnoFen.Lib
             }
         }
 
+        /// <summary>
+        /// Executes the enabled function that the strip shows with the shortcut.
+        /// </summary>
+        /// <returns>false where none is shown</returns>
+        public bool ExecuteShortcut(Keys shortcut)
+        {
+            var extension = _items.Keys.FirstOrDefault(e => e.Shortcut == shortcut && e.Enabled);
+            if (extension == null)
+            {
+                return false;
+            }
+            Execute(extension);
+            return true;
+        }
+
         public T Get<T>() => _objects.OfType<T>().FirstOrDefault();
 
         public IEnumerable<T> GetAll<T>() => _objects.OfType<T>().ToList();
@@ -408,6 +423,9 @@ namespace BellaZo.MelnoFen.Lib
             item.Enabled = extension.Enabled;
             var shortcut = extension.Shortcut;
             item.ShortcutKeys = shortcut != Keys.None && ToolStripManager.IsValidShortcut(shortcut) ? shortcut : Keys.None;
+            // A key that Mono takes for no shortcut (Delete, Insert alone) shows beside the entry;
+            // the control of the menu runs it (ExecuteShortcut).
+            item.ShortcutKeyDisplayString = item.ShortcutKeys == Keys.None && shortcut != Keys.None ? new KeysConverter().ConvertToString(shortcut) : null;
         }
 
         private void UpdateItems()

@@ -152,6 +152,14 @@ namespace BellaZo.MelnoFen.Lib
             }
         }
 
+        /// <summary>
+        /// The shortcut of an enabled function in the control's context menu runs it while the
+        /// control (or a control in it) has the focus; Mono's controls don't ask their context
+        /// menu strip.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData) =>
+            Context.ExecuteShortcut(keyData) || base.ProcessCmdKey(ref msg, keyData);
+
         protected override void OnCreateControl()
         {
             base.OnCreateControl();
