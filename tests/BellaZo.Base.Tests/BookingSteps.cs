@@ -123,6 +123,27 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// Clicks the entry with the caption in a menu that the test builds for the objects (a
+        /// context of the category), as the other areas' tests still take it, and answers the
+        /// questions that follow.
+        /// </summary>
+        public static void ClickContextFunction(object[] objects, ContextFunctionCategory category, string caption, params Func<Form, bool>[] answers)
+        {
+            using (var answerer = new DialogAnswerer(answers))
+            {
+                Ui.Post(() =>
+                {
+                    var context = new Context { Category = category, ToolStrip = new ContextMenuStrip() };
+                    context.AddRange(objects);
+                    var item = context.ToolStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == caption);
+                    Assert.IsTrue(item.Enabled, caption);
+                    item.PerformClick();
+                });
+                Ui.WaitUntil(() => answerer.Done, "Fragen beantwortet");
+            }
+        }
+
+        /// <summary>
         /// A circle of the chart booked through the facade, as it reads back.
         /// </summary>
         public static AccountingCircle BookCircle(Chart chart, decimal amount, string text)

@@ -28,7 +28,7 @@ namespace BellaZo.Base.Tests
             OpenItemSteps.BookInvoice(chart, invoice, _date, 100m, "Rechnung");
             OpenItemSteps.BookPayment(chart, payment, _date, 100m, "Zahlung");
 
-            var form = OpenItemSteps.ClearingWindow(debtor);
+            var form = ReportSteps.ClearingWindow(debtor);
             Ui.Run(() => form.Select(invoice, payment), form);
             Ui.Post(Ui.Find<Button>(form, "_buttonBook").PerformClick);
             var data = Ui.WaitForForm<FormAccountingCircleData>();

@@ -17,15 +17,16 @@ namespace BellaZo.Base.Tests
     {
         /// <summary>
         /// Selects the row of the grid that shows the text in one of its cells (as a right-click on
-        /// it does) and returns the grid.
+        /// it does), once the list shows it, and returns the grid.
         /// </summary>
-        public static C1FlexGrid Select(C1FlexGrid grid, string text) => Ui.Run(() =>
+        public static C1FlexGrid Select(C1FlexGrid grid, string text)
         {
-            var row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
-                .First(r => Enumerable.Range(0, grid.Cols.Count).Any(c => grid.GetDataDisplay(r, c) == text));
-            grid.Select(row, grid.Cols.Fixed);
+            Func<int> row = () => Enumerable.Range(grid.Rows.Fixed, Math.Max(0, grid.Rows.Count - grid.Rows.Fixed))
+                .Where(r => Enumerable.Range(0, grid.Cols.Count).Any(c => grid.GetDataDisplay(r, c) == text)).DefaultIfEmpty(-1).First();
+            Ui.WaitUntil(() => Ui.Run(row, grid) >= 0, text + " in der Liste");
+            Ui.Run(() => grid.Select(row(), grid.Cols.Fixed), grid);
             return grid;
-        }, grid);
+        }
 
         /// <summary>
         /// The captions of the entries that the menu of the control shows.
@@ -65,6 +66,31 @@ namespace BellaZo.Base.Tests
         {
             var form = Ui.WaitForForm(f => f.Modal && f.Text.StartsWith(caption), () => ProgramWithDatabase.Failure);
             Ui.Run(() => form.DialogResult = answer, form);
+        }
+
+        /// <summary>
+        /// The entries of a menu that the test builds for the objects (a new context with the
+        /// kernel's functions), as the other areas' tests still take it; the Base tests open the
+        /// menu of the list or tree that holds the objects.
+        /// </summary>
+        public static string[] Entries(params object[] objects) => Ui.Run(() => Build(objects).Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
+
+        /// <summary>
+        /// Clicks the entry of a menu that the test builds for the objects (see Entries).
+        /// </summary>
+        public static void Click(string caption, params object[] objects)
+        {
+            var items = Ui.Run(() => Build(objects).Items.Cast<ToolStripItem>().ToArray());
+            var item = items.SingleOrDefault(i => i.Text == caption);
+            Assert.IsNotNull(item, caption + " fehlt im Kontextmenü: " + string.Join(", ", items.Select(i => i.Text)));
+            Ui.Post(item.PerformClick);
+        }
+
+        private static ToolStrip Build(object[] objects)
+        {
+            var context = new BellaZo.MelnoFen.Lib.Context { ToolStrip = new ContextMenuStrip() };
+            context.AddRange(objects);
+            return context.ToolStrip;
         }
 
         private static ContextMenuStrip Open(Control control)

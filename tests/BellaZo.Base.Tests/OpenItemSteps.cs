@@ -1,11 +1,7 @@
 using System;
-using System.Windows.Forms;
-using BellaZo.Base.ClearOpenItems;
 using BellaZo.Base.Lib;
-using BellaZo.Base.ReportsLib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
-using C1.Win.C1FlexGrid;
 using MelnoFen.Kernel.Classes;
 
 namespace BellaZo.Base.Tests
@@ -38,25 +34,6 @@ namespace BellaZo.Base.Tests
             Ui.Facade.Save(account.GetLast());
             return account;
         });
-
-        /// <summary>
-        /// The window of "Offene Posten ausziffern" in the context menu of the debtor's node in
-        /// Kontenverwaltung's tree, once it lists the debtor's open items.
-        /// </summary>
-        public static FormClearOpenItems ClearingWindow(MainAccount debtor)
-        {
-            ContextMenu.Click(ManagementSteps.Tree(debtor), "Offene Posten ausziffern");
-            var form = Ui.WaitForForm<FormClearOpenItems>();
-            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled, form), "Offene Posten gelistet");
-            return form;
-        }
-
-        /// <summary>
-        /// The list of open items in the clearing window with the row of the open item's number
-        /// selected (as a right-click on it does).
-        /// </summary>
-        public static C1FlexGrid OpenItemRow(FormClearOpenItems form, string number) =>
-            ContextMenu.Select(Ui.Find<C1FlexGrid>(Ui.Find<ControlOpenItemList>(form, "_controlOpenItemList"), "_grid"), number);
 
         public static IOpenItemAccount CreateOpenItem(MainAccount debtor, string number, DateTime date) =>
             ProgramSteps.Save(() => ProgramSteps.Get<IPluginServiceCreateOpenItem>().CreateOpenItem(debtor, number, "Rechnung " + number, "", date));

@@ -77,8 +77,8 @@ namespace BellaZo.Base.Tests
         public void Balances_ListTheBalancesOfTheContext()
         {
             ReportSteps.BookDebtorInvoice("1511", out var debtor);
-            var clearing = OpenItemSteps.ClearingWindow(debtor);
-            ContextMenu.Click(OpenItemSteps.OpenItemRow(clearing, "R1"), "Salden anzeigen");
+            var clearing = ReportSteps.ClearingWindow(debtor);
+            ContextMenu.Click(ReportSteps.OpenItemRow(clearing, "R1"), "Salden anzeigen");
             var form = Ui.WaitForForm<FormBalances>();
             try
             {
@@ -101,8 +101,8 @@ namespace BellaZo.Base.Tests
         public void BalanceDetails_ListTheCirclesOfTheBalanceAndTakeInNewOnes()
         {
             var chart = ReportSteps.BookDebtorInvoice("1512", out var debtor);
-            var clearing = OpenItemSteps.ClearingWindow(debtor);
-            ContextMenu.Click(OpenItemSteps.OpenItemRow(clearing, "R1"), "Details anzeigen");
+            var clearing = ReportSteps.ClearingWindow(debtor);
+            ContextMenu.Click(ReportSteps.OpenItemRow(clearing, "R1"), "Details anzeigen");
             Ui.Run(clearing.Close);
             var form = Ui.WaitForForm<FormDetails>();
             try

@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using BellaZo.Base.ClearOpenItems;
 using BellaZo.Base.Lib;
 using BellaZo.Base.ReportJournal;
 using BellaZo.Base.ReportProtocol;
+using BellaZo.Base.ReportsLib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
 
@@ -86,6 +88,27 @@ namespace BellaZo.Base.Tests
             }, form);
             return Execute(form);
         }
+
+        /// <summary>
+        /// The window of "Offene Posten ausziffern" in the context menu of the debtor's node in
+        /// Kontenverwaltung's tree, once it lists the debtor's open items.
+        /// </summary>
+        public static FormClearOpenItems ClearingWindow(MainAccount debtor)
+        {
+            var tree = ManagementSteps.Tree(debtor);
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+            ContextMenu.Click(tree, "Offene Posten ausziffern");
+            var form = (FormClearOpenItems)Ui.WaitForForm(f => f is FormClearOpenItems && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled, form), "Offene Posten gelistet");
+            return form;
+        }
+
+        /// <summary>
+        /// The list of open items in the clearing window with the row of the open item's number
+        /// selected (as a right-click on it does).
+        /// </summary>
+        public static C1FlexGrid OpenItemRow(FormClearOpenItems form, string number) =>
+            ContextMenu.Select(Ui.Find<C1FlexGrid>(Ui.Find<ControlOpenItemList>(form, "_controlOpenItemList"), "_grid"), number);
 
         /// <summary>
         /// Closes the window of the grid.

@@ -25,8 +25,8 @@ namespace BellaZo.Base.Tests
             OpenItemSteps.BookInvoice(chart, item, _date, 100m, "Rechnung 1");
             OpenItemSteps.BookInvoice(chart, item, _date, 50m, "Rechnung 2");
 
-            var form = OpenItemSteps.ClearingWindow(item.MainAccount as MainAccount);
-            ContextMenu.Click(OpenItemSteps.OpenItemRow(form, "R-1"), "Offenen Posten aufteilen...");
+            var form = ReportSteps.ClearingWindow(item.MainAccount as MainAccount);
+            ContextMenu.Click(ReportSteps.OpenItemRow(form, "R-1"), "Offenen Posten aufteilen...");
             ContextMenu.Answer("Offenen Posten aufteilen", DialogResult.Yes);
 
             Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length == 4, "Aufteilung gebucht");

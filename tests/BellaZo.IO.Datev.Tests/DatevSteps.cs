@@ -44,9 +44,10 @@ namespace BellaZo.IO.Datev.Tests
             });
 
         /// <summary>
-        /// Drags the DATEV accounts (as the list of a mapping page hands them on) onto the node of
-        /// the object in the page's tree and drops them there: the tree tells of the drag's entry,
-        /// move and drop at the node's place on the screen.
+        /// Drags the DATEV accounts, selected in the list of the mapping page, with the data that
+        /// the list hands on as the drag starts, onto the node of the object in the page's tree and
+        /// drops them there: the tree tells of the drag's entry, move and drop at the node's place
+        /// on the screen.
         /// </summary>
         public static DragDropEffects Drop(Control mappingControl, IUserDeletableObject target, params IDatevAccount[] accounts) => Ui.Run(() =>
         {
@@ -60,8 +61,11 @@ namespace BellaZo.IO.Datev.Tests
             node.EnsureVisible();
             var bounds = node.Bounds;
             var point = treeView.PointToScreen(new System.Drawing.Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
-            var data = new DataObject();
-            data.SetData(typeof(ArrayList), new ArrayList(accounts));
+            var list = (ControlListNumberNameDescriptionObject)Field(mappingControl, "_controlListViewData");
+            var items = ((ListView)Field(list, "_listView")).Items.Cast<ListViewItem>().ToList();
+            items.ForEach(i => i.Selected = accounts.Contains(i.Tag));
+            var dragged = items.FirstOrDefault(i => i.Selected) ?? throw new InvalidOperationException(accounts[0] + " fehlt in der Liste.");
+            var data = (IDataObject)typeof(ControlListNumberNameDescriptionObject).GetMethod("GetDragData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { dragged });
             var args = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.All, DragDropEffects.None);
             Raise(treeView, "OnDragEnter", args);
             Raise(treeView, "OnDragOver", args);
