@@ -66,7 +66,8 @@ namespace BellaZo.Connectors.Tests
         }
 
         /// <summary>
-        /// Chooses the accounts in the account dialog that the click opens, as the user does.
+        /// Chooses the accounts in the account dialog that the click opens, as the user does: each
+        /// by its type and number in the dialog's navigator, added to the list, and OK.
         /// </summary>
         public static void SelectAccounts(Action click, params IMainAccount[] accounts)
         {
@@ -74,8 +75,15 @@ namespace BellaZo.Connectors.Tests
             var dialog = Ui.WaitForForm<DialogSelectAccounts>();
             Ui.Run(() =>
             {
-                dialog.SetAccounts(accounts);
-                dialog.DialogResult = DialogResult.OK;
+                var navigator = Ui.Find<ControlNavigator>(dialog, "_controlNavigator");
+                Assert.IsTrue(navigator.Visible, "Die Kontenauswahl des Dialogs ist verborgen.");
+                foreach (var account in accounts)
+                {
+                    navigator.AccountType = account.Type;
+                    navigator.Account = account;
+                    Ui.Find<Button>(dialog, "_buttonAdd").PerformClick();
+                }
+                ((Button)dialog.AcceptButton).PerformClick();
             }, dialog);
         }
 

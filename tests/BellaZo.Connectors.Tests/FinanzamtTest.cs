@@ -23,8 +23,9 @@ namespace BellaZo.Connectors.Tests
     public class FinanzamtTest
     {
         /// <summary>
-        /// 119: the percent account assigned to Kennziffer 81 in the return's dialog gives its
-        /// base and tax from the booked invoice, and the Excel export holds them in the line.
+        /// 119: the revenue account assigned to Kennziffer 41 and the percent account assigned to
+        /// Kennziffer 81, each chosen in the return's account dialog, give the base and the tax of
+        /// the booked invoice, and the Excel export holds them in the line.
         /// </summary>
         [TestMethod]
         public void UStVA2011_GivesTheBaseAndTaxOfTheAssignedAccount()
@@ -43,12 +44,16 @@ namespace BellaZo.Connectors.Tests
                 var link = Ui.Run(() => All(form).OfType<LinkLabel>().Single(l => l.Text == "81"));
                 VatChart.SelectAccounts(() => VatChart.Click(link), vat.Percent);
                 Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.Select<UStVALink>(l => l.Kennziffer == 81 && l.Account == vat.Percent).Count == 1), "Kennziffer 81 zugeordnet");
+                var link41 = Ui.Run(() => All(form).OfType<LinkLabel>().Single(l => l.Text == "41"));
+                VatChart.SelectAccounts(() => VatChart.Click(link41), vat.Chart.Revenue);
+                Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.Select<UStVALink>(l => l.Kennziffer == 41 && l.Account == vat.Chart.Revenue).Count == 1), "Kennziffer 41 zugeordnet");
 
                 Ui.Run(() => Ui.Find<Button>(form, "_buttonExecute").PerformClick(), form);
 
                 var unit = vat.Chart.Unit;
                 string Shown(decimal amount) => amount.ToString("N", unit.NumberFormatInfo) + " " + unit.Abbreviation;
                 Assert.AreEqual(Shown(-1000m), Ui.Run(() => form.GetAmount(81)));
+                Assert.AreEqual(Shown(-1000m), Ui.Run(() => form.GetAmount(41)));
                 Assert.IsTrue(Ui.Run(() => All(form).OfType<Label>().Any(l => l.Text == Shown(-190m))), "Die Steuer von -190 fehlt.");
                 var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
                 Ui.Run(() => form.GetExcelExporter().WriteToExcel(file), form);
