@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using BellaZo.Base.ClearOpenItems;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportJournal;
+using BellaZo.Base.ReportProtocol;
+using BellaZo.Base.ReportsLib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
 
@@ -51,6 +55,72 @@ namespace BellaZo.Base.Tests
         }
 
         public static void Click(Form form, string button) => Ui.Run(() => Ui.Find<Button>(form, button).PerformClick(), form);
+
+        /// <summary>
+        /// Berichte > Journal... of the client, journal numbers 1 to the end, executed; its grid.
+        /// Cancelled circles show where the toolbar's button for them is pressed.
+        /// </summary>
+        public static C1FlexGrid Journal(IMandatoryClient client, int end, bool cancelled = false)
+        {
+            var form = ReportsTest.Open<FormJournal>("Journal...");
+            Ui.Run(() =>
+            {
+                form.ShowCancelation = cancelled;
+                form.MandatoryClient = client;
+                form.Begin = 1;
+                form.End = end;
+            }, form);
+            return Execute(form);
+        }
+
+        /// <summary>
+        /// Berichte > Vorerfassungen... (the drafts) of the client on the day, executed; its grid.
+        /// </summary>
+        public static C1FlexGrid Drafts(IMandatoryClient client, DateTime date)
+        {
+            var form = ReportsTest.Open<FormProtocol>("Vorerfassungen...");
+            Ui.Run(() =>
+            {
+                form.MandatoryClient = client;
+                Ui.Find<ComboBox>(form, "_comboBoxDateFilter").SelectedIndex = 1;
+                form.Begin = date;
+                form.End = date;
+            }, form);
+            return Execute(form);
+        }
+
+        /// <summary>
+        /// The window of "Offene Posten ausziffern" in the context menu of the debtor's node in
+        /// Kontenverwaltung's tree, once it lists the debtor's open items.
+        /// </summary>
+        public static FormClearOpenItems ClearingWindow(MainAccount debtor)
+        {
+            var tree = ManagementSteps.Tree(debtor);
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+            ContextMenu.Click(tree, "Offene Posten ausziffern");
+            var form = (FormClearOpenItems)Ui.WaitForForm(f => f is FormClearOpenItems && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled, form), "Offene Posten gelistet");
+            return form;
+        }
+
+        /// <summary>
+        /// The list of open items in the clearing window with the row of the open item's number
+        /// selected (as a right-click on it does).
+        /// </summary>
+        public static C1FlexGrid OpenItemRow(FormClearOpenItems form, string number) =>
+            ContextMenu.Select(Ui.Find<C1FlexGrid>(Ui.Find<ControlOpenItemList>(form, "_controlOpenItemList"), "_grid"), number);
+
+        /// <summary>
+        /// Closes the window of the grid.
+        /// </summary>
+        public static void Close(Control grid) => Ui.Run(() => grid.FindForm().Close(), grid);
+
+        private static C1FlexGrid Execute(Form form)
+        {
+            Click(form, "_buttonExecute");
+            ReportAccountingCirclesTest.ReadRows(form);
+            return Ui.Find<C1FlexGrid>(form, "_grid");
+        }
 
         /// <summary>
         /// A chart with a debtor whose open item R1 holds an invoice of 119 against the revenues.
