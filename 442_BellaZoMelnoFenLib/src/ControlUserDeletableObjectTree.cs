@@ -24,7 +24,11 @@ namespace BellaZo.MelnoFen.Lib
             _treeView.BeforeCheck += (sender, e) => e.Cancel = ReadOnly && e.Action != TreeViewAction.Unknown;
             _treeView.DoubleClick += (sender, e) => OnDoubleClick(e);
             _treeView.NodeMouseDoubleClick += (sender, e) => OnDemand(new TypedEventArgs<object>(e.Node.Tag));
+            // A node dragged hands on its object, as a list's item does (the budget window moves
+            // its positions and rows so).
+            _treeView.ItemDrag += (sender, e) => DoDragDrop(((TreeNode)e.Item).Tag, DragDropEffects.Move | DragDropEffects.Link);
             Controls.Add(_treeView);
+            Disposed += (sender, e) => Unwatch();
         }
 
         /// <summary>
@@ -88,6 +92,11 @@ namespace BellaZo.MelnoFen.Lib
                 _treeView.Nodes.Add(node);
             }
             _nodes.Add(obj, node);
+            if (obj is IChangeableObject changeable)
+            {
+                changeable.Changed -= Object_Changed;
+                changeable.Changed += Object_Changed;
+            }
             AfterTreeNodeCreated?.Invoke(this, new TypedEventArgs<TreeNode>(node));
             // Objects added before their parent move under it now.
             foreach (var orphan in _treeView.Nodes.Cast<TreeNode>().Where(n => n != node && ((n.Tag as UserDeletableObject)?.ParentObject == obj)).ToList())
@@ -124,6 +133,7 @@ namespace BellaZo.MelnoFen.Lib
 
         public void Clear()
         {
+            Unwatch();
             _nodes.Clear();
             _treeView.Nodes.Clear();
         }
@@ -206,6 +216,37 @@ namespace BellaZo.MelnoFen.Lib
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// An object changed (e.g. a new version of its data) shows its text anew and stands under
+        /// its parent now, e.g. a row moved into another one.
+        /// </summary>
+        private void Object_Changed(object sender, EventArgs e)
+        {
+            if (!(sender is IUserDeletableObject obj) || !_nodes.TryGetValue(obj, out var node))
+            {
+                return;
+            }
+            node.Text = obj.ToString();
+            AfterTreeNodeCreated?.Invoke(this, new TypedEventArgs<TreeNode>(node));
+            var parent = (obj as UserDeletableObject)?.ParentObject as IUserDeletableObject;
+            var parentNode = parent != null && _nodes.TryGetValue(parent, out var found) ? found : null;
+            if (node.Parent != parentNode)
+            {
+                var selected = _treeView.SelectedNode == node;
+                node.Remove();
+                (parentNode?.Nodes ?? _treeView.Nodes).Add(node);
+                _treeView.SelectedNode = selected ? node : _treeView.SelectedNode;
+            }
+        }
+
+        private void Unwatch()
+        {
+            foreach (var changeable in _nodes.Keys.OfType<IChangeableObject>())
+            {
+                changeable.Changed -= Object_Changed;
+            }
         }
 
         private void TreeView_AfterCheck(object sender, TreeViewEventArgs e)
