@@ -79,6 +79,13 @@ namespace BellaZo.MelnoFen.Lib
             _current = context;
             var selected = _tabControl.SelectedTab?.Tag;
             _tabControl.SuspendLayout();
+            // The tab control becomes the active control in place of a page's control first: Mono
+            // hands the activation of a page taken off on through the selection that still counts
+            // it (e.g. when the pages are made anew after a drop from a page's list).
+            if (ActiveControl != null && _tabControl.Contains(ActiveControl))
+            {
+                ActiveControl = _tabControl;
+            }
             _tabControl.TabPages.Clear();
             foreach (var extension in _extensions.Where(e => context != null && e.Handle(context)).OrderBy(e => e.Rank))
             {
