@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
+using BellaZo.Budget.CreateRow;
 using BellaZo.Budget.Lib;
 using BellaZo.Budget.Management;
 using BellaZo.Budget.Report;
@@ -144,20 +145,68 @@ namespace BellaZo.Budget.Tests
         });
 
         /// <summary>
-        /// Shows the target in the window and drops the object on its node of the tree, as the
-        /// user drags it there, answering the dialogs that follow.
+        /// Shows the target in the window (where its tree doesn't hold it) and drags the object onto
+        /// its node of the tree, as the user drags a list's item or a node (the object itself is
+        /// the drag's data): the tree tells of the drag's move and drop at the node's place on the
+        /// screen, and the dialogs that follow are answered. Returns the effect that the move over
+        /// the node offered.
         /// </summary>
-        public static void Drop(FormManagement form, IUserDeletableObject target, object dropped, params Func<Form, bool>[] answers)
+        public static DragDropEffects Drop(FormManagement form, IUserDeletableObject target, object dropped, params Func<Form, bool>[] answers)
         {
-            Ui.Run(() => ((IPluginFunction)ProgramSteps.Get<PluginManagement>()).Call(new ArrayList { target }));
-            var drop = typeof(FormManagement).GetMethod("ControlTree_DragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            if (!Ui.Run(() => Nodes(Tree(form).Nodes).Any(n => n.Tag == target)))
+            {
+                Ui.Run(() => ((IPluginFunction)ProgramSteps.Get<PluginManagement>()).Call(new ArrayList { target }));
+            }
+            var effect = DragDropEffects.None;
             Click(() =>
             {
-                var tree = Ui.Find<TreeView>(Ui.Find<ControlUserDeletableObjectTree>(form, "_controlTree"), "_treeView");
+                var tree = Tree(form);
                 var node = Nodes(tree.Nodes).Single(n => n.Tag == target);
                 var point = tree.PointToScreen(new System.Drawing.Point(node.Bounds.X + 4, node.Bounds.Y + 4));
-                drop.Invoke(form, new object[] { tree, new DragEventArgs(new DataObject(dropped), 0, point.X, point.Y, DragDropEffects.Link, DragDropEffects.Link) });
+                var args = new DragEventArgs(new DataObject(dropped), 0, point.X, point.Y, DragDropEffects.Move | DragDropEffects.Link, DragDropEffects.None);
+                Raise(tree, "OnDragOver", args);
+                effect = args.Effect;
+                Raise(tree, "OnDragDrop", args);
             }, answers);
+            return effect;
+        }
+
+        /// <summary>
+        /// The account as the position's account list (009's panel) holds it, which its item
+        /// hands on when it is dragged.
+        /// </summary>
+        public static object Listed(FormManagement form, IPosition position, IAccount account)
+        {
+            var panel = Panel<ControlSelectAccountsExtended>(form, position, "Konten");
+            return Ui.Run(() =>
+            {
+                // The user presses the mouse on the item: the list has the focus then.
+                var list = Ui.Find<ListView>(Ui.Find<ControlListNumberNameDescriptionObject>(panel, "_controlList"), "_listView");
+                list.Focus();
+                return list.Items.Cast<ListViewItem>().Single(i => i.Tag == account).Tag;
+            });
+        }
+
+        /// <summary>
+        /// The object under whose node the object's node stands in the window's tree.
+        /// </summary>
+        public static object ShownUnder(FormManagement form, object obj) => Ui.Run(() => Nodes(Tree(form).Nodes).Single(n => n.Tag == obj).Parent?.Tag);
+
+        /// <summary>
+        /// Rows at the plan's root with the numbers, made with the window's menu function (004).
+        /// </summary>
+        public static IRow[] CreateRows(FormManagement form, IPlan plan, params string[] numbers)
+        {
+            foreach (var number in numbers)
+            {
+                ClickWindowMenu(form, ProgramSteps.Get<PluginCreateRow>().Caption, DialogAnswerer.Dialog<FormCreateRow>(f =>
+                {
+                    f.RowPlan = plan;
+                    f.RowNumber = number;
+                    f.RowName = "Zeile " + number;
+                }));
+            }
+            return Ui.Run(() => numbers.Select(n => plan.GetAvailableRows().Single(r => r.Number == n)).ToArray());
         }
 
         /// <summary>
@@ -273,6 +322,11 @@ namespace BellaZo.Budget.Tests
                     .Select(c => sheet.Cells[r, c].Value).Where(v => v != null && v.ToString() != string.Empty))).ToArray();
             }
         }
+
+        private static TreeView Tree(FormManagement form) => Ui.Find<TreeView>(Ui.Find<ControlUserDeletableObjectTree>(form, "_controlTree"), "_treeView");
+
+        private static void Raise(Control control, string method, DragEventArgs args) =>
+            typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { args });
 
         private static System.Collections.Generic.IEnumerable<Control> All(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));

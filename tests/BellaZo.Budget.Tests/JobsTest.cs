@@ -47,8 +47,7 @@ namespace BellaZo.Budget.Tests
         }
 
         /// <summary>
-        /// 016: accounts dropped on a position of the window's tree are linked to it. (Dropping
-        /// one account asks a question whose text is no format string, see README.)
+        /// 016: accounts dropped on a position of the window's tree are linked to it.
         /// </summary>
         [TestMethod]
         public void AccountsDroppedOnAPosition_AreLinkedToIt()

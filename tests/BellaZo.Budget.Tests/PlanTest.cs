@@ -6,7 +6,6 @@ using BellaZo.Base.Tests;
 using BellaZo.Budget.CopyPlan;
 using BellaZo.Budget.CreatePlan;
 using BellaZo.Budget.CreatePosition;
-using BellaZo.Budget.CreateRow;
 using BellaZo.Budget.EditLimits;
 using BellaZo.Budget.Lib;
 using BellaZo.Budget.Report;
@@ -49,16 +48,7 @@ namespace BellaZo.Budget.Tests
                 }
             }));
             var plan = Ui.Run(() => Ui.Facade.GetAvailable<IPlan>().Single(p => p.Number == "P7100"));
-            foreach (var number in new[] { "1", "2" })
-            {
-                BudgetSteps.ClickWindowMenu(form, ProgramSteps.Get<PluginCreateRow>().Caption, DialogAnswerer.Dialog<FormCreateRow>(f =>
-                {
-                    f.RowPlan = plan;
-                    f.RowNumber = number;
-                    f.RowName = "Zeile " + number;
-                }));
-            }
-            var rows = Ui.Run(() => plan.GetAvailableRows().ToArray());
+            var rows = BudgetSteps.CreateRows(form, plan, "1", "2");
             foreach (var (row, account) in new[] { (rows[0], (IAccount)material), (rows[0], staff), (rows[1], rent) })
             {
                 BudgetSteps.ClickWindowMenu(form, ProgramSteps.Get<PluginCreatePosition>().Caption, DialogAnswerer.Dialog<FormCreatePosition>(f =>
