@@ -183,7 +183,7 @@ namespace BellaZo.MelnoFen.Lib
 
         /// <summary>
         /// The functions registered at the plugin as a menu of the window, which merges into the
-        /// main menu while the window is active.
+        /// main menu while the window is active; they are called with the window's context.
         /// </summary>
         private void AddMenu(TForm form)
         {
@@ -191,7 +191,9 @@ namespace BellaZo.MelnoFen.Lib
             {
                 return;
             }
-            var builder = new ComponentMenuBuilder { MenuStrip = new MenuStrip { Visible = false } };
+            // Flow, as the main menu: Mono's merge keeps the place an item has in this hidden strip,
+            // and a stacked strip leaves an entry wider than the window out (shown nowhere).
+            var builder = new ComponentMenuBuilder { MenuStrip = new MenuStrip { Visible = false, LayoutStyle = ToolStripLayoutStyle.Flow } };
             foreach (var definition in _menuDefinitions.OrderBy(d => d.Key))
             {
                 if (!builder.Contains(definition.Key))
@@ -210,7 +212,9 @@ namespace BellaZo.MelnoFen.Lib
             builder.ItemClicked += (sender, e) =>
             {
                 var registration = _menuFunctions.FirstOrDefault(f => f.Key == e.Argument);
-                registration.Value?.Call(new ArrayList());
+                // The function works on what the window works on (its selection).
+                var context = (form as FormStandard)?.Context;
+                registration.Value?.Call(context == null ? new ArrayList() : new ArrayList { context });
             };
             form.Controls.Add(builder.MenuStrip);
             form.MainMenuStrip = builder.MenuStrip;
