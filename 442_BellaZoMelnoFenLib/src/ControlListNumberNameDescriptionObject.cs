@@ -30,7 +30,7 @@ namespace BellaZo.MelnoFen.Lib
                 Name = "_listView", Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false
             };
             _listView.SelectedIndexChanged += ListView_SelectedIndexChanged;
-            _listView.ItemDrag += (sender, e) => DoDragDrop(GetDragData((ListViewItem)e.Item), DragDropEffects.Copy | DragDropEffects.Move);
+            _listView.ItemDrag += (sender, e) => DoDragDrop(GetDragData((ListViewItem)e.Item), DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link);
             _listView.DragEnter += (sender, e) => OnDragEnter(e);
             _listView.DragOver += (sender, e) => OnDragOver(e);
             _listView.DragDrop += (sender, e) => OnDragDrop(e);
