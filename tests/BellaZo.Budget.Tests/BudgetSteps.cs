@@ -146,8 +146,8 @@ namespace BellaZo.Budget.Tests
 
         /// <summary>
         /// Shows the target in the window (where its tree doesn't hold it) and drags the object onto
-        /// its node of the tree, as the user drags a list's item or a node (the object itself is
-        /// the drag's data): the tree tells of the drag's move and drop at the node's place on the
+        /// its node of the tree, as the user drags a list's item or a node (the data it hands on,
+        /// or the object itself): the tree tells of the drag's move and drop at the node's place on the
         /// screen, and the dialogs that follow are answered. Returns the effect that the move over
         /// the node offered.
         /// </summary>
@@ -163,7 +163,7 @@ namespace BellaZo.Budget.Tests
                 var tree = Tree(form);
                 var node = Nodes(tree.Nodes).Single(n => n.Tag == target);
                 var point = tree.PointToScreen(new System.Drawing.Point(node.Bounds.X + 4, node.Bounds.Y + 4));
-                var args = new DragEventArgs(new DataObject(dropped), 0, point.X, point.Y, DragDropEffects.Move | DragDropEffects.Link, DragDropEffects.None);
+                var args = new DragEventArgs(dropped as IDataObject ?? new DataObject(dropped), 0, point.X, point.Y, DragDropEffects.Move | DragDropEffects.Link, DragDropEffects.None);
                 Raise(tree, "OnDragOver", args);
                 effect = args.Effect;
                 Raise(tree, "OnDragDrop", args);
@@ -172,8 +172,8 @@ namespace BellaZo.Budget.Tests
         }
 
         /// <summary>
-        /// The account as the position's account list (009's panel) holds it, which its item
-        /// hands on when it is dragged.
+        /// The data that the position's account list (009's panel) hands on when the account's
+        /// item is dragged.
         /// </summary>
         public static object Listed(FormManagement form, IPosition position, IAccount account)
         {
@@ -181,9 +181,12 @@ namespace BellaZo.Budget.Tests
             return Ui.Run(() =>
             {
                 // The user presses the mouse on the item: the list has the focus then.
-                var list = Ui.Find<ListView>(Ui.Find<ControlListNumberNameDescriptionObject>(panel, "_controlList"), "_listView");
+                var control = Ui.Find<ControlListNumberNameDescriptionObject>(panel, "_controlList");
+                var list = Ui.Find<ListView>(control, "_listView");
                 list.Focus();
-                return list.Items.Cast<ListViewItem>().Single(i => i.Tag == account).Tag;
+                var item = list.Items.Cast<ListViewItem>().Single(i => i.Tag == account);
+                return typeof(ControlListNumberNameDescriptionObject).GetMethod("GetDragData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(control, new object[] { item });
             });
         }
 
@@ -202,6 +205,7 @@ namespace BellaZo.Budget.Tests
                 ClickWindowMenu(form, ProgramSteps.Get<PluginCreateRow>().Caption, DialogAnswerer.Dialog<FormCreateRow>(f =>
                 {
                     f.RowPlan = plan;
+                    f.ParentRow = null;
                     f.RowNumber = number;
                     f.RowName = "Zeile " + number;
                 }));
