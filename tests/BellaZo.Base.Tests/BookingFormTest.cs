@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -14,25 +15,61 @@ namespace BellaZo.Base.Tests
     public class BookingFormTest
     {
         /// <summary>
-        /// A circle entered in the form (debit account and amount, the credit account on the line
-        /// the grid adds for the difference) is booked and reads back from the journal.
+        /// A circle typed into the form (the account numbers straight into their cells: debit
+        /// account and amount, the credit account on the line the grid adds for the difference) is
+        /// booked and reads back from the journal.
         /// </summary>
         [TestMethod]
-        public void EnteredCircle_IsBookedAndReadsBackFromTheJournal()
+        public void TypedCircle_IsBookedAndReadsBackFromTheJournal()
         {
             var chart = ProgramSteps.CreateChart("130");
             var form = BookingSteps.Open();
             try
             {
                 BookingSteps.Header(form, chart, "B130", "Miete April");
+                BookingSteps.TypeKeys(form, 0, BookingSteps.DEBIT_ACCOUNT, "1200");
                 // An amount without a comma is typed in cents.
-                BookingSteps.Enter(form, "1200", "8400", "11900");
+                BookingSteps.TypeKeys(form, 0, BookingSteps.DEBIT_AMOUNT, "11900");
+                BookingSteps.TypeKeys(form, 1, BookingSteps.CREDIT_ACCOUNT, "8400");
 
                 Assert.AreEqual(BookingSteps.Cell(form, 0, BookingSteps.DEBIT_AMOUNT), BookingSteps.Cell(form, 1, BookingSteps.CREDIT_AMOUNT));
                 BookingSteps.Book(form, DialogAnswerer.MessageBox("Buchen", DialogResult.Yes));
 
                 Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Any(), "Buchung im Journal");
                 CollectionAssert.AreEqual(new[] { "1 B130 Miete April 119" }, ProgramSteps.ReadJournal(chart.Client));
+            }
+            finally
+            {
+                BookingSteps.Close(form);
+            }
+        }
+
+        /// <summary>
+        /// The line that the grid adds for the debtor's open item (named after the document) is
+        /// edited after a mouse click on its account cell: the open item typed there is created
+        /// and booked.
+        /// </summary>
+        [TestMethod]
+        public void OpenItemLine_IsEditedAfterAMouseClick()
+        {
+            var chart = ProgramSteps.CreateChart("131");
+            var debtor = OpenItemSteps.CreateDebtor(chart);
+            var form = BookingSteps.Open();
+            try
+            {
+                BookingSteps.Header(form, chart, "B131", "Rechnung");
+                BookingSteps.TypeKeys(form, 0, BookingSteps.DEBIT_ACCOUNT, "10000");
+                BookingSteps.TypeKeys(form, 0, BookingSteps.DEBIT_AMOUNT, "11900");
+                using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Offenen Posten anlegen", DialogResult.Yes)))
+                {
+                    BookingSteps.TypeKeys(form, BookingSteps.Line(form, BookingSteps.DEBIT_ACCOUNT, "B131"), BookingSteps.DEBIT_ACCOUNT, "4711");
+                    Assert.IsTrue(answerer.Done, "Frage nach dem Offenen Posten");
+                }
+                BookingSteps.TypeKeys(form, BookingSteps.Line(form, BookingSteps.CREDIT_AMOUNT, BookingSteps.Cell(form, 0, BookingSteps.DEBIT_AMOUNT)), BookingSteps.CREDIT_ACCOUNT, "8400");
+                BookingSteps.Book(form, DialogAnswerer.MessageBox("Buchen", DialogResult.Yes));
+
+                Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Any(), "Buchung im Journal");
+                Assert.AreEqual("4711", Ui.Facade.GetAvailable<IOpenItemAccount>().Single(i => i.MainAccount == debtor).Number);
             }
             finally
             {

@@ -1,5 +1,7 @@
 using System;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BellaZo.Base.BookLib;
 using BellaZo.Base.Controls;
@@ -62,6 +64,52 @@ namespace BellaZo.Base.Tests
             grid.Editor.Text = text;
             grid.FinishEditing();
         }, form);
+
+        /// <summary>
+        /// Clicks the cell of the entry line with the mouse and types the keys into it, then Enter,
+        /// as the user does.
+        /// </summary>
+        public static void TypeKeys(FormEnterAccountingCircle form, int line, int column, string keys) => Ui.Run(() =>
+        {
+            var grid = Grid(form);
+            var cell = grid.GetCellRect(Lines(grid)[line], column);
+            Click(grid, new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
+            foreach (var key in keys + "\r")
+            {
+                // Key down, its character and key up go to the control that has the focus then (none
+                // while a question of the form is open), as the message loop hands them on: to the
+                // key handling of the control and its parents first, else to the control's window
+                // procedure.
+                foreach (var message in new[] { 0x100, 0x102, 0x101 })
+                {
+                    var focused = Focused(form);
+                    if (focused == null)
+                    {
+                        continue;
+                    }
+                    var m = Message.Create(focused.Handle, message, (IntPtr)(message == 0x102 ? key : char.ToUpperInvariant(key)), IntPtr.Zero);
+                    if (!focused.PreProcessMessage(ref m))
+                    {
+                        WindowProcedure.Invoke(focused, new object[] { m });
+                    }
+                }
+            }
+        }, form);
+
+        /// <summary>
+        /// A click of the left mouse button at the point of the control, through its window
+        /// procedure as the system hands it on.
+        /// </summary>
+        public static void Click(Control control, Point point)
+        {
+            var position = (IntPtr)((point.Y << 16) | (point.X & 0xFFFF));
+            WindowProcedure.Invoke(control, new object[] { Message.Create(control.Handle, 0x201, (IntPtr)1, position) });
+            WindowProcedure.Invoke(control, new object[] { Message.Create(control.Handle, 0x202, IntPtr.Zero, position) });
+        }
+
+        private static MethodInfo WindowProcedure => typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private static Control Focused(Control parent) => parent.Focused ? parent : parent.Controls.Cast<Control>().Select(Focused).FirstOrDefault(c => c != null);
 
         /// <summary>
         /// A booking of the amount from the debit to the credit account, entered line by line.

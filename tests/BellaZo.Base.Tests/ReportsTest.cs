@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -207,13 +208,59 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// The texts of the rows of the window's grid below its fixed rows, cells joined by "|"
-        /// (amounts without decimals).
+        /// 405 from the menu: the strip's buttons open and close all nodes of the trial balance, a
+        /// click on the button of an account type's row closes and opens that one; open, a type
+        /// shows its accounts with their balances below it.
         /// </summary>
-        internal static string[] ReadGrid(Form form) => Ui.Run(() =>
+        [TestMethod]
+        public void BalanceList_OpensAndClosesItsNodes()
+        {
+            var chart = BookTwoInvoices("1504");
+            var form = Open<FormBalanceList>("Saldenliste...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = _date;
+                    form.End = _date;
+                    Ui.Find<Button>(form, "_buttonExecute").PerformClick();
+                }, form);
+                Action<string> click = text => Ui.Run(() => Ui.Find<ToolStripExpandAndCollapseAll>(form, "_toolStripExpandAndCollapseAll").Items
+                    .Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick(), form);
+                click("Alle einklappen");
+                CollectionAssert.AreEqual(new[] { "1", "Σ", "" }, ReadGrid(form, true).Select(r => r.Split('|')[0]).ToArray());
+                click("Alle ausklappen");
+                var rows = ReadGrid(form, true);
+                Assert.IsTrue(rows.Any(r => r.StartsWith("1200|Bank|") && r.Contains("169")), string.Join("\n", rows));
+                Assert.IsTrue(rows.Any(r => r.StartsWith("8400|Erlöse|") && r.Contains("-169")), string.Join("\n", rows));
+
+                // The user clicks the button before the type's number, to close the type and to open it again.
+                Action clickType = () => Ui.Run(() =>
+                {
+                    var grid = Ui.Find<C1FlexGrid>(form, "_grid");
+                    var cell = grid.GetCellRect(Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(r => grid.GetDataDisplay(r, 0) == "1"), 0);
+                    BookingSteps.Click(grid, new Point(cell.Left + 6, cell.Top + cell.Height / 2));
+                }, form);
+                clickType();
+                Assert.IsFalse(ReadGrid(form, true).Any(r => r.StartsWith("1200|")));
+                clickType();
+                Assert.IsTrue(ReadGrid(form, true).Any(r => r.StartsWith("1200|Bank|") && r.Contains("169")));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// The texts of the rows of the window's grid below its fixed rows (only the shown ones),
+        /// cells joined by "|" (amounts without decimals).
+        /// </summary>
+        internal static string[] ReadGrid(Form form, bool shown = false) => Ui.Run(() =>
         {
             var grid = Ui.Find<C1FlexGrid>(form, "_grid");
-            return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+            return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Where(r => !shown || grid.Rows[r].Visible)
                 .Select(r => string.Join("|", Enumerable.Range(0, grid.Cols.Count)
                     .Select(c => grid[r, c] is decimal d ? d.ToString("0") : grid.GetDataDisplay(r, c))))
                 .ToArray();
