@@ -7,6 +7,9 @@ using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.Base.Management;
+using BellaZo.Base.ReportBalanceList;
+using BellaZo.Payroll.EditPayrolls;
 using BellaZo.Payroll.FinishPayroll;
 using BellaZo.Payroll.ImportDatevWage;
 using BellaZo.Payroll.Lib;
@@ -76,21 +79,42 @@ namespace BellaZo.Payroll.Tests
                 "2 - - 900 1741", "2 101 PG1 3500 6000,6000", "2 102 PG1 2500 6000",
             }, payrolls, string.Join("; ", payrolls));
 
-            var finish = MicroKernel.Singleton.GetPlugins<IPluginFinishPayroll>().OfType<PluginFinishPayroll>().Single();
-            Ui.Run(() => finish.Call(setup.Employees));
-            var form = Ui.WaitForForm<FormFinishPayroll>();
-            using (var answerer = new DialogAnswerer(
-                DialogAnswerer.MessageBox("Lohnzettel abschließen", DialogResult.Yes),
-                DialogAnswerer.MessageBox("Lohnzettel abschließen", DialogResult.OK)))
+            // 247 from an employee: Anna's January payroll finished from its row on her page of
+            // payrolls, the form preset with her and the month.
+            var management = ManagementSteps.Show(setup.Employee1);
+            try
             {
-                Ui.Post(() =>
+                ClickContextEntry(SelectJanuary(management), "Lohnzettel abschließen");
+                Finish(chart, null, DialogAnswerer.MessageBox("Lohnzettel abschließen", DialogResult.OK));
+            }
+            finally
+            {
+                Ui.Run(management.Close);
+            }
+
+            // 247 from the employees' account type: its row in the trial balance of the internal
+            // accounts finishes the others of the two months.
+            Ui.ClickMenu("Berichte", "Saldenliste...");
+            var balances = Ui.WaitForForm<FormBalanceList>();
+            try
+            {
+                Ui.Run(() =>
                 {
-                    form.ViewModel.DocumentType = chart.DocumentType;
-                    form.ViewModel.BeginFinish = new DateTime(2026, 1, 1);
-                    form.ViewModel.EndFinish = new DateTime(2026, 2, 28);
-                    ((Button)form.Controls.Find("_buttonBook", true).Single()).PerformClick();
-                });
-                Ui.WaitUntil(() => answerer.Done, "Buchen der Lohnzettel");
+                    balances.MandatoryClient = chart.Client;
+                    Ui.Find<ControlAccountingCircleSelector>(balances, "_controlSelector").AccountDegree = AccountDegree.Internal;
+                    Ui.Find<Button>(balances, "_buttonExecute").PerformClick();
+                }, balances);
+                var subtotals = Ui.Find<ControlSubtotalGrid>(balances, "_grid");
+                Ui.WaitUntil(() => Ui.Run(() => SelectRow(subtotals, "Mitarbeiter"), balances), "Zeile der Mitarbeiter in der Saldenliste");
+                Assert.AreSame(setup.Employees, Ui.Run(() => subtotals.Selected, balances));
+                ClickContextEntry(subtotals, "Lohnzettel abschließen");
+                Finish(chart, new DateTime(2026, 1, 1),
+                    DialogAnswerer.MessageBox("Lohnzettel abschließen", DialogResult.Yes),
+                    DialogAnswerer.MessageBox("Lohnzettel abschließen", DialogResult.OK));
+            }
+            finally
+            {
+                Ui.Run(balances.Close);
             }
 
             var rows = Ui.Run(() => ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client))
@@ -103,19 +127,90 @@ namespace BellaZo.Payroll.Tests
             Assert.AreEqual(6, Ui.Run(() => ProgramSteps.Get<IPluginTagging<AccountingCircle>>().Get(Lib.Constants.TAG_PAYROLL_BOOKING, true).Count()));
 
             // 251: the circle of Anna's January payroll opens in the list of circles.
-            var january = Ui.Run(() => Ui.Facade.GetAvailable<Lib.Payroll>().Single(p => p.Month == 1 && p.Employee == setup.Employee1));
             var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
-            Base.Tests.ContextMenu.Click("Buchungskreis des Lohnzettels anzeigen", january);
-            var list = Ui.WaitForForm(f => f.GetType().Name == "FormAccountingCircle" && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            management = ManagementSteps.Show(setup.Employee1);
+            var list = (Form)null;
             try
             {
+                ClickContextEntry(SelectJanuary(management), "Buchungskreis des Lohnzettels anzeigen");
+                list = Ui.WaitForForm(f => f.GetType().Name == "FormAccountingCircle" && !open.Contains(f), () => ProgramWithDatabase.Failure);
                 Ui.WaitUntil(() => ShownRows(list).Any(), "Zeilen der Liste");
                 CollectionAssert.Contains(ShownRows(list), "Lohn 01/2026 Anna Lohn 6000 3000/");
             }
             finally
             {
-                Ui.Run(list.Close);
+                Ui.Run(() => list?.Close());
+                Ui.Run(management.Close);
             }
+        }
+
+        /// <summary>
+        /// Clicks the entry of the control's own context menu, shown for its selection.
+        /// </summary>
+        private static void ClickContextEntry(Control control, string caption) => Ui.Run(() =>
+        {
+            var menu = control.ContextMenuStrip;
+            menu.Show(control, 1, 1);
+            var item = menu.Items.OfType<ToolStripMenuItem>().SingleOrDefault(i => i.Text == caption);
+            var entries = string.Join(", ", menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+            menu.Close();
+            Assert.IsNotNull(item, caption + " fehlt im Kontextmenü: " + entries);
+            control.BeginInvoke(new MethodInvoker(item.PerformClick));
+        }, control);
+
+        /// <summary>
+        /// Books from the form of finishing payrolls in the client's document type, over January
+        /// and February if a begin is given, answering its messages.
+        /// </summary>
+        private static void Finish(Chart chart, DateTime? begin, params Func<Form, bool>[] answers)
+        {
+            var form = Ui.WaitForForm<FormFinishPayroll>();
+            using (var answerer = new DialogAnswerer(answers))
+            {
+                Ui.Post(() =>
+                {
+                    Ui.Find<ComboBox>(form, "_comboBoxDocumentType").SelectedItem = chart.DocumentType;
+                    if (begin.HasValue)
+                    {
+                        foreach (var (picker, date) in new[] { ("_dateBegin", begin.Value), ("_dateEnd", begin.Value.AddMonths(2).AddDays(-1)) })
+                        {
+                            Ui.Find<DateTimePicker>(form, picker).Checked = true;
+                            Ui.Find<DateTimePicker>(form, picker).Value = date;
+                        }
+                    }
+                    Ui.Find<Button>(form, "_buttonBook").PerformClick();
+                });
+                Ui.WaitUntil(() => answerer.Done, "Buchen der Lohnzettel: " + string.Join(", ", answerer.Seen));
+            }
+            Ui.WaitUntil(() => form.IsDisposed, "Lohnzettel abschließen geschlossen");
+        }
+
+        /// <summary>
+        /// Selects the January payroll on the employee's page of payrolls and returns the page.
+        /// </summary>
+        private static Control SelectJanuary(Form management)
+        {
+            var page = ManagementSteps.Page<ControlPayrolls>((FormManagement)management, "Lohnzettel");
+            Ui.Run(() =>
+            {
+                var grid = Ui.Find<C1FlexGrid>(page, "_grid");
+                grid.Select(grid.Rows.Cast<Row>().Single(r => r.UserData is Lib.Payroll p && p.Month == 1).Index, 0);
+            });
+            return page;
+        }
+
+        /// <summary>
+        /// Selects the row whose name the grid of subtotals shows; false while there's none.
+        /// </summary>
+        private static bool SelectRow(Control list, string name)
+        {
+            var grid = list.Controls.OfType<C1FlexGrid>().Single();
+            var row = grid.Rows.Cast<Row>().Skip(grid.Rows.Fixed).FirstOrDefault(r => Enumerable.Range(0, grid.Cols.Count).Any(c => grid.GetDataDisplay(r.Index, c) == name));
+            if (row != null)
+            {
+                grid.Select(row.Index, grid.Cols.Fixed);
+            }
+            return row != null;
         }
 
         private static string[] ShownRows(Form form) => Ui.Run(() =>
