@@ -29,9 +29,10 @@ namespace BellaZo.Payroll.Tests
         /// <summary>
         /// 249 with 491 and 250: a DATEV wage list of two employees and two months (with the
         /// unknown wage code 300, which the user assigns to the bonus) becomes payrolls with the
-        /// rules of the account system; 247 with 252 finishes them: the journal shows the wage
-        /// expenses (6000 debit) and liabilities (1741 credit) against the wage clearing, and each
-        /// payroll is tagged with its circle.
+        /// rules of the account system; 247 with 252 finishes them, one from the employee's payroll
+        /// row and the others from the employees' type in the trial balance: the journal shows the
+        /// wage expenses (6000 debit) and liabilities (1741 credit) against the wage clearing, and
+        /// each payroll is tagged with its circle, which 251 shows from the payroll row.
         /// </summary>
         [TestMethod]
         public void DatevWageList_ImportedAndFinished_BooksWageExpensesAndLiabilities()
