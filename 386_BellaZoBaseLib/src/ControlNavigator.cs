@@ -9,12 +9,13 @@ namespace BellaZo.Base.Lib
 {
 	/// <summary>
 	/// Navigation to an account: mandatory client, account degree, account type and account one
-	/// below the other, each list limited by the choice above it (and by the predicates). The rows
-	/// can be hidden; PreferredHeight follows the visible rows.
+	/// below the other, each list limited by the choice above it (and by the predicates); a type or
+	/// account deleted later leaves its list. The rows (24 pixels, as the hosts' designers lay them
+	/// out) can be hidden; PreferredHeight follows the visible rows.
 	/// </summary>
 	public class ControlNavigator : ControlStandard
 	{
-		private const int _ROW_HEIGHT = 27;
+		private const int _ROW_HEIGHT = 24;
 
 		private readonly ComboBoxVisibleUniqueObjectExtended _comboBoxAccount;
 		private readonly ComboBoxVisibleUniqueObjectExtended _comboBoxAccountType;
@@ -286,13 +287,44 @@ namespace BellaZo.Base.Lib
 		private static ComboBoxVisibleUniqueObjectExtended CreateComboBox(string name) =>
 			new ComboBoxVisibleUniqueObjectExtended { Name = name, Dock = DockStyle.Fill, MinDropDownWidth = 300 };
 
+		/// <summary>
+		/// An offered type or account that is deleted leaves its list, which is read anew.
+		/// </summary>
+		private void Object_Deleted(object sender, EventArgs e)
+		{
+			((IUserDeletableObject)sender).Deleted -= Object_Deleted;
+			if (IsDisposed)
+			{
+				return;
+			}
+			if (sender is IAccount)
+			{
+				Cascade(UpdateAccounts, AccountChanged);
+			}
+			else
+			{
+				Cascade(UpdateAccountTypes, AccountTypeChanged);
+			}
+		}
+
+		private List<T> Watch<T>(IEnumerable<T> objects) where T : IUserDeletableObject
+		{
+			var list = objects.ToList();
+			foreach (var obj in list)
+			{
+				obj.Deleted -= Object_Deleted;
+				obj.Deleted += Object_Deleted;
+			}
+			return list;
+		}
+
 		private void UpdateAccounts()
 		{
 			var account = Account;
 			_comboBoxAccount.Clear();
 			if (AccountType != null)
 			{
-				_comboBoxAccount.Add(AccountType.GetAvailableAccounts().Where(a => PredicateAccount == null || PredicateAccount(a)).OrderBy(a => a.Number));
+				_comboBoxAccount.Add(Watch(AccountType.GetAvailableAccounts().Where(a => PredicateAccount == null || PredicateAccount(a)).OrderBy(a => a.Number)));
 			}
 			if (account != null && _comboBoxAccount.Contains(account))
 			{
@@ -309,7 +341,7 @@ namespace BellaZo.Base.Lib
 				var types = AccountDegree != AccountDegree.Undefined
 					? MandatoryClient.GetAvailableAccountTypesByDegree(AccountDegree)
 					: MandatoryClient.GetAvailableAccountTypes();
-				_comboBoxAccountType.Add(types.Where(t => PredicateAccountType == null || PredicateAccountType(t)).OrderBy(t => t.Number));
+				_comboBoxAccountType.Add(Watch(types.Where(t => PredicateAccountType == null || PredicateAccountType(t)).OrderBy(t => t.Number)));
 			}
 			if (accountType != null && _comboBoxAccountType.Contains(accountType))
 			{
