@@ -27,6 +27,21 @@ namespace BellaZo.Base.Lib {
       // types, 2 for account classes and 3 for accounts.
       _controlTree.ImageIndex = imageIndex;
       _controlTree.Demand += _controlTree_Demand;
+      _controlTree.AfterTreeNodeCreated += (sender, e) => Watch((IUserDeletableObject)e.Argument.Tag);
+    }
+
+    /// <summary>
+    /// An object deleted after it was added leaves the tree, with what stands below it.
+    /// </summary>
+    void Watch(IUserDeletableObject obj) {
+      obj.Deleted -= Object_Deleted;
+      obj.Deleted += Object_Deleted;
+    }
+
+    void Object_Deleted(object sender, EventArgs e) {
+      ((IUserDeletableObject)sender).Deleted -= Object_Deleted;
+      if (!IsDisposed)
+        _controlTree.Remove((IUserDeletableObject)sender);
     }
 
     void _controlTree_Demand(object sender, TypedEventArgs<object> e) {

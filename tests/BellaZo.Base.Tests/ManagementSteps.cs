@@ -91,7 +91,7 @@ namespace BellaZo.Base.Tests
             return (IAccount)account;
         });
 
-        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+        public static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
         private static TabControl Tabs(FormManagement form) =>
             Ui.Find<TabControl>(Ui.Find<ControlExtensionContextContainer>(form, "_controlExtensionContextContainer"), "_tabControl");

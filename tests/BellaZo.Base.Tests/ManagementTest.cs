@@ -37,6 +37,43 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 394: the tree fills its tab (386's tabs as their resources lay them out); an account
+        /// deleted through the menu of its node leaves the tree and the navigator's accounts.
+        /// </summary>
+        [TestMethod]
+        public void Tree_FillsItsPane_AndFollowsADeletion()
+        {
+            var chart = ProgramSteps.CreateChart("8165");
+            Ui.ClickMenu("Stammdaten", "Kontenverwaltung");
+            var form = Ui.WaitForForm<FormManagement>();
+            var tree = Ui.Find<ControlMandatoryClientTree>(form, "_controlMandatoryClientTreeMain");
+            var accounts = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAccount");
+            Ui.Run(() => Ui.Find<ControlNavigator>(form, "_controlNavigator").Account = chart.Revenue, form);
+            var fills = Ui.Run(() => tree.Size == tree.Parent.ClientSize && tree.Parent.Parent.Size == tree.Parent.Parent.Parent.DisplayRectangle.Size, form);
+
+            var menu = Ui.Run(() =>
+            {
+                var treeView = Ui.Find<TreeView>(tree, "_treeView");
+                treeView.SelectedNode = ManagementSteps.Nodes(treeView.Nodes).Single(n => n.Tag == chart.Revenue);
+                var strip = Ui.Find<ControlUserDeletableObjectTree>(tree, "_controlTree").ContextMenuStrip;
+                strip.Show(treeView, 1, 1);
+                return strip;
+            }, form);
+            var item = Ui.Run(() => menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Konto löschen"), form);
+            Ui.Post(() =>
+            {
+                menu.Close();
+                item.PerformClick();
+            });
+            MasterDataSteps.Answer("Konto löschen", DialogResult.Yes);
+            Ui.WaitUntil(() => Ui.Run(() => chart.Revenue.IsDeleted), "Konto gelöscht");
+
+            Assert.IsTrue(fills, "Der Baum füllt seinen Bereich nicht.");
+            Assert.AreEqual("1200", Ui.Run(() => string.Join(", ", tree.GetAccounts().Select(a => a.Number)), form));
+            Assert.IsFalse(Ui.Run(() => accounts.Contains(chart.Revenue), form), "Der Navigator bietet das gelöschte Konto noch an.");
+        }
+
+        /// <summary>
         /// 366: the name, category and terms of payment of an account edited on its page are
         /// stored with "Übernehmen": new account data and the terms.
         /// </summary>
