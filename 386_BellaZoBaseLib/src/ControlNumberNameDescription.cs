@@ -25,6 +25,12 @@ namespace BellaZo.Base.Lib
 
 		public event EventHandler DemandEditTags;
 
+		public event EventHandler DisplayDescriptionChanged;
+
+		public event EventHandler DisplayNameChanged;
+
+		public event EventHandler DisplayNumberChanged;
+
 		public ControlNumberNameDescription()
 		{
 			this.InitializeComponent();
@@ -34,9 +40,11 @@ namespace BellaZo.Base.Lib
 
 			// Every property-change notification also raises Changed, because OnPropertyChanged is
 			// overridden further down to call OnChanged as well.
-			_controlNumber.Changed += (a, b) => OnPropertyChanged("DisplayNumber");
-			_textBoxName.TextChanged += (a, b) => OnPropertyChanged("DisplayName");
-			_textBoxDescription.TextChanged += (a, b) => OnPropertyChanged("DisplayDescription");
+			// A binding (Mono's) learns of a change of a property only through its event
+			// <Property>Changed, raised first so that the source is current when Changed is.
+			_controlNumber.Changed += (a, b) => { DisplayNumberChanged?.Invoke(this, EventArgs.Empty); OnPropertyChanged("DisplayNumber"); };
+			_textBoxName.TextChanged += (a, b) => { DisplayNameChanged?.Invoke(this, EventArgs.Empty); OnPropertyChanged("DisplayName"); };
+			_textBoxDescription.TextChanged += (a, b) => { DisplayDescriptionChanged?.Invoke(this, EventArgs.Empty); OnPropertyChanged("DisplayDescription"); };
 			_textBoxTags.TextChanged += (a, b) => OnPropertyChanged("DisplayTags");
 
 			// Only number, name and description react to Enter; the tags box is read-only and its

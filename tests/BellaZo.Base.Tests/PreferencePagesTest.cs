@@ -73,6 +73,37 @@ namespace BellaZo.Base.Tests
             Assert.AreEqual("20 Planung", Ui.Run(() => assessment.Number + " " + assessment.Name));
         }
 
+        /// <summary>
+        /// 391: "Bewertungsschema anlegen..." in the menu of the page's list opens its dialog; the
+        /// name typed there (386's fields bound to the dialog's model) enables OK, which creates
+        /// the assessment.
+        /// </summary>
+        [TestMethod]
+        public void Assessment_CreatedFromThePagesMenu()
+        {
+            var plugin = ProgramSteps.Get<PluginManageAssessments>();
+            Ui.ClickMenu("System", "Einstellungen");
+            var dialog = Ui.WaitForForm<FormEditProperties>();
+            var item = Ui.Run(() =>
+            {
+                var tab = Ui.Find<TabControl>(dialog, "_tabControl");
+                tab.SelectedTab = tab.TabPages.Cast<TabPage>().First(p => p.Contains(plugin.BaseControl));
+                return Ui.Find<Control>(plugin.BaseControl, "_controlAssessmentList").ContextMenuStrip.Items["_toolStripMenuItemCreate"];
+            }, dialog);
+            Ui.Post(item.PerformClick);
+            var create = Ui.WaitForForm<FormCreateAssessment>();
+            var enabled = Ui.Run(() =>
+            {
+                Ui.Find<TextBox>(create, "_textBoxName").Text = "Steuerbilanz";
+                return Ui.Find<Button>(create, "_buttonOK").Enabled;
+            }, create);
+            Ui.Run(() => Ui.Find<Button>(create, enabled ? "_buttonOK" : "_buttonCancel").PerformClick(), create);
+            Ui.WaitUntil(() => !enabled || Ui.Run(() => Ui.Facade.GetAvailable<Assessment>().Any(a => a.Name == "Steuerbilanz")), "Bewertungsschema angelegt");
+            Ui.Run(() => ((Button)dialog.CancelButton).PerformClick(), dialog);
+
+            Assert.IsTrue(enabled, "OK bleibt gesperrt.");
+        }
+
         [TestMethod]
         public void DocumentType_EditedOnItsPage_IsSaved()
         {
