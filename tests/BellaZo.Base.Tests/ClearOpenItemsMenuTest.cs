@@ -31,22 +31,31 @@ namespace BellaZo.Base.Tests
             Ui.ClickMenu("Buchhaltung", "Offene Posten ausziffern");
             var form = Ui.WaitForForm<FormClearOpenItems>();
             var navigator = Ui.Find<ControlNavigator>(form, "_controlNavigator");
-            var boxes = new[] { "_comboBoxAccountType", "_comboBoxAccount" }.Select(n => Ui.Find<ComboBoxVisibleUniqueObjectExtended>(navigator, n)).ToArray();
-            var shown = Ui.Run(() => boxes.All(b => b.Visible && navigator.RectangleToClient(b.RectangleToScreen(b.ClientRectangle)).Bottom <= navigator.ClientSize.Height), form);
-            Ui.Run(() =>
+            var boxes = new[] { "_comboBoxMandatoryClient", "_comboBoxAccountType", "_comboBoxAccount" }.Select(n => Ui.Find<ComboBoxVisibleUniqueObjectExtended>(navigator, n)).ToArray();
+            var shown = Ui.Run(() => boxes[1].Visible && boxes[2].Visible
+                && boxes.All(b => !b.Visible || navigator.RectangleToClient(b.RectangleToScreen(b.ClientRectangle)).Bottom <= navigator.ClientSize.Height), form);
+            try
             {
-                boxes[0].Selected = debtor.Type;
-                boxes[1].Selected = debtor;
-                Ui.Find<Button>(form, "_buttonExecute").PerformClick();
-            }, form);
-            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled, form), "Offene Posten gelistet");
-            Ui.Run(() => form.Select(invoice, payment), form);
-            Ui.Post(Ui.Find<Button>(form, "_buttonBook").PerformClick);
-            var data = Ui.WaitForForm<FormAccountingCircleData>();
-            Ui.Run(() => ((Button)data.AcceptButton).PerformClick(), data);
+                Ui.Run(() =>
+                {
+                    boxes[0].Selected = chart.Client;
+                    boxes[1].Selected = debtor.Type;
+                    boxes[2].Selected = debtor;
+                    Ui.Find<Button>(form, "_buttonExecute").PerformClick();
+                }, form);
+                Ui.WaitUntil(() => Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled, form), "Offene Posten gelistet");
+                Ui.Run(() => form.Select(invoice, payment), form);
+                Ui.Post(Ui.Find<Button>(form, "_buttonBook").PerformClick);
+                var data = Ui.WaitForForm<FormAccountingCircleData>();
+                Ui.Run(() => ((Button)data.AcceptButton).PerformClick(), data);
 
-            Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length > 2, "Ausziffern gebucht");
-            Ui.Run(() => form.Close(), form);
+                Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length > 2, "Ausziffern gebucht");
+            }
+            finally
+            {
+                Ui.Run(() => form.Close(), form);
+            }
+
             Assert.IsTrue(shown, "Kontenart und Konto des Navigators sind nicht ganz zu sehen.");
             var query = new QueryByDateParameter(chart.Client, null, TransactionDataEnum.RealData, date, date);
             var balances = ProgramSteps.TransactionData.GetSimpleBalances(query).GetBalances(query).Where(b => b.Account == invoice || b.Account == payment);

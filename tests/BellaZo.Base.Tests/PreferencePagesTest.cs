@@ -100,6 +100,7 @@ namespace BellaZo.Base.Tests
             Ui.Run(() => Ui.Find<Button>(create, enabled ? "_buttonOK" : "_buttonCancel").PerformClick(), create);
             Ui.WaitUntil(() => !enabled || Ui.Run(() => Ui.Facade.GetAvailable<Assessment>().Any(a => a.Name == "Steuerbilanz")), "Bewertungsschema angelegt");
             Ui.Run(() => ((Button)dialog.CancelButton).PerformClick(), dialog);
+            Ui.WaitUntil(() => dialog.IsDisposed, "Einstellungen geschlossen");
 
             Assert.IsTrue(enabled, "OK bleibt gesperrt.");
         }
