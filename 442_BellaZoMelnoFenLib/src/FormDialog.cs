@@ -6,8 +6,10 @@ using System.Windows.Forms;
 namespace BellaZo.MelnoFen.Lib
 {
     /// <summary>
-    /// Base of the application's dialogs: the content panel above, the status text and the
-    /// OK and cancel buttons below. OK is enabled while the dialog can be accepted.
+    /// Base of the application's dialogs: the content panel above, the OK and cancel buttons
+    /// below it and the status text in the status bar at the bottom (the designers' sizes leave
+    /// the buttons 40 pixels and the status bar its 22 below the content). OK is enabled while
+    /// the dialog can be accepted.
     /// </summary>
     public partial class FormDialog : Form
     {
@@ -15,17 +17,17 @@ namespace BellaZo.MelnoFen.Lib
         protected Button _buttonOK;
         protected Panel _panelButtons;
         protected Panel _panelContent;
-        private readonly Label _labelStatus;
+        private readonly ToolStripStatusLabel _labelStatus;
         private bool _acceptOnEnter;
 
         public FormDialog()
         {
             _panelContent = new Panel { Name = "_panelContent", Dock = DockStyle.Fill, Padding = new Padding(8, 16, 8, 8), TabIndex = 0 };
-            _panelButtons = new Panel { Name = "_panelButtons", Dock = DockStyle.Bottom, Height = 62, TabIndex = 1 };
-            _labelStatus = new Label { Name = "_labelStatus", Dock = DockStyle.Top, Height = 24, Padding = new Padding(8, 4, 8, 0), AutoEllipsis = true };
+            _panelButtons = new Panel { Name = "_panelButtons", Dock = DockStyle.Bottom, Height = 40, TabIndex = 1 };
+            _labelStatus = new ToolStripStatusLabel { Name = "_labelStatus", Spring = true, TextAlign = ContentAlignment.MiddleLeft };
             _buttonOK = new Button { Name = "_buttonOK", Text = "OK", DialogResult = DialogResult.OK, Size = new Size(80, 24), Anchor = AnchorStyles.Bottom | AnchorStyles.Right, TabIndex = 0 };
             _buttonCancel = new Button { Name = "_buttonCancel", Text = "Abbrechen", DialogResult = DialogResult.Cancel, Size = new Size(80, 24), Anchor = AnchorStyles.Bottom | AnchorStyles.Right, TabIndex = 1 };
-            _panelButtons.Controls.AddRange(new Control[] { _labelStatus, _buttonOK, _buttonCancel });
+            _panelButtons.Controls.AddRange(new Control[] { _buttonOK, _buttonCancel });
             _panelButtons.Layout += (sender, e) =>
             {
                 _buttonCancel.Location = new Point(_panelButtons.ClientSize.Width - 88, _panelButtons.ClientSize.Height - 32);
@@ -33,6 +35,7 @@ namespace BellaZo.MelnoFen.Lib
             };
             Controls.Add(_panelContent);
             Controls.Add(_panelButtons);
+            Controls.Add(new StatusStrip { Name = "_statusStrip", Items = { _labelStatus } });
             AcceptButton = _buttonOK;
             CancelButton = _buttonCancel;
             FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -104,7 +107,7 @@ namespace BellaZo.MelnoFen.Lib
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            ReadBoundValuesOnChange(this);
+            ReadBoundValuesOnChange(this, this);
             UpdateCanAccept();
         }
 
@@ -115,7 +118,7 @@ namespace BellaZo.MelnoFen.Lib
         /// outlives it (e.g. the settings its size is bound to) would else set it and the dialog
         /// open after it in turn without end.
         /// </summary>
-        private void ReadBoundValuesOnChange(Control control)
+        internal static void ReadBoundValuesOnChange(Form form, Control control)
         {
             foreach (Binding binding in control.DataBindings)
             {
@@ -130,12 +133,12 @@ namespace BellaZo.MelnoFen.Lib
                         }
                     };
                     source.PropertyChanged += handler;
-                    FormClosed += (sender, e) => source.PropertyChanged -= handler;
+                    form.FormClosed += (sender, e) => source.PropertyChanged -= handler;
                 }
             }
             foreach (Control child in control.Controls)
             {
-                ReadBoundValuesOnChange(child);
+                ReadBoundValuesOnChange(form, child);
             }
         }
 
