@@ -96,6 +96,16 @@ namespace BellaZo.MelnoFen.Lib
             CurrentUser = user;
         }
 
+        /// <summary>
+        /// As a dialog's (<see cref="FormDialog.ReadBoundValuesOnChange"/>), the window's controls
+        /// show the values their bound objects change to, also those that its Load handlers set.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            FormDialog.ReadBoundValuesOnChange(this, this);
+            base.OnLoad(e);
+        }
+
         protected virtual void OnChanged()
         {
             Changed?.Invoke(this, EventArgs.Empty);
