@@ -50,7 +50,8 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// Fills the open dialog of type T and confirms it with its OK button, which it enables.
+        /// Fills the open dialog of type T and confirms it with its OK button, which it enables and
+        /// shows.
         /// </summary>
         public static void Confirm<T>(Action<T> fill) where T : Form => Confirm(f => f is T, f => fill((T)f));
 
@@ -60,18 +61,13 @@ namespace BellaZo.Base.Tests
             var status = Ui.Run(() =>
             {
                 fill(form);
-                var ok = (Button)form.AcceptButton;
-                if (!ok.Enabled)
-                {
-                    return (form as FormDialog)?.Status ?? "OK gesperrt";
-                }
-                ok.PerformClick();
-                return null;
+                return ((Button)form.AcceptButton).Enabled ? null : (form as FormDialog)?.Status ?? "OK gesperrt";
             }, form);
             if (status != null)
             {
                 throw new InvalidOperationException(form.Text + ": " + status);
             }
+            Ui.ClickShown(Ui.Run(() => (Button)form.AcceptButton, form));
             Ui.WaitUntil(() => form.IsDisposed || !Ui.Run(() => form.Visible), "geschlossen: " + form.Text);
         }
 

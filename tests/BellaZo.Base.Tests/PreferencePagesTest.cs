@@ -108,7 +108,14 @@ namespace BellaZo.Base.Tests
                 edit();
                 return ((Button)dialog.AcceptButton).Enabled;
             }, dialog);
-            Ui.Run(() => ((Button)(enabled ? dialog.AcceptButton : dialog.CancelButton)).PerformClick(), dialog);
+            if (enabled)
+            {
+                Ui.ClickShown(Ui.Run(() => (Button)dialog.AcceptButton, dialog));
+            }
+            else
+            {
+                Ui.Run(() => ((Button)dialog.CancelButton).PerformClick(), dialog);
+            }
             Ui.WaitUntil(() => dialog.IsDisposed, "Einstellungen geschlossen");
             Assert.IsTrue(enabled, "OK bleibt gesperrt.");
         }

@@ -180,7 +180,7 @@ namespace BellaZo.Commitments.Tests
             var ok = Ui.Run(() => Ui.Find<Button>(form, "_buttonOK"), form);
             // A dialog may fill its lists in the background before it can be accepted.
             Ui.WaitUntil(() => Ui.Run(() => ok.Enabled, form), form.Text + ": " + Ui.Run(() => ((FormDialog)(Form)form).Status, form));
-            Ui.Run(() => ok.PerformClick(), form);
+            Ui.ClickShown(ok);
             Ui.WaitUntil(() => Ui.Run(() => form.IsDisposed || !form.Visible), form.Text + " geschlossen");
         }
 

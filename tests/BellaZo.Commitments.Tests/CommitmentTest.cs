@@ -50,6 +50,8 @@ namespace BellaZo.Commitments.Tests
             Ui.Run(() => window.Close(), window);
             CollectionAssert.AreEqual(new[] { "Aufträge 8501", "Serviceaufträge" },
                 ProgramWithDatabase.Database.Query("SELECT `name` FROM `commitment_type_data` WHERE `commitment_type` = " + type.Id + " ORDER BY `id`").Select(r => r[0]).ToArray());
+            // The single amount typed as 50,00 (the German format of the program's users).
+            Assert.AreEqual(50m, ProgramWithDatabase.Database.Query("SELECT d.`amount` FROM `commitment_position_data` d JOIN `commitment_position` p ON p.`id` = d.`commitment_position` WHERE d.`text` = 'Filter' AND p.`commitment` = " + commitment.Id).Select(r => Convert.ToDecimal(r[0])).Distinct().Single());
         }
     }
 }

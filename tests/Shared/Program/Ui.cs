@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using BellaZo.MelnoFen.Lib;
 using MelnoFen.Kernel.Classes;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.Tests.Shared
 {
@@ -120,6 +121,35 @@ namespace BellaZo.Tests.Shared
                 item.PerformClick();
             });
         }
+
+        /// <summary>
+        /// Clicks the button as the user does, who reaches it only where it shows: whole within
+        /// its window, the window within the screen (a child window within the main window's
+        /// area), and no other control over it.
+        /// </summary>
+        public static void ClickShown(Button button) => Run(() =>
+        {
+            var form = button.FindForm();
+            var client = form.IsMdiChild ? form.MdiParent.Controls.OfType<MdiClient>().Single() : null;
+            var area = client?.RectangleToScreen(client.ClientRectangle) ?? Screen.FromControl(form).WorkingArea;
+            var bounds = button.RectangleToScreen(button.ClientRectangle);
+            var shown = form.Text + ": " + button.Text + " " + bounds;
+            Assert.IsTrue(area.Contains(form.RectangleToScreen(form.ClientRectangle)),
+                shown + ", das Fenster " + form.RectangleToScreen(form.ClientRectangle) + " ragt über " + area + " hinaus.");
+            for (var parent = button.Parent; parent != null; parent = parent.Parent)
+            {
+                Assert.IsTrue(parent.RectangleToScreen(parent.ClientRectangle).Contains(bounds),
+                    shown + " ragt über " + parent.Name + " " + parent.RectangleToScreen(parent.ClientRectangle) + " hinaus.");
+            }
+            Control top = form;
+            var middle = new System.Drawing.Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
+            for (Control child; (child = top.GetChildAtPoint(top.PointToClient(middle), GetChildAtPointSkip.Invisible)) != null;)
+            {
+                top = child;
+            }
+            Assert.AreSame(button, top, shown + " ist von " + top.Name + " verdeckt.");
+            button.PerformClick();
+        }, button);
 
         /// <summary>
         /// A menu entry's text as the menu shows it: without the mnemonic marks, "&&" as "&".
