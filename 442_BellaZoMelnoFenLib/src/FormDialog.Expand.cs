@@ -56,6 +56,9 @@ namespace BellaZo.MelnoFen.Lib
             {
                 _buttonExpand.Text = expanded ? "<< Einfach" : "Erweitert >>";
             }
+            // The wider dialog stays on the screen (it grows to the right, its OK with it).
+            var area = Screen.FromControl(this).WorkingArea;
+            Left = Math.Max(area.Left, Math.Min(Left, area.Right - Width));
             UpdateCanAccept();
         }
 
