@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace BellaZo.MelnoFen.Lib
@@ -99,11 +100,19 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// As a dialog's (<see cref="FormDialog.ReadBoundValuesOnChange"/>), the window's controls
         /// show the values their bound objects change to, also those that its Load handlers set.
+        /// A child window that would open larger than the main window's area opens fitted into
+        /// it, so that its buttons at the bottom show.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             FormDialog.ReadBoundValuesOnChange(this, this);
             base.OnLoad(e);
+            var area = MdiParent?.Controls.OfType<MdiClient>().FirstOrDefault()?.ClientSize;
+            if (area.HasValue && (Width > area.Value.Width || Height > area.Value.Height))
+            {
+                MinimumSize = System.Drawing.Size.Empty;
+                SetBounds(0, 0, Math.Min(Width, area.Value.Width), Math.Min(Height, area.Value.Height));
+            }
         }
 
         protected virtual void OnChanged()
