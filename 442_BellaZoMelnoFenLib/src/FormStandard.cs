@@ -100,18 +100,27 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// As a dialog's (<see cref="FormDialog.ReadBoundValuesOnChange"/>), the window's controls
         /// show the values their bound objects change to, also those that its Load handlers set.
-        /// A child window that would open larger than the main window's area opens fitted into
-        /// it, so that its buttons at the bottom show.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             FormDialog.ReadBoundValuesOnChange(this, this);
             base.OnLoad(e);
+        }
+
+        /// <summary>
+        /// A child window that opens larger than the main window's area, or beyond it, is fitted
+        /// into it, so that its buttons at the bottom show.
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
             var area = MdiParent?.Controls.OfType<MdiClient>().FirstOrDefault()?.ClientSize;
-            if (area.HasValue && (Width > area.Value.Width || Height > area.Value.Height))
+            if (area.HasValue && (Right > area.Value.Width || Bottom > area.Value.Height))
             {
                 MinimumSize = System.Drawing.Size.Empty;
-                SetBounds(0, 0, Math.Min(Width, area.Value.Width), Math.Min(Height, area.Value.Height));
+                var width = Math.Min(Width, area.Value.Width);
+                var height = Math.Min(Height, area.Value.Height);
+                SetBounds(Math.Min(Left, area.Value.Width - width), Math.Min(Top, area.Value.Height - height), width, height);
             }
         }
 
