@@ -266,8 +266,8 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             }
             catch (Exception exception)
             {
-                // BeginUpdate was called above, and this path does not call EndUpdate.
                 PluginReportException.AskThenReport(exception, form);
+                form.EndUpdate();
             }
         }
 
