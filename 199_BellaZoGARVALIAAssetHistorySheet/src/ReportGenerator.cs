@@ -276,9 +276,21 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             return CalculateOutlineLevels();
         }
 
+        /// <summary>
+        /// The exporter groups a row of the schema at its depth (0 for a root row) and the assets
+        /// of a row one level below it: the levels are those of the deepest row, plus its assets.
+        /// </summary>
         private int CalculateOutlineLevels()
         {
-            throw new System.NotImplementedException("CalculateOutlineLevels() HasRowSchema");
+            return GenerateRows().Select(row =>
+            {
+                var levels = 1;
+                for (var parent = row.ParentRow; parent.IsNotNull(); parent = parent.ParentRow)
+                {
+                    levels++;
+                }
+                return levels;
+            }).DefaultIfEmpty(1).Max();
         }
         private static Dictionary<int, decimal> CreateInitializedDictionaryBalances()
         {
