@@ -19,6 +19,7 @@ namespace BellaZo.GARVALIA.Lib
 		public	ControlPreferencesBase()
 		{
 			InitializeComponent();
+			_controlUserDeletableObjectTree.AfterTreeNodeCreated += ControlUserDeletableObjectTree_AfterTreeNodeCreated;
 		}
 		public BellaZo.MelnoFen.Lib.ControlExtensionContextContainer	ControlExtensionContextContainer => _controlExtensionContextContainer;
 
@@ -34,6 +35,17 @@ namespace BellaZo.GARVALIA.Lib
 		private void	ControlExtensionContextContainer_Changed(object sender, System.EventArgs e)
 		{
 			OnChanged();
+		}
+		/// <summary>
+		/// An object comes as it is stored, before its data (number and name): its node takes its
+		/// text once the storing is done.
+		/// </summary>
+		private void	ControlUserDeletableObjectTree_AfterTreeNodeCreated(object sender, TypedEventArgs<TreeNode> e)
+		{
+			if (IsHandleCreated)
+			{
+				BeginInvoke(new MethodInvoker(() => e.Argument.Text = e.Argument.Tag.ToString()));
+			}
 		}
 		private void	ControlUserDeletableObjectTree_Changed(object sender, EventArgs e)
 		{
