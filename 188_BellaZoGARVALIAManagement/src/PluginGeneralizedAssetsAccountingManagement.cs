@@ -25,6 +25,9 @@ namespace BellaZo.GARVALIA.Management
             MenuPathBase = "/b_accounting";
             MenuCaptionBase = "Buchhaltung";
             MenuPath = "/b_accounting/zgaa-management";
+            // The root of the window's menu, defined before the functions that fill it define it
+            // again (the first definition gives the caption).
+            Define(Lib.Constants.MENU_MANAGEMENT, Lib.Properties.Resources.MenuCaptionManagement);
         }
 
         [Requirement]

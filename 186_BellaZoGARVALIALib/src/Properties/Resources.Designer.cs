@@ -781,6 +781,15 @@ namespace BellaZo.GARVALIA.Lib.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named MenuCaptionManagement.
+        /// </summary>
+        public static string MenuCaptionManagement {
+            get {
+                return ResourceManager.GetString("MenuCaptionManagement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string named MessageInvalidFormat.
         /// </summary>
         public static string MessageInvalidFormat {
