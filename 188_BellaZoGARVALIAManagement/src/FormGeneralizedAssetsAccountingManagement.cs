@@ -133,15 +133,16 @@ namespace BellaZo.GARVALIA.Management
 		{
 			Condition.ArgumentIsNotNull(assessmentItems, nameof(assessmentItems));
 
-			// Only a single item is taken, and only with a procedure selected. Other items and
-			// batches of several are ignored here; whole trees are loaded when the procedure
-			// changes.
-			if (IsProceedingSelected && assessmentItems.IsSingle())
+			// The window gets the available items whenever one is stored: those of the selected
+			// procedure that the tree lacks are the new ones (whole trees are loaded when the
+			// procedure changes).
+			if (IsProceedingSelected)
 			{
-				IAssessmentItemBase assessmentItemBase = assessmentItems.Single();
-
-				if (assessmentItemBase.IsAssessmentItem || assessmentItemBase.IsSubordinate)
-					UpdateTreeViewAssessmentItems(assessmentItemBase);
+				foreach (IAssessmentItemBase assessmentItemBase in assessmentItems.Where(ai => ai.Proceeding == SelectedProceeding).ToList())
+				{
+					if (assessmentItemBase.IsAssessmentItem || assessmentItemBase.IsSubordinate)
+						UpdateTreeViewAssessmentItems(assessmentItemBase);
+				}
 			}
 		}
 
