@@ -78,6 +78,12 @@ public Int16 ValuePeriods {
 	}
 }
 
+public Int16 ValueRatePercentage {
+	get {
+		return _controlChangeInValueBase.ValueRatePercentage;
+	}
+}
+
 public decimal ValueStartingAmount {
 	get {
 		return _controlChangeInValueBase.ValueStartingAmount;

@@ -264,6 +264,7 @@ namespace BellaZo.GARVALIA.ChangeInValueBaseAssignment
 			DateTime valueBegin,
 			short valuePeriods,
 			decimal valueStartingAmount,
+			short valueRatePercentage,
 			string valueNotice)
 		{
 			foreach (var assessmentSchema in assessmentSchemes)
@@ -275,7 +276,7 @@ namespace BellaZo.GARVALIA.ChangeInValueBaseAssignment
 					valueBegin,
 					valuePeriods,
 					valueStartingAmount,
-					0,
+					valueRatePercentage,
 					valueNotice);
 				changeInValueBase.Add(changeInValueBaseData);
 				Save(
@@ -311,6 +312,7 @@ namespace BellaZo.GARVALIA.ChangeInValueBaseAssignment
 			var valueBegin = form.ValueBegin;
 			var valuePeriods = form.ValuePeriods;
 			var valueStartingAmount = form.ValueStartingAmount;
+			var valueRatePercentage = form.ValueRatePercentage;
 			var valueNotice = form.ValueNotice;
 
 			var transactionRepeater = PluginTransactionRepeater
@@ -324,6 +326,7 @@ namespace BellaZo.GARVALIA.ChangeInValueBaseAssignment
 					valueBegin,
 					valuePeriods,
 					valueStartingAmount,
+					valueRatePercentage,
 					valueNotice));
 		}
 	}

@@ -60,7 +60,7 @@ namespace BellaZo.GARVALIA.EditChangeInValueBase {
                 BaseControl.ValueStartingDate,
                 BaseControl.ValuePeriods,
                 BaseControl.ValueStartingAmount,
-                BaseControl.ChangeInValueBase.RatePercentage,
+                BaseControl.ValueRatePercentage,
                 BaseControl.ValueNotice);
             // The save runs through a clone of the repeater, which asks the user with the retry
             // question when the save fails.

@@ -21,6 +21,8 @@ namespace BellaZo.GARVALIA.Lib
         private System.Windows.Forms.Label _labelStartingValue;
         private System.Windows.Forms.Label _lbMonths;
         private System.Windows.Forms.NumericUpDown _numericUpDownPeriods;
+        private System.Windows.Forms.Label _labelRatePercentage;
+        private System.Windows.Forms.NumericUpDown _numericUpDownRatePercentage;
         private BellaZo.MelnoFen.Lib.ControlDatePicker _controlDatePickerBegin;
         private System.Windows.Forms.Label _labelChangeInValueMethod;
         private System.Windows.Forms.Label _labelAssessmentPeriods;
@@ -52,6 +54,7 @@ namespace BellaZo.GARVALIA.Lib
             this._controlDatePickerBegin.Changed += this.ControlDatePickerBegin_Changed;
             this._numericUpDownPeriods.Enter += this.NumericUpDownPeriods_Enter;
             this._numericUpDownPeriods.ValueChanged += this.Control_Changed;
+            this._numericUpDownRatePercentage.ValueChanged += this.Control_Changed;
             this._comboBoxChangeInValueMethod.Enter += this.ComboBoxChangeInValueMethod_Enter;
             this._comboBoxChangeInValueMethod.SelectedChanged += this.Control_Changed;
             this._textBoxNotice.TextChanged += this.Control_Changed;
@@ -177,6 +180,7 @@ namespace BellaZo.GARVALIA.Lib
                 if (!this.IsModeCreate)
                     return (this._controlDatePickerBegin.Date != this._changeInValueBase.Begin
                         || Convert.ToInt16(this._numericUpDownPeriods.Value) != this._changeInValueBase.Periods
+                        || this.ValueRatePercentage != this._changeInValueBase.RatePercentage
                         || (this._comboBoxChangeInValueMethod.Selected as IFunctionConfiguration) != this._changeInValueBase.FunctionConfiguration
                         || this._textBoxNotice.Text != this._changeInValueBase.Notice);
                 // Create mode.
@@ -196,6 +200,7 @@ namespace BellaZo.GARVALIA.Lib
                 // filled by the Set overloads.
                 this._controlDatePickerBegin.ReadOnly = value;
                 this._numericUpDownPeriods.ReadOnly = value;
+                this._numericUpDownRatePercentage.ReadOnly = value;
                 this._comboBoxChangeInValueMethod.ReadOnly = value;
                 this._textBoxNotice.ReadOnly = value;
             }
@@ -247,6 +252,14 @@ namespace BellaZo.GARVALIA.Lib
         public short ValuePeriods
         {
             get { return Convert.ToInt16(this._numericUpDownPeriods.Value); }
+        }
+        /// <summary>
+        /// The yearly rate in percent of the methods that work with a rate (e.g. the geometric
+        /// degressive depreciation).
+        /// </summary>
+        public short ValueRatePercentage
+        {
+            get { return Convert.ToInt16(this._numericUpDownRatePercentage.Value); }
         }
         /// <summary>
         /// The value at the beginning of the assessment.
@@ -400,6 +413,7 @@ namespace BellaZo.GARVALIA.Lib
                     this._handleControlChangedEvent = false;
                     this._controlDatePickerBegin.Date = this._changeInValueBase.Begin;
                     this._numericUpDownPeriods.Value = this._changeInValueBase.Periods;
+                    this._numericUpDownRatePercentage.Value = this._changeInValueBase.RatePercentage;
                     this._comboBoxChangeInValueMethod.Selected = this._changeInValueBase.FunctionConfiguration;
                     // The stored amount is restored directly, because the date assignment above
                     // does not request a new one while events are suppressed.
@@ -497,12 +511,15 @@ namespace BellaZo.GARVALIA.Lib
             this._labelStartingValue = new System.Windows.Forms.Label();
             this._lbMonths = new System.Windows.Forms.Label();
             this._numericUpDownPeriods = new System.Windows.Forms.NumericUpDown();
+            this._labelRatePercentage = new System.Windows.Forms.Label();
+            this._numericUpDownRatePercentage = new System.Windows.Forms.NumericUpDown();
             this._controlDatePickerBegin = new BellaZo.MelnoFen.Lib.ControlDatePicker();
             this._labelChangeInValueMethod = new System.Windows.Forms.Label();
             this._labelAssessmentPeriods = new System.Windows.Forms.Label();
             this._labelDateBegin = new System.Windows.Forms.Label();
             this._panelContent.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this._numericUpDownPeriods)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this._numericUpDownRatePercentage)).BeginInit();
             this.SuspendLayout();
             // 
             // _panelContent
@@ -516,6 +533,8 @@ namespace BellaZo.GARVALIA.Lib
             this._panelContent.Controls.Add(this._labelStartingValue);
             this._panelContent.Controls.Add(this._lbMonths);
             this._panelContent.Controls.Add(this._numericUpDownPeriods);
+            this._panelContent.Controls.Add(this._labelRatePercentage);
+            this._panelContent.Controls.Add(this._numericUpDownRatePercentage);
             this._panelContent.Controls.Add(this._controlDatePickerBegin);
             this._panelContent.Controls.Add(this._labelChangeInValueMethod);
             this._panelContent.Controls.Add(this._labelAssessmentPeriods);
@@ -634,6 +653,21 @@ namespace BellaZo.GARVALIA.Lib
             this._numericUpDownPeriods.Size = new System.Drawing.Size(96, 20);
             this._numericUpDownPeriods.TabIndex = 5;
             // 
+            // _labelRatePercentage
+            // 
+            this._labelRatePercentage.Location = new System.Drawing.Point(208, 48);
+            this._labelRatePercentage.Name = "_labelRatePercentage";
+            this._labelRatePercentage.Size = new System.Drawing.Size(96, 20);
+            this._labelRatePercentage.Text = "Satz (%):";
+            this._labelRatePercentage.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // _numericUpDownRatePercentage
+            // 
+            this._numericUpDownRatePercentage.Location = new System.Drawing.Point(304, 48);
+            this._numericUpDownRatePercentage.Name = "_numericUpDownRatePercentage";
+            this._numericUpDownRatePercentage.Size = new System.Drawing.Size(96, 20);
+            this._numericUpDownRatePercentage.TabIndex = 9;
+            // 
             // _controlDatePickerBegin
             // 
             this._controlDatePickerBegin.Location = new System.Drawing.Point(104, 0);
@@ -679,6 +713,7 @@ namespace BellaZo.GARVALIA.Lib
             this._panelContent.ResumeLayout(false);
             this._panelContent.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this._numericUpDownPeriods)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this._numericUpDownRatePercentage)).EndInit();
             this.ResumeLayout(false);
 
         }
