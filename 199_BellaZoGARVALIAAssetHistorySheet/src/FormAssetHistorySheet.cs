@@ -249,7 +249,14 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
         {
             if (_generator != null)
             {
-                new ExcelExporterAssetHistorySheet(_generator).StartExport(Text, Text, false);
+                // The values are written in the text colour the sheet shows them in (without
+                // colours the exporter writes empty ones, which the file can't be read back with).
+                new ExcelExporterAssetHistorySheet(_generator)
+                {
+                    TextColorNegative = System.Drawing.SystemColors.ControlText,
+                    TextColorPositive = System.Drawing.SystemColors.ControlText,
+                    TextColorZero = System.Drawing.SystemColors.ControlText,
+                }.StartExport(Text, Text, false);
             }
         }
 
