@@ -3,6 +3,7 @@ using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.GARVALIA.Lib;
+using BellaZo.Mapping.Lib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using MelnoFen.Kernel.Classes;
@@ -19,7 +20,7 @@ namespace BellaZo.GARVALIA.Tests
     /// </summary>
     internal sealed class AssetSteps
     {
-        private AssetSteps(string number, string proceedingNumber)
+        private AssetSteps(string number, Func<AssetSteps, IProceeding> createProceeding)
         {
             Chart = ProgramSteps.CreateChart(number);
             Assessment = ProgramSteps.Save(() =>
@@ -36,19 +37,7 @@ namespace BellaZo.GARVALIA.Tests
                 Ui.Facade.Save(new AccountData(account, "4830", "Abschreibungen", "", new DateTime(2000, 1, 1), AccountCategory.Nominal, SubtotalCondition.Normal));
                 return account;
             });
-            Proceeding = Ui.Run(() =>
-            {
-                var creator = ProgramSteps.Get<IPluginProceedingCreator>();
-                creator.ProceedingNumber = proceedingNumber;
-                try
-                {
-                    return creator.Create(AccountDepreciation);
-                }
-                finally
-                {
-                    creator.ProceedingNumber = string.Empty;
-                }
-            });
+            Proceeding = createProceeding(this);
             Assert.IsNotNull(Proceeding, "Kein Verfahren angelegt:\n" + ProgramWithDatabase.Failure);
         }
 
@@ -67,7 +56,26 @@ namespace BellaZo.GARVALIA.Tests
         /// The client of the number with its proceeding; without a proceeding number the creator
         /// gives its own ("01").
         /// </summary>
-        public static AssetSteps Create(string number, string proceedingNumber = "") => new AssetSteps(number, proceedingNumber);
+        public static AssetSteps Create(string number, string proceedingNumber = "") => new AssetSteps(number, steps => Ui.Run(() =>
+        {
+            var creator = ProgramSteps.Get<IPluginProceedingCreator>();
+            creator.ProceedingNumber = proceedingNumber;
+            try
+            {
+                return creator.Create(steps.AccountDepreciation);
+            }
+            finally
+            {
+                creator.ProceedingNumber = string.Empty;
+            }
+        }));
+
+        /// <summary>
+        /// The client of the number with a proceeding "V" + number that the user creates in the
+        /// preferences (System > Einstellungen > Anlagenbuchhaltung, the tree's "Verfahren
+        /// anlegen...").
+        /// </summary>
+        public static AssetSteps CreateInPreferences(string number) => new AssetSteps(number, steps => PreferencesSteps.CreateProceeding("V" + number, steps.AccountDepreciation));
 
         /// <summary>
         /// An asset of the proceeding whose acquisition of the amount is booked on the day from
@@ -77,15 +85,7 @@ namespace BellaZo.GARVALIA.Tests
         {
             var asset = ProgramSteps.Save(() => ProgramSteps.Get<IPluginAssessmentItemCreation>().CreateAssessmentItem(Proceeding, null, number,
                 "Anlage " + number, "", Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First(), ContainerType.Main, false));
-            var user = Ui.Auth.Current;
-            var circle = new AccountingCircle(Chart.Unit, null, Chart.DocumentType, user);
-            circle.Add(new AccountingCircleData(acquired, acquired, "Z" + number, "Zugang " + number, string.Empty, user));
-            var row = new AccountingCircleRow(circle, amount, Chart.Unit, amount);
-            row.Add(AccountingSide.Debit, asset.MainAccount);
-            row.Add(AccountingSide.Debit, Configuration(AccountConfigurationType.Acquisition).AccountDegreeInternal);
-            row.Add(AccountingSide.Credit, Chart.Bank);
-            circle.Add(row);
-            ProgramSteps.TransactionData.Book(circle);
+            BookAcquisition(asset, amount, acquired);
             ProgramSteps.Save(() =>
             {
                 var configuration = Configuration(AccountConfigurationType.Depreciation);
@@ -102,6 +102,47 @@ namespace BellaZo.GARVALIA.Tests
             });
             return asset;
         }
+
+        /// <summary>
+        /// The acquisition of the asset: the amount booked on the day from the bank onto its
+        /// account and the acquisitions' internal account (as the booking window adds it).
+        /// </summary>
+        public void BookAcquisition(IAssessmentItem asset, decimal amount, DateTime acquired)
+        {
+            var user = Ui.Auth.Current;
+            var circle = new AccountingCircle(Chart.Unit, null, Chart.DocumentType, user);
+            circle.Add(new AccountingCircleData(acquired, acquired, "Z" + asset.Number, "Zugang " + asset.Number, string.Empty, user));
+            var row = new AccountingCircleRow(circle, amount, Chart.Unit, amount);
+            row.Add(AccountingSide.Debit, asset.MainAccount);
+            row.Add(AccountingSide.Debit, Configuration(AccountConfigurationType.Acquisition).AccountDegreeInternal);
+            row.Add(AccountingSide.Credit, Chart.Bank);
+            circle.Add(row);
+            ProgramSteps.TransactionData.Book(circle);
+        }
+
+        /// <summary>
+        /// A row schema with the asset accounts of the proceeding in a row "11" below a root row
+        /// "1" (as the mapping's windows make it).
+        /// </summary>
+        public IRowSchema CreateRowSchema() => ProgramSteps.Save(() =>
+        {
+            var schema = new RowSchema();
+            Ui.Facade.Save(schema);
+            Ui.Facade.Save(new RowSchemaData(schema, "Z" + Chart.Client.Number, "Anlagenspiegel", ""));
+            var root = new Row(schema, AccountingSide.Debit);
+            Ui.Facade.Save(root);
+            Ui.Facade.Save(new RowData(root, null, "1", "Anlagevermögen", "", Switch.Never, null, "", ""));
+            var row = new Row(schema, AccountingSide.Debit);
+            Ui.Facade.Save(row);
+            Ui.Facade.Save(new RowData(row, root, "11", "Maschinen", "", Switch.Never, null, "", ""));
+            foreach (var asset in Proceeding.GetAvailableAssessmentItems())
+            {
+                var link = new Link(row, asset.MainAccount);
+                Ui.Facade.Save(link);
+                Ui.Facade.Save(new LinkData(link, Switch.Never, null));
+            }
+            return (IRowSchema)schema;
+        });
 
         /// <summary>
         /// The invoice of an asset to be activated: an open item of the number on the monitoring

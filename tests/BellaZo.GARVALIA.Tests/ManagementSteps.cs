@@ -8,6 +8,7 @@ using BellaZo.GARVALIA.AccountMonitoringBooking;
 using BellaZo.GARVALIA.AssetHistorySheet;
 using BellaZo.GARVALIA.ChangeInValueBaseAssignment;
 using BellaZo.GARVALIA.ChangeInValuePersistence;
+using BellaZo.GARVALIA.CreateAssessmentItem;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.GARVALIA.Management;
 using BellaZo.MelnoFen.Database.Tests;
@@ -149,32 +150,174 @@ namespace BellaZo.GARVALIA.Tests
         /// 199: the sheet of the proceeding in the assessment for the period (booked data): per
         /// asset its number, acquisition, depreciation in the period, book values at begin and end.
         /// </summary>
-        internal static string[] ReadSheet(AssetSteps steps, DateTime begin, DateTime end)
+        internal static string[] ReadSheet(AssetSteps steps, DateTime begin, DateTime end, bool expected = false)
         {
-            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
-            Ui.Run(() => MicroKernel.Singleton.GetPlugins<PluginReportAssetHistorySheet>().Single().Call(new ArrayList()));
-            var form = (FormAssetHistorySheet)Ui.WaitForForm(f => f is FormAssetHistorySheet && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            var form = OpenSheet(steps, begin, end, expected);
             try
             {
-                Ui.Run(() =>
-                {
-                    var selector = Ui.Find<ControlSelector>(form, "_controlSelector");
-                    selector.SelectProceeding = steps.Proceeding;
-                    selector.SelectedAssessmentSchema = steps.Assessment;
-                    var period = Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker");
-                    period.Begin = begin;
-                    period.End = end;
-                    Ui.Find<ToolStrip>(form, "_toolStrip").Items["_toolStripButtonReport"].PerformClick();
-                }, form);
-                var grid = Ui.Run(() => Ui.Find<C1FlexGrid>(form, "_grid"), form);
-                Ui.WaitUntil(() => Ui.Run(() => !form.Updating && grid.Rows.Count > grid.Rows.Fixed, form), "Anlagenspiegel");
-                return Ui.Run(() => Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Where(r => grid.Rows[r].UserData is IAccount)
-                    .Select(r => string.Join(" ", new[] { grid[r, 0].ToString() }.Concat(new[] { 3, 7, 8, 9 }.Select(c => ((decimal)grid[r, c]).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)))))
-                    .ToArray(), form);
+                return Report(form);
             }
             finally
             {
                 Ui.Run(form.Close, form);
+            }
+        }
+
+        /// <summary>
+        /// Berichte > Bilanzverzeichnis with the proceeding, the assessment, the basis (expected:
+        /// "Erwartung", the booked and the projected circles; else "Ist") and the period chosen.
+        /// </summary>
+        internal static FormAssetHistorySheet OpenSheet(AssetSteps steps, DateTime begin, DateTime end, bool expected)
+        {
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+            Ui.ClickMenu("Berichte", "Bilanzverzeichnis");
+            var form = (FormAssetHistorySheet)Ui.WaitForForm(f => f is FormAssetHistorySheet && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            Ui.Run(() =>
+            {
+                var selector = Ui.Find<ControlSelector>(form, "_controlSelector");
+                selector.SelectProceeding = steps.Proceeding;
+                selector.SelectedAssessmentSchema = steps.Assessment;
+                Ui.Find<RadioButton>(selector, expected ? "_radioButtonBoth" : "_radioButtonReal").PerformClick();
+                var period = Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker");
+                period.Begin = begin;
+                period.End = end;
+            }, form);
+            return form;
+        }
+
+        /// <summary>
+        /// "Bestandsbewegungen": per asset of the sheet its number, acquisition, depreciation in
+        /// the period, book values at begin and end, once the sheet is made.
+        /// </summary>
+        internal static string[] Report(FormAssetHistorySheet form)
+        {
+            Ui.Post(() => Ui.Find<ToolStrip>(form, "_toolStrip").Items["_toolStripButtonReport"].PerformClick());
+            var grid = Ui.Run(() => Ui.Find<C1FlexGrid>(form, "_grid"), form);
+            Ui.WaitUntil(() => Ui.Run(() => !form.Updating && grid.Rows.Count > grid.Rows.Fixed, form), "Anlagenspiegel");
+            return Ui.Run(() => Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Where(r => grid.Rows[r].UserData is IAccount)
+                .Select(r => string.Join(" ", new[] { grid[r, 0].ToString() }.Concat(new[] { 3, 7, 8, 9 }.Select(c => ((decimal)grid[r, c]).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)))))
+                .ToArray(), form);
+        }
+
+        /// <summary>
+        /// Buchhaltung > the asset management window, on the proceeding of the steps and their
+        /// assessment.
+        /// </summary>
+        internal static FormGeneralizedAssetsAccountingManagement OpenManagement(AssetSteps steps)
+        {
+            var plugin = MicroKernel.Singleton.GetPlugins<PluginGeneralizedAssetsAccountingManagement>().Single();
+            Ui.ClickMenu("Buchhaltung", Ui.Shown(plugin.Caption));
+            var form = (FormGeneralizedAssetsAccountingManagement)Ui.WaitForForm(f => f is FormGeneralizedAssetsAccountingManagement, () => ProgramWithDatabase.Failure);
+            Ui.Run(() =>
+            {
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxProceeding").Selected = steps.Proceeding;
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAssessmentSchema").Selected = steps.Assessment;
+            }, form);
+            Ui.WaitUntil(() => Ui.Run(() => form.SelectedProceeding == steps.Proceeding, form), "Verfahren gewählt");
+            return form;
+        }
+
+        /// <summary>
+        /// Verwaltung > Neu > Anlage anlegen... (the window's menu merged into the main menu): an
+        /// asset of the number in the first class of the proceeding, which the window shows.
+        /// </summary>
+        internal static IAssessmentItem CreateAsset(AssetSteps steps, FormGeneralizedAssetsAccountingManagement form, string number)
+        {
+            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateAssessmentItem>(dialog =>
+            {
+                foreach (var fields in dialog.Controls.Find("_controlNumberNameDescription", true).OfType<Lib.ControlNumberNameDescription>())
+                {
+                    fields.ValueNumber = number;
+                    fields.ValueName = "Anlage " + number;
+                }
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(dialog, "_comboBoxAccountClass").Selected = steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First();
+            })))
+            {
+                Ui.ClickMenu("Verwaltung", "Neu", "Anlage anlegen...");
+                Ui.WaitUntil(() => answerer.Done, "Anlage anlegen:\n" + ProgramWithDatabase.Failure);
+            }
+            Ui.WaitUntil(() => Ui.Run(() => form.ValueNumber == number, form), "Anlage " + number + " im Fenster");
+            return Ui.Run(() => steps.Proceeding.GetAvailableAssessmentItems().Single(ai => ai.Number == number));
+        }
+
+        /// <summary>
+        /// "Änderungen im Wert festlegen..." on the asset in the window's tree: the depreciation
+        /// basis from the day over the periods by the function configuration of the working
+        /// function, at the rate, once the dialog has found the starting amount. The captions of
+        /// the methods the dialog offered are returned.
+        /// </summary>
+        internal static string[] AssignBasis(FormGeneralizedAssetsAccountingManagement form, IAssessmentItem asset, DateTime begin, short periods, string pluginId, short rate)
+        {
+            string[] offered = null;
+            Func<Form, bool> answer = dialog =>
+            {
+                if (!(dialog is FormChangeInValueBaseAssignment))
+                {
+                    return false;
+                }
+                if (offered == null)
+                {
+                    var methods = Ui.Find<ComboBoxMelnoFen>(dialog, "_comboBoxChangeInValueMethod");
+                    offered = methods.GetValues<IFunctionConfiguration>().Select(f => f.WorkingFunction.PluginId).ToArray();
+                    Ui.Find<ControlDatePicker>(dialog, "_controlDatePickerBegin").Date = begin;
+                    Ui.Find<NumericUpDown>(dialog, "_numericUpDownPeriods").Value = periods;
+                    Ui.Find<NumericUpDown>(dialog, "_numericUpDownRatePercentage").Value = rate;
+                    methods.Selected = methods.GetValues<IFunctionConfiguration>().First(f => f.WorkingFunction.PluginId == pluginId);
+                    return false;
+                }
+                var ok = Ui.Find<Button>(dialog, "_buttonOK");
+                if (!ok.Enabled)
+                {
+                    return false;
+                }
+                ok.PerformClick();
+                return true;
+            };
+            using (var answerer = new DialogAnswerer(answer))
+            {
+                Ui.Run(() => Ui.Find<ControlUserDeletableObjectTree>(form, "_controlTreeViewAssessmentItems").Select(asset), form);
+                Base.Tests.ContextMenu.Click(Ui.Run(() => Ui.Find<ControlUserDeletableObjectTree>(form, "_controlTreeViewAssessmentItems"), form), "Änderungen im Wert festlegen...");
+                Ui.WaitUntil(() => answerer.Done, "Abschreibungsgrundlage:\n" + ProgramWithDatabase.Failure);
+            }
+            Ui.WaitUntil(() => Ui.Run(() => asset.HasChangeInValueBase(form.SelectedAssessmentSchema)), "Abschreibungsgrundlage gespeichert");
+            return offered;
+        }
+
+        /// <summary>
+        /// Verwaltung > Abschreibungen > Abschreibungen buchen: the depreciation of the proceeding's
+        /// assets in the assessment booked up to the day, the question answered with yes.
+        /// </summary>
+        internal static void PersistFromMenu(AssetSteps steps, DateTime until)
+        {
+            using (var answerer = new DialogAnswerer(
+                dialog =>
+                {
+                    if (!(dialog is FormChangeInValuePersistence))
+                    {
+                        return false;
+                    }
+                    var navigator = Ui.Find<ControlNavigatorProceedingAssessmentSchema>(dialog, "_controlNavigator");
+                    navigator.SelectProceeding = steps.Proceeding;
+                    navigator.SelectedAssessmentSchema = steps.Assessment;
+                    var list = Ui.Find<ControlList>(dialog, "_controlListAssessmentItems");
+                    list.SetChecked(list.GetValues<object>());
+                    Ui.Find<ControlDatePicker>(dialog, "_controlDatePickerAccountingDate").Date = until;
+                    Ui.Find<ControlDatePicker>(dialog, "_controlDatePickerDocumentDate").Date = until;
+                    dialog.BeginInvoke(new MethodInvoker(Ui.Find<Button>(dialog, "_buttonOK").PerformClick));
+                    return true;
+                },
+                question =>
+                {
+                    if (question is FormChangeInValuePersistence || question.Text != Ui.Shown(MicroKernel.Singleton.GetPlugins<PluginChangeInValuePersistence>().Single().Caption))
+                    {
+                        return false;
+                    }
+                    question.DialogResult = DialogResult.Yes;
+                    return true;
+                }))
+            {
+                Ui.ClickMenu("Verwaltung", "Abschreibungen", "Abschreibungen buchen");
+                Ui.WaitUntil(() => answerer.Done, "Abschreibungen buchen:\n" + ProgramWithDatabase.Failure);
             }
         }
 
