@@ -128,9 +128,10 @@ namespace BellaZo.GARVALIA.Management
         {
             // A sub-item is resolved to its parent, so selecting any sub-item reloads the parent
             // and all of its sub-items together. An argument that is neither a sub-item nor an
-            // IAssessmentItem gives null and nothing is loaded.
+            // IAssessmentItem gives null and nothing is loaded; nor for an inventory card, which has
+            // no account of its own.
             IAssessmentItem assessmentItem = e.Argument.IsSubordinate ? e.Argument.ParentAssessmentItem : e.Argument as IAssessmentItem;
-            if (sender is FormGeneralizedAssetsAccountingManagement form && form.SelectedAssessmentSchema != null && assessmentItem != null)
+            if (sender is FormGeneralizedAssetsAccountingManagement form && form.SelectedAssessmentSchema != null && assessmentItem?.MainAccount != null)
             {
                 // Fetched once and materialized, so the same balances are filtered for the parent
                 // and for each sub-item.
