@@ -41,6 +41,14 @@ namespace BellaZo.GARVALIA.Tests
             Assert.IsNotNull(Proceeding, "Kein Verfahren angelegt:\n" + ProgramWithDatabase.Failure);
         }
 
+        private AssetSteps(AssetSteps client, string proceedingNumber)
+        {
+            Chart = client.Chart;
+            Assessment = client.Assessment;
+            AccountDepreciation = client.AccountDepreciation;
+            Proceeding = PreferencesSteps.CreateProceeding(proceedingNumber, AccountDepreciation);
+        }
+
         public IMainAccount AccountDepreciation { get; }
 
         public Assessment Assessment { get; }
@@ -76,6 +84,11 @@ namespace BellaZo.GARVALIA.Tests
         /// anlegen...").
         /// </summary>
         public static AssetSteps CreateInPreferences(string number) => new AssetSteps(number, steps => PreferencesSteps.CreateProceeding("V" + number, steps.AccountDepreciation));
+
+        /// <summary>
+        /// Another proceeding of the client, created in the preferences.
+        /// </summary>
+        public AssetSteps CreateProceedingInPreferences(string number) => new AssetSteps(this, number);
 
         /// <summary>
         /// An asset of the proceeding whose acquisition of the amount is booked on the day from

@@ -101,6 +101,21 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
+        /// Another proceeding of the client whose depreciation side is not chosen yet, with an
+        /// asset and basis of its own, leaves the projected depreciation of the first as it is.
+        /// </summary>
+        [TestMethod]
+        public void HistorySheet_ProjectsOneProceedingBesideAnotherOfTheClient()
+        {
+            var steps = AssetSteps.CreateInPreferences("3915");
+            PreferencesSteps.ConfigureDepreciation(steps.Proceeding, LINEAR);
+            CreateAsset(steps, "M1", LINEAR, 3, 0);
+            CreateAsset(steps.CreateProceedingInPreferences("W3915"), "N1", LINEAR_ROUNDED, 3, 0);
+
+            Assert.AreEqual("M1 1000.00 -333.33 0.00 666.67", ManagementSteps.ReadSheet(steps, new DateTime(2024, 1, 1), new DateTime(2024, 1, 31), true).Single());
+        }
+
+        /// <summary>
         /// The sheet by a row schema (assets under "11 Maschinen" under "1 Anlagevermögen")
         /// exported to Excel: each row on its outline level, the asset below its row.
         /// </summary>
