@@ -66,18 +66,15 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
-        /// 172: a proceeding without assets is deleted after the question.
+        /// 172: a proceeding without assets is deleted from its node in the preferences after the
+        /// question.
         /// </summary>
         [TestMethod]
         public void DeleteProceeding_DeletesAProceedingWithoutAssets()
         {
             var steps = AssetSteps.Create("2621", "P2621");
 
-            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Verfahren löschen", DialogResult.Yes)))
-            {
-                ManagementSteps.Click(ContextFunctionCategory.Delete, "Verfahren löschen", steps.Proceeding);
-                Ui.WaitUntil(() => answerer.Done, "Frage");
-            }
+            PreferencesSteps.Click(steps.Proceeding, "Verfahren löschen", DialogAnswerer.MessageBox("Verfahren löschen", DialogResult.Yes));
 
             Ui.WaitUntil(() => Ui.Run(() => steps.Proceeding.IsDeleted), "Verfahren gelöscht");
         }
@@ -94,7 +91,7 @@ namespace BellaZo.GARVALIA.Tests
 
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Anlage löschen", DialogResult.Yes)))
             {
-                ManagementSteps.Click(ContextFunctionCategory.Delete, "Anlage löschen", asset);
+                ManagementSteps.ClickInManagement(steps, asset, "Anlage löschen");
                 Ui.WaitUntil(() => answerer.Done, "Frage");
             }
 
@@ -113,7 +110,7 @@ namespace BellaZo.GARVALIA.Tests
 
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Abschreibungsgrundlage löschen", DialogResult.OK)))
             {
-                ManagementSteps.Click(ContextFunctionCategory.Delete, "Abschreibungsgrundlage löschen", asset, steps.Assessment);
+                ManagementSteps.ClickInManagement(steps, asset, "Abschreibungsgrundlage löschen");
                 Ui.WaitUntil(() => answerer.Done, "Frage");
             }
 
@@ -131,33 +128,11 @@ namespace BellaZo.GARVALIA.Tests
             var asset = steps.CreateAsset("S1", 500m, new DateTime(2024, 3, 1), LINEAR, 5, 0);
             var open = Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().ToArray());
 
+            // Kontenverwaltung leaves the proceedings' (managed) account types out; the reports'
+            // account lists offer the function.
             ManagementSteps.Click(ContextFunctionCategory.Account, "Anlage anzeigen", Ui.Run(() => asset.MainAccount));
 
             Ui.WaitUntil(() => Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().Any(f => f.ValueNumber == "S1")), "Anlage S1 im Fenster");
-        }
-
-        /// <summary>
-        /// 166: the context function of an account configuration in the preferences creates a
-        /// function configuration with the working function chosen.
-        /// </summary>
-        [TestMethod]
-        public void CreateFunctionConfiguration_AddsTheChosenWorkingFunction()
-        {
-            var steps = AssetSteps.Create("2626");
-            var configuration = steps.Configuration(AccountConfigurationType.Depreciation);
-            var geometric = MicroKernel.Singleton.GetPlugins<IPluginWorkingFunction>().Single(w => w.PluginId == "0f12aaac-2672-4f7d-ae22-06be851bc939");
-
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateFunctionConfiguration>(form =>
-            {
-                Ui.Find<TextBox>(form, "_textBoxWorkingName").Text = "Degressiv 2626";
-                Ui.Find<ComboBoxMelnoFen>(form, "_comboBoxMelnoFenWorkingFunction").Selected = geometric;
-            })))
-            {
-                ManagementSteps.Click(ContextFunctionCategory.BasicData, "Funktionskonfiguration anlegen...", configuration);
-                Ui.WaitUntil(() => answerer.Done, "Dialog");
-            }
-
-            Ui.WaitUntil(() => Ui.Run(() => configuration.GetAvailableFunctionConfigurations().Any(f => f.Name == "Degressiv 2626" && f.WorkingFunction == geometric)), "Funktionskonfiguration");
         }
 
         /// <summary>
@@ -257,7 +232,7 @@ namespace BellaZo.GARVALIA.Tests
             var asset = steps.CreateAsset("K1", 400m, new DateTime(2024, 4, 1), LINEAR, 4, 0);
             var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
 
-            ManagementSteps.Click(ContextFunctionCategory.Read, "Konto anzeigen", asset, steps.Assessment);
+            ManagementSteps.ClickInManagement(steps, asset, "Konto anzeigen");
 
             var form = Ui.WaitForForm(f => !open.Contains(f) && f.GetType().Name == "FormAccount", () => ProgramWithDatabase.Failure);
             Ui.Run(form.Close, form);

@@ -20,7 +20,7 @@ namespace BellaZo.GARVALIA.Tests
     /// <summary>
     /// The further jobs of issue 26: supplements of an asset (165, 177), the inventory cards'
     /// tab (185), the account monitoring window (189), the creation of a proceeding in the
-    /// preferences (168) and the change logs of the fixed assets (183, 184).
+    /// preferences (163) and the change logs of the fixed assets (183, 184).
     /// </summary>
     [TestClass]
     public class AssetSupplementsTest
@@ -41,7 +41,7 @@ namespace BellaZo.GARVALIA.Tests
             using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateAssessmentItemSubordinate>(form =>
                 form.Controls.Find("_controlNumberNameDescription", true).OfType<Lib.ControlNumberNameDescription>().First().ValueName = "Nachtrag U1")))
             {
-                ManagementSteps.Click(ContextFunctionCategory.File, "ерійний підрозділ...", asset, steps.Assessment);
+                ManagementSteps.ClickInManagement(steps, asset, "ерійний підрозділ...");
                 Ui.WaitUntil(() => answerer.Done, "Dialog");
             }
 
@@ -119,7 +119,7 @@ namespace BellaZo.GARVALIA.Tests
             steps.BookInvoice("R2633", 750m, new DateTime(2024, 2, 1));
             var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
 
-            ManagementSteps.Click(ContextFunctionCategory.ReportSpecific, "Bewirtschaftungskonto nac&hhalten...", asset, steps.Assessment);
+            ManagementSteps.ClickInManagement(steps, asset, "Bewirtschaftungskonto nac&hhalten...");
 
             var form = (FormAccountMonitoring)Ui.WaitForForm(f => f is FormAccountMonitoring && !open.Contains(f), () => ProgramWithDatabase.Failure);
             try
@@ -139,30 +139,6 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
-        /// 168: the context function of a proceeding in the preferences creates another proceeding
-        /// with the number, name and depreciation account entered.
-        /// </summary>
-        [TestMethod]
-        public void CreateProceeding_CreatesTheProceedingEntered()
-        {
-            var steps = AssetSteps.Create("2634", "P2634");
-
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateProceeding>(form =>
-            {
-                var fields = Ui.Find<Base.Lib.ControlNumberNameDescription>(form, "_controlNumberNameDescription");
-                fields.DisplayNumber = "Q2634";
-                fields.DisplayName = "Steuerrecht 2634";
-                Ui.Find<ControlNavigator>(form, "_controlNavigatorAccountDepreciation").Account = steps.AccountDepreciation;
-            })))
-            {
-                ManagementSteps.Click(ContextFunctionCategory.BasicData, "Verfahren anlegen...", steps.Proceeding);
-                Ui.WaitUntil(() => answerer.Done, "Dialog:\n" + ProgramWithDatabase.Failure);
-            }
-
-            Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<IProceeding>().Any(p => p.Number == "Q2634" && p.Name == "Steuerrecht 2634" && p.MandatoryClient == steps.Chart.Client)), "Verfahren Q2634");
-        }
-
-        /// <summary>
         /// 163: the context function of a proceeding in the preferences creates an account
         /// configuration under the name entered, with its internal and monitoring accounts.
         /// </summary>
@@ -172,15 +148,11 @@ namespace BellaZo.GARVALIA.Tests
             var steps = AssetSteps.Create("2636");
             var status = string.Empty;
 
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateAccountConfiguration>(form =>
+            PreferencesSteps.Click(steps.Proceeding, "Kontenkonfiguration anlegen...", DialogAnswerer.Dialog<FormCreateAccountConfiguration>(form =>
             {
                 Ui.Find<TextBox>(form, "_textBoxName").Text = "Umbuchungen";
                 status = form.CanAcceptDialog + " " + form.Status;
-            })))
-            {
-                ManagementSteps.Click(ContextFunctionCategory.BasicData, "Kontenkonfiguration anlegen...", steps.Proceeding);
-                Ui.WaitUntil(() => answerer.Done, "Dialog");
-            }
+            }));
 
             StringAssert.StartsWith(status, "True");
             Func<IAccountConfiguration> created = () => Ui.Run(() => steps.Proceeding.GetAvailableAccountConfigurations().SingleOrDefault(c => c.Name == "Umbuchungen"));

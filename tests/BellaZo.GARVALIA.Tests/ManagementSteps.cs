@@ -11,6 +11,7 @@ using BellaZo.GARVALIA.ChangeInValuePersistence;
 using BellaZo.GARVALIA.CreateAssessmentItem;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.GARVALIA.Management;
+using BellaZo.GARVALIA.ManagementAccountMonitoring;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
@@ -28,16 +29,24 @@ namespace BellaZo.GARVALIA.Tests
     internal static class ManagementSteps
     {
         /// <summary>
-        /// Clicks the entry of the context menu of the objects (the functions of the category); the
-        /// click is posted, since the entry may open a dialog.
+        /// The management window on the proceeding and assessment of the steps, the item's node
+        /// selected (as a right-click selects it) and the entry of its own context menu clicked;
+        /// the click is posted, since the entry may open a dialog.
         /// </summary>
-        internal static void Click(ContextFunctionCategory category, string caption, params object[] objects) => Click(false, category, caption, objects);
+        internal static void ClickInManagement(AssetSteps steps, IAssessmentItemBase item, string caption)
+        {
+            var form = OpenManagement(steps);
+            var tree = Ui.Run(() => Ui.Find<ControlUserDeletableObjectTree>(form, "_controlTreeViewAssessmentItems"), form);
+            Ui.WaitUntil(() => Ui.Run(() => tree.Contains(item), form), item + " im Baum");
+            Ui.Run(() => tree.Select(item), form);
+            Base.Tests.ContextMenu.Click(tree, caption);
+        }
 
         /// <summary>
-        /// Clicks the entry; waits for its function when it opens no modal dialog (its errors
-        /// then fail the test).
+        /// Clicks the entry of the context menu of the objects (the functions of the category) as
+        /// a list of them offers it; the click is posted, since the entry may open a dialog.
         /// </summary>
-        internal static void Click(bool wait, ContextFunctionCategory category, string caption, params object[] objects)
+        internal static void Click(ContextFunctionCategory category, string caption, params object[] objects)
         {
             var items = Ui.Run(() =>
             {
@@ -47,24 +56,29 @@ namespace BellaZo.GARVALIA.Tests
             });
             var item = items.SingleOrDefault(i => i.Text == caption);
             Assert.IsNotNull(item, caption + " fehlt im Kontextmenü: " + string.Join(", ", items.Select(i => i.Text)));
-            if (wait)
-            {
-                Ui.Run(item.PerformClick);
-            }
-            else
-            {
-                Ui.Post(item.PerformClick);
-            }
+            Ui.Post(item.PerformClick);
         }
 
         /// <summary>
-        /// 153: the context function of the open item (with the proceeding in the context) opens
+        /// 153 on the invoice's row in the account monitoring window (Verwaltung >
+        /// Bewirtschaftungskonto nachhalten..., the proceeding and its monitoring account chosen):
         /// the activation; a new asset of the number takes the amount on the day.
         /// </summary>
         internal static IAssessmentItem Activate(AssetSteps steps, IOpenItemAccount openItem, string number, decimal amount, DateTime date)
         {
             var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
-            Click(true, ContextFunctionCategory.NegativePositionReporting, "Offenen Posten aktivieren", openItem, steps.Proceeding, Ui.Run(() => steps.Configuration(AccountConfigurationType.Acquisition).AccountContra));
+            OpenManagement(steps);
+            Ui.ClickMenu("Verwaltung", "Bewirtschaftungskonto nachhalten...");
+            var monitoring = (FormAccountMonitoring)Ui.WaitForForm(f => f is FormAccountMonitoring && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            var grid = Ui.Run(() =>
+            {
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(monitoring, "_comboBoxProceeding").Selected = steps.Proceeding;
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(monitoring, "_comboBoxAccounts").Selected = steps.Configuration(AccountConfigurationType.Acquisition).AccountContra;
+                return Ui.Find<ControlSubtotalGrid>(monitoring, "_grid");
+            }, monitoring);
+            Ui.WaitUntil(() => Ui.Run(() => grid.HasData, monitoring), "Offene Posten:\n" + ProgramWithDatabase.Failure);
+            var rows = Ui.Run(() => All(grid).OfType<C1FlexGrid>().First(), monitoring);
+            Base.Tests.ContextMenu.Click(Base.Tests.ContextMenu.Select(rows, Ui.Run(() => openItem.Number)), "Offenen Posten aktivieren");
             var form = (FormAccountMonitoringBooking)Ui.WaitForForm(f => f is FormAccountMonitoringBooking && !open.Contains(f), () => ProgramWithDatabase.Failure);
             try
             {
@@ -96,31 +110,28 @@ namespace BellaZo.GARVALIA.Tests
             finally
             {
                 Ui.Run(() => { if (!form.IsDisposed) form.Close(); });
+                Ui.Run(monitoring.Close, monitoring);
             }
         }
 
+        private static System.Collections.Generic.IEnumerable<Control> All(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
         /// <summary>
-        /// 160: the context function of the asset in the assessment assigns the linear
-        /// depreciation of the proceeding from the day over the months.
+        /// 160 from the asset's node in the management window: the proceeding's first depreciation
+        /// method from the day over the months.
         /// </summary>
         internal static void AssignBasis(AssetSteps steps, IAssessmentItem asset, DateTime begin, short periods)
         {
-            // The asset's balances in the assessment, as the management window reads them for the
-            // asset it shows.
-            Ui.Run(() => asset.Add(ProgramSteps.Get<IPluginBalancesSupplier>().GetFullBalances(asset, steps.Assessment).Where(b => b.Accounts.Contains(asset.MainAccount)).ToArray()));
-            var linear = Ui.Run(() => steps.Configuration(AccountConfigurationType.Depreciation).GetAvailableFunctionConfigurations().First());
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormChangeInValueBaseAssignment>(form =>
+            var form = OpenManagement(steps);
+            try
             {
-                Ui.Find<ControlDatePicker>(form, "_controlDatePickerBegin").Date = begin;
-                Ui.Find<NumericUpDown>(form, "_numericUpDownPeriods").Value = periods;
-                Ui.Find<ComboBoxMelnoFen>(form, "_comboBoxChangeInValueMethod").Selected = linear;
-                Ui.Find<ControlAccountingAmount>(form, "_controlAmount").Value = 1200m;
-            })))
-            {
-                Click(ContextFunctionCategory.BasicData, "Änderungen im Wert festlegen...", asset, steps.Assessment);
-                Ui.WaitUntil(() => answerer.Done, "Abschreibungsgrundlage");
+                AssignBasis(form, asset, begin, periods, Ui.Run(() => steps.Configuration(AccountConfigurationType.Depreciation).GetAvailableFunctionConfigurations().First().PluginId), 0);
             }
-            Ui.WaitUntil(() => Ui.Run(() => asset.HasChangeInValueBase(steps.Assessment)), "Abschreibungsgrundlage gespeichert");
+            finally
+            {
+                Ui.Run(form.Close, form);
+            }
         }
 
         /// <summary>

@@ -83,6 +83,20 @@ namespace BellaZo.GARVALIA.Tests
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         /// <summary>
+        /// The entry of the context menu of the object's node clicked, the dialogs that follow
+        /// answered.
+        /// </summary>
+        public static void Click(IUserDeletableObject node, string caption, params Func<Form, bool>[] answers) => Edit((dialog, tree) =>
+        {
+            using (var answerer = new DialogAnswerer(answers))
+            {
+                Ui.Run(() => tree.Select(node), dialog);
+                Base.Tests.ContextMenu.Click(tree, caption);
+                Ui.WaitUntil(() => answerer.Done, caption + ":\n" + ProgramWithDatabase.Failure);
+            }
+        });
+
+        /// <summary>
         /// Opens the settings on the fixed-asset page, acts in it and confirms them (or closes
         /// them where nothing is left to save).
         /// </summary>
