@@ -102,7 +102,8 @@ namespace BellaZo.GARVALIA.Tests
                 }, form);
                 var book = Ui.Run(() => Ui.Find<Button>(form, "_buttonBookFinish"), form);
                 Assert.IsTrue(Ui.Run(() => book.Enabled, form), Ui.Run(() => form.Status, form));
-                Ui.Run(book.PerformClick, form);
+                // The window opens within the main window, and its own button shows whole.
+                Ui.ClickShown(book);
                 Func<IAssessmentItem> created = () => Ui.Run(() => Ui.Facade.GetAvailable<IAssessmentItemBase>().OfType<IAssessmentItem>().SingleOrDefault(ai => ai.Proceeding == steps.Proceeding && ai.Number == number));
                 Ui.WaitUntil(() => created() != null, "Anlage " + number + ": " + Ui.Run(() => form.Status));
                 return created();
