@@ -5,7 +5,6 @@ using BellaZo.Base.Tests;
 using BellaZo.Mapping.CreateColumn;
 using BellaZo.Mapping.CreateLinks;
 using BellaZo.Mapping.CreateReport;
-using BellaZo.Mapping.CreateRow;
 using BellaZo.Mapping.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -13,9 +12,10 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.Mapping.Tests
 {
     /// <summary>
-    /// The create functions of the report management window (463, 208 from its menu; 209, 207,
-    /// 205 from the context menu of the row or schema; 206 in ExportTest), each answered as the
-    /// user fills its dialog. MappingData makes its schemas and report through the same menu.
+    /// The create functions of the report management window (463, 208 from its menu; 207, 205
+    /// from the context menu of the row or schema; 209 in CreateRowDialogTest, 206 in ExportTest),
+    /// each answered as the user fills its dialog. MappingData makes its schemas and report
+    /// through the same menu.
     /// </summary>
     [TestClass]
     public class CreateFunctionsTest
@@ -88,36 +88,6 @@ namespace BellaZo.Mapping.Tests
             {
                 MappingSteps.Close(form);
             }
-        }
-
-        /// <summary>
-        /// The row's context menu opens the dialog on the row as parent; the new row takes the
-        /// parent's side (the revenues' credit side).
-        /// </summary>
-        [TestMethod]
-        public void CreateRow_AddsTheRowBelowTheRowOfTheContext()
-        {
-            var data = MappingData.Create("2712");
-            var form = MappingSteps.OpenManagement();
-            try
-            {
-                MappingSteps.ClickContext(form, data.Revenues, "Create row...");
-                MappingSteps.Confirm<FormCreateRow>(dialog =>
-                {
-                    Assert.AreSame(data.Revenues, dialog.RowParent);
-                    dialog.RowNumber = "22";
-                    Ui.Find<ControlNumberNameDescription>(dialog, "_controlNumberNameDescription").DisplayName = "Zinserträge";
-                });
-                MappingSteps.Created(() => data.Revenues.GetAvailableRows().FirstOrDefault(r => r.Number == "22"));
-            }
-            finally
-            {
-                MappingSteps.Close(form);
-            }
-
-            var row = Ui.Run(() => data.Revenues.GetAvailableRows().Single(r => r.Number == "22"));
-            Assert.AreEqual("Zinserträge", row.Name);
-            Assert.AreEqual(AccountingSide.Credit, row.Side);
         }
 
         [TestMethod]

@@ -14,13 +14,14 @@ namespace BellaZo.Mapping.Tests
     {
         /// <summary>
         /// 209 on a row: its dialog is confirmed with its own OK, which shows whole (it showed as
-        /// a thin line under the status), and the row is created below the row.
+        /// a thin line under the status), and the row is created below the row, on its side.
         /// </summary>
         [TestMethod]
         public void CreateRow_IsConfirmedWithItsOk()
         {
             var data = MappingData.Create("2790");
-            MappingSteps.Call<PluginCreateRow>(data.Assets);
+            var management = MappingSteps.OpenManagement();
+            MappingSteps.ClickContext(management, data.Assets, "Create row...");
             var form = (FormCreateRow)Ui.WaitForForm(f => f.Modal && f is FormCreateRow, () => ProgramWithDatabase.Failure);
             Ui.Run(() =>
             {
@@ -29,8 +30,8 @@ namespace BellaZo.Mapping.Tests
             }, form);
             Ui.ClickShown(Ui.Run(() => Ui.Find<Button>(form, "_buttonOK"), form));
 
-            Ui.WaitUntil(() => Ui.Run(() => data.Assets.GetAvailableRows().Any(r => r.Number == "19" && r.Name == "Sonstiges")), "Zeile 19");
-            Ui.Run(() => Application.OpenForms.OfType<Management.FormManagement>().ToList().ForEach(f => f.Close()));
+            Ui.WaitUntil(() => Ui.Run(() => data.Assets.GetAvailableRows().Any(r => r.Number == "19" && r.Name == "Sonstiges" && r.Side == AccountingSide.Debit)), "Zeile 19");
+            MappingSteps.Close(management);
         }
     }
 }

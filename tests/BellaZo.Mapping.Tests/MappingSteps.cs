@@ -35,8 +35,8 @@ namespace BellaZo.Mapping.Tests
         }
 
         /// <summary>
-        /// Fills the open dialog and clicks its OK, which the dialog must have enabled; else the
-        /// dialog is cancelled and the test fails with the dialog's status.
+        /// Fills the open dialog and clicks its OK where the user reaches it, which the dialog must
+        /// have enabled; else the dialog is cancelled and the test fails with the dialog's status.
         /// </summary>
         public static void Confirm<TForm>(Action<TForm> fill) where TForm : Form
         {
@@ -54,9 +54,20 @@ namespace BellaZo.Mapping.Tests
                 }
             }, dialog);
             var ok = Ui.Run(() => Ui.Find<Button>(dialog, "_buttonOK"), dialog);
-            if (failure == null && !Click(ok))
+            if (failure == null && !CanClick(ok))
             {
                 failure = Ui.Run(() => ((FormDialog)(Form)dialog).Status, dialog);
+            }
+            try
+            {
+                if (failure == null)
+                {
+                    Ui.ClickShown(ok);
+                }
+            }
+            catch (AssertFailedException ex)
+            {
+                failure = ex.Message;
             }
             if (failure != null)
             {
