@@ -110,9 +110,10 @@ namespace BellaZo.Mapping.Generator
                 var topRow = CurrentRowIndex;
                 AddRow(node, 0, columnCounter, false);
                 // A group that was skipped as all zero writes no row, so it is left out of the
-                // difference row.
+                // difference row, which takes each group's sum: its Σ row, the last it wrote, or
+                // the group row itself when that holds the sum (collapsed or without children).
                 if (topRow != CurrentRowIndex)
-                    firstDataRows.Add(node, topRow);
+                    firstDataRows.Add(node, IsCollapsed(node) || node.Nodes.None() ? topRow : CurrentRowIndex - 1);
             }
 
             // The difference row is written only when at least two top-level groups produced rows.

@@ -85,6 +85,11 @@ namespace BellaZo.Mapping.Tests
                     {
                         Assert.IsTrue(rows.Contains(expected), expected + " fehlt:\n" + string.Join("\n", rows));
                     }
+
+                    // The difference row takes the debit side's sum less the credit side's.
+                    var delta = Enumerable.Range(1, sheet.Dimension.End.Row).Single(r => (string)sheet.Cells[r, 2].Value == "Δ");
+                    CollectionAssert.AreEqual(new[] { "+Σ Soll", "-Σ Haben" }, Regex.Matches(sheet.Cells[delta, 4].Formula, @"([+-])D(\d+)").Cast<Match>()
+                        .Select(m => m.Groups[1].Value + sheet.Cells[int.Parse(m.Groups[2].Value), 2].Value + " " + sheet.Cells[int.Parse(m.Groups[2].Value), 3].Value).ToArray());
                 }
             }
             finally
