@@ -141,6 +141,11 @@ namespace BellaZo.Mapping.Tests
             ClickEntry(Ui.Run(() => OpenContextMenu(form, selected), form), caption);
 
         /// <summary>
+        /// Right-clicks the list (on its selected object) and clicks the entry of its context menu.
+        /// </summary>
+        public static void ClickContext(Control list, string caption) => ClickEntry(Ui.Run(() => Open(list), list), caption);
+
+        /// <summary>
         /// Selects the object, changes its page and saves it with the window's button.
         /// </summary>
         public static void Edit<T>(FormManagement form, object selected, Action<T> change) where T : Control => Ui.Run(() =>

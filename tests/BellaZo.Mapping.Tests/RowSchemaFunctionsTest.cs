@@ -1,10 +1,12 @@
 using System.Linq;
 using System.Windows.Forms;
-using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ManageAssessments;
 using BellaZo.Base.Tests;
 using BellaZo.Mapping.CreateLinks;
 using BellaZo.Mapping.Lib;
+using BellaZo.MelnoFen.EditProperties;
+using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -118,26 +120,59 @@ namespace BellaZo.Mapping.Tests
             Assert.AreEqual("11", Ui.Run(() => string.Join(",", data.Assets.GetAvailableRows().Select(r => r.Number))));
         }
 
+        /// <summary>
+        /// The assessment, created on the page "Bewertungen" of System > Einstellungen from its
+        /// list's menu and chosen on the January column's page, can't be deleted from that menu.
+        /// </summary>
         [TestMethod]
         public void DeleteAssessment_IsVetoedWhileAColumnUsesIt()
         {
             var data = MappingData.Create("2725");
-            var assessment = ProgramSteps.Save(() =>
+            InAssessments(null, "Bewertungsschema anlegen...", () =>
             {
-                var created = new Assessment();
-                Ui.Facade.Save(created);
-                Ui.Facade.Save(new AssessmentData(created, "P2725", "Prüfung", ""));
-                Ui.Facade.Save(new ColumnData(data.January31, "A", "Januar", "", ColumnType.Data, created, MappingData.January,
-                    MappingData.February.AddDays(-1), TransactionDataEnum.Both, null, null));
-                return created;
+                MappingSteps.Confirm<FormCreateAssessment>(dialog => Ui.Find<TextBox>(dialog, "_textBoxName").Text = "Prüfung 2725");
+                Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<Assessment>().Any(a => a.Name == "Prüfung 2725")), "Bewertung angelegt");
             });
+            var assessment = Ui.Run(() => Ui.Facade.GetAvailable<Assessment>().Single(a => a.Name == "Prüfung 2725"));
+            var form = MappingSteps.OpenManagement();
+            try
+            {
+                MappingSteps.Edit<ControlColumn>(form, data.January31, page => page.ColumnAssessment = assessment);
+            }
+            finally
+            {
+                MappingSteps.Close(form);
+            }
 
-            ContextMenu.Click("Bewertung löschen", assessment);
-            var message = ImportSteps.Answer("Bewertung löschen", DialogResult.OK);
+            var message = string.Empty;
+            InAssessments(assessment, "Bewertung löschen", () => message = ImportSteps.Answer("Bewertung löschen", DialogResult.OK));
 
-            StringAssert.Contains(message, "P2725");
+            StringAssert.Contains(message, assessment.Number + " Prüfung 2725");
             StringAssert.Contains(message, "A Januar");
             Assert.IsFalse(Ui.Run(() => assessment.IsDeleted));
+        }
+
+        /// <summary>
+        /// Opens System > Einstellungen on the page "Bewertungen", right-clicks its list (on the
+        /// assessment) and clicks the entry of its menu; the step answers what opens, then the
+        /// settings are closed.
+        /// </summary>
+        private static void InAssessments(object selected, string caption, System.Action answer)
+        {
+            Ui.ClickMenu("System", "Einstellungen");
+            var settings = Ui.WaitForForm<FormEditProperties>();
+            var list = Ui.Run(() =>
+            {
+                var found = Ui.Find<ControlListNumberNameDescriptionObject>(settings, "_controlAssessmentList");
+                var tab = Ui.Find<TabControl>(settings, "_tabControl");
+                tab.SelectedTab = tab.TabPages.Cast<TabPage>().First(p => p.Contains(found));
+                found.Selected = (INumberNameDescriptionObject)selected;
+                return found;
+            }, settings);
+            MappingSteps.ClickContext(list, caption);
+            answer();
+            Ui.Run(() => ((Button)settings.CancelButton).PerformClick(), settings);
+            Ui.WaitUntil(() => settings.IsDisposed, "Einstellungen geschlossen");
         }
     }
 }
