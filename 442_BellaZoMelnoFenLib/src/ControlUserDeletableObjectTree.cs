@@ -15,6 +15,7 @@ namespace BellaZo.MelnoFen.Lib
         private readonly Dictionary<IUserDeletableObject, TreeNode> _nodes = new Dictionary<IUserDeletableObject, TreeNode>();
         private readonly TreeView _treeView;
         private int _updating;
+        private IUserDeletableObject _selectedBeforeUpdate;
 
         public ControlUserDeletableObjectTree()
         {
@@ -127,6 +128,7 @@ namespace BellaZo.MelnoFen.Lib
 
         public override void BeginUpdate()
         {
+            _selectedBeforeUpdate = Updating ? _selectedBeforeUpdate : Selected;
             base.BeginUpdate();
             _treeView.BeginUpdate();
         }
@@ -144,10 +146,18 @@ namespace BellaZo.MelnoFen.Lib
 
         public bool Contains(IUserDeletableObject obj) => obj != null && _nodes.ContainsKey(obj);
 
+        /// <summary>
+        /// A selection made during the update (a tree filled anew and an object selected in it)
+        /// is reported once the update is done.
+        /// </summary>
         public override void EndUpdate()
         {
             _treeView.EndUpdate();
             base.EndUpdate();
+            if (!Updating && Selected != _selectedBeforeUpdate)
+            {
+                OnChanged();
+            }
         }
 
         public void EnsureVisible(IUserDeletableObject obj)
