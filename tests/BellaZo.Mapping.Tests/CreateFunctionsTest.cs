@@ -22,7 +22,8 @@ namespace BellaZo.Mapping.Tests
     public class CreateFunctionsTest
     {
         /// <summary>
-        /// A new schema has a top row for each side, below which the rows are created.
+        /// A new schema has a top row for each side, below which the rows are created; the window
+        /// shows it on its page.
         /// </summary>
         [TestMethod]
         public void CreateRowSchema_GivesTheSchemaATopRowForEachSide()
@@ -33,6 +34,7 @@ namespace BellaZo.Mapping.Tests
                 var schema = MappingData.CreateRowSchema(form, "Z2710", "GuV neu");
                 var rows = Ui.Run(() => schema.GetAvailableRows().Select(r => r.Number + " " + r.Name + " " + r.Side + " " + (r.ParentRow == null)).ToArray());
                 CollectionAssert.AreEqual(new[] { "1 Soll Debit True", "2 Haben Credit True" }, rows);
+                Assert.AreEqual("GuV neu", Ui.Run(() => MappingSteps.FindOnPage<ControlNumberNameDescription>(form).DisplayName, form), "Die Seite zeigt das neue Schema.");
             }
             finally
             {

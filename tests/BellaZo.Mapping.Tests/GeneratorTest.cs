@@ -20,13 +20,14 @@ namespace BellaZo.Mapping.Tests
     public class GeneratorTest
     {
         /// <summary>
-        /// Opens the viewer from the menu and runs the report; returns its window.
+        /// Opens the viewer from the menu, chooses the report in its list and runs it; returns its
+        /// window.
         /// </summary>
         internal static Form Generate(MappingData data)
         {
             Ui.ClickMenu(Ui.MenuOf("Report ausführen..."), "Report ausführen...");
             Form form = Ui.WaitForForm<FormGenerator>();
-            Ui.Run(() => ((FormGenerator)form).Report = data.Report, form);
+            Ui.Run(() => Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxReport").Selected = data.Report, form);
             Assert.IsTrue(MappingSteps.Click(Ui.Run(() => Ui.Find<Button>(form, "_buttonExecute"), form)));
             return form;
         }
