@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
+using BellaZo.Base.Controls;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.Mapping.CreateColumn;
@@ -8,19 +10,20 @@ using BellaZo.Mapping.CreateReport;
 using BellaZo.Mapping.CreateRow;
 using BellaZo.Mapping.Lib;
 using BellaZo.Mapping.Management;
+using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
-using MelnoFen.Kernel.Classes;
 
 namespace BellaZo.Mapping.Tests
 {
     /// <summary>
-    /// A chart with a cash account beside bank and revenues, four circles booked in January and
-    /// February 2024 (bank 100 and 50, cash 30 and 7, each from the revenues), and a report on it,
-    /// made as the user makes it in the report management window: the row schema "Z..." with its
-    /// top rows "1 Soll" and "2 Haben", the rows "11 Bankguthaben" (bank) and "12 Kassenbestand"
-    /// (cash) below the first and "21 Umsatzerlöse" (revenues) below the second, linked to their
-    /// accounts; the column schema "S..." with the data columns "A" (January) and "B" (February).
+    /// A chart with a cash account beside bank and revenues, four circles booked in its booking form
+    /// in January and February 2024 (bank 100 and 50, cash 30 and 7, each from the revenues), and a
+    /// report on it, made as the user makes it in the report management window: the row schema
+    /// "Z..." with its top rows "1 Soll" and "2 Haben", the rows "11 Bankguthaben" (bank) and
+    /// "12 Kassenbestand" (cash) below the first and "21 Umsatzerlöse" (revenues) below the second,
+    /// linked to their accounts; the column schema "S..." with the data columns "A" (January) and
+    /// "B" (February).
     /// </summary>
     internal sealed class MappingData
     {
@@ -67,10 +70,10 @@ namespace BellaZo.Mapping.Tests
             {
                 MappingSteps.Close(form);
             }
-            Book(Chart.Bank, new DateTime(2024, 1, 10), 100m);
-            Book(Cash, new DateTime(2024, 1, 20), 30m);
-            Book(Chart.Bank, new DateTime(2024, 2, 5), 50m);
-            Book(Cash, new DateTime(2024, 2, 6), 7m);
+            Book("B1", "1200", new DateTime(2024, 1, 10), "10000");
+            Book("B2", "1000", new DateTime(2024, 1, 20), "3000");
+            Book("B3", "1200", new DateTime(2024, 2, 5), "5000");
+            Book("B4", "1000", new DateTime(2024, 2, 6), "700");
         }
 
         public Chart Chart { get; }
@@ -183,16 +186,29 @@ namespace BellaZo.Mapping.Tests
             return MappingSteps.Created(() => ColumnSchema.GetAvailableColumns().SingleOrDefault(c => c.Number == number));
         }
 
-        private void Book(IAccount debit, DateTime date, decimal amount)
+        /// <summary>
+        /// Buchhaltung > Buchen: the amount (typed in cents) from the revenues onto the account, on
+        /// the day, booked with the form's button.
+        /// </summary>
+        private void Book(string document, string account, DateTime date, string amount)
         {
-            var user = MicroKernel.Singleton.GetPlugin<IPluginAuth>().Current;
-            var circle = new AccountingCircle(Chart.Unit, null, Chart.DocumentType, user);
-            circle.Add(new AccountingCircleData(date, date, "B1", "Einnahme", string.Empty, user));
-            var row = new AccountingCircleRow(circle, amount, Chart.Unit, amount);
-            row.Add(AccountingSide.Debit, debit);
-            row.Add(AccountingSide.Credit, Chart.Revenue);
-            circle.Add(row);
-            ProgramSteps.TransactionData.Book(circle);
+            var form = BookingSteps.Open();
+            try
+            {
+                BookingSteps.Header(form, Chart, document, "Einnahme");
+                Ui.Run(() =>
+                {
+                    var header = Ui.Find<ControlAccountingCircle>(form, "_controlAccountingCircle");
+                    header.AccountingDate = date;
+                    header.DocumentDate = date;
+                }, form);
+                BookingSteps.Enter(form, account, "8400", amount);
+                BookingSteps.Book(form, DialogAnswerer.MessageBox("Buchen", DialogResult.Yes));
+            }
+            finally
+            {
+                BookingSteps.Close(form);
+            }
         }
     }
 }
