@@ -59,6 +59,17 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// Presses the key while the control has the focus, as the message loop hands it on (to the
+        /// key handling of the control and its parents first); posted, since it may open a dialog.
+        /// </summary>
+        public static void Press(Control control, Keys key) => Ui.Post(() =>
+        {
+            control.Focus();
+            var message = Message.Create(control.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+            control.PreProcessMessage(ref message);
+        });
+
+        /// <summary>
         /// Closes the open window whose caption begins with the text (a message box or a dialog)
         /// with the answer, once it runs modally (an answer before would be reset as it starts).
         /// </summary>

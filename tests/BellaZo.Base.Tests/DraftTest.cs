@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using BellaZo.Base.Lib;
+using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -50,6 +52,27 @@ namespace BellaZo.Base.Tests
 
             Assert.AreEqual("R0001 Entwurf", ProgramSteps.ReadDrafts(chart, _date).Select(c => c.DocumentNumber + " " + c.Text).Single());
             CollectionAssert.AreEqual(new[] { "1 R0001 Buchung 1 20", "2 R0002 Buchung 2 30" }, ProgramSteps.ReadJournal(chart.Client));
+        }
+
+        /// <summary>
+        /// 365 through its shortcut: the Delete key on the draft's row selected in Berichte >
+        /// Vorerfassungen (its menu not opened) deletes the draft after the question.
+        /// </summary>
+        [TestMethod]
+        public void DeleteKey_OnTheDraftsRow_DeletesTheDraft()
+        {
+            var chart = ProgramSteps.CreateChart("123");
+            ProgramSteps.TransactionData.Draft(chart.CreateCircle(_date, 80m, "Entwurf"));
+
+            var drafts = ReportSteps.Drafts(chart.Client, _date);
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Entwurf löschen", DialogResult.Yes), DialogAnswerer.MessageBox("Entwurf zurückholen", DialogResult.No)))
+            {
+                ContextMenu.Press(ContextMenu.Select(drafts, "Entwurf"), Keys.Delete);
+                Ui.WaitUntil(() => answerer.Done, "Fragen beantwortet");
+            }
+            ReportSteps.Close(drafts);
+
+            Assert.IsFalse(ProgramSteps.ReadDrafts(chart, _date).Any());
         }
 
         /// <summary>
