@@ -3,7 +3,9 @@ using System.Linq;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.GARVALIA.Lib;
+using BellaZo.Mapping.CreateLinks;
 using BellaZo.Mapping.Lib;
+using BellaZo.Mapping.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using MelnoFen.Kernel.Classes;
@@ -134,28 +136,35 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
-        /// A row schema with the asset accounts of the proceeding in a row "11" below a root row
-        /// "1" (as the mapping's windows make it).
+        /// A row schema made in the report management window: a row "11" below its top row "1"
+        /// (Soll), linked to the asset accounts of the proceeding.
         /// </summary>
-        public IRowSchema CreateRowSchema() => ProgramSteps.Save(() =>
+        public IRowSchema CreateRowSchema()
         {
-            var schema = new RowSchema();
-            Ui.Facade.Save(schema);
-            Ui.Facade.Save(new RowSchemaData(schema, "Z" + Chart.Client.Number, "Anlagenspiegel", ""));
-            var root = new Row(schema, AccountingSide.Debit);
-            Ui.Facade.Save(root);
-            Ui.Facade.Save(new RowData(root, null, "1", "Anlagevermögen", "", Switch.Never, null, "", ""));
-            var row = new Row(schema, AccountingSide.Debit);
-            Ui.Facade.Save(row);
-            Ui.Facade.Save(new RowData(row, root, "11", "Maschinen", "", Switch.Never, null, "", ""));
-            foreach (var asset in Proceeding.GetAvailableAssessmentItems())
+            var form = MappingSteps.OpenManagement();
+            try
             {
-                var link = new Link(row, asset.MainAccount);
-                Ui.Facade.Save(link);
-                Ui.Facade.Save(new LinkData(link, Switch.Never, null));
+                var schema = MappingData.CreateRowSchema(form, "Z" + Chart.Client.Number, "Anlagenspiegel");
+                var row = MappingData.CreateRow(form, Ui.Run(() => schema.GetAvailableRootRows().First()), "11", "Maschinen");
+                var accounts = Ui.Run(() => Proceeding.GetAvailableAssessmentItems().Select(asset => asset.MainAccount).ToArray());
+                MappingSteps.Create<FormCreateLinks>(form, "Create/Link ...", dialog =>
+                {
+                    dialog.RowSchema = schema;
+                    dialog.Row = row;
+                    Ui.Find<ControlNavigator>(dialog, "_navigator").MandatoryClient = Chart.Client;
+                    foreach (var account in accounts)
+                    {
+                        MappingSteps.CheckAccount(dialog, account);
+                    }
+                });
+                MappingSteps.Created(() => row.GetAvailableLinks().Count() == accounts.Length ? row : null);
+                return schema;
             }
-            return (IRowSchema)schema;
-        });
+            finally
+            {
+                MappingSteps.Close(form);
+            }
+        }
 
         /// <summary>
         /// The invoice of an asset to be activated: an open item of the number on the monitoring
