@@ -24,7 +24,7 @@ namespace BellaZo.GARVALIA.Tests
         public void ActivatedAsset_IsDepreciatedBookedAndShownInTheHistorySheet()
         {
             var steps = AssetSteps.Create("2610");
-            steps.BookDepreciationOnCredit();
+            PreferencesSteps.ConfigureDepreciation(steps.Proceeding);
             var openItem = steps.BookInvoice("R2610", 1200m, new DateTime(2024, 1, 10));
 
             var asset = ManagementSteps.Activate(steps, openItem, "H1", 1200m, new DateTime(2024, 1, 15));

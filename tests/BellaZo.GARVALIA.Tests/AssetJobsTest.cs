@@ -57,7 +57,7 @@ namespace BellaZo.GARVALIA.Tests
         public void LinearDepreciation_ShowsThreeProjectedCirclesInTheReport()
         {
             var steps = AssetSteps.Create("2511");
-            steps.BookDepreciationOnCredit();
+            PreferencesSteps.ConfigureDepreciation(steps.Proceeding, LINEAR);
             var asset = steps.CreateAsset("L1", 1000m, new DateTime(2024, 1, 15), LINEAR, 3, 0);
 
             var circles = steps.ReadProjected(2024);
@@ -86,7 +86,7 @@ namespace BellaZo.GARVALIA.Tests
         public void GeometricDegressiveDepreciation_ProjectsTwelveMonthlyAmounts()
         {
             var steps = AssetSteps.Create("2512");
-            steps.BookDepreciationOnCredit();
+            PreferencesSteps.ConfigureDepreciation(steps.Proceeding, GEOMETRIC);
             steps.CreateAsset("G1", 1000m, new DateTime(2024, 1, 10), GEOMETRIC, 12, 15);
 
             var circles = steps.ReadProjected(2024);

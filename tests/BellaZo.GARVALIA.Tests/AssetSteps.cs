@@ -187,16 +187,6 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
-        /// The depreciation configuration books the asset on the credit side (its side is left open
-        /// by the proceeding creator and chosen in the preferences).
-        /// </summary>
-        public void BookDepreciationOnCredit() => ProgramSteps.Save(() =>
-        {
-            var configuration = Configuration(AccountConfigurationType.Depreciation);
-            Ui.Facade.Save(new AccountConfigurationData(configuration, configuration.AccountContra, null, false, configuration.Name, AccountingSide.Credit));
-        });
-
-        /// <summary>
         /// The projected circles of the client in the assessment in the year, as the reports read
         /// the dynamic data through the kernel's facade.
         /// </summary>
