@@ -3,11 +3,9 @@ using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
-using BellaZo.GARVALIA.CreateAssessmentItem;
 using BellaZo.GARVALIA.CreateFunctionConfiguration;
 using BellaZo.GARVALIA.Lib;
 using BellaZo.GARVALIA.Management;
-using BellaZo.GARVALIA.PreferencesManagement;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
@@ -136,66 +134,51 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
-        /// 197 with its editors (176, 179, 180): the preferences page lists the proceedings with
-        /// their account and function configurations; a proceeding chosen shows its editor.
+        /// 197 with its editors (176, 179, 180): the preferences page (System > Einstellungen,
+        /// "Anlagenbuchhaltung") lists the proceedings with their account and function
+        /// configurations; a proceeding chosen shows its editor.
         /// </summary>
         [TestMethod]
         public void Preferences_ListTheProceedingsWithTheirEditors()
         {
             var steps = AssetSteps.Create("2627", "P2627");
-            var page = MicroKernel.Singleton.GetPlugins<PluginControlPreferences>().Single();
+            string[] tabs = null;
 
-            // The page as the settings dialog shows it.
-            var host = Ui.Run(() =>
+            PreferencesSteps.Edit((dialog, tree) => tabs = Ui.Run(() =>
             {
-                var form = new Form();
-                form.Controls.Add(page.BaseControl);
-                form.Show();
-                return form;
-            });
-            var tabs = Ui.Run(() =>
-            {
-                var tree = Ui.Find<ControlUserDeletableObjectTree>(page.BaseControl, "_controlUserDeletableObjectTree");
                 Assert.IsTrue(tree.Contains(steps.Proceeding) && tree.Contains(steps.Configuration(AccountConfigurationType.Depreciation)));
                 tree.Select(steps.Proceeding);
-                return Ui.Find<TabControl>(page.BaseControl, "_tabControl").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
-            });
+                return Ui.Find<TabControl>(Ui.Find<TabControl>(dialog, "_tabControl").SelectedTab, "_tabControl").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
+            }, dialog));
 
-            Ui.Run(host.Close);
             CollectionAssert.Contains(tabs, "Verfahren", string.Join(", ", tabs));
         }
 
         /// <summary>
-        /// 164: the function of the management window's menu creates an asset of the proceeding
-        /// the window shows, with its account.
+        /// 164: Verwaltung > Neu > Anlage anlegen... (the management window's menu) creates an
+        /// asset of the proceeding the window shows, with its account.
         /// </summary>
         [TestMethod]
         public void CreateAssessmentItem_CreatesAnAssetOfTheWindowsProceeding()
         {
             var steps = AssetSteps.Create("2628");
-            ManagementSteps.ShowManagement(steps.CreateAsset("N0", 100m, new DateTime(2024, 1, 1), LINEAR, 10, 0), steps.Assessment);
-            var function = MicroKernel.Singleton.GetPlugins<PluginCreateAssessmentItem>().Single();
-
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateAssessmentItem>(form =>
+            var form = ManagementSteps.ShowManagement(steps.CreateAsset("N0", 100m, new DateTime(2024, 1, 1), LINEAR, 10, 0), steps.Assessment);
+            try
             {
-                foreach (var fields in form.Controls.Find("_controlNumberNameDescription", true).OfType<Lib.ControlNumberNameDescription>())
-                {
-                    fields.ValueNumber = "N1";
-                    fields.ValueName = "Anlage N1";
-                }
-                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAccountClass").Selected = steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First();
-            })))
+                ManagementSteps.CreateAsset(steps, form, "N1");
+            }
+            finally
             {
-                Ui.Post(() => function.Call(new System.Collections.ArrayList()));
-                Ui.WaitUntil(() => answerer.Done, "Dialog");
+                Ui.Run(form.Close, form);
             }
 
             Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<IAssessmentItemBase>().Any(ai => ai.Proceeding == steps.Proceeding && ai.Number == "N1" && ai.MainAccount != null)), "Anlage N1");
         }
 
         /// <summary>
-        /// 167: the function of the management window's menu creates an inventory card (no
-        /// account of its own) under an exclusive asset of the window's proceeding.
+        /// 167: Verwaltung > Neu > Inventarkarte anlegen... (the management window's menu) creates
+        /// an inventory card (no account of its own) under an exclusive asset of the window's
+        /// proceeding.
         /// </summary>
         [TestMethod]
         public void CreateInventoryCard_CreatesACardUnderTheExclusiveAsset()
@@ -203,8 +186,7 @@ namespace BellaZo.GARVALIA.Tests
             var steps = AssetSteps.Create("2629");
             var asset = ProgramSteps.Save(() => ProgramSteps.Get<IPluginAssessmentItemCreation>().CreateAssessmentItem(steps.Proceeding, null, "E0", "Anlage E0", "",
                 steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First(), ContainerType.Main, true));
-            ManagementSteps.ShowManagement(asset, steps.Assessment);
-            var function = MicroKernel.Singleton.GetPlugins<CreateInventoryCard.PluginCreateInventoryCard>().Single();
+            var window = ManagementSteps.ShowManagement(asset, steps.Assessment);
 
             using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<CreateInventoryCard.FormCreateInventoryCard>(form =>
             {
@@ -214,9 +196,10 @@ namespace BellaZo.GARVALIA.Tests
                 Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAssessmentItems").Selected = (INumberNameDescriptionObject)asset;
             })))
             {
-                Ui.Post(() => function.Call(new System.Collections.ArrayList()));
+                Ui.ClickMenu("Verwaltung", "Neu", "Inventarkarte anlegen...");
                 Ui.WaitUntil(() => answerer.Done, "Dialog");
             }
+            Ui.Run(window.Close, window);
 
             Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<IAssessmentItemBase>().Any(ai => ai.Number == "K1" && ai.IsExclusiveInventoryCard && ai.ParentAssessmentItem == asset)), "Karte K1");
         }

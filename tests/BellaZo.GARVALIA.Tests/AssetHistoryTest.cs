@@ -33,7 +33,15 @@ namespace BellaZo.GARVALIA.Tests
             ManagementSteps.AssignBasis(steps, asset, new DateTime(2024, 1, 15), 12);
             Assert.IsTrue(Ui.Run(() => asset.HasChangeInValueBase(steps.Assessment)));
 
-            ManagementSteps.Persist(steps, new DateTime(2024, 3, 31));
+            var form = ManagementSteps.OpenManagement(steps);
+            try
+            {
+                ManagementSteps.PersistFromMenu(steps, new DateTime(2024, 3, 31));
+            }
+            finally
+            {
+                Ui.Run(form.Close, form);
+            }
 
             Assert.AreEqual("H1 1200.00 -300.00 0.00 900.00", string.Join("; ", ManagementSteps.ReadSheet(steps, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31))));
         }

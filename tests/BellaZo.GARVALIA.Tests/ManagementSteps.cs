@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
@@ -132,29 +131,6 @@ namespace BellaZo.GARVALIA.Tests
             finally
             {
                 Ui.Run(form.Close, form);
-            }
-        }
-
-        /// <summary>
-        /// 162: the function of the management window's menu books the depreciation of the
-        /// proceeding's assets in the assessment up to the day.
-        /// </summary>
-        internal static void Persist(AssetSteps steps, DateTime until)
-        {
-            var function = MicroKernel.Singleton.GetPlugins<PluginChangeInValuePersistence>().Single();
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormChangeInValuePersistence>(form =>
-            {
-                var navigator = Ui.Find<ControlNavigatorProceedingAssessmentSchema>(form, "_controlNavigator");
-                navigator.SelectProceeding = steps.Proceeding;
-                navigator.SelectedAssessmentSchema = steps.Assessment;
-                var list = Ui.Find<ControlList>(form, "_controlListAssessmentItems");
-                list.SetChecked(list.GetValues<object>());
-                Ui.Find<ControlDatePicker>(form, "_controlDatePickerAccountingDate").Date = until;
-                Ui.Find<ControlDatePicker>(form, "_controlDatePickerDocumentDate").Date = until;
-            })))
-            {
-                Ui.Post(() => function.Call(new ArrayList()));
-                Ui.WaitUntil(() => answerer.Done, "Abschreibungen buchen");
             }
         }
 

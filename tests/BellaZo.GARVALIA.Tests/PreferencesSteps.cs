@@ -100,7 +100,7 @@ namespace BellaZo.GARVALIA.Tests
         /// Opens the settings on the fixed-asset page, acts in it and confirms them (or closes
         /// them where nothing is left to save).
         /// </summary>
-        private static void Edit(Action<Form, ControlUserDeletableObjectTree> act)
+        public static void Edit(Action<Form, ControlUserDeletableObjectTree> act)
         {
             Ui.ClickMenu("System", "Einstellungen");
             var dialog = Ui.WaitForForm<FormEditProperties>();
