@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportBalanceList;
 using BellaZo.Base.Tests;
 using BellaZo.GARVALIA.CreateFunctionConfiguration;
 using BellaZo.GARVALIA.Lib;
@@ -116,21 +117,31 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
-        /// 201: the context function of an asset's account shows the asset in the management
-        /// window.
+        /// 201: "Anlage anzeigen" on the row of an asset's account in Berichte > Saldenliste shows
+        /// the asset in the management window.
         /// </summary>
         [TestMethod]
         public void ShowAssessmentItem_ShowsTheAssetOfTheAccount()
         {
             var steps = AssetSteps.Create("2624");
             var asset = steps.CreateAsset("S1", 500m, new DateTime(2024, 3, 1), LINEAR, 5, 0);
-            var open = Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().ToArray());
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
 
-            // Kontenverwaltung leaves the proceedings' (managed) account types out; the reports'
-            // account lists offer the function.
-            ManagementSteps.Click(ContextFunctionCategory.Account, "Anlage anzeigen", Ui.Run(() => asset.MainAccount));
+            // Kontenverwaltung leaves the proceedings' (managed) account types out; the trial
+            // balance's rows of accounts offer the function.
+            Ui.ClickMenu("Berichte", "Saldenliste...");
+            var list = (FormBalanceList)Ui.WaitForForm(f => f is FormBalanceList && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            Ui.Run(() =>
+            {
+                list.MandatoryClient = steps.Chart.Client;
+                list.Begin = new DateTime(2024, 3, 1);
+                list.End = new DateTime(2024, 3, 31);
+                Ui.Find<Button>(list, "_buttonExecute").PerformClick();
+            }, list);
+            Base.Tests.ContextMenu.Click(Base.Tests.ContextMenu.Select(Ui.Run(() => Ui.Find<C1.Win.C1FlexGrid.C1FlexGrid>(list, "_grid"), list), "S1"), "Anlage anzeigen");
 
             Ui.WaitUntil(() => Ui.Run(() => Application.OpenForms.OfType<FormGeneralizedAssetsAccountingManagement>().Any(f => f.ValueNumber == "S1")), "Anlage S1 im Fenster");
+            Ui.Run(list.Close, list);
         }
 
         /// <summary>

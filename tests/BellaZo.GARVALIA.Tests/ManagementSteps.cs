@@ -42,23 +42,6 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
-        /// Clicks the entry of the context menu of the objects (the functions of the category) as
-        /// a list of them offers it; the click is posted, since the entry may open a dialog.
-        /// </summary>
-        internal static void Click(ContextFunctionCategory category, string caption, params object[] objects)
-        {
-            var items = Ui.Run(() =>
-            {
-                var context = new Context { Category = category, ToolStrip = new ContextMenuStrip() };
-                context.AddRange(objects);
-                return context.ToolStrip.Items.Cast<ToolStripItem>().ToArray();
-            });
-            var item = items.SingleOrDefault(i => i.Text == caption);
-            Assert.IsNotNull(item, caption + " fehlt im Kontextmenü: " + string.Join(", ", items.Select(i => i.Text)));
-            Ui.Post(item.PerformClick);
-        }
-
-        /// <summary>
         /// 153 on the invoice's row in the account monitoring window (Verwaltung >
         /// Bewirtschaftungskonto nachhalten..., the proceeding and its monitoring account chosen):
         /// the activation; a new asset of the number takes the amount on the day.
