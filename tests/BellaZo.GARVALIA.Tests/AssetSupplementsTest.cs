@@ -187,11 +187,16 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
-        /// The proceeding holds supplements closed in parallel (as its editor in the preferences
-        /// sets it).
+        /// The proceeding holds supplements closed in parallel: its page in the preferences
+        /// (System > Einstellungen, "Anlagenbuchhaltung", the proceeding's node), confirmed with OK.
         /// </summary>
-        private static void WithParallelClosing(AssetSteps steps) => ProgramSteps.Save(() =>
-            Ui.Facade.Save(new ProceedingData(steps.Proceeding, steps.Proceeding.Number, steps.Proceeding.Name, steps.Proceeding.Description, false, string.Empty, false, string.Empty, true, "Parallelabschluss")));
+        private static void WithParallelClosing(AssetSteps steps) => PreferencesSteps.Edit((dialog, tree) => Ui.Run(() =>
+        {
+            tree.Select(steps.Proceeding);
+            var page = Ui.Find<TabControl>(dialog, "_tabControl").SelectedTab;
+            Ui.Find<CheckBox>(page, "_checkBoxHasContainerParallelClosing").Checked = true;
+            Ui.Find<TextBox>(page, "_textBoxNameContainerParallelClosing").Text = "Parallelabschluss";
+        }, dialog));
 
         private static TabPage SelectTab(Form form, string text)
         {
