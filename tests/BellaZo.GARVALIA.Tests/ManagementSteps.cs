@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
@@ -40,23 +39,6 @@ namespace BellaZo.GARVALIA.Tests
             Ui.WaitUntil(() => Ui.Run(() => tree.Contains(item), form), item + " im Baum");
             Ui.Run(() => tree.Select(item), form);
             Base.Tests.ContextMenu.Click(tree, caption);
-        }
-
-        /// <summary>
-        /// Clicks the entry of the context menu of the objects (the functions of the category) as
-        /// a list of them offers it; the click is posted, since the entry may open a dialog.
-        /// </summary>
-        internal static void Click(ContextFunctionCategory category, string caption, params object[] objects)
-        {
-            var items = Ui.Run(() =>
-            {
-                var context = new Context { Category = category, ToolStrip = new ContextMenuStrip() };
-                context.AddRange(objects);
-                return context.ToolStrip.Items.Cast<ToolStripItem>().ToArray();
-            });
-            var item = items.SingleOrDefault(i => i.Text == caption);
-            Assert.IsNotNull(item, caption + " fehlt im Kontextmenü: " + string.Join(", ", items.Select(i => i.Text)));
-            Ui.Post(item.PerformClick);
         }
 
         /// <summary>
@@ -132,29 +114,6 @@ namespace BellaZo.GARVALIA.Tests
             finally
             {
                 Ui.Run(form.Close, form);
-            }
-        }
-
-        /// <summary>
-        /// 162: the function of the management window's menu books the depreciation of the
-        /// proceeding's assets in the assessment up to the day.
-        /// </summary>
-        internal static void Persist(AssetSteps steps, DateTime until)
-        {
-            var function = MicroKernel.Singleton.GetPlugins<PluginChangeInValuePersistence>().Single();
-            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormChangeInValuePersistence>(form =>
-            {
-                var navigator = Ui.Find<ControlNavigatorProceedingAssessmentSchema>(form, "_controlNavigator");
-                navigator.SelectProceeding = steps.Proceeding;
-                navigator.SelectedAssessmentSchema = steps.Assessment;
-                var list = Ui.Find<ControlList>(form, "_controlListAssessmentItems");
-                list.SetChecked(list.GetValues<object>());
-                Ui.Find<ControlDatePicker>(form, "_controlDatePickerAccountingDate").Date = until;
-                Ui.Find<ControlDatePicker>(form, "_controlDatePickerDocumentDate").Date = until;
-            })))
-            {
-                Ui.Post(() => function.Call(new ArrayList()));
-                Ui.WaitUntil(() => answerer.Done, "Abschreibungen buchen");
             }
         }
 
