@@ -121,7 +121,7 @@ namespace BellaZo.Base.ReportJournal
 
             set
             {
-                int result = Math.Min(Math.Max(1, value), Max);
+                int result = Math.Max(1, Math.Min(value, Max));
                 if (_end != result)
                 {
                     _end = result;
