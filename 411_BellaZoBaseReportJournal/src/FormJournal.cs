@@ -82,7 +82,12 @@ namespace BellaZo.Base.ReportJournal {
 
         public int Max {
             get { return _controlNumericRange.ViewModel.Max; }
-            set { _controlNumericRange.ViewModel.Max = value; }
+            set {
+                _controlNumericRange.ViewModel.Max = value;
+                // The range's control tells only of changes of Begin and End: the last number
+                // decides the Execute button too.
+                UpdateStatus();
+            }
         }
 
         public bool ShowCancelation {

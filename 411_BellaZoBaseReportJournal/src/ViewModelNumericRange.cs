@@ -155,6 +155,13 @@ namespace BellaZo.Base.ReportJournal
                     UpdateBeginEnd();
 
                     OnPropertyChanged(nameof(Max));
+                    // The boxes bound to the range clamp their values to a maximum of 0 (a client
+                    // without journal numbers); above it they show the range again.
+                    if (_max > 0)
+                    {
+                        OnPropertyChanged(nameof(Begin));
+                        OnPropertyChanged(nameof(End));
+                    }
 
                     UpdateEnabled();
                 }

@@ -7,6 +7,7 @@ using BellaZo.Base.Lib;
 using BellaZo.Base.ReportJournal;
 using BellaZo.Base.ReportProtocol;
 using BellaZo.Base.ReportsLib;
+using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
 
@@ -60,17 +61,36 @@ namespace BellaZo.Base.Tests
         /// Berichte > Journal... of the client, journal numbers 1 to the end, executed; its grid.
         /// Cancelled circles show where the toolbar's button for them is pressed.
         /// </summary>
-        public static C1FlexGrid Journal(IMandatoryClient client, int end, bool cancelled = false)
+        public static C1FlexGrid Journal(IMandatoryClient client, int end, bool cancelled = false) =>
+            Journal(ReportsTest.Open<FormJournal>("Journal..."), client, end, cancelled);
+
+        /// <summary>
+        /// In the journal window, as the user does: the client chosen in its box, the toolbar's
+        /// button for cancelled circles pressed as needed, 1 and the end typed into the range's
+        /// boxes (a box takes numbers up to the client's last), executed with its button.
+        /// </summary>
+        public static C1FlexGrid Journal(FormJournal form, IMandatoryClient client, int end, bool cancelled = false)
         {
-            var form = ReportsTest.Open<FormJournal>("Journal...");
             Ui.Run(() =>
             {
-                form.ShowCancelation = cancelled;
-                form.MandatoryClient = client;
-                form.Begin = 1;
-                form.End = end;
+                Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient").Selected = client;
+                var show = (ToolStripButton)Ui.Find<ToolStrip>(form, "_toolStripCancelation").Items["_toolStripButtonShowCanceled"];
+                if (show.Checked != cancelled)
+                {
+                    show.PerformClick();
+                }
+                foreach (var (box, value) in new[] { ("_numericUpDownBegin", 1), ("_numericUpDownEnd", end) })
+                {
+                    var field = Ui.Find<NumericUpDown>(form, box);
+                    field.Select();
+                    field.Text = value.ToString();
+                    // The box takes the text typed when it is left (as the button's click leaves it).
+                    field.Value.ToString();
+                }
             }, form);
-            return Execute(form);
+            Ui.ClickShown(Ui.Find<Button>(form, "_buttonExecute"));
+            ReportAccountingCirclesTest.ReadRows(form);
+            return Ui.Find<C1FlexGrid>(form, "_grid");
         }
 
         /// <summary>

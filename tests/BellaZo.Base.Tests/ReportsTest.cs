@@ -62,36 +62,33 @@ namespace BellaZo.Base.Tests
         internal static string TempFile() => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
 
         /// <summary>
-        /// 411 from the menu: the journal of the client chosen shows the range that it runs, and
+        /// 411 from the menu: after a client without journal numbers (the range's boxes then show
+        /// 0, Execute is off), the journal of the client chosen shows the range that it runs, and
         /// over 1 to 100 it lists the row accounts of every booked circle, an invoice on an open
         /// item among them, in booking order, over the width of its window.
         /// </summary>
         [TestMethod]
         public void Journal_ListsTheBookedCirclesOfTheClient()
         {
+            var empty = ProgramSteps.CreateChart("1509");
             var chart = ProgramSteps.CreateChart("1501");
             ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 119m, "Rechnung 1"));
             OpenItemSteps.BookInvoice(chart, OpenItemSteps.CreateOpenItem(OpenItemSteps.CreateDebtor(chart), "R2", _date), _date, 80m, "Rechnung 2");
             ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 50m, "Rechnung 3"));
-            // The client chosen in the window is chosen again when it opens anew.
-            var first = Open<FormJournal>("Journal...");
-            Ui.Run(() => Ui.Find<ComboBoxVisibleUniqueObjectExtended>(first, "_comboBoxMandatoryClient").Selected = chart.Client, first);
-            Ui.Run(first.Close);
             var form = Open<FormJournal>("Journal...");
             try
             {
-                var (shown, title) = Ui.Run(() => (Ui.Find<NumericUpDown>(form, "_numericUpDownBegin").Value + "-" + Ui.Find<NumericUpDown>(form, "_numericUpDownEnd").Value, form.Text), form);
+                var client = Ui.Run(() => Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient"), form);
+                Ui.Run(() => client.Selected = empty.Client, form);
+                Assert.IsFalse(Ui.Run(() => Ui.Find<Button>(form, "_buttonExecute").Enabled, form), "Journal ohne Journalnummern ausführbar.");
+                Ui.Run(() => client.Selected = chart.Client, form);
+                var (shown, title, enabled) = Ui.Run(() => (Ui.Find<NumericUpDown>(form, "_numericUpDownBegin").Value + "-" + Ui.Find<NumericUpDown>(form, "_numericUpDownEnd").Value,
+                    form.Text, Ui.Find<Button>(form, "_buttonExecute").Enabled), form);
                 StringAssert.EndsWith(title, chart.Client + " " + shown, "Der gezeigte Bereich ist nicht der des Journals.");
-                var typed = Ui.Run(() =>
-                {
-                    // The end typed as 100 (the box takes numbers up to the client's last one).
-                    var end = Ui.Find<NumericUpDown>(form, "_numericUpDownEnd");
-                    end.Text = "100";
-                    var value = end.Value;
-                    Ui.Find<Button>(form, "_buttonExecute").PerformClick();
-                    return value;
-                }, form);
-                Ui.WaitUntil(() => ReportAccountingCirclesTest.ReadRows(form).Length == 7, "Journal gefüllt bis " + typed);
+                Assert.IsTrue(enabled, "Journal nicht ausführbar.");
+                ReportSteps.Journal(form, chart.Client, 100);
+                Assert.AreEqual("Journal - " + chart.Client + " 1-3", Ui.Run(() => form.Text, form));
+                Ui.WaitUntil(() => ReportAccountingCirclesTest.ReadRows(form).Length == 7, "Journal gefüllt");
 
                 CollectionAssert.AreEqual(new[] { "Rechnung 1 1200 119/", "Rechnung 1 8400 /119", "Rechnung 2 10000 80/", "Rechnung 2 R2 80/", "Rechnung 2 8400 /80",
                     "Rechnung 3 1200 50/", "Rechnung 3 8400 /50" }, ReportAccountingCirclesTest.ReadRows(form));
