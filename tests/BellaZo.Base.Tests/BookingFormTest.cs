@@ -46,8 +46,8 @@ namespace BellaZo.Base.Tests
 
         /// <summary>
         /// The line that the grid adds for the debtor's open item (named after the document) is
-        /// edited after a mouse click on its account cell: the open item typed there is created
-        /// and booked.
+        /// edited after a mouse click on its account cell: the open item typed there (its first
+        /// letter that of the form's button Zurücksetzen) is created and booked.
         /// </summary>
         [TestMethod]
         public void OpenItemLine_IsEditedAfterAMouseClick()
@@ -62,14 +62,14 @@ namespace BellaZo.Base.Tests
                 BookingSteps.TypeKeys(form, 0, BookingSteps.DEBIT_AMOUNT, "11900");
                 using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Offenen Posten anlegen", DialogResult.Yes)))
                 {
-                    BookingSteps.TypeKeys(form, BookingSteps.Line(form, BookingSteps.DEBIT_ACCOUNT, "B131"), BookingSteps.DEBIT_ACCOUNT, "4711");
+                    BookingSteps.TypeKeys(form, BookingSteps.Line(form, BookingSteps.DEBIT_ACCOUNT, "B131"), BookingSteps.DEBIT_ACCOUNT, "Z4711");
                     Assert.IsTrue(answerer.Done, "Frage nach dem Offenen Posten");
                 }
                 BookingSteps.TypeKeys(form, BookingSteps.Line(form, BookingSteps.CREDIT_AMOUNT, BookingSteps.Cell(form, 0, BookingSteps.DEBIT_AMOUNT)), BookingSteps.CREDIT_ACCOUNT, "8400");
                 BookingSteps.Book(form, DialogAnswerer.MessageBox("Buchen", DialogResult.Yes));
 
                 Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Any(), "Buchung im Journal");
-                Assert.AreEqual("4711", Ui.Facade.GetAvailable<IOpenItemAccount>().Single(i => i.MainAccount == debtor).Number);
+                Assert.AreEqual("Z4711", Ui.Facade.GetAvailable<IOpenItemAccount>().Single(i => i.MainAccount == debtor).Number);
             }
             finally
             {

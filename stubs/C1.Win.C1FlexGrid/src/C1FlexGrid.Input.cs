@@ -73,6 +73,10 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
+        /// <summary>A character typed into the grid starts an edit (OnKeyPress), as the grid's own keys do, and is no
+        /// mnemonic of a button of its window.</summary>
+        protected override bool IsInputChar(char charCode) => true;
+
         /// <summary>Keys pressed in the editor (also in an inner control of a column's Editor) come here first.</summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
