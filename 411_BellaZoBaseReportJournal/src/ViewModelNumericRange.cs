@@ -121,7 +121,7 @@ namespace BellaZo.Base.ReportJournal
 
             set
             {
-                int result = Math.Min(Math.Max(1, value), Max);
+                int result = Math.Max(1, Math.Min(value, Max));
                 if (_end != result)
                 {
                     _end = result;
@@ -155,6 +155,13 @@ namespace BellaZo.Base.ReportJournal
                     UpdateBeginEnd();
 
                     OnPropertyChanged(nameof(Max));
+                    // The boxes bound to the range clamp their values to a maximum of 0 (a client
+                    // without journal numbers); above it they show the range again.
+                    if (_max > 0)
+                    {
+                        OnPropertyChanged(nameof(Begin));
+                        OnPropertyChanged(nameof(End));
+                    }
 
                     UpdateEnabled();
                 }
