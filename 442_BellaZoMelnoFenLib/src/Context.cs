@@ -94,7 +94,8 @@ namespace BellaZo.MelnoFen.Lib
 
         /// <summary>
         /// The strip that shows the context functions; the items move from the old strip to the
-        /// new one.
+        /// new one. Set again (as its menu opens), the functions are asked anew whether they are
+        /// offered, since what they depend on may have changed meanwhile (a window closed).
         /// </summary>
         public ToolStrip ToolStrip
         {
@@ -107,6 +108,10 @@ namespace BellaZo.MelnoFen.Lib
                     _toolStrip = value;
                     UpdateItems();
                     ToolStripSet?.Invoke(this, EventArgs.Empty);
+                }
+                else
+                {
+                    UpdateItems();
                 }
             }
         }
