@@ -17,9 +17,9 @@ namespace BellaZo.ContinuousObligations.Tests
     {
         /// <summary>
         /// A monthly obligation made from a booked circle (050) forecasts its circles through the
-        /// facade's dynamic data (064); three of them are booked through FormPersist (061) into
-        /// the journal with their links, which the forecast then leaves out; deleted (052), it
-        /// forecasts nothing.
+        /// facade's dynamic data (064); from its row in the obligations' window three of them are
+        /// booked through FormPersist (061) into the journal with their links, which the forecast
+        /// then leaves out; deleted (052), it forecasts nothing.
         /// </summary>
         [TestMethod]
         public void MonthlyObligationFromABookedCircle_IsForecastBookedThreeTimesAndDeleted()
@@ -30,7 +30,8 @@ namespace BellaZo.ContinuousObligations.Tests
 
             CollectionAssert.AreEqual(new[] { "15.01.2026 Miete 80", "15.02.2026 Miete 80", "15.03.2026 Miete 80", "15.04.2026 Miete 80" }, Forecast(chart));
 
-            BookingSteps.ClickContextFunction(new object[] { obligation }, ContextFunctionCategory.Report, "Dauerschuldverhältnis &buchen ...",
+            var row = ObligationSteps.Row(obligation);
+            BookingSteps.ClickContextFunction(row, "Dauerschuldverhältnis &buchen ...",
                 DialogAnswerer.Dialog<FormPersist>(f => Ui.Find<ControlDatePicker>(f, "_controlDatePickerEnd").Date = new DateTime(2026, 3, 31)));
 
             Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length == 4, "gebucht");
@@ -39,10 +40,11 @@ namespace BellaZo.ContinuousObligations.Tests
             Assert.AreEqual(3, Ui.Run(() => obligation.GetAvailableLinks().Count()));
             CollectionAssert.AreEqual(new[] { "15.04.2026 Miete 80" }, Forecast(chart));
 
-            BookingSteps.ClickContextFunction(new object[] { obligation }, ContextFunctionCategory.Report, "Dauerschuldverhältnis &löschen",
+            BookingSteps.ClickContextFunction(row, "Dauerschuldverhältnis &löschen",
                 DialogAnswerer.MessageBox("Dauerschuldverhältnis löschen", DialogResult.Yes));
 
             Ui.WaitUntil(() => obligation.IsDeleted, "gelöscht");
+            Ui.Run(() => row.FindForm().Close(), row);
             Assert.AreEqual(0, Forecast(chart).Length);
         }
 

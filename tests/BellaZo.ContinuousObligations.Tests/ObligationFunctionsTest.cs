@@ -9,6 +9,7 @@ using BellaZo.Base.Tests;
 using BellaZo.ContinuousObligations.AccountingCircleColumnsProvider;
 using BellaZo.ContinuousObligations.Lib;
 using BellaZo.ContinuousObligations.Manage;
+using BellaZo.ContinuousObligations.PersistAccountingCircles;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
@@ -36,7 +37,7 @@ namespace BellaZo.ContinuousObligations.Tests
 
             Ui.ClickMenu("Buchhaltung", "Dauerschuldverhältnisse");
             var form = Ui.WaitForForm<FormManagement>();
-            Ui.Run(() => form.Select(new TagWrapper("Fahrzeuge")), form);
+            ObligationSteps.Tag(form, "Fahrzeuge");
 
             var list = Ui.Find<ListView>(form, "_listView");
             var row = Ui.Run(() =>
@@ -66,7 +67,8 @@ namespace BellaZo.ContinuousObligations.Tests
             var chart = ProgramSteps.CreateChart("8202", "W{NNNN}");
             var original = ObligationSteps.CreateFrom(ObligationSteps.BookCircle(chart, _date, 60m, "Wartung"), "D8202");
 
-            ContextMenu.Click(ObligationSteps.CREATE_FROM_TEMPLATE, original);
+            var row = ObligationSteps.Row(original);
+            ContextMenu.Click(row, ObligationSteps.CREATE_FROM_TEMPLATE);
             var form = Ui.WaitForForm<FormContinuousObligation>();
 
             Assert.AreEqual("The continuous obligation number is already in use. Please enter a different number", Ui.Run(() => form.Status, form));
@@ -74,12 +76,12 @@ namespace BellaZo.ContinuousObligations.Tests
             ObligationSteps.Save(form);
             var copy = Ui.Run(() => Ui.Facade.GetAvailable<ContinuousObligation>().Single(o => o.Number == "D8203"));
             Assert.AreEqual("Wartung 60", Ui.Run(() => copy.Text + " " + copy.GetAmount().Value.ToString("0")));
+            Ui.Run(() => row.FindForm().Close(), row);
         }
 
         /// <summary>
         /// 055 edits an obligation, which meanwhile can't be deleted (052 offers no deletion); the
-        /// new name is stored as its second data; shown again (IPluginReportContinuousObligation),
-        /// the window has the details caption.
+        /// new name is stored as its second data.
         /// </summary>
         [TestMethod]
         public void Edit_StoresNewDataAndBlocksTheDeletionWhileOpen()
@@ -87,18 +89,16 @@ namespace BellaZo.ContinuousObligations.Tests
             var chart = ProgramSteps.CreateChart("8204", "W{NNNN}");
             var obligation = ObligationSteps.CreateFrom(ObligationSteps.BookCircle(chart, _date, 70m, "Miete Lager"), "D8204");
 
-            ContextMenu.Click("Dauerschuldverhältnis &bearbeiten ...", obligation);
+            var row = ObligationSteps.Row(obligation);
+            ContextMenu.Click(row, "Dauerschuldverhältnis &bearbeiten ...");
             var form = Ui.WaitForForm<FormContinuousObligation>();
-            CollectionAssert.DoesNotContain(ContextMenu.Entries(obligation), "Dauerschuldverhältnis &löschen");
+            CollectionAssert.DoesNotContain(ContextMenu.Entries(row), "Dauerschuldverhältnis &löschen");
             Ui.Run(() => Ui.Find<ControlNumberNameDescription>(form, "_controlNumberNameDescription").DisplayName = "Lager Nord", form);
             ObligationSteps.Save(form);
 
             Assert.AreEqual("Lager Nord 2", Ui.Run(() => obligation.Name + " " + obligation.Data.Count));
-            CollectionAssert.Contains(ContextMenu.Entries(obligation), "Dauerschuldverhältnis &löschen");
-            Ui.Run(() => ProgramSteps.Get<IPluginReportContinuousObligation>().Show(obligation));
-            var details = Ui.WaitForForm<FormContinuousObligation>();
-            StringAssert.StartsWith(Ui.Run(() => details.Text, details), "Dauerschuldverhältnis - D8204");
-            Ui.Run(() => details.Close(), details);
+            CollectionAssert.Contains(ContextMenu.Entries(row), "Dauerschuldverhältnis &löschen");
+            Ui.Run(() => row.FindForm().Close(), row);
         }
 
         /// <summary>
@@ -112,10 +112,14 @@ namespace BellaZo.ContinuousObligations.Tests
             var first = ObligationSteps.CreateFrom(circle, "D8205", "Büro,Gebäude");
             var second = ObligationSteps.CreateFrom(circle, "D8206", "Gebäude");
 
-            ContextMenu.Click("Tag &löschen", new TagWrapper("Gebäude"));
+            Ui.ClickMenu("Buchhaltung", "Dauerschuldverhältnisse");
+            var form = Ui.WaitForForm<FormManagement>();
+            var tags = ObligationSteps.Tag(form, "Gebäude");
+            ContextMenu.Click(tags, "Tag &löschen");
             ContextMenu.Answer("Tag löschen", DialogResult.Yes);
 
             Ui.WaitUntil(() => Ui.Run(() => first.Tags == "Büro" && second.Tags == string.Empty), "Tag entfernt");
+            Ui.Run(() => form.Close(), form);
         }
 
         /// <summary>
@@ -134,32 +138,42 @@ namespace BellaZo.ContinuousObligations.Tests
         }
 
         /// <summary>
-        /// A circle booked for an obligation names it in the circle reports' columns (048), shows
-        /// it in the window (062) and lists the obligation's booked and forecast circles (063);
-        /// cancelled (349), its link goes (058) and the date is forecast again.
+        /// A circle booked for an obligation names it in the circle reports' columns (048); its
+        /// row in the journal shows the obligation in the window and its details (062) and lists
+        /// the obligation's booked and forecast circles (063); cancelled there (349), its link
+        /// goes (058) and the date is forecast again.
         /// </summary>
         [TestMethod]
         public void BookedCircle_LeadsToItsObligationAndLosesTheLinkWhenCancelled()
         {
             var chart = ProgramSteps.CreateChart("8208", "W{NNNN}");
             var obligation = ObligationSteps.CreateFrom(ObligationSteps.BookCircle(chart, _date, 90m, "Lizenz"), "D8208");
-            Ui.Run(() => ProgramSteps.Get<IPluginPersistence>().Persist(new List<ContinuousObligation> { obligation },
-                new AccountingCirclesCreationOptions(DateTime.MinValue, new DateTime(2026, 1, 31), Ui.Auth.Current)));
+            var row = ObligationSteps.Row(obligation);
+            BookingSteps.ClickContextFunction(row, "Dauerschuldverhältnis &buchen ...",
+                DialogAnswerer.Dialog<FormPersist>(f => Ui.Find<ControlDatePicker>(f, "_controlDatePickerEnd").Date = new DateTime(2026, 1, 31)));
+            Ui.WaitUntil(() => Ui.Run(() => obligation.LinkedCircleIds.Any()), "gebucht");
+            Ui.Run(() => row.FindForm().Close(), row);
             var booked = ProgramSteps.TransactionData.GetAccountingCircles(Ui.Run(() => obligation.LinkedCircleIds.Single())).Single();
             var columns = MicroKernel.Singleton.GetPlugins<global::MelnoFen.Kernel.Interfaces.IPlugin>().OfType<PluginAccountingCircleColumnsProvider>().Single();
 
             Assert.AreEqual("D8208 Lizenz 15.01.2026", Ui.Run(() => columns.GetObligationNumber(booked) + " " + columns.GetObligationName(booked)
                 + " " + ((DateTime)columns.GetObligationDueDate(booked)).ToString("dd.MM.yyyy")));
-            ContextMenu.Click("Dauerschuldverhältnis in Liste anzeigen", booked);
+            var journal = ContextMenu.Select(Journal.Open(chart.Client, Ui.Run(() => booked.JournalMin.Value)), "Lizenz");
+            ContextMenu.Click(journal, "Dauerschuldverhältnis in Liste anzeigen");
             var window = Ui.WaitForForm<FormManagement>();
             Ui.WaitUntil(() => Ui.Run(() => Ui.Find<ControlListNumberNameDescriptionObject>(window, "_list").Selected == obligation, window), "gewählt");
-            ContextMenu.Click("Buchungskreise des Dauerschuldverhältnisses anzeigen", booked);
+            Ui.Run(() => window.Close(), window);
+            ContextMenu.Click(journal, "Dauerschuldverhältnis anzeigen");
+            var details = Ui.WaitForForm<FormContinuousObligation>();
+            StringAssert.StartsWith(Ui.Run(() => details.Text, details), "Dauerschuldverhältnis - D8208");
+            Ui.Run(() => details.Close(), details);
+            ContextMenu.Click(journal, "Buchungskreise des Dauerschuldverhältnisses anzeigen");
             var list = Ui.WaitForForm<FormAccountingCircle>();
             Ui.WaitUntil(() => Ui.Run(() => list.GetAccountingCircles().Count() > 1, list), "Buchungskreise geladen");
             var forecast = Ui.Run(() => list.GetAccountingCircles().Where(c => c.IsDynamic).OrderBy(c => c.AccountingDate).First(), list);
             Assert.AreEqual("15.02.2026 D8208", forecast.AccountingDate.ToString("dd.MM.yyyy") + " " + Ui.Run(() => columns.GetObligationNumber(forecast)));
 
-            ContextMenu.Click("Buchung stornieren...", booked);
+            ContextMenu.Click(journal, "Buchung stornieren...");
             var cancelation = Ui.WaitForForm<FormCancelation>();
             Ui.Run(() => ((Button)cancelation.AcceptButton).PerformClick(), cancelation);
             if (ProgramSteps.Get<IPluginBook>() != null)
@@ -169,6 +183,7 @@ namespace BellaZo.ContinuousObligations.Tests
 
             Ui.WaitUntil(() => Ui.Run(() => obligation.GetAvailableLinks().None()), "Verknüpfung gelöscht");
             Assert.AreEqual(new DateTime(2026, 1, 15), Ui.Run(() => obligation.GetNextDate()));
+            Ui.Run(() => journal.FindForm().Close(), journal);
         }
 
         private static List<string> Cells(string file)

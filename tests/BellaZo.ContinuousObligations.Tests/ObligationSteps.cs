@@ -4,9 +4,11 @@ using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.ContinuousObligations.Lib;
+using BellaZo.ContinuousObligations.Manage;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 
 namespace BellaZo.ContinuousObligations.Tests
 {
@@ -35,12 +37,15 @@ namespace BellaZo.ContinuousObligations.Tests
 
         /// <summary>
         /// A monthly obligation from the 1st of January 2026 on, made from the booked circle
-        /// through its context function, with the number and tags; as the facade reads it.
+        /// through the context menu of its row in the journal, with the number and tags; as the
+        /// facade reads it.
         /// </summary>
         public static ContinuousObligation CreateFrom(AccountingCircle circle, string number, string tags = "")
         {
-            BookingSteps.ClickContextFunction(new object[] { circle }, ContextFunctionCategory.Report, CREATE_FROM_TEMPLATE);
+            var journal = Journal.Open(Ui.Run(() => circle.MandatoryClient), Ui.Run(() => circle.JournalMin.Value));
+            ContextMenu.Click(ContextMenu.Select(journal, circle.Text), CREATE_FROM_TEMPLATE);
             var form = Ui.WaitForForm<FormContinuousObligation>();
+            Ui.Run(() => journal.FindForm().Close(), journal);
             Fill(form, number, tags);
             Save(form);
             return Ui.Run(() => Ui.Facade.GetAvailable<ContinuousObligation>().Single(o => o.Number == number));
@@ -53,6 +58,39 @@ namespace BellaZo.ContinuousObligations.Tests
             Ui.Find<ControlRecurringDates>(form, "_controlRecurringDates").Dates = Monthly;
             Ui.Find<ControlTags>(form, "_controlTags").SetTagsAssigned(tags.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
         }, form);
+
+        /// <summary>
+        /// Buchhaltung > Dauerschuldverhältnisse: the window's list with the obligation's row
+        /// selected, as a right-click on it selects it.
+        /// </summary>
+        public static Control Row(ContinuousObligation obligation)
+        {
+            Ui.ClickMenu("Buchhaltung", "Dauerschuldverhältnisse");
+            var form = Ui.WaitForForm<FormManagement>();
+            var list = Ui.Find<ListView>(Ui.Find<Control>(form, "_list"), "_listView");
+            Ui.WaitUntil(() => Ui.Run(() => list.Items.Cast<ListViewItem>().Any(i => i.Tag == obligation), form), obligation.Number + " in der Liste");
+            Ui.Run(() =>
+            {
+                list.SelectedItems.Clear();
+                list.Items.Cast<ListViewItem>().First(i => i.Tag == obligation).Selected = true;
+            }, form);
+            return list;
+        }
+
+        /// <summary>
+        /// The window's list of tags with the tag's item selected, as a click on it selects it.
+        /// </summary>
+        public static Control Tag(FormManagement form, string tag)
+        {
+            var tags = Ui.Find<ListView>(Ui.Find<Control>(form, "_controlManagement"), "_listView");
+            Ui.WaitUntil(() => Ui.Run(() => tags.Items.Cast<ListViewItem>().Any(i => i.Text == tag), form), tag + " in den Tags");
+            Ui.Run(() =>
+            {
+                tags.SelectedItems.Clear();
+                tags.Items.Cast<ListViewItem>().First(i => i.Text == tag).Selected = true;
+            }, form);
+            return tags;
+        }
 
         /// <summary>
         /// Clicks the save button, which must be enabled, and waits until the window closed.
