@@ -165,7 +165,8 @@ namespace BellaZo.Documents.Tests
             var circle = BookingSteps.BookCircle(chart, 100m, "Rechnung 3004");
             DocumentSteps.Drop(document, circle);
 
-            ContextMenu.Click("Buchung stornieren...", circle);
+            var journal = DocumentSteps.JournalRow(circle);
+            ContextMenu.Click(journal, "Buchung stornieren...");
             var cancelation = Ui.WaitForForm<BellaZo.Base.CancelAccountingCircles.FormCancelation>();
             Ui.Run(() => ((Button)cancelation.AcceptButton).PerformClick(), cancelation);
             ContextMenu.Answer("Neu erfassen", DialogResult.No);
@@ -174,6 +175,7 @@ namespace BellaZo.Documents.Tests
             Ui.WaitUntil(() => !Ui.Run(() => DocumentSteps.Facade.HasLinkedDocumentLoadNew(circle)), "Verknüpfung gelöscht");
             Ui.WaitUntil(() => pipe.GetExpectedDocument()?.Id == document.Id, "Beleg erwartet");
             pipe.ResetExpectedDocumentData();
+            Ui.Run(journal.FindForm().Close, journal);
         }
 
         [TestMethod]

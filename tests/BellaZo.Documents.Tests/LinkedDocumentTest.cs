@@ -16,7 +16,7 @@ namespace BellaZo.Documents.Tests
     /// <summary>
     /// A document kept by the program itself and a booked circle: the link by drag and drop
     /// (113), the document column of the circle list (105 through 340), the document opened from
-    /// the circle (115), its accounting hints (114), the unlink (113) and the export of the column.
+    /// the circle's row in the journal (115), its accounting hints (114), the unlink (113) and the export of the column.
     /// </summary>
     [TestClass]
     public class LinkedDocumentTest
@@ -40,8 +40,10 @@ namespace BellaZo.Documents.Tests
             {
                 Ui.Run(list.Close);
             }
-            Ui.Run(() => ProgramSteps.Get<IPluginShowDocument>().ShowDocument(circle));
+            var journal = DocumentSteps.JournalRow(circle);
+            ContextMenu.Click(journal, "Beleg anzeigen");
             Assert.AreEqual("%PDF Rechnung 2001", System.Text.Encoding.UTF8.GetString(DocumentSteps.Shown(document)));
+            Ui.Run(journal.FindForm().Close, journal);
         }
 
         [TestMethod]
@@ -52,6 +54,7 @@ namespace BellaZo.Documents.Tests
             var circle = BookingSteps.BookCircle(chart, 119m, "Rechnung 2002");
             DocumentSteps.Drop(document, circle);
 
+            var journal = DocumentSteps.JournalRow(circle);
             string shown = null;
             using (var answerer = new DialogAnswerer(form =>
             {
@@ -61,9 +64,10 @@ namespace BellaZo.Documents.Tests
                 return true;
             }))
             {
-                ContextMenu.Click("Buchungshinweise anzeigen", circle);
+                ContextMenu.Click(journal, "Buchungshinweise anzeigen");
                 Ui.WaitUntil(() => answerer.Done, "Buchungshinweise");
             }
+            Ui.Run(journal.FindForm().Close, journal);
             StringAssert.Contains(shown, "Kostenstelle 4711");
         }
 
@@ -75,10 +79,12 @@ namespace BellaZo.Documents.Tests
             var circle = BookingSteps.BookCircle(chart, 119m, "Rechnung 2003");
             DocumentSteps.Drop(document, circle);
 
-            ContextMenu.Click("Belegverknüpfung lösen", circle);
+            var journal = DocumentSteps.JournalRow(circle);
+            ContextMenu.Click(journal, "Belegverknüpfung lösen");
             ContextMenu.Answer("Belegverknüpfung lösen", DialogResult.Yes);
 
             Ui.WaitUntil(() => !Ui.Run(() => DocumentSteps.Facade.HasLinkedDocumentLoadNew(circle)), "Verknüpfung gelöst");
+            Ui.Run(journal.FindForm().Close, journal);
             Assert.IsNotNull(DocumentSteps.Facade.GetDocumentInfo(document.Id, null).Result);
         }
 
