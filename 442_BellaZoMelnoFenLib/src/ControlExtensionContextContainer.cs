@@ -16,6 +16,7 @@ namespace BellaZo.MelnoFen.Lib
         private readonly HashSet<Control> _hosted = new HashSet<Control>();
         private readonly TabControl _tabControl;
         private object _current;
+        private bool _setting;
 
         public ControlExtensionContextContainer()
         {
@@ -77,6 +78,7 @@ namespace BellaZo.MelnoFen.Lib
         public void Set(object context)
         {
             _current = context;
+            _setting = true;
             var selected = _tabControl.SelectedTab?.Tag;
             _tabControl.SuspendLayout();
             // The tab control becomes the active control in place of a page's control first: Mono
@@ -102,6 +104,7 @@ namespace BellaZo.MelnoFen.Lib
                 }
             }
             _tabControl.ResumeLayout();
+            _setting = false;
             OnChanged();
         }
 
@@ -131,6 +134,13 @@ namespace BellaZo.MelnoFen.Lib
 
         private void Extension_Changed(object sender, EventArgs e)
         {
+            // A page not shown that now handles the object (a commitment's first position added)
+            // is shown with the others.
+            if (!_setting && !IsDisposed && sender is IExtensionContext page && _current != null && !GetShown().Contains(page) && page.Handle(_current))
+            {
+                Set(_current);
+                return;
+            }
             OnChanged();
             // Only the pages shown tell their state (a page being made for the object is not
             // filled yet).
