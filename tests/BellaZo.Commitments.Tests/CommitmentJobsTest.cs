@@ -29,13 +29,14 @@ namespace BellaZo.Commitments.Tests
             var chart = ProgramSteps.CreateChart("8502");
             var commitment = CommitmentSteps.Save(chart, (2, 50m, "Filter"), (1, 30m, "Öl"));
 
-            ContextMenu.Click("Verpflichtung erledigen", commitment);
+            ContextMenu.Click(CommitmentSteps.Node(commitment), "Verpflichtung erledigen");
             CommitmentSteps.Answer<FormDialogAccountingCircleData>(form => { });
             Ui.WaitUntil(() => Ui.Run(() => ProgramSteps.ReadJournal(chart.Client)).Any(), "Journal");
 
             var journal = Ui.Run(() => ProgramSteps.ReadJournal(chart.Client));
             CollectionAssert.AreEqual(new[] { "1 V1 Wartung 100", "2 V1 Wartung 30" }, journal, string.Join("\n", journal));
             Assert.IsTrue(Ui.Run(() => commitment.IsResolved));
+            CommitmentSteps.CloseWindow();
         }
 
         /// <summary>
@@ -49,34 +50,38 @@ namespace BellaZo.Commitments.Tests
             var commitment = CommitmentSteps.Save(chart, (3, 20m, "Filter"));
             var position = Ui.Run(() => commitment.GetAvailablePositions().Single());
 
-            ContextMenu.Click("Position erledigen", position);
+            ContextMenu.Click(CommitmentSteps.Row(position), "Position erledigen");
             CommitmentSteps.Answer<FormDialogAccountingCircleData>(form => Ui.Find<NumericUpDown>(form, "_numericUpDownPositionQuantity").Value = 2);
             Ui.WaitUntil(() => Ui.Run(() => ProgramSteps.ReadJournal(chart.Client)).Any(), "Journal");
 
             var journal = Ui.Run(() => ProgramSteps.ReadJournal(chart.Client));
             CollectionAssert.AreEqual(new[] { "1 V1 Wartung 40" }, journal, string.Join("\n", journal));
             Assert.AreEqual("2/3", Ui.Run(() => position.QuantityResolved + "/" + position.Quantity));
+            CommitmentSteps.CloseWindow();
         }
 
         /// <summary>
         /// 036 and 037: an open commitment stands among the forecast circles (dynamic data) of its
-        /// client; "Verpflichtung anzeigen" on that circle shows the commitment in its window, and
-        /// "Buchungskreise anzeigen" on the commitment lists the circle of its open positions.
+        /// client; "Buchungskreise anzeigen" on the commitment's node lists the circle of its open
+        /// positions, and "Verpflichtung anzeigen" on that circle's row shows the commitment in its
+        /// window.
         /// </summary>
         [TestMethod]
-        public void ForecastCircle_LeadsToTheCommitment_AndTheCommitmentShowsItsCircles()
+        public void CommitmentShowsItsForecastCircle_WhichLeadsBackToTheCommitment()
         {
             var chart = ProgramSteps.CreateChart("8504");
             var commitment = CommitmentSteps.Save(chart, (2, 50m, "Filter"));
             var query = new QueryByDateFieldParameter(chart.Client, null, TransactionDataEnum.Dynamic, CommitmentSteps.Date, CommitmentSteps.Date);
-
             var forecast = Ui.Run(() => ProgramSteps.TransactionData.GetAccountingCircles(query).GetResults(query).Single());
-            ContextMenu.Click("Verpflichtung anzeigen", forecast);
-            var window = Ui.WaitForForm<FormManagement>();
-            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<ControlUserDeletableObjectTree>(window, "_controlTree").Selected == commitment, window), "Verpflichtung gewählt");
+
             var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
-            ContextMenu.Click("Buchungskreise anzeigen", commitment);
+            ContextMenu.Click(CommitmentSteps.Node(commitment), "Buchungskreise anzeigen");
             var list = (FormAccountingCircle)Ui.WaitForForm(f => f is FormAccountingCircle && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            var window = Ui.WaitForForm<FormManagement>();
+            Ui.Run(() => window.Close(), window);
+            ContextMenu.Click(ContextMenu.Select(Ui.Find<C1.Win.C1FlexGrid.C1FlexGrid>(list, "_grid"), "Wartung"), "Verpflichtung anzeigen");
+            window = Ui.WaitForForm<FormManagement>();
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Find<ControlUserDeletableObjectTree>(window, "_controlTree").Selected == commitment, window), "Verpflichtung gewählt");
 
             Assert.AreEqual("V1 Wartung 100 " + commitment.Id, Ui.Run(() => forecast.DocumentNumber + " " + forecast.Text + " " + forecast.Amount.ToString("0") + " " + forecast.Source.Reference));
             StringAssert.StartsWith(Ui.Run(() => list.Text, list), "Buchungskreise der Verpflichtung 1 Wartung");
@@ -95,19 +100,20 @@ namespace BellaZo.Commitments.Tests
             var commitment = CommitmentSteps.Save(chart, (1, 10m, "Filter"), (1, 20m, "Öl"));
             var filter = Ui.Run(() => commitment.GetAvailablePositions().Single(p => p.Text == "Filter"));
 
-            ContextMenu.Click("Position löschen", filter);
+            ContextMenu.Click(CommitmentSteps.Row(filter), "Position löschen");
             ContextMenu.Answer("Löschen", DialogResult.Yes);
             Ui.WaitUntil(() => Ui.Run(() => filter.IsDeleted), "Position gelöscht");
             var left = Ui.Run(() => string.Join(", ", commitment.GetAvailablePositions().Select(p => p.Text)));
-            ContextMenu.Click("Verpflichtung löschen", commitment);
+            ContextMenu.Click(CommitmentSteps.Node(commitment), "Verpflichtung löschen");
             ContextMenu.Answer("Löschen", DialogResult.Yes);
             Ui.WaitUntil(() => Ui.Run(() => commitment.IsDeleted), "Verpflichtung gelöscht");
-            ContextMenu.Click("Zweckbestimmung löschen", commitment.Type);
+            ContextMenu.Click(CommitmentSteps.Node(commitment.Type), "Zweckbestimmung löschen");
             ContextMenu.Answer("Löschen", DialogResult.Yes);
             Ui.WaitUntil(() => Ui.Run(() => commitment.Type.IsDeleted), "Zweckbestimmung gelöscht");
 
             Assert.AreEqual("Öl", left);
             Assert.AreEqual(1, ProgramWithDatabase.Database.Query("SELECT `id` FROM `commitment_deletion` WHERE `commitment` = " + commitment.Id).Count());
+            CommitmentSteps.CloseWindow();
         }
 
         /// <summary>
@@ -131,6 +137,7 @@ namespace BellaZo.Commitments.Tests
                 .Select(p => p.Caption + ": " + string.Join(" ", p.Search(null, null, null, asked[p.Caption]).Select(m => m.Type))).ToArray());
 
             CollectionAssert.AreEqual(new[] { "Positionen von Verpflichtungen: Create Alter", "Verpflichtungen: Create", "Zweckbestimmungen: Create" }, found, string.Join("\n", found));
+            CommitmentSteps.CloseWindow();
         }
     }
 }

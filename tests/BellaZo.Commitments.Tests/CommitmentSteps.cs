@@ -125,27 +125,51 @@ namespace BellaZo.Commitments.Tests
 
         /// <summary>
         /// A commitment type with a commitment "Wartung" (document V1, booked on the bank) and its
-        /// positions (quantity and single amount, booked on the revenues), saved as the dialogs
-        /// save them.
+        /// positions (quantity and single amount, booked on the revenues), created in the window,
+        /// which stays open.
         /// </summary>
-        public static ICommitment Save(Chart chart, params (int Quantity, decimal Amount, string Text)[] positions) => ProgramSteps.Save(() =>
+        public static ICommitment Save(Chart chart, params (int Quantity, decimal Amount, string Text)[] positions)
         {
-            var type = new CommitmentType();
-            Ui.Facade.Save<ICommitmentType>(type);
-            Ui.Facade.Save<ICommitmentTypeData>(new CommitmentTypeData(type, chart.Client.Number, "Aufträge", "", chart.Type, AccountingSide.Debit, chart.Type));
-            var commitment = new Commitment(type);
-            Ui.Facade.Save<ICommitment>(commitment);
-            Ui.Facade.Save<ICommitmentData>(new CommitmentData(commitment, "1", "Wartung", "", Date, "Wartung", "", chart.DocumentType, Date, "V1"));
-            Ui.Facade.Save(new AccountingAssignment<ICommitment>(commitment, chart.Bank, null));
+            var window = OpenWindow();
+            var commitment = CreateCommitment(window, chart, CreateType(window, chart, chart.Client.Number), "Wartung");
             foreach (var item in positions)
             {
-                var position = new Position(commitment);
-                Ui.Facade.Save<IPosition>(position);
-                Ui.Facade.Save<IPositionData>(new PositionData(position, item.Quantity, 0, item.Amount, AmountType.Net, item.Text));
-                Ui.Facade.Save(new AccountingAssignment<Position>(position, chart.Revenue, null));
+                CreatePosition(window, chart, commitment, item.Quantity, item.Amount, item.Text);
             }
-            return (ICommitment)commitment;
-        });
+            return commitment;
+        }
+
+        /// <summary>
+        /// Closes the (open) window.
+        /// </summary>
+        public static void CloseWindow()
+        {
+            var window = Ui.WaitForForm<FormManagement>();
+            Ui.Run(() => window.Close(), window);
+        }
+
+        /// <summary>
+        /// The tree of the (open) window with the node of the type or commitment selected, as a
+        /// right-click on it selects it.
+        /// </summary>
+        public static Control Node(IUserDeletableObject obj)
+        {
+            var window = Ui.WaitForForm<FormManagement>();
+            var tree = Ui.Find<ControlUserDeletableObjectTree>(window, "_controlTree");
+            Ui.Run(() => tree.Select(obj), window);
+            return tree;
+        }
+
+        /// <summary>
+        /// The grid of the commitment's positions page in the (open) window with the position's
+        /// row selected, as a right-click on it selects it.
+        /// </summary>
+        public static Control Row(IPosition position)
+        {
+            var window = Ui.WaitForForm<FormManagement>();
+            var grid = PositionGrid(Page<ControlPositions>(window, Ui.Run(() => position.Commitment), "Positionen"));
+            return Base.Tests.ContextMenu.Select(grid, Ui.Run(() => position.Text));
+        }
 
         /// <summary>
         /// Selects the object in the window and returns the control of its page with the caption.

@@ -69,7 +69,8 @@ namespace BellaZo.Commitments.Tests
                 return created;
             });
 
-            ContextMenu.Click("Beleg erstellen", commitment);
+            CommitmentSteps.OpenWindow();
+            ContextMenu.Click(CommitmentSteps.Node(commitment), "Beleg erstellen");
             // The invoice asks for its Word template.
             var dialog = Ui.WaitForForm(f => f.Modal && f.GetType().DeclaringType == typeof(CommonDialog), () => ProgramWithDatabase.Failure);
             Ui.Run(() =>

@@ -13,7 +13,7 @@ namespace BellaZo.Commitments.Tests
     public class ReminderTest
     {
         /// <summary>
-        /// 439: "Mahnung schreiben..." on a debtor offers its open items, all ticked; with a report
+        /// 439: "Mahnung schreiben..." on a debtor's node in Kontenverwaltung offers its open items, all ticked; with a report
         /// template chosen, the reminder is the template filled with the open item and the
         /// debtor (the report stand-in keeps what it prepared).
         /// </summary>
@@ -32,7 +32,8 @@ namespace BellaZo.Commitments.Tests
             });
             var prepared = FastReport.Report.Prepared.Count;
 
-            ContextMenu.Click("Mahnung schreiben...", debtor);
+            var tree = ManagementSteps.Tree(debtor);
+            ContextMenu.Click(tree, "Mahnung schreiben...");
             CommitmentSteps.Answer<FormCreateReminder>(form => Ui.Find<ControlChoiceReportTemplate>(form, "_controlChoiceReportTemplate").Selected = template);
             Ui.WaitUntil(() => FastReport.Report.Prepared.Count > prepared, "Mahnung");
 
@@ -40,6 +41,7 @@ namespace BellaZo.Commitments.Tests
             Assert.AreEqual("<report>Mahnung</report>", report.SaveToString());
             Assert.AreEqual("R1 119", string.Join(", ", report.PreparedRows["OpenItems"].Select(r => Value(r, "Number") + " " + ((decimal)Value(r, "Amount")).ToString("0"))));
             Assert.AreEqual("Kunde A 119", report.GetParameterValue("Account.Name") + " " + ((decimal)report.GetParameterValue("Amount")).ToString("0"));
+            Ui.Run(() => tree.FindForm().Close(), tree);
         }
 
         /// <summary>
