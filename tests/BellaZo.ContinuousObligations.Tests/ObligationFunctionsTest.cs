@@ -158,7 +158,7 @@ namespace BellaZo.ContinuousObligations.Tests
 
             Assert.AreEqual("D8208 Lizenz 15.01.2026", Ui.Run(() => columns.GetObligationNumber(booked) + " " + columns.GetObligationName(booked)
                 + " " + ((DateTime)columns.GetObligationDueDate(booked)).ToString("dd.MM.yyyy")));
-            var journal = ContextMenu.Select(Journal.Open(chart.Client, Ui.Run(() => booked.JournalMin.Value)), "Lizenz");
+            var journal = Journal.Row(booked);
             ContextMenu.Click(journal, "Dauerschuldverhältnis in Liste anzeigen");
             var window = Ui.WaitForForm<FormManagement>();
             Ui.WaitUntil(() => Ui.Run(() => Ui.Find<ControlListNumberNameDescriptionObject>(window, "_list").Selected == obligation, window), "gewählt");

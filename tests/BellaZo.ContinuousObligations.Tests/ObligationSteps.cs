@@ -42,8 +42,8 @@ namespace BellaZo.ContinuousObligations.Tests
         /// </summary>
         public static ContinuousObligation CreateFrom(AccountingCircle circle, string number, string tags = "")
         {
-            var journal = Journal.Open(Ui.Run(() => circle.MandatoryClient), Ui.Run(() => circle.JournalMin.Value));
-            ContextMenu.Click(ContextMenu.Select(journal, circle.Text), CREATE_FROM_TEMPLATE);
+            var journal = Journal.Row(circle);
+            ContextMenu.Click(journal, CREATE_FROM_TEMPLATE);
             var form = Ui.WaitForForm<FormContinuousObligation>();
             Ui.Run(() => journal.FindForm().Close(), journal);
             Fill(form, number, tags);

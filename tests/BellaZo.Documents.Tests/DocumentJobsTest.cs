@@ -165,7 +165,7 @@ namespace BellaZo.Documents.Tests
             var circle = BookingSteps.BookCircle(chart, 100m, "Rechnung 3004");
             DocumentSteps.Drop(document, circle);
 
-            var journal = DocumentSteps.JournalRow(circle);
+            var journal = Journal.Row(circle);
             ContextMenu.Click(journal, "Buchung stornieren...");
             var cancelation = Ui.WaitForForm<BellaZo.Base.CancelAccountingCircles.FormCancelation>();
             Ui.Run(() => ((Button)cancelation.AcceptButton).PerformClick(), cancelation);

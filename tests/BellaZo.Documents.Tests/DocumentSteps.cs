@@ -11,7 +11,6 @@ using global::MelnoFen.Kernel.Classes;
 using BellaZo.Tests.Shared;
 using BellaZo.Documents.Explorer;
 using Moq;
-using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 
 namespace BellaZo.Documents.Tests
 {
@@ -94,13 +93,6 @@ namespace BellaZo.Documents.Tests
             Ui.WaitUntil(() => Ui.Run(() => vm.FolderTreeSolver != null), "Ordner des Explorers");
             return vm;
         }
-
-        /// <summary>
-        /// The journal (Berichte > Journal...) of the circle's client over its journal number,
-        /// with the circle's row selected as a right-click on it selects it.
-        /// </summary>
-        public static C1.Win.C1FlexGrid.C1FlexGrid JournalRow(AccountingCircle circle) =>
-            ContextMenu.Select(Journal.Open(Ui.Run(() => circle.MandatoryClient), Ui.Run(() => circle.JournalMin.Value)), Ui.Run(() => circle.Text));
 
         public static byte[] Content(string text) => System.Text.Encoding.UTF8.GetBytes(text);
     }

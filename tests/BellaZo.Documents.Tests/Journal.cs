@@ -31,5 +31,12 @@ namespace BellaZo.Tests.Shared
             }, form);
             return Ui.Find<C1FlexGrid>(form, "_grid");
         }
+
+        /// <summary>
+        /// The grid of a new journal window over the circle's journal number, with the circle's
+        /// row selected as a right-click on it selects it.
+        /// </summary>
+        public static C1FlexGrid Row(AccountingCircle circle) =>
+            Base.Tests.ContextMenu.Select(Open(Ui.Run(() => circle.MandatoryClient), Ui.Run(() => circle.JournalMin.Value)), Ui.Run(() => circle.Text));
     }
 }

@@ -40,7 +40,7 @@ namespace BellaZo.Documents.Tests
             {
                 Ui.Run(list.Close);
             }
-            var journal = DocumentSteps.JournalRow(circle);
+            var journal = Journal.Row(circle);
             ContextMenu.Click(journal, "Beleg anzeigen");
             Assert.AreEqual("%PDF Rechnung 2001", System.Text.Encoding.UTF8.GetString(DocumentSteps.Shown(document)));
             Ui.Run(journal.FindForm().Close, journal);
@@ -54,7 +54,7 @@ namespace BellaZo.Documents.Tests
             var circle = BookingSteps.BookCircle(chart, 119m, "Rechnung 2002");
             DocumentSteps.Drop(document, circle);
 
-            var journal = DocumentSteps.JournalRow(circle);
+            var journal = Journal.Row(circle);
             string shown = null;
             using (var answerer = new DialogAnswerer(form =>
             {
@@ -79,7 +79,7 @@ namespace BellaZo.Documents.Tests
             var circle = BookingSteps.BookCircle(chart, 119m, "Rechnung 2003");
             DocumentSteps.Drop(document, circle);
 
-            var journal = DocumentSteps.JournalRow(circle);
+            var journal = Journal.Row(circle);
             ContextMenu.Click(journal, "Belegverknüpfung lösen");
             ContextMenu.Answer("Belegverknüpfung lösen", DialogResult.Yes);
 
