@@ -7,16 +7,19 @@ using BellaZo.Base.Tests;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.Payment.ReportBankAccount;
 using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 
 namespace BellaZo.Payment.Tests
 {
     /// <summary>
-    /// A bank movement and the circle booked for it, through their context functions: the circle
-    /// assigned to the movement and the assignment removed (319), the booked circle shown (335),
-    /// the bank statement opened from the circle and from the bank account and exported to Excel
-    /// (331), and the balances of the circles checked against the movements (331).
+    /// A bank movement and the circle booked for it, through the context menus of the movement's
+    /// row in the bank statement and of the circle's row in the journal: the circle assigned to
+    /// the movement and the assignment removed (319), the booked circle shown (335), the bank
+    /// statement opened from the circle and from the bank account's node in Kontenverwaltung and
+    /// exported to Excel (331), and the balances of the circles checked against the movements
+    /// (331).
     /// </summary>
     [TestClass]
     public class BankMovementBookingTest
@@ -34,52 +37,54 @@ namespace BellaZo.Payment.Tests
             var payment = chain.Book("Zahlung", 119m, new IAccount[] { chain.Chart.Bank }, new IAccount[] { chain.Debtor, item });
             var movement = PaymentJobSteps.SaveMovement(chain.Chart.Bank, _date, 119m, 1119m, "Kunde A", "R-1 Rechnung");
 
+            var statement = PaymentJobSteps.Statement(chain.Chart.Bank, _date);
+            Func<C1FlexGrid> row = () => PaymentJobSteps.MovementRow(statement, "R-1 Rechnung");
+
             var open = PaymentJobSteps.OpenForms();
             using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("Buchung zuordnen", DialogResult.Yes)))
             {
-                ContextMenu.Click("Vorhandenen Buchungskreis zuordnen...", movement);
+                ContextMenu.Click(row(), "Vorhandenen Buchungskreis zuordnen...");
                 Ui.WaitUntil(() => answerer.Done, "die Frage der Zuordnung");
             }
             CollectionAssert.AreEqual(new[] { payment.Id }, PaymentJobSteps.WaitForList(open).Select(c => c.Id).ToArray());
             Assert.AreEqual(payment.Id, Ui.Run(() => movement.CircleId));
 
             open = PaymentJobSteps.OpenForms();
-            ContextMenu.Click("Buchung anzeigen", movement);
+            ContextMenu.Click(row(), "Buchung anzeigen");
             CollectionAssert.AreEqual(new[] { payment.Id }, PaymentJobSteps.WaitForList(open).Select(c => c.Id).ToArray());
 
+            var journal = Journal.Row(payment);
             open = PaymentJobSteps.OpenForms();
-            ContextMenu.Click("Bankkontoauszug " + _date.ToString("Y"), payment);
-            var statement = PaymentJobSteps.WaitForNew<FormReportBankingAccount>(open);
-            Ui.WaitUntil(() => Ui.Run(() => statement.GetMovements().Contains(movement), statement), "die Kontobewegung im Bankkontoauszug");
-            Assert.AreEqual(new DateTime(2024, 3, 1), Ui.Run(() => statement.Begin, statement));
+            ContextMenu.Click(journal, "Bankkontoauszug " + _date.ToString("Y"));
+            var fromCircle = PaymentJobSteps.WaitForNew<FormReportBankingAccount>(open);
+            Ui.WaitUntil(() => Ui.Run(() => fromCircle.GetMovements().Contains(movement), fromCircle), "die Kontobewegung im Bankkontoauszug");
+            Assert.AreEqual(new DateTime(2024, 3, 1), Ui.Run(() => fromCircle.Begin, fromCircle));
             var export = Path.Combine(Path.GetTempPath(), "Bankkontoauszug-" + Guid.NewGuid().ToString("N") + ".xlsx");
             using (new DialogAnswerer(DialogAnswerer.FileDialog(export)))
             {
-                Ui.Post(() => Ui.Find<Button>(statement, "_buttonExport").PerformClick());
+                Ui.Post(() => Ui.Find<Button>(fromCircle, "_buttonExport").PerformClick());
                 Ui.WaitUntil(() => File.Exists(export) && new FileInfo(export).Length > 0, "der Export des Bankkontoauszugs");
             }
             StringAssert.Contains(PaymentJobSteps.Sheet(export), "|15.03.2024 15.03.2024 R-1 Rechnung 119.00 € EUR 166 532013000 37040044 Kunde A ");
-            Ui.Run(statement.Close, statement);
-
-            open = PaymentJobSteps.OpenForms();
-            ContextMenu.Click("Bankkontoauszug", chain.Chart.Bank);
-            Ui.Run(PaymentJobSteps.WaitForNew<FormReportBankingAccount>(open).Close);
+            Ui.Run(fromCircle.Close, fromCircle);
 
             string shown = null;
             using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("", DialogResult.OK, text => shown = text)))
             {
-                ContextMenu.Click("Saldenkontinuität prüfen", payment);
+                ContextMenu.Click(journal, "Saldenkontinuität prüfen");
                 Ui.WaitUntil(() => answerer.Done, "die Prüfung der Saldenkontinuität");
             }
             StringAssert.Contains(shown, "sind durchgängig.");
+            Ui.Run(journal.FindForm().Close, journal);
 
             using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("Zuordnung entfernen", DialogResult.Yes)))
             {
-                ContextMenu.Click("Vorhandene Zuordnung entfernen...", movement);
+                ContextMenu.Click(row(), "Vorhandene Zuordnung entfernen...");
                 Ui.WaitUntil(() => answerer.Done, "die Frage zum Entfernen");
             }
             Ui.WaitUntil(() => !Ui.Run(() => movement.Booked), "die entfernte Zuordnung");
-            CollectionAssert.AreEqual(new[] { "Vorhandenen Buchungskreis zuordnen..." }, ContextMenu.Entries(movement).Where(e => e.StartsWith("Vorhandene")).ToArray());
+            CollectionAssert.AreEqual(new[] { "Vorhandenen Buchungskreis zuordnen..." }, ContextMenu.Entries(row()).Where(e => e.StartsWith("Vorhandene")).ToArray());
+            Ui.Run(statement.Close, statement);
         }
     }
 }

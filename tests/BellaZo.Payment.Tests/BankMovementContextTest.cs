@@ -28,6 +28,8 @@ namespace BellaZo.Payment.Tests
         public void NewOpenItem_IsCreatedOnTheMainAccountOfTheMovement()
         {
             var chain = new OpenItemChain("2501", _date);
+            PaymentSteps.CreateBankingAccount(chain.Chart);
+            PaymentSteps.CreatePaymentSetting(chain.Chart.Client);
             var movement = ProgramSteps.Save(() =>
             {
                 var saved = new BankMovement(chain.Chart.Bank, "37040044", "532013000", "", "", "Kunde A", "", "166", 50m, "EUR", _date, _date, "", "", "", new[] { "Abschlag Maerz" });
@@ -35,6 +37,7 @@ namespace BellaZo.Payment.Tests
                 return saved;
             });
 
+            var statement = PaymentJobSteps.Statement(chain.Chart.Bank, _date);
             using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormNewOpenItemForBankMovement>(f =>
             {
                 Assert.AreEqual("Abschlag Maerz", string.Join("|", f.Purpose));
@@ -42,9 +45,10 @@ namespace BellaZo.Payment.Tests
                 f.OpenItemName = "Abschlag";
             })))
             {
-                ContextMenu.Click("Offenen Posten für Bankbewegung anlegen...", movement);
+                ContextMenu.Click(PaymentJobSteps.MovementRow(statement, "Abschlag Maerz"), "Offenen Posten für Bankbewegung anlegen...");
                 Ui.WaitUntil(() => answerer.Done, "den Dialog des neuen offenen Postens");
             }
+            Ui.Run(statement.Close, statement);
 
             Ui.WaitUntil(() => Ui.Run(() => chain.Debtor.GetAvailableOpenItems().Any(i => i.Number == "A-3")), "den neuen offenen Posten");
             Assert.AreEqual("Abschlag", Ui.Run(() => chain.Debtor.GetAvailableOpenItems().Single(i => i.Number == "A-3").Name));

@@ -37,7 +37,7 @@ namespace BellaZo.Payment.Tests
                 Assert.IsTrue(form.ViewModel.IsComplete);
             })))
             {
-                ContextMenu.Click("Bankverbindung hinzufügen", chart.Bank);
+                ContextMenu.Click(ManagementSteps.Tree(chart.Bank), "Bankverbindung hinzufügen");
                 Ui.WaitUntil(() => answerer.Done, "der Dialog der Bankverbindung");
             }
 

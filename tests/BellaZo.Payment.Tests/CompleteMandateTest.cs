@@ -32,7 +32,7 @@ namespace BellaZo.Payment.Tests
             var item = chain.CreateOpenItem(chain.Debtor, "R-1");
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Mandatskontoart anlegen", DialogResult.Yes), DialogAnswerer.MessageBox("Mandatskontoart anlegen", DialogResult.OK)))
             {
-                ContextMenu.Click("Mandatskontoart anlegen", (IMainAccountType)chain.Debtor.Type);
+                ContextMenu.Click(ManagementSteps.Tree(chain.Debtor.Type), "Mandatskontoart anlegen");
                 Ui.WaitUntil(() => answerer.Done, "die Fragen zur Mandatskontoart");
             }
             var mandates = Ui.Run(() => Ui.Facade.GetAvailable<PaymentSetting>().Where(s => s.MandatoryClient == chain.Chart.Client).Recent().Mandates);

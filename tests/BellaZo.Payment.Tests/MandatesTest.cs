@@ -34,7 +34,7 @@ namespace BellaZo.Payment.Tests
             var ledger = (IMainAccountType)chain.Debtor.Type;
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Mandatskontoart anlegen", DialogResult.Yes), DialogAnswerer.MessageBox("Mandatskontoart anlegen", DialogResult.OK)))
             {
-                ContextMenu.Click("Mandatskontoart anlegen", ledger);
+                ContextMenu.Click(ManagementSteps.Tree(ledger), "Mandatskontoart anlegen");
                 Ui.WaitUntil(() => answerer.Done, "die Fragen zur Mandatskontoart");
             }
             var mandates = Ui.Run(() => Ui.Facade.GetAvailable<PaymentSetting>().Where(s => s.MandatoryClient == chain.Chart.Client).Recent().Mandates);

@@ -37,7 +37,7 @@ namespace BellaZo.Payment.Tests
 
             using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("Rückprojektion", DialogResult.Yes)))
             {
-                ContextMenu.Click("Rückprojektion Differenzkonto", difference);
+                ContextMenu.Click(ManagementSteps.Tree(difference), "Rückprojektion Differenzkonto");
                 Ui.WaitUntil(() => answerer.Done, "die Frage der Rückprojektion");
             }
 

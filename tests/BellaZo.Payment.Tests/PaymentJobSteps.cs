@@ -6,8 +6,10 @@ using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.Payment.Lib;
+using BellaZo.Payment.ReportBankAccount;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
+using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 using OfficeOpenXml;
 
 namespace BellaZo.Payment.Tests
@@ -40,6 +42,33 @@ namespace BellaZo.Payment.Tests
             form.DialogResult = answer;
             return true;
         };
+
+        /// <summary>
+        /// "Bankkontoauszug" from the bank account's node in Kontenverwaltung, run over the month
+        /// of the day.
+        /// </summary>
+        public static FormReportBankingAccount Statement(IMainAccount bank, DateTime day)
+        {
+            var open = OpenForms();
+            var tree = ManagementSteps.Tree(bank);
+            ContextMenu.Click(tree, "Bankkontoauszug");
+            var statement = WaitForNew<FormReportBankingAccount>(open);
+            Ui.Run(() => tree.FindForm().Close(), tree);
+            Ui.Run(() =>
+            {
+                statement.Begin = new DateTime(day.Year, day.Month, 1);
+                statement.End = new DateTime(day.Year, day.Month, 1).AddMonths(1).AddDays(-1);
+                Ui.Find<Button>(statement, "_buttonExecute").PerformClick();
+            }, statement);
+            return statement;
+        }
+
+        /// <summary>
+        /// The statement's list of movements with the row of the movement with the purpose
+        /// selected, as a right-click on it selects it.
+        /// </summary>
+        public static C1FlexGrid MovementRow(FormReportBankingAccount statement, string purpose) =>
+            ContextMenu.Select(Ui.Run(() => Ui.Find<C1FlexGrid>(Ui.Find<Control>(statement, "_controlBankMovements"), "_grid"), statement), purpose);
 
         public static Form[] OpenForms() => Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
 

@@ -85,7 +85,9 @@ namespace BellaZo.Payment.Tests
             var item = chain.CreateOpenItem(chain.Debtor, "R-9");
             var circle = chain.Book("Zahlung R-9", 50m, new IAccount[] { bank }, new IAccount[] { chain.Debtor, item });
 
-            var entries = ContextMenu.Entries(circle);
+            var journal = Journal.Row(circle);
+            var entries = ContextMenu.Entries(journal);
+            Ui.Run(journal.FindForm().Close, journal);
 
             CollectionAssert.Contains(entries, "Auszahlungsanordnung erstellen");
             CollectionAssert.DoesNotContain(entries, "Annahmeanordnung erstellen");
@@ -103,17 +105,19 @@ namespace BellaZo.Payment.Tests
         /// <summary>
         /// (The program's types stay out of the signatures: the test adapter reads them before the
         /// program's folder is known.)
-        /// Clicks the circle's context entry, saves the receipt where the save dialog is answered
+        /// Clicks the context entry of the circle's row in the journal, saves the receipt where the save dialog is answered
         /// and returns the text of the written document.
         /// </summary>
         private static string Export(string caption, object circle)
         {
             var path = Path.Combine(Path.GetTempPath(), "Beleg-" + Guid.NewGuid().ToString("N") + ".docx");
+            var journal = Journal.Row((AccountingCircle)circle);
             using (var answerer = new DialogAnswerer(DialogAnswerer.FileDialog(path)))
             {
-                ContextMenu.Click(caption, circle);
+                ContextMenu.Click(journal, caption);
                 Ui.WaitUntil(() => answerer.Done, "den Speichern-Dialog");
             }
+            Ui.Run(journal.FindForm().Close, journal);
 
             Ui.WaitUntil(() => File.Exists(path) && new FileInfo(path).Length > 0, "das Word-Dokument");
             Ui.WaitUntil(() => ReadText(path) != null, "das geschriebene Word-Dokument");
