@@ -29,17 +29,11 @@ namespace BellaZo.Payment.Tests
         public void Update_ReadsTheStatement_AndTheReportShowsItsMovements()
         {
             var chain = new OpenItemChain("2202", _date);
-            var bankingAccount = PaymentSteps.CreateBankingAccount(chain.Chart);
+            PaymentSteps.CreateBankingAccount(chain.Chart);
             PaymentSteps.CreatePaymentSetting(chain.Chart.Client);
             var path = PaymentSteps.WriteMt940(_date, 1000m, (119m, "Kunde A", "R-1 Rechnung", null), (-50m, "Stadtwerke", "Strom Maerz", null));
 
-            Ui.Run(() => ProgramSteps.Get<IPluginReportBankingAccount>().Show(bankingAccount));
-            var form = Ui.WaitForForm<FormReportBankingAccount>();
-            Ui.Run(() =>
-            {
-                form.Begin = new DateTime(2024, 3, 1);
-                form.End = new DateTime(2024, 3, 31);
-            });
+            var form = PaymentJobSteps.Statement(chain.Chart.Bank, _date);
             using (new DialogAnswerer(DialogAnswerer.FileDialog(path), DialogAnswerer.MessageBox("Kontoauszug eingelesen", DialogResult.OK)))
             {
                 Ui.Post(() => Ui.Find<Button>(form, "_buttonUpdate").PerformClick());
