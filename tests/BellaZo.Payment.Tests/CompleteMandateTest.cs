@@ -38,12 +38,11 @@ namespace BellaZo.Payment.Tests
             var mandates = Ui.Run(() => Ui.Facade.GetAvailable<PaymentSetting>().Where(s => s.MandatoryClient == chain.Chart.Client).Recent().Mandates);
             var mandate = ProgramSteps.Save(() => ProgramSteps.Get<IPluginCreateMandateUtil>().CreateMandate(mandates, chain.Debtor, new AccountData(chain.Debtor, "M-1", "Lastschrift A", "", _date, AccountCategory.Nominal, SubtotalCondition.Normal), _date));
             chain.Book("Rechnung R-1", 20m, new IAccount[] { chain.Debtor, item }, new IAccount[] { chain.Chart.Revenue });
-            var query = new QueryByDateParameter(chain.Chart.Client, null, TransactionDataEnum.RealData, _date, _date);
-            var balance = Ui.Run(() => ProgramSteps.TransactionData.GetSimpleBalances(query).GetBalances(query).Single(b => b.Account == item));
+            var window = PaymentSteps.ShowPaymentWindow(chain.Chart.Client);
 
             using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormSelectMandate>(f => Ui.Find<ComboBoxVisibleUniqueObjectExtended>(f, "_comboBoxManadates").Selected = mandate)))
             {
-                ContextMenu.Click("SEPA-Mandat festlegen...", new MandateCompletionSupporter(item, balance));
+                ContextMenu.Click(ContextMenu.Select(Ui.Find<C1.Win.C1FlexGrid.C1FlexGrid>(Ui.Find<Control>(window, "_controlOpenItemGrid"), "_grid"), "R-1"), "SEPA-Mandat festlegen...");
                 Ui.WaitUntil(() => answerer.Done, "den Dialog der Mandate");
             }
 
@@ -52,6 +51,7 @@ namespace BellaZo.Payment.Tests
             var onMandate = new QueryByDateParameter(chain.Chart.Client, null, TransactionDataEnum.RealData, _date, DateTime.Today);
             onMandate.Add(new AccountFilter(mandate));
             Assert.AreEqual(20m, Ui.Run(() => ProgramSteps.TransactionData.GetSimpleBalances(onMandate).Sum(b => b.Amount)));
+            Ui.Run(window.Close, window);
         }
     }
 }
