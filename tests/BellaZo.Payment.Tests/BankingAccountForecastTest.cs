@@ -38,14 +38,24 @@ namespace BellaZo.Payment.Tests
             var circles = PaymentSteps.ReadForecast(chain.Chart, SourceInstruction);
             Assert.AreEqual(DateTime.Today.AddDays(2).ToString("yyyy-MM-dd") + " U-7 45.00", string.Join("|", circles.Select(c => c.AccountingDate.ToString("yyyy-MM-dd") + " " + c.DocumentNumber + " " + c.Amount.ToString("0.00", CultureInfo.InvariantCulture))));
 
+            Ui.ClickMenu(Ui.MenuOf("Einzelkontenblatt..."), "Einzelkontenblatt...");
+            var sheet = Ui.WaitForForm<Base.ReportAccount.FormAccount>();
+            Ui.Run(() =>
+            {
+                sheet.TransactionData = Base.Lib.TransactionDataEnum.Both;
+                sheet.Begin = DateTime.Today;
+                sheet.End = DateTime.Today.AddDays(60);
+                sheet.Select(chain.Chart.Bank);
+            }, sheet);
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Zahlungsanweisung löschen", DialogResult.Yes)))
             {
-                ContextMenu.Click("Zahlungsanweisung löschen", circles.Single());
+                ContextMenu.Click(ContextMenu.Select(Ui.Find<C1.Win.C1FlexGrid.C1FlexGrid>(sheet, "_grid"), "U-7"), "Zahlungsanweisung löschen");
                 Ui.WaitUntil(() => answerer.Done, "die Frage zum Löschen der Zahlungsanweisung");
             }
             Ui.WaitUntil(() => Ui.Run(() => instruction.IsDeleted), "das Löschen der Zahlungsanweisung");
 
             Assert.AreEqual(0, PaymentSteps.ReadForecast(chain.Chart, SourceInstruction).Length);
+            Ui.Run(sheet.Close, sheet);
         }
     }
 }
