@@ -53,14 +53,22 @@ namespace BellaZo.Payment.Tests
             Ui.Run(() => form.Close());
 
             chain.Book("Lastschrift", 20m, new IAccount[] { chain.Debtor, chain.CreateOpenItem(chain.Debtor, "R-1"), mandate }, new IAccount[] { chain.Chart.Revenue });
+            form = ManagementSteps.Show(chain.Debtor);
+            var list = Ui.Run(() =>
+            {
+                var mandates = Ui.Find<ControlListNumberNameDescriptionObject>(ManagementSteps.Page<Control>(form, "Mandates"), "_controlList");
+                mandates.Selected = mandate;
+                return mandates;
+            });
             using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Mandat abmelden", DialogResult.Yes), DialogAnswerer.MessageBox("Mandat abgemeldet", DialogResult.OK)))
             {
-                ContextMenu.Click("Mandat löschen", mandate);
+                ContextMenu.Click(list, "Mandat löschen");
                 Ui.WaitUntil(() => answerer.Done, "die Abmeldung des Mandats");
             }
 
             Assert.AreEqual("Miete " + Lib.Properties.Resources.TextTokenDeRegistered + " True", Ui.Run(() => mandate.Description + " " + mandate.IsLocked));
-            Assert.IsFalse(ContextMenu.Entries(mandate).Contains("Mandat löschen"));
+            Assert.IsFalse(ContextMenu.Entries(list).Contains("Mandat löschen"));
+            Ui.Run(() => form.Close());
         }
     }
 }
