@@ -46,7 +46,8 @@ namespace BellaZo.Payment.Tests
         }
 
         /// <summary>
-        /// The tracking of an open item's instruction that was transmitted shows its life cycle:
+        /// The tracking of an open item's instruction that was transmitted, from the open item's row
+        /// in the debtor's clearing window ("Offene Posten ausziffern"), shows its life cycle:
         /// allocated, accepted and transmitted, not yet executed (329).
         /// </summary>
         [TestMethod]
@@ -55,16 +56,24 @@ namespace BellaZo.Payment.Tests
             var chain = new OpenItemChain("2205", _date);
             PaymentSteps.CreateBankingAccount(chain.Chart);
             var item = chain.CreateOpenItem(chain.Debtor, "R-9");
+            chain.Book("Rechnung R-9", 30m, new Base.Lib.IAccount[] { chain.Debtor, item }, new Base.Lib.IAccount[] { chain.Chart.Revenue });
             var instruction = PaymentSteps.CreateInstruction(item, chain.Chart.Bank, _date, -30m, "Lieferant T", "DE02120300000000202051");
             ProgramSteps.Save(() => Ui.Facade.Save(new InstructionOrder(instruction, _date, _date, "Test")));
 
-            ContextMenu.Click("Verfolgung der Zahlungsanweisung", item);
+            var open = PaymentJobSteps.OpenForms();
+            var tree = ManagementSteps.Tree(chain.Debtor);
+            ContextMenu.Click(tree, "Offene Posten ausziffern");
+            var clearing = PaymentJobSteps.WaitForNew<Base.ClearOpenItems.FormClearOpenItems>(open);
+            Ui.Run(() => tree.FindForm().Close(), tree);
+            var openItems = Ui.Run(() => Ui.Find<C1.Win.C1FlexGrid.C1FlexGrid>(Ui.Find<Control>(clearing, "_controlOpenItemList"), "_grid"), clearing);
+            ContextMenu.Click(ContextMenu.Select(openItems, "R-9"), "Verfolgung der Zahlungsanweisung");
             var form = Ui.WaitForForm<OpenItemInstructionTracking.FormInstructionTracking>();
 
             var text = Ui.Run(() => form.RichTextBox.Text);
             StringAssert.Contains(text, "Angenommen am");
             StringAssert.Contains(text, "Übertragen, noch nicht ausgeführt");
             Ui.Run(() => form.Close());
+            Ui.Run(clearing.Close, clearing);
         }
     }
 }
