@@ -180,7 +180,7 @@ namespace BellaZo.IO.Datev.EditAccountClassMapping
         }
         private void BaseControl_DragOverTreeViewMandatoryClient(object sender, DragEventArgs e)
         {
-            e.Effect = (GetIsDropPossible(e)) ? DragDropEffects.Move : DragDropEffects.None;
+            e.Effect = (GetIsDropPossible(e)) ? DragDropEffects.Link : DragDropEffects.None;
         }
         private void BaseControl_PerformAccountClassAssignment(object sender, TypedEventArgs<DataAccountClassAssignment> e)
         {

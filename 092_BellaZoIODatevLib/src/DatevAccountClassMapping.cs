@@ -37,6 +37,8 @@ namespace BellaZo.IO.Datev.Lib
 
 		public DatevAccountType AccountType { get; private set; }
 
+		public override IUserDeletableObject Parent => AccountClassBellaZo;
+
 		public override string ToString() => $"{Properties.Resources.CaptionDatevAccountClass}: {AccountPrefixDatev} / {Properties.Resources.DisplayNameDatevAccountLength}: {AccountLength}";
 
 		/// <summary>

@@ -45,6 +45,11 @@ namespace BellaZo.IO.Datev.Lib
 
         public bool IsImportMapping => Direction == MappingDirection.Undirected || Direction == MappingDirection.ToBellaZo;
 
+        /// <summary>
+        /// In the mapping pages' tree a mapping stands under the account it maps.
+        /// </summary>
+        public override IUserDeletableObject Parent => AccountBellaZo as IUserDeletableObject;
+
         public void Add(IDatevAccountMappingAccountingKeyLink link)
         {
             Condition.ArgumentIsNotNull(link, nameof(link));

@@ -27,6 +27,8 @@ namespace BellaZo.IO.Datev.Lib
 
         public IDatevAccount DatevAccount => AccountMapping.AccountDatev;
 
+        public override IUserDeletableObject Parent => AccountMapping as IUserDeletableObject;
+
         public override string ToString() => AccountingKey.ToString();
     }
 }

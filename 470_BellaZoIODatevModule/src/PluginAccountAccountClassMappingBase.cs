@@ -52,7 +52,6 @@ namespace BellaZo.IO.Datev.Module
             PluginModelFacade.Load<IDatevAccountClassMapping>();
 
             BaseControl.Add(Lib.Util.GetDatevFormats(PluginDatevFormatSpecificationCreation.GetImportableFormatSpecifications().ToArray()).ToArray());
-            BaseControl.Set(PluginModelFacade.GetAvailable<IBaseSettings>());
             BaseControl.Add(PluginModelFacade.GetAvailable<IMandatoryClient>().ToArray());
 
             BaseControl.MandatoryClientChanged += BaseControl_SelectionChanged;
@@ -130,6 +129,8 @@ namespace BellaZo.IO.Datev.Module
 
         private void ShowSelection()
         {
+            // Base settings saved on the settings page since the page opened count as well.
+            BaseControl.Set(PluginModelFacade.GetAvailable<IBaseSettings>());
             BaseControl.Set(IsMandatoryClientSelected
                 ? PluginModelFacade.GetAvailable<IDatevAccount>().Where(a => a.MandatoryClient == SelectedMandatoryClient).ToArray()
                 : new IDatevAccount[0]);
