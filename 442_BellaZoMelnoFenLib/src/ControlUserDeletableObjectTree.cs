@@ -99,6 +99,11 @@ namespace BellaZo.MelnoFen.Lib
                 changeable.Changed -= Object_Changed;
                 changeable.Changed += Object_Changed;
             }
+            if (obj is UserDeletableObject deletable)
+            {
+                deletable.Deleted -= Object_Deleted;
+                deletable.Deleted += Object_Deleted;
+            }
             AfterTreeNodeCreated?.Invoke(this, new TypedEventArgs<TreeNode>(node));
             // Objects added before their parent move under it now.
             foreach (var orphan in _treeView.Nodes.Cast<TreeNode>().Where(n => n != node && ((n.Tag as UserDeletableObject)?.ParentObject == obj)).ToList())
@@ -259,11 +264,27 @@ namespace BellaZo.MelnoFen.Lib
             }
         }
 
+        /// <summary>
+        /// A deleted object (e.g. by a function of the tree's menu) leaves the tree, on the tree's
+        /// thread.
+        /// </summary>
+        private void Object_Deleted(object sender, EventArgs e)
+        {
+            if (IsHandleCreated && !IsDisposed)
+            {
+                BeginInvoke(new MethodInvoker(() => Remove(sender as IUserDeletableObject)));
+            }
+        }
+
         private void Unwatch()
         {
             foreach (var changeable in _nodes.Keys.OfType<IChangeableObject>())
             {
                 changeable.Changed -= Object_Changed;
+            }
+            foreach (var deletable in _nodes.Keys.OfType<UserDeletableObject>())
+            {
+                deletable.Deleted -= Object_Deleted;
             }
         }
 
