@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.IO.Datev.Lib;
+using BellaZo.IO.Datev.Lib.Controls;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using MelnoFen.Kernel.Classes;
@@ -15,21 +16,64 @@ namespace BellaZo.IO.Datev.Tests
 {
     /// <summary>
     /// Steps on the started program that the DATEV tests take: its pages in the import and export
-    /// window, DATEV accounts saved as the program saves them, and a drag of DATEV accounts onto a
-    /// node of a mapping page's tree, as the mouse makes it.
+    /// window opened from the main menu, the client of a mapping page and the nodes of its tree,
+    /// DATEV accounts saved as the program saves them, and a drag of DATEV accounts onto a node of
+    /// a mapping page's tree, as the mouse makes it.
     /// </summary>
     internal static class DatevSteps
     {
         /// <summary>
-        /// Opens the import and export window at the page of the plugin (of type T) and returns the
-        /// plugin; the window stays open for the next test.
+        /// Opens System > Import & Export from the main menu and chooses the page of the plugin (of
+        /// type T) in the window's explorer; returns the plugin. The window stays open for the test.
         /// </summary>
         public static T OpenPage<T>() where T : class
         {
             var plugin = MicroKernel.Singleton.GetPlugins<IPluginControlImportExport>().OfType<T>().Single();
-            Ui.Run(() => ProgramSteps.Get<IPluginImportExport>().Activate((IPluginControlImportExport)plugin));
+            Ui.ClickMenu("System", "Import & Export");
+            var form = Ui.WaitForForm(f => f.GetType().Name == "FormImportExport", () => ProgramWithDatabase.Failure);
+            Ui.Run(() =>
+            {
+                var pages = ((IPluginControlImportExport)plugin).GetExtensions().ToList();
+                var explorer = Ui.Find<TreeView>(Ui.Find<ControlExtensionContainerExplorer>(form, "_controlExtensionContainerExplorer"), "_treeView");
+                explorer.SelectedNode = ManagementSteps.Nodes(explorer.Nodes).First(n => pages.Contains(n.Tag));
+            }, form);
             return plugin;
         }
+
+        /// <summary>
+        /// Shows all mappings, chooses the client and the main accounts' degree in the mapping
+        /// page's navigator (the page opens at the open items) and expands its tree; returns the
+        /// page.
+        /// </summary>
+        public static ControlMapping ShowClient(ControlMapping page, IMandatoryClient client)
+        {
+            Ui.Run(() =>
+            {
+                page.SelectedMapping = SelectionMapping.ShowAll;
+                page.SelectedMandatoryClient = client;
+                Ui.Find<ControlNavigator>(page, "_controlNavigator").AccountDegree = AccountDegree.Double;
+                page.ExpandAllNodesInTreeViewMandatoryClient();
+            }, page);
+            return page;
+        }
+
+        /// <summary>
+        /// The tree of the mapping page with the object's node selected, as a right-click on it
+        /// selects it, once the tree shows it.
+        /// </summary>
+        public static TreeView Tree(ControlMapping page, object obj)
+        {
+            var tree = Ui.Find<TreeView>(Ui.Find<ControlUserDeletableObjectTree>(page, "_controlTreeView"), "_treeView");
+            Ui.WaitUntil(() => Ui.Run(() => ManagementSteps.Nodes(tree.Nodes).Any(n => n.Tag == obj), page), obj + " im Baum");
+            Ui.Run(() => tree.SelectedNode = ManagementSteps.Nodes(tree.Nodes).First(n => n.Tag == obj), page);
+            return tree;
+        }
+
+        /// <summary>
+        /// Whether the mapping page's tree shows the object.
+        /// </summary>
+        public static bool Shows(ControlMapping page, object obj) => Ui.Run(() =>
+            ManagementSteps.Nodes(Ui.Find<TreeView>(Ui.Find<ControlUserDeletableObjectTree>(page, "_controlTreeView"), "_treeView").Nodes).Any(n => n.Tag == obj), page);
 
         /// <summary>
         /// A DATEV account of the client with its name, saved as the program saves.
@@ -44,12 +88,12 @@ namespace BellaZo.IO.Datev.Tests
             });
 
         /// <summary>
-        /// Drags the DATEV accounts, selected in the list of the mapping page, with the data that
-        /// the list hands on as the drag starts, onto the node of the object in the page's tree and
-        /// drops them there: the tree tells of the drag's entry, move and drop at the node's place
-        /// on the screen.
+        /// Drags the DATEV accounts (or account classes) of the numbers, selected in the list of the
+        /// mapping page, with the data that the list hands on as the drag starts, onto the node of
+        /// the object in the page's tree and drops them there: the tree tells of the drag's entry,
+        /// move and drop at the node's place on the screen.
         /// </summary>
-        public static DragDropEffects Drop(Control mappingControl, IUserDeletableObject target, params IDatevAccount[] accounts) => Ui.Run(() =>
+        public static DragDropEffects Drop(Control mappingControl, IUserDeletableObject target, params string[] numbers) => Ui.Run(() =>
         {
             var tree = (Control)Field(mappingControl, "_controlTreeView");
             var treeView = (TreeView)Field(tree, "_treeView");
@@ -63,8 +107,8 @@ namespace BellaZo.IO.Datev.Tests
             var point = treeView.PointToScreen(new System.Drawing.Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
             var list = (ControlListNumberNameDescriptionObject)Field(mappingControl, "_controlListViewData");
             var items = ((ListView)Field(list, "_listView")).Items.Cast<ListViewItem>().ToList();
-            items.ForEach(i => i.Selected = accounts.Contains(i.Tag));
-            var dragged = items.FirstOrDefault(i => i.Selected) ?? throw new InvalidOperationException(accounts[0] + " fehlt in der Liste.");
+            items.ForEach(i => i.Selected = numbers.Contains(i.Text.Trim()));
+            var dragged = items.FirstOrDefault(i => i.Selected) ?? throw new InvalidOperationException(numbers[0] + " fehlt in der Liste.");
             var data = (IDataObject)typeof(ControlListNumberNameDescriptionObject).GetMethod("GetDragData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { dragged });
             var args = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.All, DragDropEffects.None);
             Raise(treeView, "OnDragEnter", args);

@@ -3,10 +3,13 @@ using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
+using BellaZo.IO.Datev.CreateDatevAccountMapping;
+using BellaZo.IO.Datev.EditAccountClassMapping;
 using BellaZo.IO.Datev.EditAccountMapping;
 using BellaZo.IO.Datev.EditBaseSettings;
 using BellaZo.IO.Datev.Lib;
 using BellaZo.IO.Datev.Preferences;
+using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using MelnoFen.History.Interfaces;
@@ -62,55 +65,124 @@ namespace BellaZo.IO.Datev.Tests
         }
 
         /// <summary>
-        /// 080: a DATEV account dropped onto an account in the mapping editor's tree is mapped to
-        /// it in both directions; the mapping is in the DATEV history (088).
+        /// 080: a DATEV account dragged from the mapping page's list onto an account in its tree is
+        /// mapped to it in both directions and shown below it; the mapping is in the DATEV history
+        /// (088).
         /// </summary>
         [TestMethod]
         public void DatevAccount_DroppedOnAnAccountInTheMappingEditor_IsMappedAndInTheHistory()
         {
             var chart = ProgramSteps.CreateChart("2302");
             var datevAccount = DatevSteps.CreateDatevAccount(chart.Client, 8400, "Erlöse 19 % USt");
-            var editor = DatevSteps.OpenPage<PluginEditAccountMapping>();
-            Ui.Run(() =>
-            {
-                editor.BaseControl.SelectedMandatoryClient = chart.Client;
-                // The page opens at the open items: the user chooses the main accounts' degree.
-                Ui.Find<ControlNavigator>(editor.BaseControl, "_controlNavigator").AccountDegree = AccountDegree.Double;
-                editor.BaseControl.ExpandAllNodesInTreeViewMandatoryClient();
-            }, editor.BaseControl);
+            var page = DatevSteps.ShowClient(DatevSteps.OpenPage<PluginEditAccountMapping>().BaseControl, chart.Client);
 
-            Assert.AreEqual(DragDropEffects.Move, DatevSteps.Drop(editor.BaseControl, chart.Revenue, datevAccount));
+            Assert.AreEqual(DragDropEffects.Move, DatevSteps.Drop(page, chart.Revenue, "8400"));
 
             // The mapping is saved in the background, behind the progress window.
             Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountMapping>().Any(m => m.AccountBellaZo == chart.Revenue)), "Zuordnung zum Konto 8400");
             var mapping = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountMapping>().Single(m => m.AccountBellaZo == chart.Revenue));
             Assert.AreSame(datevAccount, mapping.AccountDatev);
             Assert.IsTrue(mapping.IsImportMapping && mapping.IsExportMapping, mapping.Direction.ToString());
+            var tree = DatevSteps.Tree(page, mapping);
+            Assert.AreSame(chart.Revenue, Ui.Run(() => tree.SelectedNode.Parent.Tag, page));
             var history = Ui.Run(() => MicroKernel.Singleton.GetPlugins<IPluginHistory>().Single(p => p.Caption == "DATEV-Kontenzuordnungen")
                 .Search(null, null, null, mapping).Select(m => m.Type.ToString()).ToArray());
             CollectionAssert.AreEqual(new[] { "Create" }, history);
         }
 
         /// <summary>
-        /// 077: deleting the DATEV account of a mapping from its context menu, the question
-        /// answered, deletes the account and every mapping of it.
+        /// 070 in the menu of an account of the mapping page's tree: the DATEV account chosen in
+        /// its dialog is mapped to the account.
+        /// </summary>
+        [TestMethod]
+        public void DatevMapping_CreatedFromTheAccountsMenu_IsStored()
+        {
+            var chart = ProgramSteps.CreateChart("2304");
+            DatevImportExportSteps.SetUpDatev(chart);
+            var datevAccount = DatevSteps.CreateDatevAccount(chart.Client, 4400, "Erlöse");
+            var page = DatevSteps.ShowClient(DatevSteps.OpenPage<PluginEditAccountMapping>().BaseControl, chart.Client);
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormCreateDatevAccountMapping>(f => f.DatevAccount = datevAccount)))
+            {
+                ContextMenu.Click(DatevSteps.Tree(page, chart.Revenue), "DATEV-Kontenzuordnung anlegen");
+                Ui.WaitUntil(() => answerer.Done, "der Dialog der Zuordnung");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountMapping>().Any(m => m.AccountBellaZo == chart.Revenue && m.AccountDatev == datevAccount)), "Zuordnung zu 4400");
+        }
+
+        /// <summary>
+        /// 076 in the menu of a mapping in the mapping page's tree, the question answered yes: the
+        /// mapping is deleted and leaves the tree; the DATEV account stays.
+        /// </summary>
+        [TestMethod]
+        public void Mapping_DeletedFromItsMenu_IsGoneFromTheTree()
+        {
+            var chart = ProgramSteps.CreateChart("2305");
+            DatevImportExportSteps.SetUpDatev(chart);
+            var mapping = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountMapping>().Single(m => m.AccountBellaZo == chart.Bank));
+            var page = DatevSteps.ShowClient(DatevSteps.OpenPage<PluginEditAccountMapping>().BaseControl, chart.Client);
+
+            using (var answerer = new DialogAnswerer(AnswerYes))
+            {
+                ContextMenu.Click(DatevSteps.Tree(page, mapping), "Kontenzuordnung löschen");
+                Ui.WaitUntil(() => answerer.Done, "die Frage");
+            }
+
+            Ui.WaitUntil(() => Ui.Run(() => mapping.IsDeleted) && !DatevSteps.Shows(page, mapping), "die Zuordnung gelöscht ist");
+            Assert.IsFalse(Ui.Run(() => mapping.AccountDatev.IsDeleted));
+        }
+
+        /// <summary>
+        /// 077: deleting the DATEV account of a mapping from the mapping's menu in the page's tree,
+        /// the question answered yes, deletes the account and every mapping of it.
         /// </summary>
         [TestMethod]
         public void DatevAccountOfAMapping_DeletedFromTheContextMenu_IsGoneWithItsMappings()
         {
             var chart = ProgramSteps.CreateChart("2303");
             var datevAccount = DatevSteps.CreateDatevAccount(chart.Client, 1200, "Bank");
-            var mapping = ProgramSteps.Save(() =>
+            var mappings = ProgramSteps.Save(() =>
             {
-                IDatevAccountMapping created = new DatevAccountMapping(chart.Bank, datevAccount);
+                var created = new IDatevAccountMapping[] { new DatevAccountMapping(chart.Bank, datevAccount), new DatevAccountMapping(chart.Revenue, datevAccount) };
                 Ui.Facade.Save(created);
                 return created;
             });
+            var page = DatevSteps.ShowClient(DatevSteps.OpenPage<PluginEditAccountMapping>().BaseControl, chart.Client);
 
-            ContextMenu.Click("DATEV-Konto löschen", mapping);
-            ContextMenu.Answer("DATEV-Konto löschen", DialogResult.Yes);
+            using (var answerer = new DialogAnswerer(AnswerYes))
+            {
+                ContextMenu.Click(DatevSteps.Tree(page, mappings[0]), "DATEV-Konto löschen");
+                Ui.WaitUntil(() => answerer.Done, "die Frage");
+            }
 
-            Ui.WaitUntil(() => Ui.Run(() => datevAccount.IsDeleted && mapping.IsDeleted), "das DATEV-Konto und seine Zuordnung gelöscht sind");
+            Ui.WaitUntil(() => Ui.Run(() => datevAccount.IsDeleted && mappings.All(m => m.IsDeleted)), "das DATEV-Konto und seine Zuordnungen gelöscht sind");
+        }
+
+        /// <summary>
+        /// 079 and 075: a DATEV account class (found from the client's DATEV accounts) dragged onto
+        /// an account class in the class page's tree is mapped to it; deleted from the mapping's
+        /// menu, the question answered yes, it is gone.
+        /// </summary>
+        [TestMethod]
+        public void ClassMapping_DroppedAndDeletedFromItsMenu()
+        {
+            var chart = ProgramSteps.CreateChart("2306");
+            DatevImportExportSteps.SetUpDatev(chart);
+            var page = DatevSteps.ShowClient(DatevSteps.OpenPage<PluginEditAccountClassMappings>().BaseControl, chart.Client);
+            Ui.Run(() => Ui.Find<Button>(page, "_buttonAccountClassAssignment").PerformClick(), page);
+
+            Assert.AreEqual(DragDropEffects.Move, DatevSteps.Drop(page, chart.Class, "84"));
+            IDatevAccountClassMapping mapping = null;
+            Ui.WaitUntil(() => (mapping = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountClassMapping>().SingleOrDefault(m => m.AccountClassBellaZo == chart.Class))) != null, "Klassenzuordnung");
+            Assert.AreEqual("84 4", mapping.AccountPrefixDatev + " " + mapping.AccountLength);
+
+            using (var answerer = new DialogAnswerer(AnswerYes))
+            {
+                ContextMenu.Click(DatevSteps.Tree(page, mapping), "Kontenklassen-Zuordnung löschen");
+                Ui.WaitUntil(() => answerer.Done, "die Frage");
+            }
+            Ui.WaitUntil(() => Ui.Run(() => mapping.IsDeleted) && !DatevSteps.Shows(page, mapping), "die Klassenzuordnung gelöscht ist");
         }
 
         /// <summary>
@@ -158,6 +230,12 @@ namespace BellaZo.IO.Datev.Tests
                 .OfType<IExtensionStatus>().Where(e => e.Group == "DATEV").Select(e => e.Caption).OrderBy(c => c).ToArray());
 
             CollectionAssert.IsSubsetOf(new[] { "DATEV account classes", "Dienstprogramme", "Einstellungen", "Kontenzuordnungen" }, pages, string.Join(", ", pages));
+        }
+
+        private static bool AnswerYes(Form form)
+        {
+            form.DialogResult = DialogResult.Yes;
+            return true;
         }
     }
 }
