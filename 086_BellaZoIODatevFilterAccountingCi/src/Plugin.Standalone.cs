@@ -136,9 +136,10 @@ namespace BellaZo.IO.Datev.FilterAccountingCircles
             var tagsExcludeFromExportByPairs = GetTaggedAccountingCirclesExcludeFromExportByPairs().ToArray();
             var circlesByFilter = new List<AccountingCircle>();
 
-            // Reversals are never the starting point; they are reached only through the tag on the
-            // booking they reverse.
-            foreach (var accountingCircle in circles.WhereNot(a => a.IsCancelation))
+            // Reversals (IdCanceled set) are never the starting point; they are reached only through
+            // the tag on the booking they reverse, which counts as a cancellation too once read back
+            // (its IdCanceling is set).
+            foreach (var accountingCircle in circles.WhereNot(a => a.IdCanceled.HasValue))
             {
                 // The partner id is read from the tag whose target is this booking; a missing tag
                 // or a non-numeric value yields -1, which matches no booking, so the booking is
