@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportJournal;
 using BellaZo.Base.Tests;
 using BellaZo.IO.Datev.Lib;
 using BellaZo.IO.Datev.PresentationExport;
@@ -13,6 +14,7 @@ using BellaZo.IO.Datev.Utilities.ExportRejected;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
 using MelnoFen.Kernel.Classes;
 
 namespace BellaZo.IO.Datev.Tests
@@ -140,6 +142,36 @@ namespace BellaZo.IO.Datev.Tests
                 .SelectMany(c => c.GetAccountingRows()).Cast<AccountingCircleRow>().OrderBy(r => r.Journal)
                 .Select(r => r.AccountingCircle.AccountingDate.ToString("dd.MM.yyyy") + " " + r.DebitAccount?.Number + "/" + r.CreditAccount?.Number + " " + r.Amount.ToString("0.00"))
                 .ToArray());
+
+        /// <summary>
+        /// Berichte > Journal... from the main menu for the client's journal numbers 1 to 100
+        /// (cancelled circles too where asked), executed; its grid.
+        /// </summary>
+        public static C1FlexGrid Journal(IMandatoryClient client, bool cancelled = false)
+        {
+            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+            Ui.ClickMenu(Ui.MenuOf("Journal..."), "Journal...");
+            var form = (FormJournal)Ui.WaitForForm(f => f is FormJournal && !open.Contains(f), () => ProgramWithDatabase.Failure);
+            Ui.Run(() =>
+            {
+                form.ShowCancelation = cancelled;
+                form.MandatoryClient = client;
+                form.Begin = 1;
+                form.End = 100;
+                Ui.Find<Button>(form, "_buttonExecute").PerformClick();
+            }, form);
+            return Ui.Find<C1FlexGrid>(form, "_grid");
+        }
+
+        /// <summary>
+        /// Extends the grid's selection to the row that shows the text, as a shift-click on it does.
+        /// </summary>
+        public static C1FlexGrid SelectTo(C1FlexGrid grid, string text) => Ui.Run(() =>
+        {
+            grid.RowSel = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                .Last(r => Enumerable.Range(0, grid.Cols.Count).Any(c => grid.GetDataDisplay(r, c) == text));
+            return grid;
+        }, grid);
 
         /// <summary>
         /// A circle of the chart booked on 3 June 2024.
