@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,8 +9,6 @@ using BellaZo.Connectors.ManageSettings;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using ContextMenu = BellaZo.Base.Tests.ContextMenu;
-using MelnoFen.Kernel.Classes;
-using MelnoFen.Kernel.Interfaces;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using OfficeOpenXml;
 
@@ -34,7 +31,7 @@ namespace BellaZo.Connectors.Tests
         public void CreatedContact_ConnectedToAnAccount_ShowsInTheAccountsPage()
         {
             var chart = ProgramSteps.CreateChart("1801");
-            CollectionAssert.IsSubsetOf(new[] { "Kontakt anlegen...", "Kontakt zuordnen..." }, ContextMenu.Entries(chart.Revenue));
+            CollectionAssert.IsSubsetOf(new[] { "Kontakt anlegen...", "Kontakt zuordnen..." }, Entries(chart.Revenue));
             var contact = Ui.Run(() =>
             {
                 var viewModel = new ViewModelContact(new Contact()) { IsEditable = true };
@@ -58,7 +55,7 @@ namespace BellaZo.Connectors.Tests
             {
                 Ui.Run(form.Close);
             }
-            CollectionAssert.DoesNotContain(ContextMenu.Entries(chart.Revenue), "Kontakt anlegen...");
+            CollectionAssert.DoesNotContain(Entries(chart.Revenue), "Kontakt anlegen...");
         }
 
         /// <summary>
@@ -142,9 +139,9 @@ namespace BellaZo.Connectors.Tests
             var chart = ProgramSteps.CreateChart("1805");
             ContactSteps.CreateFor(chart.Revenue, ContactSteps.NewContact("Kunde AG"));
             var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
-            var function = MicroKernel.Singleton.GetPlugins<IPlugin>().OfType<PluginExportAccountContacts>().Single();
+            var management = ManagementSteps.Show(chart.Revenue);
 
-            Ui.Post(() => function.Call(new ArrayList()));
+            Ui.ClickMenu("Export", "Kontenkontakte...");
             var form = Ui.WaitForForm<FormExportAccountContacts>();
             Ui.Run(() =>
             {
@@ -153,6 +150,7 @@ namespace BellaZo.Connectors.Tests
                 form.DialogResult = DialogResult.OK;
             }, form);
             ContextMenu.Answer("Datei öffnen", DialogResult.No);
+            Ui.Run(management.Close);
 
             using (var package = new ExcelPackage(new FileInfo(file)))
             {
@@ -171,12 +169,14 @@ namespace BellaZo.Connectors.Tests
         public void CallBySkype_CallsTheContactsSkypeName()
         {
             var chart = ProgramSteps.CreateChart("1806");
-            CollectionAssert.DoesNotContain(ContextMenu.Entries(chart.Bank), "Per Skype anrufen");
+            CollectionAssert.DoesNotContain(Entries(chart.Bank), "Per Skype anrufen");
             ContactSteps.CreateFor(chart.Bank, ContactSteps.NewContact("Hausbank", skype: "hausbank.berlin"));
 
-            ContextMenu.Click("Per Skype anrufen", chart.Bank);
+            var tree = ManagementSteps.Tree(chart.Bank);
+            ContextMenu.Click(tree, "Per Skype anrufen");
 
             Ui.WaitUntil(() => SKYPE4COMLib.Skype.Calls.Any(c => c.PartnerHandle == "hausbank.berlin"), "Anruf an hausbank.berlin");
+            Ui.Run(tree.FindForm().Close);
         }
 
         /// <summary>
@@ -210,6 +210,18 @@ namespace BellaZo.Connectors.Tests
                     settings.ReadSettings();
                 });
             }
+        }
+
+        /// <summary>
+        /// The entries of the menu of the account's node in Kontenverwaltung's tree; the window is
+        /// closed again.
+        /// </summary>
+        private static string[] Entries(object account)
+        {
+            var tree = ManagementSteps.Tree(account);
+            var entries = ContextMenu.Entries(tree);
+            Ui.Run(tree.FindForm().Close);
+            return entries;
         }
     }
 }
