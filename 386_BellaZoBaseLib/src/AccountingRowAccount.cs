@@ -87,13 +87,14 @@ namespace BellaZo.Base.Lib
 			}
 
 			// Persisted assignments are the same when their ids are; new ones when they book the
-			// same account on the same side with the same text.
+			// same account on the same side with the same text in the same row (the creator of a booked
+			// circle keys its rows' assignments by them: a split's rows book the customer twice).
 			if (IsPersisted && other.IsPersisted)
 			{
 				return Id == other.Id;
 			}
 
-			return Account == other.Account && Side == other.Side && Text == other.Text;
+			return ReferenceEquals(AccountingRow, other.AccountingRow) && Account == other.Account && Side == other.Side && Text == other.Text;
 		}
 
 		public override bool Equals(object obj)
