@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using BellaZo.Base.Lib;
 using BellaZo.Base.Tests;
 using BellaZo.Finanzamt.Lib;
+using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.Tests.Shared;
 using MelnoFen.Kernel.Classes;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -57,6 +58,36 @@ namespace BellaZo.Connectors.Tests
         }
 
         /// <summary>
+        /// Books the invoice of the net amount with its tax of 19 % in Buchhaltung > Buchen on the
+        /// booking steps' day, as the user types it: the customer's debit of the gross amount, the
+        /// revenue's credit, which its split rule to the percent account parts into net and tax
+        /// (Brutto in the question that follows).
+        /// </summary>
+        public void BookInvoiceInTheForm(decimal net)
+        {
+            ProgramSteps.Save(() => Ui.Facade.Save(new Rule(RuleType.Split, Chart.Revenue, Percent)));
+            var form = BookingSteps.Open();
+            try
+            {
+                BookingSteps.Header(form, Chart, "R1", "Rechnung");
+                BookingSteps.TypeKeys(form, 0, BookingSteps.DEBIT_ACCOUNT, "10000");
+                // An amount without a comma is typed in cents.
+                BookingSteps.TypeKeys(form, 0, BookingSteps.DEBIT_AMOUNT, (net * 119m).ToString("0"));
+                using (var answerer = new DialogAnswerer(Gross))
+                {
+                    BookingSteps.TypeKeys(form, 1, BookingSteps.CREDIT_ACCOUNT, "8400");
+                    Ui.WaitUntil(() => answerer.Done, "die Frage Brutto/Netto");
+                }
+                BookingSteps.Book(form, DialogAnswerer.MessageBox("Buchen", DialogResult.Yes));
+                Ui.WaitUntil(() => ProgramSteps.ReadJournal(Chart.Client).Any(), "Buchung im Journal");
+            }
+            finally
+            {
+                BookingSteps.Close(form);
+            }
+        }
+
+        /// <summary>
         /// Opens the function of the menu entry (in the menu that holds it) and returns its window.
         /// </summary>
         public static T Open<T>(string entry) where T : Form
@@ -93,6 +124,16 @@ namespace BellaZo.Connectors.Tests
         public static void Click(LinkLabel link) =>
             typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+
+        private static bool Gross(Form form)
+        {
+            if (form.GetType().Name != "FormDialogPercentCalculation")
+            {
+                return false;
+            }
+            Ui.Find<Button>(form, "_buttonGross").PerformClick();
+            return true;
+        }
 
         private MainAccount CreateAccount(MainAccount account, string number, string name, AccountCategory category)
         {

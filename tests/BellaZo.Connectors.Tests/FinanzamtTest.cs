@@ -73,8 +73,8 @@ namespace BellaZo.Connectors.Tests
 
         /// <summary>
         /// 120: the percent account chosen for deliveries of goods lists the customer with the
-        /// tax id of its contact and the base of 1000 in the quarter, and the XML of the template
-        /// holds the row, the quarter and the client's contact.
+        /// tax id of its contact and the base of 1000 of the invoice booked in the booking form,
+        /// and the XML of the template holds the row, the quarter and the client's contact.
         /// </summary>
         [TestMethod]
         public void ZM_ListsTheCustomersBase_AndExportsTheXml()
@@ -82,15 +82,15 @@ namespace BellaZo.Connectors.Tests
             var vat = new VatChart("1812");
             ContactSteps.CreateFor(vat.Customer, ContactSteps.NewContact("Client SARL", "FR12345678901"));
             ContactSteps.CreateFor(vat.Chart.Client, ContactSteps.NewContact("Muster GmbH", "DE123456789"));
-            vat.BookInvoice(new DateTime(2011, 5, 10), 1000m);
+            vat.BookInvoiceInTheForm(1000m);
             var form = VatChart.Open<FormZM>("RP $(ProductVersion) Zusammenfassende Meldung");
             try
             {
                 Ui.Run(() =>
                 {
                     form.MandatoryClient = vat.Chart.Client;
-                    form.Begin = new DateTime(2011, 4, 1);
-                    form.End = new DateTime(2011, 6, 30);
+                    form.Begin = new DateTime(2024, 4, 1);
+                    form.End = new DateTime(2024, 6, 30);
                 }, form);
                 VatChart.SelectAccounts(() => Ui.Find<Button>(form, "_buttonWarenlieferungen").PerformClick(), vat.Percent);
                 Ui.WaitUntil(() => Ui.Run(() => Ui.Facade.GetAvailable<ZMLink>().Any(l => l.PercentAccount == vat.Percent && l.Art == ZMArt.Warenlieferung)), "Warenlieferungen zugeordnet");
@@ -110,7 +110,7 @@ namespace BellaZo.Connectors.Tests
                 string Element(XmlNode node, string id) => node.SelectSingleNode(".//x:element[@id='" + id + "']", ns).InnerText;
                 var row = xml.SelectSingleNode("//x:dataset/x:datarow", ns);
                 Assert.AreEqual("FR FR12345678901 1000", Element(row, "knre1") + " " + Element(row, "knre2") + " " + Element(row, "betrag"));
-                Assert.AreEqual("2011 2 Muster GmbH DE123456789 Berlin", Element(xml, "jahr") + " " + Element(xml, "quart") + " "
+                Assert.AreEqual("2024 2 Muster GmbH DE123456789 Berlin", Element(xml, "jahr") + " " + Element(xml, "quart") + " "
                     + Element(xml, "Uname") + " " + Element(xml, "knri2") + " " + Element(xml, "UOrt"));
             }
             finally
