@@ -135,8 +135,9 @@ namespace BellaZo.MelnoFen.Lib
         private void Extension_Changed(object sender, EventArgs e)
         {
             // A page not shown that now handles the object (a commitment's first position added)
-            // is shown with the others.
-            if (!_setting && !IsDisposed && sender is IExtensionContext page && _current != null && !GetShown().Contains(page) && page.Handle(_current))
+            // is shown with the others, unless a shown page holds edits, which setting the object
+            // again would drop.
+            if (!_setting && !IsDisposed && !Modified && sender is IExtensionContext page && _current != null && !GetShown().Contains(page) && page.Handle(_current))
             {
                 Set(_current);
                 return;
