@@ -95,7 +95,8 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// The strip that shows the context functions; the items move from the old strip to the
         /// new one. Set again (as its menu opens), the functions are asked anew whether they are
-        /// offered, since what they depend on may have changed meanwhile (a window closed).
+        /// offered, since what they depend on may have changed meanwhile (a window closed); not
+        /// while it shows, as Mono lays out the shown items.
         /// </summary>
         public ToolStrip ToolStrip
         {
@@ -109,7 +110,7 @@ namespace BellaZo.MelnoFen.Lib
                     UpdateItems();
                     ToolStripSet?.Invoke(this, EventArgs.Empty);
                 }
-                else
+                else if (value != null && !value.Visible)
                 {
                     UpdateItems();
                 }
