@@ -123,7 +123,7 @@ namespace BellaZo.IO.Datev.Tests
             var mapping = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountMapping>().Single(m => m.AccountBellaZo == chart.Bank));
             var page = DatevSteps.ShowClient(DatevSteps.OpenPage<PluginEditAccountMapping>().BaseControl, chart.Client);
 
-            using (var answerer = new DialogAnswerer(AnswerYes))
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Kontenzuordnung löschen", DialogResult.Yes)))
             {
                 ContextMenu.Click(DatevSteps.Tree(page, mapping), "Kontenzuordnung löschen");
                 Ui.WaitUntil(() => answerer.Done, "die Frage");
@@ -150,7 +150,7 @@ namespace BellaZo.IO.Datev.Tests
             });
             var page = DatevSteps.ShowClient(DatevSteps.OpenPage<PluginEditAccountMapping>().BaseControl, chart.Client);
 
-            using (var answerer = new DialogAnswerer(AnswerYes))
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("DATEV-Konto löschen", DialogResult.Yes)))
             {
                 ContextMenu.Click(DatevSteps.Tree(page, mappings[0]), "DATEV-Konto löschen");
                 Ui.WaitUntil(() => answerer.Done, "die Frage");
@@ -177,7 +177,7 @@ namespace BellaZo.IO.Datev.Tests
             Ui.WaitUntil(() => (mapping = Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountClassMapping>().SingleOrDefault(m => m.AccountClassBellaZo == chart.Class))) != null, "Klassenzuordnung");
             Assert.AreEqual("84 4", mapping.AccountPrefixDatev + " " + mapping.AccountLength);
 
-            using (var answerer = new DialogAnswerer(AnswerYes))
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Kontenklassen-Zuordnung löschen", DialogResult.Yes)))
             {
                 ContextMenu.Click(DatevSteps.Tree(page, mapping), "Kontenklassen-Zuordnung löschen");
                 Ui.WaitUntil(() => answerer.Done, "die Frage");
@@ -230,12 +230,6 @@ namespace BellaZo.IO.Datev.Tests
                 .OfType<IExtensionStatus>().Where(e => e.Group == "DATEV").Select(e => e.Caption).OrderBy(c => c).ToArray());
 
             CollectionAssert.IsSubsetOf(new[] { "DATEV account classes", "Dienstprogramme", "Einstellungen", "Kontenzuordnungen" }, pages, string.Join(", ", pages));
-        }
-
-        private static bool AnswerYes(Form form)
-        {
-            form.DialogResult = DialogResult.Yes;
-            return true;
         }
     }
 }

@@ -92,11 +92,20 @@ namespace BellaZo.Tests.Shared
             {
                 if (DateTime.Now > until)
                 {
-                    throw new TimeoutException(what);
+                    throw new TimeoutException(what + OpenDialogs());
                 }
                 Thread.Sleep(100);
             }
         }
+
+        /// <summary>
+        /// The captions and texts of the modal windows left open, that a wait may have waited behind.
+        /// </summary>
+        private static string OpenDialogs() => string.Concat(Run(() => Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal)
+            .Select(f => "\n[" + f.Text + ": " + string.Join(" ", Texts(f)) + "]").ToArray()));
+
+        private static System.Collections.Generic.IEnumerable<string> Texts(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c.Text }.Concat(Texts(c))).Where(t => !string.IsNullOrEmpty(t));
 
         /// <summary>
         /// The control of the window with the name, searched through all its children.
