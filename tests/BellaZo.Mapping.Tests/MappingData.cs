@@ -204,6 +204,8 @@ namespace BellaZo.Mapping.Tests
                 }, form);
                 BookingSteps.Enter(form, account, "8400", amount);
                 BookingSteps.Book(form, DialogAnswerer.MessageBox("Buchen", DialogResult.Yes));
+                // The booking goes on after the question; the reports read it once the journal holds it.
+                Ui.WaitUntil(() => ProgramSteps.ReadJournal(Chart.Client).Any(r => r.Split(' ')[1] == document), "Buchung " + document);
             }
             finally
             {
