@@ -15,15 +15,16 @@ namespace BellaZo.Tests.Shared
     {
         /// <summary>
         /// The grid of a new journal window of the client that lists the circle of the journal
-        /// number (or the numbers from it to the end).
+        /// number (or the numbers from it to the end), cancelled circles too where asked.
         /// </summary>
-        public static C1FlexGrid Open(IMandatoryClient client, int journal, int end = 0)
+        public static C1FlexGrid Open(IMandatoryClient client, int journal, int end = 0, bool cancelled = false)
         {
             var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
             Ui.ClickMenu(Ui.MenuOf("Journal..."), "Journal...");
             var form = (FormJournal)Ui.WaitForForm(f => f is FormJournal && !open.Contains(f), () => ProgramWithDatabase.Failure);
             Ui.Run(() =>
             {
+                form.ShowCancelation = cancelled;
                 form.MandatoryClient = client;
                 form.Begin = journal;
                 form.End = Math.Max(journal, end);

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
-using BellaZo.Base.ReportJournal;
 using BellaZo.Base.Tests;
 using BellaZo.IO.Datev.Lib;
 using BellaZo.IO.Datev.PresentationExport;
@@ -142,26 +141,6 @@ namespace BellaZo.IO.Datev.Tests
                 .SelectMany(c => c.GetAccountingRows()).Cast<AccountingCircleRow>().OrderBy(r => r.Journal)
                 .Select(r => r.AccountingCircle.AccountingDate.ToString("dd.MM.yyyy") + " " + r.DebitAccount?.Number + "/" + r.CreditAccount?.Number + " " + r.Amount.ToString("0.00"))
                 .ToArray());
-
-        /// <summary>
-        /// Berichte > Journal... from the main menu for the client's journal numbers 1 to 100
-        /// (cancelled circles too where asked), executed; its grid.
-        /// </summary>
-        public static C1FlexGrid Journal(IMandatoryClient client, bool cancelled = false)
-        {
-            var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
-            Ui.ClickMenu(Ui.MenuOf("Journal..."), "Journal...");
-            var form = (FormJournal)Ui.WaitForForm(f => f is FormJournal && !open.Contains(f), () => ProgramWithDatabase.Failure);
-            Ui.Run(() =>
-            {
-                form.ShowCancelation = cancelled;
-                form.MandatoryClient = client;
-                form.Begin = 1;
-                form.End = 100;
-                Ui.Find<Button>(form, "_buttonExecute").PerformClick();
-            }, form);
-            return Ui.Find<C1FlexGrid>(form, "_grid");
-        }
 
         /// <summary>
         /// Extends the grid's selection to the row that shows the text, as a shift-click on it does.

@@ -120,7 +120,7 @@ namespace BellaZo.IO.Datev.Tests
             });
             const string caption = "Buchungskreis vom DATEV-Export ausschließen";
 
-            ContextMenu.Click(ContextMenu.Select(Journal(chart.Client), "Ausgeschlossen"), caption);
+            ContextMenu.Click(ContextMenu.Select(Journal.Open(chart.Client, 1, 100), "Ausgeschlossen"), caption);
             ContextMenu.Answer(caption, DialogResult.Yes);
             var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
             Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesExludedExplicitFromExport().Any(t => t.Target == circles[0])), "der Kreis gekennzeichnet ist");
@@ -187,7 +187,7 @@ namespace BellaZo.IO.Datev.Tests
             ProgramSteps.Save(() => tagging.SetTagsExcludeFromExportExplicit(new[] { circle }));
             const string caption = "Ausschluss vom DATEV-Export aufheben";
 
-            ContextMenu.Click(ContextMenu.Select(Journal(chart.Client), "Korrektur"), caption);
+            ContextMenu.Click(ContextMenu.Select(Journal.Open(chart.Client, 1, 100), "Korrektur"), caption);
             ContextMenu.Answer(caption, DialogResult.Yes);
             Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesExludedExplicitFromExport().All(t => t.Target != circle)), "die Kennzeichnung gelöscht ist");
             ContextMenu.Answer(caption, DialogResult.OK);
@@ -205,7 +205,7 @@ namespace BellaZo.IO.Datev.Tests
             var circle = BookCircle(chart);
             var tagging = ProgramSteps.Get<IPluginExportImportTagging>();
 
-            ContextMenu.Click(ContextMenu.Select(Journal(chart.Client), "Korrektur"), "Buchungskreis als Korrektur nach Abweisung kennzeichnen");
+            ContextMenu.Click(ContextMenu.Select(Journal.Open(chart.Client, 1, 100), "Korrektur"), "Buchungskreis als Korrektur nach Abweisung kennzeichnen");
             ContextMenu.Answer("Korrektur nach Abweisung", DialogResult.Yes);
             Ui.WaitUntil(() => Ui.Run(() => tagging.GetTaggedAccountingCirclesCorrectionAfterRejection().Any(t => t.Target == circle)), "der Kreis gekennzeichnet ist");
             ContextMenu.Answer("Korrektur nach Abweisung", DialogResult.OK);
@@ -301,7 +301,7 @@ namespace BellaZo.IO.Datev.Tests
             });
             const string caption = "Import mit BU 55 korrigieren";
 
-            ContextMenu.Click(ContextMenu.Select(Journal(one.Item1.Client), "BU 55"), caption);
+            ContextMenu.Click(ContextMenu.Select(Journal.Open(one.Item1.Client, 1, 100), "BU 55"), caption);
             ContextMenu.Answer(caption, DialogResult.Yes);
             ContextMenu.Answer(caption, DialogResult.No);
 
@@ -331,7 +331,7 @@ namespace BellaZo.IO.Datev.Tests
             });
             var open = Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
 
-            ContextMenu.Click(SelectTo(ContextMenu.Select(Journal(one.Item1.Client, true), "Paar"), "Storno Paar"), "DATEV: Storno-Paare mit geänderter KOST1 (Kontenart 1-200)");
+            ContextMenu.Click(SelectTo(ContextMenu.Select(Journal.Open(one.Item1.Client, 1, 100, true), "Paar"), "Storno Paar"), "DATEV: Storno-Paare mit geänderter KOST1 (Kontenart 1-200)");
             var list = Ui.WaitForForm(f => f.GetType().Name == "FormAccountingCircle" && !open.Contains(f), () => ProgramWithDatabase.Failure);
             Ui.Run(list.Close, list);
         }

@@ -63,7 +63,7 @@ namespace BellaZo.IO.Datev.Tests
         /// </summary>
         public static TreeView Tree(ControlMapping page, object obj)
         {
-            var tree = Ui.Find<TreeView>(Ui.Find<ControlUserDeletableObjectTree>(page, "_controlTreeView"), "_treeView");
+            var tree = TreeViewOf(page);
             Ui.WaitUntil(() => Ui.Run(() => ManagementSteps.Nodes(tree.Nodes).Any(n => n.Tag == obj), page), obj + " im Baum");
             Ui.Run(() => tree.SelectedNode = ManagementSteps.Nodes(tree.Nodes).First(n => n.Tag == obj), page);
             return tree;
@@ -72,8 +72,10 @@ namespace BellaZo.IO.Datev.Tests
         /// <summary>
         /// Whether the mapping page's tree shows the object.
         /// </summary>
-        public static bool Shows(ControlMapping page, object obj) => Ui.Run(() =>
-            ManagementSteps.Nodes(Ui.Find<TreeView>(Ui.Find<ControlUserDeletableObjectTree>(page, "_controlTreeView"), "_treeView").Nodes).Any(n => n.Tag == obj), page);
+        public static bool Shows(ControlMapping page, object obj) => Ui.Run(() => ManagementSteps.Nodes(TreeViewOf(page).Nodes).Any(n => n.Tag == obj), page);
+
+        private static TreeView TreeViewOf(ControlMapping page) =>
+            Ui.Find<TreeView>(Ui.Find<ControlUserDeletableObjectTree>(page, "_controlTreeView"), "_treeView");
 
         /// <summary>
         /// A DATEV account of the client with its name, saved as the program saves.
