@@ -25,6 +25,7 @@ namespace BellaZo.Base.Lib
 		private readonly List<Label> _labels = new List<Label>();
 		private readonly TableLayoutPanel _tableLayoutPanel;
 		private int _change;
+		private Predicate<IAccountType> _predicateAccountType;
 		private bool _showAccount = true;
 		private bool _showAccountDegree = true;
 		private bool _showAccountType = true;
@@ -137,11 +138,16 @@ namespace BellaZo.Base.Lib
 		public Predicate<IAccount> PredicateAccount { get; set; }
 
 		/// <summary>
-		/// Decides which account types are offered; null offers all available ones.
+		/// Decides which account types are offered; null offers all available ones. A new one
+		/// reads the type list anew at once.
 		/// </summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public Predicate<IAccountType> PredicateAccountType { get; set; }
+		public Predicate<IAccountType> PredicateAccountType
+		{
+			get { return _predicateAccountType; }
+			set { _predicateAccountType = value; Cascade(UpdateAccountTypes, null); }
+		}
 
 		/// <summary>
 		/// The height of the visible rows.

@@ -162,6 +162,57 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
+        /// 163 with 386's navigator: with "periodische Wertänderungen" ticked the contra account
+        /// is of a type without monitoring, so the monitoring type (which the dialog refuses) is no
+        /// longer offered; the configuration is created with the contra account chosen and shows
+        /// under its proceeding.
+        /// </summary>
+        [TestMethod]
+        public void CreateAccountConfiguration_WithPeriodicalChanges_TakesAContraAccountOfAnOfferedType()
+        {
+            var steps = AssetSteps.Create("2637");
+            var offered = string.Empty;
+            var status = string.Empty;
+
+            PreferencesSteps.Click(steps.Proceeding, "Kontenkonfiguration anlegen...", form =>
+            {
+                if (!(form is FormCreateAccountConfiguration dialog))
+                {
+                    return false;
+                }
+                Ui.Find<TextBox>(dialog, "_textBoxName").Text = "Wertänderungen";
+                Ui.Find<CheckBox>(dialog, "_checkBoxPeriodicalCommitment").Checked = true;
+                Ui.Find<RadioButton>(dialog, "_radioButtonDebit").PerformClick();
+                var types = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(dialog, "_comboBoxAccountType");
+                offered = string.Join(", ", types.GetValues().Select(t => t.Name));
+                types.Selected = types.GetValues().FirstOrDefault(t => t.Name == "Sachkonten");
+                var accounts = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(dialog, "_comboBoxAccount");
+                accounts.Selected = accounts.GetValues().FirstOrDefault(a => a.Number == "1200");
+                status = dialog.CanAcceptDialog + " " + dialog.Status;
+                if (dialog.CanAcceptDialog)
+                {
+                    dialog.AcceptButton.PerformClick();
+                }
+                else
+                {
+                    dialog.DialogResult = DialogResult.Cancel;
+                }
+                return true;
+            });
+
+            StringAssert.Contains(offered, "Sachkonten");
+            Assert.IsFalse(offered.Contains("Erfassungskonten"), offered);
+            StringAssert.StartsWith(status, "True", status);
+            PreferencesSteps.Edit((dialog, tree) => Assert.AreEqual("Wertänderungen under 01; 1200 True", Ui.Run(() =>
+            {
+                var created = steps.Proceeding.GetAvailableAccountConfigurations().Single(c => c.Name == "Wertänderungen");
+                tree.Select(created);
+                var node = Ui.Find<TreeView>(tree, "_treeView").SelectedNode;
+                return node.Text + " under " + ((IProceeding)node.Parent.Tag).Number + "; " + created.AccountContra.Number + " " + created.HasPeriodicalCommitment;
+            }, dialog)));
+        }
+
+        /// <summary>
         /// 183, 184: the change logs of the fixed assets list the creation of an asset, its
         /// depreciation basis, the account and function configurations and the proceeding.
         /// </summary>
