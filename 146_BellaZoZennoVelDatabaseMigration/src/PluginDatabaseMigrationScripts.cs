@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using MelnoFen.Kernel.Classes;
 using BellaZo.MelnoFen.Lib;
+using BellaZo.ZennoVel.DatabaseMigrationScripts.Properties;
 
 namespace BellaZo.ZennoVel.DatabaseMigrationScripts
 {
@@ -13,13 +15,12 @@ namespace BellaZo.ZennoVel.DatabaseMigrationScripts
         #endregion Constants
 
         /// <summary>
-        /// Each call creates a new lazy enumerator that yields no migrations.
+        /// Yields lazily; the reminder's report template runs after MelnoFen's report template
+        /// tables (2013-10-09, 2020-09-07), as the migrations run by date.
         /// </summary>
         public IEnumerable<Migration> GetMigrations()
         {
-            // An iterator with only yield break returns an empty sequence, never null, so callers
-            // can enumerate it directly.
-            yield break;
+            yield return new Migration { Solution = _SOLUTION, Date = new DateTime(2026, 12, 14), Number = 1, Script = Resources.Migration202612141 };
         }
     }
 }
