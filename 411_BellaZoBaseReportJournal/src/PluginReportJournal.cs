@@ -177,8 +177,15 @@ namespace BellaZo.Base.ReportJournal
 
         private void UpdateLastJournalNumberIfPossible(FormJournal form)
         {
+            // Booked is raised on a worker thread: the new number changes the range, the grid and
+            // the items of its context menu, so it is set on the form's thread, as the reload is.
+            if (form.InvokeRequired)
+                form.Invoke(new MethodInvoker(() =>
+                {
+                    UpdateLastJournalNumberIfPossible(form);
+                }));
             // Without a client there is nothing to ask for, so Max keeps its previous value.
-            if (form.MandatoryClient != null)
+            else if (form.MandatoryClient != null)
             {
                 int last = PluginTransactionDataFacade.GetLastJournal(form.MandatoryClient);
                 form.Max = last;

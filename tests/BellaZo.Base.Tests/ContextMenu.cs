@@ -104,7 +104,7 @@ namespace BellaZo.Base.Tests
             return context.ToolStrip;
         }
 
-        private static ContextMenuStrip Open(Control control)
+        internal static ContextMenuStrip Open(Control control)
         {
             var owner = control;
             while (owner.ContextMenuStrip == null)

@@ -1,13 +1,18 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportJournal;
 using BellaZo.Base.Tests;
 using BellaZo.ContinuousObligations.Lib;
 using BellaZo.ContinuousObligations.PersistAccountingCircles;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
+using C1.Win.C1FlexGrid;
+using ContextMenu = BellaZo.Base.Tests.ContextMenu;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.ContinuousObligations.Tests
@@ -46,6 +51,64 @@ namespace BellaZo.ContinuousObligations.Tests
             Ui.WaitUntil(() => obligation.IsDeleted, "gelöscht");
             Ui.Run(() => row.FindForm().Close(), row);
             Assert.AreEqual(0, Forecast(chart).Length);
+        }
+
+        /// <summary>
+        /// The journal's window from whose row the obligation was made stays open, its menu shown
+        /// before. The obligation's circles booked from its row's menu as the user clicks it
+        /// (FormPersist confirmed, its window closed) renew the journal's range, list and menu on
+        /// the window's thread: the booking's notice comes on a worker thread, whose changes of the
+        /// menu's items met Mono's layout of the drop-down ("Collection was modified", then
+        /// "Anwendung beenden?"). The program's trace and output hold no exception.
+        /// </summary>
+        [TestMethod]
+        public void ObligationBookedFromItsShownMenu_RenewsTheOpenJournalsMenuOnItsThread()
+        {
+            var chart = ProgramSteps.CreateChart("201", "N{NNNN}");
+            var obligation = ObligationSteps.CreateFrom(ObligationSteps.BookCircle(chart, new DateTime(2025, 12, 15), 90m, "Pacht"), "D201", keepJournal: true);
+            var journal = Ui.WaitForForm<FormJournal>();
+            var grid = Ui.Find<C1FlexGrid>(journal, "_grid");
+            var menu = Ui.Run(() =>
+            {
+                var shown = ContextMenu.Open(grid);
+                shown.Close();
+                return shown;
+            }, journal);
+            int renewed = 0, elsewhere = 0;
+            ToolStripItemEventHandler count = (sender, e) =>
+            {
+                Interlocked.Increment(ref renewed);
+                if (menu.InvokeRequired)
+                {
+                    Interlocked.Increment(ref elsewhere);
+                }
+            };
+            Ui.Run(() => { menu.ItemAdded += count; menu.ItemRemoved += count; }, journal);
+
+            var row = ObligationSteps.Row(obligation);
+            var output = Console.Out;
+            var console = new StringWriter();
+            var trace = ProgramWithDatabase.Trace.Length;
+            Console.SetOut(TextWriter.Synchronized(console));
+            try
+            {
+                using (var answerer = new DialogAnswerer(DialogAnswerer.Dialog<FormPersist>(f => Ui.Find<ControlDatePicker>(f, "_controlDatePickerEnd").Date = new DateTime(2026, 3, 31))))
+                {
+                    Ui.Post(() => ContextMenu.Open(row).Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Dauerschuldverhältnis &buchen ...").PerformClick());
+                    Ui.WaitUntil(() => answerer.Done, "gebucht");
+                }
+                Ui.WaitUntil(() => renewed > 0 && Ui.Run(() => journal.Max == 4 && !journal.Updating && grid.Rows.Count > grid.Rows.Fixed, journal), "das Journal erneuert");
+            }
+            finally
+            {
+                Console.SetOut(output);
+                Ui.Run(() => { menu.ItemAdded -= count; menu.ItemRemoved -= count; }, journal);
+            }
+            Assert.AreEqual(0, elsewhere, "Einträge des Journalmenüs außerhalb seines Threads erneuert.");
+            var log = console + ProgramWithDatabase.Trace.Substring(trace);
+            Assert.IsFalse(log.Contains("Exception"), log);
+            Ui.Run(journal.Close, journal);
+            Ui.Run(() => row.FindForm().Close(), row);
         }
 
         /// <summary>

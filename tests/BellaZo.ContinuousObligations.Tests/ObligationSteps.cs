@@ -38,14 +38,17 @@ namespace BellaZo.ContinuousObligations.Tests
         /// <summary>
         /// A monthly obligation from the 1st of January 2026 on, made from the booked circle
         /// through the context menu of its row in the journal, with the number and tags; as the
-        /// facade reads it.
+        /// facade reads it. The journal's window closes, unless it is to stay open.
         /// </summary>
-        public static ContinuousObligation CreateFrom(AccountingCircle circle, string number, string tags = "")
+        public static ContinuousObligation CreateFrom(AccountingCircle circle, string number, string tags = "", bool keepJournal = false)
         {
             var journal = Journal.Row(circle);
             ContextMenu.Click(journal, CREATE_FROM_TEMPLATE);
             var form = Ui.WaitForForm<FormContinuousObligation>();
-            Ui.Run(() => journal.FindForm().Close(), journal);
+            if (!keepJournal)
+            {
+                Ui.Run(() => journal.FindForm().Close(), journal);
+            }
             Fill(form, number, tags);
             Save(form);
             return Ui.Run(() => Ui.Facade.GetAvailable<ContinuousObligation>().Single(o => o.Number == number));
