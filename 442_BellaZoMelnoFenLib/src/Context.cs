@@ -95,8 +95,7 @@ namespace BellaZo.MelnoFen.Lib
         /// <summary>
         /// The strip that shows the context functions; the items move from the old strip to the
         /// new one. Set again (as its menu opens), the functions are asked anew whether they are
-        /// offered, since what they depend on may have changed meanwhile (a window closed); not
-        /// while it shows, as Mono lays out the shown items.
+        /// offered, since what they depend on may have changed meanwhile (a window closed).
         /// </summary>
         public ToolStrip ToolStrip
         {
@@ -110,7 +109,7 @@ namespace BellaZo.MelnoFen.Lib
                     UpdateItems();
                     ToolStripSet?.Invoke(this, EventArgs.Empty);
                 }
-                else if (value != null && !value.Visible)
+                else
                 {
                     UpdateItems();
                 }
