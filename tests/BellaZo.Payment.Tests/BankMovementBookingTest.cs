@@ -41,11 +41,14 @@ namespace BellaZo.Payment.Tests
             Func<C1FlexGrid> row = () => PaymentJobSteps.MovementRow(statement, "R-1 Rechnung");
 
             var open = PaymentJobSteps.OpenForms();
-            using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("Buchung zuordnen", DialogResult.Yes)))
+            string question = null;
+            using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("Buchung zuordnen", DialogResult.Yes, text => question = text)))
             {
                 ContextMenu.Click(row(), "Vorhandenen Buchungskreis zuordnen...");
                 Ui.WaitUntil(() => answerer.Done, "die Frage der Zuordnung");
             }
+            // The circle and the movement stand indented by tabs below the question's lines.
+            StringAssert.Contains(question, "Soll die Buchung\n\tJournal ");
             CollectionAssert.AreEqual(new[] { payment.Id }, PaymentJobSteps.WaitForList(open).Select(c => c.Id).ToArray());
             Assert.AreEqual(payment.Id, Ui.Run(() => movement.CircleId));
 
