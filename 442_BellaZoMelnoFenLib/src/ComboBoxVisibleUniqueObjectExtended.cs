@@ -43,7 +43,7 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
-        /// The selected object, or null.
+        /// The selected object, or null; an object that the list doesn't hold selects none.
         /// </summary>
         public INumberNameDescriptionObject Selected
         {
@@ -51,7 +51,6 @@ namespace BellaZo.MelnoFen.Lib
             set
             {
                 var entry = value == null ? null : FindEntry(value);
-                Condition.ArgumentIs(value, v => v == null || entry != null, nameof(value), "Das Objekt ist nicht in der Liste.");
                 if (entry == null)
                 {
                     // SelectedIndex -1 raises no selection event when nothing is selected, so the

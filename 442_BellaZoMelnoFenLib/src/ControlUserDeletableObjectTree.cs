@@ -64,7 +64,8 @@ namespace BellaZo.MelnoFen.Lib
         public bool ReadOnly { get; set; }
 
         /// <summary>
-        /// Decides which children are shown; null shows all.
+        /// Decides which children (objects under a parent) are shown; null shows all. An object
+        /// without a parent, such as the client above its types, is always shown.
         /// </summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -76,7 +77,8 @@ namespace BellaZo.MelnoFen.Lib
         public void Add(IUserDeletableObject obj)
         {
             Condition.ArgumentIsNotNull(obj, nameof(obj));
-            if (_nodes.ContainsKey(obj) || obj.IsDeleted || (obj is IChild child && RelevantChild != null && !RelevantChild(child)))
+            var parent = (obj as UserDeletableObject)?.ParentObject as IUserDeletableObject;
+            if (_nodes.ContainsKey(obj) || obj.IsDeleted || (obj is IChild child && parent != null && RelevantChild != null && !RelevantChild(child)))
             {
                 return;
             }
@@ -85,7 +87,6 @@ namespace BellaZo.MelnoFen.Lib
             {
                 node.ImageIndex = node.SelectedImageIndex = ImageIndex(obj);
             }
-            var parent = (obj as UserDeletableObject)?.ParentObject as IUserDeletableObject;
             if (parent != null && _nodes.TryGetValue(parent, out var parentNode))
             {
                 parentNode.Nodes.Add(node);
