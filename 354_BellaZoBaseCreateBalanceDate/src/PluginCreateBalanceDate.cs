@@ -8,7 +8,8 @@ namespace BellaZo.Base.CreateBalanceDate
 {
     /// <summary>
     /// Context function on a client: opens <see cref="FormCreateBalanceDate"/>, which proposes the
-    /// client's next balance date, and stores the date chosen as a new balance date of the client.
+    /// client's next balance date, and stores the date chosen as a new balance date of the client;
+    /// then the client is shown (its page of balance dates lists the new one).
     /// </summary>
     public sealed class PluginCreateBalanceDate : TemplatePluginContextFunctionAccess<IMandatoryClient>
     {
@@ -43,7 +44,7 @@ namespace BellaZo.Base.CreateBalanceDate
                 var balanceDate = new BalanceDate(mandatoryClient, form.Date);
                 if (PluginTransactionRepeater.Clone(Resources.ActionNameCreate).Start(() => PluginModelFacade.Save(balanceDate)))
                 {
-                    OnDemand(balanceDate);
+                    OnDemand(mandatoryClient);
                 }
             }
         }

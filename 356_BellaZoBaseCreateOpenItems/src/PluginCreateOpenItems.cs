@@ -12,7 +12,8 @@ namespace BellaZo.Base.CreateOpenItems
     /// Context function on a main account that uses open items: opens
     /// <see cref="FormCreateOpenItems"/> and creates the open item through the open item service
     /// (418) with the terms of payment of its side: the debit terms for an amount owed to the
-    /// client (positive), the credit terms for one the client owes (negative).
+    /// client (positive), the credit terms for one the client owes (negative). Then the account is
+    /// shown again: open items belong to managed types, which the account management doesn't show.
     /// </summary>
     public sealed class PluginCreateOpenItems : TemplatePluginContextFunctionAccess<IMainAccount>
     {
@@ -62,7 +63,7 @@ namespace BellaZo.Base.CreateOpenItems
                     }
                 }))
                 {
-                    OnDemand(openItem);
+                    OnDemand(account);
                 }
             }
         }

@@ -31,11 +31,22 @@ namespace BellaZo.Base.Lib {
     }
 
     /// <summary>
-    /// An object deleted after it was added leaves the tree, with what stands below it.
+    /// An object deleted after it was added leaves the tree, with what stands below it; a child
+    /// added to an object of the tree later (a new type, class or account) joins it, if
+    /// RelevantChild takes it.
     /// </summary>
     void Watch(IUserDeletableObject obj) {
       obj.Deleted -= Object_Deleted;
       obj.Deleted += Object_Deleted;
+      if (obj is IParent parent) {
+        parent.AddedChild -= Parent_AddedChild;
+        parent.AddedChild += Parent_AddedChild;
+      }
+    }
+
+    void Parent_AddedChild(object sender, TypedEventArgs<IChild> e) {
+      if (!IsDisposed && _controlTree.Contains((IUserDeletableObject)sender) && e.Argument is IUserDeletableObject child)
+        _controlTree.Add(child);
     }
 
     void Object_Deleted(object sender, EventArgs e) {

@@ -3,7 +3,9 @@ using System.Linq;
 using BellaZo.Base.CreateAccount;
 using BellaZo.Base.CreateAccountClass;
 using BellaZo.Base.CreateAccountType;
+using BellaZo.Base.EditBalanceDates;
 using BellaZo.Base.Lib;
+using BellaZo.Base.Management;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -11,8 +13,9 @@ namespace BellaZo.Base.Tests
 {
     /// <summary>
     /// Account types (353), classes (352) and accounts (351) created in their dialogs, opened
-    /// from the context menu of the client, type or class; balance dates (354) and open items
-    /// (356) from theirs.
+    /// from the context menu of the client's node in Kontenverwaltung or from its Create menu;
+    /// balance dates (354) and open items (356) from the menus of the client's and account's
+    /// nodes.
     /// </summary>
     [TestClass]
     public class CreateMasterDataTest
@@ -35,12 +38,17 @@ namespace BellaZo.Base.Tests
             Assert.AreEqual("1 Sachkonten, 7 Kasse", Ui.Run(() => string.Join(", ", chart.Client.GetAvailableMainTypes().OrderBy(t => t.Number).Select(t => t.Number + " " + t.Name))));
         }
 
+        /// <summary>
+        /// 352 from Kontenverwaltung's Create menu with the type selected: the class is stored and
+        /// shows under its type in the tree at once, selected.
+        /// </summary>
         [TestMethod]
-        public void CreateAccountClass_InItsDialog_IsStoredForTheType()
+        public void CreateAccountClass_InItsDialog_IsStoredForTheTypeAndShowsUnderIt()
         {
             var chart = ProgramSteps.CreateChart("411");
 
-            MasterDataSteps.Execute(chart.Type, MasterDataSteps.Caption<PluginCreateAccountClass>());
+            var tree = ManagementSteps.Tree(chart.Type);
+            Ui.ClickMenu("Create", MasterDataSteps.Caption<PluginCreateAccountClass>());
             MasterDataSteps.Confirm<FormCreateAccountClass>(form =>
             {
                 var control = MasterDataSteps.Find<ControlNumberNameDescription>(form, "_controlNumberNameDescription");
@@ -49,6 +57,7 @@ namespace BellaZo.Base.Tests
             });
 
             Assert.AreEqual("1 Konten, 2 Erlöskonten", Ui.Run(() => string.Join(", ", chart.Type.GetAvailableAccountClasses().OrderBy(c => c.Number).Select(c => c.Number + " " + c.Name))));
+            Assert.AreEqual("Sachkonten: 2 - Erlöskonten", Ui.Run(() => ((IAccountType)tree.SelectedNode.Parent.Tag).Name + ": " + tree.SelectedNode.Text, tree));
         }
 
         /// <summary>
@@ -77,7 +86,8 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 354: the date the dialog proposes for a client without balance dates (today) is stored.
+        /// 354 from the menu of the client's node: the date the dialog proposes for a client
+        /// without balance dates (today) is stored and listed on the client's page.
         /// </summary>
         [TestMethod]
         public void CreateBalanceDate_StoresTheProposedDate()
@@ -86,13 +96,19 @@ namespace BellaZo.Base.Tests
 
             MasterDataSteps.Execute(chart.Client, "Bilanzstichtag anlegen...");
             MasterDataSteps.Confirm(f => f.GetType().Name == "FormCreateBalanceDate", f => { });
+            var page = ManagementSteps.Page<ControlBalanceDates>(Ui.WaitForForm<FormManagement>(), "Bilanzstichtage");
 
             Assert.AreEqual(DateTime.Today, Ui.Run(() => chart.Client.GetAvailableBalanceDates().Single().Date));
+            Assert.AreEqual(1, Ui.Run(() => Ui.Find<ListViewBalanceDate>(page, "_listViewBalanceDate").Count, page));
         }
 
-        /// <summary>
-        /// 356: an open item created in its dialog under a debtor account is stored under the
-        /// account with the debit terms of payment (the amount is owed to the client).
+            /// <summary>
+        /// 356 from the menu of the debtor account's node: the open item is stored under the
+        /// account with the debit terms of payment (the amount is owed to the client), and the
+        /// window shows the account's pages again (its open item's managed type has none). Shown
+        /// in the window ("In Kontenverwaltung anzeigen" of another window's row), the open item
+        /// stands in the navigator (its type's page leaves the main type of a secondary type empty
+        /// when its list doesn't hold it).
         /// </summary>
         [TestMethod]
         public void CreateOpenItem_InItsDialog_IsStoredWithTheTermsOfItsSide()
@@ -116,6 +132,9 @@ namespace BellaZo.Base.Tests
 
             var read = Ui.Run(() => debtor.GetAvailableOpenItems().Single());
             Assert.AreEqual("R-7 Rechnung 7 14", read.Number + " " + read.Name + " " + string.Join(" ", read.GetTerms(true, true, true).Select(t => t.Days)));
+            CollectionAssert.Contains(ManagementSteps.Pages(Ui.WaitForForm<FormManagement>()), "Konto");
+            var form = ManagementSteps.Show(read);
+            Assert.AreSame(read, Ui.Run(() => Ui.Find<ControlNavigator>(form, "_controlNavigator").Account, form));
         }
     }
 }

@@ -15,8 +15,9 @@ namespace BellaZo.Base.Tests
     {
         /// <summary>
         /// 394: Stammdaten > Kontenverwaltung opens the window; the client chosen in its navigator
-        /// shows its chart (type, class, accounts) in the tree, and an account chosen there gets
-        /// the pages of the management controls (366, 373, 376) in the order of their rank.
+        /// shows its chart (type, class, accounts) in the tree, its node above its types in each
+        /// tab (386), and an account chosen there gets the pages of the management controls (366,
+        /// 373, 376) in the order of their rank.
         /// </summary>
         [TestMethod]
         public void MenuEntry_OpensTheWindowWithTheClientsChartAndTheEditorsOfAnAccount()
@@ -30,9 +31,12 @@ namespace BellaZo.Base.Tests
             Ui.Run(() => navigator.MandatoryClient = chart.Client);
             var shown = Ui.Run(() => string.Join("; ", tree.GetAccountTypes().Select(t => t.Name)
                 .Concat(tree.GetAccountClasses().Select(c => c.Name)).Concat(tree.GetAccounts().Select(a => a.Number))));
+            var roots = Ui.Run(() => Ui.Find<ControlAccountTabs>(form, "_controlAccountTabs").Controls.Find("_treeView", true).OfType<TreeView>()
+                .Select(t => t.Nodes.Count == 1 && t.Nodes[0].Tag == chart.Client && t.Nodes[0].ImageIndex == 0 ? t.Nodes[0].Nodes.Count : -1).ToArray());
             Ui.Run(() => navigator.Account = chart.Bank);
 
             Assert.AreEqual("Sachkonten; Konten; 1200; 8400", shown);
+            CollectionAssert.AreEqual(new[] { 1, 0 }, roots, "Hauptkonten und Interne Konten: der Mandant oben mit seinen Kontenarten");
             CollectionAssert.AreEqual(new[] { "Konto", "Contre-parties", "Edition des antécédents unilatéraux (0 et 1)" }, ManagementSteps.Pages(form));
         }
 
@@ -145,6 +149,25 @@ namespace BellaZo.Base.Tests
 
             Assert.AreEqual(1, listed);
             Assert.AreEqual(0, Ui.Run(() => list.Count));
+        }
+
+        /// <summary>
+        /// 375: the client's page shows its number, name, description and tags, its lock and finish
+        /// dates each in its own place (386 ControlMandatoryClient's layout).
+        /// </summary>
+        [TestMethod]
+        public void ClientPage_ShowsEachFieldInItsPlace()
+        {
+            var chart = ProgramSteps.CreateChart("8166");
+            var page = ManagementSteps.Page<ControlMandatoryClient>(ManagementSteps.Show(chart.Client), "Mandant");
+
+            var overlaps = Ui.Run(() =>
+            {
+                var shown = page.Controls.Cast<Control>().Where(c => c.Visible).ToList();
+                return string.Join(", ", from a in shown from b in shown where string.CompareOrdinal(a.Name, b.Name) < 0 && a.Bounds.IntersectsWith(b.Bounds) select a.Name + "/" + b.Name);
+            }, page);
+
+            Assert.AreEqual("", overlaps);
         }
 
         /// <summary>

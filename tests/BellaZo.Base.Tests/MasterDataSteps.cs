@@ -104,10 +104,10 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// Types, classes and accounts are offered their functions in the tree of Stammdaten >
-        /// Kontenverwaltung (its context menu).
+        /// Clients, types, classes and accounts are offered their functions in the tree of
+        /// Stammdaten > Kontenverwaltung (its context menu).
         /// </summary>
-        private static bool InTree(object target) => target is IAccountType || target is AccountClass || target is IAccount;
+        private static bool InTree(object target) => target is IMandatoryClient || target is IAccountType || target is AccountClass || target is IAccount;
 
         private static Context CreateContext(object target)
         {
