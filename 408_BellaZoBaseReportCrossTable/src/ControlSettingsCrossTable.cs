@@ -353,12 +353,13 @@ namespace BellaZo.Base.ReportCrossTable
         }
 
         /// <summary>
-        /// The client combo is wired here instead of to Settings_Changed, so picking a client
-        /// refills the account type lists but does not raise Changed by itself.
+        /// A client picked (or taken while its row is hidden) refills the account type lists, which
+        /// empties the chosen rows and columns, and then raises Changed, so the form checks anew.
         /// </summary>
         private void ComboBoxMandatoryClient_Changed(object sender, EventArgs e)
         {
             UpdateAvailableAccountTypes();
+            OnChanged();
         }
 
         private void Settings_Changed(object sender, EventArgs e)
@@ -404,7 +405,7 @@ namespace BellaZo.Base.ReportCrossTable
                 System.Windows.Forms.SizeType.Percent, 100f));
             this._tableLayoutPanel.Controls.Add(this._controlFilterExlusive, 1, 5);
             this._tableLayoutPanel.Controls.Add(this._labelFilterExclusive, 0, 5);
-            this._tableLayoutPanel.Controls.Add(this._controlTransactionDataEnum, 2, 7);
+            this._tableLayoutPanel.Controls.Add(this._controlTransactionDataEnum, 1, 7);
             this._tableLayoutPanel.Controls.Add(this._labelTransactionData, 0, 7);
             this._tableLayoutPanel.Controls.Add(this._comboBoxAccountingUnit, 1, 6);
             this._tableLayoutPanel.Controls.Add(this._labelAccountingUnit, 0, 6);
