@@ -190,7 +190,7 @@ namespace BellaZo.Base.Lib
             this._button.Dock = System.Windows.Forms.DockStyle.Fill;
             this._button.Enabled = false;
             this._button.Location = new System.Drawing.Point(352, 0);
-            this._button.Margin = new System.Windows.Forms.Padding(0, 0, 0, 3);
+            this._button.Margin = new System.Windows.Forms.Padding(0, 0, 0, 2);
             this._button.Name = "_button";
             this._button.Size = new System.Drawing.Size(48, 21);
             this._button.TabIndex = 1;
