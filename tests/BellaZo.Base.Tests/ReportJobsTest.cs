@@ -34,8 +34,9 @@ namespace BellaZo.Base.Tests
         private static readonly DateTime _date = new DateTime(2024, 6, 12);
 
         /// <summary>
-        /// 408 from the menu: the revenues (rows) against the debtor (columns) over the day give
-        /// the invoice's 119, and the export, saved where the user chooses, holds it.
+        /// 408 from the menu, as the user sets it: the client, the revenues' type as rows and the
+        /// debtor's as columns chosen in the window's boxes (shown), the day in its period;
+        /// Auswerten gives the invoice's 119, and the export, saved where the user chooses, holds it.
         /// </summary>
         [TestMethod]
         public void CrossTable_GivesTheRowAccountsAgainstTheColumnAccountsAndExportsThem()
@@ -44,15 +45,22 @@ namespace BellaZo.Base.Tests
             var form = ReportsTest.Open<FormCrossTable>("Kreuztabelle...");
             try
             {
+                // The window takes a client as it opens and asks for the rows.
+                Assert.AreEqual("Wählen Sie die Kontenklasse der Zeilen.", Ui.Run(() => form.Status, form));
                 Ui.Run(() =>
                 {
-                    form.MandatoryClient = chart.Client;
-                    form.Begin = _date;
-                    form.End = _date;
-                    form.RowAccountType = chart.Type;
-                    form.ColumnAccountType = debtor.Type;
+                    // With one client (this test alone) the window takes it and hides its box.
+                    var clients = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient");
+                    if (clients.Visible)
+                    {
+                        ReportSteps.Choose(clients, chart.Client);
+                    }
+                    ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlRowAccounts"), "_comboBox"), chart.Type);
+                    ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlColumnAccounts"), "_comboBox"), debtor.Type);
+                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date;
+                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").End = _date;
                 }, form);
-                ReportSteps.Click(form, "_buttonExecute");
+                Ui.ClickShown(Ui.Find<Button>(form, "_buttonExecute"));
                 var rows = ReportSteps.WaitForTexts(form, r => r.Contains("119"), "Kreuztabelle gefüllt");
                 Assert.IsTrue(rows.Any(r => r.Contains("8400") && r.Contains("-119")), string.Join("\n", rows));
 

@@ -10,6 +10,7 @@ using BellaZo.Base.ReportsLib;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BellaZo.Base.Tests
 {
@@ -56,6 +57,22 @@ namespace BellaZo.Base.Tests
         }
 
         public static void Click(Form form, string button) => Ui.Run(() => Ui.Find<Button>(form, button).PerformClick(), form);
+
+        /// <summary>
+        /// Picks the object in the box, as the user does where the box shows (on the UI thread):
+        /// the point in the middle of the box is the box's, not another control's or none.
+        /// </summary>
+        public static void Choose(ComboBoxVisibleUniqueObjectExtended box, INumberNameDescriptionObject o)
+        {
+            var bounds = box.RectangleToScreen(box.ClientRectangle);
+            Control top = box.FindForm();
+            for (Control child; top != box && (child = top.GetChildAtPoint(top.PointToClient(new System.Drawing.Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2)), GetChildAtPointSkip.Invisible)) != null;)
+            {
+                top = child;
+            }
+            Assert.AreSame(box, top, box.Name + " " + bounds + " zeigt sich nicht, an seiner Stelle " + top.Name + " " + top.RectangleToScreen(top.ClientRectangle) + ".");
+            box.Selected = o;
+        }
 
         /// <summary>
         /// Berichte > Journal... of the client, journal numbers 1 to the end, executed; its grid.
