@@ -1,7 +1,7 @@
 // Stand-in for ComponentOne C1FlexGrid, written for this project from its callers: editing (the
 // grid's own text box and drop-down list, or a column's Editor control), the keyboard and mouse
-// (cursor moves, selection, check boxes, outline buttons, resizing, dragging and sorting columns),
-// the clipboard and the automatic search.
+// (cursor moves, selection, check boxes, the outline's buttons, keys and double-clicks, resizing,
+// dragging and sorting columns), the clipboard and the automatic search.
 namespace C1.Win.C1FlexGrid
 {
     using System;
@@ -96,8 +96,8 @@ namespace C1.Win.C1FlexGrid
                 return;
             }
 
-            e.Handled = HandleGridKey(e);
-            if (e.Handled && (e.KeyCode == Keys.Return || e.KeyCode == Keys.Space || e.KeyCode == Keys.Tab))
+            e.Handled = HandleTreeKey(e) || HandleGridKey(e);
+            if (e.Handled && (e.KeyCode == Keys.Return || e.KeyCode == Keys.Space || e.KeyCode == Keys.Tab || IsTreeKey(e.KeyCode)))
             {
                 e.SuppressKeyPress = true;
             }
@@ -282,6 +282,13 @@ namespace C1.Win.C1FlexGrid
         {
             base.OnDoubleClick(e);
             var hit = HitTest();
+            // A double-click on a node row's cell that it doesn't edit opens or closes the node.
+            if (hit.Type == HitTestTypeEnum.Cell && _editor == null && (!CanEdit(hit.Row, hit.Column) || hit.Column == Tree.Column)
+                && SetNodeCollapsed(hit.Row, !Rows[hit.Row].CollapsedValue))
+            {
+                return;
+            }
+
             if (hit.Type != HitTestTypeEnum.Cell || _editor != null || !CanEdit(hit.Row, hit.Column) || HasCheckBox(hit.Row, hit.Column))
             {
                 return;
@@ -678,6 +685,43 @@ namespace C1.Win.C1FlexGrid
             {
                 StartEditing();
             }
+        }
+
+        private static bool IsTreeKey(Keys key) => key == Keys.Add || key == Keys.Oemplus || key == Keys.Subtract || key == Keys.OemMinus;
+
+        /// <summary>The keys of the outline on the current node row: + opens it, - closes it (in a cell they don't edit);
+        /// Right opens a closed node, Left in the outline's column closes an open one (else they move the cursor).</summary>
+        private bool HandleTreeKey(KeyEventArgs e)
+        {
+            var typed = !e.Control && !e.Alt && (!CanEdit(_row, _col) || _col == Tree.Column);
+            switch (e.KeyCode)
+            {
+                case Keys.Add:
+                case Keys.Oemplus:
+                    return typed && SetNodeCollapsed(_row, false);
+                case Keys.Subtract:
+                case Keys.OemMinus:
+                    return typed && SetNodeCollapsed(_row, true);
+                case Keys.Right:
+                    return !e.Shift && SetNodeCollapsed(_row, false);
+                case Keys.Left:
+                    return !e.Shift && _col == Tree.Column && SetNodeCollapsed(_row, true);
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>Closes or opens the node row (in a shown outline) that heads rows; false where that changes nothing.</summary>
+        private bool SetNodeCollapsed(int row, bool collapsed)
+        {
+            if (Tree.Column < 0 || row < Rows.Fixed || row >= Rows.Count || !Rows[row].IsNode || Rows[row].CollapsedValue == collapsed
+                || TreeEnd(row) == row + 1)
+            {
+                return false;
+            }
+
+            SetCollapsed(Rows[row], collapsed);
+            return true;
         }
 
         private bool HandleGridKey(KeyEventArgs e)
