@@ -65,6 +65,16 @@ namespace BellaZo.Payment.Management
         public FormManagement()
         {
             InitializeComponent();
+            // Mono's tool strip panel neither shrinks a strip that its row can't hold nor moves the
+            // strip's last buttons into its overflow, so the view's buttons were cut off: stretched,
+            // the strip takes a row of its own, at the row's width, and overflows. Mono rows the
+            // strips by their tab index: the view's last, the others share the first row. As their
+            // windows appear, Mono puts the strips back at the designer's places (over each other):
+            // shown, each is laid out in its row again (as it is when its size changes).
+            _toolStripView.Stretch = true;
+            _toolStripView.TabIndex = _toolStripManagementFormUserSettings.TabIndex + 1;
+            Shown += (sender, e) => BeginInvoke(new MethodInvoker(() =>
+                _toolStripContainer.TopToolStripPanel.Controls.OfType<ToolStrip>().ToList().ForEach(strip => strip.Width = 0)));
             // Savable starts false until UpdateStatus has evaluated the grid.
             Savable = false;
             RestoreSettings();

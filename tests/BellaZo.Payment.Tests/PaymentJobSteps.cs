@@ -70,6 +70,20 @@ namespace BellaZo.Payment.Tests
         public static C1FlexGrid MovementRow(FormReportBankingAccount statement, string purpose) =>
             ContextMenu.Select(Ui.Run(() => Ui.Find<C1FlexGrid>(Ui.Find<Control>(statement, "_controlBankMovements"), "_grid"), statement), purpose);
 
+        /// <summary>
+        /// Presses the key in the control as the message loop hands it on: to the key handling of
+        /// the control and its parents first, else to the control's window procedure.
+        /// </summary>
+        public static void Press(Control control, Keys key) => Ui.Run(() =>
+        {
+            control.Focus();
+            var message = Message.Create(control.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+            if (!control.PreProcessMessage(ref message))
+            {
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { message });
+            }
+        }, control);
+
         public static Form[] OpenForms() => Ui.Run(() => Application.OpenForms.Cast<Form>().ToArray());
 
         /// <summary>

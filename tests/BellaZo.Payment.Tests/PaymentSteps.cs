@@ -129,12 +129,14 @@ namespace BellaZo.Payment.Tests
         }
 
         /// <summary>
-        /// Opens the payment window as its menu entry does, picks the client and waits until its open
-        /// items are loaded.
+        /// Opens the payment window from its menu entry (Payments > Accounting Management, the given
+        /// captions), picks the client and waits until its open items are loaded.
         /// </summary>
         public static Management.FormManagement ShowPaymentWindow(IMandatoryClient client)
         {
-            var form = Ui.Run(() => global::MelnoFen.Kernel.Classes.MicroKernel.Singleton.GetPlugin<Management.PluginManagement>().Show());
+            var open = PaymentJobSteps.OpenForms();
+            Ui.ClickMenu("Payments", "Accounting Management");
+            var form = PaymentJobSteps.WaitForNew<Management.FormManagement>(open);
             Ui.Run(() => Ui.Find<MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient").Selected = (MelnoFen.Lib.INumberNameDescriptionObject)client);
             var grid = Ui.Find<Management.ControlOpenItemGrid>(form, "_controlOpenItemGrid");
             Ui.WaitUntil(() => Ui.Run(() => grid.Enabled && grid.ViewSupporter.GetAllOpenItemBalanceData().Any()), "die offenen Posten im Zahlungsverkehr");

@@ -76,7 +76,7 @@ namespace BellaZo.Payment.Tests
                     Ui.Post(() => Ui.Find<Button>(form, "_buttonExport").PerformClick());
                     Ui.WaitUntil(() => File.Exists(export) && new FileInfo(export).Length > 0, "der Excel-Export");
                 }
-                StringAssert.Contains(PaymentJobSteps.Sheet(export), "3 Kreditoren 70000 Lieferant J 30.00 € H|1 E-1 Posten E-1 ");
+                StringAssert.Contains(PaymentJobSteps.Sheet(export), "|0 3 Kreditoren 70000 Lieferant J 30.00 € H|1 3 OP Offene Posten Kreditoren E-1 Posten E-1 ");
 
                 var previews = Directory.GetFiles(Path.GetTempPath(), "*.xlsx");
                 Ui.Run(() => Ui.Find<Button>(form, "_buttonPrint").PerformClick());
