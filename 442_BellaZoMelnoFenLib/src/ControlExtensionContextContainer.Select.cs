@@ -6,8 +6,8 @@ namespace BellaZo.MelnoFen.Lib
     public partial class ControlExtensionContextContainer
     {
         /// <summary>
-        /// Sets the object on the pages anew, even if it is the one shown, without announcing a
-        /// change.
+        /// Sets the object on the pages anew, even if it is the one shown; the change is announced
+        /// once, when all pages have it.
         /// </summary>
         public void ForceSetSilent(object context)
         {

@@ -14,6 +14,7 @@ namespace BellaZo.MelnoFen.Lib
     {
         private int _labelWidth = 100;
         private int _updateLevel;
+        private bool _changedInUpdate;
         private ContextMenuStrip _menuForContext;
 
         public ControlStandard()
@@ -92,7 +93,8 @@ namespace BellaZo.MelnoFen.Lib
         }
 
         /// <summary>
-        /// True between BeginUpdate and EndUpdate; Changed is not raised meanwhile.
+        /// True between BeginUpdate and EndUpdate; Changed is not raised meanwhile, but once as the
+        /// outermost update ends, if the control changed during it.
         /// </summary>
         [Browsable(false)]
         public bool Updating => _updateLevel > 0;
@@ -106,11 +108,20 @@ namespace BellaZo.MelnoFen.Lib
         {
             Condition.IsValidOperationIf(_updateLevel > 0, "EndUpdate ohne BeginUpdate.");
             _updateLevel--;
+            if (!Updating && _changedInUpdate)
+            {
+                _changedInUpdate = false;
+                OnChanged();
+            }
         }
 
         protected virtual void OnChanged()
         {
-            if (!Updating)
+            if (Updating)
+            {
+                _changedInUpdate = true;
+            }
+            else
             {
                 Changed?.Invoke(this, EventArgs.Empty);
             }
