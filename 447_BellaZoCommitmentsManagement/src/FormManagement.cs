@@ -80,6 +80,12 @@ namespace BellaZo.Commitments.Management
                 {
                     SetCurrent(deletable);
                 }
+                else
+                {
+                    // The object shown is set on the pages anew, as the accounts window does for
+                    // a demand: a position's assignments are saved after the position reached them.
+                    _controlExtensionContextContainer.ForceSetSilent(deletable);
+                }
             }
 
             if (position != null)

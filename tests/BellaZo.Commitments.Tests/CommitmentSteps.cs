@@ -174,9 +174,18 @@ namespace BellaZo.Commitments.Tests
         /// <summary>
         /// Selects the object in the window and returns the control of its page with the caption.
         /// </summary>
-        public static T Page<T>(FormManagement window, object obj, string caption) where T : Control => Ui.Run(() =>
+        public static T Page<T>(FormManagement window, object obj, string caption) where T : Control
         {
-            window.Select(obj);
+            Ui.Run(() => window.Select(obj), window);
+            return Page<T>(window, caption);
+        }
+
+        /// <summary>
+        /// Brings the page with the caption of the object shown to the front, as a click on its
+        /// tab does, and returns its control.
+        /// </summary>
+        public static T Page<T>(FormManagement window, string caption) where T : Control => Ui.Run(() =>
+        {
             var tabs = Ui.Find<TabControl>(window, "_tabControl");
             var page = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == caption);
             tabs.SelectedTab = page;

@@ -53,5 +53,45 @@ namespace BellaZo.Commitments.Tests
             // The single amount typed as 50,00 (the German format of the program's users).
             Assert.AreEqual(50m, ProgramWithDatabase.Database.Query("SELECT d.`amount` FROM `commitment_position_data` d JOIN `commitment_position` p ON p.`id` = d.`commitment_position` WHERE d.`text` = 'Filter' AND p.`commitment` = " + commitment.Id).Select(r => Convert.ToDecimal(r[0])).Distinct().Single());
         }
+
+        /// <summary>
+        /// 031: the page of a type created with the commitment's side (debit) shows it and the
+        /// positions' side (credit), which follows it.
+        /// </summary>
+        [TestMethod]
+        public void TypePage_ShowsTheSidesTheTypeWasCreatedWith()
+        {
+            var chart = ProgramSteps.CreateChart("8507");
+            var window = CommitmentSteps.OpenWindow();
+            CommitmentSteps.CreateType(window, chart, "8507");
+
+            var page = CommitmentSteps.Page<ControlCommitmentType>(window, "Zweckbestimmung");
+            var sides = Ui.Run(() => string.Join(", ", new[] { "_controlAccountingSideCommitment", "_controlAccountingSidePosition" }
+                .Select(side => string.Join("", Ui.Find<Control>(page, side).Controls[0].Controls.OfType<RadioButton>().Where(r => r.Checked).Select(r => r.Text)))), window);
+            Assert.AreEqual("Soll, Haben", sides);
+            Ui.Run(() => window.Close(), window);
+        }
+
+        /// <summary>
+        /// 032: a position created for the commitment shown shows its account on the
+        /// "Positionen" page.
+        /// </summary>
+        [TestMethod]
+        public void PositionsPage_ShowsTheAccountOfAPositionCreatedForTheCommitmentShown()
+        {
+            var chart = ProgramSteps.CreateChart("8508");
+            var window = CommitmentSteps.OpenWindow();
+            var commitment = CommitmentSteps.CreateCommitment(window, chart, CommitmentSteps.CreateType(window, chart, "8508"), "Wartung");
+            CommitmentSteps.CreatePosition(window, chart, commitment, 2, 50m, "Filter");
+
+            var page = CommitmentSteps.Page<ControlPositions>(window, "Positionen");
+            var accounts = Ui.Run(() =>
+            {
+                var grid = Ui.Find<C1.Win.C1FlexGrid.C1FlexGrid>(Ui.Find<Control>(page, "_controlAssignments"), "_grid");
+                return string.Join(", ", Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => grid.GetDataDisplay(r, grid.Cols["ColumnAccount"].Index)));
+            }, window);
+            Assert.AreEqual("8400 - Erlöse", accounts);
+            Ui.Run(() => window.Close(), window);
+        }
     }
 }
