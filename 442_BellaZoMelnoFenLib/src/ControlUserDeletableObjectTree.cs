@@ -153,17 +153,17 @@ namespace BellaZo.MelnoFen.Lib
         public bool Contains(IUserDeletableObject obj) => obj != null && _nodes.ContainsKey(obj);
 
         /// <summary>
-        /// A selection made during the update (a tree filled anew and an object selected in it)
-        /// is reported once the update is done.
+        /// A selection made or lost during the update (a tree filled anew and an object selected
+        /// in it) is reported with the update's other changes, once the update is done.
         /// </summary>
         public override void EndUpdate()
         {
             _treeView.EndUpdate();
-            base.EndUpdate();
-            if (!Updating && Selected != _selectedBeforeUpdate)
+            if (Selected != _selectedBeforeUpdate)
             {
                 OnChanged();
             }
+            base.EndUpdate();
         }
 
         public void EnsureVisible(IUserDeletableObject obj)

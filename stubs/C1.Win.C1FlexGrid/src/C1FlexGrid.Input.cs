@@ -712,17 +712,8 @@ namespace C1.Win.C1FlexGrid
         }
 
         /// <summary>Closes or opens the node row (in a shown outline) that heads rows; false where that changes nothing.</summary>
-        private bool SetNodeCollapsed(int row, bool collapsed)
-        {
-            if (Tree.Column < 0 || row < Rows.Fixed || row >= Rows.Count || !Rows[row].IsNode || Rows[row].CollapsedValue == collapsed
-                || TreeEnd(row) == row + 1)
-            {
-                return false;
-            }
-
-            SetCollapsed(Rows[row], collapsed);
-            return true;
-        }
+        private bool SetNodeCollapsed(int row, bool collapsed) =>
+            Tree.Column >= 0 && row >= Rows.Fixed && row < Rows.Count && TreeEnd(row) != row + 1 && SetCollapsed(Rows[row], collapsed);
 
         private bool HandleGridKey(KeyEventArgs e)
         {

@@ -14,12 +14,13 @@ namespace C1.Win.C1FlexGrid
         /// nodes are sorted, each keeping its rows below it.</summary>
         public void Sort(SortFlags order, int col1, int col2) => TreeSortChildren(-1, order, col1, col2);
 
-        internal void SetCollapsed(Row row, bool collapsed)
+        /// <summary>Closes or opens the node row; false where that changes nothing.</summary>
+        internal bool SetCollapsed(Row row, bool collapsed)
         {
             // A node that heads no rows has nothing to hide: it stays expanded.
             if (!row.IsNode || row.CollapsedValue == collapsed || (collapsed && TreeEnd(row.Index) == row.Index + 1))
             {
-                return;
+                return false;
             }
 
             if (Editor != null)
@@ -35,6 +36,7 @@ namespace C1.Win.C1FlexGrid
             }
 
             OnAfterCollapse(new RowColEventArgs(row.Index, Math.Max(0, Tree.Column)));
+            return true;
         }
 
         /// <summary>The index after the last row belonging to the row at index.</summary>
