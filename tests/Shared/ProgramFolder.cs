@@ -42,7 +42,25 @@ namespace BellaZo.Tests.Shared
             {
                 var folder = System.IO.Path.Combine(new Uri(setup).LocalPath, _DEPLOYMENT_UID);
                 Directory.CreateDirectory(folder);
-                File.WriteAllText(System.IO.Path.Combine(folder, "version.txt"), System.Windows.Forms.Application.ProductVersion);
+                // Test processes run side by side and share the folder: the file is written only
+                // where it doesn't hold the version, beside it and renamed onto it, so that a
+                // program starting in another process never reads it emptied (256 then tells of an
+                // update problem instead of starting).
+                var file = System.IO.Path.Combine(folder, "version.txt");
+                var version = System.Windows.Forms.Application.ProductVersion;
+                if (!File.Exists(file) || File.ReadAllText(file) != version)
+                {
+                    var written = file + "." + Guid.NewGuid().ToString("N");
+                    File.WriteAllText(written, version);
+                    try
+                    {
+                        File.Move(written, file);
+                    }
+                    catch (IOException)
+                    {
+                        File.Replace(written, file, null);
+                    }
+                }
             }
             AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
             {
