@@ -108,13 +108,13 @@ namespace BellaZo.Documents.BookNextRejection
                 else
                 {
                     // The document is read again here rather than reusing expected; the
-                    // continuation runs on a pool thread, so the form clearing and message boxes
-                    // that follow do not run on the UI thread. An exception in the worker surfaces
+                    // continuation runs on the UI thread, where the form is cleared and the
+                    // message boxes that follow are shown. An exception in the worker surfaces
                     // as an AggregateException when t.Result is read.
                     Task<RejectionResult>.Factory.StartNew(this.ProcessRejectionRequest, this.PluginPipe.GetExpectedDocument()).ContinueWith(t =>
                     {
                         this.Process(t.Result);
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
             }
             else
