@@ -75,8 +75,10 @@ namespace BellaZo.Tests.Shared
         {
             try
             {
+                var pipes = NamedPipeListeners();
                 Main?.BeginInvoke(new MethodInvoker(() => MicroKernel.Singleton.Stop()));
                 _ui?.Join(10000);
+                pipes.ForEach(Release);
             }
             finally
             {
@@ -179,6 +181,32 @@ namespace BellaZo.Tests.Shared
                 throw new InvalidOperationException("Die Anmeldung des Administrators ist misslungen.\n" + Trace);
             }
             Ui.WaitUntil(() => Ui.Auth?.Current != null, "Anmeldung des Administrators");
+        }
+
+        /// <summary>
+        /// The channel listeners of the WCF hosts that 301 opened at the start. Mono's named pipe
+        /// listener keeps waiting for a client after its host closed, on two pool threads of the
+        /// test domain; Mono aborts them as it unloads the domain, and can crash the test host
+        /// there. The hosts forget their listeners as they close, so they are taken before.
+        /// </summary>
+        private static List<object> NamedPipeListeners()
+        {
+            var hosting = MicroKernel.Singleton?.GetPlugins<IPlugin>().SingleOrDefault(p => p.GetType().FullName == "BellaZo.MelnoFen.WcfHosting.PluginWcfHosting");
+            var hosts = (System.Collections.IEnumerable)hosting?.GetType().GetField("_openHosts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hosting);
+            return (hosts ?? new object[0]).Cast<object>()
+                .SelectMany(h => ((System.Collections.IEnumerable)h.GetType().GetProperty("ChannelDispatchers").GetValue(h)).Cast<object>())
+                .Select(d => d.GetType().GetProperty("Listener").GetValue(d)).ToList();
+        }
+
+        /// <summary>
+        /// Closes the pipe that a closed listener waits on (Mono's own field), so that the wait
+        /// ends with an error, and waits for its accepting to end.
+        /// </summary>
+        private static void Release(object listener)
+        {
+            var pending = (IAsyncResult)listener.GetType().GetProperty("CurrentAsyncResult", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(listener);
+            (listener.GetType().GetField("active_server", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(listener) as IDisposable)?.Dispose();
+            pending?.AsyncWaitHandle.WaitOne(10000);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
