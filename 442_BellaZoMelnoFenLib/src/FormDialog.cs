@@ -23,10 +23,12 @@ namespace BellaZo.MelnoFen.Lib
         public FormDialog()
         {
             _panelContent = new Panel { Name = "_panelContent", Dock = DockStyle.Fill, Padding = new Padding(8, 16, 8, 8), TabIndex = 0 };
-            _panelButtons = new Panel { Name = "_panelButtons", Dock = DockStyle.Bottom, Height = 40, TabIndex = 1 };
+            // A click on Abbrechen skips the focused field's check, as Esc does (OK and Tab keep it);
+            // Mono checks unless the panel between the button and the dialog skips it too.
+            _panelButtons = new Panel { Name = "_panelButtons", Dock = DockStyle.Bottom, Height = 40, TabIndex = 1, CausesValidation = false };
             _labelStatus = new ToolStripStatusLabel { Name = "_labelStatus", Spring = true, TextAlign = ContentAlignment.MiddleLeft };
             _buttonOK = new Button { Name = "_buttonOK", Text = "OK", DialogResult = DialogResult.OK, Size = new Size(80, 24), Anchor = AnchorStyles.Bottom | AnchorStyles.Right, TabIndex = 0 };
-            _buttonCancel = new Button { Name = "_buttonCancel", Text = "Abbrechen", DialogResult = DialogResult.Cancel, Size = new Size(80, 24), Anchor = AnchorStyles.Bottom | AnchorStyles.Right, TabIndex = 1 };
+            _buttonCancel = new Button { Name = "_buttonCancel", Text = "Abbrechen", DialogResult = DialogResult.Cancel, CausesValidation = false, Size = new Size(80, 24), Anchor = AnchorStyles.Bottom | AnchorStyles.Right, TabIndex = 1 };
             _panelButtons.Controls.AddRange(new Control[] { _buttonOK, _buttonCancel });
             _panelButtons.Layout += (sender, e) =>
             {
@@ -101,6 +103,23 @@ namespace BellaZo.MelnoFen.Lib
             if (!string.IsNullOrEmpty(status))
             {
                 Status = status;
+            }
+        }
+
+        /// <summary>
+        /// Tab onto Abbrechen checks the field it leaves, as onto any other control: the bindings
+        /// write its value then, which OK may wait for.
+        /// </summary>
+        protected override bool ProcessTabKey(bool forward)
+        {
+            _buttonCancel.CausesValidation = true;
+            try
+            {
+                return base.ProcessTabKey(forward);
+            }
+            finally
+            {
+                _buttonCancel.CausesValidation = false;
             }
         }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using BellaZo.Base.CreateAccount;
 using BellaZo.Base.CreateAccountClass;
 using BellaZo.Base.CreateAccountType;
@@ -135,6 +137,35 @@ namespace BellaZo.Base.Tests
             CollectionAssert.Contains(ManagementSteps.Pages(Ui.WaitForForm<FormManagement>()), "Konto");
             var form = ManagementSteps.Show(read);
             Assert.AreSame(read, Ui.Run(() => Ui.Find<ControlNavigator>(form, "_controlNavigator").Account, form));
+        }
+
+        /// <summary>
+        /// 356 from the menu of the debtor account's node: while the empty amount box holds the
+        /// focus, Tab and OK are refused, but a click on Abbrechen closes the dialog (its check
+        /// doesn't hold the focus then), and no open item is stored.
+        /// </summary>
+        [TestMethod]
+        public void CreateOpenItem_AbbrechenWithTheAmountEmpty_ClosesTheDialog()
+        {
+            var chart = ProgramSteps.CreateChart("416");
+            var debtor = ProgramSteps.Save(() => MasterDataSteps.CreateDebtor(chart));
+
+            MasterDataSteps.Execute(debtor, "Offenen Posten anlegen...");
+            var form = Ui.WaitForForm(f => f.GetType().Name == "FormCreateOpenItems", () => ProgramWithDatabase.Failure);
+            var refused = Ui.Run(() =>
+            {
+                var amount = MasterDataSteps.Find<TextBox>(form, "_textBoxAmount");
+                BookingSteps.Click(amount, new Point(4, 4));
+                var tab = Message.Create(amount.Handle, 0x100, (IntPtr)Keys.Tab, IntPtr.Zero);
+                amount.PreProcessMessage(ref tab);
+                return amount.Focused && !((Button)form.AcceptButton).Enabled;
+            }, form);
+            Assert.IsTrue(refused, "Tab und OK bei leerem Betrag");
+            var cancel = (Button)form.CancelButton;
+            Ui.Run(() => BookingSteps.Click(cancel, new Point(cancel.Width / 2, cancel.Height / 2)), form);
+
+            Ui.WaitUntil(() => form.IsDisposed || !Ui.Run(() => form.Visible), "geschlossen: " + form.Text);
+            Assert.AreEqual(0, Ui.Run(() => debtor.GetAvailableOpenItems().Count()));
         }
     }
 }
