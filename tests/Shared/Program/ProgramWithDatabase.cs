@@ -185,9 +185,9 @@ namespace BellaZo.Tests.Shared
 
         /// <summary>
         /// The channel listeners of the WCF hosts that 301 opened at the start. Mono's named pipe
-        /// listener keeps waiting for a client after its host closed, on two pool threads of the
-        /// test domain; Mono aborts them as it unloads the domain, and can crash the test host
-        /// there. The hosts forget their listeners as they close, so they are taken before.
+        /// listener keeps waiting for a client after its host closed, on two pool threads; Mono
+        /// aborts them as the test host ends, and can crash there. The hosts forget their
+        /// listeners as they close, so they are taken before.
         /// </summary>
         private static List<object> NamedPipeListeners()
         {
