@@ -192,8 +192,9 @@ namespace BellaZo.Tests.Shared
         private static List<object> NamedPipeListeners()
         {
             var hosting = MicroKernel.Singleton?.GetPlugins<IPlugin>().SingleOrDefault(p => p.GetType().FullName == "BellaZo.MelnoFen.WcfHosting.PluginWcfHosting");
-            var hosts = (System.Collections.IEnumerable)hosting?.GetType().GetField("_openHosts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hosting);
-            return (hosts ?? new object[0]).Cast<object>()
+            // The hosts open on a pool thread after the start: the list is copied, not enumerated.
+            var hosts = hosting?.GetType().GetField("_openHosts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hosting);
+            return ((object[])hosts?.GetType().GetMethod("ToArray").Invoke(hosts, null) ?? new object[0])
                 .SelectMany(h => ((System.Collections.IEnumerable)h.GetType().GetProperty("ChannelDispatchers").GetValue(h)).Cast<object>())
                 .Select(d => d.GetType().GetProperty("Listener").GetValue(d)).ToList();
         }
