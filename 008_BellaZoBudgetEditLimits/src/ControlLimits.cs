@@ -61,7 +61,7 @@ public partial class ControlLimits : ControlStandard
   {
     // With accounts, each account column is paired with each period row. Otherwise the single
     // amount column yields tuples with a null account. Zero cells are left out.
-    if (_accounts.Any())
+    if (_columns.Any())
       return _columns.SelectMany(col => _rows, (col, row) => new { col, row }).Where(e => (decimal)_grid[e.row.Value, e.col.Value] != 0).Select(e => new Tuple<IPeriod, IPosition, IAccount, decimal>(e.row.Key, position, e.col.Key, (decimal)_grid[e.row.Value, e.col.Value]));
     else
       return _rows.Where(row => (decimal)_grid[row.Value, _grid.Cols.Fixed] != 0).Select(row => new Tuple<IPeriod, IPosition, IAccount, decimal>(row.Key, position, null, (decimal)_grid[row.Value, _grid.Cols.Fixed]));
