@@ -191,6 +191,10 @@ namespace BellaZo.Budget.Lib
         private void ButtonRemove_Click(object sender, EventArgs e)
         {
             var periods = this.GetSelected().ToArray();
+            if (!periods.Any())
+            {
+                return;
+            }
 
             var message = Properties.Resources.QuestionTextRemovePeriods;
             var begin = periods.First().Begin.ToShortDateString();
@@ -234,6 +238,7 @@ namespace BellaZo.Budget.Lib
             {
                 this._builder.Begin = this.Begin;
                 this.UpdateControls();
+                this.OnChanged();
             }
         }
 
@@ -244,6 +249,7 @@ namespace BellaZo.Budget.Lib
             {
                 this._builder.End = this.End;
                 this.UpdateControls();
+                this.OnChanged();
             }
         }
 
@@ -351,8 +357,6 @@ namespace BellaZo.Budget.Lib
 
         private void UpdateControls()
         {
-            this.SetEnabledAddButton();
-            this.SetEnabledRemoveButton();
             this._dateTimePickerBegin.Enabled = this._builder.CanEditBegin;
 
             // UpdateControls fully rebuilds the list, which drops the current selection; callers
@@ -363,6 +367,9 @@ namespace BellaZo.Budget.Lib
             {
                 this.AddPeriod(period);
             }
+
+            this.SetEnabledAddButton();
+            this.SetEnabledRemoveButton();
 
             // Writing the pickers raises ValueChanged, which re-enters the picker handlers; they
             // return at once because the builder already holds the same dates, which prevents
