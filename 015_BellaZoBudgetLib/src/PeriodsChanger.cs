@@ -175,7 +175,7 @@ namespace BellaZo.Budget.Lib
             var diffInDays = (firstClosedPeriodBegin - firstClosedPeriod.Begin).Days;
             // A shift of one calendar year goes through AddYears, so month ends stay month ends.
             // With a fixed count of days, 28 Feb plus 366 days would land on 1 Mar.
-            var isLeapPeriod = diffInDays == 365 || (diffInDays == 366 && DateTime.IsLeapYear(firstClosedPeriod.Begin.Year));
+            var isLeapPeriod = firstClosedPeriodBegin.Date == firstClosedPeriod.Begin.Date.AddYears(1);
 
             foreach(var period in _plan.GetAvailablePeriodsAscending())
                 if(period.IsClosed)
@@ -187,7 +187,7 @@ namespace BellaZo.Budget.Lib
                         if(period.End.Month == 2 && period.End.IsLastDayOfMonth())
                         {
                             var lastDay = period.Begin.AddYears(1);
-                            mapping.Add(period, new Period(_plan, lastDay, lastDay.LastDayOfMonth()));
+                            mapping.Add(period, new Period(_plan, lastDay, period.End.AddYears(1).LastDayOfMonth()));
                         }
                         else
                         {
