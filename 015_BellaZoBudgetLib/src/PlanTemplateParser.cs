@@ -30,9 +30,10 @@ public sealed class PlanTemplateParser
         {
         var number = columns[1].LeftMax(22);
         var name = columns[2].LeftMax(100);
-        // The parent is the longest already-read row number that prefixes this number, e.g.
-        // "1.2.3" goes under "1.2" rather than "1"; null when no row matches.
-        var parentRow = _rows.Where(r => number.StartsWith(r.Number)).OrderByDescending(r => r.Number.Length).FirstOrDefault();
+        // The parent is the longest already-read row number that prefixes this number up to a
+        // separator ("-./_"), e.g. "1.2.3" goes under "1.2" rather than "1" and "10" not under
+        // "1"; null when no row matches.
+        var parentRow = _rows.Where(r => number.StartsWith(r.Number) && (number.Length == r.Number.Length || !char.IsLetterOrDigit(r.Number[r.Number.Length - 1]) || !char.IsLetterOrDigit(number[r.Number.Length]))).OrderByDescending(r => r.Number.Length).FirstOrDefault();
 
         // Validation trims cells but this check does not, so a prefix with surrounding spaces
         // passes validation and is then neither row nor position.
