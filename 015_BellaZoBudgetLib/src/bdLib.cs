@@ -121,6 +121,7 @@ namespace BellaZo.Budget.Lib
             this._radioButtonGreater.TabStop = true;
             this._radioButtonGreater.Text = "Größer";
             this._radioButtonGreater.UseVisualStyleBackColor = true;
+            this._radioButtonGreater.CheckedChanged += new System.EventHandler(_radioButtonX_CheckedChanged);
             this.AutoCreateMenuForContext = false;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
