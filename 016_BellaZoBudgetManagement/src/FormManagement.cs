@@ -138,7 +138,10 @@ namespace BellaZo.Budget.Management
 
             _controlTree.Clear();
 
-            AddDataToTreeView();
+            if (_plan != null)
+            {
+                AddDataToTreeView();
+            }
 
             if (oldSelected != null)
             {
