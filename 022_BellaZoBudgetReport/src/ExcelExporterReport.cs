@@ -584,10 +584,12 @@ namespace BellaZo.Budget.Report
 
         private void WriteRow(Group group, IPeriod period, IRow row, int outlineLevel, bool collapsed)
         {
+            int firstRow = CurrentRowIndex;
             SetOutlineLevel(_COLUMN_OUTLINE_LEVEL, outlineLevel, collapsed, false, -1);
             WriteRowNumberAndName(row);
             CurrentRowIndex++;
             WriteRowsAndPositions(group, period, row.GetAvailableChildRowsNextLevel(), row.GetAvailablePositions(), outlineLevel + 1, collapsed);
+            WriteSumIfFormulas(firstRow, 21, outlineLevel + 1, CurrentRowIndex - 1 - firstRow, 3);
         }
 
         private void WriteRowNumberAndName(IRow row)
