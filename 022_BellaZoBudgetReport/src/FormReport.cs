@@ -1258,6 +1258,7 @@ namespace BellaZo.Budget.Report
             _buttonExecute.Text = "Auswerten";
             _buttonExecute.Click += ButtonExecute_Click;
 
+            _buttonExport.Enabled = false;
             _buttonExport.FlatStyle = FlatStyle.System;
             _buttonExport.Location = new Point(1068, 3);
             _buttonExport.Margin = new Padding(8, 3, 0, 3);
