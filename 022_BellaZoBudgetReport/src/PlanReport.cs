@@ -129,9 +129,9 @@ namespace BellaZo.Budget.Report {
         }
 
         public decimal GetDifference(IPosition position, IPeriod period, Group group) {
-            // Sign here is value minus limit, while GetDifferenceSum uses limit minus value; a
-            // period overspent by 10 gives +10 here but a period sum of -10 there.
-            return GetValue(position, period, group) - GetLimit(position, period, group);
+            // Sign here is limit minus value, as in GetDifferenceSum; a period overspent by 10
+            // gives -10 here and contributes -10 to the sum there.
+            return GetLimit(position, period, group) - GetValue(position, period, group);
         }
 
         public decimal GetDifferenceSum(IPosition position, Group group) {
