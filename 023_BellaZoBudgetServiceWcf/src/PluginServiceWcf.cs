@@ -31,6 +31,7 @@ namespace BellaZo.Budget.ServiceWcf
         /// lag behind new transactions by up to that long.
         /// </summary>
         private static readonly TransactionDataCache _Cache = new TransactionDataCache(_MAX_SECONDS) { GeneralizeToAccountType = true };
+        private static readonly Object _BalanceLock = new Object();
 
 #pragma warning disable 0649
         /// <inheritdoc/>
@@ -229,7 +230,7 @@ namespace BellaZo.Budget.ServiceWcf
             AssurePermission();
 
             // Rows are ordered by Id, not by number, so paging stays stable between calls.
-            IRow[] rows = GetPlan(planNumber).GetIfNotNull(p => p.GetAvailableRows()).OrderBy(r => r.Id).ToArray();
+            IRow[] rows = GetRows(planNumber).OrderBy(r => r.Id).ToArray();
 
             // skip and max only apply when they are positive. For example, skip 10 with max 0
             // returns every row after the first ten.
@@ -262,8 +263,7 @@ namespace BellaZo.Budget.ServiceWcf
 
             List<Tuple<String, String, String, String>> result = new List<Tuple<String, String, String, String>>();
 
-            IRow[] rows = GetPlan(planNumber)
-                          .GetIfNotNull(p => p.GetAvailableRows())
+            IRow[] rows = GetRows(planNumber)
                           .OrderBy(r => r.Id)
                           .ToArray();
 
@@ -422,28 +422,36 @@ namespace BellaZo.Budget.ServiceWcf
 
                 var simpleBalances = _Cache.GetSimpleBalances(new[] { qbdp }).Cast<SimpleBalance>().ToArray();
 
-                if (!plan.AccountingUnit.IsDefault)
+                lock (_BalanceLock)
                 {
-                    foreach (SimpleBalance simpleBalance in simpleBalances)
+                    try
                     {
-                        // Each cached balance is switched to the plan's accounting unit only long
-                        // enough to read its amount. The balances come from a static cache shared
-                        // by every concurrent call, so they are switched back below once the sum
-                        // is taken.
-                        simpleBalance.SetPartial(plan.AccountingUnit, true);
+                        if (!plan.AccountingUnit.IsDefault)
+                        {
+                            foreach (SimpleBalance simpleBalance in simpleBalances)
+                            {
+                                // Each cached balance is switched to the plan's accounting unit only long
+                                // enough to read its amount. The balances come from a static cache shared
+                                // by every concurrent call, so they are switched back below once the sum
+                                // is taken.
+                                simpleBalance.SetPartial(plan.AccountingUnit, true);
+                            }
+                        }
+
+                        result += simpleBalances.Sum(b => b.Amount);
                     }
-                }
-
-                result += simpleBalances.Sum(b => b.Amount);
-
-                // This must stay paired with the SetPartial loop above. Leaving it out would leave
-                // cached balances partial for later queries and for other threads reading the same
-                // cache entries.
-                if (!plan.AccountingUnit.IsDefault)
-                {
-                    foreach (SimpleBalance simpleBalance in simpleBalances)
+                    finally
                     {
-                        simpleBalance.SetImpartial();
+                        // This must stay paired with the SetPartial loop above. Leaving it out would leave
+                        // cached balances partial for later queries and for other threads reading the same
+                        // cache entries.
+                        if (!plan.AccountingUnit.IsDefault)
+                        {
+                            foreach (SimpleBalance simpleBalance in simpleBalances)
+                            {
+                                simpleBalance.SetImpartial();
+                            }
+                        }
                     }
                 }
             }
