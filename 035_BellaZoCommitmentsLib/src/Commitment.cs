@@ -236,6 +236,8 @@ namespace BellaZo.Commitments.Lib
 
         public bool HasRootAssignment()
         {
+            if (Type.AccountType == null) return false;
+
             var rootType = Type.AccountType.Main;
 
             return GetAssignments().Any(a => a.Account != null && a.AccountType == rootType && !a.Split);
