@@ -85,6 +85,10 @@ namespace BellaZo.Commitments.Lib
             {
                 UpdateComboBox(choice);
             }
+            else if (_comboBoxAccounts.Tag == choice)
+            {
+                _comboBoxAccounts.Tag = null;
+            }
         }
 
         void Choice_SelectedChanged(object sender, EventArgs e)
@@ -97,6 +101,10 @@ namespace BellaZo.Commitments.Lib
             if (_grid.Editor == _comboBoxAccounts && _comboBoxAccounts.Tag == choice)
             {
                 _comboBoxAccounts.Selected = (INumberNameDescriptionObject)choice.Selected;
+            }
+            else if (_comboBoxAccounts.Tag == choice)
+            {
+                _comboBoxAccounts.Tag = null;
             }
         }
 
@@ -148,8 +156,8 @@ namespace BellaZo.Commitments.Lib
         }
 
         /// <summary>
-        /// The combo box is rebuilt only when editing moves to a different choice, which keeps the
-        /// current options while the same row is edited again.
+        /// The combo box is rebuilt when editing moves to a different choice or the choice changed
+        /// since the last fill; otherwise the current options are kept while the same row is edited again.
         /// </summary>
         private void Grid_StartEdit(object sender, RowColEventArgs e)
         {
@@ -214,7 +222,7 @@ namespace BellaZo.Commitments.Lib
                 // The current row is reset before the rows are cut back to the fixed header rows.
                 _grid.Row = -1;
                 _grid.Rows.Count = _grid.Rows.Fixed;
-                _comboBoxAccounts.Clear();
+                UpdateComboBox(null);
             }
         }
 
