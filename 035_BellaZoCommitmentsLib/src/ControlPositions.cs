@@ -49,8 +49,8 @@ namespace BellaZo.Commitments.Lib
             set
             {
                 // Setting the same commitment again keeps the existing strategies; a different one
-                // discards them. Setting null passes this check and then fails on
-                // GetAvailablePositions.
+                // discards them. Setting null passes this check and only clears the strategies and
+                // the grid.
                 if (value == Commitment)
                 {
                     return;
@@ -60,6 +60,10 @@ namespace BellaZo.Commitments.Lib
                 // switches, so no stale item keeps a strategy.
                 _strategies.Clear();
                 _controlPositionDatas.Commitment = value;
+                if (value == null)
+                {
+                    return;
+                }
                 
                 // The strategies are empty at this point, so each percent comes from the
                 // commitment's own split account.
