@@ -247,6 +247,11 @@ namespace BellaZo.Commitments.Lib
 
         public bool HasRootAssignment()
         {
+            if (Commitment.Type.AccountTypePositions == null)
+            {
+                return false;
+            }
+
             var rootType = Commitment.Type.AccountTypePositions.Main;
             return GetAssignments().Any(a => a.Account != null && a.AccountType == rootType && !a.Split);
         }
