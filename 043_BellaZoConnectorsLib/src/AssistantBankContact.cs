@@ -7,6 +7,7 @@ namespace BellaZo.Connectors.Lib
 
     public sealed class AssistantBankContact : Assistant<ViewModelBankContact>
     {
+        private bool _derivingFromIban;
         /// <summary>
         /// Setting view model properties here raises PropertyChanged again and re-enters this
         /// method. Each branch therefore only writes values derived from its own trigger.
@@ -19,18 +20,26 @@ namespace BellaZo.Connectors.Lib
                     // Spaces are stripped so that an IBAN entered in groups of four validates and
                     // parses.
                     TrimIban(viewModel);
-                    TrySetBankCodeNumberFromIban(viewModel);
-                    TrySetNumberFromIban(viewModel);
+                    _derivingFromIban = true;
+                    try
+                    {
+                        TrySetBankCodeNumberFromIban(viewModel);
+                        TrySetNumberFromIban(viewModel);
+                    }
+                    finally
+                    {
+                        _derivingFromIban = false;
+                    }
                     break;
                 case nameof(ViewModelBankContact.BankCodeNumber):
                     TrimBankCodeNumber(viewModel);
                     TrySetNameFromBankCodeNumber(viewModel);
                     TrySetBicFromBankCodeNumber(viewModel);
-                    TrySetIban(viewModel);
+                    if (!_derivingFromIban) TrySetIban(viewModel);
                     break;
                 case nameof(ViewModelBankContact.Number):
                     TrimNumber(viewModel);
-                    TrySetIban(viewModel);
+                    if (!_derivingFromIban) TrySetIban(viewModel);
                     break;
             }
 
