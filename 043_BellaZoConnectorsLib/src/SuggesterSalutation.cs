@@ -59,10 +59,10 @@ namespace BellaZo.Connectors.Lib
                     }
                 }
 
-                // Male and female use the last name only, e.g. "Sehr geehrter Dr. Müller". Diverse
+                // Male, female and unset gender use the last name only, e.g. "Sehr geehrter Dr. Müller". Diverse
                 // and Unknown use fore and last name untrimmed, since no gendered prefix exists
                 // for them.
-                if (gender == Gender.Female || gender == Gender.Male)
+                if (!gender.HasValue || gender == Gender.Female || gender == Gender.Male)
                 {
                     if (!string.IsNullOrWhiteSpace(lastName))
                     {
