@@ -225,7 +225,7 @@ namespace BellaZo.Connectors.Lib
                 if ((!string.IsNullOrWhiteSpace(BankCodeNumber) && !string.IsNullOrWhiteSpace(Number)) ||
                     (!string.IsNullOrWhiteSpace(Iban) && !string.IsNullOrWhiteSpace(Bic)))
                 {
-                    if (string.IsNullOrWhiteSpace(Number) || IsValidNumber())
+                    if (string.IsNullOrWhiteSpace(Number) || (IsValidNumber() && Validator.GetValidator("Number").IsValid(Number)))
                     {
                         if (string.IsNullOrWhiteSpace(BankCodeNumber) || IsValidBankCodeNumber())
                         {
