@@ -86,6 +86,7 @@ namespace BellaZo.Connectors.Lib
 								});
 
 			_removed.Clear();
+			_movedIn.Clear();
 
 			_existing.ToList().ForEach(vm => { vm.Fix(); });
 
@@ -186,10 +187,6 @@ namespace BellaZo.Connectors.Lib
 		protected void Add(TViewModel vm)
 			{
 			vm.Parent = this;
-
-			vm.PropertyChanged += vm_PropertyChanged;
-
-			_assistants.ForEach(c => c.StartAssisting(vm));
 
 			_existing.Add(vm);
 			}
