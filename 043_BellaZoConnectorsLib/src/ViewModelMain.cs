@@ -443,9 +443,10 @@ namespace BellaZo.Connectors.Lib
         }
 
         /// <summary>
-        /// For a new contact notifications stay off throughout, so InitializeNew fills defaults
-        /// without firing cross-updates; the finally block turns them back on even if a step
-        /// throws.
+        /// For a new contact the original values and type are restored and the gender flags
+        /// cleared with notifications off, so InitializeNew fills defaults without firing
+        /// cross-updates; the restored values are then announced to the base directly. The
+        /// finally block turns notifications back on even if a step throws.
         /// </summary>
         private void Fill()
         {
@@ -454,8 +455,22 @@ namespace BellaZo.Connectors.Lib
                 if (_original.Id.IsNullOrWhiteSpace())
                 {
                     _suppressOnPropertyChanged = true;
+                    IsOrganisation = _original.IsOrganisation;
+                    IsIndividual = !_original.IsOrganisation;
+                    _isMale = _isFemale = _isDiverse = _isUnknown = false;
+                    Name = _original.Name ?? string.Empty;
+                    Salutation = _original.Salutation;
+                    AcademicDegree = _original.AcademicDegree;
+                    Forename = _original.Forename;
+                    Surname = _original.Surname;
+                    Job = _original.Job;
+                    TaxIdNumber = _original.TaxIdNumber;
+                    OtherDirectedNumber = _original.OtherDirectedNumber;
+                    SalutationLetter = _original.SalutationLetter;
                     InitializeNew();
                     _isGenderAssignment = false;
+                    foreach (var propertyName in new[] { "IsOrganisation", "IsIndividual", "IsMale", "IsFemale", "IsDiverse", "IsUnknown", "Name", "Salutation", "AcademicDegree", "Forename", "Surname", "Job", "TaxIdNumber", "OtherDirectedNumber", "SalutationLetter" })
+                        base.OnPropertyChanged(propertyName);
                     // A new contact starts invalid whatever defaults were filled, because no
                     // gender has been chosen yet.
                     IsValid = false;
