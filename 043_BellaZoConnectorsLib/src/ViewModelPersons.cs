@@ -32,11 +32,11 @@ namespace BellaZo.Connectors.Lib
         public void Add(Assistant<ViewModelTag> assistant)
         {
             _tagAssistants.Add(assistant);
-            // Every stored assistant is handed to every existing person again, not only the new
-            // one, so earlier assistants are added to each person once more on each call.
+            // Only the new assistant is handed to every existing person; earlier ones were added
+            // to each person already.
             Existing.ToList().ForEach(vm =>
             {
-                _tagAssistants.ForEach(vm.Add);
+                vm.Add(assistant);
             });
         }
     }
