@@ -118,9 +118,7 @@ namespace BellaZo.ContinuousObligations.Plugins
         private static String GetStringForNextDate(ContinuousObligation continuousObligation)
         {
             DateTime? nextDate = continuousObligation.GetNextDate();
-            // A next date equal to DateTime.MinValue is shown blank like a missing one, but
-            // CompareNextDate still sorts it by its raw value, so a blank cell here need not mean
-            // a null date.
+            // A missing next date is shown blank.
             return (nextDate == null || nextDate == DateTime.MinValue ? String.Empty : nextDate.Value.ToShortDateString());
         }
 

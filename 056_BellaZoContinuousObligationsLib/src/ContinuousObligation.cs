@@ -178,9 +178,8 @@ namespace BellaZo.ContinuousObligations.Lib
 
         public DateTime? GetNextDate()
         {
-            // When no date remains, FirstOrDefault gives default(DateTime), so the result is
-            // DateTime.MinValue and not null.
-            return GetDatesBetween(DateTime.MinValue, DateTime.MaxValue).FirstOrDefault();
+            // When no date remains, the result is null.
+            return GetDatesBetween(DateTime.MinValue, DateTime.MaxValue).Cast<DateTime?>().FirstOrDefault();
         }
 
         public IEnumerable<string> GetTags()
@@ -201,7 +200,7 @@ namespace BellaZo.ContinuousObligations.Lib
 
         public string GetTagsInAlphabeticalOrderMandatoryClientTagFirst()
         {
-            if (string.IsNullOrWhiteSpace(MandatoryClient.Description))
+            if (string.IsNullOrWhiteSpace(MandatoryClient?.Description))
             {
                 return GetTagsInAlphabeticalOrder();
             }
