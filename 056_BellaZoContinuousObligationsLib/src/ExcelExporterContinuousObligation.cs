@@ -178,11 +178,13 @@ namespace BellaZo.ContinuousObligations.Lib
                         break;
                     case "columnLastEditTime":
                         // Uses the last entry of Data as the latest edit, so this column expects
-                        // Data to be non-empty and ordered oldest first.
-                        WriteTimeStamps( currentColumn, continuousObligation.Data.Last().TimeCreation );
+                        // Data to be ordered oldest first; the cell stays empty when Data is empty.
+                        if ( continuousObligation.Data.Any() )
+                            WriteTimeStamps( currentColumn, continuousObligation.Data.Last().TimeCreation );
                         break;
                     case "columnLastEditUser":
-                        WriteStrings( currentColumn, continuousObligation.Data.Last().UserCreation.Name );
+                        if ( continuousObligation.Data.Any() )
+                            WriteStrings( currentColumn, continuousObligation.Data.Last().UserCreation.Name );
                         break;
                     case "columnAmount":
                         WriteCurrencies( currentColumn, continuousObligation.GetAmount().GetValueOrDefault() );
