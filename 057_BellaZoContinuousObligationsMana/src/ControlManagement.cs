@@ -99,7 +99,7 @@ namespace BellaZo.ContinuousObligations.Manage
                 {
                     // Vælg tags som indgår i de angivne tags.
                     foreach (var item in _listView.Items.Cast<ListViewItem>().Where(IsTagItem))
-                        item.Selected = value.Contains(item.Text);
+                        item.Selected = value.Contains((String)item.Tag);
                 }
 
                 _raiseEvents = true;
