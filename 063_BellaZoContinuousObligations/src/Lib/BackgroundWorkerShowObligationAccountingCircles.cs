@@ -69,7 +69,7 @@ namespace BellaZo.ContinuousObligations.Lib
             // discarded.
             if (_form.IsHandleCreated && _form.Visible)
             {
-                var circles = (List<AccountingCircle>)e.Result;
+                var circles = e.Error == null ? (List<AccountingCircle>)e.Result : new List<AccountingCircle>();
                 if (circles.Any())
                 {
                     _form.Add(null, circles,
