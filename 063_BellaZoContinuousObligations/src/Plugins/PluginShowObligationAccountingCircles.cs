@@ -50,7 +50,10 @@ namespace BellaZo.ContinuousObligations.Plugins
         {
             // The contract behind the period is wrapped in a one-element array so both entry
             // points share the same worker.
-            var backgroundWorker = new BackgroundWorkerShowObligationAccountingCircles(PluginTransactionDataSourceRealData, new[] { GetContinuousObligation(accountingCircle) })
+            var continuousObligation = GetContinuousObligation(accountingCircle);
+            if (continuousObligation == null)
+                return;
+            var backgroundWorker = new BackgroundWorkerShowObligationAccountingCircles(PluginTransactionDataSourceRealData, new[] { continuousObligation })
             {
                 // Opening from a period preselects the first dynamic period, falling back to the
                 // last one listed.
