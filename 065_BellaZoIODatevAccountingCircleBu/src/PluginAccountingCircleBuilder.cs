@@ -57,6 +57,9 @@ namespace BellaZo.IO.Datev.AccountingCircleBuilder
         private ImportParameter
             _settings;
 
+        private readonly object
+            _syncRoot = new object();
+
         /// <summary>
         /// Starts empty, so key matching before Initialize finds no candidates.
         /// </summary>
@@ -105,14 +108,14 @@ namespace BellaZo.IO.Datev.AccountingCircleBuilder
         {
             AssertParameters(importData, importParameter);
             var result = new AccountingCircleBuilderResult();
-            _settings = importParameter;
 
-            // The whole build runs under a lock on the passed parameter object. Calls that share
-            // the same ImportParameter instance run one after another. The run state held in the
+            // The whole build runs under a lock on a private object of this instance. Calls on
+            // the same plugin instance run one after another. The run state held in the
             // fields (progress, canceled circles, created rules) is reset by Initialize inside the
             // lock.
-            lock (_settings)
+            lock (_syncRoot)
             {
+                _settings = importParameter;
                 Initialize(importParameter);
                 var rawData = importData.Where(rd => rd.CanImport)
                     .ToArray();
@@ -649,7 +652,7 @@ namespace BellaZo.IO.Datev.AccountingCircleBuilder
 
                 // Sub-key splitting takes precedence over discount handling; discount takes
                 // precedence over the plain percentage split.
-                if (importData.HasAccountingKey && importData.AssignedAccountingKey.HasSubKeys)
+                if (importData.HasAccountingKey && importData.AssignedAccountingKey != null && importData.AssignedAccountingKey.HasSubKeys)
                 {
                     CreateAccountingCircleRowsUseSubKeys(accountingCircle, importData, percentageAccounts, accountingUnit);
                 }
