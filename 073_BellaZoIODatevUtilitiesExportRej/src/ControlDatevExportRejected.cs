@@ -60,7 +60,9 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected {
 			_controlListExportedRows.AddRange(exportedRows);
 		}
 		public void Add(Tag<AccountingCircle>[] rejected) {
-			GetAlreadyRejected(rejected).ToArray().Any();
+			_tagsRejected.Clear();
+			_tagsRejected.AddRange(rejected);
+			_controlListExportedRows.SetChecked(GetAlreadyRejected(rejected).ToArray());
 		}
 		public string Format(string format, object arg, IFormatProvider formatProvider) {
 			var row = (IIORowDatevBookStack)arg;
