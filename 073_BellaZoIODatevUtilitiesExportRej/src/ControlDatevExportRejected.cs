@@ -49,6 +49,8 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected {
 			_controlListExportedRows.SetComparer(_controlListExportedRows.ColumnNames[0], new SimpleRowNumberComparer());
 		}
 		public void Add(IIOProtocol[] protocols) {
+			// Re-runs itself on the UI thread when called from another thread.
+			if (InvokeRequired) { Invoke(new MethodInvoker(() => { this.Add(protocols); })); return; }
 			Condition.ArgumentIsNotNull(protocols, nameof(protocols));
 			// Exports are listed oldest first by creation time.
 			_comboBoxExports.Add(protocols.OrderBy(p => p.TimeCreation));

@@ -114,13 +114,15 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected
             {
                 Status = "Die Daten werden bereitgestellt...";
 
-                // Exceptions are swallowed, so a failed request leaves the status text as set
-                // above.
+                // A failed request clears the status text and shows the error.
                 await Task.Run(() => { SupplyRequestedExport(protocol); });
             }
-            catch
+            catch (Exception exception)
             {
-                /* Ignore */
+                Status = string.Empty;
+
+                MessageBox.Show(exception.Message,
+                    Resources.CaptionRejectedFromBookStack, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -144,7 +146,9 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected
             // thread.
             BaseControl.BeginInvoke(new MethodInvoker(() => BaseControl.Add(exportedData.ToArray())));
 
-            BaseControl.Add(PluginExportImportTagging.GetTaggedAccountingCirclesRejected().ToArray());
+            var taggedRejected = PluginExportImportTagging.GetTaggedAccountingCirclesRejected().ToArray();
+
+            BaseControl.BeginInvoke(new MethodInvoker(() => BaseControl.Add(taggedRejected)));
 
             Status = string.Empty;
         }
