@@ -986,7 +986,7 @@ namespace BellaZo.IO.Datev.PresentationImport
             _tableLayoutPanelOptionsBookStack.Controls.Add(_labelProcessCostObject, 0, 6);
             _tableLayoutPanelOptionsBookStack.Controls.Add(_labelDefaultCostCenter, 0, 5);
             _tableLayoutPanelOptionsBookStack.Controls.Add(_labelKost1, 0, 4);
-            _tableLayoutPanelOptionsBookStack.Controls.Add(_comboBoxDocumentType, 2, 2);
+            _tableLayoutPanelOptionsBookStack.Controls.Add(_comboBoxDocumentType, 1, 2);
             _tableLayoutPanelOptionsBookStack.Controls.Add(_labelDocumentNumbrType, 0, 2);
             _tableLayoutPanelOptionsBookStack.Controls.Add(_labelAccountingDate, 0, 3);
             _tableLayoutPanelOptionsBookStack.Controls.Add(_comboBoxAssessment, 1, 1);
