@@ -330,6 +330,13 @@ namespace BellaZo.IO.Datev.PresentationImport
                    IsRunning = false;
                    BaseControl.Locked = false;
                    BaseControl.CanCancel = false;
+
+                   if (t.IsFaulted)
+                   {
+                       MessageBox.Show(t.Exception.GetBaseException().Message);
+                       Status = string.Empty;
+                       Progress = 0;
+                   }
                });
         }
 
@@ -536,7 +543,13 @@ namespace BellaZo.IO.Datev.PresentationImport
                        IsRunning = false;
                        BaseControl.Locked = false;
                        BaseControl.CanCancel = false;
-                       BaseControl.Ready = true;
+                       BaseControl.Ready = t.Status == TaskStatus.RanToCompletion;
+
+                       if (t.IsFaulted)
+                       {
+                           MessageBox.Show(t.Exception.GetBaseException().Message);
+                           Status = string.Empty;
+                       }
                    });
 
                 // The handler is detached while FileName is set in code. Otherwise the change
@@ -2182,7 +2195,7 @@ namespace BellaZo.IO.Datev.PresentationImport
 
                         // The service-recipient account is only made for new accounts, since
                         // BellaZoAccountData is also set when a mapped account is renamed.
-                        if (ioRow.IsAdditionalAccountServiceRecipientRequested && storeAccountData.BellaZoAccountData.IsNotNull())
+                        if (ioRow.IsAdditionalAccountServiceRecipientRequested && storeAccountData.BellaZoAccount.IsNotNull())
                         {
                             CreateAndSaveAccountAndMappingAdditionalServiceRecipient(storeAccountData);
                         }
@@ -2273,8 +2286,8 @@ namespace BellaZo.IO.Datev.PresentationImport
         }
 
         /// <summary>
-        /// The first check already covers every mapped row, so mapped rows never reach the middle
-        /// branch. Unmapped rows get new accounts.
+        /// Persisted mappings take the first branch; new mappings, for example from number matching,
+        /// take the middle branch. Unmapped rows get new accounts.
         /// </summary>
         private void Save(IIORowDatevImpersonalAccount ioRow, ImportParameter settings)
         {
@@ -2288,7 +2301,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                     accountMappingDynamic = ioRow.ImportInformation.GetAccountMapping(ioRow.DatevAccount).IsPersisted;
                 }
 
-                if (ioRow.ImportInformation.HasAccountMapping(ioRow.DatevAccount))
+                if (ioRow.ImportInformation.HasAccountMapping(ioRow.DatevAccount) && accountMappingDynamic)
                 {
                     storeAccountData = new ImportStoreAccountData();
                     IDatevAccountMapping mapping = ioRow.ImportInformation.GetAccountMapping(ioRow.DatevAccount);
@@ -2311,8 +2324,9 @@ namespace BellaZo.IO.Datev.PresentationImport
                     {
                         storeAccountData.DatevAccount = ioRow.DatevAccount;
                         storeAccountData.DatevAccountData = ioRow.DatevAccount.GetLast();
-                        storeAccountData.DatevAccountMapping = ioRow.ImportInformation.GetAccountMapping(ioRow.DatevAccount);
                     }
+
+                    storeAccountData.DatevAccountMapping = ioRow.ImportInformation.GetAccountMapping(ioRow.DatevAccount);
                 }
                 else
                 {
