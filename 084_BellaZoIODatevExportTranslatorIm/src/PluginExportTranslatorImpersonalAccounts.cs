@@ -39,9 +39,9 @@ namespace BellaZo.IO.Datev.ExportTranslatorImpersonalAccounts
         {
             var exportInformation = new ExportInformationImpersonalAccount { AreAccountsMapped = true };
 
-            // Takes the first mapping for the account without the impersonal check, so with
-            // several mappings the row may use a different one than the filter matched.
-            var datevAccountMapping = GetAvailableExportAccountMappings().FirstOrDefault(m => m.AccountBellaZo == account);
+            // Takes the first mapping for the account to an impersonal account, the same one
+            // the filter matched.
+            var datevAccountMapping = GetAvailableExportAccountMappings().FirstOrDefault(m => m.AccountBellaZo == account && m.AccountDatev.IsImpersonalAccount);
 
             if (datevAccountMapping == null)
             {
