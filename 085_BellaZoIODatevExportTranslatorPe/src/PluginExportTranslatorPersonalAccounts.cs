@@ -176,7 +176,7 @@ namespace BellaZo.IO.Datev.ExportTranslatorPersonalAccounts
         else if (fieldSpecification.DatevField == DatevField.TagMainBankContact)
           exportRow.Append(GetTagMainBankAccount(countBankContact));
         else if (fieldSpecification.DatevField == DatevField.CustomerId)
-          exportRow.Append(PluginExportTranslator.AddDoubleQuotationMark(contact.OtherDirectedNumber).LeftMax(fieldSpecification.MaxLength));
+          exportRow.Append(PluginExportTranslator.AddDoubleQuotationMark(contact.OtherDirectedNumber.LeftMax(fieldSpecification.MaxLength)));
         else
           exportRow.Append(CreateEmptyInformation(fieldSpecification));
 
