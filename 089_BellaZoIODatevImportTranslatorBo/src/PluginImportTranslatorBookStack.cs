@@ -649,9 +649,9 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
             }
 
             IDatevAccount account = AssignAccountTryAddMapping(new DatevAccountNumber(accountNumber), DatevField.AdditionalInformationValue, importData, identifier);
-            if (identifier == "Leistungsempfänger")
+            if (identifier == "Leistungsempfänger" && !importData.FullImportInformation.HasAccountMapping(account))
             {
-                importData.FullImportInformation.HasAccountMapping(account);
+                TryToSolveMissingAccountAdditionalServiceRecipient(account, importData);
             }
 
             return account;
