@@ -647,7 +647,7 @@ namespace BellaZo.IO.Datev.Lib
                 return KeyTaxRatePercentage.PreAndSalesTax7Eu13b;
             // + 16%EU 13b
             if (keyTaxRatePercentage == KeyTaxRatePercentage.SalesTax16Eu13b || keyTaxRatePercentage == KeyTaxRatePercentage.PreTax16Eu13b)
-                return KeyTaxRatePercentage.PreAndSalesTax19Eu13b;
+                return KeyTaxRatePercentage.PreAndSalesTax16Eu13b;
             // + 19%EU13b
             if (keyTaxRatePercentage == KeyTaxRatePercentage.SalesTax19Eu13b || keyTaxRatePercentage == KeyTaxRatePercentage.PreTax19Eu13b)
                 return KeyTaxRatePercentage.PreAndSalesTax19Eu13b;
