@@ -30,7 +30,7 @@ namespace BellaZo.IO.Datev.Lib
             get { return _checkBoxAutomatic.Checked; }
             set
             {
-                if (value != _original)
+                if (value != _original || value != _checkBoxAutomatic.Checked)
                 {
                     // The baseline moves before Checked is set, so the CheckedChanged handler sees
                     // no difference and raises only IsAutomatic.
