@@ -21,8 +21,8 @@ namespace BellaZo.IO.Datev.Lib
 		public override IImportInformation ImportInformation => _importInformation;
 
 		/// <summary>
-		/// DatevAccount returns null unless exactly one account is present, but AccountNumber still
-		/// dereferences it and throws in that case.
+		/// DatevAccount returns null unless exactly one account is present, and AccountNumber
+		/// then yields null as well.
 		/// </summary>
 		public bool IsImpersonalAccountAssigned => GetDatevAccounts().Count() == 1;
 
@@ -41,6 +41,6 @@ namespace BellaZo.IO.Datev.Lib
 			}
 		}
 
-		public IDatevAccountNumber AccountNumber => DatevAccount.AccountNumber;
+		public IDatevAccountNumber AccountNumber => DatevAccount?.AccountNumber;
 	}
 }
