@@ -119,7 +119,7 @@ namespace BellaZo.IO.Datev.Lib
 
             // When a mapping of the same type already uses this number, the next free number is
             // taken instead.
-            if (GetAvailableAccountMappings().Any(m => m.AccountDatev.Number == account.Number && m.AccountDatev.AccountType == datevAccountType))
+            if (GetAvailableAccountMappings().Any(m => m.AccountDatev.Number == accountNumber && m.AccountDatev.AccountType == datevAccountType))
             {
                 accountNumber = GetNextAccountNumber(datevAccountType, length);
             }
