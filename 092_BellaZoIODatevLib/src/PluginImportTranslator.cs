@@ -133,9 +133,8 @@ namespace BellaZo.IO.Datev.Lib
                         }
                     }
 
-                    // The joined rows are split again, so the continuation fields follow the first
-                    // row's fields.
-                    CurrentRow = newText.SelectMany(SplitRawData);
+                    // The joined rows are split as one row, so the text field stays a single field.
+                    CurrentRow = SplitRawData(string.Join(Environment.NewLine, newText));
                 }
                 var translatedRow = TranslateCurrentRow();
                 PostProcessRowTemporary(translatedRow, translated);
@@ -273,6 +272,11 @@ namespace BellaZo.IO.Datev.Lib
                     row[last] = $"{concat}{Format.DatevFormatSpecification.SeparatorFields}{item}";
                 }
                 else if (length == 1 && item[0] == '\"' && concatLength >= 1 && concat[0] == '\"')
+                {
+                    row[last] = $"{concat}{Format.DatevFormatSpecification.SeparatorFields}{item}";
+                }
+                // A piece following a quoted field that is not closed yet belongs to that field.
+                else if (concatLength >= 1 && concat[0] == '\"' && (concatLength == 1 || concat[concatLength - 1] != '\"'))
                 {
                     row[last] = $"{concat}{Format.DatevFormatSpecification.SeparatorFields}{item}";
                 }
