@@ -30,6 +30,7 @@ namespace BellaZo.IO.Datev.Lib
             // Reads the mappings once here; an empty sequence makes First throw, so at least one
             // mapping is required.
             _mandatoryClient = _getDatevImportAccountMappings().First().BellaZoMandatoryClient;
+            InitializeDictionaryToSplit();
         }
 
         #endregion
@@ -47,8 +48,8 @@ namespace BellaZo.IO.Datev.Lib
         }
 
         /// <summary>
-        /// Each list's shares sum to 1, for example 0.1736+0.0298+0.2192+0.5774=1. Nothing shown
-        /// calls this, so _splitSettings stays empty and no row is split.
+        /// Each list's shares sum to 1, for example 0.1736+0.0298+0.2192+0.5774=1. The
+        /// constructor calls this once to fill _splitSettings.
         /// </summary>
         private void InitializeDictionaryToSplit()
         {
