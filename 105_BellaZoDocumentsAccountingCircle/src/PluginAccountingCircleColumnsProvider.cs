@@ -169,7 +169,13 @@ namespace BellaZo.Documents.AccountingCircleColumnsProvider
         private async void CreateCacheAsync()
         {
             // Runs on the thread pool so the event handler does not wait for the load.
-            await Task.Run(() => CreateCache());
+            await Task.Run(() =>
+            {
+                lock (_cachedLinks)
+                {
+                    CreateCache();
+                }
+            });
         }
 
         private IEnumerable<AccountingCircle> GetAccountingCirclesLinkedToDocumentManageCache(
