@@ -72,9 +72,8 @@ namespace BellaZo.Documents.AdapterDmsStarke
 
         public Task<int> Create(DocumentInfo document, byte[] data, Func<int, int, bool> progress)
         {
-            // The document data and the progress callback are not passed on. An empty byte array
-            // is handed to the local adapter instead.
-            return PluginAdapterBellaZo.Create(document, new byte[0], null);
+            // The document data and the progress callback are handed to the local adapter.
+            return PluginAdapterBellaZo.Create(document, data, progress);
         }
 
         public Task DeleteDocument(DocumentInfo document)
@@ -332,6 +331,14 @@ namespace BellaZo.Documents.AdapterDmsStarke
 
         public Task SetStatusCancelledInExternalDms(int id)
         {
+            if (!IsLoggedIn())
+            {
+                if (!Logon())
+                {
+                    return Task.CompletedTask;
+                }
+            }
+
             var request = new HttpRequestMessage(HttpMethod.Put,
                 _uriBuilder.GetUriSetStatusFinancialAccountingAndBellaZoJournalNumber(id, " ",
                     _uriBuilder.Configuration.IndexStatusFinancialAccountingValueCanceled));
