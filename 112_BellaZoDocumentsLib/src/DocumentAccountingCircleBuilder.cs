@@ -521,6 +521,7 @@ namespace BellaZo.Documents.Lib
 
             while (true)
             {
+                templateCircle = null;
                 DocumentInfo templateDocument = GetTemplate(bookedDocuments, document, documentsToSkip.ToArray());
 
                 if (templateDocument == null)
