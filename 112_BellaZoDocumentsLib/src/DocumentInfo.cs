@@ -208,10 +208,9 @@ namespace BellaZo.Documents.Lib {
 				hashCode = (hashCode * 397) ^ (AccountingHint?.GetHashCode() ?? 0);
 				hashCode = (hashCode * 397) ^ (DelivererName?.GetHashCode() ?? 0);
 				hashCode = (hashCode * 397) ^ (DelivererNumber?.GetHashCode() ?? 0);
-				// This hashes the array reference, while Equals compares contents, so two equal
-				// instances with separate arrays can hash differently; keep both in step when
-				// changing either.
-				hashCode = (hashCode * 397) ^ (CostCenterNumbers?.GetHashCode() ?? 0);
+				// This hashes the array contents, as Equals compares contents; keep both in step
+				// when changing either.
+				hashCode = (hashCode * 397) ^ (CostCenterNumbers?.Aggregate(0, (h, s) => (h * 397) ^ (s?.GetHashCode() ?? 0)) ?? 0);
 				hashCode = (hashCode * 397) ^ AdditionalAccountReferencesToString.GetHashCode();
 				hashCode = (hashCode * 397) ^ Size;
 				hashCode = (hashCode * 397) ^ TimeCreation.GetHashCode();
