@@ -79,12 +79,12 @@ namespace BellaZo.Documents.Lib
 		}
 
 		/// <summary>
-		/// Fallback when no keyword yielded a condition: each space-separated word of the whole raw
-		/// filter, delimiters included, is searched in number, accounting text and name.
+		/// Fallback when no keyword yielded a condition: each space-separated word of the remaining
+		/// filter parts is searched in number, accounting text and name.
 		/// </summary>
 		private void AssignDefaultMatchByTextParts()
 		{
-			_filter.Split(new [] { ' ' }, StringSplitOptions.RemoveEmptyEntries).ToList().ForEach(
+			_filterParts.SelectMany(p => p.Split(new [] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).ToList().ForEach(
 				fi => _documentInfoFilter.Add(
 					di => IsVisible(di.DocumentNumber, fi) ||
 						  IsVisible(di.AccountingText, fi) ||
