@@ -93,7 +93,7 @@ namespace BellaZo.Documents.Lib {
 			// Dokumente dürfen nicht in andere externe DMS verschoben werden.
 			// Dokumente dürfen auch nicht in den Wurzelknoten (target.Id == 0) externe DMS verschoben werden, da Dokumente aus externen DMS immer in einem Ordner stecken sollten.
 			//
-			return target != null && source.Select(vm => vm.Folder).Distinct().SingleOrDefault() != target.Id;
+			return target != null && (source.Select(vm => vm.Folder).Distinct().Skip(1).Any() || source.Select(vm => vm.Folder).Distinct().SingleOrDefault() != target.Id);
 		}
 
 		/// <summary>
