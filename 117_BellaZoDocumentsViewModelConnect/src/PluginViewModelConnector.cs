@@ -538,7 +538,7 @@ namespace BellaZo.Documents.ViewModelConnector
 
             // The folder's id and creation time are read in the continuation, after the create has
             // filled them in.
-            PluginFacade.Create(folder).ContinueWith(_ => { vm.Persist(folder.Id, folder.TimeCreation); });
+            PluginFacade.Create(folder).ContinueWith(_ => { vm.Persist(folder.Id, folder.TimeCreation); }, TaskContinuationOptions.OnlyOnRanToCompletion);
         }
 
         private void vm_DemandDeleteDocument(object sender, TypedEventArgs<ViewModelDocument> e)
