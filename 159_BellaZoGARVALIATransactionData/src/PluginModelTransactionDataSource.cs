@@ -164,16 +164,15 @@ namespace BellaZo.GARVALIA.TransactionData
             for (int i = 0; i < templateAccounts.Count(); i++)
             {
                 // Each share is PercentBook percent of the raw amount, e.g. 25 percent of 200.00
-                // gives 50.00. Shares are summed before any rounding, so the sum carries their
-                // full precision.
-                decimal amount = (rawData.Amount * templateAccounts.ElementAt(i).PercentBook / 100);
+                // gives 50.00. Each share is rounded to two decimals before it is summed.
+                decimal amount = Math.Round(rawData.Amount * templateAccounts.ElementAt(i).PercentBook / 100, 2);
 
                 sum += amount;
 
                 // The last share absorbs the difference between the raw amount and the running
                 // sum, which includes this share. The rows then add up to the raw amount, e.g.
-                // 100.00 split 33/33/33 gives 33.00, 33.00 and 34.00. Only this last share is
-                // rounded to two decimals; earlier shares keep full precision.
+                // 100.00 split 33/33/33 gives 33.00, 33.00 and 34.00. Like every share, this last
+                // share is rounded to two decimals.
                 if (i == templateAccounts.Count() - 1)
                 {
                     amount += rawData.Amount - sum;
@@ -286,7 +285,11 @@ namespace BellaZo.GARVALIA.TransactionData
         /// Forwards each item-processed event of the supplier run to this source's own
         /// AfterProcessingAssessmentItem, with this source as sender.
         /// </summary>
-        private void PluginChangeInValueDataSupplier_BeforeStart(object sender, TypedEventArgs<IPluginChangeInValueDataSupplier> e) => e.Argument.AfterProcessingAssessmentItem += new EventHandler<TypedEventArgs<IAssessmentItemBase>>(PluginChangeInValeDatasupplier_AfterProcessingAssessmentItem);
+        private void PluginChangeInValueDataSupplier_BeforeStart(object sender, TypedEventArgs<IPluginChangeInValueDataSupplier> e)
+        {
+            e.Argument.AfterProcessingAssessmentItem -= PluginChangeInValeDatasupplier_AfterProcessingAssessmentItem;
+            e.Argument.AfterProcessingAssessmentItem += new EventHandler<TypedEventArgs<IAssessmentItemBase>>(PluginChangeInValeDatasupplier_AfterProcessingAssessmentItem);
+        }
 
         #endregion Methods
 
@@ -334,7 +337,7 @@ namespace BellaZo.GARVALIA.TransactionData
                 Condition.ArgumentIs(assessmentItemsBase, items => items.Select(ai => ai.Proceeding).Distinct().IsSingle());
                 Condition.ArgumentIsNotNull(assessment, "assessmentSchema");
 
-                IEnumerable<IAssessmentItem> assessmentItems = GetAssesmentItemsIncludeParentAssesmentItemFromSubordinates(assessmentItemsBase);
+                IEnumerable<IAssessmentItem> assessmentItems = GetAssesmentItemsIncludeParentAssesmentItemFromSubordinates(assessmentItemsBase).Distinct();
 
                 // The BeforeStart handler is only attached for this one run and removed after the
                 // circles are built, so forwarding happens only while this method runs.
