@@ -397,9 +397,9 @@ namespace BellaZo.GARVALIA.ChangeInValueDataSupplier
       // the begin year is Y and end is in Y+2, this gives 2, and the loop covers Y, Y+1 and Y+2.
       int nYears = end.Year - assessmentItem.GetChangeInValueBeginNextDateBegin(assessmentSchema)
              .Year;
-      List<SimpleBalance> balances = this._balances[assessmentItem];
+      List<SimpleBalance> balances;
 
-      if (!balances.Any())
+      if (!this._balances.TryGetValue(assessmentItem, out balances) || !balances.Any())
       {
         return changeInValueList;
       }
