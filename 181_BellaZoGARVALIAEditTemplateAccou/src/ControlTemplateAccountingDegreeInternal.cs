@@ -362,15 +362,16 @@ namespace BellaZo.GARVALIA.EditTemplateAccountingDegreeInternal {
 		private ITemplateAccountingDegreeInternal GetCurrentTemplate(IAccountType accountType) { return this._templates.FirstOrDefault(t => t.InternalAccountType == accountType); }
 
 		/// <summary>
-		/// The last stored item for the account is reused so its Id survives. Otherwise
-		/// TemplateItemsToDelete would list it and TemplateItemsToAdd would add a duplicate.
+		/// A clone of the last stored item for the account is used so its Id survives. Otherwise
+		/// TemplateItemsToDelete would list it and TemplateItemsToAdd would add a duplicate. The
+		/// clone keeps edits off the stored item, so TemplateItemsDataToAdd sees them.
 		/// </summary>
 		private ITemplateAccountingDegreeInternalItem GetExistingOrCreateNewTemplateItem(IInternalAccount account) {
 			if (this._assessmentItem.HasTemplateAccountingDegreeInternalItem(account) == false) {
 				ITemplateAccountingDegreeInternalItem item = new TemplateAccountingDegreeInternalItem(this._assessmentItem, account);
 				return item;
 			} else {
-				return this._assessmentItem.GetTemplateAccountingDegreeInternalItems(account).Last();
+				return (ITemplateAccountingDegreeInternalItem)this._assessmentItem.GetTemplateAccountingDegreeInternalItems(account).Last().Clone();
 			}
 		}
 
@@ -476,7 +477,7 @@ namespace BellaZo.GARVALIA.EditTemplateAccountingDegreeInternal {
 			IInternalAccount account = this._comboBoxAccounts.Selected as IInternalAccount;
 			if (account != null) {
 				ITemplateAccountingDegreeInternal template = this.GetCurrentTemplate(account.Type);
-				ITemplateAccountingDegreeInternalItem newTemplateItem = new TemplateAccountingDegreeInternalItem(this._assessmentItem, account);
+				ITemplateAccountingDegreeInternalItem newTemplateItem = this.GetExistingOrCreateNewTemplateItem(account);
 				template.Add(newTemplateItem);
 				// A row without UserData is new and gets bound here. Rows already bound have their
 				// account swapped instead.
