@@ -82,8 +82,7 @@ namespace BellaZo.GARVALIA.Lib
         }
 
         // In create mode the configuration is built lazily once a proceeding, a name and a
-        // sub-ledger account exist. After that it is cached, and later edits to those fields do
-        // not rebuild it.
+        // sub-ledger account exist. After that it is cached until one of those fields changes.
         if(_accountConfiguration == null && this.Proceeding != null && this.IsNameAssigned && this.IsInternalAccountAssigned)
         {
           _accountConfiguration = new AccountConfiguration(this.Proceeding, this.InternalAccount, _controlContainerClass.Selected, this.IsPeriodicalCommitment, AccountConfigurationType.UnSpecific);
@@ -189,6 +188,7 @@ namespace BellaZo.GARVALIA.Lib
 
         return
           (_textBoxName.Text.Trim() != this.AccountConfiguration.Name) ||
+          (this.AccountContra != this.AccountConfiguration.AccountContra) ||
           (_controlAccountingSideAssessmentItem.Selected != this.AccountConfiguration.AccountingSideAssessmentItem) ||
           (this.IsAccountMonitoringSelected != this.AccountConfiguration.HasAccountMonitoring) ||
           (this.AccountContraDifference != this.AccountConfiguration.AccountContraDifference);
@@ -234,6 +234,7 @@ namespace BellaZo.GARVALIA.Lib
     {
       if(_create)
       {
+        _accountConfiguration = null;
         _textBoxName.Text = string.Empty;
         _checkBoxPeriodicalCommitment.Checked = false;
         _controlAccountingSideAssessmentItem.Selected = AccountingSide.Undefined;
@@ -296,6 +297,11 @@ namespace BellaZo.GARVALIA.Lib
 
     private void ControlChanged()
     {
+      if(_create)
+      {
+        _accountConfiguration = null;
+      }
+
       if (_triggerControlChangedEvent)
       {
         this.OnChanged();
@@ -319,6 +325,11 @@ namespace BellaZo.GARVALIA.Lib
 
     private void Control_Changed(object sender, EventArgs e)
     {
+      if(_create)
+      {
+        _accountConfiguration = null;
+      }
+
       if (_triggerControlChangedEvent)
       {
         this.OnChanged();
@@ -327,6 +338,11 @@ namespace BellaZo.GARVALIA.Lib
 
     private void Control_SelectedChanged(object sender, EventArgs e)
     {
+      if(_create)
+      {
+        _accountConfiguration = null;
+      }
+
       if(_triggerControlChangedEvent)
       {
         this.OnChanged();
