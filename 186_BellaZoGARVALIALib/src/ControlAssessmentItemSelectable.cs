@@ -21,6 +21,7 @@ namespace BellaZo.GARVALIA.Lib
 		{
 			InitializeComponent();
 
+			AllowAssessmentItemSubordinate = true;
 			AllowMultipleAssessmentItems = false;
 			EnforceFunctionConfiguration = true;
 		}
@@ -78,7 +79,7 @@ namespace BellaZo.GARVALIA.Lib
 			}
 		}
 
-		[DefaultValue(false)]
+		[DefaultValue(true)]
 		public bool EnforceFunctionConfiguration
 		{
 			get;
@@ -94,9 +95,9 @@ namespace BellaZo.GARVALIA.Lib
 
 		public bool IsAssessmentItemSubordinateSelected
 		{
-			// Checks IsAnyAssessmentItemSelected first so Selected is not read when nothing is
+			// Checks Selected for null first so IsSubordinate is not read when nothing usable is
 			// chosen.
-			get { return IsAnyAssessmentItemSelected && Selected.IsSubordinate; }
+			get { return Selected != null && Selected.IsSubordinate; }
 		}
 
 		public IAssessmentItemBase Selected
