@@ -426,9 +426,12 @@ namespace BellaZo.GARVALIA.Lib
                     // After the date is cleared, the placeholder text is shown instead of an empty
                     // field.
                     this._controlDatePickerBegin.Text = BellaZo.GARVALIA.Lib.Properties.Resources.CaptionMissing;
+                    this._numericUpDownPeriods.Value = 0;
                     this._numericUpDownPeriods.Text = BellaZo.GARVALIA.Lib.Properties.Resources.CaptionMissing;
+                    this._numericUpDownRatePercentage.Value = 0;
                     this._controlAmount.Value = 0;
                     this._comboBoxChangeInValueMethod.Text = BellaZo.GARVALIA.Lib.Properties.Resources.CaptionMissing;
+                    this._textBoxNotice.Text = String.Empty;
                 }
             }
             finally
