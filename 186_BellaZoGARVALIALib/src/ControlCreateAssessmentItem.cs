@@ -105,6 +105,11 @@ namespace BellaZo.GARVALIA.Lib
             _checkBoxCreateInventoryCard.Checked = true;
         }
 
+        private void CheckBoxCreateInventoryCard_CheckedChanged(object sender, EventArgs e)
+        {
+            OnChanged();
+        }
+
         private void ComboBoxAccountClass_SelectedChanged(object sender, EventArgs e)
         {
             OnChanged();
@@ -184,6 +189,7 @@ namespace BellaZo.GARVALIA.Lib
             _checkBoxCreateInventoryCard.TabIndex = 6;
             _checkBoxCreateInventoryCard.Text = "anlegen:";
             _checkBoxCreateInventoryCard.UseVisualStyleBackColor = true;
+            _checkBoxCreateInventoryCard.CheckedChanged += CheckBoxCreateInventoryCard_CheckedChanged;
 
             _labelCreateInventoryCard.AutoSize = true;
             _labelCreateInventoryCard.Location = new System.Drawing.Point(0, 4);
