@@ -116,7 +116,7 @@ namespace BellaZo.GARVALIA.Lib
 				// In create mode any input at all counts as a change. In edit mode the trimmed
 				// name and the selected function are compared with the stored values.
 				return this.IsModeCreate ? this.IsWorkingNameAssigned || this.IsWorkingFunctionAssigned :
-                    _textBoxWorkingName.Text.Trim() != this.FunctionConfiguration.Name || this.WorkingFunction != this.FunctionConfiguration.WorkingFunction;
+                    _textBoxWorkingName.Text.Trim() != this.FunctionConfiguration.Name || this.WorkingFunction == null || this.WorkingFunction.PluginId != this.FunctionConfiguration.WorkingFunction.PluginId;
 			}
 		}
 
@@ -215,6 +215,10 @@ namespace BellaZo.GARVALIA.Lib
 			if (!this.IsModeCreate)
 			{
 				this.InitializeControl();
+			}
+			else
+			{
+				_functionConfiguration = null;
 			}
 		}
 
