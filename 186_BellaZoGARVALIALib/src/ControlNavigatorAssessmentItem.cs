@@ -197,9 +197,10 @@ namespace BellaZo.GARVALIA.Lib
         /// <param name="proceeding">Bewertungsverfahren.</param>
         public void Set(IProceeding proceeding)
         {
-            // The inner Set resets the flag to true in its own finally, so when called from
-            // Set(IAssessmentItem) the following _controlAssessmentItem.Set runs with events
-            // enabled again.
+            // The flag is restored to its previous value in finally, so when called from
+            // Set(IAssessmentItem) the following _controlAssessmentItem.Set still runs with events
+            // suppressed.
+            var previousHandleChangedEvent = _handleChangedEvent;
             try
             {
                 _handleChangedEvent = false;
@@ -223,7 +224,7 @@ namespace BellaZo.GARVALIA.Lib
             }
             finally
             {
-                _handleChangedEvent = true;
+                _handleChangedEvent = previousHandleChangedEvent;
             }
         }
 
