@@ -89,12 +89,12 @@ namespace BellaZo.GARVALIA.Lib
                 bool modified = this._controlNumberNameDescription.Modified;
 
                 return modified ||
-                      this._checkBoxHasContainerPreliminary.Checked != this.Proceeding.HasContainerPreliminary ||
-                      this._textBoxNameContainerPreliminary.Text != this.Proceeding.NameContainerPreliminary ||
-                      this._checkBoxHasContainerBreakCondition.Checked != this.Proceeding.HasContainerBreakCondition ||
-                      this._textBoxNameContainerBreakCondition.Text != this.Proceeding.NameContainerBreakCondition ||
-                      this._checkBoxHasContainerParallelClosing.Checked != this.Proceeding.HasContainerParallelClosing ||
-                      this._textBoxNameContainerParallelClosing.Text != this.Proceeding.NameContainerParallelClosing;
+                      this._checkBoxHasContainerPreliminary.Checked != (this.Proceeding?.HasContainerPreliminary ?? false) ||
+                      this._textBoxNameContainerPreliminary.Text != (this.Proceeding?.NameContainerPreliminary ?? string.Empty) ||
+                      this._checkBoxHasContainerBreakCondition.Checked != (this.Proceeding?.HasContainerBreakCondition ?? false) ||
+                      this._textBoxNameContainerBreakCondition.Text != (this.Proceeding?.NameContainerBreakCondition ?? string.Empty) ||
+                      this._checkBoxHasContainerParallelClosing.Checked != (this.Proceeding?.HasContainerParallelClosing ?? false) ||
+                      this._textBoxNameContainerParallelClosing.Text != (this.Proceeding?.NameContainerParallelClosing ?? string.Empty);
             }
         }
 
@@ -301,6 +301,11 @@ namespace BellaZo.GARVALIA.Lib
             try
             {
                 this._controlNumberNameDescription.Set(this.Proceeding, null);
+
+                if (this.Proceeding is null)
+                {
+                    return;
+                }
 
                 // The record's document type is added to the combo box if it is not in the list
                 // yet. Otherwise selecting it below could not show it.
