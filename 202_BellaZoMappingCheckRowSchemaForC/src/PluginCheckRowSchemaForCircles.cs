@@ -89,6 +89,8 @@ namespace BellaZo.Mapping.CheckRowSchemaForCircles
                     .SkipWhile(p => p != row)
                     .ToList());
 
+                parents.Pop();
+
                 isNotify = true;
             }
             else
