@@ -73,7 +73,7 @@ namespace BellaZo.Mapping.CreateColumnSchema
             catch (Exception e)
             {
                 Trace.WriteLine(e);
-                return;
+                throw;
             }
         }
 
