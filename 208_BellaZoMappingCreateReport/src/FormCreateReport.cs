@@ -18,7 +18,7 @@ namespace BellaZo.Mapping.CreateReport
             {
             get
                 {
-                return (ViewModelCreateReport)_bindingSource.DataSource;
+                return _bindingSource.DataSource as ViewModelCreateReport;
                 }
             set
                 {
