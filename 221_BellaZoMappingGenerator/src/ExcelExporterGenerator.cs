@@ -177,7 +177,7 @@ namespace BellaZo.Mapping.Generator
                 WriteSumIfFormulas(firstRow, _COLUMN_DATA, outlineLevel + 1, CurrentRowIndex - firstRow - 1, columnCount);
 
                 if (node.Nodes.Any())
-                    for (var r = firstRow + 1; r < (CurrentRowIndex - 1); r++)
+                    for (var r = firstRow + 1; r < CurrentRowIndex; r++)
                         HideRows(r);
             }
             else
