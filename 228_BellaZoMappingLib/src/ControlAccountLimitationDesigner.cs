@@ -46,8 +46,8 @@ namespace BellaZo.Mapping.Lib
             this._tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 104F));
             this._tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 104F));
             this._tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            this._tableLayoutPanel.Controls.Add(this._radioButtonNotUsedAndBooked, 0, 0);
-            this._tableLayoutPanel.Controls.Add(this._radioButtonNotUsed, 0, 0);
+            this._tableLayoutPanel.Controls.Add(this._radioButtonNotUsedAndBooked, 2, 0);
+            this._tableLayoutPanel.Controls.Add(this._radioButtonNotUsed, 1, 0);
             this._tableLayoutPanel.Controls.Add(this._radioButtonAllAccounts, 0, 0);
             this._tableLayoutPanel.Dock = DockStyle.Fill;
             this._tableLayoutPanel.Location = new System.Drawing.Point(0, 0);
