@@ -43,7 +43,7 @@ namespace BellaZo.Mapping.Lib
         {
             // Root nodes are built once and cached; a later call ignores its part argument and
             // returns the nodes from the first call.
-            if (_rootNodes != null) return _rootNodes;
+            if (_rootNodes != null) return _rootNodes.OrderByNumber();
 
             var calculator = new GeneratorCalculatorPython(_report.ColumnSchema.GetAvailableColumns());
             var tree = new GeneratorTree(_report, _balances, calculator, part);
