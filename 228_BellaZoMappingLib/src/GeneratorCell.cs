@@ -33,7 +33,7 @@ namespace BellaZo.Mapping.Lib
                 {
                     case CellType.ForwardOnly:
                         {
-                            return Column.Begin.GetValueOrDefault().AddDays(-1);
+                            return Column.Begin.HasValue ? Column.Begin.Value.AddDays(-1) : DateTime.MinValue;
                         }
                     default:
                         {
