@@ -55,15 +55,16 @@ namespace BellaZo.Mapping.Lib
     {
       node.ValuesForForward = CreateEmptyValues();
       node.ValuesForProgression = CreateEmptyValues();
-      node.CellTypes = CreateCellTypes(CellType.Normal);
+      node.CellTypes = CreateCellTypes(CellType.Empty);
 
-      // Both value maps are rebuilt as sums of the children, and the cell types start as Normal
-      // for every column.
+      // Both value maps are rebuilt as sums of the children, and the cell types are summed up from
+      // the children's cell types.
       foreach (var child in node.Nodes)
         foreach (var column in GetColumns())
         {
           node.ValuesForForward[column] += child.ValuesForForward[column];
           node.ValuesForProgression[column] += child.ValuesForProgression[column];
+          node.CellTypes[column] = Sum(node.CellTypes[column], child.CellTypes[column]);
         }
     }
 
@@ -422,6 +423,21 @@ namespace BellaZo.Mapping.Lib
         return type;
 
       return CellType.Ignored;
+    }
+
+    /// <summary>
+    /// The type of a sum: Empty and Ignored parts yield to the others, equal types keep their
+    /// type, and any other mix, such as Normal with ForwardOnly, is Normal.
+    /// </summary>
+    private static CellType Sum(CellType value, CellType type)
+    {
+      if (value == type || type == CellType.Empty || type == CellType.Ignored && value != CellType.Empty)
+        return value;
+
+      if (value == CellType.Empty || value == CellType.Ignored)
+        return type;
+
+      return CellType.Normal;
     }
 
     private void Process(GeneratorTreeNode node)
