@@ -107,7 +107,8 @@ namespace BellaZo.Mapping.Lib
         {
             var numbers = new List<string> { obj.StandardNumber };
             var node = obj.StandardParent;
-            while (node != null)
+            var visited = new HashSet<object> { obj };
+            while (node != null && visited.Add(node))
             {
                 numbers.Add(node.StandardNumber);
                 node = node.StandardParent;
