@@ -280,7 +280,7 @@ namespace BellaZo.Mapping.Management
         {
             // Bounds are stored on close and restored on Load. StartPosition is Manual, so the
             // restored bounds are not overridden by automatic placement.
-            Settings.Default.Bounds = Bounds;
+            Settings.Default.Bounds = WindowState == FormWindowState.Normal ? Bounds : RestoreBounds;
             Settings.Default.Save();
         }
 
