@@ -410,7 +410,7 @@ namespace BellaZo.Payroll.Lib {
         }
 
         public bool WageEntryEquals(Payroll payroll) {
-            // Element sets must match first; then amounts per element are compared as sets.
+            // Element sets must match first; then amounts per element are compared with multiplicity.
             if(!payroll.WageElements.SetEquals(WageElements)) return false;
             return WageElements.All(e => WageEntriesAmountsEqual(payroll, e));
         }
@@ -436,9 +436,9 @@ namespace BellaZo.Payroll.Lib {
         }
 
         private bool WageEntriesAmountsEqual(Payroll payroll, WageElement e) {
-            // Set comparison ignores multiplicity, so amounts 10, 10 and a single 10 count as
-            // equal.
-            return GetWageEntriesAmounts(e).SetEquals(payroll.GetWageEntriesAmounts(e));
+            // Sorted comparison ignores order but keeps multiplicity, so amounts 10, 10 and a
+            // single 10 differ.
+            return GetWageEntriesAmounts(e).OrderBy(a => a).SequenceEqual(payroll.GetWageEntriesAmounts(e).OrderBy(a => a));
         }
 
         #endregion helper
