@@ -23,7 +23,10 @@ namespace BellaZo.Payroll.Lib
 		public ControlProjectWeighting()
 		{
 			InitializeComponent();
+			_grid.StartEdit += _grid_StartEdit;
 		}
+
+		private decimal? _weightingBeforeEdit;
 		  
 		#endregion
 		  
@@ -68,6 +71,11 @@ namespace BellaZo.Payroll.Lib
 			_grid.EndUpdate();
 		}
 		  
+		private void _grid_StartEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
+		{
+			_weightingBeforeEdit = GetWeighting(_grid.Rows[e.Row]);
+		}
+
 		/// <summary>
 		/// Keeps tick and weighting in step: entering a weighting ticks the row, clearing it
 		/// unticks it, and a weighting of 0 is refused. Any other edited column is treated as the
@@ -82,7 +90,7 @@ namespace BellaZo.Payroll.Lib
 			{
 				if (weighting == 0)
 				{
-					e.Cancel = true;
+					row[_COL_WEIGHTING] = _weightingBeforeEdit;
 				}
 				else if (isChecked != weighting.HasValue)
 				{
