@@ -77,10 +77,10 @@ namespace BellaZo.Payroll.EditPayrolls
 			// Header rows carry no WageEntry in UserData, so they are skipped before the cast.
 			if (e.Row >= _grid.Rows.Fixed)
 			{
-				var entry = OriginalEntry (_grid.Rows[e.Row]);
-				// The editor is preset with the entry's original account, not the value currently
-				// in the cell.
-				_comboBox.Selected = entry.GetAccount ();
+				var row = _grid.Rows[e.Row];
+				// The editor is preset with the value currently in the cell, not the entry's
+				// original account.
+				_comboBox.Selected = CurrentAccount (row);
 			}
 		}
 
