@@ -115,9 +115,9 @@ namespace BellaZo.Payroll.EditPayrolls
 
         private Causation NewCausation(IInternalAccount project)
         {
-            // The hours come straight from the control value cast to decimal, with no default
-            // applied.
-            return new Causation(this.Current, project, (decimal)this.BaseControl.GetWeighting(project));
+            // The hours come straight from the control value, defaulting to zero when no value
+            // was entered.
+            return new Causation(this.Current, project, this.BaseControl.GetWeighting(project).GetValueOrDefault());
         }
 
         private void Save(Causation[] modifiedCausations, Causation[] newOrUpdatedCausations)
