@@ -201,6 +201,7 @@ namespace BellaZo.Payroll.FinishPayroll
         private void Form_DemandBook(object sender, EventArgs e)
         {
             var formFinishPayroll = (FormFinishPayroll)sender;
+            _form = formFinishPayroll;
             formFinishPayroll.Status = Resources.StatusPrepareBooking;
 
             ViewModelFinishPayroll viewModel = ((FormFinishPayroll)sender).ViewModel;
@@ -253,6 +254,7 @@ namespace BellaZo.Payroll.FinishPayroll
 
         private void Form_DemandPreview(object sender, EventArgs e)
         {
+            _form = (FormFinishPayroll)sender;
             IEnumerable<Lib.Payroll> payrolls = GetPayrolls(_form.ViewModel);
 
             AccountingCircle[] circles = GetAccountingCirclesInDictionary(payrolls, Resources.StatusCreatingPreview)
