@@ -27,8 +27,9 @@ namespace BellaZo.Payroll.ImportAllokist
             // Replaces the whole list, so rates set earlier may refer to numbers no longer listed.
             set
             {
+                var numbers = value.ToList();
                 _employeeNumbers.Clear();
-                _employeeNumbers.AddRange(value);
+                _employeeNumbers.AddRange(numbers);
             }
         }
 
