@@ -268,7 +268,7 @@ namespace BellaZo.Payroll.ImportAllokist
 
             // Each step checks for cancellation again, so a cancel during saving skips the
             // remaining steps before the rollback.
-            if (newCausations.Any() && !job.CancellationPending)
+            if ((newCausations.Any() || causationsToDelete.Any()) && !job.CancellationPending)
             {
                 job.ReportProgress(80, "Speichere Änderungen an vorhandenen Lohnzetteln");
 
@@ -277,7 +277,10 @@ namespace BellaZo.Payroll.ImportAllokist
                     PluginModelFacade.Delete(causationsToDelete.ToArray());
                 }
 
-                PluginModelFacade.Save(newCausations.ToArray());
+                if (newCausations.Any())
+                {
+                    PluginModelFacade.Save(newCausations.ToArray());
+                }
             }
 
             if (datas.Any() && !job.CancellationPending)
