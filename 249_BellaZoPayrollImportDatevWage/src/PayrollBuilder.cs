@@ -14,10 +14,10 @@ namespace BellaZo.Payroll.ImportDatevWage
     {
         private ResultPayrollBuilder _builderResult;
         /// <summary>
-        /// Static, so each new builder replaces the lists used by every instance.
+        /// Per instance, so each builder keeps its own lists.
         /// </summary>
-        private static List<IInternalAccount> _employeeAccounts;
-        private static List<WageElement> _wageElements;
+        private List<IInternalAccount> _employeeAccounts;
+        private List<WageElement> _wageElements;
         public PayrollBuilder(IEnumerable<WageElement> wageElements, IEnumerable<IInternalAccount> employeeAccounts)
         {
             _wageElements = wageElements.ToList();
@@ -46,7 +46,7 @@ namespace BellaZo.Payroll.ImportDatevWage
             _builderResult.Add(payroll);
             return payroll;
         }
-        private static IInternalAccount GetEmployeeAccount(IDatevAccount datevAccount)
+        private IInternalAccount GetEmployeeAccount(IDatevAccount datevAccount)
         {
             // Rows with neither cost center nor cost object give a null employee, and all such
             // rows in one period share one payroll.
@@ -74,7 +74,7 @@ namespace BellaZo.Payroll.ImportDatevWage
             var account = GetEmployeeAccount(GetEmployeeAccountInformation(row));
             return _builderResult.Payrolls.FirstOrDefault(pr => pr.Employee == account && pr.Month == row.AccountingDate.Month && pr.Year == row.AccountingDate.Year);
         }
-        private static WageElement GetWageElement(IIORowDatevBookStack row)
+        private WageElement GetWageElement(IIORowDatevBookStack row)
         {
             WageElement wageElement = _wageElements
                 .FirstOrDefault(we => we.GetAvailableWageCodeLinks().Any(link => link.WageCode == row.AccountContra.AccountNumber.ToString()));
