@@ -64,7 +64,7 @@ namespace BellaZo.Payroll.TransactionData
                 {
                     // A missing type constrained by a rule is dropped from the fallback list
                     // below, even when the intersection leaves zero or several accounts.
-                    availableAccountTypes.Remove(account.Type);
+                    availableAccountTypes.Remove(missingAccountType);
                     var combinable = CombinableAccounts(account, missingAccountType);
                     if (availableAccounts == null)
                     {
