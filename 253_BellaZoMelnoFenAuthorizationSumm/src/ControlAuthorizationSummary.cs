@@ -166,7 +166,7 @@ namespace BellaZo.MelnoFen.AuthorizationSummary {
 						row.Node.Level = level;
 						row[0] = _authorizationTypes[path].Name;
 						row[2] = _authorizationTypes[path].Description;
-						row.UserData = authorization.Key;
+						row.UserData = _authorizationTypes[path];
 						nodes.Add(path, row);
 					}
 				}
