@@ -82,8 +82,8 @@ namespace MelnoFen.Base.Tests
          => GetAll<T>().Count() >= i;
 
       /// <summary>
-      /// Negative i counts from the newest entry: with five stored values, i = -1 skips 5 - 1 - 1 =
-      /// 3 and returns the fifth, i = -2 the fourth. Positive i is 1-based, so i = 1 is the oldest.
+      /// Negative i counts from the newest entry: with five stored values, i = -1 skips 5 - 1 =
+      /// 4 and returns the fifth, i = -2 the fourth. Positive i is 1-based, so i = 1 is the oldest.
       /// Zero passes the existence check but then reads beyond the end, so First throws.
       /// </summary>
       public T Get<T>(Int32 i)
@@ -95,7 +95,7 @@ namespace MelnoFen.Base.Tests
          {
             return GetAll<T>().Skip(i - 1).First();
          }
-         return GetAll<T>().Skip(Count<T>() + i - 1).First();
+         return GetAll<T>().Skip(Count<T>() + i).First();
       }
 
       /// <summary>
