@@ -178,6 +178,13 @@ namespace BellaZo.MelnoFen.ClickOnceUpdate
 
         void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                Trace.WriteLine(e.Error);
+                _job.Finish(Res.MessageCaptionUpdateError);
+                PluginMenu.MdiParent.Invoke(new MethodInvoker(ShowErrorDownloadException));
+                return;
+            }
             _job.Finish(Res.ProgressFinished);
             PluginMenu.MdiParent.Invoke(new MethodInvoker(
                 delegate
@@ -201,6 +208,13 @@ namespace BellaZo.MelnoFen.ClickOnceUpdate
 
         void Deployment_UpdateCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                Trace.WriteLine(e.Error);
+                _job.Finish(Res.MessageCaptionUpdateError);
+                PluginMenu.MdiParent.Invoke(new MethodInvoker(ShowErrorDownloadException));
+                return;
+            }
             _job.Finish(Res.ProgressFinished);
             Enabled = false;
             PluginMenu.MdiParent.Invoke(new MethodInvoker(AskForRestart));
@@ -297,7 +311,8 @@ namespace BellaZo.MelnoFen.ClickOnceUpdate
 
         static bool IsNotDeclined(Version version)
         {
-            return Properties.Settings.Default.LastDeclined == null || string.Compare(version.ToString(), Properties.Settings.Default.LastDeclined, StringComparison.Ordinal) > 0;
+            Version declined;
+            return Properties.Settings.Default.LastDeclined == null || !Version.TryParse(Properties.Settings.Default.LastDeclined, out declined) || version.CompareTo(declined) > 0;
         }
 
         private bool IsRequiredDotNetFrameworkVersionInstalled(Version availableVersion)
