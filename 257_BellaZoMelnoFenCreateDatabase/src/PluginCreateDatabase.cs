@@ -131,14 +131,21 @@ namespace BellaZo.MelnoFen.CreateDatabase
             };
             PluginDatabaseCreation.CreationProgress += onProgress;
 
-            // データベースを作成。
-            var result = PluginDatabaseCreation.CreateDatabase(dbci, viewModel.DatabaseUser, viewModel.DatabasePassword);
-            // The handler is unhooked so later creations do not update a closed window; it is
-            // skipped if CreateDatabase throws, and then the progress window also stays open.
-            PluginDatabaseCreation.CreationProgress -= onProgress;
+            bool result;
+            try
+            {
+                // データベースを作成。
+                result = PluginDatabaseCreation.CreateDatabase(dbci, viewModel.DatabaseUser, viewModel.DatabasePassword);
+            }
+            finally
+            {
+                // The handler is unhooked so later creations do not update a closed window, even
+                // if CreateDatabase throws.
+                PluginDatabaseCreation.CreationProgress -= onProgress;
 
-            // プログレスバーを閉じる。
-            formProgress.Close();
+                // プログレスバーを閉じる。
+                formProgress.Close();
+            }
 
             if (result)
             {
