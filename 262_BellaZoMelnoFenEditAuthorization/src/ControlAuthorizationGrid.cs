@@ -172,6 +172,7 @@ namespace BellaZo.MelnoFen.EditAuthorization
 							Row item = this._grid.Rows.Add();
 							item.IsNode = true;
 							item.Node.Level = i;
+							item[0] = strArrays[i];
 							this._rows.Add(str, item);
 						}
 					}
@@ -288,7 +289,7 @@ namespace BellaZo.MelnoFen.EditAuthorization
 					Authorization authorization1 = null;
 					if (userData != null)
 					{
-						authorization1 = this._authorizations.Find((Authorization a) => a.Path == userData.Path && a.User == this._current);
+						authorization1 = Authorization.FindLatest(this._authorizations, this._current, userData.Path);
 					}
 					if (authorization1 != null)
 					{
