@@ -222,6 +222,12 @@ namespace BellaZo.MelnoFen.MdiApp
         // Subscribed after ShowSplash so the fade-out always starts from a splash that is already
         // visible.
         MicroKernel.LoadPluginsCompleted += this.MicroKernel_LoadPluginsCompleted;
+
+        // Loading may have finished between the progress check and the subscription.
+        if (MicroKernel.Progress >= 100)
+        {
+          MicroKernel_LoadPluginsCompleted(this, EventArgs.Empty);
+        }
       }
     }
 
