@@ -30,13 +30,13 @@ namespace BellaZo.MelnoFen.ModelSettings
         /// <inheritdoc/>
         public void ClearSetting(string name, User user)
         {
-            // Clearing acts only on the newest version; older versions with the same name and user
+            // Clearing adds a new newest version; older versions with the same name and user
             // stay untouched.
             var setting = GetLatestSetting(name, user);
 
             // Clearing saves a single null value at index 0 instead of deleting rows.
             if(setting != null)
-                PluginTransactionRepeater.Clone(Resources.SaveActionName).Start(() => PluginModelFacade.Save(new SettingData(setting, 0, null)));
+                PluginTransactionRepeater.Clone(Resources.SaveActionName).Start(() => Save(new Setting(name, user), new string[] { null }));
         }
 
         /// <inheritdoc/>
