@@ -70,11 +70,18 @@ namespace BellaZo.MelnoFen.ServicePrintDymoLabel
                     // with another job's print sequence.
                     lock (_lock)
                     {
-                        this.SetFields(mapping, labels);
-                        addIn.StartPrintJob();
-                        // Prints one copy.
-                        addIn.Print(1, true);
-                        addIn.EndPrintJob();
+                        try
+                        {
+                            this.SetFields(mapping, labels);
+                            addIn.StartPrintJob();
+                            // Prints one copy.
+                            addIn.Print(1, true);
+                            addIn.EndPrintJob();
+                        }
+                        catch (Exception)
+                        {
+                            MessageBox.Show("Das Etikett konnte nicht gedruckt werden.");
+                        }
                     }
                 });
         }
@@ -85,8 +92,9 @@ namespace BellaZo.MelnoFen.ServicePrintDymoLabel
         public void Print(byte[] file, IDictionary<string, string> mapping)
         {
             // The ".label" suffix is appended to a name GetTempFileName already created, so two
-            // files exist on disk and only the suffixed one is deleted below.
-            string tempPath = Path.GetTempFileName() + ".label";
+            // files exist on disk and both are deleted below.
+            string tempBase = Path.GetTempFileName();
+            string tempPath = tempBase + ".label";
 
             //save the temp file
             var binWriter = new BinaryWriter(new FileStream(tempPath, FileMode.Create));
@@ -98,6 +106,7 @@ namespace BellaZo.MelnoFen.ServicePrintDymoLabel
 
             //clean up
             File.Delete(tempPath);
+            File.Delete(tempBase);
         }
 
         /// <summary>
