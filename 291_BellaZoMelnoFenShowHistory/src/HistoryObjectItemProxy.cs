@@ -22,7 +22,7 @@ namespace BellaZo.MelnoFen.ShowHistory
         /// Equality and hash delegate to the wrapped value, so a proxy compares equal to the bare
         /// history object; ToString supplies the caption for display.
         /// </summary>
-        public override bool Equals(object obj) => this.Value.Equals(obj);
+        public override bool Equals(object obj) => this.Value.Equals((obj as HistoryObjectItemProxy)?.Value ?? obj);
         public override int GetHashCode() => this.Value.GetHashCode();
         public override string ToString() => this.Caption;
     }
