@@ -133,8 +133,8 @@ namespace BellaZo.Payment.DataExchangeMethodDta
                                 instructionsDirDebit.Add(instruction);
                             }
 
-                            // Info objects are collected in result2, which is never merged, so the
-                            // returned result holds only the DTA and DTAZV outcomes.
+                            // Info objects are collected in result2, which is merged into the
+                            // returned result after the group's instructions are processed.
                             result2.Add(new ExportInfo(instruction, UtilSubsembly.GetRequestedCollectionDate(instruction)) { State = ExportState.Prepared, Group = subdir });
                         }
                         catch (Exception e)
@@ -166,6 +166,8 @@ namespace BellaZo.Payment.DataExchangeMethodDta
                         }
 
                     }
+
+                    result.Merge(result2);
                 }
             }
 
@@ -561,9 +563,10 @@ namespace BellaZo.Payment.DataExchangeMethodDta
                 {
                     reader.ReadField();
 
-                    // Tag 61 sets whether the account matches, and every following structured
-                    // statement line uses that flag until the next tag 61, so lines for other
-                    // accounts in the same file are dropped.
+                    // Tag 25 sets whether the account matches, and every following structured
+                    // statement line uses that flag until the next tag 25, so lines for other
+                    // accounts in the same file are dropped. The reader is in ReadingTag61 once it has
+                    // read a tag 25, its Field then holding the account.
                     if (reader.State == SwiftStatementReaderState.ReadingTag61)
                     {
                         isMatching = IsMatching(reader.Field, bankingAccount);
