@@ -197,7 +197,7 @@ namespace BellaZo.Payment.BankingFinTs
                 BankingAccountFinTs bankingAccount = GetBankingAccount(group.Key);
 
                 // Contacts are dictionary keys below. Two source accounts with the same contact
-                // make the later Add throw.
+                // share one order list.
                 BankingContactFinTs bankingContact = (BankingContactFinTs)bankingAccount.Contact;
 
                 FinContact finContact = bankingContact.FinContact;
@@ -309,9 +309,18 @@ namespace BellaZo.Payment.BankingFinTs
                 // nothing to them.
                 if (orders.Any())
                 {
-                    _preparedOrders.Add(bankingContact, orders);
+                    List<FinOrder> existingOrders;
 
-                    _linkFinTsBankingContactBankingAccount.Add(bankingContact, bankingAccount);
+                    if (_preparedOrders.TryGetValue(bankingContact, out existingOrders))
+                    {
+                        existingOrders.AddRange(orders);
+                    }
+                    else
+                    {
+                        _preparedOrders.Add(bankingContact, orders);
+
+                        _linkFinTsBankingContactBankingAccount.Add(bankingContact, bankingAccount);
+                    }
                 }
             }
 
