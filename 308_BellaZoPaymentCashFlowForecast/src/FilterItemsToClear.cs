@@ -169,7 +169,7 @@ namespace BellaZo.Payment.CashFlowForecast
             if (openItem.TermsStart != DateTime.MaxValue.Date && balance.Amount > 0)
             {
                 var practice = GetPaymentPractice(practices, openItem);
-                var expectedMaxWaitingDays = openItem.GetCurrentTerm().Days + practice.PracticeByTerms;
+                var expectedMaxWaitingDays = openItem.GetCurrentTerm().GetIfNotNull(t => t.Days) + practice.PracticeByTerms;
                 var expectedMinWaitingDays = practice.PracticeByTermStart;
                 // The expected delay is the midpoint between the learned delay after terms start
                 // and the term length plus the learned delay after the due date, and it is capped
