@@ -42,9 +42,9 @@ namespace BellaZo.Payment.EditInstructionsPipe
 
 		private IEnumerable<LinkOpenItemMandate> GetLinksByGroup(IEnumerable<IGrouping<IAccount, AccountingRowAccount>> groups)
 		{
-			// Each group takes its open item account from the first row's siblings; Single throws
+			// Each row in a group takes its open item account from its own siblings; Single throws
 			// unless exactly one sibling is an open item account.
-			return groups.Select(group => new LinkOpenItemMandate((IOpenItemAccount)(group.First().GetSiblings().Single(ra => ra.Account is IOpenItemAccount).Account), (IInternalAccount)group.Key));
+			return groups.SelectMany(group => group.Select(row => new LinkOpenItemMandate((IOpenItemAccount)(row.GetSiblings().Single(ra => ra.Account is IOpenItemAccount).Account), (IInternalAccount)group.Key)));
 		}
 	}
 }
