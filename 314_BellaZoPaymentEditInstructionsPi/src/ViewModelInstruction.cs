@@ -562,6 +562,7 @@ namespace BellaZo.Payment.EditInstructionsPipe
             // Condition            
             Condition.ArgumentIsNotNull(instruction, nameof(instruction));
             Condition.ArgumentIsNotNull(bankingAccountInstruction, nameof(bankingAccountInstruction));
+            _hasRightToAccept = hasRightToAccept;
 
             // Open Item Properties
             InitializeOpenItemProperties(instruction.OpenItem);
@@ -577,8 +578,8 @@ namespace BellaZo.Payment.EditInstructionsPipe
             // sets remaining and paying, and the paying value it sets is replaced here.
             _paying = GetAmountEvaluateSign(instruction.Paying);
             _discount = GetAmountEvaluateSign(instruction.Difference);
-            // Needs Clearing and Discount to be set already. A clearing of zero makes this
-            // division throw.
+            // Needs Clearing and Discount to be set already. A clearing of zero gives a
+            // percent of zero.
             _percent = CalculatePercent();
             // Must come after _paying is set, because the side is worked out from PayingSigned.
             SetAccountingSide();
@@ -599,6 +600,7 @@ namespace BellaZo.Payment.EditInstructionsPipe
             // These raises are needed because the fields above were set without notification.
             OnPropertyChanged(nameof(Discount));
             OnPropertyChanged(nameof(Percent));
+            UpdateCanAllocateCanAccept();
         }
 
         /// <summary>
@@ -650,6 +652,7 @@ namespace BellaZo.Payment.EditInstructionsPipe
 
             // Sets whether a user has right to accept
             _hasRightToAccept = hasRightToAccept;
+            UpdateCanAccept();
         }
 
         // Set Accounting Side
@@ -679,9 +682,9 @@ namespace BellaZo.Payment.EditInstructionsPipe
         // Calculate Percent
         private decimal CalculatePercent()
         {
-            // Example: clearing 200 with discount 5 gives 100 - 195*100/200 = 2.5. This throws
-            // DivideByZeroException when clearing is 0.
-            return 100 - (Clearing - Discount) * 100 / Clearing;
+            // Example: clearing 200 with discount 5 gives 100 - 195*100/200 = 2.5. A clearing of
+            // 0 gives 0.
+            return Clearing == 0 ? 0 : 100 - (Clearing - Discount) * 100 / Clearing;
         }
 
         // Evaluate the sign of the specified amount
@@ -729,6 +732,17 @@ namespace BellaZo.Payment.EditInstructionsPipe
             TermOfPayment = null;
         }
 
+        // Clears the term of payment and keeps the current amounts
+        private void ClearTermOfPayment()
+        {
+            if (_termOfPayment != null)
+            {
+                _termOfPayment = null;
+                OnPropertyChanged(nameof(TermOfPayment));
+                Date = _termStart;
+            }
+        }
+
         // Sets Paying
         private void SetPaying()
         {
@@ -748,7 +762,7 @@ namespace BellaZo.Payment.EditInstructionsPipe
         private void UpdateCanAccept()
         {
             // Without the right to accept, an instruction can be allocated but never accepted. The
-            // right is set only by the open-item Initialize overload.
+            // right is set by the Initialize overloads.
             CanAccept = _hasRightToAccept && CanAllocate;
         }
 
@@ -796,10 +810,9 @@ namespace BellaZo.Payment.EditInstructionsPipe
             // the discount in a loop.
             _percent = CalculatePercent();
             SetPaying();
-            // A manually typed discount no longer matches any term, so the term is cleared. This
-            // also sets Percent to 0 through the term setter, and that recomputes the discount and
-            // paying.
-            ResetTermOfPayment();
+            // A manually typed discount no longer matches any term, so the term is cleared. The
+            // discount, percent and paying are kept.
+            ClearTermOfPayment();
 
             OnPropertyChanged(nameof(Percent));
             OnPropertyChanged(nameof(Paying));
@@ -819,7 +832,7 @@ namespace BellaZo.Payment.EditInstructionsPipe
                 _percent = CalculatePercent();
 
                 // Reset
-                ResetTermOfPayment();
+                ClearTermOfPayment();
 
                 // Update
                 OnPropertyChanged(nameof(Discount));
@@ -848,7 +861,7 @@ namespace BellaZo.Payment.EditInstructionsPipe
             {
                 // The term is kept only while the percent equals its own rate. Any other rate
                 // typed in clears it.
-                ResetTermOfPayment();
+                ClearTermOfPayment();
             }
 
             // Update
