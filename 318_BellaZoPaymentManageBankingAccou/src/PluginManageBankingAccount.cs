@@ -173,10 +173,9 @@ namespace BellaZo.Payment.ManageBankingAccounts
 
             var current = vm.CreateBankingAccount();
 
-            // Only when a new default belongs to another account than the one shown is the
-            // client's previous default cleared; otherwise older copies of the same account are
-            // replaced.
-            if (current.IsDefault && Current != null && current.Account != Current)
+            // When the new entry is default, the client's previous default is cleared; older
+            // copies of the same account are always replaced.
+            if (current.IsDefault && Current != null)
             {
                 // reset the previous default banking information of the same mandatory client
                 var prev = PluginModelFacade.GetAvailable<BankingAccount>()
@@ -185,7 +184,7 @@ namespace BellaZo.Payment.ManageBankingAccounts
 
                 // The previous default is replaced by a copy with IsDefault false, keeping one
                 // default per mandatory client.
-                if (prev != null && prev != vm.BankingAccount)
+                if (prev != null && prev != vm.BankingAccount && prev.Account != current.Account)
                 {
                     deletes.Add(prev);
 
@@ -200,7 +199,6 @@ namespace BellaZo.Payment.ManageBankingAccounts
                     saves.Add(vmPrev.CreateBankingAccount());
                 }
             }
-            else
             {
                 // delete also other banking information copies of given account
                 deletes.AddRange(PluginModelFacade.GetAvailable<BankingAccount>().Where(ba => ba.Account == current.Account));
