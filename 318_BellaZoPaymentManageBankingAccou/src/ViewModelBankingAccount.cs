@@ -378,9 +378,9 @@ namespace BellaZo.Payment.ManageBankingAccounts
             switch (propertyName)
             {
                 case nameof(BankingType):
-                    // This appends to SepaDataFormats without clearing it, so switching the type
-                    // repeatedly adds duplicate entries. Reset clears the list before calling it.
-                    AddKnownSepaDataFormats();
+                    // This rebuilds SepaDataFormats from scratch, so switching the type repeatedly
+                    // does not add duplicate entries; the current format is selected again.
+                    AddKnownSepaDataFormatsSelectCurrent();
                     break;
                 case nameof(BankingAccount):
                     // Loading a new saved account reloads every input field from it.
@@ -407,6 +407,7 @@ namespace BellaZo.Payment.ManageBankingAccounts
             // GetSepaDataFormat reuses the current SepaDataFormat instance for a matching version.
             // This lets MoveCurrentTo(SepaDataFormat) find it by reference, since the wrapper does
             // not override equality.
+            SepaDataFormats.Clear();
             SepaDataFormats.AddRange(
                 GetSepaDataFormat("2.9"),
                 GetSepaDataFormat("3.0"),
