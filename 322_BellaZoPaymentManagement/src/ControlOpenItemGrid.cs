@@ -1246,8 +1246,15 @@ namespace BellaZo.Payment.Management
             if (!TestAllowAllocate(row, out message))
             {
                 Status = message;
-                // A refused allocation is rolled back by processing the row as unchecked.
-                ProcessAllocated(row, false);
+                // A refused allocation is rolled back by processing the row as unchecked; a term
+                // row only gets its own cell restored from the balance data.
+                if (row.Node.Level == _ROW_NODE_LEVEL_TERM_OF_PAYMENT)
+                {
+                    var balanceArgs = (RowArgsBalance)row.Node.GetNode(NodeTypeEnum.Parent).Row.UserData;
+                    row["ColAllocated"] = balanceArgs.Allocated && balanceArgs.Lookup == row;
+                }
+                else
+                    ProcessAllocated(row, false);
             }
             else
             {
@@ -1624,7 +1631,7 @@ namespace BellaZo.Payment.Management
 					return false;
 				}
 			}
-			if (Convert.ToBoolean(row["ColAllocated"]))
+			if (message2 || Convert.ToBoolean(row["ColAllocated"]))
 			{
 				if (row["ColBankAccount"] == null || userargs.Target == null)
 				{
