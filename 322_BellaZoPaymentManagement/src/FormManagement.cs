@@ -395,6 +395,7 @@ namespace BellaZo.Payment.Management
             viewSupporter.OpenItemWithoutBankContactVisible = _toolStripButtonShowMissingBank.Checked;
             viewSupporter.DebitOpenItemWithOutMandateVisible = _toolStripButtonShowDebitOpenItemWithOutMandate.Checked;
             viewSupporter.OnlyAllocatedVisible = _toolStripButtonShowOnlyAllocated.Checked;
+            viewSupporter.OnlyAcceptedVisible = _toolStripButtonShowOnlyAccepted.Checked;
         }
 
         void PrintPreview()
