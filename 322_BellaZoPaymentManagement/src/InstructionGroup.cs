@@ -41,7 +41,7 @@ namespace BellaZo.Payment.Management
         /// <summary>
         /// gibt an, ob diese Gruppe einen Lastschrift-Zahlauftrag enthält
         /// </summary>
-        public bool ContainsDirectDebit => _rowArgs.Any(r => (r.Paying > 0 && r.Mandate == null));
+        public bool ContainsDirectDebit => _rowArgs.Any(r => (r.Paying > 0 && r.Mandate != null));
 
         /// <summary>
         /// Die einbezogenen Zahlungsanweisungen
