@@ -423,6 +423,7 @@ namespace BellaZo.Payment.Management
         {
             var instructions = e.Enumerable.ToList();
             var form = GetForms().SingleOrDefault();
+            var toProcess = new List<Instruction>();
 
             lock (_cachedOpenItemsAfterBooking)
             {
@@ -430,10 +431,13 @@ namespace BellaZo.Payment.Management
                 // each open item leaves the cache once it is handled.
                 foreach (var instruction in instructions.Where(instruction => _cachedOpenItemsAfterBooking.Contains(instruction.OpenItem)))
                 {
-                    ProcessInstruction(instruction, form);
+                    toProcess.Add(instruction);
                     _cachedOpenItemsAfterBooking.Remove(instruction.OpenItem);
                 }
             }
+
+            foreach (var instruction in toProcess)
+                ProcessInstruction(instruction, form);
         }
 
         private void PluginTransactionDataFacade_Booked(object sender, TypedEventArgs<IEnumerable<AccountingCircle>> e)
@@ -791,12 +795,12 @@ namespace BellaZo.Payment.Management
                 {
                     var result = Util.SaveCancelQuestion();
 
-                    // Closing is cancelled only on Cancel. Yes saves and then closes, and No
+                    // Closing is cancelled on Cancel or a failed save. Yes saves and then closes, and No
                     // closes without saving.
                     e.Cancel = result == DialogResult.Cancel;
 
-                    if (result == DialogResult.Yes)
-                        TrySaveForm(form);
+                    if (result == DialogResult.Yes && !TrySaveForm(form))
+                        e.Cancel = true;
                 }
                 else if (!Util.DiscardQuestion())
                 {
