@@ -62,13 +62,13 @@ namespace BellaZo.Payment.ReportBankAccount
 
 			var linkedBankMovements = dctAssignments
 				.Where(kvp => kvp.Value != null)
-				.Select(kvp => kvp.Value).OrderBy(bm => bm.Id).ToArray();
+				.Select(kvp => kvp.Value).Distinct().OrderBy(bm => bm.Id).ToArray();
 			var first = linkedBankMovements.FirstOrDefault();
 			var last = linkedBankMovements.LastOrDefault();
-			// ToDictionary throws if two circles are linked to the same bank movement.
+			// Several circles may be linked to the same bank movement.
 			var dctBmToAc = dctAssignments
 				.Where(kvp => kvp.Value != null)
-				.ToDictionary(kvp => kvp.Value, kvp => kvp.Key);
+				.ToLookup(kvp => kvp.Value, kvp => kvp.Key);
 			if (last != null)
 			{
 				// The running sum starts from the opening balance of the lowest-Id linked movement
@@ -81,11 +81,11 @@ namespace BellaZo.Payment.ReportBankAccount
 					// so a circle whose magnitude differs from its movement shifts the sum.
 					if (bm.Amount < Decimal.Zero)
 					{
-						sum -= dctBmToAc[bm].Amount;
+						sum -= dctBmToAc[bm].Sum(ac => Math.Abs(ac.Amount));
 					}
 					else
 					{
-						sum += dctBmToAc[bm].Amount;
+						sum += dctBmToAc[bm].Sum(ac => Math.Abs(ac.Amount));
 					}
 				}
 				if (sum != last.Balance || notLinked.Any() || notCorrespondingToBankMovement.Any())
