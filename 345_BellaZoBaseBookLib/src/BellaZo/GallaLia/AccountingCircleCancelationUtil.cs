@@ -34,7 +34,8 @@ namespace BellaZo.Book.Lib
             AccountingCircle[] accountingCircles, bool isGrantedBookInLockedPeriod)
         {
             return new AccountingCircleBookingValidator(false, isGrantedBookInLockedPeriod)
-                .Validate(accountingCircles.ToList()).AllowToBook;
+                .Validate(accountingCircles.ToList()).AllowToBook
+                .Where(c => !(c.IsPersisted && c.IsCancelation));
         }
 
         public static IEnumerable<AccountingCircle> GetNotAutomaticCancelableAccountingCircles(
