@@ -100,11 +100,11 @@ namespace BellaZo.Base.BookLib
 
         static bool IsDateInFuture(DateTime date)
         {
-            // A date counts as future when it lies after the start of today. For example, a date
+            // A date counts as future when its day lies after today. For example, a date
             // of tomorrow 00:00 is in the future, and today 00:00 is not. A date of today that
-            // carries a time of day, such as 10:30, is also treated as future, because only the
-            // current date is compared.
-            return date > DateTime.Now.Date;
+            // carries a time of day, such as 10:30, is not treated as future, because only the
+            // calendar dates are compared.
+            return date.Date > DateTime.Now.Date;
         }
     }
 }
