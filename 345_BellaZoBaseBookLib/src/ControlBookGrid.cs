@@ -2024,7 +2024,7 @@ namespace BellaZo.Base.BookLib
       {
         if (CurrentLeaf.Root.GetLeaves().Where(l => l.Side == newSide).All(l => l.IsComplete))
         {
-          newLeaf = CurrentLeaf.Root.GetLeaves().First(l => l.Side == newSide);
+          newLeaf = CurrentLeaf.Root.GetLeaves().FirstOrDefault(l => l.Side == newSide);
         }
       }
 
