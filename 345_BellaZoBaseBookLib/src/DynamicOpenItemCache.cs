@@ -51,14 +51,16 @@ namespace BellaZo.Base.BookLib
             }
 
             // The key combines the main account's hash code with the caller's key, so two main
-            // accounts with equal hash codes and the same key share one entry.
+            // accounts with equal hash codes and the same key share one entry; a cached item is
+            // only returned if it belongs to the passed main account.
             string internalKey = account.GetHashCode().ToString() + "-" + key;
             lock (this._cache)
             {
                 // The target is read after IsAlive, so it can still be collected in between; the
                 // pattern match then fails and a new open item is created.
                 if ((_cache.ContainsKey(internalKey) && _cache[internalKey].IsAlive)
-                    && ((_cache[internalKey].Target as IOpenItemAccount) is IOpenItemAccount openItem))
+                    && ((_cache[internalKey].Target as IOpenItemAccount) is IOpenItemAccount openItem)
+                    && Equals(openItem.MainAccount, account))
                 {
                     // A cached item is brought up to date with the passed data on every request,
                     // not only on creation.
