@@ -35,10 +35,14 @@ namespace BellaZo.Base.BookLib
             {
                 // Remove is picked by the static type of value, here T1, so an existing pair of
                 // the same T1 is dropped first and no stale reverse entry remains; an existing
-                // pair for t2 is simply overwritten.
+                // pair for t2 is removed as well.
                 if (this.Contains(value))
                 {
                     this.Remove(value);
+                }
+                if (this.Contains(t2))
+                {
+                    this.Remove(t2);
                 }
                 this._t1[value] = t2;
                 this._t2[t2] = value;
@@ -54,11 +58,15 @@ namespace BellaZo.Base.BookLib
             get => this._t1[t1];
             set
             {
-                // Same rule as the other indexer with the types swapped: the old pair of value is
-                // removed before the new link is written.
+                // Same rule as the other indexer with the types swapped: the old pairs of value and
+                // t1 are removed before the new link is written.
                 if (this.Contains(value))
                 {
                     this.Remove(value);
+                }
+                if (this.Contains(t1))
+                {
+                    this.Remove(t1);
                 }
                 this._t1[t1] = value;
                 this._t2[value] = t1;
@@ -83,8 +91,16 @@ namespace BellaZo.Base.BookLib
         /// <param name="t2">Schlüssel, der vom spezifischen Typ der Paar-Sammlung hinzugefügt wird, Wert entspricht einem Schlüssel des ersten Typs</param>
         public void Add(T1 t1, T2 t2)
         {
-            // Unlike the indexers, Add removes no old pair, so re-adding an existing key with a
-            // new partner leaves an orphaned reverse entry.
+            // Like the indexers, Add removes any old pair of either key before the new link is
+            // written.
+            if (this.Contains(t1))
+            {
+                this.Remove(t1);
+            }
+            if (this.Contains(t2))
+            {
+                this.Remove(t2);
+            }
             this._t1[t1] = t2;
             this._t2[t2] = t1;
         }
