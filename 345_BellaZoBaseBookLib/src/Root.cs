@@ -134,7 +134,7 @@ namespace BellaZo.Base.BookLib
         // Clone
         public Root Clone()
         {
-            var root = new Root(MandatoryClient, AccountingUnit);
+            var root = new Root(MandatoryClient, AccountingUnit, IsFixedOnlyCompletion);
             // Select is lazy, so each branch is cloned once, as the loop enumerates it.
             var branches = GetBranches().Select(branch => branch.Clone());
             foreach (var branch in branches)
