@@ -127,13 +127,13 @@ namespace BellaZo.Base.CancelAccountingCircles
                             cancelableCircles.Single(c => c.Id == cancelation.IdCanceled).IdCanceling = cancelation.Id;
                             PluginBookPipeInvoker.InvokePipes(cancelation);
                         }
-                    }
 
-                    // Asked even when the progress dialog returned false, so the count shown is
-                    // the number of valid reversals, not of those actually booked.
-                    if (MessageBox.Show(GetOwner(), string.Format(Resources.BookManyAutomaticSuccessText, validCancelingCircles.Length), Resources.BookManyAutomaticSuccessCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                    {
-                        PluginReportAccountingCircles.ShowAsync(validCancelingCircles, Resources.TextDetailCancelingAccountingCircles);
+                        // Asked only after a completed batch: a stopped batch is rolled back, so
+                        // no reversal is booked then.
+                        if (MessageBox.Show(GetOwner(), string.Format(Resources.BookManyAutomaticSuccessText, validCancelingCircles.Length), Resources.BookManyAutomaticSuccessCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                        {
+                            PluginReportAccountingCircles.ShowAsync(validCancelingCircles, Resources.TextDetailCancelingAccountingCircles);
+                        }
                     }
                 }
             }
@@ -189,9 +189,8 @@ namespace BellaZo.Base.CancelAccountingCircles
                 var list = circles.ToList();
                 count += list.Count;
                 BookPackage(repeater, list, string.Format(message, count));
-                // Checked only after a whole package is booked, so stopping leaves up to 100
-                // reversals already booked while the caller then skips linking and pipe invocation
-                // for every circle.
+                // Checked only after a whole package is booked; stopping then leaves the
+                // repeater's transaction uncompleted, so every package booked so far is rolled back.
                 if (repeater.CancellationPending)
                 {
                     return false;
