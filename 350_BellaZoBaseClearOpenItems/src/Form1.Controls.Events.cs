@@ -82,7 +82,7 @@ namespace BellaZo.Base.ClearOpenItems
                 Assessment = Assessment,
                 MandatoryClient = MandatoryClient,
                 Account = Account,
-                Mandates = _controlNavigator.AccountType.GetSet().OfType<IInternalAccountType>().FirstOrDefault()
+                Mandates = _controlNavigator.AccountType?.GetSet().OfType<IInternalAccountType>().FirstOrDefault()
             };
 
             var exporter = new ExcelExporterClearOpenItems(DefaultAccountingUnit, parameter, _controlOpenItemList.GetFilteredBalances())
