@@ -203,7 +203,7 @@ namespace BellaZo.Base.ClearOpenItems
                 // An existing open item is used only when a remainder exists and the user chose
                 // that option; otherwise null is passed to the builder.
                 var existingOpenItem = (clearPopup.NeedOpenItem && clearPopup.UseExistingOpenItem) ? clearPopup.SelectedOpenItemAccount : null;
-                var builder = new ClearOpenItemsAccountingCircleBuilder(currency, documentType, assessment, user, form.Account, existingOpenItem);
+                var builder = new ClearOpenItemsAccountingCircleBuilder(currency, clearPopup.DocumentType, clearPopup.Assessment, user, form.Account, existingOpenItem);
 
                 foreach (var balance in balances)
                 {
