@@ -494,9 +494,8 @@ namespace BellaZo.Base.CreateAccount
                 return;
             }
 
-            // Reads the control's template directly rather than the TermOfPaymentTemplate
-            // property, so the text is checked whether or not the term field is shown.
-            if (!TermOfPaymentParser.IsValidTermString(_controlAccount.TermOfPaymentTemplate))
+            // The term text is checked only while the term field is shown.
+            if (_controlAccount.ShowTermOfPayment && !TermOfPaymentParser.IsValidTermString(_controlAccount.TermOfPaymentTemplate))
             {
                 CanNotAccept(Properties.Resources.StatusUnreadableTermOfPayment);
                 return;
