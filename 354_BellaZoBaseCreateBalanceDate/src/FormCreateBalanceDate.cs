@@ -123,9 +123,9 @@ namespace BellaZo.Base.CreateBalanceDate
                     {
                         // If the offset leaves the month, the last day of the month is used
                         // instead.
-                        if (balanceDateSuccessor.AddDays(durationDays - 1).Month == balanceDateSuccessor.Month)
+                        if (balanceDateSuccessor.AddDays(latestBalanceDate.Day + durationDays - 1).Month == balanceDateSuccessor.Month)
                         {
-                            balanceDateSuccessor = balanceDateSuccessor.AddDays(durationDays - 1);
+                            balanceDateSuccessor = balanceDateSuccessor.AddDays(latestBalanceDate.Day + durationDays - 1);
                         }
                         else
                         {
