@@ -116,9 +116,10 @@ namespace BellaZo.Base.CreateMandatoryClient
             CreateAccountTypOpenItemSupported(_defaults.AccountTypeNumberDebitor);
 
             CreateAccountTypOpenItemSupported(_defaults.AccountTypeNumberCreditor);
-            // Distinct keeps one type per number. A template number equal to the debitor or
-            // creditor number would still make a second type.
-            IEnumerable<string> numbers = accountInformations.Select(ai => ai.AccountTypeNumber).Distinct();
+            // Distinct keeps one type per number. Template numbers equal to the debitor or
+            // creditor number are skipped, because those types already exist.
+            IEnumerable<string> numbers = accountInformations.Select(ai => ai.AccountTypeNumber).Distinct()
+                .Where(n => n != _defaults.AccountTypeNumberDebitor && n != _defaults.AccountTypeNumberCreditor);
             foreach (string number in numbers)
             {
                 // Only this category number gets open-item support among the template types.
