@@ -144,10 +144,13 @@ namespace BellaZo.Base.CreateOpenItems
       // here, never on TextChanged.
       e.Cancel = !AccountingUnit.TryParse(_textBoxAmount.Text, true, out _amount);
 
-      // Writing the formatted text raises TextChanged when it differs, so UpdateCanAccept runs
-      // again with the new _amount.
+      // Writing the formatted text raises TextChanged only when it differs, so UpdateCanAccept is
+      // also called directly with the new _amount.
       if (!e.Cancel)
+      {
         _textBoxAmount.Text = AccountingUnit.ToString(_amount);
+        UpdateCanAccept();
+      }
     }
 
     #endregion
