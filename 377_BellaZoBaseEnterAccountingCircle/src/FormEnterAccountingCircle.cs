@@ -153,8 +153,8 @@ namespace BellaZo.Base.EnterAccountingCircle
 
                 // The checkbox is locked only for "erzwingen". The draft state it was forced into
                 // must not be toggled back. With no tag, requirement stays empty and the checkbox
-                // is enabled again.
-                _checkBoxDraft.Enabled = requirement != "erzwingen";
+                // is enabled again if booking and drafting are both allowed.
+                _checkBoxDraft.Enabled = requirement != "erzwingen" && _allowBook && _allowDraft;
             }
         }
 
