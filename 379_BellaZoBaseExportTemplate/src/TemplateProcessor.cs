@@ -246,9 +246,11 @@ namespace BellaZo.Base.ExportTemplate
                         foreach (var rule in account.GetAvailableRules())
                         {
                             // Unlike the other overloads, partners are filtered by their account
-                            // type here, not by their degree.
+                            // type here as well as by their degree.
                             if (rule.Account1.Type.IsUserManaged() == false ||
-                                rule.Account2.Type.IsUserManaged() == false) continue;
+                                rule.Account2.Type.IsUserManaged() == false ||
+                                IsUserManaged(rule.Account1.Degree) == false ||
+                                IsUserManaged(rule.Account2.Degree) == false) continue;
 
                             if (rules.Contains(rule) == false)
                             {
