@@ -307,10 +307,9 @@ namespace BellaZo.Base.ImportGarriviaXml {
 		}
 
 		private string CustomizeAmountString(string amout) {
-			// Turns a decimal point into a comma, which suits a parse under a culture with a comma
-			// as decimal separator. Under a culture that uses the point, "12.50" could fail or
-			// misparse.
-			return amout.Replace('.', ',');
+			// Turns a decimal point or comma into the decimal separator of the current culture, so
+			// the following parse reads "12.50" and "12,50" alike under any culture.
+			return amout.Replace(',', '.').Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 		}
 
 		private ImportResult DoWork(ImportParameter parameter) {
