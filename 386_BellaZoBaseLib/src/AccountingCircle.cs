@@ -405,6 +405,11 @@ namespace BellaZo.Base.Lib {
         }
         
         public override int GetHashCode() {
+            // Persisted circles hash by Id, matching their equality.
+            if (IsPersisted) {
+                return Id.GetHashCode();
+            }
+
             // The hash is built from the same source and date used for unpersisted equality.
             return (this.Source.GetHashCode()*397) ^ this.AccountingDate.GetHashCode();
         }
