@@ -154,9 +154,9 @@ namespace BellaZo.Base.Lib
                             accountingRows.Add((AccountingCircleRow)splitRow);
                         }
 
-                        // In the two-sided case this can add the credit split row a second time,
-                        // so the returned list may contain duplicates.
-                        if (debitAccount?.PercentBook != 0 && creditAccount?.PercentBook != 0)
+                        // In the two-sided case the credit split row is added here only if it is
+                        // not already in the list.
+                        if (debitAccount?.PercentBook != 0 && creditAccount?.PercentBook != 0 && !accountingRows.Contains((AccountingCircleRow)splitRow))
                         {
                             accountingRows.Add((AccountingCircleRow)splitRow);
                         }
