@@ -40,7 +40,7 @@ namespace BellaZo.Base.Lib
         {
             Validate(draft);
 
-            var balanceLeftInDraft = accountingCircle.GetAmountDifferenceToTemplate(draft);
+            var balanceLeftInDraft = draft.Amount != 0 ? accountingCircle.GetAmountDifferenceToTemplate(draft) : 0;
 
             // A product above zero means both amounts share a sign and neither is zero.
             return accountingCircle.BooksAllMainAccountsFromTemplate(draft)
@@ -57,7 +57,7 @@ namespace BellaZo.Base.Lib
         {
             Validate(draft);
 
-            var balanceLeftInDraft = accountingCircle.GetAmountDifferenceToTemplate(draft);
+            var balanceLeftInDraft = draft.Amount != 0 ? accountingCircle.GetAmountDifferenceToTemplate(draft) : 0;
 
             // Example: booked 50 against expected 100 gives factor 0.5 and difference 0.5, so this
             // counts as partial; booked 200 gives difference 1 and does not.
