@@ -552,7 +552,7 @@ namespace BellaZo.Base.Lib
 		public AccountingRow GetSource(AccountingSide accountingSide)
 		{
 			Condition.ArgumentIs(accountingSide, side => side == AccountingSide.Debit || side == AccountingSide.Credit, nameof(accountingSide), "");
-			return GetMainAccountingRowAccount(accountingSide).Source?.AccountingRow;
+			return GetMainAccountingRowAccount(accountingSide)?.Source?.AccountingRow;
 		}
 
 		/// <summary>
@@ -658,9 +658,16 @@ namespace BellaZo.Base.Lib
 		/// <returns>Valide oder nicht.</returns>
 		public bool IsValid(out string details)
 		{
-			// The checks run in a fixed order: first every type required by the debit main
-			// account, then every type required by the credit main account, then the validity of
-			// each assignment. The first failure ends the check, and its message is reported.
+			// The checks run in a fixed order: first the presence of both main accounts, then
+			// every type required by the debit main account, then every type required by the
+			// credit main account, then the validity of each assignment. The first failure ends
+			// the check, and its message is reported.
+			if (DebitAccount == null || CreditAccount == null)
+			{
+				details = _MSG_MISSING_ROW_ACCOUNT;
+				return false;
+			}
+
 			foreach (IAccountType t in ((IAccount)DebitAccount).Type.GetSet())
 			{
 				if (_rowAccounts.All(a => a.AccountType != t))
