@@ -349,20 +349,6 @@ namespace BellaZo.Base.Lib
 
             if (_showMainAccountType)
             {
-                _tableLayoutPanel.RowStyles[3].SizeType = SizeType.Absolute;
-                _tableLayoutPanel.RowStyles[3].Height = 24F;
-            }
-            else
-            {
-                _tableLayoutPanel.RowStyles[3].SizeType = SizeType.AutoSize;
-                _tableLayoutPanel.RowStyles[3].Height = 24F;
-            }
-
-            _labelPredecessor.Visible = _showPredecessor;
-            _comboBoxPredecessor.Visible = _showPredecessor;
-
-            if (_showPredecessor)
-            {
                 _tableLayoutPanel.RowStyles[4].SizeType = SizeType.Absolute;
                 _tableLayoutPanel.RowStyles[4].Height = 24F;
             }
@@ -372,10 +358,10 @@ namespace BellaZo.Base.Lib
                 _tableLayoutPanel.RowStyles[4].Height = 24F;
             }
 
-            _labelOpenItem.Visible = _showUseOpenItems;
-            _controlUseOpenItem.Visible = _showUseOpenItems;
+            _labelPredecessor.Visible = _showPredecessor;
+            _comboBoxPredecessor.Visible = _showPredecessor;
 
-            if (_showUseOpenItems)
+            if (_showPredecessor)
             {
                 _tableLayoutPanel.RowStyles[5].SizeType = SizeType.Absolute;
                 _tableLayoutPanel.RowStyles[5].Height = 24F;
@@ -384,6 +370,20 @@ namespace BellaZo.Base.Lib
             {
                 _tableLayoutPanel.RowStyles[5].SizeType = SizeType.AutoSize;
                 _tableLayoutPanel.RowStyles[5].Height = 24F;
+            }
+
+            _labelOpenItem.Visible = _showUseOpenItems;
+            _controlUseOpenItem.Visible = _showUseOpenItems;
+
+            if (_showUseOpenItems)
+            {
+                _tableLayoutPanel.RowStyles[6].SizeType = SizeType.Absolute;
+                _tableLayoutPanel.RowStyles[6].Height = 24F;
+            }
+            else
+            {
+                _tableLayoutPanel.RowStyles[6].SizeType = SizeType.AutoSize;
+                _tableLayoutPanel.RowStyles[6].Height = 24F;
             }
         }
 
