@@ -121,7 +121,8 @@ namespace BellaZo.Base.Lib
         _rulesToDelete.RemoveAll(r => r.IsRuleToUndirected(account, account2));
         // Rules are matched in either direction, so one rule covers a pair whichever side was
         // picked in the tree; this check keeps a pair from being queued twice.
-        if (_rulesToAdd.None(r => r.IsRuleToUndirected(account, account2)))
+        if (_rulesToAdd.None(r => r.IsRuleToUndirected(account, account2))
+            && _existingRules.None(r => r.IsRuleToUndirected(account, account2)))
         {
           _rulesToAdd.Add(new Rule(_ruleType, account, account2));
         }
