@@ -132,6 +132,7 @@ namespace BellaZo.Base.Lib {
         public void SetSelectedAccounts(IAccount[] accounts) {
             _selectedBeforeEdit.Clear();
             _selectedBeforeEdit.AddRange(accounts);
+            _controlList.Clear();
             _controlList.AddRange(accounts);
             List<AccountDegree> accountDegrees = accounts.Select(a => a.Degree).Distinct().ToList();
             if(accountDegrees.IsSingle()) {
