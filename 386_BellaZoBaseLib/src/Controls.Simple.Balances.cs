@@ -90,7 +90,7 @@ namespace BellaZo.Base.Lib
          // it, so _selected holds no duplicates.
          if ((bool) row[1] && !_selected.Contains(balance))
             _selected.Add(balance);
-         else
+         else if (!(bool) row[1])
             _selected.Remove(balance);
 
          UpdateStyle(row);
