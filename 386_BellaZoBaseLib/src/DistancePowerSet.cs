@@ -15,7 +15,6 @@ namespace BellaZo.Base.Lib
         private readonly int[] _distances;
         private readonly T[] _elements;
         private readonly Predicate<T[]> _promisingIntervalPredicate = ts => true;
-        private readonly IPriorityQueue<DistanceIndexPair> _queue = new BinaryHeap<DistanceIndexPair>();
         /// <summary>
         /// Start values let the first AddFixedDistance set both bounds; without any, Min and Max
         /// fall back to the element's own distance.
@@ -45,16 +44,18 @@ namespace BellaZo.Base.Lib
             // The empty set always comes first, before any interval is considered.
             yield return new T[0];
 
+            IPriorityQueue<DistanceIndexPair> queue = new BinaryHeap<DistanceIndexPair>();
+
             for (int i = 0; i < _elements.Length; i++)
             {
-                CreateAndInsertDistanceIndexPair(i, i);
+                CreateAndInsertDistanceIndexPair(i, i, queue);
             }
 
             // Each queue entry is a contiguous run First..Last; the subsets yielded for it all
             // contain both ends, so every subset is produced exactly once.
-            while (!_queue.IsEmpty())
+            while (!queue.IsEmpty())
             {
-                DistanceIndexPair pair = _queue.ExtractMin();
+                DistanceIndexPair pair = queue.ExtractMin();
 
                 if (_promisingIntervalPredicate(GetIntervalElements(pair.First, pair.Last)))
                 {
@@ -65,11 +66,11 @@ namespace BellaZo.Base.Lib
 
                     // The run is extended by one element whether or not it was promising, so
                     // longer runs with the same first element are still tried.
-                    Process(pair);
+                    Process(pair, queue);
                 }
                 else
                 {
-                    Process(pair);
+                    Process(pair, queue);
                 }
             }
         }
@@ -85,7 +86,7 @@ namespace BellaZo.Base.Lib
             return GetEnumerator();
         }
 
-        private void CreateAndInsertDistanceIndexPair(int firstIndex, int lastIndex)
+        private void CreateAndInsertDistanceIndexPair(int firstIndex, int lastIndex, IPriorityQueue<DistanceIndexPair> queue)
         {
             int min = Math.Min(_minDistance, _distances[firstIndex]);
             // Uses lastIndex as the maximum because elements are sorted ascending by distance.
@@ -99,7 +100,7 @@ namespace BellaZo.Base.Lib
                                              Distance = distance
                                          };
 
-            _queue.Insert(pair);
+            queue.Insert(pair);
         }
 
         private IEnumerable<T> GetElement(T first, IEnumerable<T> set, T last)
@@ -157,7 +158,7 @@ namespace BellaZo.Base.Lib
             }
         }
 
-        private void Process(DistanceIndexPair pair)
+        private void Process(DistanceIndexPair pair, IPriorityQueue<DistanceIndexPair> queue)
         {
             // Runs only grow to the right; a run ending at the last element has no successor.
             if (pair.Last < _elements.Length - 1)
@@ -165,7 +166,7 @@ namespace BellaZo.Base.Lib
                 int nextFirst = pair.First;
                 int nextLast = pair.Last + 1;
 
-                CreateAndInsertDistanceIndexPair(nextFirst, nextLast);
+                CreateAndInsertDistanceIndexPair(nextFirst, nextLast, queue);
             }
         }
 
