@@ -25,7 +25,7 @@ namespace BellaZo.Base.Lib
 		/// <summary>
 		/// Enthält das (Such-)Muster für RegEx, zur Ersetzung der Platzhalter der Fortlaufend-Nummer-Syntax.
 		/// </summary>
-		private const string _REPLACE_PATTERN = @"(?<DAY1>\{D\})|(?<DAY2>\{DD\})|(?<MONTH1>\{M\})|(?<MONTH2>\{MM\})|(?<YEAR4>\{YYYY\})|(?<YEAR2>\{YY\})|\{(?<JOURNAL>J+)\}|\{(?<NUMBER>N+)(?<OFFSET>[+-][0-9]+)?\}|\{(?<ACCOUNT_NAME>.*)\.(?<LENGTH>#+)\}|(?<ALLOWED>[^\{\}])";
+		private const string _REPLACE_PATTERN = @"(?<DAY1>\{D\})|(?<DAY2>\{DD\})|(?<MONTH1>\{M\})|(?<MONTH2>\{MM\})|(?<YEAR4>\{YYYY\})|(?<YEAR2>\{YY\})|\{(?<JOURNAL>J+)\}|\{(?<NUMBER>N+)(?<OFFSET>[+-][0-9]+)?\}|\{(?<ACCOUNT_NAME>.*?)\.(?<LENGTH>#+)\}|(?<ALLOWED>[^\{\}])";
 
 		/// <summary>
 		/// Enthält das (Such-)Muster für RegEx, zur Validierung der Fortlaufend-Nummer-Syntax.
