@@ -385,6 +385,11 @@ namespace BellaZo.Base.Lib
 					}
 				}
 
+				if (accountType == null)
+				{
+					return null;
+				}
+
 				// A data record is written only when name, description or the open-item flag
 				// differ from the current state.
 				if (accountType.Name != name || accountType.Description != description || UseOpenItems(accountType) != useOpenItems)
@@ -505,7 +510,7 @@ namespace BellaZo.Base.Lib
 
 				// A rule with the same type and the same ordered account pair, whether already
 				// parsed or already existing, is ignored. A reversed pair counts as different.
-				if (newRules.Union(prevRules).Any(r => r.Account1 == account1 && r.Account2 == account2))
+				if (newRules.Where(r => r.Type == type).Union(prevRules).Any(r => r.Account1 == account1 && r.Account2 == account2))
 				{
 					Trace.WriteLine(string.Format(_MSG_IGNORED_RULE, xml.LineNumber));
 					return;
