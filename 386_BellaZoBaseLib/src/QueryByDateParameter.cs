@@ -76,6 +76,7 @@ namespace BellaZo.Base.Lib
         public QueryByDateParameter Clone()
         {
             var clon = new QueryByDateParameter(MandatoryClient, Assessment, TransactionData, Begin, End);
+            clon.AssessmentRange = AssessmentRange;
             clon.AddRange(GetAccountFilter());
             return clon;
         }
