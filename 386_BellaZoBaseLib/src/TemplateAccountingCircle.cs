@@ -77,6 +77,11 @@ namespace BellaZo.Base.Lib
                 throw new ArgumentException("Die Buchungszeilenvorlage kann der Buchungskreisvorlage nicht hinzugefügt werden, wenn sie nicht auf sie verweist.", nameof(accountingRow));
             }
 
+            if (accountingRow.MandatoryClient != null && !Equals(accountingRow.MandatoryClient, MandatoryClient))
+            {
+                throw new ArgumentException("Die Buchungszeilenvorlage hat einen anderen Mandanten als die Buchungskreisvorlage.", nameof(accountingRow));
+            }
+
             _accountingRows.Add(accountingRow);
         }
 
