@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -93,18 +94,19 @@ namespace BellaZo.Base.Lib
 
             terms = terms.TrimStart('-', '+');
 
-            string[] termStrs = terms.Split('-', '+');
+            string[] termStrs = terms.Split('+');
             if (terms.Length > 0)
             {
-                // Tokens are read in pairs of days and percent. A final days token with no percent
-                // following gets a percent of zero.
-                for (int i = 0; i < termStrs.Length; i += 2)
+                // Each term is read as days and an optional percent. A term with no percent
+                // gets a percent of zero.
+                for (int i = 0; i < termStrs.Length; i++)
                 {
-                    int days = int.Parse(termStrs[i]);
+                    string[] parts = termStrs[i].Split('-');
+                    int days = int.Parse(parts[0]);
                     decimal percent = default;
 
-                    if (i + 1 <= termStrs.Length - 1)
-                        percent = decimal.Parse(termStrs[i + 1]);
+                    if (parts.Length > 1)
+                        percent = decimal.Parse(parts[1], NumberStyles.AllowDecimalPoint, new NumberFormatInfo { NumberDecimalSeparator = ",", NumberGroupSeparator = "." });
 
                     newTerms[days] = percent;
                 }
