@@ -72,11 +72,13 @@ namespace BellaZo.Base.Model
         public override void Start()
         {
             this.BaseModel.Created += this.BaseModel_Created;
+            this.BaseModel.Deleted += this.BaseModel_Deleted;
         }
 
         public override void Stop()
         {
             this.BaseModel.Created -= this.BaseModel_Created;
+            this.BaseModel.Deleted -= this.BaseModel_Deleted;
         }
         //#############################################################################################################
         #endregion
@@ -90,6 +92,15 @@ namespace BellaZo.Base.Model
             if (types.Any())
             {
                 this.OnCreated(types);
+            }
+        }
+
+        private void BaseModel_Deleted(object sender, TypedEnumerableEventArgs<IAccount> e)
+        {
+            var types = e.Enumerable.Where(PluginModelTermOfPaymentAccount.IsTermOfPayment).Cast<ITermOfPaymentAccount>().ToList();
+            if (types.Any() && this.Deleted != null)
+            {
+                this.Deleted(this, new TypedEnumerableEventArgs<ITermOfPaymentAccount>(types));
             }
         }
 
