@@ -23,11 +23,16 @@ namespace BellaZo.Base.ReportAccount
 
         protected override string GetWorksheetCaption(Tuple<IAccount, FullBalance, IEnumerable<AccountingRowAccount>> data)
         {
-            // A repeated account number gets the suffix "-1", so a second sheet for account 4000
-            // is titled "4000-1".
+            // A repeated account number gets the next free suffix "-1", "-2", ..., so a second sheet
+            // for account 4000 is titled "4000-1".
             if (ExistsWorkSheet(data.Item1.Number))
             {
-                return data.Item1.Number + "-" + 1;
+                int suffix = 1;
+                while (ExistsWorkSheet(data.Item1.Number + "-" + suffix))
+                {
+                    suffix++;
+                }
+                return data.Item1.Number + "-" + suffix;
             }
             else
             {
