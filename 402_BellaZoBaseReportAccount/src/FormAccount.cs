@@ -85,13 +85,13 @@ namespace BellaZo.Base.ReportAccount
 
 		/// <summary>
 		/// Contra account columns only make sense for double-entry bookings; they are hidden and
-		/// untoggleable while the account degree is Double (see SetToggleableColumns).
+		/// untoggleable while the account degree is anything other than Double (see SetToggleableColumns).
 		/// </summary>
 		private readonly string[] _columnsExclusiveAccountDegreeDouble = new[] { Constants.COLUMN_CONTRA_ACCOUNT_TYPE_NUMBER, Constants.COLUMN_CONTRA_ACCOUNT_TYPE_NAME, Constants.COLUMN_CONTRA_ACCOUNT_NUMBER, Constants.COLUMN_CONTRA_ACCOUNT_NAME };
 
 		/// <summary>
-		/// Parent account columns are hidden and untoggleable while the account degree is anything
-		/// other than Double; the two arrays are mutually exclusive and never both active.
+		/// Parent account columns are hidden and untoggleable while the account degree is
+		/// Double; the two arrays are mutually exclusive and never both active.
 		/// </summary>
 		private readonly string[] _columnsExclusiveAccountDegreeInternal = new[] { Constants.COLUMN_MAIN_ACCOUNT_TYPE_NUMBER, Constants.COLUMN_MAIN_ACCOUNT_TYPE_NAME, Constants.COLUMN_MAIN_ACCOUNT_NUMBER, Constants.COLUMN_MAIN_ACCOUNT_NAME };
 
@@ -634,13 +634,13 @@ namespace BellaZo.Base.ReportAccount
 
 		private void SetToggleableColumns()
         {
-			if (_controlSelector.AccountDegree == AccountDegree.Double)
+			if (_controlSelector.AccountDegree != AccountDegree.Double)
             {
-				// Example: with degree Double, the four contra columns drop out of the toggle
-				// list, so the column-visibility strip cannot show them.
+				// Example: with any degree other than Double, the four contra columns drop out of
+				// the toggle list, so the column-visibility strip cannot show them.
 				var exlclusiveInternal = _grid.Columns.Except(_columnsExclusiveAccountDegreeDouble).ToArray();
 				// Captures the contra columns still visible now, so they come back when the degree
-				// switches away from Double.
+				// switches to Double.
 				var visibleInternal = _grid.VisibleColumns.Where(col => _columnsExclusiveAccountDegreeDouble.Contains(col)).ToList();
 				// Restores the previously remembered parent columns and removes the contra
 				// columns; the union avoids duplicates when a column is both visible and
@@ -658,7 +658,7 @@ namespace BellaZo.Base.ReportAccount
 			}
 			else
             {
-				// Mirror of the Double branch: any other degree hides the parent columns and keeps
+				// Mirror of the branch above: degree Double hides the parent columns and keeps
 				// the contra columns toggleable.
 				var exlclusiveDouble = _grid.Columns.Except(_columnsExclusiveAccountDegreeInternal).ToArray();
 				var visibleDouble = _grid.VisibleColumns.Where(col => _columnsExclusiveAccountDegreeInternal.Contains(col)).ToList();
