@@ -327,6 +327,26 @@ namespace BellaZo.Base.ReportAccount
 				catch (Exception ex)
 				{
 					Trace.WriteLine(ex);
+
+					// A failed load still has to balance the BeginUpdate above while the form
+					// can be reached.
+					try
+					{
+						if (form.CanAccess)
+						{
+							form.Invoke(new MethodInvoker(() =>
+							{
+								if (!form.IsDisposed)
+								{
+									form.Progress = 100;
+									form.UpdateStatus();
+									form.EndUpdate();
+								}
+							}));
+						}
+					}
+					catch (Exception endEx) { Trace.WriteLine(endEx); }
+
 					ReportException.AskThenReport(ex, form);
 				}
 			}, caller);
