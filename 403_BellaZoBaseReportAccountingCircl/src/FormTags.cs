@@ -26,8 +26,8 @@ namespace BellaZo.Base.ReportAccountingCircleTags
 		public void Add(List<Tag<AccountingCircle>> tags)
 		{
 			_controlList.AddRange(tags);
-			// The context is taken from the first tag only, and an empty list throws here.
-			_controlList.Context.Set(tags.First().Target);
+			// The context is taken from the first tag only, so an empty list leaves it unset.
+			if (tags.Count > 0) _controlList.Context.Set(tags.First().Target);
 		}
 		
 		
