@@ -50,6 +50,7 @@ namespace BellaZo.Base.ReportBalanceList
 		private int _idProgressionDebit;
 		private IMandatoryClient _mandatoryClient;
 		private int _progress;
+		private bool _resultLoaded;
 
 		public FormBalanceList()
 		{
@@ -419,6 +420,7 @@ namespace BellaZo.Base.ReportBalanceList
 		{
 			_grid.ClearNodes();
 			_storage.Clear();
+			_resultLoaded = false;
 			_buttonPrint.Enabled = false;
 			_buttonExport.Enabled = false;
 		}
@@ -593,7 +595,7 @@ namespace BellaZo.Base.ReportBalanceList
 		{
 			// The grid is rebuilt only after a result has been loaded; before the first Set there
 			// is no _mandatoryClient to build from.
-			if (_buttonPrint.Enabled)
+			if (_resultLoaded)
 			{
 				UpdateGrid();
 			}
@@ -700,11 +702,11 @@ namespace BellaZo.Base.ReportBalanceList
 			RestoreSettings();
 			_grid.AfterCollapse += Grid_AfterCollapse;
 			_grid.AfterExpand += Grid_AfterExpand;
-			// Print stays disabled unless the exporter supports direct print preview. Because
-			// ToolStripQuantified_ShowQuantifiedChanged checks _buttonPrint.Enabled, a quantified
-			// toggle redraws the grid only when printing is supported.
+			// Print stays disabled unless the exporter supports direct print preview. A quantified
+			// toggle redraws the grid whenever a result is loaded.
 			_buttonPrint.Enabled = ExcelExporterBase.IsDirectPrintPreviewSupported();
 			_buttonExport.Enabled = true;
+			_resultLoaded = true;
 		}
 	}
 }
