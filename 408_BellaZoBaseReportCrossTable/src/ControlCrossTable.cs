@@ -201,6 +201,11 @@ namespace BellaZo.Base.ReportCrossTable
             _accountingUnit = accountingUnit;
             // Set before Rebuild, because Rebuild passes _accountingUnit to the balance filter.
             CanShowQuantified = accountingUnit != null;
+            if (accountingUnit == null && _showQuantified)
+            {
+                _showQuantified = false;
+                OnPropertyChanged(() => ShowQuantified);
+            }
 
             Rebuild();
         }
