@@ -328,7 +328,9 @@ namespace BellaZo.Base.ReportCrossTable
 
         private void _controlPeriodPicker_Changed(object sender, EventArgs e)
         {
+            ClearGrid();
             UpdateStatus();
+            UpdateDetails();
         }
 
         /// <summary>
