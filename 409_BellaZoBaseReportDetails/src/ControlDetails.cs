@@ -208,7 +208,7 @@ namespace BellaZo.Base.ReportDetails
             if (!_details.Quantified)
                 return DefaultAccountingUnit.ToString(amount);
             else
-                return _details.AccountingUnit.ToString(amount);
+                return AccountingUnit.ToString(amount);
         }
 
         private IEnumerable<Detail> GetDetails()
