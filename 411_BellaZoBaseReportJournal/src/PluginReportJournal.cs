@@ -96,12 +96,12 @@ namespace BellaZo.Base.ReportJournal
                     // EndInvoke rethrows any exception raised by GetAccountingCircles, so query
                     // failures reach AskThenReport instead of being lost on the worker thread.
                     caller.EndInvoke(ar);
-                    SetCircles(form, accountingCircles);
                 }
                 catch (Exception ex)
                 {
-                    ReportException.AskThenReport(ex, form);
+                    form.Invoke(new MethodInvoker(() => ReportException.AskThenReport(ex, form)));
                 }
+                SetCircles(form, accountingCircles);
             }, caller);
         }
 
