@@ -185,7 +185,7 @@ namespace BellaZo.Base.ReportOpList
 			WriteLevelMainAccount(opListGroups, collapsed);
 
 			// Summenzeile einrichten
-			WriteSumIfFormulas(rowIndexStart, 4, 1, CurrentRowIndex - rowIndexStart - 2, 1);
+			WriteSumIfFormulas(rowIndexStart, 4, 1, CurrentRowIndex - rowIndexStart - 1, 1);
 		}
 
 		private void WriteLevelBalance(IEnumerable<OpListData.OpListItem> opListItems, IAccount groupAccount, Int32 outlineLevel)
