@@ -86,9 +86,9 @@ namespace BellaZo.Base.ReportOpList
         {
           if (temp.Contains(g))
           {
-            // An item in three groups is added here twice. Each copy runs the removal loop below,
-            // and the copy stays in the "0-2" group.
-            notUnique.Add(g);
+            // An item in three groups is added here only once. It runs the removal loop below,
+            // and it stays in the "0-2" group.
+            if (!notUnique.Contains(g)) notUnique.Add(g);
           }
           else
           {
