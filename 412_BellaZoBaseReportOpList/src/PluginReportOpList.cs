@@ -78,7 +78,7 @@ namespace BellaZo.Base.ReportOpList
 				return false;
 			}
 
-			if (balance.Accounts.OfType<IOpenItemAccount>().Select(oi => (oi.MainAccount)).AreMultiple())
+			if (balance.Accounts.OfType<IOpenItemAccount>().Select(oi => (oi.MainAccount)).Distinct().AreMultiple())
 			{
 				return false;
 			}
