@@ -63,5 +63,32 @@ namespace BellaZo.Payment.Tests
             viewModel.Purpose = "R-1";
             Assert.IsTrue(viewModel.CanAllocate);
         }
+
+        /// <summary>
+        /// With a term of payment chosen, a discount, a percentage or a paying amount typed in
+        /// stays (only the term is cleared); a clearing of zero takes a discount without a crash.
+        /// </summary>
+        [TestMethod]
+        public void InstructionView_TypedAmountsStayWhileATermIsChosen()
+        {
+            var chain = new OpenItemChain("2209", System.DateTime.Today);
+            var item = chain.CreateOpenItem(chain.Debtor, "R-2");
+            var viewModel = new ViewModelInstruction { Subtotal = 200m, Clearing = 200m };
+            System.Func<string> amounts = () => viewModel.Discount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " "
+                + viewModel.Paying.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " " + (viewModel.TermOfPayment == null);
+
+            viewModel.TermOfPayment = new Base.Lib.TermOfPayment(item, 10, 2m);
+            viewModel.Discount = 5m;
+            Assert.AreEqual("5.00 195.00 True", amounts());
+            viewModel.TermOfPayment = new Base.Lib.TermOfPayment(item, 10, 2m);
+            viewModel.Percent = 3m;
+            Assert.AreEqual("6.00 194.00 True", amounts());
+            viewModel.TermOfPayment = new Base.Lib.TermOfPayment(item, 10, 2m);
+            viewModel.Paying = 190m;
+            Assert.AreEqual("10.00 190.00 True", amounts());
+            viewModel.Remaining = 200m;
+            viewModel.Discount = 1m;
+            Assert.AreEqual(0m, viewModel.Percent);
+        }
     }
 }
