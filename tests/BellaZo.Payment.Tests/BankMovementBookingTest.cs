@@ -89,5 +89,33 @@ namespace BellaZo.Payment.Tests
             CollectionAssert.AreEqual(new[] { "Vorhandenen Buchungskreis zuordnen..." }, ContextMenu.Entries(row()).Where(e => e.StartsWith("Vorhandene")).ToArray());
             Ui.Run(statement.Close, statement);
         }
+
+        /// <summary>
+        /// Two circles booked for one movement (a split booking) are checked together: their sum
+        /// continues the movement's balances.
+        /// </summary>
+        [TestMethod]
+        public void SplitBookingOfOneMovement_BalancesContinue()
+        {
+            var chain = new OpenItemChain("2608", _date);
+            PaymentSteps.CreateBankingAccount(chain.Chart);
+            PaymentSteps.CreatePaymentSetting(chain.Chart.Client);
+            var first = chain.Book("Teil 1", 60m, new IAccount[] { chain.Chart.Bank }, new IAccount[] { chain.Chart.Revenue });
+            var second = chain.Book("Teil 2", 59m, new IAccount[] { chain.Chart.Bank }, new IAccount[] { chain.Chart.Revenue });
+            var movement = PaymentJobSteps.SaveMovement(chain.Chart.Bank, _date, 119m, 1119m, "Kunde B", "Teilzahlungen");
+            ProgramSteps.Save(() => Ui.Facade.Save(new[] { new Lib.BankMovementBooking(movement, first.Id), new Lib.BankMovementBooking(movement, second.Id) }));
+
+            var journal = Journal.Open(chain.Chart.Client, Ui.Run(() => first.JournalMin.Value), Ui.Run(() => second.JournalMin.Value));
+            Ui.WaitUntil(() => Ui.Run(() => journal.Rows.Count - journal.Rows.Fixed, journal) >= 4, "die Buchungen im Journal");
+            Ui.Run(journal.SelectAll, journal);
+            string shown = null;
+            using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("", DialogResult.OK, text => shown = text)))
+            {
+                ContextMenu.Click(journal, "Saldenkontinuität prüfen");
+                Ui.WaitUntil(() => answerer.Done, "die Prüfung der Saldenkontinuität");
+            }
+            StringAssert.Contains(shown, "sind durchgängig.");
+            Ui.Run(journal.FindForm().Close, journal);
+        }
     }
 }
