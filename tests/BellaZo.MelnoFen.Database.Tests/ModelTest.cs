@@ -112,5 +112,24 @@ namespace BellaZo.MelnoFen.Database.Tests
                 Assert.AreEqual(2, settings.GetValues("Spalten").Length);
             }
         }
+
+        /// <summary>
+        /// 280: a cleared setting of several values reads back none of them.
+        /// </summary>
+        [TestMethod]
+        public void ClearSetting_OfSeveralValues_LeavesNoneOfThem()
+        {
+            using (var database = new TestDatabase())
+            {
+                var plugins = JoinModels(database);
+                var settings = plugins.Get<IPluginSettingsManagement>();
+
+                settings.SaveSetting("Vorlagen", "Miete", "Strom");
+                settings.ClearSetting("Vorlagen");
+                plugins.Get<IPluginDbConnection>().Active = database.Backend;
+
+                Assert.IsFalse(settings.GetValues("Vorlagen").Any(v => v != null));
+            }
+        }
     }
 }
