@@ -121,6 +121,35 @@ namespace BellaZo.Documents.Tests
         }
 
         /// <summary>
+        /// With the Starke DMS as adapter, a file uploaded into a folder of the explorer is
+        /// stored with its content.
+        /// </summary>
+        [TestMethod]
+        public void Upload_WithTheDmsAsAdapter_StoresTheFileWithItsContent()
+        {
+            var folder = DocumentSteps.CreateFolder("Hochladen 3006");
+            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Rechnung-3006-" + System.Guid.NewGuid().ToString("N") + ".pdf");
+            System.IO.File.WriteAllText(file, "%PDF Hochladen 3006");
+            ProgramSteps.Get<IPluginSettingsManagement>().SaveSetting(ADAPTER_SETTING, Constants.ADAPTER_NAME_DMS_STARKE);
+            try
+            {
+                var vm = DocumentSteps.OpenExplorer();
+                Ui.Run(() => vm.Folder = vm.Folders.Single(f => f.Id == folder.Id));
+                Ui.Run(() => vm.Upload(new System.Collections.Generic.List<string> { file }));
+                Ui.WaitUntil(() => DocumentSteps.Facade.GetDocumentInfos(folder.Id).Result.DocumentInfos.Any(), "Beleg hochgeladen");
+                Ui.WaitUntil(() => Ui.Run(() => !Application.OpenForms.OfType<DialogProgress>().Any()), "Hochladen beendet");
+                Ui.Run(() => Application.OpenForms.OfType<FormExplorer>().ToList().ForEach(f => f.Close()));
+
+                var stored = DocumentSteps.Facade.GetDocumentInfos(folder.Id).Result.DocumentInfos.Single();
+                Assert.AreEqual("%PDF Hochladen 3006", System.Text.Encoding.UTF8.GetString(DocumentSteps.Facade.GetDocument(stored, null).Result));
+            }
+            finally
+            {
+                ProgramSteps.Get<IPluginSettingsManagement>().ClearSetting(ADAPTER_SETTING);
+            }
+        }
+
+        /// <summary>
         /// "Book next" offers the expected document to the booking form; rejecting it moves it
         /// into the folder of rejected documents and ends the expectation.
         /// </summary>
