@@ -98,5 +98,35 @@ namespace BellaZo.Mapping.Tests
                 Ui.Run(form.Close);
             }
         }
+
+        /// <summary>
+        /// The bank row, switched on its forward balance to the cash row, leaves its progression
+        /// under the assets and brings its forward balance to the cash row: the rows above keep
+        /// showing their sums (cash row 30 / 37 + 100, assets 130 / 187).
+        /// </summary>
+        [TestMethod]
+        public void Generate_WithAForwardSwitch_ShowsTheSumsOfTheRowsAbove()
+        {
+            var data = MappingData.Create("2702");
+            var management = MappingSteps.OpenManagement();
+            try
+            {
+                MappingSteps.SetSwitch(management, data.BankRow, BellaZo.Mapping.Lib.Switch.Forward, data.CashRow);
+            }
+            finally
+            {
+                MappingSteps.Close(management);
+            }
+            var form = Generate(data);
+            try
+            {
+                var rows = ReadGrid(form);
+                CollectionAssert.IsSubsetOf(new[] { "12|Kassenbestand|30|137", "1|Soll|130|187" }, rows, string.Join("\n", rows));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
     }
 }
