@@ -83,6 +83,39 @@ namespace BellaZo.Connectors.Tests
         }
 
         /// <summary>
+        /// In the account's page "Kontakt" switched to editing, the IBAN of another bank entered
+        /// over a bank contact with bank code and account number is stored as entered, with the
+        /// bank code and account number taken from it.
+        /// </summary>
+        [TestMethod]
+        public void AccountsPage_StoresTheEnteredIbanOfAnotherBank()
+        {
+            var chart = ProgramSteps.CreateChart("1807");
+            var contact = ContactSteps.NewContact("Lieferant GmbH");
+            contact.BankContacts.Single().BankCodeNumber = "37040044";
+            contact.BankContacts.Single().Number = "532013000";
+            ContactSteps.CreateFor(chart.Bank, contact);
+            var form = ManagementSteps.Show(chart.Bank);
+            try
+            {
+                var page = ManagementSteps.Page<ControlContact>(form, "Kontakt");
+                Ui.Run(() =>
+                {
+                    page.ViewModel.IsEditable = true;
+                    page.ViewModel.BankContacts.Existing.Single().Iban = "DE02120300000000202051";
+                });
+                ManagementSteps.Apply(form);
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+
+            var stored = Ui.Run(() => ContactSteps.Facade.GetContact(chart.Bank).BankContacts.Single());
+            Assert.AreEqual("DE02120300000000202051 12030000 202051", stored.Iban + " " + stored.BankCodeNumber + " " + stored.Number);
+        }
+
+        /// <summary>
         /// The client's contact shows in the client's page "Kontakt" (046).
         /// </summary>
         [TestMethod]
