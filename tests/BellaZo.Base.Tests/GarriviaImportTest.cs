@@ -60,6 +60,34 @@ namespace BellaZo.Base.Tests
             Assert.AreEqual(before, ProgramSteps.ReadJournal(debtor.MandatoryClient).Length);
         }
 
+        /// <summary>
+        /// 383 under a culture with the point as decimal separator: a position of "12.50" is
+        /// booked as 12.50, not a hundredfold.
+        /// </summary>
+        [TestMethod]
+        public void PositionWithDecimalPoint_IsBookedWithItsAmount()
+        {
+            var debtor = GarriviaClient.Debtor();
+            var file = ImportSteps.File("invoice-point.xml", Invoice("R102", Position("58", "3", "12.50", "Sonstiges")));
+            var culture = Ui.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture);
+            Ui.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US"));
+            try
+            {
+                var page = ImportSteps.OpenPage(ImportSteps.Plugin<PluginImportGarriviaXml>());
+                ImportSteps.Execute(page, file);
+                ImportSteps.Answer(_CAPTION, DialogResult.Yes);
+                ImportSteps.Answer(_CAPTION, DialogResult.OK);
+                ImportSteps.CloseImportWindow();
+            }
+            finally
+            {
+                Ui.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture = culture);
+            }
+
+            var circle = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(debtor.MandatoryClient)).Single(c => c.DocumentNumber == "R102");
+            Assert.AreEqual(12.50m, circle.GetAccountingRows().Sum(r => r.Amount));
+        }
+
         private static string[] Invoice(string number, params string[] positions) =>
             new[] { "<Rechnung><RechnungKopf><RechId>4711</RechId><RechnungNr>" + number + "</RechnungNr><Rechnungsdatum>2024-05-06</Rechnungsdatum>"
                 + "<KundenNr>K1</KundenNr><SummeGesamt>150</SummeGesamt><SummeMWSt>0</SummeMWSt></RechnungKopf>" }
