@@ -43,5 +43,41 @@ namespace BellaZo.Base.Tests
             Assert.IsTrue(balances.All(b => b.Amount == 0m));
             Ui.Run(() => form.Close(), form);
         }
+
+        /// <summary>
+        /// 350: the document type chosen in the dialog of the clearing circle is the one booked.
+        /// </summary>
+        [TestMethod]
+        public void ClearOpenItems_BooksTheDocumentTypeChosenInTheDialog()
+        {
+            var chart = ProgramSteps.CreateChart("951");
+            var documentType = ProgramSteps.Save(() =>
+            {
+                var type = new DocumentType();
+                Ui.Facade.Save(type);
+                Ui.Facade.Save(new DocumentTypeData(type, "AZ", "Ausziffern", "", ""));
+                return type;
+            });
+            var debtor = OpenItemSteps.CreateDebtor(chart);
+            var invoice = OpenItemSteps.CreateOpenItem(debtor, "R-2", _date);
+            var payment = OpenItemSteps.CreateOpenItem(debtor, "Z-2", _date);
+            OpenItemSteps.BookInvoice(chart, invoice, _date, 100m, "Rechnung");
+            OpenItemSteps.BookPayment(chart, payment, _date, 100m, "Zahlung");
+
+            var form = ReportSteps.ClearingWindow(debtor);
+            Ui.Run(() => form.Select(invoice, payment), form);
+            Ui.Post(Ui.Find<Button>(form, "_buttonBook").PerformClick);
+            var data = Ui.WaitForForm<FormAccountingCircleData>();
+            Ui.Run(() =>
+            {
+                data.DocumentType = documentType;
+                ((Button)data.AcceptButton).PerformClick();
+            }, data);
+
+            Ui.WaitUntil(() => ProgramSteps.ReadJournal(chart.Client).Length > 2, "Ausziffern gebucht");
+            var clearing = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).OrderBy(c => c.Id).Last();
+            Assert.AreEqual("AZ", clearing.DocumentType.Number);
+            Ui.Run(() => form.Close(), form);
+        }
     }
 }
