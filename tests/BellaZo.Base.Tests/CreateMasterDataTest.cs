@@ -167,5 +167,21 @@ namespace BellaZo.Base.Tests
             Ui.WaitUntil(() => form.IsDisposed || !Ui.Run(() => form.Visible), "geschlossen: " + form.Text);
             Assert.AreEqual(0, Ui.Run(() => debtor.GetAvailableOpenItems().Count()));
         }
+
+        /// <summary>
+        /// 354: after a balance date on the 15th the dialog proposes the 15th a year later, and
+        /// that date is stored.
+        /// </summary>
+        [TestMethod]
+        public void CreateBalanceDate_AfterAMidMonthDate_ProposesTheSameDay()
+        {
+            var chart = ProgramSteps.CreateChart("952");
+            ProgramSteps.Save(() => Ui.Facade.Save(new BalanceDate(chart.Client, new DateTime(2023, 6, 15))));
+
+            MasterDataSteps.Execute(chart.Client, "Bilanzstichtag anlegen...");
+            MasterDataSteps.Confirm(f => f.GetType().Name == "FormCreateBalanceDate", f => { });
+
+            Assert.AreEqual(new DateTime(2024, 6, 15), Ui.Run(() => chart.Client.GetAvailableBalanceDates().Max(d => d.Date)));
+        }
     }
 }
