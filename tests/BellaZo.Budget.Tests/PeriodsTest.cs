@@ -34,6 +34,21 @@ namespace BellaZo.Budget.Tests
         }
 
         /// <summary>
+        /// An end date typed after a period was selected leaves none selected: Remove does nothing.
+        /// </summary>
+        [TestMethod]
+        public void Remove_AfterADateIsTyped_RemovesNothing()
+        {
+            var (_, plan, panel) = BudgetSteps.OpenPeriods("7309");
+
+            BudgetSteps.SelectPeriods(panel, 1);
+            Ui.Run(() => Ui.Find<DateTimePicker>(panel, "_dateTimePickerEnd").Value = new System.DateTime(2025, 3, 31));
+            BudgetSteps.ClickPeriods(panel, "_buttonRemove");
+
+            Assert.AreEqual("01.01.2024-30.06.2024, 01.07.2024-31.12.2024", BudgetSteps.Periods(plan));
+        }
+
+        /// <summary>
         /// The first closed period moved to the next year moves all periods and their limits.
         /// </summary>
         [TestMethod]
