@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.Lib;
@@ -7,8 +8,10 @@ using BellaZo.Budget.CreatePlan;
 using BellaZo.Budget.DeletionConfirmerAccountingUnit;
 using BellaZo.Budget.History;
 using BellaZo.Budget.Lib;
+using BellaZo.Budget.Report;
 using BellaZo.Budget.ServiceWcf;
 using BellaZo.MelnoFen.Database.Tests;
+using BellaZo.MelnoFen.Lib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -109,6 +112,31 @@ namespace BellaZo.Budget.Tests
             var sheet = BudgetSteps.ReadSheet(file);
             // Level, number, name, limit and balance of each period (the differences are formulas).
             CollectionAssert.Contains(sheet, "0|4000|Material|100|70|0|0", string.Join("\n", sheet));
+        }
+
+        /// <summary>
+        /// 022: the report window offers no export before its report is made; the report's
+        /// differences of the periods (limit less balance) add up to their sum.
+        /// </summary>
+        [TestMethod]
+        public void Report_OffersExportOnlyWithAReport_AndItsDifferencesAddUpToTheirSum()
+        {
+            var chart = ProgramSteps.CreateChart("7208");
+            var material = BudgetSteps.CreateAccount(chart, "4000", "Material");
+            BudgetSteps.Book(chart, material, new DateTime(2024, 3, 1), 70m);
+            BudgetSteps.Book(chart, material, new DateTime(2024, 8, 1), 90m);
+            BudgetSteps.SaveLimits(BudgetSteps.CreatePlan(chart, "P7208", material), 100m, 50m);
+            Ui.Run(() => ((IPluginFunction)ProgramSteps.Get<PluginReport>()).Call(new ArrayList()));
+            var form = Ui.WaitForForm<BellaZo.Budget.Report.FormReport>();
+
+            Assert.IsFalse(Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled), "Exportieren ohne Bericht");
+            Ui.Run(form.Close);
+            var report = BudgetSteps.ReportOf("P7208");
+            Assert.AreEqual("30 -40 = -10", Ui.Run(() =>
+            {
+                var position = report.GetPositions().Single();
+                return string.Join(" ", report.GetPeriods().Select(p => report.GetDifference(position, p, null).ToString("0"))) + " = " + report.GetDifferenceSum(position, null).ToString("0");
+            }));
         }
 
         /// <summary>
