@@ -443,9 +443,9 @@ namespace BellaZo.GARVALIA.ChangeInValueDataSupplier
         return changeInValueList;
       }
 
-      List<SimpleBalance> balances = this._balances[assessmentItem];
+      List<SimpleBalance> balances;
 
-      if (!balances.Any())
+      if (!this._balances.TryGetValue(assessmentItem, out balances) || !balances.Any())
       {
         return changeInValueList;
       }
