@@ -18,8 +18,9 @@ namespace BellaZo.Payroll.ImportAllokist
             get { return _employees.AsEnumerable(); }
             set
             {
+                var items = value.ToList();
                 _employees.Clear();
-                _employees.AddRange(value);
+                _employees.AddRange(items);
                 UpdateReady();
             }
         }
@@ -31,8 +32,9 @@ namespace BellaZo.Payroll.ImportAllokist
             get { return _pages.AsEnumerable(); }
             set
             {
+                var items = value.ToList();
                 _pages.Clear();
-                _pages.AddRange(value);
+                _pages.AddRange(items);
                 UpdateReady();
             }
         }
@@ -42,8 +44,9 @@ namespace BellaZo.Payroll.ImportAllokist
             get { return _projects.AsEnumerable(); }
             set
             {
+                var items = value.ToList();
                 _projects.Clear();
-                _projects.AddRange(value);
+                _projects.AddRange(items);
                 UpdateReady();
             }
         }
