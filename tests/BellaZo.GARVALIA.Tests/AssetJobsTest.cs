@@ -96,6 +96,24 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
+        /// Assets with a basis whose acquisition is not booked yet (one geometric degressive, one
+        /// linear) project nothing beside the booked asset's twelve 12.50.
+        /// </summary>
+        [TestMethod]
+        public void Depreciation_OfAssetsNotBookedYet_ProjectsOnlyTheBookedAsset()
+        {
+            var steps = AssetSteps.Create("2517");
+            PreferencesSteps.ConfigureDepreciation(steps.Proceeding, LINEAR, GEOMETRIC);
+            steps.CreateAsset("G1", 1000m, new DateTime(2024, 1, 10), GEOMETRIC, 12, 15);
+            steps.CreateAsset("G2", 500m, new DateTime(2024, 1, 10), GEOMETRIC, 12, 15, false);
+            steps.CreateAsset("L2", 500m, new DateTime(2024, 1, 10), LINEAR, 3, 0, false);
+
+            var circles = steps.ReadProjected(2024);
+
+            Assert.AreEqual("12 150.00", Ui.Run(() => circles.Length + " " + circles.Sum(c => c.GetAccountingRows().Sum(r => r.Amount)).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>
         /// 157: the balances of an asset in the assessment: its acquisition on its main account.
         /// </summary>
         [TestMethod]

@@ -94,13 +94,17 @@ namespace BellaZo.GARVALIA.Tests
 
         /// <summary>
         /// An asset of the proceeding whose acquisition of the amount is booked on the day from
-        /// the bank, with a depreciation basis in the assessment by the working function.
+        /// the bank (unless not to be booked yet), with a depreciation basis in the assessment by
+        /// the working function.
         /// </summary>
-        public IAssessmentItem CreateAsset(string number, decimal amount, DateTime acquired, string pluginId, short periods, short rate)
+        public IAssessmentItem CreateAsset(string number, decimal amount, DateTime acquired, string pluginId, short periods, short rate, bool booked = true)
         {
             var asset = ProgramSteps.Save(() => ProgramSteps.Get<IPluginAssessmentItemCreation>().CreateAssessmentItem(Proceeding, null, number,
                 "Anlage " + number, "", Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First(), ContainerType.Main, false));
-            BookAcquisition(asset, amount, acquired);
+            if (booked)
+            {
+                BookAcquisition(asset, amount, acquired);
+            }
             ProgramSteps.Save(() =>
             {
                 var configuration = Configuration(AccountConfigurationType.Depreciation);
