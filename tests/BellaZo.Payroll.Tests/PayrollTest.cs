@@ -146,6 +146,39 @@ namespace BellaZo.Payroll.Tests
         }
 
         /// <summary>
+        /// 249: a corrected wage list that gives Anna's March gross wage of 1,500 twice, where the
+        /// first list gave it once, replaces her payroll: its wage sum is 3,000.
+        /// </summary>
+        [TestMethod]
+        public void DatevWageList_ImportedAgainWithAnAmountTwice_ReplacesThePayroll()
+        {
+            var chart = ProgramSteps.CreateChart("2810");
+            var setup = ProgramSteps.Save(() => new PayrollSetup(chart, true));
+            var page = MicroKernel.Singleton.GetPlugins<IPluginControlImportExport>().OfType<PluginImportDatevWageList86>().Single();
+            // The import window lists the clients as it opens: one left open by another test lacks
+            // this client.
+            Ui.Run(() => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "FormImportExport").ToList().ForEach(f => f.Close()));
+            Ui.Run(() => ProgramSteps.Get<IPluginImportExport>().Activate(page));
+            var row = "150000H;0;100;202603;0;0;0;101;0;0;0;Bruttolohn";
+            foreach (var lines in new[] { new[] { row }, new[] { row, row } })
+            {
+                var file = Path.Combine(Path.GetTempPath(), "lohn-" + Guid.NewGuid().ToString("N") + ".csv");
+                File.WriteAllLines(file, lines);
+                var status = Ui.Run(() => page.Status);
+                Ui.Post(() =>
+                {
+                    Ui.Find<ComboBoxVisibleUniqueObjectExtended>(page.BaseControl, "_comboBoxMandatoryClient").Selected = chart.Client;
+                    page.BaseControl.FileName = file;
+                    Ui.Find<Button>(page.BaseControl, "_buttonExecute").PerformClick();
+                });
+                Ui.WaitUntil(() => Ui.Run(() => page.Status != status && page.Status.StartsWith("Import abgeschlossen")), "Import der Lohnliste: " + page.Status);
+            }
+
+            Assert.AreEqual("3000", Ui.Run(() => string.Join(", ", Ui.Facade.GetAvailable<Lib.Payroll>()
+                .Where(p => p.Year == 2026 && p.Month == 3 && p.Employee == setup.Employee1).Select(p => $"{p.WageSum:0}"))));
+        }
+
+        /// <summary>
         /// Clicks the entry of the control's own context menu, shown for its selection.
         /// </summary>
         private static void ClickContextEntry(Control control, string caption) => Ui.Run(() =>
