@@ -138,6 +138,47 @@ namespace BellaZo.Payroll.Tests
         }
 
         /// <summary>
+        /// 245 billings: a weighting of 0 typed over a project's 100 is refused; 100 stays its
+        /// billing.
+        /// </summary>
+        [TestMethod]
+        public void PayrollBillings_WeightingZeroEntered_KeepsTheWeightingBefore()
+        {
+            var setup = ProgramSteps.Save(() => new PayrollSetup(ProgramSteps.CreateChart("2811")));
+            var project = ProgramSteps.Save(() => PayrollSetup.Internal(setup.Billings, "P1", "Projekt 1"));
+            var payroll = ProgramSteps.Save(() =>
+            {
+                var created = new Lib.Payroll(2026, 5, setup.Employee1);
+                Ui.Facade.Save(created);
+                Ui.Facade.Save(new PayrollData(created, setup.Group, 0m));
+                return created;
+            });
+            var form = ManagementSteps.Show(payroll);
+            try
+            {
+                var page = ManagementSteps.Page<ControlProjectWeighting>(form, "Abrechnungsempfänger");
+                Ui.Run(() =>
+                {
+                    var grid = Ui.Find<C1FlexGrid>(page, "_grid");
+                    var row = grid.Rows.Cast<Row>().Single(r => r.UserData == project);
+                    foreach (var weighting in new[] { "100", "0" })
+                    {
+                        grid.StartEditing(row.Index, grid.Cols["ColumnWeighting"].Index);
+                        grid.Editor.Text = weighting;
+                        grid.FinishEditing();
+                    }
+                });
+                ManagementSteps.Apply(form);
+
+                Assert.AreEqual(100m, Ui.Run(() => payroll.GetBillingWeighting(project)));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
         /// 245 payroll data: the average causation rate entered on a payroll's data page is its
         /// rate, kept as a new data version.
         /// </summary>
