@@ -31,6 +31,7 @@ namespace BellaZo.Base.Lib
         {
             var clon = new QueryByDateFieldParameter(MandatoryClient, Assessment, TransactionData, Begin, End);
             clon.DateField = DateField;
+            clon.AssessmentRange = AssessmentRange;
             clon.AddRange(GetAccountFilter());
             return clon;
         }
