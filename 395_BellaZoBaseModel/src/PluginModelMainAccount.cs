@@ -64,11 +64,13 @@ namespace BellaZo.Base.Model
 		public override void Start()
 		{
 			BaseModel.Created += BaseModel_Created;
+			BaseModel.Deleted += BaseModel_Deleted;
 		}
 
 		public override void Stop()
 		{
 			BaseModel.Created -= BaseModel_Created;
+			BaseModel.Deleted -= BaseModel_Deleted;
 		}
 
 		private void BaseModel_Created(object sender, TypedEnumerableEventArgs<IAccount> e)
@@ -81,6 +83,15 @@ namespace BellaZo.Base.Model
 			if(createdMainAccounts.Any())
 			{
 				OnCreated(createdMainAccounts);
+			}
+		}
+
+		private void BaseModel_Deleted(object sender, TypedEnumerableEventArgs<IAccount> e)
+		{
+			var deletedMainAccounts = e.Enumerable.Where(IsMain).Cast<IMainAccount>().ToList();
+			if(deletedMainAccounts.Any() && Deleted != null)
+			{
+				Deleted(this, new TypedEnumerableEventArgs<IMainAccount>(deletedMainAccounts));
 			}
 		}
 
@@ -105,7 +116,7 @@ namespace BellaZo.Base.Model
 		}
 
 		/// <summary>
-		/// Only Created is forwarded; Deleted and InitialLoadComplete are never raised here.
+		/// Created and Deleted are forwarded; InitialLoadComplete is never raised here.
 		/// </summary>
 		public event EventHandler<TypedEnumerableEventArgs<IMainAccount>> Created;
 		public event EventHandler<TypedEnumerableEventArgs<IMainAccount>> Deleted;
