@@ -22,11 +22,13 @@ namespace BellaZo.Base.Model
 		{
 			// Start must run after BaseModel is set, and Stop removes the same handler.
 			BaseModel.Created += BaseModel_Created;
+			BaseModel.Deleted += BaseModel_Deleted;
 		}
 
 		public override void Stop()
 		{
 			BaseModel.Created -= BaseModel_Created;
+			BaseModel.Deleted -= BaseModel_Deleted;
 		}
 
 		private void OnCreated(IEnumerable<IInternalAccount> accounts)
@@ -47,6 +49,15 @@ namespace BellaZo.Base.Model
 			if(createdInternalAccounts.Any())
 			{
 				OnCreated(createdInternalAccounts);
+			}
+		}
+
+		private void BaseModel_Deleted(object sender, TypedEnumerableEventArgs<IAccount> e)
+		{
+			var deletedInternalAccounts = e.Enumerable.Where(IsInternal).Cast<IInternalAccount>().ToList();
+			if(deletedInternalAccounts.Any() && Deleted != null)
+			{
+				Deleted(this, new TypedEnumerableEventArgs<IInternalAccount>(deletedInternalAccounts));
 			}
 		}
 
@@ -105,7 +116,7 @@ namespace BellaZo.Base.Model
 
 
 		/// <summary>
-		/// Only Created is forwarded from the base model; Deleted and InitialLoadComplete are never
+		/// Created and Deleted are forwarded from the base model; InitialLoadComplete is never
 		/// raised here.
 		/// </summary>
 		public event EventHandler<TypedEnumerableEventArgs<IInternalAccount>> Created;
