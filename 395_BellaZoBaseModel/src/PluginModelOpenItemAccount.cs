@@ -78,11 +78,13 @@ namespace BellaZo.Base.Model
         public override void Start()
         {
             this.PluginModelAccount.Created += this.BaseModel_Created;
+            this.PluginModelAccount.Deleted += this.BaseModel_Deleted;
         }
 
         public override void Stop()
         {
             this.PluginModelAccount.Created -= this.BaseModel_Created;
+            this.PluginModelAccount.Deleted -= this.BaseModel_Deleted;
         }
         //#############################################################################################################
         #endregion
@@ -105,6 +107,15 @@ namespace BellaZo.Base.Model
             if (types.Any())
             {
                 this.OnCreated(types);
+            }
+        }
+
+        private void BaseModel_Deleted(object sender, TypedEnumerableEventArgs<IAccount> e)
+        {
+            var types = e.Enumerable.Where(PluginModelOpenItemAccount.IsOpenItem).Cast<IOpenItemAccount>().ToList();
+            if (types.Any())
+            {
+                this.Deleted?.Invoke(this, new TypedEnumerableEventArgs<IOpenItemAccount>(types));
             }
         }
 
