@@ -160,11 +160,11 @@ namespace BellaZo.Base.ReportDetails
     }
 
     /// <summary>
-    /// Quantified details use their own accounting unit for currency formatting. Otherwise the unit
-    /// passed to the constructor is used.
+    /// Quantified details use their own accounting unit for currency formatting. Otherwise, or when
+    /// they carry none, the unit passed to the constructor is used.
     /// </summary>
     IAccountingUnit GetAccountingUnit() =>
-      _details.Quantified ? _details.AccountingUnit : DefaultAccountingUnit;
+      _details.Quantified ? _details.AccountingUnit ?? DefaultAccountingUnit : DefaultAccountingUnit;
 
     IEnumerable<String> GetColumnHeaderFirstRow() =>
       new String[] {
