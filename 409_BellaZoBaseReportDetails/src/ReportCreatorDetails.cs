@@ -118,8 +118,8 @@ namespace BellaZo.Base.ReportDetails
             this.SetParameter("Report.Text", this.Text);
 
             // A quantified listing uses its own accounting unit for the currency format, otherwise
-            // the default unit given to the constructor.
-            IAccountingUnit accountingUnit = _details.Quantified ? _details.AccountingUnit : this.DefaultAccountingUnit;
+            // (or when it carries none) the default unit given to the constructor.
+            IAccountingUnit accountingUnit = _details.Quantified ? _details.AccountingUnit ?? this.DefaultAccountingUnit : this.DefaultAccountingUnit;
             this.SetParameter("Report.CurrencyFormat", Util.GetCurrencyFormat(accountingUnit.NumberFormatInfo));
         }
 
