@@ -269,7 +269,15 @@ namespace BellaZo.Base.ReportOpList
 			{
 				try
 				{
-					caller.EndInvoke(ar);
+					try
+					{
+						caller.EndInvoke(ar);
+					}
+					catch
+					{
+						form.Invoke(new MethodInvoker(form.EndUpdate));
+						throw;
+					}
 
 					form.Invoke(new MethodInvoker(() =>
 					{
