@@ -87,8 +87,7 @@ namespace BellaZo.Base.ValidateSplits
 			DateTime begin = form.Begin.GetValueOrDefault();
 			DateTime end = form.End.GetValueOrDefault();
 
-			// BeginUpdate is paired with EndUpdate in the inner finally; if the invoke itself
-			// fails, that finally never runs.
+			// BeginUpdate is paired with EndUpdate in the inner finally, or at a failed load.
 			form.BeginUpdate();
 
 			// The previous status is kept so it can be restored once the report is shown.
@@ -109,9 +108,17 @@ namespace BellaZo.Base.ValidateSplits
 				{
 					try
 					{
-						// EndInvoke rethrows any exception from the validator, which lands in the
-						// outer catch and is offered for reporting.
-						caller.EndInvoke(ar);
+						// EndInvoke rethrows any exception from the validator, which ends the
+						// update and lands in the outer catch to be offered for reporting.
+						try
+						{
+							caller.EndInvoke(ar);
+						}
+						catch
+						{
+							form.Invoke(new MethodInvoker(form.EndUpdate));
+							throw;
+						}
 
 						// Updating controls has to go back to the form's thread.
 						form.Invoke(
