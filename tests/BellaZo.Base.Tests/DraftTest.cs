@@ -90,5 +90,18 @@ namespace BellaZo.Base.Tests
 
             CollectionAssert.AreEqual(new[] { "1 B1 Buchung 20" }, ProgramSteps.ReadJournal(chart.Client));
         }
+
+        /// <summary>
+        /// 432 with 386: a document type whose pattern holds two account placeholders numbers a
+        /// booked circle with the account of each, the text between them kept.
+        /// </summary>
+        [TestMethod]
+        public void Book_WithTwoAccountPlaceholders_NumbersEachWithItsAccount()
+        {
+            var chart = ProgramSteps.CreateChart("9201", "B{1.####}-{1.####}");
+            ProgramSteps.TransactionData.Book(chart.CreateCircle(_date, 20m, "Buchung"));
+
+            CollectionAssert.AreEqual(new[] { "1 B1200-1200 Buchung 20" }, ProgramSteps.ReadJournal(chart.Client));
+        }
     }
 }
