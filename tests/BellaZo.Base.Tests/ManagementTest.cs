@@ -197,5 +197,23 @@ namespace BellaZo.Base.Tests
             Assert.AreEqual("Beispiel AG 31.12.2023; Bilanzkonten; Umlaufvermögen",
                 Ui.Run(() => chart.Client.Name + " " + chart.Client.DateLock.ToString("dd.MM.yyyy") + "; " + chart.Type.Name + "; " + chart.Class.Name));
         }
+
+        /// <summary>
+        /// 366 with 386: terms typed as "10+30-2,5" (a term without percent, then one with a
+        /// percent in the decimal comma) are stored as 10 days at 0 % and 30 days at 2.5 %.
+        /// </summary>
+        [TestMethod]
+        public void EditAccount_StoresTermsWithAndWithoutPercent()
+        {
+            var chart = ProgramSteps.CreateChart("9202");
+            var form = ManagementSteps.Show(chart.Bank);
+            var page = ManagementSteps.Page<ControlAccount>(form, "Konto");
+
+            Ui.Run(() => page.TermOfPaymentTemplate = "10+30-2,5");
+            ManagementSteps.Apply(form);
+
+            var read = Ui.Run(() => string.Join(" ", chart.Bank.GetAvailableTerms().OrderBy(t => t.Days).Select(t => t.Days + "/" + t.Percent.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture))));
+            Assert.AreEqual("10/0.0 30/2.5", read);
+        }
     }
 }
