@@ -134,5 +134,50 @@ namespace BellaZo.Base.Tests
             Assert.AreEqual("1200-1300", Ui.Run(() => string.Join(", ", chart.Bank.GetAvailableRules(RuleType.Split, RuleSide.FirstOnly).Select(r => r.Account1.Number + "-" + r.Account2.Number))));
         }
 
+        /// <summary>
+        /// 374: an account with a stored contra rule unticked and ticked again, another one ticked,
+        /// keeps its one rule; only the other account's rule is added.
+        /// </summary>
+        [TestMethod]
+        public void EditContraRulesExtended_UntickAndTickAgain_KeepsTheOneRule()
+        {
+            var chart = ProgramSteps.CreateChart("9203");
+            var other = ProgramSteps.Save(() =>
+            {
+                var type = chart.Client.CreateMainAccountType(false);
+                Ui.Facade.Save(type);
+                Ui.Facade.Save(new AccountTypeData(type, "2", "Aufwand", ""));
+                var accountClass = new AccountClass(type);
+                Ui.Facade.Save(accountClass);
+                Ui.Facade.Save(new AccountClassData(accountClass, "2", "Kosten", ""));
+                var account = new MainAccount(accountClass);
+                Ui.Facade.Save(account);
+                Ui.Facade.Save(new AccountData(account, "4000", "Wareneinkauf", "", new DateTime(2000, 1, 1), AccountCategory.Nominal, SubtotalCondition.Normal));
+                Ui.Facade.Save(new Rule(RuleType.Contra, chart.Bank, account));
+                return account;
+            });
+            var form = ManagementSteps.Show(chart.Type);
+            var page = ManagementSteps.Page<ControlRulesExtended>(form, "Gegenkonten (Haben/Soll)");
+
+            Ui.Run(() =>
+            {
+                Ui.Find<ControlVisibleSelection>(page, "_controlVisibleSelectionLeft").ShowAll = true;
+                Ui.Find<ControlVisibleSelection>(page, "_controlVisibleSelectionRight").ShowAll = true;
+                var tree = Ui.Find<TreeView>(page, "_treeView");
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Tag == other);
+                var items = Ui.Find<ListView>(page, "_listView").Items.Cast<ListViewItem>().ToList();
+                var bank = items.Single(i => i.Tag == chart.Bank);
+                bank.Selected = true;
+                bank.Checked = false;
+                bank.Checked = true;
+                var revenue = items.Single(i => i.Tag == chart.Revenue);
+                revenue.Selected = true;
+                revenue.Checked = true;
+            });
+            ManagementSteps.Apply(form);
+
+            Assert.AreEqual("1200-4000, 8400-4000", Ui.Run(() => string.Join(", ", chart.Bank.GetAvailableContraRules().Concat(chart.Revenue.GetAvailableContraRules())
+                .Select(r => r.Account1.Number + "-" + r.Account2.Number).OrderBy(r => r))));
+        }
     }
 }
