@@ -531,5 +531,42 @@ namespace BellaZo.Base.Tests
                 }, form);
             }
         }
+
+        /// <summary>
+        /// 408: a period changed after Auswerten clears the shown balances, so the export is no
+        /// longer offered with the old balances under the new period.
+        /// </summary>
+        [TestMethod]
+        public void CrossTable_ChangedPeriod_ClearsTheShownBalances()
+        {
+            var chart = ReportSteps.BookDebtorInvoice("9204", out var debtor);
+            var form = ReportsTest.Open<FormCrossTable>("Kreuztabelle...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    var clients = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient");
+                    if (clients.Visible)
+                    {
+                        ReportSteps.Choose(clients, chart.Client);
+                    }
+                    ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlRowAccounts"), "_comboBox"), chart.Type);
+                    ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlColumnAccounts"), "_comboBox"), debtor.Type);
+                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date;
+                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").End = _date;
+                }, form);
+                Ui.ClickShown(Ui.Find<Button>(form, "_buttonExecute"));
+                ReportSteps.WaitForTexts(form, r => r.Contains("119"), "Kreuztabelle gefüllt");
+
+                Ui.Run(() => Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date.AddDays(1), form);
+
+                Assert.IsFalse(Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled, form), "Export der alten Salden unter dem neuen Zeitraum");
+                Assert.IsFalse(ReportSteps.Texts(form).Any(r => r.Contains("119")), string.Join("\n", ReportSteps.Texts(form)));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
     }
 }
