@@ -80,6 +80,46 @@ namespace BellaZo.IO.Datev.Tests
         }
     
         /// <summary>
+        /// A booking text with two semicolons inside its quotes is booked whole.
+        /// </summary>
+        [TestMethod]
+        public void BookStack_TextWithSemicolons_IsBookedWhole()
+        {
+            var chart = ProgramSteps.CreateChart("2411");
+            SetUpDatev(chart);
+            Import(chart, WriteFile("EXTF_Buchungsstapel.csv", HeaderBookStack, NamesBookStack,
+                "100,00;S;\"EUR\";;;;1200;8400;;1503;\"RE1\";;;\"Miete; Juni; Juli\""));
+
+            var texts = Ui.Run(() => ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).Select(c => c.Text).ToArray());
+            CollectionAssert.AreEqual(new[] { "Miete; Juni; Juli" }, texts, string.Join(" | ", texts));
+        }
+
+        /// <summary>
+        /// With "create missing mappings" checked, an impersonal account of the file that only an
+        /// account's number matches is imported as mapped to that account: the mapping is saved.
+        /// </summary>
+        [TestMethod]
+        public void ImpersonalAccount_MatchedByNumber_IsSavedAsMapped()
+        {
+            var chart = ProgramSteps.CreateChart("2412");
+            SetUpDatev(chart);
+            var account = ProgramSteps.Save(() =>
+            {
+                var created = new MainAccount(chart.Class);
+                Ui.Facade.Save(created);
+                Ui.Facade.Save(new AccountData(created, "1300", "Forderungen", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+                return created;
+            });
+            var page = DatevSteps.OpenPage<PresentationImport.PluginControlDatevImport>();
+            Ui.Run(() => Ui.Find<CheckBox>(page.BaseControl, "_checkBoxImpersonalAccountsCreateMissingMappings").Checked = true, page.BaseControl);
+
+            Import(chart, WriteFile("EXTF_Sachkonten.csv", "\"EXTF\";700;20;\"Kontenbeschriftungen\";2;;;;;;29098;55003;20240101;4",
+                "Konto;Kontobeschriftung;Sprach-ID", "1300;\"Forderungen\";"));
+
+            Assert.IsTrue(Ui.Run(() => Ui.Facade.GetAvailable<IDatevAccountMapping>().Any(m => m.AccountBellaZo == account && m.AccountDatev.Number == "1300")));
+        }
+
+        /// <summary>
         /// An impersonal-accounts file of two accounts and a row without its name gives the client
         /// the two DATEV accounts with their names; the row without a name stays out.
         /// </summary>
