@@ -443,6 +443,21 @@ namespace BellaZo.Connectors.Lib
         }
 
         /// <summary>
+        /// Copies the original's texts besides its name.
+        /// </summary>
+        private void FillTexts()
+        {
+            Salutation = _original.Salutation;
+            AcademicDegree = _original.AcademicDegree;
+            Forename = _original.Forename;
+            Surname = _original.Surname;
+            Job = _original.Job;
+            TaxIdNumber = _original.TaxIdNumber;
+            OtherDirectedNumber = _original.OtherDirectedNumber;
+            SalutationLetter = _original.SalutationLetter;
+        }
+
+        /// <summary>
         /// For a new contact the original values and type are restored and the gender flags
         /// cleared with notifications off, so InitializeNew fills defaults without firing
         /// cross-updates; the restored values are then announced to the base directly. The
@@ -459,14 +474,7 @@ namespace BellaZo.Connectors.Lib
                     IsIndividual = !_original.IsOrganisation;
                     _isMale = _isFemale = _isDiverse = _isUnknown = false;
                     Name = _original.Name ?? string.Empty;
-                    Salutation = _original.Salutation;
-                    AcademicDegree = _original.AcademicDegree;
-                    Forename = _original.Forename;
-                    Surname = _original.Surname;
-                    Job = _original.Job;
-                    TaxIdNumber = _original.TaxIdNumber;
-                    OtherDirectedNumber = _original.OtherDirectedNumber;
-                    SalutationLetter = _original.SalutationLetter;
+                    FillTexts();
                     InitializeNew();
                     _isGenderAssignment = false;
                     foreach (var propertyName in new[] { "IsOrganisation", "IsIndividual", "IsMale", "IsFemale", "IsDiverse", "IsUnknown", "Name", "Salutation", "AcademicDegree", "Forename", "Surname", "Job", "TaxIdNumber", "OtherDirectedNumber", "SalutationLetter" })
@@ -490,14 +498,7 @@ namespace BellaZo.Connectors.Lib
                     IsFemale = _original.Gender == Gender.Female;
                     IsDiverse = _original.Gender == Gender.Diverse;
                     IsUnknown = _original.Gender == Gender.Unknown;
-                    Salutation = _original.Salutation;
-                    AcademicDegree = _original.AcademicDegree;
-                    Forename = _original.Forename;
-                    Surname = _original.Surname;
-                    Job = _original.Job;
-                    TaxIdNumber = _original.TaxIdNumber;
-                    OtherDirectedNumber = _original.OtherDirectedNumber;
-                    SalutationLetter = _original.SalutationLetter;
+                    FillTexts();
                 }
             }
             finally
