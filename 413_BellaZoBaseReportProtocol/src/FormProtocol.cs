@@ -540,7 +540,10 @@ namespace BellaZo.Base.ReportProtocol
             // client's periods are added. Without this step, the periods from every client chosen
             // so far would accumulate.
             _controlPeriodPicker.RemoveDatePeriods(Base.Lib.Properties.Resources.DisplayNameBalancePeriod);
-            _controlPeriodPicker.AddDatePeriods(MandatoryClient.GetBalancePeriods().Reverse().ToArray());
+            if (MandatoryClient != null)
+            {
+                _controlPeriodPicker.AddDatePeriods(MandatoryClient.GetBalancePeriods().Reverse().ToArray());
+            }
         }
 
         private void ControlSelector_PreferredHeightChanged(object sender, EventArgs e)
