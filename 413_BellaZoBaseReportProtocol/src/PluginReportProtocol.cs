@@ -188,9 +188,9 @@ namespace BellaZo.Base.ReportProtocol
         {
             try
             {
-                var accountingCircles = GetAccountingCircles(query, accountType, documentType, accountingUnit, userCreation, draftMode);
-                // The sequence is lazy, so the query and filtering actually run when SetCircles
-                // enumerates it with ToArray, on the UI thread.
+                var accountingCircles = GetAccountingCircles(query, accountType, documentType, accountingUnit, userCreation, draftMode).ToArray();
+                // The sequence is materialized here, so the query and filtering run on the worker
+                // thread before SetCircles moves to the UI thread.
                 SetCircles(form, accountingCircles);
             }
             catch (Exception ex)
