@@ -72,12 +72,22 @@ namespace BellaZo.Base.ReportReconciliation
 
 
             // The continuation runs off the UI thread, so results are marshalled back through
-            // Invoke; r.Result rethrows if the calculation faulted, and EndUpdate is then not
-            // reached.
+            // Invoke; r.Result rethrows if the calculation faulted, the error is offered for
+            // reporting and EndUpdate still runs.
             GetAdjustedReconcillationCalculator().GetReconciliation(query).ContinueWith(r => form.Invoke(new MethodInvoker(delegate
             {
-                form.Set(r.Result);
-                form.EndUpdate();
+                try
+                {
+                    form.Set(r.Result);
+                }
+                catch (Exception ex)
+                {
+                    ReportException.AskThenReport(ex, form);
+                }
+                finally
+                {
+                    form.EndUpdate();
+                }
             })));
         }
 
