@@ -294,8 +294,8 @@ namespace BellaZo.Base.ReportReconciliation
         /// <summary>
         /// Removes debit and credit rows that pass the predicate, netting them against each other
         /// with the same stack order and remainder splitting as MatchEqual. Example: debit 50
-        /// against credit 20 removes both and adds a debit clone of 30. The equality test compares
-        /// absolute values, while the two splitting branches compare signed amounts.
+        /// against credit 20 removes both and adds a debit clone of 30. The equality test and the
+        /// two splitting branches compare absolute values.
         /// </summary>
         private static void RemoveEqual(List<ReconciliationRow> bag, Func<ReconciliationRow, bool> predicate)
         {
@@ -314,7 +314,7 @@ namespace BellaZo.Base.ReportReconciliation
                     bag.Remove(debit);
                     bag.Remove(credit);
                 }
-                else if (debit.Amount > credit.Amount)
+                else if (Math.Abs(debit.Amount) > Math.Abs(credit.Amount))
                 {
                     var bal = Clone(debit);
                     bal.Amount -= credit.Amount;
@@ -323,7 +323,7 @@ namespace BellaZo.Base.ReportReconciliation
                     bag.Add(bal);
                     debitStack.Push(bal);
                 }
-                else if (debit.Amount < credit.Amount)
+                else if (Math.Abs(debit.Amount) < Math.Abs(credit.Amount))
                 {
                     var bal = Clone(credit);
                     bal.Amount -= debit.Amount;
