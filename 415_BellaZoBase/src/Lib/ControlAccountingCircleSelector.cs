@@ -251,7 +251,7 @@ namespace BellaZo.Base.Lib
         {
             preDetails ??= string.Empty;
             postDetails ??= string.Empty;
-            var selection = ToStringSelectionTransactionDataExcluded() + " " + preDetails + " " + postDetails;
+            var selection = ToStringSelectionTransactionDataExcluded() + " " + preDetails + " " + ToStringTransactionData() + " " + postDetails;
             // The trim path only runs when the joined text is too long, so short summaries skip
             // the extra string building.
             if(selection.Length > maxLength) { selection = ToStringSelectionTrim(maxLength, preDetails, postDetails); }
