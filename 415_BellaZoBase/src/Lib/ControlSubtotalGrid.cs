@@ -34,6 +34,8 @@ namespace BellaZo.Base.Lib
 
         private readonly Map<int, SubtotalNode> _subtotalNodes = new Map<int, SubtotalNode>();
 
+        private readonly HashSet<SubtotalDetailRow> _detailRowsInGrid = new HashSet<SubtotalDetailRow>();
+
         private bool _enableRebuild = true;
 
         private bool _enableRemarks = true;
@@ -511,6 +513,7 @@ namespace BellaZo.Base.Lib
                            _grid.Rows.Count = _grid.Rows.Fixed;
                            _rootNode.Clear();
                            _subtotalNodes.Clear();
+                           _detailRowsInGrid.Clear();
                        });
         }
 
@@ -641,7 +644,7 @@ namespace BellaZo.Base.Lib
 
         public List<Int32> GetNodeIds(INumberNameDescriptionObject obj)
         {
-            var result = _subtotalNodes.Where(pair => (Object)pair.Value == obj).Select(pair => pair.Key).ToList();
+            var result = _subtotalNodes.Where(pair => (Object)pair.Value.Object == obj).Select(pair => pair.Key).ToList();
             result.Sort();
             return result;
         }
@@ -1117,7 +1120,7 @@ namespace BellaZo.Base.Lib
                     return node.Object;
                 }
                 // Detail rows hold a SubtotalDetailRow, so this cast is reached for them too.
-                return (INumberNameDescriptionObject)row.UserData;
+                return row.UserData as INumberNameDescriptionObject;
             }
             return null;
         }
@@ -1429,13 +1432,12 @@ namespace BellaZo.Base.Lib
             {
                 if (node.Row != null)
                 {
-                    // The loop runs over the grid column count minus the number, name and remarks
-                    // columns, and treats i as a subtotal column id. This matches only while ids
-                    // run from 0 without gaps and no non-subtotal columns exist.
-                    for (var i = 0; i < _grid.Cols.Count - 3; i++)
+                    // The loop runs over the subtotal column ids and looks up the grid index of
+                    // each.
+                    foreach (var columnId in _subtotalColumns.Keys)
                     {
-                        var col = GetColumnIndex(i);
-                        UpdateColor(node.Row, col, node[i]);
+                        var col = GetColumnIndex(columnId);
+                        UpdateColor(node.Row, col, node[columnId]);
                     }
                 }
             }
@@ -1611,7 +1613,10 @@ namespace BellaZo.Base.Lib
                 {
                     foreach (var detailRow in node.DetailRows)
                     {
-                        AddDetailRowToGrid(node.Row, detailRow);
+                        if (_detailRowsInGrid.Add(detailRow))
+                        {
+                            AddDetailRowToGrid(node.Row, detailRow);
+                        }
                     }
                 }
             }
