@@ -181,6 +181,8 @@ namespace BellaZo.Base.Lib
             ShowDegreeMain = _userViewSettings.ShowDegreeMain;
             ShowDegreeInternal = _userViewSettings.ShowDegreeInternal;
             ShowDegreeOpenItem = _userViewSettings.ShowDegreeOpenItem;
+
+            _grid.SuppressRebuild(false);
         }
 
         public void Select(AccountingCircle accountingCircle)
