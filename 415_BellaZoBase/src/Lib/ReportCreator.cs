@@ -175,7 +175,7 @@ namespace BellaZo.Base.Lib
       // Parameters must be set before Prepare, because the prepared pages use the values present
       // at that moment.
       SetParameter();
-      return _report.Prepare(true);
+      return _report.Prepare(false);
     }
 
     /// <summary>
