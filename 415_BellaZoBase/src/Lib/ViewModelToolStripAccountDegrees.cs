@@ -21,6 +21,10 @@ namespace BellaZo.Base.Lib
             {
                 if (_control != value)
                 {
+                    if (_control != null)
+                    {
+                        _control.PropertyChanged -= _control_PropertyChanged;
+                    }
                     _control = value;
                     OnPropertyChanged("Control");
 
