@@ -23,6 +23,10 @@ namespace BellaZo.Base.Lib
                 // twice.
                 if (_control != value)
                 {
+                    if (_control != null)
+                    {
+                        _control.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(_control_PropertyChanged);
+                    }
                     _control = value;
                     OnPropertyChanged("Control");
                     // When a new control is set, its current values are taken over before its
@@ -31,8 +35,7 @@ namespace BellaZo.Base.Lib
                     {
                         this.ShowCancelation = _control.ShowCancelation;
                         this.StrikeoutCancelation = _control.StrikeoutCancelation;
-                        // A control that is replaced keeps this handler, because it is never
-                        // removed.
+                        // The handler is removed from a control again when it is replaced.
                         _control.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(_control_PropertyChanged);
                     }
                 }
