@@ -43,6 +43,10 @@ namespace BellaZo.Base.Lib
                 // twice.
                 if (_control != value)
                 {
+                    if (_control != null)
+                    {
+                        _control.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(_control_PropertyChanged);
+                    }
                     _control = value;
                     OnPropertyChanged("Control");
                     if (_control != null)
