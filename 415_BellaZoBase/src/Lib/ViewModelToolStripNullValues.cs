@@ -39,11 +39,15 @@ namespace BellaZo.Base.Lib
             {
                 if (_control != value)
                 {
+                    if (_control != null)
+                    {
+                        _control.PropertyChanged -= _control_PropertyChanged;
+                    }
                     _control = value;
                     OnPropertyChanged("Control");
 
                     // Takes the control's value first and only then subscribes. Replacing the
-                    // control never unsubscribes from the old one, so its changes keep arriving.
+                    // control unsubscribes from the old one first, so its changes no longer arrive.
                     if (_control != null)
                     {
                         NullValueVisibility = _control.NullValueVisibility;
