@@ -21,8 +21,13 @@ namespace BellaZo.Base.Lib
             get { return Get(() => Control); }
             set
             {
+                var oldControl = Control;
                 if (Set(value, () => Control))
                 {
+                    if (oldControl != null)
+                    {
+                        oldControl.PropertyChanged -= Control_PropertyChanged;
+                    }
                     if (Control != null)
                     {
                         // ShowQuantified is taken before CanShowQuantified. Setting ShowQuantified
