@@ -22,6 +22,11 @@ namespace BellaZo.Base.Lib
             {
                 if (_control != value)
                 {
+                    if (_control != null)
+                    {
+                        _control.PropertyChanged -= _control_PropertyChanged;
+                    }
+
                     _control = value;
                     OnPropertyChanged("Control");
 
