@@ -39,13 +39,12 @@ namespace BellaZo.Base.ReportsLib
         public event EventHandler DemandRemoveFilter;
 
         /// <summary>
-        /// The conditional operator binds looser than &amp;&amp;. If the property or operator is
-        /// unset, this falls through to the text check even for tag rows. Tag rows need a chosen
+        /// Both the property and the operator must be chosen. Tag rows need a chosen
         /// tag; all other rows need non-empty text.
         /// </summary>
-        public bool CanProcess => _controlAccountingCircleDataStringProperty.IsSelected && _controlOperatorTextComparison.IsSelected && IsTagFilter
+        public bool CanProcess => _controlAccountingCircleDataStringProperty.IsSelected && _controlOperatorTextComparison.IsSelected && (IsTagFilter
                         ? _comboBoxTagKind.Selected != null
-                        : !string.IsNullOrEmpty(_textBoxValue.Text);
+                        : !string.IsNullOrEmpty(_textBoxValue.Text));
 
         public bool IsTagFilter => _controlAccountingCircleDataStringProperty.IsTagFilter;
 
