@@ -388,10 +388,9 @@ namespace BellaZo.Base.ReportsLib
                 .Select(balance => new ClosestClearingSuggesterElement(balance, balance.Amount, GetOpenItem(balance).TermsStart, selected.Contains(balance))), _backgroundWorker);
 
             e.Result = suggester.GetSuggestion();
-            // A partial result returned after cancellation is still delivered; only a cancelled
-            // run with no result counts as cancelled, and the completion handler then starts a
-            // fresh run.
-            e.Cancel = _backgroundWorker.CancellationPending && e.Result == null;
+            // A run that was asked to stop counts as cancelled, even with a partial result, and
+            // the completion handler then starts a fresh run.
+            e.Cancel = _backgroundWorker.CancellationPending;
         }
 
         private void BackgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -410,9 +409,10 @@ namespace BellaZo.Base.ReportsLib
                 // rows to style.
                 if (_rows.Any())
                 {
-                    // Items the user ticked while the worker ran are dropped from the suggestion.
-                    // A null result becomes an empty list.
-                    _suggestions = ((List<SimpleBalance>)e.Result)?.Except(_selected).ToList() ?? new List<SimpleBalance>();
+                    // Items the user ticked while the worker ran are dropped from the suggestion,
+                    // and so are items that a view chosen meanwhile hides. A null result becomes an
+                    // empty list.
+                    _suggestions = ((List<SimpleBalance>)e.Result)?.Except(_selected).Intersect(GetFilteredBalances()).ToList() ?? new List<SimpleBalance>();
                     foreach (var o in _suggestions)
                         UpdateStyle(_rows[o]);
                 }
@@ -425,6 +425,7 @@ namespace BellaZo.Base.ReportsLib
         private void ClearCurrentView()
         {
             _selected.Clear();
+            _suggestions = _suggestions.Intersect(GetFilteredBalances()).ToList();
             UpdateEnabeldMenuItemAccept();
         }
 
@@ -522,7 +523,7 @@ namespace BellaZo.Base.ReportsLib
                         UpdateSuggestion();
                 }
             }
-            else
+            else if (!(bool)row[_COLUMN_CHECK])
             {
                 _selected.Remove(balance);
                 if (IsClearingSuggestionEnabled)
