@@ -493,7 +493,7 @@ namespace BellaZo.Base.ReportsLib {
             var compressedRowAccounts = new AccountingCircleCompressor(circleGroup.ToList().Intersect(accountingRowAccounts).ToList()).GetCompressed();
             foreach (var cra in compressedRowAccounts) {
                 var rowOutputAccountingRowAccount = (new RowOutputAccountingRowAccount {
-                    AccountingCircle = circleGroup.Key, Account = cra.Account, AccountingSide = cra.AccountingSide, RowAccounts = cra.ToArray(), Amount = cra.Amount, Quantity = cra.Sum(ra=>ra.AccountingRow.Quantity), Alternate = alternate
+                    AccountingCircle = circleGroup.Key, Account = cra.Account, AccountingSide = cra.AccountingSide, RowAccounts = cra.ToArray(), Amount = cra.Amount, Quantity = cra.Sum(ra=>ra.AccountingRow.Quantity), Alternate = alternate, Quantified = ReportParameter.Quantified
                 });
                 WriteRow(rowOutputAccountingRowAccount, FirstDataColumn);
             }
