@@ -29,7 +29,9 @@ namespace BellaZo.Base.ReportsLib
     public override MemoryStream GetStream()
     {
       // Works on a copy so the template can be reused for further exports.
-      var outputStream = new MemoryStream(_template.ToArray());
+      var outputStream = new MemoryStream();
+      var templateBytes = _template.ToArray();
+      outputStream.Write(templateBytes, 0, templateBytes.Length);
 
       using (var document = WordprocessingDocument.Open(outputStream, true))
       {
@@ -163,8 +165,12 @@ namespace BellaZo.Base.ReportsLib
 
         var newRun = new Run();
         var newText = new Text(remainingLine);
-        // Throws if the first run has no RunProperties while more than one line follows.
-        newRun.Append((RunProperties)runProperties.Clone(), newText);
+        // If the first run has no RunProperties, the new run gets only the text.
+        if (runProperties != null)
+        {
+          newRun.Append((RunProperties)runProperties.Clone());
+        }
+        newRun.Append(newText);
         parent.InsertAfter(newRun, breakRun);
         lastNewRun = newRun;
       }
