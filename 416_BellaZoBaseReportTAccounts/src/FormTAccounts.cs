@@ -160,7 +160,7 @@ namespace BellaZo.Base.ReportTAccounts
 		public bool ShowDegreeInternal
 		{
 			get => _controlTAccounts.ShowDegreeInternal;
-			set => _controlTAccounts.ShowDegreeInternal = value;
+			set => _controlTAccounts.ShowDegreeInternal = _toolStripMenuItemShowInternal.Checked = value;
 		}
 	
 		/// <summary>
@@ -170,7 +170,7 @@ namespace BellaZo.Base.ReportTAccounts
 		public bool ShowDegreeMain
 		{
 			get => _controlTAccounts.ShowDegreeMain;
-			set => _controlTAccounts.ShowDegreeMain = value;
+			set => _controlTAccounts.ShowDegreeMain = _toolStripMenuItemShowMain.Checked = value;
 		}
 		/// <summary>
 		/// Postenkonten anzeigen
@@ -179,7 +179,7 @@ namespace BellaZo.Base.ReportTAccounts
 		public bool ShowDegreeOpenItem
 		{
 			get => _controlTAccounts.ShowDegreeOpenItem;
-			set => _controlTAccounts.ShowDegreeOpenItem = value;
+			set => _controlTAccounts.ShowDegreeOpenItem = _toolStripMenuItemShowOpenItem.Checked = value;
 		}
 		#endregion
 	
@@ -233,9 +233,9 @@ namespace BellaZo.Base.ReportTAccounts
 			// 
 			// _toolStripMenuItemShowInternal
 			// 
-			this._toolStripMenuItemShowInternal.Checked = true;
+			this._toolStripMenuItemShowInternal.Checked = false;
 			this._toolStripMenuItemShowInternal.CheckOnClick = true;
-			this._toolStripMenuItemShowInternal.CheckState = System.Windows.Forms.CheckState.Checked;
+			this._toolStripMenuItemShowInternal.CheckState = System.Windows.Forms.CheckState.Unchecked;
 			this._toolStripMenuItemShowInternal.Name = "_toolStripMenuItemShowInternal";
 			this._toolStripMenuItemShowInternal.Size = new System.Drawing.Size(197, 22);
 			this._toolStripMenuItemShowInternal.Text = "Nebenkonten anzeigen";
@@ -243,9 +243,9 @@ namespace BellaZo.Base.ReportTAccounts
 			// 
 			// _toolStripMenuItemShowOpenItem
 			// 
-			this._toolStripMenuItemShowOpenItem.Checked = true;
+			this._toolStripMenuItemShowOpenItem.Checked = false;
 			this._toolStripMenuItemShowOpenItem.CheckOnClick = true;
-			this._toolStripMenuItemShowOpenItem.CheckState = System.Windows.Forms.CheckState.Checked;
+			this._toolStripMenuItemShowOpenItem.CheckState = System.Windows.Forms.CheckState.Unchecked;
 			this._toolStripMenuItemShowOpenItem.Name = "_toolStripMenuItemShowOpenItem";
 			this._toolStripMenuItemShowOpenItem.Size = new System.Drawing.Size(197, 22);
 			this._toolStripMenuItemShowOpenItem.Text = "Postenkonten anzeigen";
