@@ -131,14 +131,16 @@ namespace BellaZo.Base.TransactionDataRealData
       var simpleQueries = GetSimpleAccountListQueries(queries);
       if (simpleQueries.Any())
       {
-        // Account-list queries are answered by a single shared statement, so they are removed here
-        // and do not run again in the per-query loop.
+        var first = simpleQueries.First();
+        simpleQueries = GetBatchQueries(simpleQueries.Where(q => Equals(q.Assessment, first.Assessment) && Equals(q.Balance, first.Balance) && Equals(q.Begin, first.Begin) && Equals(q.End, first.End)));
+        // Batched account-list queries are answered by a single shared statement, so they are removed
+        // here and do not run again in the per-query loop.
         queries = queries.WhereNot(simpleQueries.Contains).ToArray();
-        // Maps each account to the query that named it. ToDictionary throws if two queries name
-        // the same account, so each account must belong to only one account-list query.
+        // Maps each account to the query that named it. Queries naming an account already batched
+        // are left for the per-query loop, so each account belongs to only one batched query.
         var accountQueryDictionary = CreateAccountQueryDictionary(simpleQueries);
-        // The period, assessment and balance are taken from the first account-list query only. All
-        // batched queries are read as if they shared these values.
+        // The period, assessment and balance are taken from the first account-list query only. Only
+        // queries sharing these values with it are batched.
         var parameter = ToParameterSimpleWithBalance(simpleQueries.First(), accountQueryDictionary.Keys);
         var balances = GetFullBalances(simpleQueries.First(), "select_full_balance_accounting_date_accounts", parameter.ToArray());
         foreach (var query in simpleQueries)
@@ -279,6 +281,7 @@ namespace BellaZo.Base.TransactionDataRealData
       var simpleQueries = GetSimpleAccountListQueries(queries);
       if (simpleQueries.Any())
       {
+        simpleQueries = GetBatchQueries(simpleQueries);
         queries = queries.WhereNot(simpleQueries.Contains).ToArray();
         var accountQueryDictionary = CreateAccountQueryDictionary(simpleQueries);
         var parameter = ToParameterSimple(simpleQueries.First(), accountQueryDictionary.Keys);
@@ -438,6 +441,23 @@ namespace BellaZo.Base.TransactionDataRealData
     {
       // The indexer throws if a returned balance has an account that is not in the dictionary.
       return balances.Where(b => accountQueryDictionary[b.Account] == query);
+    }
+
+    private static List<QueryByDateParameter> GetBatchQueries(IEnumerable<QueryByDateParameter> simpleQueries)
+    {
+      var accounts = new HashSet<IAccount>();
+      var batch = new List<QueryByDateParameter>();
+      foreach (var query in simpleQueries)
+      {
+        var queryAccounts = query.GetAccountFilter().Single().GetAccounts().ToList();
+        if (!queryAccounts.Any(accounts.Contains))
+        {
+          accounts.UnionWith(queryAccounts);
+          batch.Add(query);
+        }
+      }
+
+      return batch;
     }
 
     private static List<QueryByDateParameter> GetSimpleAccountListQueries(IEnumerable<QueryByDateParameter> parameters)
