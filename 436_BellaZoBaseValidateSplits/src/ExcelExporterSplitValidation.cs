@@ -19,7 +19,7 @@ namespace BellaZo.Base.ValidateSplits
   {
     private readonly ReportParameterDefault _parameter;
     private readonly List<SplitValidation> _validations;
-    private List<INumberNameDescriptionObject> _collapsed;
+    private List<INumberNameDescriptionObject> _collapsed = new List<INumberNameDescriptionObject>();
 
     /// <summary>
     /// Initialisiert eine Instanz des <see cref="ExcelExporterSplitValidation"/> Typs.
