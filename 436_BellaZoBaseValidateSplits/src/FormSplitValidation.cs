@@ -226,9 +226,9 @@ namespace BellaZo.Base.ValidateSplits
                     _grid.AddNode(validationNode, sourceValidation, string.Empty, validationValues);
                 }
 
-                // This extra row is added only when the demand amount without source is non-zero.
-                // A clean amount without source is therefore not shown on its own.
-                if (validation.DemandAmountWithoutSource != 0)
+                // This extra row is added only when the demand or clean amount without source is
+                // non-zero.
+                if (validation.DemandAmountWithoutSource != 0 || validation.CleanAmountWithoutSource != 0)
                 {
                     Dictionary<int, decimal> validationValues = new Dictionary<int, decimal>();
 
