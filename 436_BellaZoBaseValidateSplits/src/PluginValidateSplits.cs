@@ -151,6 +151,8 @@ namespace BellaZo.Base.ValidateSplits
 					catch (Exception ex)
 					{
 						Trace.WriteLine(ex);
+						if (!form.IsDisposed)
+							form.Invoke(new MethodInvoker(delegate { form.Status = status; }));
 						ReportException.AskThenReport(ex, form);
 					}
 				}, caller
