@@ -350,7 +350,7 @@ public partial class FormCreatePersonalAccount : FormDialog, ICustomFormatter
       if (nameParts.AreMultiple())
       {
         if (_individualNameAssignment == "0")
-          return ViewModelContact.Main.Surname = nameParts[0];
+          return nameParts[0];
 
         // Example: "First Middle Last" gives "Last". "2" does the same with '#'.
         if (_individualNameAssignment == "1")
