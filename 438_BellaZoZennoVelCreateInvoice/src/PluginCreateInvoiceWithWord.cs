@@ -522,6 +522,10 @@ namespace BellaZo.ZennoVel.CreateInvoice
 			{
 				// Each summary line reads: sum, rate, split sum, and gross. For example 100.00 net
 				// and 19.00 tax at 19 % gives "100.00 €  19%  19.00 €  119.00 €".
+				if (parameter[Resources.ParamSummary].Length > 0)
+				{
+					parameter[Resources.ParamSummary] += "\n";
+				}
 				parameter[Resources.ParamSummary] += "\t\t" + postSum[account].ToString("0.00") + " €" +
 													 "\t" + GetPercentBook(account).ToString("0") + "%" +
 													 "\t" + postSumCashDiscount[account].ToString("0.00") + " €" +
