@@ -83,6 +83,9 @@ namespace Salary.Base.Classes {
 					// previous main type. Setting the same type again clears nothing and raises no
 					// event.
 					_accounts.Clear();
+					if (value != null) {
+						_accounts.Add(value, null);
+					}
 					OnChangedMainType();
 				}
 			}
@@ -230,8 +233,8 @@ namespace Salary.Base.Classes {
 		/// </summary>
 		public bool IsComplete() {
 			if (MainType != null) {
-				// Without a main type the group is never complete. With a main type and no
-				// entries, All returns true.
+				// Without a main type the group is never complete. With one, its own entry is
+				// checked too, so the main account must be set as well.
 				return _accounts.All(p => p.Value != null);
 			}
 			return false;
