@@ -165,9 +165,11 @@ namespace Salary.Base.Classes {
 				// The fields are assigned directly, so no GroupChanged is raised while the copy is
 				// built.
 				clone._debit = this.Debit.Clone();
+				clone._debit.Changed += clone.Debit_Changed;
 			}
 			if (this.Credit != null) {
 				clone._credit = this.Credit.Clone();
+				clone._credit.Changed += clone.Credit_Changed;
 			}
 			return clone;
 		}
