@@ -142,6 +142,7 @@ namespace Salary.Base.Controls {
 		}
 
 		private bool InEditableCell() {
+			if (_value == null) return false;
 			if (InColumn(_TYPENUMBER)) return InMainRow;
 			else if (InColumn(_ACCOUNTNUMBER)) return !InMainRow  || _value.MainType != null;
 			return false;
@@ -207,7 +208,7 @@ namespace Salary.Base.Controls {
             // box.
             IAccountType accountType = _rowMap.ContainsValue(CurrentRow) ? _rowMap[CurrentRow] : null;
 
-            if (InColumn(_TYPENUMBER) && InMainRow) {
+            if (InColumn(_TYPENUMBER) && InMainRow && _value != null) {
                 if (_value.Client != null) {
                     _comboBox.Add<IMainAccountType>(_value.Client.GetAvailableMainTypes());
                     _comboBox.Selected = accountType;
