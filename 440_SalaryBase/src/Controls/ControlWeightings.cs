@@ -43,7 +43,12 @@ namespace Salary.Base.Controls {
 		private void _grid_ValidateEdit(object sender, C1.Win.C1FlexGrid.ValidateEditEventArgs e) {
 			// Only 0 to 100 percent inclusive is accepted, e.g. 100 gives 1 and passes, 101 gives
 			// 1.01 and is rejected.
-			decimal factor = decimal.Parse(_grid.Editor.Text) / 100m;
+			decimal factor;
+			if (!decimal.TryParse(_grid.Editor.Text, out factor)) {
+				e.Cancel = true;
+				return;
+			}
+			factor /= 100m;
 			e.Cancel = ((factor < 0) || (factor > 1));
 		}
 
