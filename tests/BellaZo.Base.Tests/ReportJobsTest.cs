@@ -300,6 +300,48 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 412 with its details: a colour for positive values, chosen after Auswerten, colours the
+        /// open item's 119 (the detail columns beside it hold no subtotals).
+        /// </summary>
+        [TestMethod]
+        public void OpenItemList_WithDetails_TakesTheColourOfPositiveValues()
+        {
+            var chart = ReportSteps.BookDebtorInvoice("1523", out var debtor);
+            var form = ReportsTest.Open<FormOpList>("Debitoren-Kreditoren-Liste...");
+            var colour = Ui.Run(() => form.TextColorPositive, form);
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.AccountType = (IMainAccountType)debtor.Type;
+                    form.Begin = _date;
+                    form.End = _date;
+                    Ui.Find<CheckBox>(form, "_checkBoxDetails").Checked = true;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                ReportSteps.WaitForTexts(form, r => r.Contains("Rechnung 1"), "Offene Posten mit Details");
+                Ui.Run(() => form.TextColorPositive = Color.Purple, form);
+                var shown = Ui.Run(() =>
+                {
+                    var grid = Ui.Find<C1FlexGrid>(form, "_grid");
+                    var row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(r => grid.GetDataDisplay(r, 0) == "R1");
+                    return string.Join("|", Enumerable.Range(0, grid.Cols.Count).Where(c => grid[row, c] is decimal).Select(c =>
+                        ((decimal)grid[row, c]).ToString("0") + (grid.GetCellRange(row, c).Style?.ForeColor == Color.Purple ? " lila" : string.Empty)));
+                }, form);
+                Assert.AreEqual("119 lila", shown);
+            }
+            finally
+            {
+                Ui.Run(() =>
+                {
+                    form.TextColorPositive = colour;
+                    form.Close();
+                }, form);
+            }
+        }
+
+        /// <summary>
         /// 414 from the menu: the debtor reconciled against the revenues over the day: the invoice
         /// (119 on both sides) reconciles, a cash sale of 30 stands as revenue without a debtor
         /// (under its contra account, the bank); its details (context menu of its row) list the sale.
