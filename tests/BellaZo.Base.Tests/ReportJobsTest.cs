@@ -246,6 +246,52 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 416 on a payment from the bank with its cost centre to a debtor's open item: the ticks
+        /// of "Nebenkonten anzeigen" and "Postenkonten anzeigen" in the window's context menu agree
+        /// with whether the cost centre's and the open item's accounts are shown.
+        /// </summary>
+        [TestMethod]
+        public void TAccounts_MenuTicksAgreeWithTheAccountsShown()
+        {
+            var chart = ProgramSteps.CreateChart("1522");
+            var costCentre = ManagementSteps.CreateInternalAccount(chart, true);
+            ProgramSteps.Save(() => Ui.Facade.Save(new Rule(RuleType.Branch, chart.Bank, costCentre)));
+            var item = OpenItemSteps.CreateOpenItem(OpenItemSteps.CreateDebtor(chart), "R1", _date);
+            var user = ProgramSteps.Get<IPluginAuth>().Current;
+            var circle = new AccountingCircle(chart.Unit, null, chart.DocumentType, user);
+            circle.Add(new AccountingCircleData(_date, _date, "B1", "Zahlung", string.Empty, user));
+            var row = new AccountingCircleRow(circle, 119m, chart.Unit, 119m);
+            row.Add(AccountingSide.Debit, chart.Bank, costCentre);
+            row.Add(AccountingSide.Credit, item.MainAccount, item);
+            circle.Add(row);
+            ProgramSteps.TransactionData.Book(circle);
+            var journal = ReportSteps.Journal(chart.Client, 1);
+            ContextMenu.Click(ContextMenu.Select(journal, "Zahlung"), "T-Konten anzeigen");
+            ReportSteps.Close(journal);
+            var form = Ui.WaitForForm<FormTAccounts>();
+            try
+            {
+                ReportSteps.WaitForTexts(form, t => t.Contains("119"), "T-Konten");
+                var view = Ui.Run(() => Ui.Find<ControlTAccounts>(form, "_controlTAccounts"), form);
+                var shown = Ui.Run(() => Ui.Find<FlowLayoutPanel>(view, "_flowLayoutPanel").Controls.OfType<ControlAccountBase>()
+                    .Select(c => c.Account.Degree + ":" + c.Visible).ToArray(), form);
+                var ticks = Ui.Run(() =>
+                {
+                    var menu = ContextMenu.Open(view);
+                    var checks = menu.Items.OfType<ToolStripMenuItem>().ToDictionary(i => i.Text, i => i.Checked);
+                    menu.Close();
+                    return checks;
+                }, form);
+                CollectionAssert.Contains(shown, "Internal:" + ticks["Nebenkonten anzeigen"], string.Join(", ", shown));
+                CollectionAssert.Contains(shown, "OpenItem:" + ticks["Postenkonten anzeigen"], string.Join(", ", shown));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
         /// 403 through the context menu of a tagged circle's row in the journal: the window lists its tag by the kind's
         /// description, with the user who set it.
         /// </summary>
