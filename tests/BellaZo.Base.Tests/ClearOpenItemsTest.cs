@@ -1,8 +1,10 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.ClearOpenItems;
 using BellaZo.Base.Lib;
+using BellaZo.Base.ReportsLib;
 using BellaZo.Tests.Shared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -78,6 +80,50 @@ namespace BellaZo.Base.Tests
             var clearing = ProgramSteps.TransactionData.GetAccountingCircles(new QueryByJournalParameter(chart.Client)).OrderBy(c => c.Id).Last();
             Assert.AreEqual("AZ", clearing.DocumentType.Number);
             Ui.Run(() => form.Close(), form);
+        }
+
+        /// <summary>
+        /// 350: once the list suggests the invoice and the payment, the view "nur nicht eindeutige"
+        /// hides them; the item booked on two days, ticked there, is selected.
+        /// </summary>
+        [TestMethod]
+        public void ClearOpenItems_TickAfterTheViewHidesTheSuggestion_SelectsTheItem()
+        {
+            var chart = ProgramSteps.CreateChart("952");
+            var debtor = OpenItemSteps.CreateDebtor(chart);
+            var invoice = OpenItemSteps.CreateOpenItem(debtor, "R-3", _date);
+            var payment = OpenItemSteps.CreateOpenItem(debtor, "Z-3", _date);
+            var twice = OpenItemSteps.CreateOpenItem(debtor, "N-3", _date);
+            OpenItemSteps.BookInvoice(chart, invoice, _date, 100m, "Rechnung");
+            OpenItemSteps.BookPayment(chart, payment, _date, 100m, "Zahlung");
+            OpenItemSteps.BookInvoice(chart, twice, _date, 50m, "Rechnung");
+            OpenItemSteps.BookInvoice(chart, twice, _date.AddDays(1), 30m, "Nachberechnung");
+
+            var form = ReportSteps.ClearingWindow(debtor);
+            var accept = Ui.Find<ControlOpenItemList>(form, "_controlOpenItemList").ContextMenuStrip.Items["_toolStripMenuItemAccept"];
+            var views = (ToolStripDropDownButton)Ui.Find<ToolStrip>(form, "_toolStripOpenItemViewSelection").Items[0];
+            try
+            {
+                Ui.WaitUntil(() => Ui.Run(() => accept.Enabled, form), "der Vorschlag");
+                Ui.Run(() => views.DropDownItems["_toolStripMenuItemOnlyNotClear"].PerformClick(), form);
+                var grid = ReportSteps.OpenItemRow(form, "N-3");
+                Ui.Run(() =>
+                {
+                    var cell = grid.GetCellRect(grid.Row, grid.Cols["columnCheck"].Index);
+                    BookingSteps.Click(grid, new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
+                }, form);
+
+                CollectionAssert.AreEqual(new[] { twice }, Ui.Run(() => form.GetSelected().Select(b => b.Account).ToArray(), form));
+            }
+            finally
+            {
+                // The view is kept for the next window: back to one that shows every listed item.
+                Ui.Run(() =>
+                {
+                    views.DropDownItems["_toolStripMenuItemBalanceDifferentZeroOrNotClear"].PerformClick();
+                    form.Close();
+                }, form);
+            }
         }
     }
 }
