@@ -130,9 +130,8 @@ namespace BellaZo.Base.ValidateSplits
             CurrentRowIndex++;
           }
 
-          // The unassigned row is written only when the demand remainder is nonzero. A clean
-          // remainder on its own is not shown.
-          if (validation.DemandAmountWithoutSource != decimal.Zero)
+          // The unassigned row is written only when the demand or clean remainder is nonzero.
+          if (validation.DemandAmountWithoutSource != decimal.Zero || validation.CleanAmountWithoutSource != decimal.Zero)
           {
             SetOutlineLevel(1, 2, _collapsed.Contains(validation.Account), true, -1);
             WriteStrings(2, ReportsResources.NotNamedNumber, ReportsResources.NotNamedName);
