@@ -281,7 +281,8 @@ namespace BellaZo.Base.TransactionDataRealData
       var simpleQueries = GetSimpleAccountListQueries(queries);
       if (simpleQueries.Any())
       {
-        simpleQueries = GetBatchQueries(simpleQueries);
+        var first = simpleQueries.First();
+        simpleQueries = GetBatchQueries(simpleQueries.Where(q => Equals(q.Assessment, first.Assessment) && Equals(q.AssessmentRange, first.AssessmentRange) && Equals(q.Begin, first.Begin) && Equals(q.End, first.End)));
         queries = queries.WhereNot(simpleQueries.Contains).ToArray();
         var accountQueryDictionary = CreateAccountQueryDictionary(simpleQueries);
         var parameter = ToParameterSimple(simpleQueries.First(), accountQueryDictionary.Keys);
