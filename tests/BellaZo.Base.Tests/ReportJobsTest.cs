@@ -524,6 +524,46 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 436 from the menu: a split account (19 %) that took 19 from the bank and gave 19 to a
+        /// debtor's open item, still open, over the day shows nothing booked without a source, but
+        /// the 19 from the bank cleaned.
+        /// </summary>
+        [TestMethod]
+        public void SplitValidation_ShowsTheCleanAmountWithoutSource()
+        {
+            var chain = new OpenItemChain("1523", _date);
+            var split = ProgramSteps.Save(() =>
+            {
+                var account = MainAccount.CreateSplitAccount(chain.Chart.Class, 19m, 19m);
+                Ui.Facade.Save(account);
+                Ui.Facade.Save(new AccountData(account, "1576", "Vorsteuer", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+                return account;
+            });
+            var item = chain.CreateOpenItem(chain.Debtor, "R-1");
+            chain.Book("Vorsteuer", 19m, new IAccount[] { split }, new IAccount[] { chain.Chart.Bank });
+            chain.Book("Gutschrift", 19m, new IAccount[] { chain.Debtor, item }, new IAccount[] { split });
+
+            var form = ReportsTest.Open<FormSplitValidation>("Splitprüfung...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chain.Chart.Client;
+                    form.Begin = _date;
+                    form.End = _date;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                // Booked 19 and -19 without a source; only the 19 from the bank is cleaned.
+                var rows = ReportSteps.WaitForTexts(form, r => r.StartsWith("Σ|Vorsteuer"), "Splitprüfung");
+                CollectionAssert.Contains(rows, "Σ|Vorsteuer|0|0|0|0|19|0|0|19|", string.Join("\n", rows));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
         /// 341 through 340: a circle list shows the column "Letzte Änderung" with the time of the
         /// circle's last change of data, and nothing for a circle never changed.
         /// </summary>
