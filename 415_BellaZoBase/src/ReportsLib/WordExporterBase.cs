@@ -30,8 +30,7 @@ namespace BellaZo.Base.ReportsLib
     {
       // Works on a copy so the template can be reused for further exports.
       var outputStream = new MemoryStream();
-      var templateBytes = _template.ToArray();
-      outputStream.Write(templateBytes, 0, templateBytes.Length);
+      _template.WriteTo(outputStream);
 
       using (var document = WordprocessingDocument.Open(outputStream, true))
       {
