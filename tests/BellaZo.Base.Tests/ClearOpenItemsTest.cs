@@ -24,11 +24,7 @@ namespace BellaZo.Base.Tests
         public void ClearOpenItems_BooksTheClearingCircleOfTheChosenItems()
         {
             var chart = ProgramSteps.CreateChart("185");
-            var debtor = OpenItemSteps.CreateDebtor(chart);
-            var invoice = OpenItemSteps.CreateOpenItem(debtor, "R-1", _date);
-            var payment = OpenItemSteps.CreateOpenItem(debtor, "Z-1", _date);
-            OpenItemSteps.BookInvoice(chart, invoice, _date, 100m, "Rechnung");
-            OpenItemSteps.BookPayment(chart, payment, _date, 100m, "Zahlung");
+            var debtor = BookInvoiceAndPayment(chart, "1", out var invoice, out var payment);
 
             var form = ReportSteps.ClearingWindow(debtor);
             Ui.Run(() => form.Select(invoice, payment), form);
@@ -60,11 +56,7 @@ namespace BellaZo.Base.Tests
                 Ui.Facade.Save(new DocumentTypeData(type, "AZ", "Ausziffern", "", ""));
                 return type;
             });
-            var debtor = OpenItemSteps.CreateDebtor(chart);
-            var invoice = OpenItemSteps.CreateOpenItem(debtor, "R-2", _date);
-            var payment = OpenItemSteps.CreateOpenItem(debtor, "Z-2", _date);
-            OpenItemSteps.BookInvoice(chart, invoice, _date, 100m, "Rechnung");
-            OpenItemSteps.BookPayment(chart, payment, _date, 100m, "Zahlung");
+            var debtor = BookInvoiceAndPayment(chart, "2", out var invoice, out var payment);
 
             var form = ReportSteps.ClearingWindow(debtor);
             Ui.Run(() => form.Select(invoice, payment), form);
@@ -90,12 +82,8 @@ namespace BellaZo.Base.Tests
         public void ClearOpenItems_TickAfterTheViewHidesTheSuggestion_SelectsTheItem()
         {
             var chart = ProgramSteps.CreateChart("952");
-            var debtor = OpenItemSteps.CreateDebtor(chart);
-            var invoice = OpenItemSteps.CreateOpenItem(debtor, "R-3", _date);
-            var payment = OpenItemSteps.CreateOpenItem(debtor, "Z-3", _date);
+            var debtor = BookInvoiceAndPayment(chart, "3", out _, out _);
             var twice = OpenItemSteps.CreateOpenItem(debtor, "N-3", _date);
-            OpenItemSteps.BookInvoice(chart, invoice, _date, 100m, "Rechnung");
-            OpenItemSteps.BookPayment(chart, payment, _date, 100m, "Zahlung");
             OpenItemSteps.BookInvoice(chart, twice, _date, 50m, "Rechnung");
             OpenItemSteps.BookInvoice(chart, twice, _date.AddDays(1), 30m, "Nachberechnung");
 
@@ -124,6 +112,19 @@ namespace BellaZo.Base.Tests
                     form.Close();
                 }, form);
             }
+        }
+
+        /// <summary>
+        /// A debtor of the chart with an invoice R-n and its payment Z-n, 100 each, booked on the day.
+        /// </summary>
+        private static MainAccount BookInvoiceAndPayment(Chart chart, string n, out IOpenItemAccount invoice, out IOpenItemAccount payment)
+        {
+            var debtor = OpenItemSteps.CreateDebtor(chart);
+            invoice = OpenItemSteps.CreateOpenItem(debtor, "R-" + n, _date);
+            payment = OpenItemSteps.CreateOpenItem(debtor, "Z-" + n, _date);
+            OpenItemSteps.BookInvoice(chart, invoice, _date, 100m, "Rechnung");
+            OpenItemSteps.BookPayment(chart, payment, _date, 100m, "Zahlung");
+            return debtor;
         }
     }
 }

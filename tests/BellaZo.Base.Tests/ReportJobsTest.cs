@@ -47,21 +47,7 @@ namespace BellaZo.Base.Tests
             {
                 // The window takes a client as it opens and asks for the rows.
                 Assert.AreEqual("Wählen Sie die Kontenklasse der Zeilen.", Ui.Run(() => form.Status, form));
-                Ui.Run(() =>
-                {
-                    // With one client (this test alone) the window takes it and hides its box.
-                    var clients = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient");
-                    if (clients.Visible)
-                    {
-                        ReportSteps.Choose(clients, chart.Client);
-                    }
-                    ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlRowAccounts"), "_comboBox"), chart.Type);
-                    ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlColumnAccounts"), "_comboBox"), debtor.Type);
-                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date;
-                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").End = _date;
-                }, form);
-                Ui.ClickShown(Ui.Find<Button>(form, "_buttonExecute"));
-                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("119"), "Kreuztabelle gefüllt");
+                var rows = ExecuteCrossTable(form, chart, debtor);
                 Assert.IsTrue(rows.Any(r => r.Contains("8400") && r.Contains("-119")), string.Join("\n", rows));
 
                 var file = ReportsTest.TempFile();
@@ -253,19 +239,12 @@ namespace BellaZo.Base.Tests
         [TestMethod]
         public void TAccounts_MenuTicksAgreeWithTheAccountsShown()
         {
-            var chart = ProgramSteps.CreateChart("1522");
-            var costCentre = ManagementSteps.CreateInternalAccount(chart, true);
-            ProgramSteps.Save(() => Ui.Facade.Save(new Rule(RuleType.Branch, chart.Bank, costCentre)));
-            var item = OpenItemSteps.CreateOpenItem(OpenItemSteps.CreateDebtor(chart), "R1", _date);
-            var user = ProgramSteps.Get<IPluginAuth>().Current;
-            var circle = new AccountingCircle(chart.Unit, null, chart.DocumentType, user);
-            circle.Add(new AccountingCircleData(_date, _date, "B1", "Zahlung", string.Empty, user));
-            var row = new AccountingCircleRow(circle, 119m, chart.Unit, 119m);
-            row.Add(AccountingSide.Debit, chart.Bank, costCentre);
-            row.Add(AccountingSide.Credit, item.MainAccount, item);
-            circle.Add(row);
-            ProgramSteps.TransactionData.Book(circle);
-            var journal = ReportSteps.Journal(chart.Client, 1);
+            var chain = new OpenItemChain("1522", _date);
+            var costCentre = ManagementSteps.CreateInternalAccount(chain.Chart, true);
+            ProgramSteps.Save(() => Ui.Facade.Save(new Rule(RuleType.Branch, chain.Chart.Bank, costCentre)));
+            var item = chain.CreateOpenItem(chain.Debtor, "R1");
+            chain.Book("Zahlung", 119m, new IAccount[] { chain.Chart.Bank, costCentre }, new IAccount[] { chain.Debtor, item });
+            var journal = ReportSteps.Journal(chain.Chart.Client, 1);
             ContextMenu.Click(ContextMenu.Select(journal, "Zahlung"), "T-Konten anzeigen");
             ReportSteps.Close(journal);
             var form = Ui.WaitForForm<FormTAccounts>();
@@ -328,13 +307,7 @@ namespace BellaZo.Base.Tests
             var form = ReportsTest.Open<FormOpList>("Debitoren-Kreditoren-Liste...");
             try
             {
-                Ui.Run(() =>
-                {
-                    form.MandatoryClient = chart.Client;
-                    form.AccountType = (IMainAccountType)debtor.Type;
-                    form.Begin = _date;
-                    form.End = _date;
-                }, form);
+                ChooseTheDebtorsOfTheDay(form, chart, debtor);
                 ReportSteps.Click(form, "_buttonExecute");
                 var rows = ReportSteps.WaitForTexts(form, r => r.Contains("R1"), "Offene Posten");
                 Assert.IsTrue(rows.Any(r => r.Contains("R1") && r.Contains("119")), string.Join("\n", rows));
@@ -357,14 +330,8 @@ namespace BellaZo.Base.Tests
             var colour = Ui.Run(() => form.TextColorPositive, form);
             try
             {
-                Ui.Run(() =>
-                {
-                    form.MandatoryClient = chart.Client;
-                    form.AccountType = (IMainAccountType)debtor.Type;
-                    form.Begin = _date;
-                    form.End = _date;
-                    Ui.Find<CheckBox>(form, "_checkBoxDetails").Checked = true;
-                }, form);
+                ChooseTheDebtorsOfTheDay(form, chart, debtor);
+                Ui.Run(() => Ui.Find<CheckBox>(form, "_checkBoxDetails").Checked = true, form);
                 ReportSteps.Click(form, "_buttonExecute");
                 ReportSteps.WaitForTexts(form, r => r.Contains("Rechnung 1"), "Offene Posten mit Details");
                 Ui.Run(() => form.TextColorPositive = Color.Purple, form);
@@ -487,13 +454,7 @@ namespace BellaZo.Base.Tests
         public void SplitValidation_ShowsTheAmountsOfTheSplitAccounts()
         {
             var chart = ProgramSteps.CreateChart("1521");
-            var split = ProgramSteps.Save(() =>
-            {
-                var account = MainAccount.CreateSplitAccount(chart.Class, 19m, 19m);
-                Ui.Facade.Save(account);
-                Ui.Facade.Save(new AccountData(account, "1576", "Vorsteuer", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
-                return account;
-            });
+            var split = CreateSplitAccount(chart);
             var user = ProgramSteps.Get<IPluginAuth>().Current;
             var circle = new AccountingCircle(chart.Unit, null, chart.DocumentType, user);
             circle.Add(new AccountingCircleData(_date, _date, "B1", "Vorsteuer", string.Empty, user));
@@ -503,24 +464,9 @@ namespace BellaZo.Base.Tests
             circle.Add(row);
             ProgramSteps.TransactionData.Book(circle);
 
-            var form = ReportsTest.Open<FormSplitValidation>("Splitprüfung...");
-            try
-            {
-                Ui.Run(() =>
-                {
-                    form.MandatoryClient = chart.Client;
-                    form.Begin = _date;
-                    form.End = _date;
-                }, form);
-                ReportSteps.Click(form, "_buttonExecute");
-                // Booked and cleaned 19, all of it without a source, so all of it a difference.
-                var rows = ReportSteps.WaitForTexts(form, r => r.StartsWith("Σ|Vorsteuer"), "Splitprüfung");
-                CollectionAssert.Contains(rows, "Σ|Vorsteuer|19|0|0|19|19|0|0|19|", string.Join("\n", rows));
-            }
-            finally
-            {
-                Ui.Run(form.Close);
-            }
+            // Booked and cleaned 19, all of it without a source, so all of it a difference.
+            var rows = SplitValidationRows(chart);
+            CollectionAssert.Contains(rows, "Σ|Vorsteuer|19|0|0|19|19|0|0|19|", string.Join("\n", rows));
         }
 
         /// <summary>
@@ -532,35 +478,14 @@ namespace BellaZo.Base.Tests
         public void SplitValidation_ShowsTheCleanAmountWithoutSource()
         {
             var chain = new OpenItemChain("1523", _date);
-            var split = ProgramSteps.Save(() =>
-            {
-                var account = MainAccount.CreateSplitAccount(chain.Chart.Class, 19m, 19m);
-                Ui.Facade.Save(account);
-                Ui.Facade.Save(new AccountData(account, "1576", "Vorsteuer", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
-                return account;
-            });
+            var split = CreateSplitAccount(chain.Chart);
             var item = chain.CreateOpenItem(chain.Debtor, "R-1");
             chain.Book("Vorsteuer", 19m, new IAccount[] { split }, new IAccount[] { chain.Chart.Bank });
             chain.Book("Gutschrift", 19m, new IAccount[] { chain.Debtor, item }, new IAccount[] { split });
 
-            var form = ReportsTest.Open<FormSplitValidation>("Splitprüfung...");
-            try
-            {
-                Ui.Run(() =>
-                {
-                    form.MandatoryClient = chain.Chart.Client;
-                    form.Begin = _date;
-                    form.End = _date;
-                }, form);
-                ReportSteps.Click(form, "_buttonExecute");
-                // Booked 19 and -19 without a source; only the 19 from the bank is cleaned.
-                var rows = ReportSteps.WaitForTexts(form, r => r.StartsWith("Σ|Vorsteuer"), "Splitprüfung");
-                CollectionAssert.Contains(rows, "Σ|Vorsteuer|0|0|0|0|19|0|0|19|", string.Join("\n", rows));
-            }
-            finally
-            {
-                Ui.Run(form.Close);
-            }
+            // Booked 19 and -19 without a source; only the 19 from the bank is cleaned.
+            var rows = SplitValidationRows(chain.Chart);
+            CollectionAssert.Contains(rows, "Σ|Vorsteuer|0|0|0|0|19|0|0|19|", string.Join("\n", rows));
         }
 
         /// <summary>
@@ -671,25 +596,81 @@ namespace BellaZo.Base.Tests
             var form = ReportsTest.Open<FormCrossTable>("Kreuztabelle...");
             try
             {
-                Ui.Run(() =>
-                {
-                    var clients = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient");
-                    if (clients.Visible)
-                    {
-                        ReportSteps.Choose(clients, chart.Client);
-                    }
-                    ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlRowAccounts"), "_comboBox"), chart.Type);
-                    ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlColumnAccounts"), "_comboBox"), debtor.Type);
-                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date;
-                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").End = _date;
-                }, form);
-                Ui.ClickShown(Ui.Find<Button>(form, "_buttonExecute"));
-                ReportSteps.WaitForTexts(form, r => r.Contains("119"), "Kreuztabelle gefüllt");
+                ExecuteCrossTable(form, chart, debtor);
 
                 Ui.Run(() => Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date.AddDays(1), form);
 
                 Assert.IsFalse(Ui.Run(() => Ui.Find<Button>(form, "_buttonExport").Enabled, form), "Export der alten Salden unter dem neuen Zeitraum");
                 Assert.IsFalse(ReportSteps.Texts(form).Any(r => r.Contains("119")), string.Join("\n", ReportSteps.Texts(form)));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// 408's boxes set as the user sets them: the client, the revenues' type as rows and the
+        /// debtor's as columns, the day as period; Auswerten clicked, the rows once the 119 shows.
+        /// </summary>
+        private static string[] ExecuteCrossTable(FormCrossTable form, Chart chart, MainAccount debtor)
+        {
+            Ui.Run(() =>
+            {
+                // With one client (this test alone) the window takes it and hides its box.
+                var clients = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient");
+                if (clients.Visible)
+                {
+                    ReportSteps.Choose(clients, chart.Client);
+                }
+                ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlRowAccounts"), "_comboBox"), chart.Type);
+                ReportSteps.Choose(Ui.Find<ComboBoxVisibleUniqueObjectExtended>(Ui.Find<ControlComboBoxAccountTypeAccounts>(form, "_controlColumnAccounts"), "_comboBox"), debtor.Type);
+                Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date;
+                Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").End = _date;
+            }, form);
+            Ui.ClickShown(Ui.Find<Button>(form, "_buttonExecute"));
+            return ReportSteps.WaitForTexts(form, r => r.Contains("119"), "Kreuztabelle gefüllt");
+        }
+
+        /// <summary>
+        /// 412's boxes: the client, the debtor's type and the day.
+        /// </summary>
+        private static void ChooseTheDebtorsOfTheDay(FormOpList form, Chart chart, MainAccount debtor) => Ui.Run(() =>
+        {
+            form.MandatoryClient = chart.Client;
+            form.AccountType = (IMainAccountType)debtor.Type;
+            form.Begin = _date;
+            form.End = _date;
+        }, form);
+
+        /// <summary>
+        /// A split account of 19 % in the chart's class: 1576 Vorsteuer.
+        /// </summary>
+        private static MainAccount CreateSplitAccount(Chart chart) => ProgramSteps.Save(() =>
+        {
+            var account = MainAccount.CreateSplitAccount(chart.Class, 19m, 19m);
+            Ui.Facade.Save(account);
+            Ui.Facade.Save(new AccountData(account, "1576", "Vorsteuer", "", new DateTime(2000, 1, 1), AccountCategory.Asset, SubtotalCondition.Normal));
+            return account;
+        });
+
+        /// <summary>
+        /// 436 from the menu, Auswerten over the day for the chart's client: the rows once the split
+        /// account's sum row shows.
+        /// </summary>
+        private static string[] SplitValidationRows(Chart chart)
+        {
+            var form = ReportsTest.Open<FormSplitValidation>("Splitprüfung...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    form.Begin = _date;
+                    form.End = _date;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                return ReportSteps.WaitForTexts(form, r => r.StartsWith("Σ|Vorsteuer"), "Splitprüfung");
             }
             finally
             {

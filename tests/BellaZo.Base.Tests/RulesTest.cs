@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.Base.EditAccountTypeRules;
@@ -80,29 +81,13 @@ namespace BellaZo.Base.Tests
         public void EditContraRulesExtended_StoresTheRuleBetweenTheChosenAccounts()
         {
             var chart = ProgramSteps.CreateChart("8173");
-            var other = ProgramSteps.Save(() =>
-            {
-                var type = chart.Client.CreateMainAccountType(false);
-                Ui.Facade.Save(type);
-                Ui.Facade.Save(new AccountTypeData(type, "2", "Aufwand", ""));
-                var accountClass = new AccountClass(type);
-                Ui.Facade.Save(accountClass);
-                Ui.Facade.Save(new AccountClassData(accountClass, "2", "Kosten", ""));
-                var account = new MainAccount(accountClass);
-                Ui.Facade.Save(account);
-                Ui.Facade.Save(new AccountData(account, "4000", "Wareneinkauf", "", new DateTime(2000, 1, 1), AccountCategory.Nominal, SubtotalCondition.Normal));
-                return account;
-            });
+            var other = CreateExpenseAccount(chart);
             var form = ManagementSteps.Show(chart.Type);
             var page = ManagementSteps.Page<ControlRulesExtended>(form, "Gegenkonten (Haben/Soll)");
 
             Ui.Run(() =>
             {
-                Ui.Find<ControlVisibleSelection>(page, "_controlVisibleSelectionLeft").ShowAll = true;
-                Ui.Find<ControlVisibleSelection>(page, "_controlVisibleSelectionRight").ShowAll = true;
-                var tree = Ui.Find<TreeView>(page, "_treeView");
-                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Tag == other);
-                var item = Ui.Find<ListView>(page, "_listView").Items.Cast<ListViewItem>().Single(i => i.Tag == chart.Bank);
+                var item = ChooseOnTheLeft(page, other).Single(i => i.Tag == chart.Bank);
                 item.Selected = true;
                 item.Checked = true;
             });
@@ -142,30 +127,14 @@ namespace BellaZo.Base.Tests
         public void EditContraRulesExtended_UntickAndTickAgain_KeepsTheOneRule()
         {
             var chart = ProgramSteps.CreateChart("9203");
-            var other = ProgramSteps.Save(() =>
-            {
-                var type = chart.Client.CreateMainAccountType(false);
-                Ui.Facade.Save(type);
-                Ui.Facade.Save(new AccountTypeData(type, "2", "Aufwand", ""));
-                var accountClass = new AccountClass(type);
-                Ui.Facade.Save(accountClass);
-                Ui.Facade.Save(new AccountClassData(accountClass, "2", "Kosten", ""));
-                var account = new MainAccount(accountClass);
-                Ui.Facade.Save(account);
-                Ui.Facade.Save(new AccountData(account, "4000", "Wareneinkauf", "", new DateTime(2000, 1, 1), AccountCategory.Nominal, SubtotalCondition.Normal));
-                Ui.Facade.Save(new Rule(RuleType.Contra, chart.Bank, account));
-                return account;
-            });
+            var other = CreateExpenseAccount(chart);
+            ProgramSteps.Save(() => Ui.Facade.Save(new Rule(RuleType.Contra, chart.Bank, other)));
             var form = ManagementSteps.Show(chart.Type);
             var page = ManagementSteps.Page<ControlRulesExtended>(form, "Gegenkonten (Haben/Soll)");
 
             Ui.Run(() =>
             {
-                Ui.Find<ControlVisibleSelection>(page, "_controlVisibleSelectionLeft").ShowAll = true;
-                Ui.Find<ControlVisibleSelection>(page, "_controlVisibleSelectionRight").ShowAll = true;
-                var tree = Ui.Find<TreeView>(page, "_treeView");
-                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Tag == other);
-                var items = Ui.Find<ListView>(page, "_listView").Items.Cast<ListViewItem>().ToList();
+                var items = ChooseOnTheLeft(page, other);
                 var bank = items.Single(i => i.Tag == chart.Bank);
                 bank.Selected = true;
                 bank.Checked = false;
@@ -178,6 +147,37 @@ namespace BellaZo.Base.Tests
 
             Assert.AreEqual("1200-4000, 8400-4000", Ui.Run(() => string.Join(", ", chart.Bank.GetAvailableContraRules().Concat(chart.Revenue.GetAvailableContraRules())
                 .Select(r => r.Account1.Number + "-" + r.Account2.Number).OrderBy(r => r))));
+        }
+
+        /// <summary>
+        /// A second main type "Aufwand" of the chart's client, its class "Kosten" and in it the
+        /// account 4000 Wareneinkauf.
+        /// </summary>
+        private static MainAccount CreateExpenseAccount(Chart chart) => ProgramSteps.Save(() =>
+        {
+            var type = chart.Client.CreateMainAccountType(false);
+            Ui.Facade.Save(type);
+            Ui.Facade.Save(new AccountTypeData(type, "2", "Aufwand", ""));
+            var accountClass = new AccountClass(type);
+            Ui.Facade.Save(accountClass);
+            Ui.Facade.Save(new AccountClassData(accountClass, "2", "Kosten", ""));
+            var account = new MainAccount(accountClass);
+            Ui.Facade.Save(account);
+            Ui.Facade.Save(new AccountData(account, "4000", "Wareneinkauf", "", new DateTime(2000, 1, 1), AccountCategory.Nominal, SubtotalCondition.Normal));
+            return account;
+        });
+
+        /// <summary>
+        /// On the UI thread: 374's page shows all accounts on both sides and the account chosen in
+        /// its tree on the left; the items of the accounts on the right.
+        /// </summary>
+        private static List<ListViewItem> ChooseOnTheLeft(Control page, IAccount account)
+        {
+            Ui.Find<ControlVisibleSelection>(page, "_controlVisibleSelectionLeft").ShowAll = true;
+            Ui.Find<ControlVisibleSelection>(page, "_controlVisibleSelectionRight").ShowAll = true;
+            var tree = Ui.Find<TreeView>(page, "_treeView");
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Tag == account);
+            return Ui.Find<ListView>(page, "_listView").Items.Cast<ListViewItem>().ToList();
         }
     }
 }

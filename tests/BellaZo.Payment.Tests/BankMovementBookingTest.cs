@@ -71,13 +71,7 @@ namespace BellaZo.Payment.Tests
             StringAssert.Contains(PaymentJobSteps.Sheet(export), "|15.03.2024 15.03.2024 R-1 Rechnung 119.00 € EUR 166 532013000 37040044 Kunde A ");
             Ui.Run(fromCircle.Close, fromCircle);
 
-            string shown = null;
-            using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("", DialogResult.OK, text => shown = text)))
-            {
-                ContextMenu.Click(journal, "Saldenkontinuität prüfen");
-                Ui.WaitUntil(() => answerer.Done, "die Prüfung der Saldenkontinuität");
-            }
-            StringAssert.Contains(shown, "sind durchgängig.");
+            StringAssert.Contains(CheckBalanceContinuity(journal), "sind durchgängig.");
             Ui.Run(journal.FindForm().Close, journal);
 
             using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("Zuordnung entfernen", DialogResult.Yes)))
@@ -108,14 +102,22 @@ namespace BellaZo.Payment.Tests
             var journal = Journal.Open(chain.Chart.Client, Ui.Run(() => first.JournalMin.Value), Ui.Run(() => second.JournalMin.Value));
             Ui.WaitUntil(() => Ui.Run(() => journal.Rows.Count - journal.Rows.Fixed, journal) >= 4, "die Buchungen im Journal");
             Ui.Run(journal.SelectAll, journal);
+            StringAssert.Contains(CheckBalanceContinuity(journal), "sind durchgängig.");
+            Ui.Run(journal.FindForm().Close, journal);
+        }
+
+        /// <summary>
+        /// "Saldenkontinuität prüfen" from the journal's context menu: the message it answers with.
+        /// </summary>
+        private static string CheckBalanceContinuity(C1FlexGrid journal)
+        {
             string shown = null;
             using (var answerer = new DialogAnswerer(PaymentJobSteps.MessageBox("", DialogResult.OK, text => shown = text)))
             {
                 ContextMenu.Click(journal, "Saldenkontinuität prüfen");
                 Ui.WaitUntil(() => answerer.Done, "die Prüfung der Saldenkontinuität");
             }
-            StringAssert.Contains(shown, "sind durchgängig.");
-            Ui.Run(journal.FindForm().Close, journal);
+            return shown;
         }
     }
 }

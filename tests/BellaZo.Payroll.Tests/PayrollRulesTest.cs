@@ -107,26 +107,13 @@ namespace BellaZo.Payroll.Tests
         {
             var setup = ProgramSteps.Save(() => new PayrollSetup(ProgramSteps.CreateChart("2805")));
             var project = ProgramSteps.Save(() => PayrollSetup.Internal(setup.Billings, "P1", "Projekt 1"));
-            var payroll = ProgramSteps.Save(() =>
-            {
-                var created = new Lib.Payroll(2026, 3, setup.Employee1);
-                Ui.Facade.Save(created);
-                Ui.Facade.Save(new PayrollData(created, setup.Group, 0m));
-                return created;
-            });
+            var payroll = CreatePayroll(setup, 3);
             var form = ManagementSteps.Show(payroll);
             try
             {
                 CollectionAssert.IsSubsetOf(new[] { "Abrechnungsempfänger", "Verursacher", "Lohnzettel" }, ManagementSteps.Pages(form));
                 var page = ManagementSteps.Page<ControlProjectWeighting>(form, "Abrechnungsempfänger");
-                Ui.Run(() =>
-                {
-                    var grid = Ui.Find<C1FlexGrid>(page, "_grid");
-                    var row = grid.Rows.Cast<Row>().Single(r => r.UserData == project);
-                    grid.StartEditing(row.Index, grid.Cols["ColumnWeighting"].Index);
-                    grid.Editor.Text = "100";
-                    grid.FinishEditing();
-                });
+                EnterWeightings(page, project, "100");
                 ManagementSteps.Apply(form);
 
                 Assert.AreEqual(100m, Ui.Run(() => payroll.GetBillingWeighting(project)));
@@ -146,28 +133,12 @@ namespace BellaZo.Payroll.Tests
         {
             var setup = ProgramSteps.Save(() => new PayrollSetup(ProgramSteps.CreateChart("2811")));
             var project = ProgramSteps.Save(() => PayrollSetup.Internal(setup.Billings, "P1", "Projekt 1"));
-            var payroll = ProgramSteps.Save(() =>
-            {
-                var created = new Lib.Payroll(2026, 5, setup.Employee1);
-                Ui.Facade.Save(created);
-                Ui.Facade.Save(new PayrollData(created, setup.Group, 0m));
-                return created;
-            });
+            var payroll = CreatePayroll(setup, 5);
             var form = ManagementSteps.Show(payroll);
             try
             {
                 var page = ManagementSteps.Page<ControlProjectWeighting>(form, "Abrechnungsempfänger");
-                Ui.Run(() =>
-                {
-                    var grid = Ui.Find<C1FlexGrid>(page, "_grid");
-                    var row = grid.Rows.Cast<Row>().Single(r => r.UserData == project);
-                    foreach (var weighting in new[] { "100", "0" })
-                    {
-                        grid.StartEditing(row.Index, grid.Cols["ColumnWeighting"].Index);
-                        grid.Editor.Text = weighting;
-                        grid.FinishEditing();
-                    }
-                });
+                EnterWeightings(page, project, "100", "0");
                 ManagementSteps.Apply(form);
 
                 Assert.AreEqual(100m, Ui.Run(() => payroll.GetBillingWeighting(project)));
@@ -186,14 +157,7 @@ namespace BellaZo.Payroll.Tests
         public void PayrollData_RateEntered_IsThePayrollsRate()
         {
             var setup = ProgramSteps.Save(() => new PayrollSetup(ProgramSteps.CreateChart("2807")));
-            var payroll = ProgramSteps.Save(() =>
-            {
-                var created = new Lib.Payroll(2026, 4, setup.Employee1);
-                Ui.Facade.Save(created);
-                Ui.Facade.Save(new PayrollData(created, setup.Group, 0m));
-                Ui.Facade.Save(new WageEntry(created, setup.Gross, 3000m));
-                return created;
-            });
+            var payroll = CreatePayroll(setup, 4, 3000m);
             var form = ManagementSteps.Show(payroll);
             try
             {
@@ -218,14 +182,7 @@ namespace BellaZo.Payroll.Tests
         {
             var setup = ProgramSteps.Save(() => new PayrollSetup(ProgramSteps.CreateChart("2808")));
             var bonuses = ProgramSteps.Save(() => setup.Main("6100", "Sonderzahlungen", AccountCategory.Nominal));
-            var payroll = ProgramSteps.Save(() =>
-            {
-                var created = new Lib.Payroll(2026, 5, setup.Employee1);
-                Ui.Facade.Save(created);
-                Ui.Facade.Save(new PayrollData(created, setup.Group, 0m));
-                Ui.Facade.Save(new WageEntry(created, setup.Gross, 3000m));
-                return created;
-            });
+            var payroll = CreatePayroll(setup, 5, 3000m);
             var form = ManagementSteps.Show(payroll);
             try
             {
@@ -246,5 +203,37 @@ namespace BellaZo.Payroll.Tests
                 Ui.Run(form.Close);
             }
         }
+
+        /// <summary>
+        /// A payroll of the first employee for the month of 2026 with its data in the setup's
+        /// group and, where given, its gross wage.
+        /// </summary>
+        private static Lib.Payroll CreatePayroll(PayrollSetup setup, int month, decimal? gross = null) => ProgramSteps.Save(() =>
+        {
+            var created = new Lib.Payroll(2026, month, setup.Employee1);
+            Ui.Facade.Save(created);
+            Ui.Facade.Save(new PayrollData(created, setup.Group, 0m));
+            if (gross.HasValue)
+            {
+                Ui.Facade.Save(new WageEntry(created, setup.Gross, gross.Value));
+            }
+            return created;
+        });
+
+        /// <summary>
+        /// The weightings typed one after the other into the project's cell of 245's page
+        /// "Abrechnungsempfänger".
+        /// </summary>
+        private static void EnterWeightings(ControlProjectWeighting page, InternalAccount project, params string[] weightings) => Ui.Run(() =>
+        {
+            var grid = Ui.Find<C1FlexGrid>(page, "_grid");
+            var row = grid.Rows.Cast<Row>().Single(r => r.UserData == project);
+            foreach (var weighting in weightings)
+            {
+                grid.StartEditing(row.Index, grid.Cols["ColumnWeighting"].Index);
+                grid.Editor.Text = weighting;
+                grid.FinishEditing();
+            }
+        });
     }
 }
