@@ -16,7 +16,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.GARVALIA.Tests
 {
     /// <summary>
-    /// The asset management window of issue 26 and the context functions on assets, their
+    /// The asset management window and the context functions on assets, their
     /// depreciation bases, accounts and proceedings, as the user reaches them.
     /// </summary>
     [TestClass]

@@ -8,7 +8,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.GARVALIA.Tests
 {
     /// <summary>
-    /// The way of an asset through the jobs of issue 26: the open item of its invoice activated
+    /// The way of an asset through its jobs: the open item of its invoice activated
     /// onto a new asset (153), its linear depreciation basis assigned (160), its depreciation
     /// booked (162) and the asset history sheet of the year (199).
     /// </summary>

@@ -15,7 +15,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.GARVALIA.Tests
 {
     /// <summary>
-    /// The fixed-asset jobs of issue 25 through the started program: the proceeding creator, the
+    /// The fixed-asset jobs through the started program: the proceeding creator, the
     /// depreciation of assets offered as projected circles (working functions 187/182, supplier
     /// 161, balances 157, data source 159), the book veto, the deletion vetoes and the service of
     /// asset lists for the Excel add-in.

@@ -18,7 +18,7 @@ namespace BellaZo.GARVALIA.Tests
     /// creator (198), and the steps on its assets that the tests take: an asset made by the
     /// item creation (155), its acquisition booked through the kernel's facade, and its
     /// depreciation basis saved as the program saves (the basis dialog 160 and the preferences'
-    /// editors 166/176 are issue 26's).
+    /// editors 166/176 are the asset management tests').
     /// </summary>
     internal sealed class AssetSteps
     {

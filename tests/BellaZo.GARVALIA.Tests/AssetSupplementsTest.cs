@@ -18,7 +18,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.GARVALIA.Tests
 {
     /// <summary>
-    /// The further jobs of issue 26: supplements of an asset (165, 177), the inventory cards'
+    /// The further jobs on assets: supplements of an asset (165, 177), the inventory cards'
     /// tab (185), the account monitoring window (189), the creation of a proceeding in the
     /// preferences (163) and the change logs of the fixed assets (183, 184).
     /// </summary>

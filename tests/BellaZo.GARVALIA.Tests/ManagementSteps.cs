@@ -21,7 +21,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.GARVALIA.Tests
 {
     /// <summary>
-    /// The steps of the tests of issue 26 as the user takes them: context functions clicked in a
+    /// The steps of the asset management tests as the user takes them: context functions clicked in a
     /// context menu of objects, the dialogs of the jobs filled and accepted, the management
     /// window and the asset history sheet shown and read.
     /// </summary>

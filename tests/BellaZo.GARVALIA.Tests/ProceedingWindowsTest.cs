@@ -12,7 +12,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace BellaZo.GARVALIA.Tests
 {
     /// <summary>
-    /// The fixed-asset jobs of issue 39 (and issue 33's) on a proceeding, an asset and a basis
+    /// The fixed-asset jobs on a proceeding, an asset and a basis
     /// made through the program's windows: the proceeding from the preferences tree's menu, its
     /// depreciation side and methods set there, the asset from the management window's menu, its
     /// basis from the context menu of its node; the history sheet from Berichte.
