@@ -271,15 +271,15 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected
             // Target becomes the key, so ToDictionary throws if two rejection tags point at the
             // same accounting circle. Each value is the set of journal numbers parsed from the tag
             // text.
-            var tmpDict = tagged.ToDictionary(t => t.Target, t => GetRejectedJournalNumbers(t.Value));
+            var rejectedJournalNumbersByCircle = tagged.ToDictionary(t => t.Target, t => GetRejectedJournalNumbers(t.Value));
 
             // Keeps only the selected rows whose journal number appears in no existing rejection
-            // tag. Despite its name, alreadyRejected holds the rows still to process, and only
+            // tag. notYetRejected holds the rows still to process, and only
             // these are canceled and tagged below. If it is empty, every selected row is already
             // covered and nothing is booked.
-            var alreadyRejected = toReject.Where(r => !tmpDict.Any(pair => pair.Value.Contains((uint)r.BellaZoIdentity))).ToArray();
+            var notYetRejected = toReject.Where(r => !rejectedJournalNumbersByCircle.Any(pair => pair.Value.Contains((uint)r.BellaZoIdentity))).ToArray();
 
-            if (!alreadyRejected.Any())
+            if (!notYetRejected.Any())
             {
                 MessageBox.Show(Resources.MessageTextAllSelectedBookStackRowsAlreadyRejected,
                     Resources.CaptionRejectedFromBookStack, MessageBoxButtons.OK);
@@ -289,16 +289,16 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected
 
             // start rejection, cancelation and so on
 
-            var remaining = toReject.Except(alreadyRejected).ToArray();
+            var alreadyRejected = toReject.Except(notYetRejected).ToArray();
 
-            if (MessageBox.Show(GetQuestionTextStartRejection(toReject, BaseControl.SelectedProtocol, remaining),
+            if (MessageBox.Show(GetQuestionTextStartRejection(toReject, BaseControl.SelectedProtocol, alreadyRejected),
                 Resources.CaptionRejectedFromBookStack,
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
             {
                 return;
             }
 
-            var relevant = GetRelevantAccountingCircles(alreadyRejected).ToArray();
+            var relevant = GetRelevantAccountingCircles(notYetRejected).ToArray();
 
             var cancelations = AccountingCircleCancelationUtil.CreateCancelationCircles(relevant,
                                                                                              Resources.CancelationPrefixBookingTextAndMemo,
@@ -320,7 +320,7 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected
                 return;
             }
 
-            var dictionary = CreateDictionary(alreadyRejected, relevant);
+            var dictionary = CreateDictionary(notYetRejected, relevant);
 
             var tagsParamsRejected = CreateTagsParamsRejected(dictionary).ToArray();
 
@@ -337,13 +337,13 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected
 
             // Cancelations and rebooked parts are validated together because they are booked
             // together. Any error aborts before the transaction starts.
-            var result1 = new AccountingCircleBookingValidator(true, PluginAuth.Access("accounting/book_locked")).Validate(cancelations.Concat(newOnes).ToList());
+            var validationResult = new AccountingCircleBookingValidator(true, PluginAuth.Access("accounting/book_locked")).Validate(cancelations.Concat(newOnes).ToList());
 
-            if (result1.IsAnyError)
+            if (validationResult.IsAnyError)
             {
-                if (MessageBox.Show(GetQuestionTextErrorsAccountingCircleBookingValidator(result1), Resources.CaptionRejectedFromBookStack, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
+                if (MessageBox.Show(GetQuestionTextErrorsAccountingCircleBookingValidator(validationResult), Resources.CaptionRejectedFromBookStack, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                 {
-                    PluginReportAccountingCircles.ShowAsync(result1.NotAllowedToBook, Resources.CaptionRejectedFromBookStack + ": " + Resources.DetailTextErrorsAccountingCircleBookingValidator);
+                    PluginReportAccountingCircles.ShowAsync(validationResult.NotAllowedToBook, Resources.CaptionRejectedFromBookStack + ": " + Resources.DetailTextErrorsAccountingCircleBookingValidator);
                 }
 
                 return;
@@ -395,7 +395,7 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected
                     scope.Complete();
                 }
 
-                if (MessageBox.Show(GetQuestionTextRejectionSuccessfulDone(toReject, remaining),
+                if (MessageBox.Show(GetQuestionTextRejectionSuccessfulDone(toReject, alreadyRejected),
                     Resources.CaptionRejectedFromBookStack,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                 {
