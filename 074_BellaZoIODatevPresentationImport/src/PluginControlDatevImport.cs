@@ -1496,7 +1496,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                 // If there are none, an empty array is passed.
                 if (settings.Consolidation.IsAdditionalCost1OrCost2())
                 {
-                    IInternalAccountType byGaldenixFormat = PluginModelFacade.GetAvailable<IDatevAccountMapping>()
+                    IInternalAccountType mostCommonCostAccountType = PluginModelFacade.GetAvailable<IDatevAccountMapping>()
                         .Where(m => m.IsImportMapping && (settings.Consolidation.IsAdditionalCost1() ? m.AccountDatev.IsCost1 : m.AccountDatev.IsCost2)
                     ).Select(m => m.AccountBellaZo).Distinct()
                     .GroupBy(a => a.Type)
@@ -1505,9 +1505,9 @@ namespace BellaZo.IO.Datev.PresentationImport
                     .GetIfNotNull(gr => gr.Key)
                     as IInternalAccountType;
 
-                    if (byGaldenixFormat.IsNotNull())
+                    if (mostCommonCostAccountType.IsNotNull())
                     {
-                        accountTypes = new[] { byGaldenixFormat };
+                        accountTypes = new[] { mostCommonCostAccountType };
                     }
                 }
 
