@@ -882,12 +882,11 @@ namespace BellaZo.IO.Datev.PresentationImport
         /// </summary>
         private static IIOProtocol CreateProtocol(IEnumerable<IImportInformationBookStack> importInformations, ImportParameter settings)
         {
-            var ioProtocol = new IOProtocol(settings.FileInfo.FullName, settings.RawImportDataAsString, IOType.Import,
+            return new IOProtocol(settings.FileInfo.FullName, settings.RawImportDataAsString, IOType.Import,
                 settings.FormatType, string.Empty, null, settings.MandatoryClient)
             {
                 JsonNotProcessed = GetJsonRowsNotImportable(importInformations)
             };
-            return ioProtocol;
         }
 
         private static IEnumerable<TagParams<Base.Lib.AccountingCircle>> CreateTagParams(IEnumerable<Base.Lib.AccountingCircle> accountingCircles, string kind, IIORowDatevBookStack[] importData)
