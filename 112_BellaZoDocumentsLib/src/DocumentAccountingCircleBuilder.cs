@@ -350,7 +350,7 @@ namespace BellaZo.Documents.Lib
             // If neither side has a percentage, the row amount stays unchanged.
             if (accountingRow.HasSplitOnBothSides())
             {
-                var isSouledAdjusted = false;
+                var isRowAmountAdjusted = false;
                 AccountingRow split = accountingRow.GetSplit(AccountingSide.Debit);
                 IMainAccount account = split.MainRowAccountDebit.MainAccount;
 
@@ -362,7 +362,7 @@ namespace BellaZo.Documents.Lib
                     // side had no percentage.
                     accountingRow.Amount = defaultAccountingUnit.Round(amount / (decimal.One + (account.PercentBook / new decimal(_LAST_TIME_SUFFICIENT_DAYS))));
                     split.Amount = amount - accountingRow.Amount;
-                    isSouledAdjusted = true;
+                    isRowAmountAdjusted = true;
                 }
 
                 split = accountingRow.GetSplit(AccountingSide.Credit);
@@ -370,7 +370,7 @@ namespace BellaZo.Documents.Lib
 
                 if (account.PercentBook != decimal.Zero)
                 {
-                    if (isSouledAdjusted == false)
+                    if (isRowAmountAdjusted == false)
                     {
                         accountingRow.Amount = defaultAccountingUnit.Round(amount / (decimal.One + (account.PercentBook / new decimal(_LAST_TIME_SUFFICIENT_DAYS))));
                     }

@@ -49,14 +49,14 @@ namespace BellaZo.Documents.Lib {
 
 			if(found != null) {
 				token = deliveryNumber.Trim();
-				var found2 = _folderTreeSolver.GetFolderByToken(token, found);
-				if(found2 == null) {
+				var supplierFolder = _folderTreeSolver.GetFolderByToken(token, found);
+				if(supplierFolder == null) {
 					token = deliveryName.Trim();
-					found2 = _folderTreeSolver.GetFolderByToken(token, found);
+					supplierFolder = _folderTreeSolver.GetFolderByToken(token, found);
 				}
 
-				if(found2 != null) {
-					return new FolderFinderResult(found2);
+				if(supplierFolder != null) {
+					return new FolderFinderResult(supplierFolder);
 				}
 			}
 			// Null means no match for this cost center, so the caller can try the next one.

@@ -73,30 +73,30 @@ namespace BellaZo.Documents.Lib
 			// Document-only selectors return null for folders. Since folders are only compared
 			// with folders here, all folders compare equal under those columns and keep no
 			// particular order among themselves.
-			var aa = _func.Invoke(x);
-			var bb = _func.Invoke(y);
+			var valueX = _func.Invoke(x);
+			var valueY = _func.Invoke(y);
 
-			// Si aa = bb = null, on les considère égaux.
-			if (aa == null && bb == null)
+			// Si valueX = valueY = null, on les considère égaux.
+			if (valueX == null && valueY == null)
 			{
 				return 0;
 			}
 
-			// Si aa = null, aa passe après bb dans l'ordre ascendant.
-			if (aa == null)
+			// Si valueX = null, valueX passe après valueY dans l'ordre ascendant.
+			if (valueX == null)
 			{
 				return directionFactor;
 			}
 
-			// Si bb = null, bb passe après aa dans l'ordre ascendant.
-			if (bb == null)
+			// Si valueY = null, valueY passe après valueX dans l'ordre ascendant.
+			if (valueY == null)
 			{
 				return -directionFactor;
 			}
 
 			// Quand on compare, et cela peut-être en fonction de l'ordre souhaité,
 			// on tiens directement compte du facteur.
-			return aa.CompareTo(bb) * directionFactor;
+			return valueX.CompareTo(valueY) * directionFactor;
 		}
 
 		public static ViewModelChildComparer CreateAccountingCircleLinkTimeCreationComparer(ListSortDirection direction)
