@@ -28,8 +28,8 @@ namespace BellaZo.Documents.Lib
 
         private const int _LAST_TIME_EQUAL_DAYS = 400;
         /// <summary>
-        /// Its value 100 is also the divisor that turns PercentBook into a fraction in the split
-        /// calculations, so changing it changes those amounts too.
+        /// Days before the document within which a booked document of sufficiently similar amount
+        /// counts as a template.
         /// </summary>
         private const int _LAST_TIME_SUFFICIENT_DAYS = 100;
         private readonly User _current;
@@ -360,7 +360,7 @@ namespace BellaZo.Documents.Lib
                     // PercentBook 19 the row gets 100 and the split the remaining 19. The debit
                     // side sets the row amount; the credit side only recalculates it if the debit
                     // side had no percentage.
-                    accountingRow.Amount = defaultAccountingUnit.Round(amount / (decimal.One + (account.PercentBook / new decimal(_LAST_TIME_SUFFICIENT_DAYS))));
+                    accountingRow.Amount = defaultAccountingUnit.Round(amount / (decimal.One + (account.PercentBook / 100m)));
                     split.Amount = amount - accountingRow.Amount;
                     isRowAmountAdjusted = true;
                 }
@@ -372,7 +372,7 @@ namespace BellaZo.Documents.Lib
                 {
                     if (isRowAmountAdjusted == false)
                     {
-                        accountingRow.Amount = defaultAccountingUnit.Round(amount / (decimal.One + (account.PercentBook / new decimal(_LAST_TIME_SUFFICIENT_DAYS))));
+                        accountingRow.Amount = defaultAccountingUnit.Round(amount / (decimal.One + (account.PercentBook / 100m)));
                     }
 
                     split.Amount = amount - accountingRow.Amount;
@@ -398,7 +398,7 @@ namespace BellaZo.Documents.Lib
                 return;
             }
 
-            accountingRow.Amount = defaultAccountingUnit.Round(amount / (decimal.One + (percentBook / new decimal(_LAST_TIME_SUFFICIENT_DAYS))));
+            accountingRow.Amount = defaultAccountingUnit.Round(amount / (decimal.One + (percentBook / 100m)));
 
             // Quantity follows the amount directly only in the default unit. Other units convert
             // it, and the split's quantity is left alone.
