@@ -504,11 +504,9 @@ namespace BellaZo.Documents.Lib
         {
             // The first non-null result wins: an equal amount within the window, then a sufficient
             // match, then the last booked document.
-            var templateDocument = GetAmountMatchingInLastTime(bookedDocuments, document, documentsToSkip) ??
-                                GetSufficientAmountMatchingInLastTime(bookedDocuments, document, documentsToSkip) ??
-                                GetLast(bookedDocuments, documentsToSkip);
-
-            return templateDocument;
+            return GetAmountMatchingInLastTime(bookedDocuments, document, documentsToSkip) ??
+                   GetSufficientAmountMatchingInLastTime(bookedDocuments, document, documentsToSkip) ??
+                   GetLast(bookedDocuments, documentsToSkip);
         }
 
         private AccountingCircle GetTemplateAccountingCircle(DocumentInfo document, List<AccountingCircleLink> links, IEnumerable<DocumentInfo> documents)
@@ -558,8 +556,7 @@ namespace BellaZo.Documents.Lib
         private bool IsBooked(DocumentInfo document)
         {
             List<AccountingCircleLink> links = ReceiveLinks();
-            var isBooked = links.Any(l => l.IdDocumentInfo == document.Id);
-            return isBooked;
+            return links.Any(l => l.IdDocumentInfo == document.Id);
         }
 
         private static bool IsForwardingFromPreviousBooking(AccountingRow currentRow, AccountingRow previousRow)
