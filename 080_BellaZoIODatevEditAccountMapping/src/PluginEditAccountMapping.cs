@@ -284,13 +284,11 @@ namespace BellaZo.IO.Datev.EditAccountMapping
         private IEnumerable<IDatevAccountMapping> GetAccountMappings( IMandatoryClient   mandatoryClient,
                                                                       IDatevAccountMapping accountMappingToExclude = null )
         {
-            List<IDatevAccountMapping> mappings = this.PluginModelFacade.GetAvailable<IDatevAccountMapping>()
-                                                          .Where( m => m.BellaZoMandatoryClient == mandatoryClient &&
-                                                                      ( accountMappingToExclude == null ||
-                                                                        m != accountMappingToExclude ) )
-                                                          .ToList();
-
-            return mappings;
+            return this.PluginModelFacade.GetAvailable<IDatevAccountMapping>()
+                       .Where( m => m.BellaZoMandatoryClient == mandatoryClient &&
+                                   ( accountMappingToExclude == null ||
+                                     m != accountMappingToExclude ) )
+                       .ToList();
         }
 
         private IAccountType GetAccountTypeFromTreeView( DragEventArgs e )
