@@ -97,11 +97,7 @@ namespace BellaZo.IO.Datev.ManageAccountingKeys
 
     public bool IsModified()
     {
-      bool isModified = false;
-
-
-
-      return isModified;
+      return false;
     }
 
     protected override void Dispose( bool disposing )
