@@ -183,14 +183,14 @@ namespace BellaZo.Finanzamt.UStVA2011
       if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
       {
         IMainAccount[] newAccounts = dialog.GetAccounts().ToArray();
-        List<UStVALink> list2 = (from UStVALink l in links
-                                 where !newAccounts.Contains<IMainAccount>(l.Account)
-                                 select l).ToList<UStVALink>();
-        if (list2.Any<UStVALink>())
+        List<UStVALink> removedLinks = (from UStVALink l in links
+                                        where !newAccounts.Contains<IMainAccount>(l.Account)
+                                        select l).ToList<UStVALink>();
+        if (removedLinks.Any<UStVALink>())
         {
             // Links whose account was deselected in the dialog are deleted before new ones are
             // saved, so after OK the stored links for this field match the dialog selection.
-            PluginModelFacade.Delete<UStVALink>(list2.ToArray());
+            PluginModelFacade.Delete<UStVALink>(removedLinks.ToArray());
         }
         // Only accounts without an existing link get a new one, so confirming an unchanged
         // selection saves nothing and creates no duplicate links.
