@@ -112,7 +112,7 @@ namespace BellaZo.Finanzamt.UStVA2011
     {
       TransactionRepeater tr = new TransactionRepeater();
       // New links are created for year 2011 and saved through a TransactionRepeater.
-      UStVALink[] links = (from a in (IEnumerable<IMainAccount>) newAccounts select new UStVALink(a, e.Kennziffer, 2011)).ToArray();
+      UStVALink[] links = (from a in newAccounts select new UStVALink(a, e.Kennziffer, 2011)).ToArray();
       tr.Start(()=>PluginModelFacade.Save<UStVALink>(links));
     }
 
@@ -183,7 +183,7 @@ namespace BellaZo.Finanzamt.UStVA2011
       if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
       {
         IMainAccount[] newAccounts = dialog.GetAccounts().ToArray();
-        List<UStVALink> removedLinks = (from UStVALink l in links
+        List<UStVALink> removedLinks = (from l in links
                                         where !newAccounts.Contains<IMainAccount>(l.Account)
                                         select l).ToList<UStVALink>();
         if (removedLinks.Any<UStVALink>())
