@@ -105,14 +105,14 @@ namespace BellaZo.Finanzamt.UStVA2011
     {
       // Every link query is fixed to year 2011 and skips links marked deleted, so links for other
       // years never show up in this form.
-      return PluginModelFacade.Select<UStVALink>((UStVALink l) => !l.IsDeleted && l.Year == 2011);
+      return PluginModelFacade.Select<UStVALink>((UStVALink l) => !l.IsDeleted && l.Year == Lib.Constants.YEAR);
     }
 
     private void TrySave(FormUStVA2011.KennzifferEventArgs e, IMainAccount[] newAccounts)
     {
       TransactionRepeater tr = new TransactionRepeater();
       // New links are created for year 2011 and saved through a TransactionRepeater.
-      UStVALink[] links = (from a in newAccounts select new UStVALink(a, e.Kennziffer, 2011)).ToArray();
+      UStVALink[] links = (from a in newAccounts select new UStVALink(a, e.Kennziffer, Lib.Constants.YEAR)).ToArray();
       tr.Start(()=>PluginModelFacade.Save<UStVALink>(links));
     }
 
