@@ -264,7 +264,7 @@ namespace BellaZo.Documents.ViewModelConnector
         {
             // Loads all document infos once so the resolver can decide which folders show any
             // visible documents.
-            var dis = PluginFacade.GetDocumentInfos().Result.ToArray();
+            var documentInfos = PluginFacade.GetDocumentInfos().Result.ToArray();
             DateTime? maximumAge = null;
             
             // A negative age setting means no age limit; e.g. 30 gives today minus 30 days as the
@@ -274,7 +274,7 @@ namespace BellaZo.Documents.ViewModelConnector
                 maximumAge = DateTime.Today.AddDays(-vm.AcceptOnlyDocumentsNotOlderThan);
             }
 
-            var resolver = new FolderTreeResolver(folders, dis, new DocumentInfoFolderFilter(vm.Filter, maximumAge));
+            var resolver = new FolderTreeResolver(folders, documentInfos, new DocumentInfoFolderFilter(vm.Filter, maximumAge));
             var visible = resolver.GetVisibleRootFolders(vm.VisibleDocumentMarker).ToList();
 
             // Clearing and filling are two separate UI calls; between them the explorer shows no
@@ -412,16 +412,16 @@ namespace BellaZo.Documents.ViewModelConnector
                 // than one.
                 if (docInfosWithLinks.Any())
                 {
-                    var tmp = PluginTransactionDataFacade.GetAccountingCircles(docInfosWithLinks.Select(kvp => kvp.Value.IdAccountingCircle).ToArray());
-                    docInfosWithAc = docInfosWithLinks.ToDictionary(toKey => toKey.Key, toValue => tmp.Single(ac => ac.Id == toValue.Value.IdAccountingCircle));
+                    var accountingCircles = PluginTransactionDataFacade.GetAccountingCircles(docInfosWithLinks.Select(kvp => kvp.Value.IdAccountingCircle).ToArray());
+                    docInfosWithAc = docInfosWithLinks.ToDictionary(toKey => toKey.Key, toValue => accountingCircles.Single(ac => ac.Id == toValue.Value.IdAccountingCircle));
                 }
             }
 
-            foreach (var ddp in docInfosWithLinks)
+            foreach (var docInfoWithLink in docInfosWithLinks)
             {
                 // A missing external id is sent as 0; each linked document is marked as
                 // transferred and booked with its circle's journal.
-                PluginFacade.SetStatusTransferredAndBookedInExternalDms(ddp.Key.IdExternalDms ?? default(int), docInfosWithAc[ddp.Key].Journal);
+                PluginFacade.SetStatusTransferredAndBookedInExternalDms(docInfoWithLink.Key.IdExternalDms ?? default(int), docInfosWithAc[docInfoWithLink.Key].Journal);
             }
         }
 
