@@ -166,14 +166,14 @@ namespace BellaZo.IO.Datev.FilterAccountingCircles
 
         private IInternalAccountType GetInternalAccoutTypeByNumber(string clientNumber, string internalAccountTypeNumber)
         {
-            var mandantanteClient = PluginModelFacade.GetAvailable<IMandatoryClient>().
+            var mandatoryClient = PluginModelFacade.GetAvailable<IMandatoryClient>().
                 FirstOrDefault(c => c.Number == clientNumber);
             // Without client "1" both types resolve to null and every filter returns an empty
             // result, so no report opens.
-            if(mandantanteClient == null) 
+            if(mandatoryClient == null) 
                 return null;
 
-            return mandantanteClient.GetAvailableInternalTypes().
+            return mandatoryClient.GetAvailableInternalTypes().
                 FirstOrDefault(at => at.Number == internalAccountTypeNumber);
         }
 
