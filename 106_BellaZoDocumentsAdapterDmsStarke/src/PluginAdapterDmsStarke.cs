@@ -412,13 +412,13 @@ namespace BellaZo.Documents.AdapterDmsStarke
         {
             // Only documents with a positive Id exist locally; negative ids come from the external
             // system and are left out. If nothing remains, no call is made at all.
-            var rediPrpDocuments = documents.Where(di => di.Id > 0).ToArray();
-            if(rediPrpDocuments.None())
+            var localDocuments = documents.Where(di => di.Id > 0).ToArray();
+            if(localDocuments.None())
             {
                 return Task.CompletedTask;
             }
 
-            return PluginAdapterBellaZo.Update(rediPrpDocuments);
+            return PluginAdapterBellaZo.Update(localDocuments);
         }
 
         #endregion Bereich Dokumente
