@@ -716,10 +716,10 @@ namespace BellaZo.IO.Datev.ImportTranslatorBookStack
             int ret = 0;
             for (int i = 1; i <= 20; i++)
             {
-                string temp = ReadAdditionalBellaZoIdentity(i);
+                string identityText = ReadAdditionalBellaZoIdentity(i);
                 // The first entry that parses as an integer wins. When no entry parses, 0 is
                 // returned.
-                if (!String.IsNullOrEmpty(temp) && Int32.TryParse(temp, out ret))
+                if (!String.IsNullOrEmpty(identityText) && Int32.TryParse(identityText, out ret))
                 {
                     break;
                 }
