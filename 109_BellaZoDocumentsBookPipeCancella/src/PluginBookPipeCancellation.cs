@@ -40,16 +40,16 @@ namespace BellaZo.Documents.BookPipeCancellation
                     {
                         // Result rethrows any failure of the lookup, so on failure the link is
                         // kept and nothing is queued.
-                        var d = t.Result;
+                        var documentInfo = t.Result;
                         // The link is deleted before the document is queued again for the
                         // cancelled booking.
                         PluginFacade.DeleteDocumentLink(canceled);
-                        PluginPipe.Expect(d, canceled, (Task<Process>)null);
+                        PluginPipe.Expect(documentInfo, canceled, (Task<Process>)null);
 
-                        if (d.IsFromExternalDms)
+                        if (documentInfo.IsFromExternalDms)
                         {
                             PluginFacade.SetStatusCancelledInExternalDms(
-                                d.IdExternalDms
+                                documentInfo.IdExternalDms
                                     .GetValueOrDefault());
                         }
                     });
