@@ -163,7 +163,7 @@ namespace BellaZo.Documents.BookNextRejection
 
             // Picks the first folder whose name contains the constant, so a partial name match is
             // enough and the order returned by GetFolders decides between several matches.
-            var folder = ((IPluginConnector)this.PluginFacade).GetFolders().Result.FirstOrDefault(
+            var folder = this.PluginFacade.GetFolders().Result.FirstOrDefault(
                 f => f.Name.Contains(Constants.FolderRejectedFromBookNext));
 
             // Without a rejection folder the document is left untouched and the expected document
@@ -176,7 +176,7 @@ namespace BellaZo.Documents.BookNextRejection
 
             document.Folder = folder.Id;
 
-            ((IPluginConnector)this.PluginFacade).Update(new[] { document }).Wait();
+            this.PluginFacade.Update(new[] { document }).Wait();
 
             // Reset only after the update has completed; if Update throws, the expected document
             // stays set.
