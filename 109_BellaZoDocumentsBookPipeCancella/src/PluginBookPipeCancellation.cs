@@ -44,7 +44,7 @@ namespace BellaZo.Documents.BookPipeCancellation
                         // The link is deleted before the document is queued again for the
                         // cancelled booking.
                         PluginFacade.DeleteDocumentLink(canceled);
-                        PluginPipe.Expect(documentInfo, canceled, (Task<Process>)null);
+                        PluginPipe.Expect(documentInfo, canceled, null);
 
                         if (documentInfo.IsFromExternalDms)
                         {
