@@ -88,7 +88,7 @@ namespace BellaZo.Documents.ShowDocument
             // the continuation instead of in the caller.
             PluginFacade.GetDocumentInfo(accountingCircle)?.ContinueWith(t =>
             {
-                return Lib.Services.ShowDocument(t.Result, ((IPluginConnector)this.PluginFacade).GetDocument(t.Result, (Func<int, int>)null));
+                return Lib.Services.ShowDocument(t.Result, this.PluginFacade.GetDocument(t.Result, null));
             });
         }
 
