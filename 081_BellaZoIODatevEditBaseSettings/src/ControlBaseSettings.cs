@@ -56,7 +56,7 @@ namespace BellaZo.IO.Datev.EditBaseSettings
 
     private void InitializeControlBellaZoMandatoryClient()
     {
-      _comboBoxBellaZoMandatoryClient.Selected = (INumberNameDescriptionObject)ViewModel.BellaZoMandatoryClient;
+      _comboBoxBellaZoMandatoryClient.Selected = ViewModel.BellaZoMandatoryClient;
     }
 
     private void OnDemanSave() => DemandSave?.Invoke(this, EventArgs.Empty);
