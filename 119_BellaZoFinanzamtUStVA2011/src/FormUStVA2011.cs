@@ -104,7 +104,7 @@ namespace BellaZo.Finanzamt.UStVA2011
         public IMandatoryClient MandatoryClient
         {
             get { return (IMandatoryClient)_comboBoxMandatoryClient.Selected; }
-            set { _comboBoxMandatoryClient.Selected = (INumberNameDescriptionObject)value; }
+            set { _comboBoxMandatoryClient.Selected = value; }
         }
 
         public bool VisibleMandatoryClient
