@@ -363,24 +363,24 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 
 			if (!string.IsNullOrWhiteSpace(bankCodeNumber) || !string.IsNullOrWhiteSpace(iban))
 			{
-				byte position1 = 255, position2 = 255;
+				byte positionBankCodeNumber = 255, positionIban = 255;
 				if (!string.IsNullOrWhiteSpace(bankCodeNumber) && !string.IsNullOrWhiteSpace(iban))
 				{
-					position1 = Format.GetFieldMapping(DatevField.BankCodeNumber, startPosition).Position;
+					positionBankCodeNumber = Format.GetFieldMapping(DatevField.BankCodeNumber, startPosition).Position;
 				}
 				else if (!string.IsNullOrWhiteSpace(bankCodeNumber) && string.IsNullOrWhiteSpace(iban))
 				{
-					position1 = Format.GetFieldMapping(DatevField.BankCodeNumber, startPosition).Position;
+					positionBankCodeNumber = Format.GetFieldMapping(DatevField.BankCodeNumber, startPosition).Position;
 				}
 				else if (!string.IsNullOrWhiteSpace(iban) && string.IsNullOrWhiteSpace(bankCodeNumber))
 				{
-					position2 = Format.GetFieldMapping(DatevField.Iban, startPosition).Position;
+					positionIban = Format.GetFieldMapping(DatevField.Iban, startPosition).Position;
 				}
 
 				// Only one of the two positions is set, the other stays 255, so Math.Min picks the
 				// set one. Example: bank code mapped at position 40 gives startIndex 40 and a
 				// search window up to 50.
-				var startIndex = Math.Min(position1, position2);
+				var startIndex = Math.Min(positionBankCodeNumber, positionIban);
 				// Each bank block is read from a window of ten positions. Example: startIndex 40
 				// makes result 50, and the fields are looked up between 40 and 50.
 				result = (byte) (startIndex + 10);
