@@ -384,22 +384,22 @@ namespace BellaZo.IO.Datev.ImportTranslatorPersonalAccounts
 				// Each bank block is read from a window of ten positions. Example: startIndex 40
 				// makes result 50, and the fields are looked up between 40 and 50.
 				result = (byte) (startIndex + 10);
-				bankCodeNumber = GetFieldAsString(DatevField.BankCodeNumber, startIndex, (byte) result);
-				var bank = GetFieldAsString(DatevField.BankName, startIndex, (byte) result);
-				var accountNumber = GetFieldAsString(DatevField.BankAccountNumber, startIndex, (byte) result);
-				var countryCode = GetFieldAsString(DatevField.TagBankEuCountry, startIndex, (byte) result);
-				iban = GetFieldAsString(DatevField.Iban, startIndex, (byte) result);
-				var bic = GetFieldAsString(DatevField.SwiftCode, startIndex, (byte) result);
+				bankCodeNumber = GetFieldAsString(DatevField.BankCodeNumber, startIndex, result);
+				var bank = GetFieldAsString(DatevField.BankName, startIndex, result);
+				var accountNumber = GetFieldAsString(DatevField.BankAccountNumber, startIndex, result);
+				var countryCode = GetFieldAsString(DatevField.TagBankEuCountry, startIndex, result);
+				iban = GetFieldAsString(DatevField.Iban, startIndex, result);
+				var bic = GetFieldAsString(DatevField.SwiftCode, startIndex, result);
 				// Semicolons and commas are removed from the owner name, not replaced, so "Doe,
 				// John" becomes "Doe John".
-				var owner = string.Concat(GetFieldAsString(DatevField.BankAccountDifferentOwner, startIndex, (byte) result).Split(';', ','));
+				var owner = string.Concat(GetFieldAsString(DatevField.BankAccountDifferentOwner, startIndex, result).Split(';', ','));
 
 				if (string.IsNullOrWhiteSpace(owner))
 				{
 					owner = defaultOwner;
 				}
 
-				var mainAccount = GetFieldAsString(DatevField.TagMainBankContact, startIndex, (byte) result) == "1";
+				var mainAccount = GetFieldAsString(DatevField.TagMainBankContact, startIndex, result) == "1";
 
 				var bankContact = new ImportInformationBankContact
 								  {
