@@ -159,7 +159,7 @@ namespace BellaZo.IO.Datev.Lib
         /// </summary>
         public static IEnumerable<FormatType> GetSupportedFormatTypes()
         {
-            return Enum.GetValues(typeof(FormatType)).OfType<FormatType>().Where(ft => (byte)ft < 63);
+            return Enum.GetValues(typeof(FormatType)).OfType<FormatType>().Where(ft => ft < FormatType.UnKnown);
         }
 
         /// <summary>
