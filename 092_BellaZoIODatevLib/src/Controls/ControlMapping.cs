@@ -57,7 +57,7 @@ namespace BellaZo.IO.Datev.Lib.Controls
         private readonly List<IBaseSettings> _baseSettings = new List<IBaseSettings>(0);
         private string _status = string.Empty;
         private IEnumerable<IDatevAccount> _datevAccounts;
-        private bool _mode;
+        private bool _isModeAccountClassMapping;
 
         public ControlMapping()
         {
@@ -163,14 +163,14 @@ namespace BellaZo.IO.Datev.Lib.Controls
         }
         public bool IsModeAccountClassMapping
         {
-            get { return _mode; }
+            get { return _isModeAccountClassMapping; }
             set
             {
                 // Collapsing or expanding the grouping panel happens only on an actual change,
                 // which avoids needless layout work.
-                if (value != _mode)
+                if (value != _isModeAccountClassMapping)
                 {
-                    _mode = value;
+                    _isModeAccountClassMapping = value;
                     SetPanelGroupingVisible();
                 }
             }
