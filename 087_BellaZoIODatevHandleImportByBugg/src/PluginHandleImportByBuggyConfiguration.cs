@@ -100,15 +100,15 @@ namespace BellaZo.IO.Datev.HandleImportByBuggyConfiguration
             // anything is changed.
             if (!circles.All(c => c.Books(buggyAccount)))
             {
-                var buggyCircles = circles.WhereNot(c => c.Books(buggyAccount)).ToArray();
+                var circlesNotBookingBuggyAccount = circles.WhereNot(c => c.Books(buggyAccount)).ToArray();
 
                 if (MessageBox.Show(
-                    string.Format(Properties.Resources.QuestionTextAccountingCirclesNotBooksBuggyAccount, buggyCircles.Length, circles.Length, buggyAccount),
+                    string.Format(Properties.Resources.QuestionTextAccountingCirclesNotBooksBuggyAccount, circlesNotBookingBuggyAccount.Length, circles.Length, buggyAccount),
                     caption,
                     MessageBoxButtons.YesNo,
                     MessageBoxIcon.Question,
                     MessageBoxDefaultButton.Button1) == DialogResult.Yes)
-                    PluginReportAccountingCircles.ShowAsync(buggyCircles, caption + ": " + string.Format(Properties.Resources.DetailTextAccountingCirclesNotBooksBuggyAccount, buggyAccount));
+                    PluginReportAccountingCircles.ShowAsync(circlesNotBookingBuggyAccount, caption + ": " + string.Format(Properties.Resources.DetailTextAccountingCirclesNotBooksBuggyAccount, buggyAccount));
 
                 return;
             }
