@@ -93,7 +93,7 @@ namespace BellaZo.IO.Datev.ManageAccountingKeys
       _textBoxAccountingKeyGeneralReversal.Text = _currentKey?.KeyGeneralReversal ?? String.Empty;
     }
 
-    bool IsCreateMode => (_currentKey != null);
+    bool IsEditMode => (_currentKey != null);
 
     public bool IsModified()
     {
