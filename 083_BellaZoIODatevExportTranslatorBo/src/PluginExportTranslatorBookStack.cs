@@ -403,7 +403,7 @@ namespace BellaZo.IO.Datev.ExportTranslatorBookStack
                     // When the key's NetGross is zero the row amount is exported as is; otherwise
                     // the split on the non-zero side is added to give one gross amount. Example:
                     // row 100.00 and split 19.00 give 119.00 in the amount field.
-                    decimal amount = exportLogic.AccountingKey?.NetGross == 0 ? 
+                    decimal amount = exportLogic.AccountingKey?.NetGross == NetGrossEnum.Net ? 
                         currentAccountingRow.Amount
                         : currentAccountingRow.Amount + currentAccountingRow.GetSplit(exportLogic.SplitSideDifferentZero).Amount;
                     exportInformation.Add(CreateDataRow(currentAccountingRow, amount,
