@@ -1583,9 +1583,9 @@ namespace BellaZo.IO.Datev.PresentationImport
         /// </summary>
         private IEnumerable<Guid> GetGuids(MelnoFen.Lib.Tag<Base.Lib.AccountingCircle> tag)
         {
-            foreach (string guidDummy in tag.Value.Split("#".ToCharArray()))
+            foreach (string part in tag.Value.Split("#".ToCharArray()))
             {
-                if (IsPossibleGuid(guidDummy) && Guid.TryParse(guidDummy, out var guid))
+                if (IsPossibleGuid(part) && Guid.TryParse(part, out var guid))
                 {
                     yield return guid;
                 }
