@@ -1654,7 +1654,7 @@ namespace BellaZo.IO.Datev.PresentationImport
         {
             ValidateBankAccountInformation(importData);
 
-            var inserter = importData.GetSavableBankAccountInformationsMainBankAccountFirst()
+            var bankContactsToAdd = importData.GetSavableBankAccountInformationsMainBankAccountFirst()
                     .Select(bankContact => (new BankContact
                     {
                         Bank = bankContact.Bank,
@@ -1666,7 +1666,7 @@ namespace BellaZo.IO.Datev.PresentationImport
                     }, bankContact.IsMainBankAccount)
                     ).Where(candidate => contact.BankContacts.None(bc => bc.EqualsWeak(candidate.Item1)));
 
-            foreach ((BankContact bankContact, bool isMainBankAccount) in inserter)
+            foreach ((BankContact bankContact, bool isMainBankAccount) in bankContactsToAdd)
             {
                 if (isMainBankAccount)
                 {
