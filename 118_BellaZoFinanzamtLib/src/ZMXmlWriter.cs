@@ -168,15 +168,15 @@ namespace BellaZo.Finanzamt.Lib {
 		}
 
 		private XmlElement CreateXml(ZMSubtotal subtotal) {
-			var x = _doc.CreateElement("datarow", _NS);
-			x.AppendChild(CreateElement("knre1", subtotal.LaenderKennzeichen));
-			x.AppendChild(CreateElement("knre2", subtotal.UStIdNr));
+			var dataRow = _doc.CreateElement("datarow", _NS);
+			dataRow.AppendChild(CreateElement("knre1", subtotal.LaenderKennzeichen));
+			dataRow.AppendChild(CreateElement("knre2", subtotal.UStIdNr));
 			// Convert.ToInt32 rounds to the nearest whole number with ties to even, so 1234.5
 			// becomes 1234 and 1235.5 becomes 1236; values beyond the int range throw.
-			x.AppendChild(CreateElement("betrag", System.Convert.ToInt32(subtotal.Bemessungsgrundlage).ToString()));
-			x.AppendChild(CreateElement("zeile_m", subtotal.Row.ToString()));
-			x.AppendChild(CreateElement("umsatz_art", subtotal.Art.ToString()));
-			return x;
+			dataRow.AppendChild(CreateElement("betrag", System.Convert.ToInt32(subtotal.Bemessungsgrundlage).ToString()));
+			dataRow.AppendChild(CreateElement("zeile_m", subtotal.Row.ToString()));
+			dataRow.AppendChild(CreateElement("umsatz_art", subtotal.Art.ToString()));
+			return dataRow;
 		}
 
 		private XmlElement GetDataSetElement() {
