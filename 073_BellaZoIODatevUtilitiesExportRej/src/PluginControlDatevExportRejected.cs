@@ -74,13 +74,13 @@ namespace BellaZo.IO.Datev.Utilities.ExportRejected
         {
             BaseControl.SetTextForComboboxExports(Resources.StatusReadingExports);
 
-            var array = GetExportsFormatBookStack().ToArray();
+            var exports = GetExportsFormatBookStack().ToArray();
 
-            if (array.Any())
+            if (exports.Any())
             {
                 BaseControl.SetTextForComboboxExports(Resources.StatusSelectExportToProcess);
 
-                BaseControl.Add(array);
+                BaseControl.Add(exports);
             }
             else
             {
