@@ -58,17 +58,17 @@ namespace BellaZo.Mapping.EditRowSchema
         {
             // The three values are read from the control before the transaction starts, so the
             // lambda works on these copies rather than reading the control again on a retry.
-            var x = BaseControl.DisplayNumber;
-            var y = BaseControl.DisplayName;
-            var z = BaseControl.DisplayDescription;
+            var number = BaseControl.DisplayNumber;
+            var name = BaseControl.DisplayName;
+            var description = BaseControl.DisplayDescription;
 
             // The data pairs the current row schema with the new number, name and description.
             IRowSchemaData data = new RowSchemaData
             (
                 Current,
-                x,
-                y,
-                z
+                number,
+                name,
+                description
             );
 
             // Clone gives this edit its own repeater under the edit action name; Start runs the
