@@ -108,14 +108,14 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             ReportParameter param = reportGenerator.ReportParameter;
 
             // ------------------------------------------ Balances ----------------------------------------------
-            QueryByDateParameter pram2 = CreateQueryParameter(param, TransactionDataEnum.Both);
+            QueryByDateParameter queryParameter = CreateQueryParameter(param, TransactionDataEnum.Both);
             // Two AccountFilters are added: assessment item main accounts (without subordinate
             // items) and the dynamic-data column accounts.
-            pram2.Add(new AccountFilter(param.Proceeding.GetAvailableAssessmentItems().Select(ai => ai.MainAccount)));
-            pram2.Add(new AccountFilter(GetColumnAccountsWithDynamicData(param.Proceeding)));
+            queryParameter.Add(new AccountFilter(param.Proceeding.GetAvailableAssessmentItems().Select(ai => ai.MainAccount)));
+            queryParameter.Add(new AccountFilter(GetColumnAccountsWithDynamicData(param.Proceeding)));
             // AddColumnBalances is called from a pool thread here and may run at the same time as
             // the call from AssignColumnsRealData on the same generator.
-            reportGenerator.AddColumnBalances(PluginTransactionDataFacade.GetFullBalances(new[] { pram2 }));
+            reportGenerator.AddColumnBalances(PluginTransactionDataFacade.GetFullBalances(new[] { queryParameter }));
             // --------------------------------------------------------------------------------------------------
         }
 
