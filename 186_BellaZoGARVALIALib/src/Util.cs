@@ -145,15 +145,15 @@ namespace BellaZo.GARVALIA.Lib
 					// repeating its single account and text, e.g. 100 becomes 60/40 on the same
 					// account.
 					var item = template.GetTemplateItems().First();
-					var el = new TemplateAccountingDegreeInternal(template.InternalAccountType);
-					foreach (var it in dividedTemplate.GetTemplateItems())
+					var expandedTemplate = new TemplateAccountingDegreeInternal(template.InternalAccountType);
+					foreach (var dividedItem in dividedTemplate.GetTemplateItems())
 					{
-						var ti = new TemplateAccountingDegreeInternalItem(item.AssessmentItem, item.Account);
-						ti.Add(new TemplateAccountingDegreeInternalItemData(ti, it.PercentBook, item.Text));
-						el.Add(ti);
+						var expandedItem = new TemplateAccountingDegreeInternalItem(item.AssessmentItem, item.Account);
+						expandedItem.Add(new TemplateAccountingDegreeInternalItemData(expandedItem, dividedItem.PercentBook, item.Text));
+						expandedTemplate.Add(expandedItem);
 					}
 
-					consolidated.Add(el);
+					consolidated.Add(expandedTemplate);
 				}
 
 			return consolidated;
