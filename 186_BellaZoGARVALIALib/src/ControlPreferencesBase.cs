@@ -131,9 +131,9 @@ namespace BellaZo.GARVALIA.Lib
 			// Reset goes through the editor list the container returns with both flags set, and
 			// casts each entry to IExtensionEditable, so every returned extension must implement
 			// it or the cast throws.
-			foreach (var	extnsc in _controlExtensionContextContainer.GetExtensions(true, true))
+			foreach (var	extension in _controlExtensionContextContainer.GetExtensions(true, true))
 			{
-				((IExtensionEditable)extnsc).Reset();
+				((IExtensionEditable)extension).Reset();
 			}
 		}
 		public	void	Save()
