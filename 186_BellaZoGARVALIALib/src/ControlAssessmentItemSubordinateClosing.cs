@@ -214,9 +214,9 @@ namespace BellaZo.GARVALIA.Lib
                 var pluginIdParent = _parentAssessmentItem.GetChangeInValueBase(_assessmentSchema).PluginId;
                 // Only subordinate periodical-commitment configurations with the same plugin as
                 // the parent's base are offered.
-                var l = _parentAssessmentItem.Proceeding.GetFunctionConfigurationsPeriodicalCommitment(ContainerClass.Subordinate)
+                var functionConfigurations = _parentAssessmentItem.Proceeding.GetFunctionConfigurationsPeriodicalCommitment(ContainerClass.Subordinate)
                     .Where(fc => fc.PluginId == pluginIdParent).ToList();
-                foreach (IFunctionConfiguration fc in l)
+                foreach (IFunctionConfiguration fc in functionConfigurations)
                 {
                     _comboBoxChangeInValueMethod.Add(fc, fc.NameQualified);
                 }
@@ -229,7 +229,7 @@ namespace BellaZo.GARVALIA.Lib
                 }
                 else
                 {
-                    if (ValueIsAutomaticClosing && l.Any())
+                    if (ValueIsAutomaticClosing && functionConfigurations.Any())
                     {
                         _comboBoxChangeInValueMethod.SelectFirst();
                     }

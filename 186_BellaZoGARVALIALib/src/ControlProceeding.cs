@@ -332,11 +332,11 @@ namespace BellaZo.GARVALIA.Lib
 
         private void UpdateIfMissing(BellaZo.MelnoFen.Lib.ComboBoxVisibleUniqueObjectExtended comboxBox, BellaZo.MelnoFen.Lib.INumberNameDescriptionObject numberNameDescriptionObject)
         {
-            List<BellaZo.MelnoFen.Lib.INumberNameDescriptionObject> l = new List<BellaZo.MelnoFen.Lib.INumberNameDescriptionObject>();
+            List<BellaZo.MelnoFen.Lib.INumberNameDescriptionObject> copiedValues = new List<BellaZo.MelnoFen.Lib.INumberNameDescriptionObject>();
 
-            // A null object is never added. The list l is only a buffer for CopyValues and is
+            // A null object is never added. The list copiedValues is only a buffer for CopyValues and is
             // thrown away afterwards.
-            if (!(numberNameDescriptionObject is null) && !comboxBox.CopyValues(l).Contains(numberNameDescriptionObject))
+            if (!(numberNameDescriptionObject is null) && !comboxBox.CopyValues(copiedValues).Contains(numberNameDescriptionObject))
             {
                 comboxBox.Add(numberNameDescriptionObject);
             }
