@@ -72,8 +72,7 @@ namespace BellaZo.Payment.ModelInstruction
                 Bic = targetBic,
                 Iban = targetIban
             };
-            var objIz = new Instruction(openItem, mandate, date, clearing, paying, target, source, uid, readyToExecute);
-            return objIz;
+            return new Instruction(openItem, mandate, date, clearing, paying, target, source, uid, readyToExecute);
         }
 
     }
