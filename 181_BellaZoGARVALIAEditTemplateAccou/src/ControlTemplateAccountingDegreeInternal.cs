@@ -368,8 +368,7 @@ namespace BellaZo.GARVALIA.EditTemplateAccountingDegreeInternal {
 		/// </summary>
 		private ITemplateAccountingDegreeInternalItem GetExistingOrCreateNewTemplateItem(IInternalAccount account) {
 			if (this._assessmentItem.HasTemplateAccountingDegreeInternalItem(account) == false) {
-				ITemplateAccountingDegreeInternalItem item = new TemplateAccountingDegreeInternalItem(this._assessmentItem, account);
-				return item;
+				return new TemplateAccountingDegreeInternalItem(this._assessmentItem, account);
 			} else {
 				return (ITemplateAccountingDegreeInternalItem)this._assessmentItem.GetTemplateAccountingDegreeInternalItems(account).Last().Clone();
 			}
