@@ -236,8 +236,7 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
                 return null;
             }
 
-            var parentReportRow = _rows.FirstOrDefault(rp => rp.BaseRow == parentRow);
-            return parentReportRow;
+            return _rows.FirstOrDefault(rp => rp.BaseRow == parentRow);
         }
 
         private IEnumerable<IAccount> GetRequestedRowAccounts(IRow baseRow)
