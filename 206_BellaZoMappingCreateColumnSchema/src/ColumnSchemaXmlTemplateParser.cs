@@ -87,14 +87,12 @@ namespace BellaZo.Mapping.CreateColumnSchema
 
         private IAccountingUnit GetAccountingUnit(XElement element)
         {
-            var unit = _accountingUnits.ByNumber(GetAttribute(element, "accountingUnit"));
-            return unit;
+            return _accountingUnits.ByNumber(GetAttribute(element, "accountingUnit"));
         }
 
         private Assessment GetAssessment(XElement element)
         {
-            var assessment = _assessments.ByNumber(GetAttribute(element, "assessment"));
-            return assessment;
+            return _assessments.ByNumber(GetAttribute(element, "assessment"));
         }
 
         private static DateTime? GetBegin(XElement element)
