@@ -11,7 +11,7 @@ namespace BellaZo.Base.ModelDocumentType {
             Config = Properties.Resources.Config;
             AutoLoad = true;
             // Deletion is allowed only when the object passed in, cast to long, equals zero.
-            AllowDeletePredicate = obj => (long)obj == (long)0;
+            AllowDeletePredicate = obj => (long)obj == 0;
         }
 
         protected override IDocumentType RowToObject() {
