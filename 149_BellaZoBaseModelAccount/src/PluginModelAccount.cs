@@ -36,7 +36,7 @@ namespace BellaZo.Base.ModelAccount
         var mainAccount = (IMainAccount)obj;
         // Open-item setup runs only for main accounts that use open items and have no open-item
         // class yet.
-        if (mainAccount.UseOpenItems && (object)mainAccount.OpenItemClass == null)
+        if (mainAccount.UseOpenItems && mainAccount.OpenItemClass == null)
           PluginServiceCreateOpenItem
             .EnsureOpenItemAccountClass(mainAccount);
       }
