@@ -36,9 +36,7 @@ namespace BellaZo.GARVALIA.Lib
         {
             get
             {
-                // Cast to object so a null check is used even if the selected type overloads
-                // equality.
-                return ((object)_comboBoxAccountClass.Selected != null);
+                return (_comboBoxAccountClass.Selected != null);
             }
         }
 
@@ -50,7 +48,7 @@ namespace BellaZo.GARVALIA.Lib
                 // any account class is selected, because Clear resets the box to checked.
                 return _controlCreateAssessmentItemBase.Modified
                     || !_checkBoxCreateInventoryCard.Checked
-                    || ((object)_comboBoxAccountClass.Selected != null);
+                    || (_comboBoxAccountClass.Selected != null);
             }
         }
 
