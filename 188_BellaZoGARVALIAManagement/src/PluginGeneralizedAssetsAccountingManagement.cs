@@ -55,7 +55,7 @@ namespace BellaZo.GARVALIA.Management
             // selected.
             IProceeding proceeding = PluginModelFacade.GetAvailable<IProceeding>().OrderByNumber().FirstOrDefault();
             if (proceeding != null)
-                ((FormStandard) form).Select((object) proceeding);
+                ((FormStandard) form).Select(proceeding);
             form.DemandBalances += Form_DemandBalances;
             form.DemandSaveCommonData += Form_DemandSave;
             form.DemandEditTags += Form_DemandEditTags;
