@@ -40,7 +40,7 @@ namespace BellaZo.GARVALIA.PluginBookVeto
             Condition.ArgumentsAreNotEmpty(accounts, "accounts", "");
             // Every account must share the first account's client, so the first account's client
             // can stand in for all of them when proceedings are looked up below.
-            Condition.ArgumentsAre(accounts, a => (object)a.MandatoryClient == (object)accounts.First().MandatoryClient, "accounts", "");
+            Condition.ArgumentsAre(accounts, a => a.MandatoryClient == accounts.First().MandatoryClient, "accounts", "");
 
             var result = GetInitializedBookVetoResult(BookVetoResultEnum.Ok);
             // Without an assessment there is nothing to book against, so the check passes.
@@ -74,23 +74,23 @@ namespace BellaZo.GARVALIA.PluginBookVeto
         private System.Collections.Generic.IEnumerable<IProceeding> GetProceedings(IMandatoryClient mandatoryClient)
         {
             // Proceedings are matched by client reference, not by value equality.
-            return PluginModelFacade.GetAvailable<IProceeding>().Where(p => (object)p.MandatoryClient == (object)mandatoryClient);
+            return PluginModelFacade.GetAvailable<IProceeding>().Where(p => p.MandatoryClient == mandatoryClient);
         }
 
         private static bool HasAnyConfiguredAccount(IProceeding proceeding, IAccount[] accounts)
         {
-            // Casting to object forces reference identity, so only the same account instances
+            // Accounts are compared by reference, so only the same account instances
             // count, not accounts that merely compare equal.
-            return accounts.Any(a1 => proceeding.GetMainAccountsAvailableAccountConfigurations().Any(a2 => (object)a2 == (object)a1))
-                   || accounts.Any(a1 => proceeding.GetAvailableInternalAccounts().Any(a2 => (object)a2 == (object)a1))
-                   || accounts.Any(a1 => proceeding.GetAccountsAvailableAssessmentItems().Any(a2 => (object)a2 == (object)a1));
+            return accounts.Any(a1 => proceeding.GetMainAccountsAvailableAccountConfigurations().Any(a2 => a2 == a1))
+                   || accounts.Any(a1 => proceeding.GetAvailableInternalAccounts().Any(a2 => a2 == a1))
+                   || accounts.Any(a1 => proceeding.GetAccountsAvailableAssessmentItems().Any(a2 => a2 == a1));
         }
 
         private static bool IsConfiguredAccount(IProceeding proceeding, IAccount account)
         {
-            return proceeding.GetMainAccountsAvailableAccountConfigurations().Any(a => (object)a == (object)account)
-                   || proceeding.GetAvailableInternalAccounts().Any(a => (object)a == (object)account)
-                   || proceeding.GetAccountsAvailableAssessmentItems().Any(a => (object)a == (object)account);
+            return proceeding.GetMainAccountsAvailableAccountConfigurations().Any(a => a == account)
+                   || proceeding.GetAvailableInternalAccounts().Any(a => a == account)
+                   || proceeding.GetAccountsAvailableAssessmentItems().Any(a => a == account);
         }
     }
 }
