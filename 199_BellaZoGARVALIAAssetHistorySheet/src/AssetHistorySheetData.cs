@@ -22,16 +22,16 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             Condition.ArgumentIsNotNull(reportParameter, "reportParameter");
             Condition.ArgumentIs(
                 reportParameter.Begin,
-                (Func<DateTime, bool>)((DateTime b) => { return b.IsCleanDate(); }),
+                (DateTime b) => { return b.IsCleanDate(); },
                 "Begin");
             Condition.ArgumentIs(
                 reportParameter.End,
-                (Func<DateTime, bool>)((DateTime e) => { return e.IsCleanDate(); }),
+                (DateTime e) => { return e.IsCleanDate(); },
                 "End");
             // Begin equal to End is accepted, so a single-day period is valid.
             Condition.ArgumentIs(
                 reportParameter.Begin,
-                (Func<DateTime, bool>)((DateTime b) => { return b <= reportParameter.End; }),
+                (DateTime b) => { return b <= reportParameter.End; },
                 "Begin <= End");
 
             _reportParameter = reportParameter;

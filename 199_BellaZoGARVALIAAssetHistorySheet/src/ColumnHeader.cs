@@ -14,7 +14,7 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
         public ColumnHeader(string[] titles, int position, int width)
         {
             Condition.ArgumentIsNotNull(titles, "titles");
-            Condition.ArgumentIs(titles, (Func<string[], bool>)((string[] ts) => { return ts.Any(); }), "titles");
+            Condition.ArgumentIs(titles, (string[] ts) => { return ts.Any(); }, "titles");
 
             Titles = titles;
             Position = position;
@@ -31,7 +31,7 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
         /// </summary>
         public string GetTitleAtRow(int row)
         {
-            Condition.ArgumentIs(row, (Func<int, bool>)((int r) => { return r > 0; }), "row");
+            Condition.ArgumentIs(row, (int r) => { return r > 0; }, "row");
 
             int titleCount = Titles.Count();
 
