@@ -158,11 +158,8 @@ namespace BellaZo.GARVALIA.BalancesSupplier
                 KeyValuePair<IMainAccount, IAssessmentItemBase> assessmentItemBase in
                     assessmentItemBases)
             {
-                // Copies the loop variable so the Where lambda below reads a stable pair, since
-                // the filter may run after the iteration moves on.
-                KeyValuePair<IMainAccount, IAssessmentItemBase> tmp = assessmentItemBase;
                 SetChangeInValueLastDate(
-                    notCanceledAccountingCircles.Where(c => c.Books(tmp.Key)), tmp.Value,
+                    notCanceledAccountingCircles.Where(c => c.Books(assessmentItemBase.Key)), assessmentItemBase.Value,
                     assessment);
             }
         }
