@@ -417,14 +417,12 @@ namespace BellaZo.GARVALIA.ManagementAccountMonitoring
             foreach (var openItem in openItems.OrderBy(oi => oi.Number))
             {
                 int columnId = 0;
-                var openItem1 = openItem;
                 var values = new Dictionary<int, decimal>();
-                foreach (var a in AvailableAssessmentSchemes)
+                foreach (var assessment in AvailableAssessmentSchemes)
                 {
-                    var assessment = a;
                     // A balance belongs to a row through the Id of its first account. When several
                     // match, the first one wins, and a balance without accounts makes First throw.
-                    var balance = balances.FirstOrDefault(b => b.Accounts.First().Id == openItem1.Id && b.Assessment == assessment);
+                    var balance = balances.FirstOrDefault(b => b.Accounts.First().Id == openItem.Id && b.Assessment == assessment);
                     values.Add(columnId++, balance != null ? balance.Aggregate : 0);
                 }
                 AddGridNode(openItem, values);
