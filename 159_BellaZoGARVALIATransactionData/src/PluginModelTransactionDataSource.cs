@@ -308,11 +308,11 @@ namespace BellaZo.GARVALIA.TransactionData
             {
                 lock (ret)
                 {
-                    List<AccountingCircle> acTemp = GetAccountingCircles(parameter).ToList();
+                    List<AccountingCircle> accountingCircles = GetAccountingCircles(parameter).ToList();
 
-                    acTemp.SetSourceInformation(SourceId, SourceCaption);
+                    accountingCircles.SetSourceInformation(SourceId, SourceCaption);
 
-                    ret.AddRange(parameter, acTemp);
+                    ret.AddRange(parameter, accountingCircles);
                 }
             }
 
