@@ -97,8 +97,8 @@ namespace BellaZo.GARVALIA.AccountMonitoringBooking
 				// direction. With balance 1000: 800 + 150 leaves 50 (valid), 900 + 200 leaves -100
 				// (invalid). With balance -500: -300 + -100 leaves -100 (valid). A zero balance
 				// takes the >= 0 branch.
-				var temp = decimal.Subtract(SelectedBalance.Amount, (_controlAccountingAmount.Value + _controlAccountingAmountDifference.Value));
-				return SelectedBalance.Amount >= 0 ? temp >= 0 : temp <= 0;
+				var remainingBalance = decimal.Subtract(SelectedBalance.Amount, (_controlAccountingAmount.Value + _controlAccountingAmountDifference.Value));
+				return SelectedBalance.Amount >= 0 ? remainingBalance >= 0 : remainingBalance <= 0;
 			}
 		}
 
