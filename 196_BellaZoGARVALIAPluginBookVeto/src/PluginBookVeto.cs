@@ -23,11 +23,11 @@ namespace BellaZo.GARVALIA.PluginBookVeto
                 return result;
             var accounts = accountingCircle.GetAccounts().ToArray();
 
-            // One configured account in any proceeding of the client is enough to pass. Despite
-            // its name, existProceedings is true when None holds for that test, and that case only
-            // asks the user.
-            var existProceedings = GetProceedings(accountingCircle.MandatoryClient).None(p => HasAnyConfiguredAccount(p, accounts));
-            if (!existProceedings)
+            // One configured account in any proceeding of the client is enough to pass.
+            // noProceedingConfigured is true when no proceeding passes that test, and that case
+            // only asks the user.
+            var noProceedingConfigured = GetProceedings(accountingCircle.MandatoryClient).None(p => HasAnyConfiguredAccount(p, accounts));
+            if (!noProceedingConfigured)
                 return result;
             result.Result = BookVetoResultEnum.AskToContinue;
             result.MessageText = string.Format(Properties.Resources.MessageTextMissingReleatedAccountsAskToContinue, accountingCircle.Assessment);
@@ -47,10 +47,10 @@ namespace BellaZo.GARVALIA.PluginBookVeto
             if (assessment == null)
                 return result;
             // This check is stricter than the circle check: a single proceeding must cover every
-            // account. Despite its name, existProceedings is true when None holds for that test,
-            // and that case is refused outright.
-            var existProceedings = GetProceedings(accounts.First().MandatoryClient).None(p => accounts.All(a => IsConfiguredAccount(p, a)));
-            if (!existProceedings)
+            // account. noProceedingConfigured is true when no proceeding passes that test, and
+            // that case is refused outright.
+            var noProceedingConfigured = GetProceedings(accounts.First().MandatoryClient).None(p => accounts.All(a => IsConfiguredAccount(p, a)));
+            if (!noProceedingConfigured)
                 return result;
 
             result.Result = BookVetoResultEnum.Veto;
