@@ -77,13 +77,13 @@ namespace BellaZo.GARVALIA.Lib
 
 			// Only the part before the first separator is zero-padded; the suffix is glued back
 			// after the first separator, and any further separators are dropped.
-			var numberParts1 = actualContractSchnr.Split(separators);
-			var number = numberParts1[0];
+			var actualNumberParts = actualContractSchnr.Split(separators);
+			var number = actualNumberParts[0];
 			if (fillLeftWith0 && number.Length < expectedLength)
 				number = number.PadLeft(expectedLength, '0');
-			actualContractSchnr = numberParts1.Count() == 1
+			actualContractSchnr = actualNumberParts.Count() == 1
 				? string.Empty
-				: (actualContractSchnr[actualContractSchnr.IndexOfAny(separators)]) + (numberParts1.Skip(1).Aggregate((result, nextItem) => result + nextItem));
+				: (actualContractSchnr[actualContractSchnr.IndexOfAny(separators)]) + (actualNumberParts.Skip(1).Aggregate((result, nextItem) => result + nextItem));
 
 			return number + actualContractSchnr;
 		}
