@@ -106,17 +106,17 @@ namespace BellaZo.MelnoFen.EditAuthorization
 			foreach (Row item in this._rows.Values)
 			{
 				CheckEnum cellCheck = this._grid.GetCellCheck(item.Index, 1);
-				bool? nullable = null;
+				bool? access = null;
 				switch (cellCheck)
 				{
 					case CheckEnum.TSChecked:
 					{
-						nullable = new bool?(true);
+						access = new bool?(true);
 						break;
 					}
 					case CheckEnum.TSUnchecked:
 					{
-						nullable = new bool?(false);
+						access = new bool?(false);
 						break;
 					}
 				}
@@ -126,13 +126,13 @@ namespace BellaZo.MelnoFen.EditAuthorization
 					Authorization authorization = Authorization.FindLatest(this._authorizations, this._user, userData.Path);
 					// Lifted comparison, so a grayed box over a stored null access counts as
 					// unchanged.
-					if (authorization != null && nullable != authorization.Access)
+					if (authorization != null && access != authorization.Access)
 					{
-						dictionary.Add(authorization, nullable);
+						dictionary.Add(authorization, access);
 					}
-					else if (authorization == null && nullable != false)
+					else if (authorization == null && access != false)
 					{
-						dictionary.Add(new Authorization(this._user, userData.Path, null), nullable);
+						dictionary.Add(new Authorization(this._user, userData.Path, null), access);
 					}
 				}
 			}
@@ -153,51 +153,51 @@ namespace BellaZo.MelnoFen.EditAuthorization
 			{
 				while (enumerator.MoveNext())
 				{
-					AuthorizationType current1 = enumerator.Current;
-					string name = current1.Name;
-					string description = current1.Description;
+					AuthorizationType authorizationType = enumerator.Current;
+					string name = authorizationType.Name;
+					string description = authorizationType.Description;
 					if (string.IsNullOrEmpty(name))
 					{
-						name = current1.Path;
+						name = authorizationType.Path;
 					}
 					// For "a/b/c", group rows "a" (level 0) and "a/b" (level 1) are created once,
 					// keyed by prefix, and the type row goes at level 2.
-					string[] strArrays = current1.Path.Split(new char[] { '/' });
-					string str = "";
-					for (int i = 0; i < (int)strArrays.Length - 1; i = i + 1)
+					string[] pathParts = authorizationType.Path.Split(new char[] { '/' });
+					string groupPath = "";
+					for (int i = 0; i < (int)pathParts.Length - 1; i = i + 1)
 					{
-						str = str + (i == 0 ? strArrays[i] : "/" + strArrays[i]);
-						if (!this._rows.ContainsKey(str))
+						groupPath = groupPath + (i == 0 ? pathParts[i] : "/" + pathParts[i]);
+						if (!this._rows.ContainsKey(groupPath))
 						{
 							Row item = this._grid.Rows.Add();
 							item.IsNode = true;
 							item.Node.Level = i;
-							item[0] = strArrays[i];
-							this._rows.Add(str, item);
+							item[0] = pathParts[i];
+							this._rows.Add(groupPath, item);
 						}
 					}
 					Row row = this._grid.Rows.Add();
 					row.IsNode = true;
-					row.Node.Level = (int)strArrays.Length - 1;
-					row.UserData = current1;
+					row.Node.Level = (int)pathParts.Length - 1;
+					row.UserData = authorizationType;
 					row[0] = name;
 					row[2] = description;
-					Authorization authorization = Authorization.FindLatest(authorizations, this._current, current1.Path);
+					Authorization authorization = Authorization.FindLatest(authorizations, this._current, authorizationType.Path);
 					// Grant-all edits every row; grant-own edits only rows where the acting user's
 					// latest authorization grants access.
 					row.AllowEditing = (this._allowGrantAll ? true : (!this._allowGrantOwn ? false : authorization != null && authorization.Access.GetValueOrDefault()));
 					// A type whose path is also a prefix of another path must come first, or this
 					// Add throws on the group key already present.
-					this._rows.Add(current1.Path, row);
-					Authorization authorization1 = Authorization.FindLatest(authorizations, user, current1.Path);
+					this._rows.Add(authorizationType.Path, row);
+					Authorization userAuthorization = Authorization.FindLatest(authorizations, user, authorizationType.Path);
 					CheckEnum cellCheck = CheckEnum.TSUnchecked;
-					if (authorization1 != null)
+					if (userAuthorization != null)
 					{
-						if (!authorization1.Access.HasValue)
+						if (!userAuthorization.Access.HasValue)
 						{
 							cellCheck = CheckEnum.TSGrayed;
 						}
-						else if (authorization1.Access.Value)
+						else if (userAuthorization.Access.Value)
 						{
 							cellCheck = CheckEnum.TSChecked;
 						}
@@ -205,12 +205,12 @@ namespace BellaZo.MelnoFen.EditAuthorization
 					this._grid.SetCellCheck(row.Index, 1, cellCheck);
 				}
 			}
-			foreach (Row row1 in 
+			foreach (Row nodeRow in 
 				from r in this._grid.Rows.Cast<Row>()
 				where r.IsNode
 				select r)
 			{
-				row1.Node.Collapsed = true;
+				nodeRow.Node.Collapsed = true;
 			}
 			this._grid.EndUpdate();
 		}
@@ -229,29 +229,29 @@ namespace BellaZo.MelnoFen.EditAuthorization
 			Node parent = node.GetNode(NodeTypeEnum.Parent);
 			if (parent != null)
 			{
-				bool flag = false;
-				bool flag1 = false;
-				bool flag2 = false;
-				for (Node node1 = parent.GetNode(NodeTypeEnum.FirstChild); node1 != null; node1 = node1.GetNode(NodeTypeEnum.NextSibling))
+				bool anyGrayed = false;
+				bool anyChecked = false;
+				bool anyUnchecked = false;
+				for (Node child = parent.GetNode(NodeTypeEnum.FirstChild); child != null; child = child.GetNode(NodeTypeEnum.NextSibling))
 				{
-					CheckEnum cellCheck = this._grid.GetCellCheck(node1.Row.Index, 1);
+					CheckEnum cellCheck = this._grid.GetCellCheck(child.Row.Index, 1);
 					if (cellCheck == CheckEnum.TSGrayed)
 					{
-						flag = true;
+						anyGrayed = true;
 						break;
 					}
-					flag1 |= cellCheck == CheckEnum.TSChecked;
-					flag2 |= cellCheck == CheckEnum.TSUnchecked;
+					anyChecked |= cellCheck == CheckEnum.TSChecked;
+					anyUnchecked |= cellCheck == CheckEnum.TSUnchecked;
 				}
-				if (flag || flag1 && flag2)
+				if (anyGrayed || anyChecked && anyUnchecked)
 				{
 					this._grid.SetCellCheck(parent.Row.Index, 1, CheckEnum.TSGrayed);
 				}
-				else if (flag1)
+				else if (anyChecked)
 				{
 					this._grid.SetCellCheck(parent.Row.Index, 1, CheckEnum.TSChecked);
 				}
-				else if (flag2)
+				else if (anyUnchecked)
 				{
 					this._grid.SetCellCheck(parent.Row.Index, 1, CheckEnum.TSUnchecked);
 				}
@@ -264,16 +264,16 @@ namespace BellaZo.MelnoFen.EditAuthorization
 			// A grayed row has no single state to pass down.
 			if (cellCheck != CheckEnum.TSGrayed)
 			{
-				for (Node node1 = node.GetNode(NodeTypeEnum.FirstChild); node1 != null; node1 = node1.GetNode(NodeTypeEnum.NextSibling))
+				for (Node child = node.GetNode(NodeTypeEnum.FirstChild); child != null; child = child.GetNode(NodeTypeEnum.NextSibling))
 				{
 					// Rows the acting user may not edit are left as they are, along with their
 					// whole subtree.
-					if (!node1.Row.AllowEditing)
+					if (!child.Row.AllowEditing)
 					{
 						continue;
 					}
-					this._grid.SetCellCheck(node1.Row.Index, 1, cellCheck);
-					this.TransferToChildren(node1);
+					this._grid.SetCellCheck(child.Row.Index, 1, cellCheck);
+					this.TransferToChildren(child);
 				}
 			}
 		}
@@ -286,14 +286,14 @@ namespace BellaZo.MelnoFen.EditAuthorization
 				{
 					Row current = enumerator.Current;
 					AuthorizationType userData = current.UserData as AuthorizationType;
-					Authorization authorization1 = null;
+					Authorization authorization = null;
 					if (userData != null)
 					{
-						authorization1 = Authorization.FindLatest(this._authorizations, this._current, userData.Path);
+						authorization = Authorization.FindLatest(this._authorizations, this._current, userData.Path);
 					}
-					if (authorization1 != null)
+					if (authorization != null)
 					{
-						current.AllowEditing = (this._allowGrantAll ? true : (!this._allowGrantOwn ? false : authorization1.Access.GetValueOrDefault()));
+						current.AllowEditing = (this._allowGrantAll ? true : (!this._allowGrantOwn ? false : authorization.Access.GetValueOrDefault()));
 					}
 					else
 					{
