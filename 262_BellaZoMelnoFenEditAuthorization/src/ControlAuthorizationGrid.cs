@@ -164,7 +164,7 @@ namespace BellaZo.MelnoFen.EditAuthorization
 					// keyed by prefix, and the type row goes at level 2.
 					string[] pathParts = authorizationType.Path.Split(new char[] { '/' });
 					string groupPath = "";
-					for (int i = 0; i < (int)pathParts.Length - 1; i = i + 1)
+					for (int i = 0; i < pathParts.Length - 1; i = i + 1)
 					{
 						groupPath = groupPath + (i == 0 ? pathParts[i] : "/" + pathParts[i]);
 						if (!this._rows.ContainsKey(groupPath))
@@ -178,7 +178,7 @@ namespace BellaZo.MelnoFen.EditAuthorization
 					}
 					Row row = this._grid.Rows.Add();
 					row.IsNode = true;
-					row.Node.Level = (int)pathParts.Length - 1;
+					row.Node.Level = pathParts.Length - 1;
 					row.UserData = authorizationType;
 					row[0] = name;
 					row[2] = description;
