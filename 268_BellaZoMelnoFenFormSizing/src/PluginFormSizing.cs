@@ -33,16 +33,16 @@ namespace BellaZo.MelnoFen.FormSizing
             // client coordinates, which start at 0,0.
             if (form.MdiParent == null)
             {
-                var ca = Screen.FromControl(form).WorkingArea;
+                var workingArea = Screen.FromControl(form).WorkingArea;
 
                 // The minimum size is cleared first; otherwise a form with a larger minimum could
                 // not shrink to half the screen.
                 form.MinimumSize = new Size(0, 0);
-                var height = ca.Height / 2;
+                var height = workingArea.Height / 2;
                 form.Height = height;
-                form.Width = ca.Width;
-                var top = ca.Top + height;
-                Adjusting(form, new Point(ca.Left, top));
+                form.Width = workingArea.Width;
+                var top = workingArea.Top + height;
+                Adjusting(form, new Point(workingArea.Left, top));
             }
             else
             {
@@ -84,28 +84,28 @@ namespace BellaZo.MelnoFen.FormSizing
             // Each list holds one grid slot for positions 1 to 100, stepping by 4, so positions 1,
             // 5, 9… go top-left, 2, 6… top-right, 3, 7… bottom-left and 4, 8… bottom-right. A
             // position above 100 matches no list, so that form is resized but not moved.
-            var _1_List = new int[25]; for (var i = 1; i <= 25; i++) { _1_List[i - 1] = 01 + (i - 1) * 4; }
-            var _2_List = new int[25]; for (var i = 1; i <= 25; i++) { _2_List[i - 1] = 02 + (i - 1) * 4; }
-            var _3_List = new int[25]; for (var i = 1; i <= 25; i++) { _3_List[i - 1] = 03 + (i - 1) * 4; }
-            var _4_List = new int[25]; for (var i = 1; i <= 25; i++) { _4_List[i - 1] = 04 + (i - 1) * 4; }
+            var topLeftPositions = new int[25]; for (var i = 1; i <= 25; i++) { topLeftPositions[i - 1] = 01 + (i - 1) * 4; }
+            var topRightPositions = new int[25]; for (var i = 1; i <= 25; i++) { topRightPositions[i - 1] = 02 + (i - 1) * 4; }
+            var bottomLeftPositions = new int[25]; for (var i = 1; i <= 25; i++) { bottomLeftPositions[i - 1] = 03 + (i - 1) * 4; }
+            var bottomRightPositions = new int[25]; for (var i = 1; i <= 25; i++) { bottomRightPositions[i - 1] = 04 + (i - 1) * 4; }
             form.MinimumSize = new Size(0, 0);
             // With a 1000×800 client area, each tile is 484 wide and 368 high, so the right column
             // starts at x = 485 and the bottom row at y = 369.
             form.Height = clientSize.Height / 2 - _TO_SUBTRACT;
             form.Width = clientSize.Width / 2 - _TO_SUBTRACT + 16;
-            if (_1_List.Contains(number))
+            if (topLeftPositions.Contains(number))
             {
                 Adjusting(form, new Point(0, 0));
             }
-            else if (_2_List.Contains(number))
+            else if (topRightPositions.Contains(number))
             {
                 Adjusting(form, new Point(form.Width + 1, 0));
             }
-            else if (_3_List.Contains(number))
+            else if (bottomLeftPositions.Contains(number))
             {
                 Adjusting(form, new Point(0, form.Height + 1));
             }
-            else if (_4_List.Contains(number))
+            else if (bottomRightPositions.Contains(number))
             {
                 Adjusting(form, new Point(form.Width + 1, form.Height + 1));
             }
@@ -115,12 +115,12 @@ namespace BellaZo.MelnoFen.FormSizing
         {
             if (form.MdiParent == null)
             {
-                var ca = Screen.FromControl(form).WorkingArea;
+                var workingArea = Screen.FromControl(form).WorkingArea;
 
                 form.MinimumSize = new Size(0, 0);
-                form.Height = ca.Height / 2;
-                form.Width = ca.Width;
-                Adjusting(form, new Point(ca.Left, ca.Top));
+                form.Height = workingArea.Height / 2;
+                form.Width = workingArea.Width;
+                Adjusting(form, new Point(workingArea.Left, workingArea.Top));
             }
             else
             {
@@ -143,13 +143,13 @@ namespace BellaZo.MelnoFen.FormSizing
         {
             if (form.MdiParent == null)
             {
-                var ca = Screen.FromControl(form).WorkingArea;
+                var workingArea = Screen.FromControl(form).WorkingArea;
 
                 form.MinimumSize = new Size(0, 0);
-                form.Height = ca.Height;
-                var width = ca.Width / 2;
+                form.Height = workingArea.Height;
+                var width = workingArea.Width / 2;
                 form.Width = width;
-                Adjusting(form, new Point(ca.Left, ca.Top));
+                Adjusting(form, new Point(workingArea.Left, workingArea.Top));
             }
             else
             {
@@ -166,14 +166,14 @@ namespace BellaZo.MelnoFen.FormSizing
         {
             if (form.MdiParent == null)
             {
-                var ca = Screen.FromControl(form).WorkingArea;
+                var workingArea = Screen.FromControl(form).WorkingArea;
 
                 form.MinimumSize = new Size(0, 0);
-                form.Height = ca.Height;
-                var width = ca.Width / 2;
+                form.Height = workingArea.Height;
+                var width = workingArea.Width / 2;
                 form.Width = width;
-                var left = ca.Left + width;
-                Adjusting(form, new Point(left, ca.Top));
+                var left = workingArea.Left + width;
+                Adjusting(form, new Point(left, workingArea.Top));
             }
             else
             {
