@@ -45,11 +45,11 @@ namespace BellaZo.MelnoFen.SupplyColumnsForVersionedObjects
         public override bool Handle(Type type)
         {
             var versioned = typeof(IVersionedDataObject<>);
-            foreach (var it in type.GetInterfaces().Where(i => i.IsGenericType))
+            foreach (var genericInterface in type.GetInterfaces().Where(i => i.IsGenericType))
             {
-                var it_def = it.GetGenericTypeDefinition();
+                var definition = genericInterface.GetGenericTypeDefinition();
                 // Any closed IVersionedDataObject<T> matches, whatever T is.
-                if (versioned.Equals(it_def))
+                if (versioned.Equals(definition))
                 {
                     return true;
                 }
@@ -59,11 +59,11 @@ namespace BellaZo.MelnoFen.SupplyColumnsForVersionedObjects
 
         private static int CompareLastEditTime(object x, object y)
         {
-            var time_1 = GetLastEditTime(x);
-            var time_2 = GetLastEditTime(y);
+            var timeX = GetLastEditTime(x);
+            var timeY = GetLastEditTime(y);
             // Sorting compares the DateTime values, not the displayed strings, so the order is by
             // date and not by text.
-            return Compare(time_1, time_2);
+            return Compare(timeX, timeY);
         }
 
         private static DateTime? GetLastEditTime(object o)
