@@ -19,14 +19,14 @@ namespace BellaZo.MelnoFen.TransactionRepeater
         {
             // Materialized once so the count for the progress maximum and the enumeration done by
             // the batches see the same items.
-            var list_ = list.ToList();
+            var items = list.ToList();
             // A clone is used so setting unlimited time and the progress maximum leaves the shared
             // repeater unchanged.
             var repeater = PluginTransactionRepeater.Clone();
             repeater.UnlimitedTime = true;
-            repeater.ProgressMax = list_.Count;
+            repeater.ProgressMax = items.Count;
             return repeater.StartWithProgressDialog(()
-                  => ExecuteInPackages(list_, packageSize, executePart, repeater, message));
+                  => ExecuteInPackages(items, packageSize, executePart, repeater, message));
 
         }
 
