@@ -85,11 +85,11 @@ namespace BellaZo.Payroll.EditPayrolls
             var modifiedBillings = this.Current.GetAvailableBillings().Where(this.IsModified).ToArray();
             // Only changed billings whose project is still selected get a replacement. A changed
             // billing whose project was deselected is only deleted.
-            var imo = modifiedBillings.Select(b => b.Project).Intersect(selectedAccounts);
+            var modifiedSelectedAccounts = modifiedBillings.Select(b => b.Project).Intersect(selectedAccounts);
             var newAccounts = selectedAccounts.Except(this.Current.BillingProjects).ToList();
             // Every changed or newly selected project yields a fresh billing built from the
             // current control weighting.
-            var newOrUpdatedBillings = imo.Concat(newAccounts).Select(this.NewBilling).ToArray();
+            var newOrUpdatedBillings = modifiedSelectedAccounts.Concat(newAccounts).Select(this.NewBilling).ToArray();
 
             this.PluginTransactionRepeater
             .Clone(Resources.ActionNameSavePayrollBillings)

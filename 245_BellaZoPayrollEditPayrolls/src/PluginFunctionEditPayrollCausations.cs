@@ -91,11 +91,11 @@ namespace BellaZo.Payroll.EditPayrolls
             var modifiedCausations = this.Current.GetAvailableCausations().Where(this.IsModified).ToArray();
             // Changed causations still selected get a replacement. Changed ones whose project was
             // deselected are deleted without one.
-            var imo = modifiedCausations.Select(b => b.Project).Intersect(selectedAccounts);
+            var modifiedSelectedAccounts = modifiedCausations.Select(b => b.Project).Intersect(selectedAccounts);
             var newAccounts = selectedAccounts.Except(this.Current.CausationProjects).ToList();
             // Newly selected projects and changed, still selected projects each produce a new
             // causation with the control's hours.
-            var newOrUpdatedCausations = imo.Concat(newAccounts).Select(this.NewCausation).ToArray();
+            var newOrUpdatedCausations = modifiedSelectedAccounts.Concat(newAccounts).Select(this.NewCausation).ToArray();
 
             this.PluginTransactionRepeater
             .Clone(Resources.ActionNameSavrePayrollCausations)
