@@ -186,12 +186,12 @@ namespace BellaZo.Payroll.ImportAllokist
             System.Collections.Generic.IEnumerable<Payroll> newPayrolls,
             System.Collections.Generic.IEnumerable<PayrollData> datas)
         {
-            var count1 = newPayrolls.Count();
+            var createdCount = newPayrolls.Count();
             // Counts each overwritten slip once, even if both its causations and its rate changed.
-            var count2 = newCausations.Select(c => c.Payroll).Concat(datas.Select(d => d.Payroll)).Distinct().Count();
-            var count3 = toDelete.Count();
+            var overwrittenCount = newCausations.Select(c => c.Payroll).Concat(datas.Select(d => d.Payroll)).Distinct().Count();
+            var deletedCount = toDelete.Count();
             return string.Format("{0} Lohnzettel wurden gefunden - {1} neu angelegt, {2} überschrieben, {3} gelöscht",
-                payrolls.Count(), count1, count2, count3);
+                payrolls.Count(), createdCount, overwrittenCount, deletedCount);
         }
 
         private void FacadeLoad()
