@@ -232,12 +232,10 @@ namespace BellaZo.Payment.BankingFinTs
             {
             // The resource uses {0} for the detail text and {1} for the creditor name. The hint
             // texts passed as arguments 2 and 3 appear only if the resource has {2} and {3}.
-            var stringFinalTransfer = string.Format(Properties.Resources.QuestionTextNoMatch,
+            return string.Format(Properties.Resources.QuestionTextNoMatch,
                 GetTextPartInstruction(vopTransactionResult), vopTransactionResult.OriginalCreditorName,
                 Properties.Resources.QuestionTextAllowInstruction,
                 Properties.Resources.QuestionTextVoPHint);
-
-            return stringFinalTransfer;
             }
 
         /// <summary>
@@ -246,12 +244,10 @@ namespace BellaZo.Payment.BankingFinTs
         private string GetQuestionTextNotApplicable(VopTransactionResult vopTransactionResult)
             {
             // The resource uses only {0}. The extra texts appear only if it is given {1} and {2}.
-            var stringFinalTransfer = string.Format(Properties.Resources.QuestionTextVoPNotApplicable,
+            return string.Format(Properties.Resources.QuestionTextVoPNotApplicable,
                 GetTextPartInstruction(vopTransactionResult),
                 Properties.Resources.QuestionTextAllowInstruction,
                 Properties.Resources.QuestionTextVoPHint);
-
-            return stringFinalTransfer;
             }
 
         /// <summary>
@@ -265,13 +261,11 @@ namespace BellaZo.Payment.BankingFinTs
 
             // The order {0} detail, {1} original name, {2} bank name matches the placeholders of
             // QuestionTextVoPCloseMatch.
-            var stringFinalTransfer = string.Format(Properties.Resources.QuestionTextVoPCloseMatch,
+            return string.Format(Properties.Resources.QuestionTextVoPCloseMatch,
                 GetTextPartInstruction(vopTransactionResult), vopTransactionResult.OriginalCreditorName,
                 correctCreditorName,
                 Properties.Resources.QuestionTextAllowInstruction,
                 Properties.Resources.QuestionTextVoPHint);
-
-            return stringFinalTransfer;
             }
 
         /// <summary>
