@@ -117,8 +117,7 @@ namespace BellaZo.MelnoFen.ClickOnceUpdate
             var result = Kernel.GetPlugin<IPluginMdi>().GetIfNotNull(p => p.MdiParent);
             var text = string.Format(Res.QuestiontTextCanNotDetermineDotNetFramework461Successive, Application.ProductVersion, availableVersion, availableVersion);
             var noYes = MessageBox.Show(result, text, Res.MessageUpdateAvailableCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
-            var decision = noYes == DialogResult.Yes;
-            return decision;
+            return noYes == DialogResult.Yes;
         }
 
         private bool CanDetermineCurrentInstalledDotNetFrameworkVersion()
@@ -250,8 +249,7 @@ namespace BellaZo.MelnoFen.ClickOnceUpdate
         {
             try
             {
-                var info = ApplicationDeployment.CurrentDeployment.CheckForDetailedUpdate();
-                return info;
+                return ApplicationDeployment.CurrentDeployment.CheckForDetailedUpdate();
             }
             catch (Exception exception)
             {
