@@ -101,9 +101,9 @@ namespace BellaZo.MelnoFen.ClickOnceUpdate
 
         bool AskForUpdate(Version availableVersion)
         {
-            var result = Kernel.GetPlugin<IPluginMdi>().GetIfNotNull(p => p.MdiParent);
+            var owner = Kernel.GetPlugin<IPluginMdi>().GetIfNotNull(p => p.MdiParent);
             var text = string.Format(Res.MessageUpdateAvailableText, Application.ProductVersion, availableVersion);
-            var noYes = MessageBox.Show(result, text, Res.MessageUpdateAvailableCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+            var noYes = MessageBox.Show(owner, text, Res.MessageUpdateAvailableCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             var decision = noYes == DialogResult.Yes;
             if (!decision)
             {
@@ -114,9 +114,9 @@ namespace BellaZo.MelnoFen.ClickOnceUpdate
 
         bool AskForUpdateCanNotDetermineCurrentInstalledDotNetFrameworkVersion(Version availableVersion)
         {
-            var result = Kernel.GetPlugin<IPluginMdi>().GetIfNotNull(p => p.MdiParent);
+            var owner = Kernel.GetPlugin<IPluginMdi>().GetIfNotNull(p => p.MdiParent);
             var text = string.Format(Res.QuestiontTextCanNotDetermineDotNetFramework461Successive, Application.ProductVersion, availableVersion, availableVersion);
-            var noYes = MessageBox.Show(result, text, Res.MessageUpdateAvailableCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+            var noYes = MessageBox.Show(owner, text, Res.MessageUpdateAvailableCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
             return noYes == DialogResult.Yes;
         }
 
