@@ -248,11 +248,9 @@ namespace BellaZo.MelnoFen.DatabaseCreationAndMigration
 
         private IEnumerable<Migration> GetProvidedMigrations()
         {
-            var result = Kernel.GetPlugins<IPluginDatabaseMigrationScripts>()
+            return Kernel.GetPlugins<IPluginDatabaseMigrationScripts>()
                 .SelectMany(p => p.GetMigrations())
                 .ToList();
-
-            return result;
         }
 
         private void MigrateDatabase(DatabaseConnectionInfo connectionInfo, IEnumerable<Migration> migrations)
