@@ -194,8 +194,7 @@ namespace BellaZo.MelnoFen.ExcelAddInUpdate
             {
                 var       client = new WebClient();
                 var       path   = GetDeploymentUrl() + "/" + _FILE_VERSION_INFO;
-                var       result = client.DownloadString(path).Trim();
-                return result;
+                return client.DownloadString(path).Trim();
             }
             catch (Exception e)
             {
