@@ -31,8 +31,7 @@ namespace BellaZo.MelnoFen.MdiApp
             {
                 // Only string content reads back. Other content throws InvalidCastException, and
                 // null returns null.
-                string text = (string)this._label.Content;
-                return text;
+                return (string)this._label.Content;
             }
             set
             {
@@ -57,8 +56,7 @@ namespace BellaZo.MelnoFen.MdiApp
         {
             get
             {
-                double progress = this._progressBar.Value;
-                return progress;
+                return this._progressBar.Value;
             }
             set
             {
