@@ -210,12 +210,11 @@ namespace BellaZo.MelnoFen.MySql
         /// </summary>
         private static string BeautifySql(string sql)
         {
-            var converted = sql
+            return sql
                 .Split('\n')
                 .Select(l => l.Trim())
                 .Where(l => l != string.Empty)
                 .Aggregate((s, l) => s + "\n" + l);
-            return converted;
         }
 
         private void CloseDatabase()
@@ -305,8 +304,7 @@ namespace BellaZo.MelnoFen.MySql
         {
             // Throws KeyNotFoundException for an unknown namespace; the public methods check this
             // first.
-            var myLibDbConfig = _configurations[nameSpace];
-            return myLibDbConfig;
+            return _configurations[nameSpace];
         }
 
         private static string GetConnectionString(DatabaseConnectionInfo info)
