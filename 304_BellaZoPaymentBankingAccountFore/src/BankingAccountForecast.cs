@@ -110,12 +110,10 @@ namespace BellaZo.Payment.BankingAccountForecast
 
             // Union removes duplicate elements by their equality; allocations come first, then
             // open instructions.
-            var result = allocations
+            return allocations
                 .Select(a => new OpenBankingAccountElement(a))
                 .Union(openInstructions.Select(i => new OpenBankingAccountElement(i)))
                 .ToList();
-
-            return result;
         }
 
         private IEnumerable<SimpleBalance> GetBankingAccountBalances(IMandatoryClient mandatoryClient)
