@@ -275,11 +275,9 @@ namespace BellaZo.Payment.BankingFinTs
             {
             // "C" formats in the current culture. For example, 1234.5 becomes "1.234,50 €" under
             // de-DE. The resource fills {0} amount, {1} IBAN and {2} creditor name.
-            var textFromat = string.Format(Properties.Resources.QuestionTextPartInstruction,
+            return string.Format(Properties.Resources.QuestionTextPartInstruction,
                      vopTransactionResult.OriginalAmount.ToString("C"),
                      vopTransactionResult.OriginalCreditorAccountIBAN, vopTransactionResult.OriginalCreditorName);
-
-            return textFromat;
             }
 
         #endregion // #region Eigene Methoden
