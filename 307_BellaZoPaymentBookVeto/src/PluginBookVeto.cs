@@ -21,8 +21,7 @@ namespace BellaZo.Payment.BookVeto
         /// </summary>
         public BookVetoResult Check(AccountingCircle accountingCircle)
         {
-            var result = new BookVetoResult { Result = BookVetoResultEnum.Ok, SolutionName = Resources.SolutionName };
-            return result;
+            return new BookVetoResult { Result = BookVetoResultEnum.Ok, SolutionName = Resources.SolutionName };
         }
 
         /// <summary>
