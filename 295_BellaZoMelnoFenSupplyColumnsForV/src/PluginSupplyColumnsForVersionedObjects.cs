@@ -26,12 +26,12 @@ namespace BellaZo.MelnoFen.SupplyColumnsForVersionedObjects
                     {
                         var time = GetLastEditTime(o);
                         // The text follows the current culture's date format.
-                        return time.HasValue ? (object)time.ToString() : "n/a";
+                        return time.HasValue ? time.ToString() : "n/a";
                     }
                 case _COLUMN_LAST_EDIT_USER:
                     {
                         var last = GetSavedData(o);
-                        return last != null ? (object)last.UserCreation.Name : "n/a";
+                        return last != null ? last.UserCreation.Name : "n/a";
                     }
                 default:
                     // Only the two names registered in the constructor are valid here.
