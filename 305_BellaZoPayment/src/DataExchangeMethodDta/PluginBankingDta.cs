@@ -102,7 +102,7 @@ namespace BellaZo.Payment.DataExchangeMethodDta
                     var bankingAccount = GetBankingAccount(group.Key);
                     // The creditor ID comes from the latest payment setting of the account's
                     // client and can be null when there is none.
-                    var paymentSetting = PluginModelFacade.GetAvailable<PaymentSetting>().Where(s => s.MandatoryClient == bankingAccount.Account.MandatoryClient).Recent()?.CreditorId;
+                    var creditorId = PluginModelFacade.GetAvailable<PaymentSetting>().Where(s => s.MandatoryClient == bankingAccount.Account.MandatoryClient).Recent()?.CreditorId;
 
                     Directory.CreateDirectory(path);
                     Directory.CreateDirectory(pathColl);
@@ -112,7 +112,7 @@ namespace BellaZo.Payment.DataExchangeMethodDta
 
                     var instructionsColl = new List<Instruction>();
                     var instructionsDirDebit = new List<Instruction>();
-                    var result2 = new ExportResult();
+                    var groupResult = new ExportResult();
 
                     foreach (var instruction in group)
                     {
@@ -128,18 +128,18 @@ namespace BellaZo.Payment.DataExchangeMethodDta
                             }
                             else
                             {
-                                var document = finAcct.CreateSepaDocumentDirDebit(GetSepaDirectDebitFormatVersion(bankingAccount), paymentSetting, false, instruction);
+                                var document = finAcct.CreateSepaDocumentDirDebit(GetSepaDirectDebitFormatVersion(bankingAccount), creditorId, false, instruction);
                                 document.WriteDocument($"{pathSingle}/SDD-{instruction.TargetIban} {instruction.Uid}.sepa.xml");
                                 instructionsDirDebit.Add(instruction);
                             }
 
-                            // Info objects are collected in result2, which is merged into the
+                            // Info objects are collected in groupResult, which is merged into the
                             // returned result after the group's instructions are processed.
-                            result2.Add(new ExportInfo(instruction, UtilSubsembly.GetRequestedCollectionDate(instruction)) { State = ExportState.Prepared, Group = subdir });
+                            groupResult.Add(new ExportInfo(instruction, UtilSubsembly.GetRequestedCollectionDate(instruction)) { State = ExportState.Prepared, Group = subdir });
                         }
                         catch (Exception e)
                         {
-                            result2.Add(new ExportInfo(instruction, UtilSubsembly.GetRequestedCollectionDate(instruction)) { State = ExportState.Canceled, Group = subdir, Error = e.Message });
+                            groupResult.Add(new ExportInfo(instruction, UtilSubsembly.GetRequestedCollectionDate(instruction)) { State = ExportState.Canceled, Group = subdir, Error = e.Message });
                         }
 
                         // This runs inside the instruction loop, so the batch files are rewritten
@@ -158,16 +158,16 @@ namespace BellaZo.Payment.DataExchangeMethodDta
 
                         if (instructionsDirDebit.Any())
                         {
-                            var document = finAcct.CreateSepaDocumentDirDebit(GetSepaDirectDebitFormatVersion(bankingAccount), paymentSetting, false, [.. instructionsDirDebit]);
+                            var document = finAcct.CreateSepaDocumentDirDebit(GetSepaDirectDebitFormatVersion(bankingAccount), creditorId, false, [.. instructionsDirDebit]);
                             document.WriteDocument($"{pathColl}/SDD-Sammler-Einzelbuchungen-{finAcct.IBAN}.sepa.xml");
 
-                            document = finAcct.CreateSepaDocumentDirDebit(GetSepaDirectDebitFormatVersion(bankingAccount), paymentSetting, true, [.. instructionsDirDebit]);
+                            document = finAcct.CreateSepaDocumentDirDebit(GetSepaDirectDebitFormatVersion(bankingAccount), creditorId, true, [.. instructionsDirDebit]);
                             document.WriteDocument($"{pathColl}/SDD-Sammler-Sammelbuchung-{finAcct.IBAN}.sepa.xml");
                         }
 
                     }
 
-                    result.Merge(result2);
+                    result.Merge(groupResult);
                 }
             }
 
@@ -304,7 +304,7 @@ namespace BellaZo.Payment.DataExchangeMethodDta
                 foreach (var group in instructions.GroupBy(i => i.Source))
                 {
                     var bankingAccount = GetBankingAccount(group.Key);
-                    var paymentSetting = PluginModelFacade.GetAvailable<PaymentSetting>().Where(s => s.MandatoryClient == bankingAccount.Account.MandatoryClient).Recent()?.CreditorId;
+                    var creditorId = PluginModelFacade.GetAvailable<PaymentSetting>().Where(s => s.MandatoryClient == bankingAccount.Account.MandatoryClient).Recent()?.CreditorId;
 
                     var finAcct = bankingAccount.CreateFinAccount();
 
@@ -338,7 +338,7 @@ namespace BellaZo.Payment.DataExchangeMethodDta
                             }
                             else
                             {
-                                _ = finAcct.CreateSepaDocumentDirDebit(GetSepaDirectDebitFormatVersion(bankingAccount), paymentSetting, false, instruction);
+                                _ = finAcct.CreateSepaDocumentDirDebit(GetSepaDirectDebitFormatVersion(bankingAccount), creditorId, false, instruction);
                             }
 
                             groupResult.Add(new ExportInfo(instruction, UtilSubsembly.GetRequestedCollectionDate(instruction)) { State = ExportState.Prepared });
@@ -662,8 +662,8 @@ namespace BellaZo.Payment.DataExchangeMethodDta
             if (field.Content.Contains("-") && !field.Content.Contains("/"))
             {
                 // falsches Format
-                var cont = field.Content.Split('-').Aggregate((cu, next) => cu + next);
-                return cont == bankingAccount.AccountNumber || cont == bankingAccount.Iban || cont.TrimStart('0') == bankingAccount.AccountNumber.TrimStart('0');
+                var joined = field.Content.Split('-').Aggregate((cu, next) => cu + next);
+                return joined == bankingAccount.AccountNumber || joined == bankingAccount.Iban || joined.TrimStart('0') == bankingAccount.AccountNumber.TrimStart('0');
             }
 
             // Normal layout is "bank code or BIC/account"; with no slash, part1 is empty and only
