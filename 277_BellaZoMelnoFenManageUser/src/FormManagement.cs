@@ -184,9 +184,9 @@ public sealed partial class FormManagement : FormStandard
     private void UpdateButtons()
     {
         // Save and reset are enabled only while the panels report unsaved edits.
-        var value = _controlExtensionContainer.Modified;
+        var modified = _controlExtensionContainer.Modified;
 
-        _buttonSave.Enabled = value;
-        _buttonCancel.Enabled = value;
+        _buttonSave.Enabled = modified;
+        _buttonCancel.Enabled = modified;
     }
 }
