@@ -62,7 +62,7 @@ namespace MelnoFen.History.Classes
 
         private static IEnumerable<Difference> GetDifferencesForPublicPropertiesWithDisplayName(TData previous, TData current)
         {
-            string s;
+            string oldText;
 
             foreach (var property in typeof(TData).GetPublicProperties())
             {
@@ -79,10 +79,10 @@ namespace MelnoFen.History.Classes
                 {
                     // Values are compared by ToString text, so null and empty string count as
                     // equal and types with a default ToString never differ.
-                    s = oldValue is null ? string.Empty : oldValue.ToString();
-                    var t = newValue is null ? string.Empty : newValue.ToString();
+                    oldText = oldValue is null ? string.Empty : oldValue.ToString();
+                    var newText = newValue is null ? string.Empty : newValue.ToString();
 
-                    if (s != t)
+                    if (oldText != newText)
                         yield return new Difference(property, displayName, oldValue, newValue);
                 }
             }
