@@ -131,7 +131,7 @@ namespace BellaZo.MelnoFen.AuthorizationSummary
                 WriteAuthorizations(node, level);
             }
 
-            SetColumnWidthAutoFit(3, 4);
+            SetColumnWidthAutoFit(_FIRST_COLUMN, _FIRST_COLUMN + 1);
         }
 
         void WriteAuthorizations(Node node, int outlineLevel)
