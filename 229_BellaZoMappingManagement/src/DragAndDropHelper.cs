@@ -5,7 +5,7 @@ using BellaZo.MelnoFen.Lib;
 using BellaZo.Base.Lib;
 using BellaZo.Mapping.Lib;
 using System.Windows.Forms;
-using push = BellaZo.Mapping.Management.Properties.Resources;
+using Resources = BellaZo.Mapping.Management.Properties.Resources;
 
 namespace BellaZo.Mapping.Management
 {
@@ -18,21 +18,21 @@ namespace BellaZo.Mapping.Management
         #region " Ask "
         public static Boolean AskForLink(ILink source, IRow target)
         {
-            return MessageBoxEx.Show(String.Format(push.QuestionMoveLinkText, source.Account, target), push.QuestionMoveLinkCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes;
+            return MessageBoxEx.Show(String.Format(Resources.QuestionMoveLinkText, source.Account, target), Resources.QuestionMoveLinkCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes;
         }
 
         public static Boolean AskForLink(IAccount source, IRow target, ILink delete)
         {
-            String ms = String.Format(push.QuestionLinkAccountText, source, target);
+            String message = String.Format(Resources.QuestionLinkAccountText, source, target);
             // The removal note is appended only when an old link exists.
             if (delete != null)
-                ms += Environment.NewLine + String.Format(push.QuestionLinkAccountTextRemoveOld, delete.Schema, delete.Account);
-            return MessageBoxEx.Show(ms, push.QuestionLinkAccountCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes;
+                message += Environment.NewLine + String.Format(Resources.QuestionLinkAccountTextRemoveOld, delete.Schema, delete.Account);
+            return MessageBoxEx.Show(message, Resources.QuestionLinkAccountCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes;
         }
 
         public static Boolean AskForMove(IRow source, IRow target)
         {
-            return MessageBoxEx.Show(String.Format(push.QuestionMoveRowText, source, target), push.QuestionMoveRowCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes;
+            return MessageBoxEx.Show(String.Format(Resources.QuestionMoveRowText, source, target), Resources.QuestionMoveRowCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes;
         }
 
         #endregion
