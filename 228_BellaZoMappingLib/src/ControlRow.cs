@@ -63,12 +63,12 @@ namespace BellaZo.Mapping.Lib {
 
                 // The combo box only holds items from RowWrapper.Create, so the cast holds for
                 // every selection made through this control.
-                RowWrapper w= (RowWrapper)_comboBoxAlternativeRow.Selected;
-                if (w == null) {
+                RowWrapper wrapper = (RowWrapper)_comboBoxAlternativeRow.Selected;
+                if (wrapper == null) {
                     return null;
                 }
 
-                return w.Row;
+                return wrapper.Row;
             }
 
             set {
@@ -145,9 +145,9 @@ namespace BellaZo.Mapping.Lib {
 
         public void AddRange(IEnumerable<IRow> rows) {
             Condition.ArgumentIsNotNull(rows, "rows");
-            List<RowWrapper> wrapper = RowWrapper.Create(rows);
-            _wrapper.AddRange(wrapper);
-            _comboBoxAlternativeRow.Add(wrapper);
+            List<RowWrapper> wrappers = RowWrapper.Create(rows);
+            _wrapper.AddRange(wrappers);
+            _comboBoxAlternativeRow.Add(wrappers);
         }
 
         /// <summary>
