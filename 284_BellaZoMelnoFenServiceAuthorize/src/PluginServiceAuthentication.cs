@@ -219,11 +219,11 @@ namespace BellaZo.MelnoFen.ServiceAuthorize
                         AuthorizationType type = authorizationType;
                         // The last entry in each list counts as the latest record, so this relies
                         // on records being held in arrival order.
-                        List<Authorization> authlist_last = _authorizations.FindAll(a => a.Path == type.Path && a.User == last);
-                        List<Authorization> authlist_current = _authorizations.FindAll(a => a.Path == type.Path && a.User == _current);
+                        List<Authorization> lastUserAuthorizations = _authorizations.FindAll(a => a.Path == type.Path && a.User == last);
+                        List<Authorization> currentUserAuthorizations = _authorizations.FindAll(a => a.Path == type.Path && a.User == _current);
 
-                        Authorization authLast = authlist_last.Count > 0 ? authlist_last[authlist_last.Count - 1] : null;
-                        Authorization authCurrent = authlist_current.Count > 0 ? authlist_current[authlist_current.Count - 1] : null;
+                        Authorization authLast = lastUserAuthorizations.Count > 0 ? lastUserAuthorizations[lastUserAuthorizations.Count - 1] : null;
+                        Authorization authCurrent = currentUserAuthorizations.Count > 0 ? currentUserAuthorizations[currentUserAuthorizations.Count - 1] : null;
 
                         // Without a record, access falls back to the admin flag, and with no
                         // previous user it is false. A null Access differs from both true and
