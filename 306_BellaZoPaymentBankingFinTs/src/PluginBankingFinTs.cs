@@ -236,9 +236,9 @@ namespace BellaZo.Payment.BankingFinTs
                         }
                         else if (UtilSubsembly.UseSepa(i, paymentSetting))
                         {
-                            FinSepaOrderBuilder fin = builderDir.IsSupported ? (FinSepaOrderBuilder)builderDir : builderMul;
+                            FinSepaOrderBuilder debitBuilder = builderDir.IsSupported ? (FinSepaOrderBuilder)builderDir : builderMul;
 
-                            finOrder = UtilSubsembly.CreateSepaDebitOrder(fin, bankingAccount, i, paymentSetting.CreditorId);
+                            finOrder = UtilSubsembly.CreateSepaDebitOrder(debitBuilder, bankingAccount, i, paymentSetting.CreditorId);
 
                             // Only direct debits take their export date from the requested
                             // collection date. Every other case keeps today.
