@@ -105,9 +105,9 @@ namespace BellaZo.MelnoFen.Lib.Tests
         {
             // Each item is its own mock, so the sequence checks compare references to the items
             // given.
-            Mock<IDefaultObject> dobj = new Mock<IDefaultObject>();
-            dobj.SetupGet(o => o.IsDefault).Returns(isDefault);
-            Given(tid, dobj.Object);
+            Mock<IDefaultObject> defaultObject = new Mock<IDefaultObject>();
+            defaultObject.SetupGet(o => o.IsDefault).Returns(isDefault);
+            Given(tid, defaultObject.Object);
         }
 
         private void ThenHaveSequence(params string[] tids)

@@ -280,12 +280,12 @@ namespace BellaZo.MelnoFen.Lib.Tests
         public void TestRemoveLineFeeds()
         {
             // The leading "\n" must be removed too, not only line breaks between words.
-            string lr = "\nabc\ndef\nghi";
+            string withLineFeeds = "\nabc\ndef\nghi";
             // On .NET Framework this adds "\r\n", so both CR and LF must be removed.
-            lr += Environment.NewLine;
-            lr += "jkl";
-            string lrr = lr.RemoveLineFeeds();
-            Assert.AreEqual(lrr, @"abcdefghijkl");
+            withLineFeeds += Environment.NewLine;
+            withLineFeeds += "jkl";
+            string withoutLineFeeds = withLineFeeds.RemoveLineFeeds();
+            Assert.AreEqual(withoutLineFeeds, @"abcdefghijkl");
         }
     }
 }
