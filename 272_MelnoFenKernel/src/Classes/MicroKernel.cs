@@ -65,16 +65,16 @@ namespace MelnoFen.Kernel.Classes
         public IEnumerable<KernelInterface.IPlugin> GetPluginsByAttribute<T>()
             where T : System.Attribute
         {
-            var nodes = new List<KernelInterface.IPlugin>();
+            var plugins = new List<KernelInterface.IPlugin>();
 
             lock (this._plugins)
             {
-                nodes.AddRange(from plugin in this._plugins
+                plugins.AddRange(from plugin in this._plugins
                                where plugin.GetType().GetCustomAttributes(typeof(T), false).Any()
                                select plugin);
             }
 
-            return nodes;
+            return plugins;
         }
         /// <summary>
         /// Clears the singleton so a new kernel can be built after this one is collected.
@@ -142,11 +142,11 @@ namespace MelnoFen.Kernel.Classes
                     // Matches subclasses and interface implementations, not only the exact type.
                     if (type.IsAssignableFrom(plugin.GetType()))
                     {
-                        var cast = (TPlugin)plugin;
+                        var typedPlugin = (TPlugin)plugin;
 
-                        if (predicate(cast))
+                        if (predicate(typedPlugin))
                         {
-                            items.Add(cast);
+                            items.Add(typedPlugin);
                         }
                     }
                 }
@@ -299,7 +299,7 @@ namespace MelnoFen.Kernel.Classes
         private static IEnumerable<string> GetFiles()
         {
             var items = new List<string>();
-            int token = 0;
+            int checkedFiles = 0;
 
             try
             {
@@ -314,9 +314,9 @@ namespace MelnoFen.Kernel.Classes
                         items.Add(dll);
                     }
 
-                    token++;
+                    checkedFiles++;
                     // Advances progress from 10 to 20 across all files, matched or not.
-                    Progress = 10 + (token * 10 / files.Length);
+                    Progress = 10 + (checkedFiles * 10 / files.Length);
                 }
             }
             catch (Exception ex)
