@@ -21,11 +21,9 @@ namespace BellaZo.Base.EditAccount
         {
             get
             {
-                bool x = false;
-
                 // Terms are not compared here; IsModifiedTerms covers them, so Save can decide
                 // separately whether the account data needs writing.
-                return x || Current.Number != BaseControl.AccountNumber ||
+                return Current.Number != BaseControl.AccountNumber ||
                     Current.Name != BaseControl.AccountName ||
                     Current.Description != BaseControl.AccountDescription ||
                     Current.TagsToString() != BaseControl.DisplayTags ||
@@ -96,7 +94,7 @@ namespace BellaZo.Base.EditAccount
 
         protected override void Save()
         {
-            string t = GetTermOfPaymentTemplate(Current);
+            string storedTemplate = GetTermOfPaymentTemplate(Current);
             // Null means the account fields are unchanged, and the inner Save then writes only the
             // terms.
             var data = IsModifiedData ? GetData() : null;
@@ -105,7 +103,7 @@ namespace BellaZo.Base.EditAccount
 
             // The terms are parsed here, outside the repeated transaction, so every retry saves
             // the same term lists; with an unchanged template both lists stay empty.
-            if (t != BaseControl.TermOfPaymentTemplate)
+            if (storedTemplate != BaseControl.TermOfPaymentTemplate)
             {
                 var parser = new TermOfPaymentParser((ITermOfPaymentAccount)Current, BaseControl.TermOfPaymentTemplate);
                 unsavedTerms = parser.GetUnsavedTerms().ToList();
@@ -130,19 +128,19 @@ namespace BellaZo.Base.EditAccount
 
         private AccountData GetData()
         {
-            string t1 = BaseControl.AccountNumber;
-            string t2 = BaseControl.AccountName;
+            string number = BaseControl.AccountNumber;
+            string name = BaseControl.AccountName;
             // The description is written with its tags included, while the change check compares
             // AccountDescription and DisplayTags apart.
-            string t3 = BaseControl.AccountDescriptionTagsIncluded;
+            string description = BaseControl.AccountDescriptionTagsIncluded;
             // Accounts without open items fall back to today as the terms start.
-            var t4 = GetTermsStart(Current);
-            var t5 = BaseControl.SplitSide;
-            var t6 = BaseControl.AccountCategory;
-            bool t7 = BaseControl.IsLocked;
+            var termsStart = GetTermsStart(Current);
+            var splitSide = BaseControl.SplitSide;
+            var category = BaseControl.AccountCategory;
+            bool isLocked = BaseControl.IsLocked;
 
             // Argument order differs from the fields: the category goes before the split side.
-            return new(Current, t1, t2, t3, t4, t6, t5, t7, true, false);
+            return new(Current, number, name, description, termsStart, category, splitSide, isLocked, true, false);
         }
 
         private static decimal GetPercentCalc(IAccount account) => (account as IMainAccount)?.PercentCalc ?? decimal.Zero;
@@ -154,7 +152,7 @@ namespace BellaZo.Base.EditAccount
         private static bool GetPreventPercent(IAccount account) => GetSplit(account)
             && !((IMainAccount)account).PercentAllowBook;
 
-        private static bool GetSplit(IAccount account) => account is IMainAccount x ? x.Split : false;
+        private static bool GetSplit(IAccount account) => account is IMainAccount mainAccount ? mainAccount.Split : false;
 
         /// <summary>
         /// Accounts that are not main accounts report Normal, so the control's Normal default does
@@ -167,20 +165,20 @@ namespace BellaZo.Base.EditAccount
         /// Accounts without terms of payment get an empty template, and IsModifiedTerms ignores
         /// them.
         /// </summary>
-        private static string GetTermOfPaymentTemplate(IAccount account) => account is not ITermOfPaymentAccount x ?
-            string.Empty : TermOfPayment.ToString(x.GetAvailableTerms());
+        private static string GetTermOfPaymentTemplate(IAccount account) => account is not ITermOfPaymentAccount termOfPaymentAccount ?
+            string.Empty : TermOfPayment.ToString(termOfPaymentAccount.GetAvailableTerms());
 
         private static DateTime GetTermsStart(IAccount account) => (account as IOpenItemAccount)?.TermsStart ??
             DateTime.Today;
 
-        private static bool GetUseOpenItems(IAccount account) => account is IMainAccount x ? x.UseOpenItems : false;
+        private static bool GetUseOpenItems(IAccount account) => account is IMainAccount mainAccount ? mainAccount.UseOpenItems : false;
 
         private bool IsModifiedTerms()
         {
-            if (Current is ITermOfPaymentAccount x)
+            if (Current is ITermOfPaymentAccount termOfPaymentAccount)
             {
                 var parser = TermOfPaymentParser.IsValidTermString(BaseControl.TermOfPaymentTemplate) ?
-                    new TermOfPaymentParser(x, BaseControl.TermOfPaymentTemplate) : null;
+                    new TermOfPaymentParser(termOfPaymentAccount, BaseControl.TermOfPaymentTemplate) : null;
 
                 // An invalid template counts as a change, which keeps the edit pending while
                 // IsSavable blocks the save.
