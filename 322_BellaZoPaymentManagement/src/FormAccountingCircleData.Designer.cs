@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 using BellaZo.MelnoFen.Lib;
@@ -7,106 +6,80 @@ using BellaZo.Base.Lib;
 using BellaZo.Base.Controls;
 
 namespace BellaZo.Payment.Management {
-    /// <summary>
-    /// Dialog zur Eingabe der Buchungsdaten für Zahlungsanweisungen
-    /// </summary>
-    public partial class FormAccountingCircleData: FormDialog {
-        private const string _MISSING_ACCOUNTING_DATE = "Geben Sie ein Buchungsdatum ein.";
-        private const string _MISSING_DOCUMENT_NUMBER = "Geben Sie eine Belegnummer ein.";
-        private const string _READY = "Die Zahlungsanweisungen können durchgeführt werden.";
-        private const string _WRONG_ACCOUNTING_DATE = "Das Buchungsdatum fällt in den bereits abgeschlossenen Bereich.";
-        private ControlAccountingCircle _controlAccountingCircle;
-        private CheckBox _checkBoxMinimizeCircles;
-        private DateTime _minAccountingDate = DateTime.MinValue;
+    partial class FormAccountingCircleData {
+        private System.ComponentModel.IContainer components;
 
         /// <summary>
-        /// Konstruktor
+        /// Verwendete Ressourcen bereinigen
         /// </summary>
-        public FormAccountingCircleData() {
-            InitializeComponent();
-        }
-
-        /// <summary>
-        /// Buchungsdatum
-        /// </summary>
-        public DateTime AccountingDate {
-            get { return _controlAccountingCircle.AccountingDate.GetValueOrDefault(); }
-            set { _controlAccountingCircle.AccountingDate = value; }
-        }
-
-        /// <summary>
-        /// Buchungstext
-        /// </summary>
-        public string AccountingText {
-            get { return _controlAccountingCircle.Text; }
-            set { _controlAccountingCircle.Text = value; }
-        }
-
-        /// <summary>
-        /// Belegdatum
-        /// </summary>
-        public DateTime DocumentDate {
-            get { return _controlAccountingCircle.DocumentDate.GetValueOrDefault(); }
-            set { _controlAccountingCircle.DocumentDate = value; }
-        }
-
-        /// <summary>
-        /// Belegnummer
-        /// </summary>
-        public string DocumentNumber {
-            get { return _controlAccountingCircle.DocumentNumber; }
-            set { _controlAccountingCircle.DocumentNumber = value; }
-        }
-
-        /// <summary>
-        /// Belegart
-        /// </summary>
-        public IDocumentType DocumentType {
-            get { return _controlAccountingCircle.DocumentType; }
-            set { _controlAccountingCircle.DocumentType = value; }
-        }
-
-        /// <summary>
-        /// Minimales Buchungsdatum
-        /// </summary>
-        public DateTime MinAccountingDate {
-            get { return _minAccountingDate; }
-            set { _minAccountingDate = value; }
-        }
-
-        /// <summary>
-        /// Buchungen zusammenfassen
-        /// </summary>
-        public bool MinimizeCircles {
-            get { return _checkBoxMinimizeCircles.Checked; }
-            set { _checkBoxMinimizeCircles.Checked = value; }
-        }
-
-        /// <summary>
-        /// Sammlung der Belegarten, die ausgewählt werden können
-        /// </summary>
-        /// <param name="documentTypes">Welche Belegarten?</param>
-        public void AddRange(IEnumerable<IDocumentType> documentTypes) {
-            _controlAccountingCircle.AddRange(documentTypes);
-        }
-
-        /// <summary>
-        /// Prüft die Gültigkeit der Eingabedaten 
-        /// </summary>
-        protected override void UpdateCanAccept() {
-            if (!_controlAccountingCircle.ValidDate) {
-                CanNotAccept(_MISSING_ACCOUNTING_DATE);
-            } else if (AccountingDate < _minAccountingDate) {
-                CanNotAccept(_WRONG_ACCOUNTING_DATE);
-            } else if (_controlAccountingCircle.DocumentNumber.Length == 0) {
-                CanNotAccept(_MISSING_DOCUMENT_NUMBER);
-            } else {
-                CanAccept(_READY);
+        /// <param name="disposing"></param>
+        protected override void Dispose(bool disposing) {
+            if (disposing && components != null) {
+                components.Dispose();
             }
+            base.Dispose(disposing);
         }
 
-        void controlAccountingCircle_Changed(object sender, EventArgs e) {
-            UpdateCanAccept();
+        #region Vom Windows Form-Designer generierter Code
+
+        /// <summary>
+        /// Erforderliche Methode für die Designerunterstützung.
+        /// </summary>
+        private void InitializeComponent() {
+            _controlAccountingCircle = new ControlAccountingCircle();
+            _checkBoxMinimizeCircles = new CheckBox();
+            _panelContent.SuspendLayout();
+            SuspendLayout();
+            // 
+            // _panelButtons
+            // 
+            _panelButtons.Location = new System.Drawing.Point(0, 250);
+            _panelButtons.Size = new System.Drawing.Size(438, 40);
+            // 
+            // _panelContent
+            // 
+            _panelContent.Controls.Add(_checkBoxMinimizeCircles);
+            _panelContent.Controls.Add(_controlAccountingCircle);
+            _panelContent.Size = new System.Drawing.Size(438, 250);
+            // 
+            // _controlAccountingCircle
+            // 
+            _controlAccountingCircle.Dock = DockStyle.Fill;
+            _controlAccountingCircle.DocumentNumber = "";
+            _controlAccountingCircle.DocumentType = null;
+            _controlAccountingCircle.Location = new System.Drawing.Point(8, 16);
+            _controlAccountingCircle.Memo = "";
+            _controlAccountingCircle.MinimumSize = new System.Drawing.Size(400, 179);
+            _controlAccountingCircle.Name = "_controlAccountingCircle";
+            _controlAccountingCircle.ReadOnlyAccountingUnit = true;
+            _controlAccountingCircle.ShowMemo = false;
+            _controlAccountingCircle.Size = new System.Drawing.Size(422, 226);
+            _controlAccountingCircle.TabIndex = 0;
+            _controlAccountingCircle.TextTemplates = new string[0];
+            _controlAccountingCircle.Changed += new EventHandler(controlAccountingCircle_Changed);
+            // 
+            // _checkBoxMinimizeCircles
+            // 
+            _checkBoxMinimizeCircles.AutoSize = true;
+            _checkBoxMinimizeCircles.Location = new System.Drawing.Point(126, 213);
+            _checkBoxMinimizeCircles.Name = "_checkBoxMinimizeCircles";
+            _checkBoxMinimizeCircles.Size = new System.Drawing.Size(165, 17);
+            _checkBoxMinimizeCircles.TabIndex = 1;
+            _checkBoxMinimizeCircles.Text = "Buchungen zusammenfassen";
+            _checkBoxMinimizeCircles.UseVisualStyleBackColor = true;
+            // 
+            // FormAccountingCircleData
+            // 
+            CanAcceptDialog = true;
+            ClientSize = new System.Drawing.Size(438, 312);
+            MinimumSize = new System.Drawing.Size(444, 340);
+            Name = "FormAccountingCircleData";
+            Text = "Zahlungsverkehr";
+            _panelContent.ResumeLayout(false);
+            _panelContent.PerformLayout();
+            ResumeLayout(false);
         }
+
+        #endregion
     }
 }
