@@ -1,5 +1,0 @@
-using System.CodeDom.Compiler;
-using System.Resources;
-
-namespace BellaZo.Payment.History.Properties {
-}
