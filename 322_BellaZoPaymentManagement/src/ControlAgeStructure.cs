@@ -261,7 +261,7 @@ namespace BellaZo.Payment.Management {
             if (mandates.IsNull()) {
                 return balance.Account is IOpenItemAccount && balance.Accounts.IsSingle();
             }
-            return balance.Account is IOpenItemAccount && (balance.Accounts.IsSingle() || balance.Accounts.Count() == 2 && (null == balance.Accounts.ElementAt(1) || (object)balance.Accounts.ElementAt(1).Type == (object)mandates));
+            return balance.Account is IOpenItemAccount && (balance.Accounts.IsSingle() || balance.Accounts.Count() == 2 && (null == balance.Accounts.ElementAt(1) || balance.Accounts.ElementAt(1).Type == mandates));
         }
     }
 }

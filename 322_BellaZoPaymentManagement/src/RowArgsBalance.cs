@@ -105,7 +105,7 @@ namespace BellaZo.Payment.Management
                    (this.Instruction != null && this.Instruction.Date != this.Date) ||
                    (this.Instruction != null && this.Instruction.Clearing != this.Clearing) ||
                                        (this.Instruction != null && this.Instruction.Paying != this.Paying) ||
-                                           (this.Instruction != null && (object)this.Instruction.Source != (object)this.Source) ||
+                                           (this.Instruction != null && this.Instruction.Source != this.Source) ||
                                            (this.Instruction != null && this.Instruction.TargetAccountNumber != this.Target.Number) ||
                                            (this.Instruction != null && this.Instruction.TargetBankCodeNumber != this.Target.BankCodeNumber) ||
                                            (this.Instruction != null && this.Instruction.TargetBic != this.Target.Bic) ||
