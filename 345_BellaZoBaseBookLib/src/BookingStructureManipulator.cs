@@ -1752,7 +1752,7 @@ namespace BellaZo.Base.BookLib
                             MessageBox.Show(Resources.MessageSwitchToMultipleText, Resources.Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                             result += SetAmountQuantityAndFactor(leaf.Branch, amount, leaf.Branch.Root.AccountingUnit.Round(amount));
                             IMainAccount mainAccountContra = contras.First().Account;
-                            Leaf contraLeaf = contras.First().GetLeaves().FirstOrDefault(l => l.Account == (object)mainAccountContra);
+                            Leaf contraLeaf = contras.First().GetLeaves().FirstOrDefault(l => l.Account == mainAccountContra);
                             if (contraLeaf != null)
                             {
                                 result += ProcessAmount(contraLeaf, amount, handling);
