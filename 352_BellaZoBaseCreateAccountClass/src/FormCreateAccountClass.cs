@@ -105,7 +105,7 @@ namespace BellaZo.Base.CreateAccountClass
           // accepting, and the message names the existing class that holds that number.
           if (this.AccountType.GetAvailableAccountClasses().IsOccupied<AccountClass>(this.AccountClassNumber))
           {
-            this.CanNotAccept(string.Format(Properties.Resources.StatusNumberCollision, (object) this.AccountType.GetAvailableAccountClasses().ByNumber<AccountClass>(this.AccountClassNumber)));
+            this.CanNotAccept(string.Format(Properties.Resources.StatusNumberCollision, this.AccountType.GetAvailableAccountClasses().ByNumber<AccountClass>(this.AccountClassNumber)));
             return;
           }
           this.CanAccept(Properties.Resources.StatusReady);
