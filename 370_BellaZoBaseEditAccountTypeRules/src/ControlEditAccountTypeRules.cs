@@ -72,8 +72,8 @@ namespace BellaZo.Base.EditAccountTypeRules
 			}
 
 			// Counts the entries in every available account's set whose Type is the same object as
-			// AccountType; the object casts force a reference comparison, not Equals.
-			List<IAccount> items = accountType.GetAvailableAccounts().SelectMany(a => a.GetSet().Where(a2 => (object)a2.Type == (object)AccountType)).ToList();
+			// AccountType; both sides are interfaces, so == compares references, not Equals.
+			List<IAccount> items = accountType.GetAvailableAccounts().SelectMany(a => a.GetSet().Where(a2 => a2.Type == AccountType)).ToList();
 			if (items.Any() == false)
 			{
 				return Resources.DisplayDescriptionTextNoneAssignments;
