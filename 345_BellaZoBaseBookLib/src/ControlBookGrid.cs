@@ -281,7 +281,7 @@ namespace BellaZo.Base.BookLib
 
         if (_comboBoxAccount.Selected is Wrapper<IAccount> selected)
         {
-          return selected.Vuo;
+          return selected.WrappedObject;
         }
 
         // Fallback when nothing is selected: the first possible account whose number starts with
@@ -299,7 +299,7 @@ namespace BellaZo.Base.BookLib
 
         // SingleOrDefault throws if two combo entries wrap the same account. Null clears the
         // selection.
-        _comboBoxAccount.Selected = _comboBoxAccount.GetValues<Wrapper<IAccount>>().SingleOrDefault(w => w.Vuo == value);
+        _comboBoxAccount.Selected = _comboBoxAccount.GetValues<Wrapper<IAccount>>().SingleOrDefault(w => w.WrappedObject == value);
       }
     }
 
@@ -307,7 +307,7 @@ namespace BellaZo.Base.BookLib
     {
       get
       {
-        return (_comboBoxAccountType.Selected as Wrapper<IAccountType>)?.Vuo;
+        return (_comboBoxAccountType.Selected as Wrapper<IAccountType>)?.WrappedObject;
       }
     }
 
@@ -317,21 +317,21 @@ namespace BellaZo.Base.BookLib
       {
         // A selection counts only while its number equals the combo text. If the user typed
         // something else, the open item is looked up by the typed number instead.
-        if (!(_comboBoxOpenItem.Selected is Wrapper<IOpenItemAccount> selected) || selected.Vuo.Number != _comboBoxOpenItem.Text)
+        if (!(_comboBoxOpenItem.Selected is Wrapper<IOpenItemAccount> selected) || selected.WrappedObject.Number != _comboBoxOpenItem.Text)
         {
           return string.IsNullOrWhiteSpace(CurrentInput)
             ? null
             : CurrentLeaf.GetPossibleAccounts(null).OfType<IOpenItemAccount>().ByNumber(CurrentInput);
         }
 
-        return selected.Vuo;
+        return selected.WrappedObject;
       }
 
       set
       {
         _comboBoxOpenItem.Text = string.Empty;
 
-        _comboBoxOpenItem.Selected = _comboBoxOpenItem.GetValues<Wrapper<IOpenItemAccount>>().SingleOrDefault(w => w.Vuo == value);
+        _comboBoxOpenItem.Selected = _comboBoxOpenItem.GetValues<Wrapper<IOpenItemAccount>>().SingleOrDefault(w => w.WrappedObject == value);
       }
     }
 
@@ -1375,7 +1375,7 @@ namespace BellaZo.Base.BookLib
 
     private IAccountingUnit GetSelectedAccountingUnit()
     {
-      return (_comboBoxAccountingUnit.Selected as Wrapper<IAccountingUnit>)?.Vuo;
+      return (_comboBoxAccountingUnit.Selected as Wrapper<IAccountingUnit>)?.WrappedObject;
     }
 
     private decimal GetSubtotal(IAccount account)

@@ -8,26 +8,26 @@ namespace BellaZo.Base.BookLib
     /// </summary>
     internal class Wrapper<T> where T : INumberNameDescriptionObject
     {
-        private readonly T _vuo;
+        private readonly T _wrappedObject;
 
-        public Wrapper(T vuo)
+        public Wrapper(T wrappedObject)
         {
-            _vuo = vuo;
+            _wrappedObject = wrappedObject;
         }
 
         /// <summary>
         /// Gives back the wrapped object once it has been selected in the list.
         /// </summary>
-        public T Vuo
+        public T WrappedObject
         {
-            get { return _vuo; }
+            get { return _wrappedObject; }
         }
 
         public override string ToString()
         {
             // The combo box displays the wrapped object by its Number rather than by its own
             // ToString.
-            return _vuo.Number;
+            return _wrappedObject.Number;
         }
     }
 }
