@@ -96,21 +96,21 @@ namespace BellaZo.Payment.ReverseProjection
 			AccountingCircle reverseContraAccountingCircle = new AccountingCircle(this._defAccountingUnit, null, this._documentType, this._userCreation);
 			Decimal sumCantraSides;
 			sumCantraSides = 0.0m;
-			foreach (AccountingRowAccount a in mainAndSimpleAccountingRowAccounts)
+			foreach (AccountingRowAccount rowAccount in mainAndSimpleAccountingRowAccounts)
 			{
 				// Distributes the total in proportion to each row's amount, e.g. total 100 over
 				// rows 1 and 2 gives 33.33 and 66.67.
-				Decimal amountSide = this._defAccountingUnit.Round(sumBothSides * a.Amount / mainAndSimpleAccountingRowAccounts.Sum(a1 => a1.Amount));
+				Decimal amountSide = this._defAccountingUnit.Round(sumBothSides * rowAccount.Amount / mainAndSimpleAccountingRowAccounts.Sum(a1 => a1.Amount));
 				sumCantraSides += amountSide;
 				// Rounding may leave a remainder; the last row absorbs it so the rows add up
 				// exactly to the total.
-				if (a == mainAndSimpleAccountingRowAccounts.Last() && sumCantraSides != sumBothSides)
+				if (rowAccount == mainAndSimpleAccountingRowAccounts.Last() && sumCantraSides != sumBothSides)
 				{
 					// Add//subtract floatingPointError
 					amountSide += sumBothSides - sumCantraSides;
 				}
 
-				IEnumerable<IInternalAccount> siblings = a.GetSiblings().Select(a1 => a1.Account).Cast<IInternalAccount>();
+				IEnumerable<IInternalAccount> siblings = rowAccount.GetSiblings().Select(a1 => a1.Account).Cast<IInternalAccount>();
 				if (splitAccount == null)
 				// No split: One row in offset booking
 				{
@@ -119,10 +119,10 @@ namespace BellaZo.Payment.ReverseProjection
 
 					// Open Item in Same Side
 					row1.Add(diffOpenItemAccountSide, this._diffAccount, diffDebitOpenItemAccount);
-					row1.Add(diffOpenItemAccountSide.Switch(), a.Account);
-					foreach (IInternalAccount iia in siblings)
+					row1.Add(diffOpenItemAccountSide.Switch(), rowAccount.Account);
+					foreach (IInternalAccount internalAccount in siblings)
 					{
-						row1.Add(diffOpenItemAccountSide.Switch(), iia);
+						row1.Add(diffOpenItemAccountSide.Switch(), internalAccount);
 					}
 				}
 
@@ -131,21 +131,21 @@ namespace BellaZo.Payment.ReverseProjection
 				{
 					// Share for the split row is PercentBook/(PercentBook+100); at 19 percent, 119
 					// becomes 19 for row2 and 100 for row1.
-					Decimal row1BookAmount = amountSide * (splitAccount.PercentBook / (splitAccount.PercentBook + 100));
-					Decimal row1Amount = this._defAccountingUnit.Round(row1BookAmount);
-					Decimal row2Amount = amountSide - row1Amount;
-					AccountingCircleRow row1 = new AccountingCircleRow(reverseContraAccountingCircle, row2Amount, this._defAccountingUnit, row2Amount);
+					Decimal splitBookAmount = amountSide * (splitAccount.PercentBook / (splitAccount.PercentBook + 100));
+					Decimal splitAmount = this._defAccountingUnit.Round(splitBookAmount);
+					Decimal mainAmount = amountSide - splitAmount;
+					AccountingCircleRow row1 = new AccountingCircleRow(reverseContraAccountingCircle, mainAmount, this._defAccountingUnit, mainAmount);
 					reverseContraAccountingCircle.Add(row1);
 
 					// Open Item in Same Side
 					AccountingRowAccount accountingRowAccount1 = row1.Add(diffOpenItemAccountSide, this._diffAccount, diffDebitOpenItemAccount).First();
-					AccountingRowAccount accountingRowAccount2 = row1.Add(diffOpenItemAccountSide.Switch(), a.Account);
-					foreach (IInternalAccount iia in siblings)
+					AccountingRowAccount accountingRowAccount2 = row1.Add(diffOpenItemAccountSide.Switch(), rowAccount.Account);
+					foreach (IInternalAccount internalAccount in siblings)
 					{
-						row1.Add(diffOpenItemAccountSide.Switch(), iia);
+						row1.Add(diffOpenItemAccountSide.Switch(), internalAccount);
 					}
 
-					AccountingCircleRow row2 = new AccountingCircleRow(reverseContraAccountingCircle, row1Amount, this._defAccountingUnit, row1Amount);
+					AccountingCircleRow row2 = new AccountingCircleRow(reverseContraAccountingCircle, splitAmount, this._defAccountingUnit, splitAmount);
 					reverseContraAccountingCircle.Add(row2);
 
 					// Open Item in Same Side (Split)
@@ -194,8 +194,8 @@ namespace BellaZo.Payment.ReverseProjection
 				return false;
 			}
 
-			IMainAccount ma = (IMainAccount)accountingRowAccount.Account;
-			return !ma.Split && !ma.UseOpenItems;
+			IMainAccount mainAccount = (IMainAccount)accountingRowAccount.Account;
+			return !mainAccount.Split && !mainAccount.UseOpenItems;
 		}
 	}
 }
