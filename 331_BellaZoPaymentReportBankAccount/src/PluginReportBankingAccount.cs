@@ -187,7 +187,7 @@ namespace BellaZo.Payment.ReportBankAccount
         .Where(m => !m.Booked)
         .ToArray();
 
-      var dg = bankMovements
+      var bookedMovements = bankMovements
         .Where(m => m.Booked)
         .ToArray();
 
@@ -207,7 +207,7 @@ namespace BellaZo.Payment.ReportBankAccount
         .ToArray();
 
       // Booked movements without a circle id contribute 0.
-      var circleIds = dg
+      var circleIds = bookedMovements
         .Select(m => m.CircleId.GetValueOrDefault())
         .ToArray();
 
