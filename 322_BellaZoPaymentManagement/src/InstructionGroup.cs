@@ -209,24 +209,24 @@ namespace BellaZo.Payment.Management
         /// <param name="instructionGroup">die Konto für die Verrechnung</param>
         private void CreateJoiningCircle(IAccountingUnit accountingUnit, IDocumentType documentNumberType, User userCreation, InstructionGroup instructionGroup)
         {
-            var ab = new ClearOpenItemsAccountingCircleBuilder(accountingUnit, documentNumberType, null, userCreation, instructionGroup.MainAccount, null);
+            var builder = new ClearOpenItemsAccountingCircleBuilder(accountingUnit, documentNumberType, null, userCreation, instructionGroup.MainAccount, null);
             this._instructions.AddRange(instructionGroup.Instructions);
 
             // Instructions with a zero paying are still listed in JoinedInstructions, but they
             // contribute no balance to the clearing document.
             foreach (Instruction instruction in this._instructions.Where(i => i.Paying != 0))
             {
-                IOpenItemAccount oia = instruction.OpenItem;
+                IOpenItemAccount openItem = instruction.OpenItem;
                 IAccount[] accounts;
                 // When a mandate exists, the balance covers both the open item and the mandate
                 // account; otherwise it covers only the open item.
                 if (instruction.Mandate != null)
                 {
-                    accounts = new IAccount[] { oia, instruction.Mandate };
+                    accounts = new IAccount[] { openItem, instruction.Mandate };
                 }
                 else
                 {
-                    accounts = new IOpenItemAccount[] { oia };
+                    accounts = new IOpenItemAccount[] { openItem };
                 }
 
                 // The balance spans the full date range, so only the single part added below
@@ -236,14 +236,14 @@ namespace BellaZo.Payment.Management
                     TransactionDataEnum.RealData);
                 balance.Add(new SimpleBalance.Part(instruction.Paying, accountingUnit, instruction.Paying, instruction.Date, instruction.Date, false, false));
 
-                ab.Add(oia, balance);
+                builder.Add(openItem, balance);
             }
 
             // The delegating open item must be created before DelegatingOpenItem is read and
             // before the clearing circle is taken. The memo is cut to at most 100 characters.
-            ab.CreateDelegatingOpenItem(string.Empty, instructionGroup.Purpose.LeftMax(100), string.Empty, DateTime.Today);
-            this.OpenItem = ab.DelegatingOpenItem;
-            this.JoiningCircle = ab.GetClearingAccountingCircle(DateTime.Today, DateTime.Today, "Autom. Verrechnung", "Automatische Verrechnung");
+            builder.CreateDelegatingOpenItem(string.Empty, instructionGroup.Purpose.LeftMax(100), string.Empty, DateTime.Today);
+            this.OpenItem = builder.DelegatingOpenItem;
+            this.JoiningCircle = builder.GetClearingAccountingCircle(DateTime.Today, DateTime.Today, "Autom. Verrechnung", "Automatische Verrechnung");
         }
 
         /// <summary>
