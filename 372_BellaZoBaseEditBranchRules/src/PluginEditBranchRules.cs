@@ -55,17 +55,17 @@ namespace BellaZo.Base.EditBranchRules
 
 			BaseControl.Add(rules);
 
-			var k = expandedAccountTypes.Intersect(BaseControl.GetAccountTypes()).ToList();
+			var accountTypesToExpand = expandedAccountTypes.Intersect(BaseControl.GetAccountTypes()).ToList();
 
-			if (k.Any())
+			if (accountTypesToExpand.Any())
 			{
-				BaseControl.Expand(k);
+				BaseControl.Expand(accountTypesToExpand);
 
-				var h = classes.Intersect(BaseControl.GetAccountClasses()).ToList();
+				var classesToExpand = classes.Intersect(BaseControl.GetAccountClasses()).ToList();
 
-				if (h.Any())
+				if (classesToExpand.Any())
 				{
-					BaseControl.Expand(h);
+					BaseControl.Expand(classesToExpand);
 				}
 			}
 
@@ -96,12 +96,12 @@ namespace BellaZo.Base.EditBranchRules
 				return true;
 			}
 
-			var a = checkedAccounts.Intersect(accounts).Count();
+			var sharedCount = checkedAccounts.Intersect(accounts).Count();
 
 			// Equal counts and a full intersection mean the checked set equals the current set,
 			// assuming GetChecked yields no duplicates; e.g. 3 checked, 3 current, 2 shared is
 			// modified.
-			return (a != accounts.Count);
+			return (sharedCount != accounts.Count);
 		}
 
 		protected override void PrepareControl()
