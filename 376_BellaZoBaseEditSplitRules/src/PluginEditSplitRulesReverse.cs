@@ -145,10 +145,10 @@ namespace BellaZo.Base.EditSplitRules
 
             // Each newly accepted source gets one Blind rule per missing contra of Current; with 2
             // new sources and 3 missing contras this saves 6 rules.
-            var rules3 = acceptedRefuses.SelectMany(s =>
+            var contraRulesToAdd = acceptedRefuses.SelectMany(s =>
                 Rule.GetMissingContras(Current).Select(c => new Rule(RuleType.Contra, c, s))).ToArray();
-            if (rules3.Any())
-                PluginModelFacade.Save(rules3);
+            if (contraRulesToAdd.Any())
+                PluginModelFacade.Save(contraRulesToAdd);
 
             Register();
         }
