@@ -147,8 +147,8 @@ namespace BellaZo.Payment.TransactionDataSourcePercentAccounts
                 group account by new {account.AccountingDate.Year, account.AccountingDate.Month};
             foreach (var month in grouped){
                 var year = month.Key.Year;
-                var month1 = month.Key.Month;
-                var monthBegin = new DateTime(year, month1, 1);
+                var monthNumber = month.Key.Month;
+                var monthBegin = new DateTime(year, monthNumber, 1);
                 var monthEnd = monthBegin.LastDayOfMonth();
                 // The creating user of the month's last transaction is carried onto the open item
                 // and every booking of that month.
