@@ -129,8 +129,7 @@ namespace BellaZo.Payment.CashFlowForecast
         {
             var openItem = (IOpenItemAccount)balance.Account;
             var paymentPractice = GetPaymentPractice(practices, openItem);
-            var itemToClear = new ItemToClear { ClearingDate = GetClearingDate(openItem), ClearingAmount = GetClearingAmount(balance), ClearingSide = GetClearingSide(balance), ExpectedDate = GetExpectedDate(practices, balance), IsOverdue = GetIsOverdue(openItem), OpenItem = openItem, Memo = paymentPractice.Memo };
-            return itemToClear;
+            return new ItemToClear { ClearingDate = GetClearingDate(openItem), ClearingAmount = GetClearingAmount(balance), ClearingSide = GetClearingSide(balance), ExpectedDate = GetExpectedDate(practices, balance), IsOverdue = GetIsOverdue(openItem), OpenItem = openItem, Memo = paymentPractice.Memo };
         }
 
         private static decimal GetClearingAmount(SimpleBalance balance)
@@ -177,8 +176,7 @@ namespace BellaZo.Payment.CashFlowForecast
                 // 20) / 2 = 30 days.
                 var expectedWaitingDays = expectedMaxWaitingDays + expectedMinWaitingDays;
                 var expectedDays = expectedWaitingDays / 2;
-                var result = openItem.TermsStart.AddDays(expectedDays).Minimal(clearingDate);
-                return result;
+                return openItem.TermsStart.AddDays(expectedDays).Minimal(clearingDate);
             }
 
             return clearingDate;
@@ -225,8 +223,7 @@ namespace BellaZo.Payment.CashFlowForecast
                 return new Dictionary<IMainAccount, PaymentPractice>();
             }
 
-            var getPractice = ReceivePaymentPractice(mandatoryClient);
-            return getPractice;
+            return ReceivePaymentPractice(mandatoryClient);
         }
 
         private static bool HasTermsOfPayment(IOpenItemAccount openItemAccount)

@@ -45,8 +45,7 @@ namespace BellaZo.Payment.CashFlowForecast
             var clearingDate = balance.LastChange;
             // Days between the due date and the last change; negative when paid early. Fractional
             // days are cut off.
-            var practice = (int)clearingDate.Subtract(dateAfterTerms).TotalDays;
-            return practice;
+            return (int)clearingDate.Subtract(dateAfterTerms).TotalDays;
         }
 
         private static int GetPracticeByTermsStart(SimpleBalance balance)
