@@ -159,8 +159,7 @@ namespace BellaZo.Payment.ReverseProjection
 			QueryByDateFieldParameter parameter = new QueryByDateFieldParameter(mainAccount.MandatoryClient) { TransactionData = TransactionDataEnum.Both };
 			parameter.Add(new AccountFilter(openItemAccounts));
 
-			IEnumerable<SimpleBalance> balances = this.PluginTransactionDataFacade.GetSimpleBalances(parameter).Where(b => b.Amount != Decimal.Zero);
-			return balances;
+			return this.PluginTransactionDataFacade.GetSimpleBalances(parameter).Where(b => b.Amount != Decimal.Zero);
 		}
 		#endregion
 	}
