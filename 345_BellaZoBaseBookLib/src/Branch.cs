@@ -93,8 +93,7 @@ namespace BellaZo.Base.BookLib {
         public IEnumerable<Branch> GetContras() {
             // A branch without a side has no opposite side and so no contras.
             if (!Side.HasValue) {
-                IEnumerable<Branch> c = new List<Branch>();
-                return c;
+                return new List<Branch>();
             }
             return Root.GetBranches().Where(b => b.Side == Side.GetValueOrDefault().Switch());
         }
