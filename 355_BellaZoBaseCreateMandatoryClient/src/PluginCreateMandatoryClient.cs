@@ -158,8 +158,7 @@ namespace BellaZo.Base.CreateMandatoryClient
         {
             RowBasedFileReader rowBasedFileReader = new RowBasedFileReader();
             string skr04 = Properties.Resources.SKR04;
-            IEnumerable<string> rowsTemplate = rowBasedFileReader.Read(skr04);
-            return rowsTemplate;
+            return rowBasedFileReader.Read(skr04);
         }
 
         private Dictionary<IPluginAssistentSolutionSupporter, ITemplateProcessorSolutionResult> ProcessSolutions(IEnumerable<AssistentAccountInformationRow> accountInformations, AssistentTemplateProcessorResult templateProcessorBaseResult, Lib.Classes.AssistentDefaults defaults)
