@@ -208,10 +208,10 @@ namespace BellaZo.Payment.CashFlowForecast
             // ReceiveBankAccounts.
             IMainAccount defaultBankAccount = mainAccounts.FirstOrDefault();
             // The mapping delegate is called only with several bank accounts and must then be set.
-            Dictionary<IMainAccount, IMainAccount> bankInfo =
+            Dictionary<IMainAccount, IMainAccount> bankAccountMapping =
                 mainAccounts.AreMultiple() ? ReceiveBankAccountMappings(mandatoryClient) : new Dictionary<IMainAccount, IMainAccount>();
 
-            return new BankAccountUsageInfo(defaultBankAccount, bankInfo);
+            return new BankAccountUsageInfo(defaultBankAccount, bankAccountMapping);
         }
 
         private IDocumentType GetDocumentType()
