@@ -1740,7 +1740,7 @@ namespace BellaZo.Payment.Management
 			_grid.Cols["ColBankAccount"].AllowEditing = check;
 
 			// Allocation can be toggled on balance and term rows, never on main account rows.
-			_grid.Cols["ColAllocated"].AllowEditing = _allowAllocate && row != null && row.IsNode && row.Node.Level > 0;
+			_grid.Cols["ColAllocated"].AllowEditing = _allowAllocate && row != null && row.IsNode && row.Node.Level > _ROW_NODE_LEVEL_PARENT_ACCOUNT;
 			_grid.Cols["ColAccepted"].AllowEditing = _allowAccept && row != null && row.IsNode && row.Node.Level == _ROW_NODE_LEVEL_BALANCE;
 		}
 
