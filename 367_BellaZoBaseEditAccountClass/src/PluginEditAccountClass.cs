@@ -66,10 +66,10 @@ namespace BellaZo.Base.EditAccountClass {
       protected override void Save() {
          // Number, name and description are taken as displayed text; the data object is built from
          // Current together with these edits.
-         string stunme = BaseControl.DisplayNumber;
-         string stname = BaseControl.DisplayName;
-         string stdescr = BaseControl.DisplayDescription;
-         AccountClassData data = new AccountClassData(Current, stunme, stname, stdescr);
+         string number = BaseControl.DisplayNumber;
+         string name = BaseControl.DisplayName;
+         string description = BaseControl.DisplayDescription;
+         AccountClassData data = new AccountClassData(Current, number, name, description);
          // The values are read from the page before the transaction starts, so a repeated attempt
          // saves the same input even if the page changes in between.
          PluginTransactionRepeater.Clone(Properties.Resources.ActionSaveName).Start(() => PluginModelFacade.Save<AccountClassData> (data));
