@@ -302,24 +302,24 @@ namespace BellaZo.Payment.Management
         {
             Func<RowArgsBalance, BankContact> sameAccountBank  = (RowArgsBalance args) => args.Target;
             Func<RowArgsBalance, IMainAccount> sameClientBank = (RowArgsBalance args) => args.Source;
-            var sameMainATA = accepted.GroupBy(args => args.MainAccount);
+            var byMainAccount = accepted.GroupBy(args => args.MainAccount);
 
-            foreach (var sameMainAT in sameMainATA)
+            foreach (var mainAccountGroup in byMainAccount)
             {
-                var sameMainATAA = sameMainAT.GroupBy(sameAccountBank);
+                var byTarget = mainAccountGroup.GroupBy(sameAccountBank);
 
-                foreach (var sameMainATAA_B in sameMainATAA)
+                foreach (var targetGroup in byTarget)
                 {
-                    var sameMainATAA_BCB = sameMainATAA_B.GroupBy(sameClientBank);
+                    var bySource = targetGroup.GroupBy(sameClientBank);
 
-                    foreach (var sameMainATAA_BCB_CB in sameMainATAA_BCB)
+                    foreach (var sourceGroup in bySource)
                     {
-                        var account = sameMainAT.Key;
-                        var accountBank = sameMainATAA_B.Key;
-                        var clientBank = sameMainATAA_BCB_CB.Key;
+                        var account = mainAccountGroup.Key;
+                        var accountBank = targetGroup.Key;
+                        var clientBank = sourceGroup.Key;
                         var inner = new InstructionGroup(account, clientBank, accountBank);
 
-                        inner.AddRange(sameMainATAA_BCB_CB);
+                        inner.AddRange(sourceGroup);
                         yield return inner;
                     }
                 }
