@@ -61,9 +61,9 @@ namespace BellaZo.Base.BookTransfer
 
             // The row is marked pending before its cycle is handed to PluginBook.Call.
             PluginBook.SetPendingToTransfer(accountingRowAccount);
-            var rechnList = new ArrayList();
-            rechnList.Add(((AccountingCircleRow)accountingRowAccount.AccountingRow).AccountingCircle);
-            PluginBook.Call(rechnList);
+            var accountingCircles = new ArrayList();
+            accountingCircles.Add(((AccountingCircleRow)accountingRowAccount.AccountingRow).AccountingCircle);
+            PluginBook.Call(accountingCircles);
         }
     }
 }
