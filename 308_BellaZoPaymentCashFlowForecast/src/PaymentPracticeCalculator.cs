@@ -51,7 +51,7 @@ namespace BellaZo.Payment.CashFlowForecast
         private static int GetPracticeByTermsStart(SimpleBalance balance)
         {
             // TimeSpan.Days drops the fractional part, like the cast above.
-            return (int)(balance.LastChange - GetOpenItem(balance).TermsStart).Days;
+            return (balance.LastChange - GetOpenItem(balance).TermsStart).Days;
         }
 
         private IEnumerable<SimpleBalance> GetSimpleBalances(List<QueryByDateParameter> queries)
