@@ -234,14 +234,12 @@ namespace BellaZo.Base.TransactionDataRealData
                     .Aggregate(String.Empty, (result, next) => result + next.Id + "#")
                     .TrimEnd("#".ToCharArray()).LeftMax(300);
 
-            var tagParams = new TagParams<AccountingCircle>()
+            return new TagParams<AccountingCircle>()
                                 {
                                     Target = accountingCircle,
                                     Kind = "Tag.AccountingRowAccount.Completion",
                                     Value = value
                                 };
-
-            return tagParams;
         }
 
         private static IEnumerable<TagParams<AccountingCircle>> CreateTagsForCompletion(

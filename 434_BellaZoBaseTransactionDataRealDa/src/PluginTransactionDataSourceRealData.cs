@@ -81,8 +81,7 @@ namespace BellaZo.Base.TransactionDataRealData
       var circleIds = ids.Rows.Cast<DataRow>().Select(r => (int)r[0]).ToArray();
       if (!circleIds.Any())
       {
-        IEnumerable<AccountingCircle> result = new List<AccountingCircle>();
-        return result;
+        return new List<AccountingCircle>();
       }
 
       return GetAccountingCircles(circleIds);
@@ -257,8 +256,7 @@ namespace BellaZo.Base.TransactionDataRealData
       try
       {
         var table = PluginDirectData.ExecuteRead(Namespace, statement, parameter).Single();
-        var result = this.CreateFullBalances(query, table);
-        return result;
+        return this.CreateFullBalances(query, table);
       }
       catch (Exception ex)
       {
