@@ -50,33 +50,32 @@ namespace BellaZo.Base.ValidateSplits
     /// <inheritdoc/>
     public override void WriteToExcel(string file)
     {
-      int columnIndex;
-      int sectionTop;
-      int tmp;
+      int firstHeaderRow;
+      int secondHeaderRow;
+      int accountRow;
       CreateWorkBook(file);
       CreateWorksheet(Properties.Resources.AccessCaption);
       WriteShapeHeader(1, 11, Properties.Resources.AccessCaption, _parameter.MandatoryClient.ToString());
       WriteShapeHeaderDetails(GetHeaderDetails(), CurrentRowIndex, 1, 11);
       RepeatColumnsUntil(2);
       CurrentRowIndex++;
-      columnIndex = WriteHeaderRowColumns(2, new[]
+      firstHeaderRow = WriteHeaderRowColumns(2, new[]
       {
         MelnoFenResources.DisplayNameNumber,
         MelnoFenResources.DisplayNameName
       }.Concat(Enumerable.Repeat(Properties.Resources.ColumnCaptionDemand, 4)) // Abrechnung.
       .Concat(Enumerable.Repeat(Properties.Resources.ColumnCaptionClean, 4)).ToArray()); // Bereinigt.
-      sectionTop = WriteHeaderRowColumns(2, MelnoFenResources.DisplayNameNumber, MelnoFenResources.DisplayNameName,
+      secondHeaderRow = WriteHeaderRowColumns(2, MelnoFenResources.DisplayNameNumber, MelnoFenResources.DisplayNameName,
         Properties.Resources.ColumnCaptionAmount, Properties.Resources.ColumnCaptionBase,
         Properties.Resources.ColumnCaptionCalculated, Properties.Resources.ColumnCaptionDifference,
         Properties.Resources.ColumnCaptionAmount, Properties.Resources.ColumnCaptionBase,
         Properties.Resources.ColumnCaptionCalculated, Properties.Resources.ColumnCaptionDifference);
-      // The first header row returns columnIndex and the second returns sectionTop. Number and
-      // name are merged across both header rows. Demand and clean captions are merged over columns
-      // 4 to 7 and 8 to 11.
-      MergeV(columnIndex, sectionTop, 2);
-      MergeV(columnIndex, sectionTop, 3);
-      MergeH(columnIndex, 4, 7);
-      MergeH(columnIndex, 8, 11);
+      // Number and name are merged across both header rows. Demand and clean captions are merged
+      // over columns 4 to 7 and 8 to 11.
+      MergeV(firstHeaderRow, secondHeaderRow, 2);
+      MergeV(firstHeaderRow, secondHeaderRow, 3);
+      MergeH(firstHeaderRow, 4, 7);
+      MergeH(firstHeaderRow, 8, 11);
       // Widths start at the hidden column 1, then number, name and the eight amount columns.
       SetColumnWidths(new[] { 2, 10, 30 }.Concat(Enumerable.Repeat(15, 8)).ToArray());
       HideColumns(1);
@@ -113,7 +112,7 @@ namespace BellaZo.Base.ValidateSplits
           WriteStrings(2, validation.Account.Number, validation.Account.Name);
           // Remembers the account row so the sum formula can be written into it after the detail
           // rows.
-          tmp = CurrentRowIndex;
+          accountRow = CurrentRowIndex;
           CurrentRowIndex++;
 
           foreach(var sourceValidation in validation.SourceValidations)
@@ -146,7 +145,7 @@ namespace BellaZo.Base.ValidateSplits
           // Sums the detail rows under the account row into it across the eight amount columns 4
           // to 11. The count is the number of rows written since the account row: an account on
           // row 10 with sources on rows 11 to 13 leaves CurrentRowIndex at 14, so 14 - 10 - 1 = 3.
-          WriteSumIfFormulas(tmp, 4, 2, CurrentRowIndex - tmp - 1, 8);
+          WriteSumIfFormulas(accountRow, 4, 2, CurrentRowIndex - accountRow - 1, 8);
         }
 
         // Totals the account rows of this type into the type row, using the same row count as
