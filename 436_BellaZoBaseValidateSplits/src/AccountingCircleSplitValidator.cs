@@ -140,10 +140,7 @@ namespace BellaZo.Base.ValidateSplits
             var parameters = QueryByDateFieldParameter
                 .Create(_mandatoryClient, _assessment, TransactionDataEnum.RealData, DateTime.MinValue, DateTime.MaxValue, splitAccounts);
 
-            var result = ReceiveAccountingCircles.Invoke(parameters.ToArray());
-
-
-            return result;
+            return ReceiveAccountingCircles.Invoke(parameters.ToArray());
         }
 
         private IEnumerable<AccountingCircle> GetAccountingCirclesInPeriod(
@@ -184,9 +181,7 @@ namespace BellaZo.Base.ValidateSplits
                 parameters.Add(parameter);
             }
 
-            var result = ReceiveSimpleBalances.Invoke(parameters.ToArray());
-
-            return result.ToList();
+            return ReceiveSimpleBalances.Invoke(parameters.ToArray()).ToList();
         }
 
         private static Dictionary<AccountingRowAccount, IOpenItemAccount> GetOpenItemDictionary(
