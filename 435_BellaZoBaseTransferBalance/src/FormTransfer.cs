@@ -59,8 +59,8 @@ namespace BellaZo.Base.TransferBalance
 
 		public string AccountingText
 		{
-			get { return ((System.Windows.Forms.Control)_controlAccountingCircle).Text; }
-			set { ((System.Windows.Forms.Control)_controlAccountingCircle).Text = value; }
+			get { return _controlAccountingCircle.Text; }
+			set { _controlAccountingCircle.Text = value; }
 		}
 
 		public decimal Amount
