@@ -343,23 +343,23 @@ namespace BellaZo.ZennoVel.CreateInvoice
 						// This field gets one entry per sibling, keyed by the sibling's account
 						// type. An existing key gets a new line before the next entry instead of a
 						// second Add.
-						string key3 = postDetailsKey + split.AccountType.Number;
-						if (!parameter.ContainsKey(key3))
+						string siblingDetailsKey = postDetailsKey + split.AccountType.Number;
+						if (!parameter.ContainsKey(siblingDetailsKey))
 						{
-							parameter.Add(key3, string.Empty);
+							parameter.Add(siblingDetailsKey, string.Empty);
 						}
 						else
 						{
-							parameter[key3] += "\n";
+							parameter[siblingDetailsKey] += "\n";
 						}
-						parameter[key3] += account.Number + "\t" + account.Name;
-						parameter[key3] += "\t" + rowAccount.Amount.ToString("0.00") + " €";
-						parameter[key3] += "\n\t(" + split.Account.Name + ")";
+						parameter[siblingDetailsKey] += account.Number + "\t" + account.Name;
+						parameter[siblingDetailsKey] += "\t" + rowAccount.Amount.ToString("0.00") + " €";
+						parameter[siblingDetailsKey] += "\n\t(" + split.Account.Name + ")";
 
 						if (rowAccount.Text != null)
 						{
 							string text = "\n\t" + rowAccount.Text;
-							parameter[key3] += text;
+							parameter[siblingDetailsKey] += text;
 						}
 
 						splits += split.Account.Name;
@@ -443,10 +443,10 @@ namespace BellaZo.ZennoVel.CreateInvoice
 
 		private static AccountingRowAccount GetRowAccountForUniqueAccountUsingOpenItems(AccountingCircle accountingCircle, AccountingSide side)
 		{
-			IEnumerable<IMainAccount> debitMainAccounts = accountingCircle.GetMainAccounts(side);
-			if (debitMainAccounts.Count() == 1 && debitMainAccounts.Single().UseOpenItems)
+			IEnumerable<IMainAccount> sideMainAccounts = accountingCircle.GetMainAccounts(side);
+			if (sideMainAccounts.Count() == 1 && sideMainAccounts.Single().UseOpenItems)
 			{
-				IMainAccount person = debitMainAccounts.Single();
+				IMainAccount person = sideMainAccounts.Single();
 				// When the person account appears in several rows, the row with the lowest journal
 				// number is used.
 				return accountingCircle.GetAccountingRowAccounts(person, side).OrderBy(_Journal).First();
