@@ -211,10 +211,8 @@ namespace BellaZo.ZennoVel.CreateInvoice
 			// The result is the prefix followed by one line per field, "key<TAB>value", in ordinal
 			// key order. For fields a=1 and b=2 this gives prefix, newline, "a\t1", newline,
 			// "b\t2".
-			string FieldList = parameter.Keys.Cast<string>().OrderBy(s => s).ToList().Aggregate(Resources.FieldPrefixAllFields,
+			return parameter.Keys.Cast<string>().OrderBy(s => s).ToList().Aggregate(Resources.FieldPrefixAllFields,
 				(current, field) => current + Environment.NewLine + field + "\t" + parameter[field]);
-
-			return FieldList;
 		}
 
 		private Contact GetAddressor(IMandatoryClient mandatoryClient)
