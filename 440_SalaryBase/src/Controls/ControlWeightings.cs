@@ -34,9 +34,9 @@ namespace Salary.Base.Controls {
 		private void _grid_AfterEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e) {
 			// The grid shows percent while Weighting stores a fraction, e.g. 25 becomes 0.25.
 			decimal factor = (decimal)_grid.GetData(e.Row, e.Col);
-			var r = _grid.Rows[e.Row];
-			var w = _rows[r];
-			w.Factor = factor / 100m;
+			var row = _grid.Rows[e.Row];
+			var weighting = _rows[row];
+			weighting.Factor = factor / 100m;
 		}
 
 		//! Wird vor Übernahme einer Änderung im Gewichtungsraster ausgelöst.
