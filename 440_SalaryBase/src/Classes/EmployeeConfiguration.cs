@@ -258,19 +258,19 @@ namespace Salary.Base.Classes
             {
                 // Weightings in the same position are treated as corresponding, which lets a clone
                 // with copied weightings compare equal to its source.
-                Weighting woI = _weightings[i];
-                Weighting owI = otherWeightings[i];
+                Weighting weighting = _weightings[i];
+                Weighting otherWeighting = otherWeightings[i];
 
                 foreach (WageElement element in _elements)
                 {
                     // A cell must either hold an allocation in both configurations or be empty in
                     // both.
-                    bool contains = _allocations.ContainsKey(element, woI);
-                    if (contains != other.Contains(element, owI)) return false;
+                    bool contains = _allocations.ContainsKey(element, weighting);
+                    if (contains != other.Contains(element, otherWeighting)) return false;
 
                     if (contains)
                     {
-                        if (!_allocations[element, woI].Equals(other[element, owI])) return false;
+                        if (!_allocations[element, weighting].Equals(other[element, otherWeighting])) return false;
                     }
                 }
             }
