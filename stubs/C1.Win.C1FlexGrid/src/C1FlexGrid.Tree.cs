@@ -257,18 +257,18 @@ namespace C1.Win.C1FlexGrid
             }
 
             var start = children[leading];
-            var order2 = new List<Row>();
+            var reorderedRows = new List<Row>();
             foreach (var unit in sorted)
             {
                 var unitStart = unit.Index;
                 var unitEnd = TreeEnd(unitStart);
                 for (var i = unitStart; i < unitEnd; i++)
                 {
-                    order2.Add(Rows[i]);
+                    reorderedRows.Add(Rows[i]);
                 }
             }
 
-            Rows.Reorder(start, order2);
+            Rows.Reorder(start, reorderedRows);
         }
 
         /// <summary>Sorts every level of the outline (a click on a column header).</summary>
