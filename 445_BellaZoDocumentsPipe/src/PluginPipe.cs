@@ -54,8 +54,7 @@ namespace BellaZo.Documents.Pipe
             var document = _expected;
             if (document.IsFromExternalDms)
             {
-                var notTransferred = document.IsFromExternalDmsNotTransferred;
-                if (notTransferred)
+                if (document.IsFromExternalDmsNotTransferred)
                 {
                     document.Id = PluginFacade.Create(document, new byte[0], null).Result;
                     PluginFacade.SetStatusTransferredAndBookedInExternalDms(document.IdExternalDms.GetValueOrDefault(), accountingCircle.Journal);
