@@ -204,7 +204,7 @@ namespace BellaZo.Base.TransactionDataDynamicData
 
                     allOpenItemsNotUsed.AddRange(
                         openItemByAccountType
-                        .Where(op => balances.None(b => (object)b.Account == (object)op))
+                        .Where(op => balances.None(b => b.Account == op))
                         .ToList());
                 }
             }
