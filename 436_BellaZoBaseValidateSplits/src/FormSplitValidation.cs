@@ -365,16 +365,16 @@ namespace BellaZo.Base.ValidateSplits
 
         private void UpdateDetails()
         {
-            string totalText = string.Empty;
+            string detailsText = string.Empty;
 
             // The selection summary is shown only while the current selection can be executed.
             // Otherwise the details are cleared.
             if (_buttonExecute.Enabled)
             {
-                totalText = _controlSelector.ToStringSelection(_controlPeriodPicker.ToShortPeriodString(), null, 300);
+                detailsText = _controlSelector.ToStringSelection(_controlPeriodPicker.ToShortPeriodString(), null, 300);
             }
 
-            Details = totalText;
+            Details = detailsText;
         }
 
         private void UpdateFormatInfo()
