@@ -232,18 +232,18 @@ namespace BellaZo.Base.ManageDocumentNumberTypes
         /// <param name="documentNumberTypes">Belegarten.</param>
         public void Add(List<IDocumentType> documentNumberTypes)
         {
-            // Duplicates are judged with Contains, which uses Equals. Adding t_tg to t_tgs also
+            // Duplicates are judged with Contains, which uses Equals. Adding documentType to existingTypes also
             // skips repeats within the argument. Example: the list holds A and the input is [A, B,
             // B]; only one B is added. A null argument throws at the foreach.
-            List<IDocumentType> t_tgs = this._controlDocumentNumberTypeList.GetValues<IDocumentType>();
+            List<IDocumentType> existingTypes = this._controlDocumentNumberTypeList.GetValues<IDocumentType>();
 
-            foreach (IDocumentType t_tg in documentNumberTypes)
+            foreach (IDocumentType documentType in documentNumberTypes)
             {
-                if (!t_tgs.Contains(t_tg))
+                if (!existingTypes.Contains(documentType))
                 {
-                    this._controlDocumentNumberTypeList.Add(t_tg);
+                    this._controlDocumentNumberTypeList.Add(documentType);
 
-                    t_tgs.Add(t_tg);
+                    existingTypes.Add(documentType);
                 }
             }
         }
