@@ -68,19 +68,19 @@ namespace BellaZo.Base.ManageDraft
         {
             var accountingUnit = PluginModelFacade!.Default<IAccountingUnit>();
 
-            var string1 = accountingUnit.ToString(accountingCircle.Amount);
-            var string2 = accountingUnit.ToString(match.Amount);
+            var accountingCircleAmount = accountingUnit.ToString(accountingCircle.Amount);
+            var matchAmount = accountingUnit.ToString(match.Amount);
 
             var question = string.Format(
                 Properties.Resources.QuestionTextReplace,
                 accountingCircle.AccountingDate,
                 accountingCircle.DocumentNumber,
                 accountingCircle.Text.LeftMax(35, "..."),
-                string1,
+                accountingCircleAmount,
                 match.AccountingDate,
                 match.DocumentNumber,
                 match.Text.LeftMax(35, "..."),
-                string2);
+                matchAmount);
 
 
             var caption = Properties.Resources.QuestionCaptionReplace;
