@@ -644,7 +644,7 @@ namespace BellaZo.Base.Lib
 
         public List<Int32> GetNodeIds(INumberNameDescriptionObject obj)
         {
-            var result = _subtotalNodes.Where(pair => (Object)pair.Value.Object == obj).Select(pair => pair.Key).ToList();
+            var result = _subtotalNodes.Where(pair => pair.Value.Object == obj).Select(pair => pair.Key).ToList();
             result.Sort();
             return result;
         }

@@ -248,7 +248,7 @@ namespace BellaZo.Base.Lib
 				columnName = Convert.ToChar(65 + modulo) + columnName;
 				// Subtracting the remainder first makes the division exact. This keeps the next
 				// digit right where 26, 52 and so on would otherwise carry into an extra letter.
-				dividend = (Int32)((dividend - modulo) / 26);
+				dividend = (dividend - modulo) / 26;
 			}
 			return columnName;
 		}

@@ -440,7 +440,7 @@ namespace BellaZo.Base.ReportsLib
         {
             // Set accepts only balances whose Account is an IOpenItemAccount, so this cast holds
             // for every balance in the list.
-            return (IOpenItemAccount)(object)balance.Account;
+            return (IOpenItemAccount)balance.Account;
         }
 
         private IEnumerable<SimpleBalance> GetOrderedBalances()
