@@ -54,7 +54,7 @@ namespace BellaZo.Base.ReportReconciliation
 
                 // AsParallel without AsOrdered may return the groups in a different order than
                 // opRelationLists.
-                var result = opRelationLists.AsParallel().Select(list =>
+                return opRelationLists.AsParallel().Select(list =>
                     list.SelectMany(op =>
                     {
                         if (dict.TryGetValue(op, out List<AccountingCircleRow> rows))
@@ -65,8 +65,6 @@ namespace BellaZo.Base.ReportReconciliation
                     })
                         .ToList())
                     .ToList();
-
-                return result;
             });
         }
 
