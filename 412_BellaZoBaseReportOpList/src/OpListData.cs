@@ -81,10 +81,10 @@ namespace BellaZo.Base.ReportOpList
         // group and is then shown once, in a synthetic "0-2" group.
         var grouped = groups.SelectMany(g => g.Item2).ToList();
         var notUnique = new List<OpListItem>();
-        var temp = new List<OpListItem>();
+        var seenItems = new List<OpListItem>();
         foreach (var g in grouped)
         {
-          if (temp.Contains(g))
+          if (seenItems.Contains(g))
           {
             // An item in three groups is added here only once. It runs the removal loop below,
             // and it stays in the "0-2" group.
@@ -92,7 +92,7 @@ namespace BellaZo.Base.ReportOpList
           }
           else
           {
-            temp.Add(g);
+            seenItems.Add(g);
           }
         }
 
