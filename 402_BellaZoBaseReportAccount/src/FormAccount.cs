@@ -440,14 +440,14 @@ namespace BellaZo.Base.ReportAccount
 			};
 			// The subtotal is taken from the grid, so the export matches what is shown; it is null
 			// before the first Set call.
-			FullBalance f = _grid.Subtotal;
-			if (f is not null && AccountingUnit is not null)
-				f.SetPartial(AccountingUnit, Quantified);
+			FullBalance subtotal = _grid.Subtotal;
+			if (subtotal is not null && AccountingUnit is not null)
+				subtotal.SetPartial(AccountingUnit, Quantified);
 			var exporter = new ExcelExporterAccount(DefaultAccountingUnit, reportParameter)
 			{
 				TuplesAccountFullBalanceAccountingRowAccounts = new[]
 				{
-					new Tuple<IAccount, FullBalance, IEnumerable<AccountingRowAccount>>(Account, f, _grid.GetRowAccountsToShow().ToArray())
+					new Tuple<IAccount, FullBalance, IEnumerable<AccountingRowAccount>>(Account, subtotal, _grid.GetRowAccountsToShow().ToArray())
 				},
 				ColumnHeadings = _grid.Headers.ToArray()
 			};
