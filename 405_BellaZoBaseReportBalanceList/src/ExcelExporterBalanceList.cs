@@ -174,12 +174,12 @@ namespace BellaZo.Base.ReportBalanceList
             {
                 var rowType = CurrentRowIndex;
 
-                var ar = gr.Key;
+                var accountType = gr.Key;
 
                 // The account type row sits at outline level 0, and its accounts at level 1 below
                 // it, so the type row can collapse them.
                 SetOutlineLevel(_COLUMN_OUTLINE_LEVEL, 0, true, false, -1);
-                WriteStrings(_COLUMN_DETAILS, ar.Number, ar.Name);
+                WriteStrings(_COLUMN_DETAILS, accountType.Number, accountType.Name);
 
                 // Unterstrich und Unter-Bilanzsumme pro Kontenart
                 WriteSumIfFormulas(CurrentRowIndex, _COLUMN_OPENING_BALANCE, _COLUMN_OUTLINE_LEVEL, gr.Count(), _COUNT_VALUE_COLUMNS, GetAccountingUnit());
@@ -191,7 +191,7 @@ namespace BellaZo.Base.ReportBalanceList
                     {
                         // Add-in rows get lookup formulas instead of fixed values. rowType lets
                         // them refer back to the type number in this group's heading row.
-                        WriteBalanceListAddInRow(rowType, account, _collapsed.Contains(ar));
+                        WriteBalanceListAddInRow(rowType, account, _collapsed.Contains(accountType));
                     }
                     else
                     {
@@ -203,7 +203,7 @@ namespace BellaZo.Base.ReportBalanceList
                         // Wenn es nicht gebucht wurde, ist aber auch kein
                         // Vortrag vorhanden. Beides bedingt, dass der Bilanzsaldo
                         // nicht in der Liste der Salden vorhanden ist.
-                        WriteBalanceListDataRow(account, _balances.SingleOrDefault(b => b.Account == account), _collapsed.Contains(ar));
+                        WriteBalanceListDataRow(account, _balances.SingleOrDefault(b => b.Account == account), _collapsed.Contains(accountType));
                     }
                 }
             }
