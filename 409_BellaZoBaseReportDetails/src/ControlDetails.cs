@@ -313,9 +313,9 @@ namespace BellaZo.Base.ReportDetails
                 // cancellations are excluded from the sum as well.
                 sum += detail.Balance.Amount;
             }
-            var row2 = _grid.Rows.Add();
-            row2.Style = _grid.Styles[CellStyleEnum.GrandTotal];
-            row2["ColumnAmount"] = Format(sum);
+            var closingRow = _grid.Rows.Add();
+            closingRow.Style = _grid.Styles[CellStyleEnum.GrandTotal];
+            closingRow["ColumnAmount"] = Format(sum);
             _grid.EndUpdate();
         }
 
