@@ -104,9 +104,9 @@ namespace BellaZo.Base.ReportReconciliation
             first = first.Where(r => r.MainAccount != r.ContraAccount).ToList();
             // Iterates over a snapshot because pairs are removed from first during the loop; a row
             // already removed as a partner of an earlier row is skipped by the Contains check.
-            foreach (var dn in first.ToList())
+            foreach (var row in first.ToList())
             {
-                if (!first.Contains(dn))
+                if (!first.Contains(row))
                 {
                     continue;
                 }
@@ -114,27 +114,27 @@ namespace BellaZo.Base.ReportReconciliation
                 // in the same band: before Begin, within Begin..End, or after End. It must either
                 // be on the same side with the negated amount, or on the opposite side with the
                 // same amount.
-                var hb = first.FirstOrDefault(r =>
-                    r.MainAccount == dn.MainAccount
-                    && r.ContraAccount == dn.ContraAccount
+                var partner = first.FirstOrDefault(r =>
+                    r.MainAccount == row.MainAccount
+                    && r.ContraAccount == row.ContraAccount
                     && (r.AccountingCircle.AccountingDate < query.Begin
-                    && dn.AccountingCircle.AccountingDate < query.Begin
+                    && row.AccountingCircle.AccountingDate < query.Begin
                     || (
                     r.AccountingCircle.AccountingDate.IsBetween(query.Begin, query.End)
-                    && dn.AccountingCircle.AccountingDate.IsBetween(query.Begin, query.End))
+                    && row.AccountingCircle.AccountingDate.IsBetween(query.Begin, query.End))
                     || r.AccountingCircle.AccountingDate > query.End
-                    && dn.AccountingCircle.AccountingDate > query.End)
+                    && row.AccountingCircle.AccountingDate > query.End)
                     && (
-                    r.AccountingSide == dn.AccountingSide
-                    && r.Amount == -dn.Amount
-                    || r.AccountingSide != dn.AccountingSide
-                    && r.Amount == dn.Amount));
-                if (hb == null)
+                    r.AccountingSide == row.AccountingSide
+                    && r.Amount == -row.Amount
+                    || r.AccountingSide != row.AccountingSide
+                    && r.Amount == row.Amount));
+                if (partner == null)
                 {
                     continue;
                 }
-                first.Remove(dn);
-                first.Remove(hb);
+                first.Remove(row);
+                first.Remove(partner);
             }
             // Rows of accounts that are not relevant to the query are netted away by band: open
             // item accounts first, then by date band. Each band is split by sign so that only
