@@ -520,11 +520,11 @@ namespace BellaZo.Base.ReportsLib {
         private void WriteSummary(string text, decimal debit, decimal credit) {
             // The explicit accounting unit is used when set; otherwise amounts are written in the
             // default unit.
-            IAccountingUnit d = ReportParameter.ExplicitAccountingUnit ?? DefaultAccountingUnit;
+            IAccountingUnit accountingUnit = ReportParameter.ExplicitAccountingUnit ?? DefaultAccountingUnit;
             SetStyleBalanceDetailRow();
             WriteStrings(FirstDataColumn + GetColumnIndex("ColumnAccountingCircleText"), new[] { text });
-            WriteCurrencies(FirstDataColumn + GetColumnIndex("ColumnDebit"), d, new[] { debit });
-            WriteCurrencies(FirstDataColumn + GetColumnIndex("ColumnCredit"), d, new[] { credit });
+            WriteCurrencies(FirstDataColumn + GetColumnIndex("ColumnDebit"), accountingUnit, new[] { debit });
+            WriteCurrencies(FirstDataColumn + GetColumnIndex("ColumnCredit"), accountingUnit, new[] { credit });
             CurrentRowIndex++;
         }
 
