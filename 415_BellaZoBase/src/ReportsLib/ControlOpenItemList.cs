@@ -536,15 +536,15 @@ namespace BellaZo.Base.ReportsLib
 
         private void Reset()
         {
-            var indexCol0 = _grid.Cols[_COLUMN_CHECK].Index;
-            var indexCol1 = _grid.Cols["ColumnNumber"].Index;
-            var indexCol2 = _grid.Cols["ColumnDescription"].Index;
-            var indexCol3 = _grid.Cols["ColumnCount"].Index;
-            var indexCol4 = _grid.Cols["ColumnAmount"].Index;
-            var indexCol5 = _grid.Cols["ColumnLastChangeDebit"].Index;
-            var indexCol6 = _grid.Cols["ColumnLastChangeCredit"].Index;
-            var indexCol7 = _grid.Cols["ColumnTermsStart"].Index;
-            var indexCol8 = _grid.Cols["ColumnTerms"].Index;
+            var indexColumnCheck = _grid.Cols[_COLUMN_CHECK].Index;
+            var indexColumnNumber = _grid.Cols["ColumnNumber"].Index;
+            var indexColumnDescription = _grid.Cols["ColumnDescription"].Index;
+            var indexColumnCount = _grid.Cols["ColumnCount"].Index;
+            var indexColumnAmount = _grid.Cols["ColumnAmount"].Index;
+            var indexColumnLastChangeDebit = _grid.Cols["ColumnLastChangeDebit"].Index;
+            var indexColumnLastChangeCredit = _grid.Cols["ColumnLastChangeCredit"].Index;
+            var indexColumnTermsStart = _grid.Cols["ColumnTermsStart"].Index;
+            var indexColumnTerms = _grid.Cols["ColumnTerms"].Index;
 
             // Only the two fixed header rows are kept. The header merges are added again because
             // MergedRanges was emptied.
@@ -552,13 +552,13 @@ namespace BellaZo.Base.ReportsLib
             _grid.MergedRanges.Clear();
             // Captions without a second level span both header rows. Grouped captions span their
             // columns in the first row only.
-            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexCol0, 1, indexCol0));
-            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexCol1, 0, indexCol2));
-            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexCol4, 1, indexCol4));
-            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexCol3, 1, indexCol3));
-            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexCol5, 0, indexCol6));
-            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexCol7, 1, indexCol7));
-            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexCol8, 1, indexCol8));
+            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexColumnCheck, 1, indexColumnCheck));
+            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexColumnNumber, 0, indexColumnDescription));
+            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexColumnAmount, 1, indexColumnAmount));
+            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexColumnCount, 1, indexColumnCount));
+            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexColumnLastChangeDebit, 0, indexColumnLastChangeCredit));
+            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexColumnTermsStart, 1, indexColumnTermsStart));
+            _grid.MergedRanges.Add(_grid.GetCellRange(0, indexColumnTerms, 1, indexColumnTerms));
             foreach (var t in _dynamicColumns)
             {
                 var columnNumber = t.Item2;
@@ -607,12 +607,12 @@ namespace BellaZo.Base.ReportsLib
             foreach (var row in _grid.Rows.Cast<Row>().Where(r => r.UserData is SimpleBalance))
             {
                 var balance = (SimpleBalance)row.UserData;
-                var o = row[_COLUMN_CHECK];
+                var checkValue = row[_COLUMN_CHECK];
                 sumAll += balance.Amount ;
                 // A cell that was never set counts as unticked.
-                if (o == null)
-                    o = false;
-                if ((bool)o)
+                if (checkValue == null)
+                    checkValue = false;
+                if ((bool)checkValue)
                     _amountSelected += balance.Amount;
             }
 
