@@ -818,7 +818,7 @@ namespace BellaZo.Base.Lib
 			// has no First().
 			String[][] mergingHeadingsRows = this.GetColumnsHeadingsToMerge().ToArray();
 			Int32 rowsHeading = mergingHeadingsRows.First().Length;
-			Int32 column2 = column;
+			Int32 currentColumn = column;
 			Int32 headerRow = CurrentRowIndex;
 			// Columns are grouped by the first heading part, so a repeated top caption becomes one
 			// merged cell across its columns. GroupBy keeps the order of first appearance, so
@@ -832,7 +832,7 @@ namespace BellaZo.Base.Lib
 				CurrentRowIndex = headerRow;
 				for (Int32 i = 0; i < rowsHeading; i++)
 				{
-					this.WriteHeaderRowColumns(column2, columnHeadings.Select(items => items.ElementAt(i)).ToArray());
+					this.WriteHeaderRowColumns(currentColumn, columnHeadings.Select(items => items.ElementAt(i)).ToArray());
 				}
 
 				if (CanMerge(columnHeadings))
@@ -840,10 +840,10 @@ namespace BellaZo.Base.Lib
 					// When a single column's first two parts are equal, the cell is merged down
 					// through all heading rows, because padding repeated the last part. A group of
 					// several columns is merged across the top row only, and only one row high.
-					this.Merge(headerRow, column2, headerRow + (columnHeadings.IsSingle() ? rowsHeading - 1 : 0), column2 + columnHeadings.Count() - 1);
+					this.Merge(headerRow, currentColumn, headerRow + (columnHeadings.IsSingle() ? rowsHeading - 1 : 0), currentColumn + columnHeadings.Count() - 1);
 				}
 
-				column2 += columnHeadings.Count();
+				currentColumn += columnHeadings.Count();
 			}
 
 			return rowsHeading;
