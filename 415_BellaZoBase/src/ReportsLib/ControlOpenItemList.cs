@@ -236,10 +236,10 @@ namespace BellaZo.Base.ReportsLib
         {
             foreach (var t in _dynamicColumns.ToList())
             {
-                var column1 = t.Item2;
-                var column2 = t.Item3;
-                _grid.Cols.Remove(column1);
-                _grid.Cols.Remove(column2);
+                var columnNumber = t.Item2;
+                var columnName = t.Item3;
+                _grid.Cols.Remove(columnNumber);
+                _grid.Cols.Remove(columnName);
             }
             _dynamicColumns.Clear();
 
