@@ -1505,11 +1505,10 @@ namespace BellaZo.Base.Lib
             var nullColumns = values.Where(id => _subtotalColumns[id].HandleNullBalances).ToList();
             foreach (var node in _rootNode.GetLeaves())
             {
-                var node1 = node;
                 // A leaf is hidden only if at least one column handles null balances and none of
                 // those columns has a visible value for it. With no such column every leaf stays
                 // visible.
-                node.Hidden = nullColumns.Any() && !nullColumns.Any(id => IsVisible(node1[id]));
+                node.Hidden = nullColumns.Any() && !nullColumns.Any(id => IsVisible(node[id]));
             }
 
             // The root is a leaf only while no node was added, so there is nothing to recalculate
