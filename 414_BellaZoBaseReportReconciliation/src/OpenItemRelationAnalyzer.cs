@@ -37,9 +37,9 @@ namespace BellaZo.Base.ReportReconciliation
 
                 // Cross queries span all dates, so links from postings outside the period still
                 // join accounts.
-                var wsb = ReceiveSimpleBalances(GetCrossQueries(query).ToArray());
+                var crossBalances = ReceiveSimpleBalances(GetCrossQueries(query).ToArray());
 
-                foreach (var b in wsb)
+                foreach (var b in crossBalances)
                 {
                     var op1 = (IOpenItemAccount)b.Accounts[0];
                     var op2 = (IOpenItemAccount)b.Accounts[1];
