@@ -74,10 +74,10 @@ namespace BellaZo.Base.ServiceCreateOpenItem
             if (account.OpenItemClass != null)
                 return;
 
-            IOpenItemAccount tmp = this.CreateOpenItem(account, "0", "tmp", string.Empty, DateTime.Today);
+            IOpenItemAccount temporaryOpenItem = this.CreateOpenItem(account, "0", "tmp", string.Empty, DateTime.Today);
             // The temporary item only exists to get its class saved; deleting it after the
             // transaction leaves the stored class in place.
-            this.PluginModelFacade.Delete<IAccount>(tmp);   
+            this.PluginModelFacade.Delete<IAccount>(temporaryOpenItem);   
         }
 
         public void EnsureOpenItemAccountClassUseAmbientTransaction(IMainAccount account)
@@ -90,9 +90,9 @@ namespace BellaZo.Base.ServiceCreateOpenItem
 
             // Unlike EnsureOpenItemAccountClass, no scope is opened here; save and delete join
             // whatever transaction the caller holds.
-            IOpenItemAccount tmp = this.CreateDynamicOpenItem(account, "0", "tmp", string.Empty, DateTime.Today);
-            this.SaveUseAmbientTransaction(tmp);
-            this.PluginModelFacade.Delete<IAccount>(tmp);
+            IOpenItemAccount temporaryOpenItem = this.CreateDynamicOpenItem(account, "0", "tmp", string.Empty, DateTime.Today);
+            this.SaveUseAmbientTransaction(temporaryOpenItem);
+            this.PluginModelFacade.Delete<IAccount>(temporaryOpenItem);
         }
 
         public void SaveUseAmbientTransaction(IOpenItemAccount openItem)
