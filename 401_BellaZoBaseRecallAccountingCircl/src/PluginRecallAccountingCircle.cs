@@ -84,7 +84,7 @@ namespace BellaZo.Base.RecallAccountingCircle {
             if (accountingCircle.BooksAnyLockedMainAccount) return false;
 
             // Dynamic records return true without passing the well-formedness check.
-            if (((IdObject)accountingCircle).IsDynamic) return true;
+            if (accountingCircle.IsDynamic) return true;
 
             AccountingCircleVerifier accountingCircleVerifier = new AccountingCircleVerifier();
             return accountingCircleVerifier.IsWellFormed(accountingCircle);
