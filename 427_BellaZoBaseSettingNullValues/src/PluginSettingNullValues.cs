@@ -43,8 +43,8 @@ namespace BellaZo.Base.SettingNullValues
             // and form_Closed never fail for forms wired here.
             if (form is ISettingNullValues)
             {
-                ((Form)form).Load += form_Load;
-                ((Form)form).Closed += form_Closed;
+                form.Load += form_Load;
+                form.Closed += form_Closed;
             }
         }
     }
