@@ -105,7 +105,7 @@ namespace BellaZo.Base.SettingCompressed
             // A form implementing ISettingsFormUserViewsBase is keyed by that interface's Name
             // rather than Form.Name, so Load and Closed must both go through this helper or the
             // stored key and the looked-up key differ.
-            return sender is ISettingsFormUserViewsBase pt ? pt.Name : ((Form)sender).Name;
+            return sender is ISettingsFormUserViewsBase formUserViews ? formUserViews.Name : ((Form)sender).Name;
         }
         #endregion
         #endregion
