@@ -490,7 +490,7 @@ namespace BellaZo.Base.ReportAccount
 
 		private void Form_DemandMassExportPrint(object sender, EventArgs e)
 		{
-			var exporter = (ExcelExporterRoot)((FormAccount)sender).GetExcelExporter();
+			var exporter = ((FormAccount)sender).GetExcelExporter();
 
 			exporter.AdditionalSetup = SetupExport;
 
