@@ -737,9 +737,9 @@ namespace BellaZo.Base.ReportAccount
 
 		private void UpdateToolStripConsolidated()
 		{
-			var mainAccountType = AccountType;
+			var accountType = AccountType;
 			// Consolidation is offered only for main account types with open items.
-			var enabled = mainAccountType is IMainAccountType x && x.OpenItem;
+			var enabled = accountType is IMainAccountType mainAccountType && mainAccountType.OpenItem;
 			_toolStripConsolidated.Enabled = enabled;
 			// Switching off consolidation when it is no longer available raises
 			// ConsolidatedChanged, which reloads if results were shown.
