@@ -19,11 +19,11 @@ namespace BellaZo.Base.ReportsLib
         // same control.
         if (Set(value, () => Control))
         {
-          var logicESettingOpenItemView = Control;
-          if (logicESettingOpenItemView != null)
+          var control = Control;
+          if (control != null)
           {
-            CurrentView = logicESettingOpenItemView.CurrentView;
-            logicESettingOpenItemView.PropertyChanged += Control_PropertyChanged;
+            CurrentView = control.CurrentView;
+            control.PropertyChanged += Control_PropertyChanged;
           } 
         }
       }
@@ -38,10 +38,10 @@ namespace BellaZo.Base.ReportsLib
         // again; Set then returns false and the loop stops.
         if (Set(value, () => CurrentView))
         {
-          var logicESettingOpenItemView = Control;
-          if (logicESettingOpenItemView != null)
+          var control = Control;
+          if (control != null)
           {
-            logicESettingOpenItemView.CurrentView = CurrentView;
+            control.CurrentView = CurrentView;
           } 
         }
       }
