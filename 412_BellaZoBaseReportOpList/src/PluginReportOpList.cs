@@ -227,18 +227,18 @@ namespace BellaZo.Base.ReportOpList
 						query.Add(new AccountFilter(mainAccount));
 					}
 
-					Lib.AccountingCircleResult aC = PluginTransactionDataFacade.GetAccountingCircles(
+					Lib.AccountingCircleResult accountingCircles = PluginTransactionDataFacade.GetAccountingCircles(
 						query
 					);
 
 					FullBalanceAccumulator fullBalances = new FullBalanceAccumulator();
 
-					foreach (AccountingCircle aC1 in aC)
+					foreach (AccountingCircle accountingCircle in accountingCircles)
 					{
-						fullBalances.AddRange(aC1.GetFullBalances(query));
+						fullBalances.AddRange(accountingCircle.GetFullBalances(query));
 					}
 
-					data.AddRange(aC.ToArray());
+					data.AddRange(accountingCircles.ToArray());
 					// Not-balanced keeps only accounts with a nonzero aggregate, otherwise only
 					// those at zero; in both cases accounts unchanged since the period start are
 					// dropped.
