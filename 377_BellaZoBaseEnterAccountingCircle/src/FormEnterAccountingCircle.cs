@@ -581,11 +581,11 @@ namespace BellaZo.Base.EnterAccountingCircle
         {
             if (AskForBook() && ValidateDates())
             {
-                AccountingCircle rowChange = CreateAccountingCircle();
-                OnDemandCheckVeto(rowChange);
+                AccountingCircle accountingCircle = CreateAccountingCircle();
+                OnDemandCheckVeto(accountingCircle);
                 if (!IsVeto)
                 {
-                    OnDemandBookRealData(rowChange);
+                    OnDemandBookRealData(accountingCircle);
                 }
             }
         }
@@ -597,8 +597,8 @@ namespace BellaZo.Base.EnterAccountingCircle
         {
             if (AskForBookCompletion())
             {
-                AccountingCircle rowChange = CreateAccountingCircle();
-                OnDemandBookCompletion(rowChange);
+                AccountingCircle accountingCircle = CreateAccountingCircle();
+                OnDemandBookCompletion(accountingCircle);
                 UpdateFormCaptionDetails(false);
             }
         }
@@ -607,11 +607,11 @@ namespace BellaZo.Base.EnterAccountingCircle
         {
             if (AskForDraft())
             {
-                AccountingCircle rowChange = CreateAccountingCircle();
-                OnDemandCheckVeto(rowChange);
+                AccountingCircle accountingCircle = CreateAccountingCircle();
+                OnDemandCheckVeto(accountingCircle);
                 if (!IsVeto)
                 {
-                    OnDemandBookDraft(rowChange);
+                    OnDemandBookDraft(accountingCircle);
                 }
             }
         }
