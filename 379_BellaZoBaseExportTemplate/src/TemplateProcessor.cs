@@ -56,15 +56,15 @@ namespace BellaZo.Base.ExportTemplate
 			var types = client.GetAvailableAccountTypes().ToList();
             types.Sort();
 				
-			int c1 = types.Count;
-			int n1 = 0;
+			int count = types.Count;
+			int current = 0;
 			// Types are ordered by degree, then by number. Progress counts every type, including
 			// skipped ones.
 			foreach (var type in types.OrderBy(t => (int)t.ToAccountDegree()).ThenBy(t => t.Number))
 			{
-				// Progress is reported before the skip checks, so the last call is always (c1, c1)
+				// Progress is reported before the skip checks, so the last call is always (count, count)
 				// when there is at least one type.
-				if (progress != null) progress(++n1, c1);
+				if (progress != null) progress(++current, count);
 				if (type.IsDeleted ||
 				    type.IsUserManaged() == false) continue;
 
@@ -137,12 +137,12 @@ namespace BellaZo.Base.ExportTemplate
 				// total.
 				AccountClass[] classes = type.GetAvailableAccountClasses().ToArray();
 
-				int c1 = classes.Length;
-				int n1 = 0;
+				int count = classes.Length;
+				int current = 0;
 
 				foreach(var clss in classes)
 				{
-					if (progress != null) progress(++n1, c1);
+					if (progress != null) progress(++current, count);
 
 					if (clss.IsDeleted ||
 						IsUserManaged(clss.Degree) == false) continue;
@@ -327,12 +327,12 @@ namespace BellaZo.Base.ExportTemplate
 						// The rules are materialized so that their count can serve as the progress
 						// total.
 						var available = account.GetAvailableRules().ToList();
-						int c1 = available.Count;
-						int n1 = 0;
+						int count = available.Count;
+						int current = 0;
 
 						foreach(var rule in available)
 						{
-							if (progress != null) progress(++n1, c1);
+							if (progress != null) progress(++current, count);
 
 							if (IsUserManaged(rule.Account1.Degree) == false ||
 								IsUserManaged(rule.Account2.Degree) == false) continue;
