@@ -68,24 +68,24 @@ namespace BellaZo.Base.ExportTemplate
 				if (type.IsDeleted ||
 				    type.IsUserManaged() == false) continue;
 
-				XmlElement e0 = ToXmlElement(xml, type);
-				elemtypes.AppendChild(e0);
+				XmlElement typeElement = ToXmlElement(xml, type);
+				elemtypes.AppendChild(typeElement);
 
 				foreach(var clss in type.GetAvailableAccountClasses().OrderByNumber())
 				{
 					if (clss.IsDeleted ||
 						IsUserManaged(clss.Degree) == false) continue;
 
-					XmlElement e1 = ToXmlElement(xml, clss);
-					e0.AppendChild(e1);
+					XmlElement classElement = ToXmlElement(xml, clss);
+					typeElement.AppendChild(classElement);
 
 					foreach(var account in clss.GetAccounts().OrderByNumber())
 					{
 						if (account.IsDeleted ||
 							account.Degree == AccountDegree.OpenItem) continue;
 
-						XmlElement e2 = ToXmlElement(xml, account, false);
-						e1.AppendChild(e2);
+						XmlElement accountElement = ToXmlElement(xml, account, false);
+						classElement.AppendChild(accountElement);
 
 						foreach(var rule in account.GetAvailableRules())
 						{
@@ -99,8 +99,8 @@ namespace BellaZo.Base.ExportTemplate
 							{
 								rules.Add(rule);
 
-								XmlElement e4 = ToXmlElement(xml, rule);
-								elemrules.AppendChild(e4);
+								XmlElement ruleElement = ToXmlElement(xml, rule);
+								elemrules.AppendChild(ruleElement);
 							}
 						}
 					}
@@ -130,8 +130,8 @@ namespace BellaZo.Base.ExportTemplate
 			if (type.IsDeleted == false &&
 				type.IsUserManaged())
 			{
-				XmlElement e0 = ToXmlElement(xml, type);
-				elemtypes.AppendChild(e0);
+				XmlElement typeElement = ToXmlElement(xml, type);
+				elemtypes.AppendChild(typeElement);
 
 				// Classes are copied into an array so that their count is known for the progress
 				// total.
@@ -147,16 +147,16 @@ namespace BellaZo.Base.ExportTemplate
 					if (clss.IsDeleted ||
 						IsUserManaged(clss.Degree) == false) continue;
 
-					XmlElement e1 = ToXmlElement(xml, clss);
-					e0.AppendChild(e1);
+					XmlElement classElement = ToXmlElement(xml, clss);
+					typeElement.AppendChild(classElement);
 
 					foreach(var account in clss.GetAccounts())
 					{
 						if (account.IsDeleted ||
 							account.Degree == AccountDegree.OpenItem) continue;
 
-						XmlElement e2 = ToXmlElement(xml, account, false);
-						e1.AppendChild(e2);
+						XmlElement accountElement = ToXmlElement(xml, account, false);
+						classElement.AppendChild(accountElement);
 
 						foreach(var rule in account.GetAvailableRules())
 						{
@@ -191,14 +191,14 @@ namespace BellaZo.Base.ExportTemplate
 				// account element in the document.
 				foreach(var copy in copies)
 				{
-					XmlElement e3 = ToXmlElement(xml, copy, true);
-					elemrules.AppendChild(e3);
+					XmlElement referenceElement = ToXmlElement(xml, copy, true);
+					elemrules.AppendChild(referenceElement);
 				}
 
 				foreach(var rule in rules)
 				{
-					XmlElement e4 = ToXmlElement(xml, rule);
-					elemrules.AppendChild(e4);
+					XmlElement ruleElement = ToXmlElement(xml, rule);
+					elemrules.AppendChild(ruleElement);
 				}
 			}
 
@@ -226,22 +226,22 @@ namespace BellaZo.Base.ExportTemplate
             var type = accountClass.Type;
             if (type.IsDeleted == false && type.IsUserManaged())
             {
-                XmlElement e0 = ToXmlElement(xml, type);
-                elemtypes.AppendChild(e0);
+                XmlElement typeElement = ToXmlElement(xml, type);
+                elemtypes.AppendChild(typeElement);
 
 
                 if (accountClass.IsDeleted == false && IsUserManaged(accountClass.Degree))
                 {
-                    XmlElement e1 = ToXmlElement(xml, accountClass);
-                    e0.AppendChild(e1);
+                    XmlElement classElement = ToXmlElement(xml, accountClass);
+                    typeElement.AppendChild(classElement);
 
                     foreach (var account in accountClass.GetAccounts())
                     {
                         if (account.IsDeleted ||
                             account.Degree == AccountDegree.OpenItem) continue;
 
-                        XmlElement e2 = ToXmlElement(xml, account, false);
-                        e1.AppendChild(e2);
+                        XmlElement accountElement = ToXmlElement(xml, account, false);
+                        classElement.AppendChild(accountElement);
 
                         foreach (var rule in account.GetAvailableRules())
                         {
@@ -273,14 +273,14 @@ namespace BellaZo.Base.ExportTemplate
 
                     foreach (var copy in copies)
                     {
-                        XmlElement e3 = ToXmlElement(xml, copy, true);
-                        elemrules.AppendChild(e3);
+                        XmlElement referenceElement = ToXmlElement(xml, copy, true);
+                        elemrules.AppendChild(referenceElement);
                     }
 
                     foreach (var rule in rules)
                     {
-                        XmlElement e4 = ToXmlElement(xml, rule);
-                        elemrules.AppendChild(e4);
+                        XmlElement ruleElement = ToXmlElement(xml, rule);
+                        elemrules.AppendChild(ruleElement);
                     }
                 }
             }
@@ -308,21 +308,21 @@ namespace BellaZo.Base.ExportTemplate
 			if (type.IsDeleted == false &&
 				type.IsUserManaged())
 			{
-				XmlElement e0 = ToXmlElement(xml, type);
-				elemtypes.AppendChild(e0);
+				XmlElement typeElement = ToXmlElement(xml, type);
+				elemtypes.AppendChild(typeElement);
 
 				var clss = account.Class;
 				if (clss.IsDeleted == false &&
 					IsUserManaged(clss.Degree))
 				{
-					XmlElement e1 = ToXmlElement(xml, clss);
-					e0.AppendChild(e1);
+					XmlElement classElement = ToXmlElement(xml, clss);
+					typeElement.AppendChild(classElement);
 
 					if (account.IsDeleted == false &&
 						account.Degree != AccountDegree.OpenItem)
 					{
-						XmlElement e2 = ToXmlElement(xml, account, false);
-						e1.AppendChild(e2);
+						XmlElement accountElement = ToXmlElement(xml, account, false);
+						classElement.AppendChild(accountElement);
 
 						// The rules are materialized so that their count can serve as the progress
 						// total.
@@ -357,14 +357,14 @@ namespace BellaZo.Base.ExportTemplate
 
 						foreach(var copy in copies)
 						{
-							XmlElement e3 = ToXmlElement(xml, copy, true);
-							elemrules.AppendChild(e3);
+							XmlElement referenceElement = ToXmlElement(xml, copy, true);
+							elemrules.AppendChild(referenceElement);
 						}
 
 						foreach(var rule in rules)
 						{
-							XmlElement e4 = ToXmlElement(xml, rule);
-							elemrules.AppendChild(e4);
+							XmlElement ruleElement = ToXmlElement(xml, rule);
+							elemrules.AppendChild(ruleElement);
 						}
 					}
 				}
