@@ -183,22 +183,22 @@ namespace BellaZo.Base.ExportTemplate
         private void Export(IMandatoryClient client, FileSystemInfo info)
         {
             TemplateProcessor processor = new TemplateProcessor();
-            var path = processor.CreateTemplate(client, processor_ProgressChanged);
-            path.Save(info.FullName);
+            var template = processor.CreateTemplate(client, processor_ProgressChanged);
+            template.Save(info.FullName);
         }
 
         private void Export(IAccountType type, FileSystemInfo info)
         {
             TemplateProcessor processor = new TemplateProcessor();
-            var path = processor.CreateTemplate(type, processor_ProgressChanged);
-            path.Save(info.FullName);
+            var template = processor.CreateTemplate(type, processor_ProgressChanged);
+            template.Save(info.FullName);
         }
 
         private void Export(IAccount account, FileSystemInfo info)
         {
             TemplateProcessor processor = new TemplateProcessor();
-            var path = processor.CreateTemplate(account, processor_ProgressChanged);
-            path.Save(info.FullName);
+            var template = processor.CreateTemplate(account, processor_ProgressChanged);
+            template.Save(info.FullName);
         }
 
         private static string GetFileName(string name)
