@@ -329,7 +329,7 @@ namespace BellaZo.Base.FacadeTransactionData
         {
             // A plugin is queried only if at least one query does not skip it, so plugins that
             // every query skips start no task.
-            return this.Kernel.GetPlugins<TPlugin>().Where(query => NotAllQueryParameterIgnore(query, queries));
+            return this.Kernel.GetPlugins<TPlugin>().Where(plugin => NotAllQueryParameterIgnore(plugin, queries));
         }
 
         private static IEnumerable<TQueryParameter> GetRelevant<TQueryParameter>(IPluginTransactionDataSource plugin, IEnumerable<TQueryParameter> queries) where TQueryParameter : QueryParameter
