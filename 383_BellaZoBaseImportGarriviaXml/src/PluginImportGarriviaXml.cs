@@ -149,7 +149,7 @@ namespace BellaZo.Base.ImportGarriviaXml {
 
 			// Books 100 circles per call, so a cancel only takes effect between packages and
 			// packages already booked stay booked.
-			foreach (var package in accountingCircles.Packages(100)) {
+			foreach (var package in accountingCircles.Packages(Constants.MAX_SAVE_PACKAGE_SIZE_ACCOUNTING_CIRCLES)) {
 
 				var packageArray = package.ToArray();
 
@@ -386,24 +386,24 @@ namespace BellaZo.Base.ImportGarriviaXml {
 
 			// The memo joins Text1 to Text3 with " / " between the non-empty parts, then is cut to
 			// 600 characters.
-			return memo.ToString().LeftMax(600);
+			return memo.ToString().LeftMax(Constants.MAX_LENGTH_BOOKING_MEMO);
 		}
 
 		private static string GetAccountingText(InvoicePosition position) {
 
 
 			// The accounting text is cut to 100 characters.
-			return ((string.IsNullOrEmpty(position.ClearingType)? String.Empty : position.ClearingType+ " / ")  + position.CommentCustomer).LeftMax(100);
+			return ((string.IsNullOrEmpty(position.ClearingType)? String.Empty : position.ClearingType+ " / ")  + position.CommentCustomer).LeftMax(Constants.MAX_LENGTH_BOOKING_TEXT);
 		}
 
 		private static string GetOpenItemName(InvoicePosition position) {
-			return (position.Text1 + " / " + position.CommentCustomer).LeftMax(100);
+			return (position.Text1 + " / " + position.CommentCustomer).LeftMax(Constants.MAX_LENGTH_NAME);
 		}
 
 		private static string GetOpenItemNumber(ImportData importData, InvoicePosition position) {
 			// Invoice number plus drive id, cut to 32 characters; e.g. "R100" and "55" give
 			// "R100-55". An empty drive id gives "R100-".
-			return (importData.InvoiceNumber + "-" + position.DriveId).LeftMax(32);
+			return (importData.InvoiceNumber + "-" + position.DriveId).LeftMax(Constants.MAX_LENGTH_ACCOUNT_NUMBER);
 		}
 
 		private static string GetQuestionTextDoImport(ImportParameter importParameter, ImportResult importResult) {
