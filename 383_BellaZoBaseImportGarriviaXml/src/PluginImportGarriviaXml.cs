@@ -647,9 +647,7 @@ namespace BellaZo.Base.ImportGarriviaXml {
 
 			var validatorResult = accountingCircleBookingValidator.Validate(accountingCircles.ToList());
 
-			var anyError = validatorResult.IsAnyError;
-
-			return !anyError;
+			return !validatorResult.IsAnyError;
 
 		}
 
