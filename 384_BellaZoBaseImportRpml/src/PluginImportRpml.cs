@@ -685,11 +685,11 @@ namespace BellaZo.Base.ImportRpml
 			else
 			{
 				// ja, Buchung anheften
-				var accountingRow = new AccountingRowAccount(accountingCircleRow, account, accountingSide) { Text = text };
-				accountingCircleRow.Add(accountingRow);
+				var accountingRowAccount = new AccountingRowAccount(accountingCircleRow, account, accountingSide) { Text = text };
+				accountingCircleRow.Add(accountingRowAccount);
 				// Only accounts that resolved are registered; a link to one that failed throws an
 				// invalid-link error, but links are read only when no errors exist.
-				accountings.Add(accountingId, accountingRow);
+				accountings.Add(accountingId, accountingRowAccount);
 			}
 		}
 
