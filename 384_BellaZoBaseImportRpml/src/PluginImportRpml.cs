@@ -465,7 +465,7 @@ namespace BellaZo.Base.ImportRpml
 						// Circles go to the facade in packages of 100; for example 250 circles
 						// give three calls with 100, 100 and 50. A false return is reported as an
 						// abort.
-						if (this.PluginPackageExecution.ExecuteInPackages(circles, 100, cs => this.Book(cs.ToList(), draftOnly), "{0} Buchungen importiert."))
+						if (this.PluginPackageExecution.ExecuteInPackages(circles, Constants.MAX_SAVE_PACKAGE_SIZE_ACCOUNTING_CIRCLES, cs => this.Book(cs.ToList(), draftOnly), "{0} Buchungen importiert."))
 						{
 							message = String.Format(Resources.ImportFileRPMLBookings_MessageSuccess, circles.Count, circles.Count);
 						}
