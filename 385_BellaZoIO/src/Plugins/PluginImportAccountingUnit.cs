@@ -249,7 +249,7 @@ namespace BellaZo.IO.Plugins
             {
                 // Each Update flag chooses between the file value and the stored value for its own
                 // field. The number is never changed.
-                var d = new AccountingUnitData(accountingUnitFound, accountingUnitFound.Number,
+                var accountingUnitData = new AccountingUnitData(accountingUnitFound, accountingUnitFound.Number,
                     this.BaseControl.UpdateName ? line[_INDEX_NAME] : accountingUnitFound.Name,
                     this.BaseControl.UpdateDescription
                         ? line[_INDEX_DESCRIPTION]
@@ -259,7 +259,7 @@ namespace BellaZo.IO.Plugins
                         ? line[_INDEX_ABBREVIATION]
                         : accountingUnitFound.Abbreviation);
 
-                translationResult.Add(d);
+                translationResult.Add(accountingUnitData);
             }
         }
 
