@@ -173,10 +173,10 @@ namespace BellaZo.IO.Plugins
 				row.Account = new InternalAccount(row.AccountClass);
 			}
 
-			var account = new AccountData(row.Account, row.AccountNumber, row.AccountName, row.Description, DateTime.Today, AccountCategory.Asset, SubtotalCondition.Normal, false, true, true);
+			var accountData = new AccountData(row.Account, row.AccountNumber, row.AccountName, row.Description, DateTime.Today, AccountCategory.Asset, SubtotalCondition.Normal, false, true, true);
 			// The account entity is saved before its data record.
 			this.PluginModelFacade.Save(row.Account);
-			this.PluginModelFacade.Save(account);
+			this.PluginModelFacade.Save(accountData);
 		}
 
 		private void CreateAccountClass(RowImportTabularAccount row)
