@@ -107,22 +107,22 @@ namespace BellaZo.Base.Lib
 		public decimal Parse(string sAmount, bool includesAbbreviation, decimal percentBase, decimal arithmeticBase)
 		{
 			Condition.ArgumentIsNotNull(sAmount, nameof(sAmount));
-			var str = sAmount.Trim();
-			decimal num;
-			if (str.EndsWith("%") && decimal.TryParse(str.TrimEnd('%'), out num))
+			var text = sAmount.Trim();
+			decimal percent;
+			if (text.EndsWith("%") && decimal.TryParse(text.TrimEnd('%'), out percent))
 			{
-				return num / 100 * percentBase;
+				return percent / 100 * percentBase;
 			}
 
-			if (str.StartsWith("++"))
+			if (text.StartsWith("++"))
 			{
 				// TrimStart removes every leading '+', not only two, so "+++5" is read as 5.
-				return arithmeticBase + Parse(str.TrimStart('+'), includesAbbreviation);
+				return arithmeticBase + Parse(text.TrimStart('+'), includesAbbreviation);
 			}
 
-			if (str.StartsWith("--"))
+			if (text.StartsWith("--"))
 			{
-				return arithmeticBase - Parse(str.TrimStart('-'), includesAbbreviation);
+				return arithmeticBase - Parse(text.TrimStart('-'), includesAbbreviation);
 			}
 
 			return Parse(sAmount, includesAbbreviation);
@@ -178,31 +178,31 @@ namespace BellaZo.Base.Lib
 		public bool TryParse(string sAmount, bool includesAbbreviation, decimal percentBase, decimal arithmeticBase, out decimal amount)
 		{
 			Condition.ArgumentIsNotNull(sAmount, nameof(sAmount));
-			var str = sAmount.Trim();
-			if (str.EndsWith("%"))
+			var text = sAmount.Trim();
+			if (text.EndsWith("%"))
 			{
-				var flag1 = false;
-				var flag2 = false;
-				var str1 = str.TrimEnd('%');
-				if (str1.StartsWith("++"))
+				var isAddition = false;
+				var isSubtraction = false;
+				var percentText = text.TrimEnd('%');
+				if (percentText.StartsWith("++"))
 				{
-					str1 = str1.TrimStart('+');
-					flag1 = true;
+					percentText = percentText.TrimStart('+');
+					isAddition = true;
 				}
-				else if (str1.StartsWith("--"))
+				else if (percentText.StartsWith("--"))
 				{
-					str1 = str1.TrimStart('-');
-					flag2 = true;
+					percentText = percentText.TrimStart('-');
+					isSubtraction = true;
 				}
 
-				if (decimal.TryParse(str1, out var num1))
+				if (decimal.TryParse(percentText, out var percent))
 				{
-					amount = num1 / 100 * percentBase;
-					if (flag1)
+					amount = percent / 100 * percentBase;
+					if (isAddition)
 					{
 						amount = percentBase + amount;
 					}
-					else if (flag2)
+					else if (isSubtraction)
 					{
 						amount = percentBase - amount;
 					}
@@ -212,19 +212,19 @@ namespace BellaZo.Base.Lib
 			}
 
 			// These checks are reached when the "%" branch did not parse.
-			if (str.StartsWith("++") && TryParse(str.TrimStart('+'), includesAbbreviation, out amount))
+			if (text.StartsWith("++") && TryParse(text.TrimStart('+'), includesAbbreviation, out amount))
 			{
 				amount = arithmeticBase + amount;
 				return true;
 			}
 
-			if (str.StartsWith("--") && TryParse(str.TrimStart('-'), includesAbbreviation, out amount))
+			if (text.StartsWith("--") && TryParse(text.TrimStart('-'), includesAbbreviation, out amount))
 			{
 				amount = arithmeticBase - amount;
 				return true;
 			}
 
-			if (TryParse(str, includesAbbreviation, out amount))
+			if (TryParse(text, includesAbbreviation, out amount))
 			{
 				return true;
 			}
