@@ -53,8 +53,7 @@ namespace BellaZo.Base.Lib
 					try
 					{
 						var parent = (IOpenItemAccount)this.GetAccounts().First();
-						var result = parent.MainAccount.Name;
-						return result;
+						return parent.MainAccount.Name;
 					}
 					catch
 					{
@@ -81,8 +80,7 @@ namespace BellaZo.Base.Lib
 					try
 					{
 						var parent = (IOpenItemAccount)this.GetAccounts().First();
-						var result = parent.MainAccount.Number;
-						return result;
+						return parent.MainAccount.Number;
 					}
 					catch
 					{
