@@ -25,7 +25,7 @@ namespace BellaZo.Base.Lib
 		/// <exception cref="ArgumentNullException"><paramref name="account"/> ist <see langword="null"/>.</exception>
 		/// <exception cref="ArgumentException"><paramref name="category"/> ist <see cref="BellaZo.Base.Lib.AccountCategory.Undefined"/>.</exception>
 		public AccountData(IAccount account, string number, string name, string description, DateTime termStart, AccountCategory category, SubtotalCondition splitSide, bool isLocked, bool allowTags = true, bool createTags = true)
-			: base(number.LeftMax(32), name.LeftMax(100), description, allowTags, createTags)
+			: base(number.LeftMax(Constants.MAX_LENGTH_ACCOUNT_NUMBER), name.LeftMax(Constants.MAX_LENGTH_NAME), description, allowTags, createTags)
 		{
 			Condition.ArgumentIsNotNull(account, "account");
 			// Rejects the undefined category, whose value is zero.

@@ -150,7 +150,7 @@ namespace BellaZo.Base.Lib
 
         protected void SaveAccountingRowAccounts(IEnumerable<AccountingRowAccount> accountingRowAccounts)
         {
-            foreach (var package in accountingRowAccounts.Packages(500))
+            foreach (var package in accountingRowAccounts.Packages(Constants.MAX_SAVE_PACKAGE_SIZE_ACCOUNTING_ROW_ACCOUNTS))
             {
                 Save(@"insert_accounting_row_account", package.ToList(), ToParameter, SetId);
             }
@@ -160,7 +160,7 @@ namespace BellaZo.Base.Lib
         {
             // Row accounts are written in packages of at most 500 so a single statement stays
             // bounded in parameter count.
-            foreach (var package in accountingCircles.SelectMany(c => c.GetAccountingRowAccounts()).Packages(500))
+            foreach (var package in accountingCircles.SelectMany(c => c.GetAccountingRowAccounts()).Packages(Constants.MAX_SAVE_PACKAGE_SIZE_ACCOUNTING_ROW_ACCOUNTS))
             {
                 Save(@"insert_accounting_row_account", package.ToList(), ToParameter, SetId);
             }
@@ -170,7 +170,7 @@ namespace BellaZo.Base.Lib
         {
             // Rows are sent in packages of at most 1000; each row has five parameters against
             // three for a row account, yet the package is larger.
-            foreach (var package in accountingCircles.SelectMany(c => c.GetAccountingRows()).Packages(1000))
+            foreach (var package in accountingCircles.SelectMany(c => c.GetAccountingRows()).Packages(Constants.MAX_SAVE_PACKAGE_SIZE))
             {
                 Save(@"insert_accounting_row", package.ToList(), ToParameter, SetId);
             }
@@ -297,9 +297,9 @@ namespace BellaZo.Base.Lib
             yield return data.DocumentDate;
             // Document number is cut to 32 characters with line feeds removed, text to 100 and
             // memo to 600.
-            yield return data.DocumentNumber.LeftMax(32).RemoveLineFeeds();
-            yield return data.Text.LeftMax(100);
-            yield return data.Memo.LeftMax(600);
+            yield return data.DocumentNumber.LeftMax(Constants.MAX_LENGTH_DOCUMENT_NUMBER).RemoveLineFeeds();
+            yield return data.Text.LeftMax(Constants.MAX_LENGTH_BOOKING_TEXT);
+            yield return data.Memo.LeftMax(Constants.MAX_LENGTH_BOOKING_MEMO);
             yield return data.UserCreation;
         }
 
@@ -312,7 +312,7 @@ namespace BellaZo.Base.Lib
         protected virtual IEnumerable<object> ToParameterText(AccountingRowAccount accountingRowAccount)
         {
             yield return accountingRowAccount.Id;
-            yield return accountingRowAccount.Text.LeftMax(600);
+            yield return accountingRowAccount.Text.LeftMax(Constants.MAX_LENGTH_ACCOUNTING_ROW_ACCOUNT_TEXT);
             // The text is recorded with the id of the currently signed-in user.
             yield return PluginAuth.Current.Id;
         }
