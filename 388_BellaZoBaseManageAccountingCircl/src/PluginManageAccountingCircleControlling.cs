@@ -100,7 +100,7 @@ namespace BellaZo.Base.ManageAccountingCircleControlling
       // The dialog limit leaves room for the longest memo in the selection plus a four-character
       // allowance, so the appended text fits the 600-character memo cap. Example: longest memo 250
       // gives a limit of 600 - 250 - 4 = 346.
-      formEnterControllingText.SetTtextMaxLength(600 - accountingCirclesAsArray.Max(c => c.Memo.Length) - 4);
+      formEnterControllingText.SetTtextMaxLength(Constants.MAX_LENGTH_BOOKING_MEMO - accountingCirclesAsArray.Max(c => c.Memo.Length) - 4);
       
       var controllingText = string.Empty;
 
@@ -213,7 +213,7 @@ namespace BellaZo.Base.ManageAccountingCircleControlling
         {
           // The memo is rewritten only when a review text exists, and LeftMax keeps the result
           // within 600 characters even for memos shorter than the longest one.
-          this.PluginTransactionDataFacade.CreateData(accountingCircle, accountingCircle.AccountingDate, accountingCircle.DocumentDate, accountingCircle.DocumentNumber, accountingCircle.Text, (accountingCircle.Memo + controllingText).LeftMax(600));
+          this.PluginTransactionDataFacade.CreateData(accountingCircle, accountingCircle.AccountingDate, accountingCircle.DocumentDate, accountingCircle.DocumentNumber, accountingCircle.Text, (accountingCircle.Memo + controllingText).LeftMax(Constants.MAX_LENGTH_BOOKING_MEMO));
         }
       }
 
