@@ -171,8 +171,8 @@ namespace BellaZo.Base.Lib
 		{
 			get
 			{
-				var objArray = GetAvailableAccounts().ToArray();
-				return objArray.Any() && objArray.All(a => a.IsLocked);
+				var accounts = GetAvailableAccounts().ToArray();
+				return accounts.Any() && accounts.All(a => a.IsLocked);
 			}
 		}
 	}

@@ -42,7 +42,7 @@ namespace BellaZo.Base.Lib
             // Max throws on an empty outer array, and a null row throws here too.
             var height = jArray.Select(x => x.Count()).Max(); // seq longest
 
-            var numArray = new T[width, height];
+            var matrix = new T[width, height];
 
             for (int row = 0; row < width; row++)
             {
@@ -50,11 +50,11 @@ namespace BellaZo.Base.Lib
                 // {{1,0},{2,3}}.
                 for (int col = 0; col < jArray[row].Length; col++)
                 {
-                    numArray[row, col] = jArray[row][col];
+                    matrix[row, col] = jArray[row][col];
                 }
             }
 
-            return numArray;
+            return matrix;
         }
 
 

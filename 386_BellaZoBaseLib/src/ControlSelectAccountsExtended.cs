@@ -156,18 +156,18 @@ namespace BellaZo.Base.Lib {
         /// is.
         /// </summary>
         void ControlComboBoxAccountTypeAccounts_Changed(object sender, EventArgs e) {
-            List<IAccount> just;
+            List<IAccount> merged;
             if(_controlComboBoxAccountTypeAccounts.AccountType == null) {
-                just = GetAccounts().ToList();
+                merged = GetAccounts().ToList();
             } else {
                 IEnumerable<IAccount> accounts = _controlComboBoxAccountTypeAccounts.GetAccounts();
-                just = GetAccounts().Where(a => a.Type != _controlComboBoxAccountTypeAccounts.AccountType).Concat(accounts).ToList();
+                merged = GetAccounts().Where(a => a.Type != _controlComboBoxAccountTypeAccounts.AccountType).Concat(accounts).ToList();
             }
             _controlList.Clear();
-            _controlList.AddRange(just);
+            _controlList.AddRange(merged);
             // SequenceEqual is order sensitive, so the same accounts in another order still count
             // as a change. Example: baseline A, B and result B, A raises Changed.
-            if(!_selectedBeforeEdit.AsEnumerable().SequenceEqual(just)) {
+            if(!_selectedBeforeEdit.AsEnumerable().SequenceEqual(merged)) {
                 OnChanged();
             }
         }
