@@ -74,7 +74,7 @@ namespace BellaZo.Base.ImportRpml
             {
                 // A value that does not implement INumberNameDescriptionObject throws
                 // InvalidCastException here; null passes the cast.
-                _comboBoxDocumentType.Selected = (INumberNameDescriptionObject)value;
+                _comboBoxDocumentType.Selected = value;
             }
         }
 
@@ -102,7 +102,7 @@ namespace BellaZo.Base.ImportRpml
             }
             set
             {
-                _comboBoxMandatoryClient.Selected = (INumberNameDescriptionObject)value;
+                _comboBoxMandatoryClient.Selected = value;
             }
         }
 
