@@ -88,7 +88,7 @@ namespace BellaZo.Base.Lib
 
             set
             {
-                _comboBoxMainAccountType.Selected = (INumberNameDescriptionObject) value;
+                _comboBoxMainAccountType.Selected = value;
             }
         }
 
@@ -134,7 +134,7 @@ namespace BellaZo.Base.Lib
 
             set
             {
-                _comboBoxPredecessor.Selected = (INumberNameDescriptionObject) value;
+                _comboBoxPredecessor.Selected = value;
             }
         }
 
@@ -402,7 +402,7 @@ namespace BellaZo.Base.Lib
                 // types; this throws if the selected object does not implement that interface.
                 _comboBoxPredecessor.Add(((IAccountType)AccountTypeMainAccountType).GetSet());
                 // The main account type itself is preselected as the predecessor.
-                _comboBoxPredecessor.Selected = (INumberNameDescriptionObject)AccountTypeMainAccountType;
+                _comboBoxPredecessor.Selected = AccountTypeMainAccountType;
             }
         }
 

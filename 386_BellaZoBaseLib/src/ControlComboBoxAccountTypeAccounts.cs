@@ -27,7 +27,7 @@ namespace BellaZo.Base.Lib
         public IAccountType AccountType
         {
             get { return (IAccountType)_comboBox.Selected; }
-            set { _comboBox.Selected = (INumberNameDescriptionObject)value; }
+            set { _comboBox.Selected = value; }
         }
 
         public bool AccountsFiltered

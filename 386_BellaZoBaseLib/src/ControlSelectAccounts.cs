@@ -175,7 +175,7 @@ namespace BellaZo.Base.Lib
             // The list is only selected when it already holds the navigator's account, so picking
             // an unlisted account leaves the list selection as it is.
             if(_controlNavigator.Account != null && _controlList.Contains(_controlNavigator.Account))
-                _controlList.Selected = (INumberNameDescriptionObject)_controlNavigator.Account;
+                _controlList.Selected = _controlNavigator.Account;
         }
 
         /// <summary>
