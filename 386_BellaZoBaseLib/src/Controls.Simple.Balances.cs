@@ -88,9 +88,9 @@ namespace BellaZo.Base.Lib
 
          // Cell 1 holds the tick. A ticked row joins the selection once and an unticked one leaves
          // it, so _selected holds no duplicates.
-         if ((bool) row[1] && !_selected.Contains(balance))
+         if ((bool) row[_COLUMN_INDEX_CHECK] && !_selected.Contains(balance))
             _selected.Add(balance);
-         else if (!(bool) row[1])
+         else if (!(bool) row[_COLUMN_INDEX_CHECK])
             _selected.Remove(balance);
 
          UpdateStyle(row);
@@ -149,21 +149,21 @@ namespace BellaZo.Base.Lib
       {
          var row = _grid.Rows.Add();
 
-         row[1] = false;
-         row[2] = balance.Account.Number;
-         row[3] = balance.Account.Name;
-         row[4] = balance.Account.Description;
-         row[5] = balance.DefaultAccountingUnit.ToString(balance.Amount);
+         row[_COLUMN_INDEX_CHECK] = false;
+         row[_COLUMN_INDEX_NUMBER] = balance.Account.Number;
+         row[_COLUMN_INDEX_NAME] = balance.Account.Name;
+         row[_COLUMN_INDEX_DESCRIPTION] = balance.Account.Description;
+         row[_COLUMN_INDEX_BALANCE] = balance.DefaultAccountingUnit.ToString(balance.Amount);
          // This counts every loaded balance with the same amount, itself included, zero amounts
          // too. For amounts 10, 10 and 5 the rows show 2, 2 and 1.
-         row[6] = _balances.Count(d => d.Amount == balance.Amount);
+         row[_COLUMN_INDEX_COUNT] = _balances.Count(d => d.Amount == balance.Amount);
 
          // Only the first account decides the payment terms; for other balances cells 7 and 8 stay
          // empty.
          if (balance.Accounts[0] is IOpenItemAccount account)
          {
-            row[7] = account.TermsStart;
-            row[8] = TermOfPayment.ToString(((ITermOfPaymentAccount) account).GetAvailableTerms());
+            row[_COLUMN_INDEX_TERMS_START] = account.TermsStart;
+            row[_COLUMN_INDEX_TERMS] = TermOfPayment.ToString(((ITermOfPaymentAccount) account).GetAvailableTerms());
          }
 
          // AfterEdit reads the balance back from UserData.
@@ -176,10 +176,10 @@ namespace BellaZo.Base.Lib
       {
          var row = _grid.Rows.Add();
 
-         row[2] = caption;
-         row[3] = caption;
-         row[4] = caption;
-         row[5] = AccountingUnit.ToString(amount);
+         row[_COLUMN_INDEX_NUMBER] = caption;
+         row[_COLUMN_INDEX_NAME] = caption;
+         row[_COLUMN_INDEX_DESCRIPTION] = caption;
+         row[_COLUMN_INDEX_BALANCE] = AccountingUnit.ToString(amount);
          row.Style = _grid.Styles[styleName];
          row.AllowMerging = true;
          row.AllowEditing = false;
@@ -228,7 +228,7 @@ namespace BellaZo.Base.Lib
       private void UpdateStyle(Row row)
       {
          // The row style always follows the tick in cell 1.
-         if ((bool) row[1])
+         if ((bool) row[_COLUMN_INDEX_CHECK])
             row.Style = _grid.Styles["Selection"];
          else
             row.Style = _grid.Styles["Normal"];
