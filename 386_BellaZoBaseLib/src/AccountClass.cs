@@ -94,9 +94,9 @@ namespace BellaZo.Base.Lib
 
 		public override int CompareTo(object obj)
 		{
-			var a = obj as AccountClass;
+			var otherClass = obj as AccountClass;
 			// Classes compare by their displayed number only; non-classes sort before this one.
-			return a != null ? this.Number.CompareTo(a.Number) : 1;
+			return otherClass != null ? this.Number.CompareTo(otherClass.Number) : 1;
 		}
 
 		public override string ToString()

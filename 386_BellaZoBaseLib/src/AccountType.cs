@@ -45,13 +45,13 @@ namespace BellaZo.Base.Lib
 		/// </summary>
 		public override int CompareTo(object obj)
 		{
-			var ofType = obj as IAccountType;
-			if (ofType == null)
+			var otherType = obj as IAccountType;
+			if (otherType == null)
 			{
 				return 1;
 			}
 
-			return Number.CompareTo(ofType.Number);
+			return Number.CompareTo(otherType.Number);
 		}
 
 		public bool Contains(AccountClass accountClass)
