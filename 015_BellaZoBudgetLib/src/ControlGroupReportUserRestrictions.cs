@@ -135,9 +135,9 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
         Condition.ArgumentIsNotNull(users, "users");
         // Both user lists share the same wrapper instances, and those wrappers are the dictionary
         // keys for the user-to-groups edits.
-        UserWrapper[] array = users.Select((User usr) => new UserWrapper(usr, this)).ToArray();
-        _controlListUsersLeft.AddRange(array);
-        _controlListUsersRight.AddRange(array);
+        UserWrapper[] wrappers = users.Select((User usr) => new UserWrapper(usr, this)).ToArray();
+        _controlListUsersLeft.AddRange(wrappers);
+        _controlListUsersRight.AddRange(wrappers);
     }
 
     public void Clear()
@@ -186,8 +186,8 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
     {
         Condition.ArgumentIsNotNull(plan, "plan");
         SelectedPlan = plan;
-        Group[] array = plan.GetAvailableGroups().ToArray();
-        _controlListGroupsLeft.AddRange(array);
+        Group[] groups = plan.GetAvailableGroups().ToArray();
+        _controlListGroupsLeft.AddRange(groups);
     }
 
     private void ButtonToggleViewGroupsRight_Click(object? sender, EventArgs e)
@@ -220,8 +220,8 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
     private void ControlListGroupsLeft_Changed(object? sender, EventArgs e)
     {
         _controlListUsersRight.Enabled = SelectedGroup != null;
-        UserWrapper[] array = _controlListUsersRight.GetValues<UserWrapper>().ToArray();
-        UserWrapper[] array2 = array;
+        UserWrapper[] wrappers = _controlListUsersRight.GetValues<UserWrapper>().ToArray();
+        UserWrapper[] array2 = wrappers;
         // Every wrapper in the right list is pointed at the newly selected group before the checks
         // are recomputed, so the wrappers reflect the current group.
         foreach (UserWrapper userWrapper in array2)
@@ -233,7 +233,7 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
         User[] restrictions = GetUserRestrictionsViewGroupToUsers().ToArray();
         // Users are matched by Id rather than by reference, because the restriction list may hold
         // User objects that are not the wrappers shown.
-        UserWrapper[] values = (from uw in array
+        UserWrapper[] values = (from uw in wrappers
                                 where restrictions.Any((User usr) => usr.Id == uw.Id)
                                 select uw).ToArray();
         _controlListUsersRight.SetChecked(values);
@@ -244,7 +244,7 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
     {
         if (SelectedUser != null)
         {
-            IEnumerable<Group> source = _controlListGroupsRight.GetChecked().OfType<Group>();
+            IEnumerable<Group> checkedGroups = _controlListGroupsRight.GetChecked().OfType<Group>();
             if (!_userRestrictionsViewUserToGroups.ContainsKey(SelectedUser))
             {
                 _userRestrictionsViewUserToGroups.Add(SelectedUser, new List<Group>());
@@ -255,7 +255,7 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
                 // it always mirrors the right list exactly, including an empty selection.
                 _userRestrictionsViewUserToGroups[SelectedUser].Clear();
             }
-            _userRestrictionsViewUserToGroups[SelectedUser].AddRange(source);
+            _userRestrictionsViewUserToGroups[SelectedUser].AddRange(checkedGroups);
             OnChanged();
         }
     }
@@ -266,7 +266,7 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
         {
             // Ignored while no group is selected, since the edit would have no key to be stored
             // under.
-            IEnumerable<UserWrapper> enumerable = _controlListUsersRight.GetChecked().OfType<UserWrapper>();
+            IEnumerable<UserWrapper> checkedUsers = _controlListUsersRight.GetChecked().OfType<UserWrapper>();
             if (!_userRestrictionsViewGroupToUsers.ContainsKey(SelectedGroup))
             {
                 _userRestrictionsViewGroupToUsers.Add(SelectedGroup, new List<UserWrapper>());
@@ -275,7 +275,7 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
             {
                 _userRestrictionsViewGroupToUsers[SelectedGroup].Clear();
             }
-            _userRestrictionsViewGroupToUsers[SelectedGroup].AddRange(enumerable);
+            _userRestrictionsViewGroupToUsers[SelectedGroup].AddRange(checkedUsers);
             OnChanged();
         }
     }
@@ -332,13 +332,13 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
         {
             return string.Empty;
         }
-        Group[] array = SelectedPlan.GetAvailableGroups().ToArray();
-        Group[] array2 = GetUserRestrictionsViewUserToGroups(SelectedUser).ToArray();
+        Group[] availableGroups = SelectedPlan.GetAvailableGroups().ToArray();
+        Group[] assignedGroups = GetUserRestrictionsViewUserToGroups(SelectedUser).ToArray();
         // The button shows "assigned (available)", for example "3 (10)", unless the user holds
         // exactly the plan's full set of groups, in which case it shows the all-groups text.
-        if (!((IEnumerable<Group>)array).SetEquals(array2))
+        if (!((IEnumerable<Group>)availableGroups).SetEquals(assignedGroups))
         {
-            return string.Format("{0} ({1})", (object)array2.Length, (object)array.Length);
+            return string.Format("{0} ({1})", (object)assignedGroups.Length, (object)availableGroups.Length);
         }
         return Properties.Resources.TextAll;
     }
@@ -401,15 +401,15 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
         {
             return;
         }
-        Group[] array = GetUserRestrictionsViewUserToGroups(SelectedUser).ToArray();
+        Group[] assignedGroups = GetUserRestrictionsViewUserToGroups(SelectedUser).ToArray();
         // In assignments-only mode the list shows just the user's groups; otherwise it shows every
         // group of the plan.
-        _controlListGroupsRight.AddRange(_showOnlyAssignments ? array : SelectedPlan.GetAvailableGroups());
+        _controlListGroupsRight.AddRange(_showOnlyAssignments ? assignedGroups : SelectedPlan.GetAvailableGroups());
         // Ticks are applied only if at least one group in the plan has restricted report access;
         // otherwise the list is filled but left unticked.
         if (SelectedPlan.GetAvailableGroups().Any((Group gr) => gr.RestrictedReportAccess))
         {
-            _controlListGroupsRight.SetChecked(array);
+            _controlListGroupsRight.SetChecked(assignedGroups);
         }
         _buttonToggleViewGroupsRight.Text = GetTextButtonToggleViewGroupsRight();
     }
