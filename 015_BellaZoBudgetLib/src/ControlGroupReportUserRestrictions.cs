@@ -66,9 +66,7 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
     {
         get
         {
-            IEnumerable<KeyValuePair<Group, List<UserWrapper>>> userRestrictionsViewGroupToUsers = _userRestrictionsViewGroupToUsers;
-            Func<KeyValuePair<Group, List<UserWrapper>>, bool> predicate = GetIsNewOrModified;
-            return userRestrictionsViewGroupToUsers.Where(predicate);
+            return _userRestrictionsViewGroupToUsers.Where(GetIsNewOrModified);
         }
     }
 
@@ -76,9 +74,7 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
     {
         get
         {
-            IEnumerable<KeyValuePair<UserWrapper, List<Group>>> userRestrictionsViewUserToGroups = _userRestrictionsViewUserToGroups;
-            Func<KeyValuePair<UserWrapper, List<Group>>, bool> predicate = GetIsNewOrModified;
-            return userRestrictionsViewUserToGroups.Where(predicate);
+            return _userRestrictionsViewUserToGroups.Where(GetIsNewOrModified);
         }
     }
 
@@ -221,10 +217,9 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
     {
         _controlListUsersRight.Enabled = SelectedGroup != null;
         UserWrapper[] wrappers = _controlListUsersRight.GetValues<UserWrapper>().ToArray();
-        UserWrapper[] array2 = wrappers;
         // Every wrapper in the right list is pointed at the newly selected group before the checks
         // are recomputed, so the wrappers reflect the current group.
-        foreach (UserWrapper userWrapper in array2)
+        foreach (UserWrapper userWrapper in wrappers)
         {
             userWrapper.Group = SelectedGroup;
         }
@@ -336,9 +331,9 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
         Group[] assignedGroups = GetUserRestrictionsViewUserToGroups(SelectedUser).ToArray();
         // The button shows "assigned (available)", for example "3 (10)", unless the user holds
         // exactly the plan's full set of groups, in which case it shows the all-groups text.
-        if (!((IEnumerable<Group>)availableGroups).SetEquals(assignedGroups))
+        if (!availableGroups.SetEquals(assignedGroups))
         {
-            return string.Format("{0} ({1})", (object)assignedGroups.Length, (object)availableGroups.Length);
+            return string.Format("{0} ({1})", assignedGroups.Length, availableGroups.Length);
         }
         return Properties.Resources.TextAll;
     }
@@ -418,7 +413,7 @@ public class ControlGroupReportUserRestrictions : ControlStandard, ICustomFormat
     {
         if (disposing && components != null)
         {
-            ((IDisposable)components).Dispose();
+            components.Dispose();
         }
         base.Dispose(disposing);
     }
