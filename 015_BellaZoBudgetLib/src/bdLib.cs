@@ -9,7 +9,7 @@ namespace BellaZo.Budget.Lib
             base.Id = ((BellaZo.MelnoFen.Lib.IdObject)user).Id;
             this.BaseControl = baseControl;
             // Only the latest data version of the user is taken over.
-            this.Add(((BellaZo.MelnoFen.Lib.VersionedDataObject<BellaZo.MelnoFen.Lib.UserData>)((object)user)).GetLast());
+            this.Add(user.GetLast());
         }
 
         public ControlGroupReportUserRestrictions BaseControl { get; }
@@ -53,10 +53,9 @@ namespace BellaZo.Budget.Lib
         {
             get
             {
-                System.Windows.Forms.RadioButton radioButtonLess = this._radioButtonLess;
                 // Any state other than Less checked, including neither button checked, reads as
                 // Greater.
-                return radioButtonLess.Checked ? BellaZo.Budget.Lib.LimitationEnum.Less : BellaZo.Budget.Lib.LimitationEnum.Greater;
+                return this._radioButtonLess.Checked ? BellaZo.Budget.Lib.LimitationEnum.Less : BellaZo.Budget.Lib.LimitationEnum.Greater;
             }
         }
 
@@ -158,11 +157,11 @@ namespace BellaZo.Budget.Lib
         {
             get
             {
-                return (BellaZo.Budget.Lib.IRow)(object)this._comboBoxRow.Selected;
+                return (BellaZo.Budget.Lib.IRow)this._comboBoxRow.Selected;
             }
             set
             {
-                this._comboBoxRow.Selected = (BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)(object)value;
+                this._comboBoxRow.Selected = (BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)value;
             }
         }
 
@@ -170,11 +169,11 @@ namespace BellaZo.Budget.Lib
         {
             get
             {
-                return (BellaZo.Budget.Lib.IPlan)(object)this._comboBoxPlan.Selected;
+                return (BellaZo.Budget.Lib.IPlan)this._comboBoxPlan.Selected;
             }
             set
             {
-                this._comboBoxPlan.Selected = (BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)(object)value;
+                this._comboBoxPlan.Selected = (BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)value;
             }
         }
 
@@ -182,18 +181,18 @@ namespace BellaZo.Budget.Lib
         {
             get
             {
-                return (BellaZo.Budget.Lib.IPosition)(object)this._comboBoxPosition.Selected;
+                return (BellaZo.Budget.Lib.IPosition)this._comboBoxPosition.Selected;
             }
             set
             {
                 // A position of the current row that is missing from the list is added first so it
                 // can be selected. Null or a position of another row is passed straight to
                 // Selected.
-                if (value != null && (System.Object)value.Row == (System.Object)this.Row && !this._comboBoxPosition.Contains((BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)(object)value))
+                if (value != null && value.Row == this.Row && !this._comboBoxPosition.Contains((BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)value))
                 {
-                    this._comboBoxPosition.Add((BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)(object)value);
+                    this._comboBoxPosition.Add((BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)value);
                 }
-                this._comboBoxPosition.Selected = (BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)(object)value;
+                this._comboBoxPosition.Selected = (BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)value;
             }
         }
 
@@ -243,21 +242,21 @@ namespace BellaZo.Budget.Lib
         {
             // Rows of another plan and deleted rows are ignored, keeping the row list in step with
             // the selected plan.
-            if ((System.Object)row.Plan != (System.Object)this.Plan || ((BellaZo.MelnoFen.Lib.IUserDeletableObject)(object)row).IsDeleted)
+            if (row.Plan != this.Plan || ((BellaZo.MelnoFen.Lib.IUserDeletableObject)row).IsDeleted)
             {
                 return;
             }
-            this._comboBoxRow.Add((BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)(object)row);
+            this._comboBoxRow.Add((BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)row);
         }
 
         public void Add(BellaZo.Budget.Lib.IPosition position)
         {
             // Positions of another row and deleted positions are ignored.
-            if ((System.Object)position.Row != (System.Object)this.Row || ((BellaZo.MelnoFen.Lib.IUserDeletableObject)(object)position).IsDeleted)
+            if (position.Row != this.Row || ((BellaZo.MelnoFen.Lib.IUserDeletableObject)position).IsDeleted)
             {
                 return;
             }
-            this._comboBoxPosition.Add((BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)(object)position);
+            this._comboBoxPosition.Add((BellaZo.MelnoFen.Lib.INumberNameDescriptionObject)position);
         }
 
         public void AddRange(System.Collections.Generic.IEnumerable<BellaZo.Budget.Lib.IPlan> plans)
