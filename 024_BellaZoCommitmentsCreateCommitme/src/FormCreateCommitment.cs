@@ -98,7 +98,7 @@ namespace BellaZo.Commitments.CreateCommitment
             set => this._controlCommitment.DocumentType = value;
         }
 
-        private bool IsCommitmentTypeSelected => (object)this.CommitmentType != null;
+        private bool IsCommitmentTypeSelected => this.CommitmentType != null;
 
         /// <summary>
         /// True only when a type is selected and the choice for that type's account type has an
@@ -247,7 +247,7 @@ namespace BellaZo.Commitments.CreateCommitment
             // Wenn die Disposition vom Nutzer nicht geändert wurde oder noch keine Disposition gewählt wurde.
             if (this._suggestion == this._controlCommitment.CommitmentNumber || string.IsNullOrWhiteSpace(this._controlCommitment.CommitmentNumber))
             {
-                if ((object)this.CommitmentType != null)
+                if (this.CommitmentType != null)
                 {
                     this._suggestion = Util.NextNumber<ICommitment>(this.CommitmentType.GetAvailableCommitments());
                     this._controlCommitment.CommitmentNumber = this._suggestion;
@@ -297,7 +297,7 @@ namespace BellaZo.Commitments.CreateCommitment
         {
             this._controlCommitment.Clear();
             this._controlCommitment.CommitmentType = this.CommitmentType;
-            if ((object)this.CommitmentType != null)
+            if (this.CommitmentType != null)
             {
                 // Each type change starts a fresh commitment for that type.
                 this._controlCommitment.Commitment = new BellaZo.Commitments.Lib.Commitment(this.CommitmentType);
