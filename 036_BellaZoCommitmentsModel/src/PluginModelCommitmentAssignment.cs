@@ -45,7 +45,7 @@ namespace BellaZo.Commitments.Model
 			Commitment commitment = (Commitment)Read<ICommitment>(1);
 			// An assignment has either an account or an internal account type; a null account in
 			// column 3 selects the type-based constructor.
-			if ((object)account == null)
+			if (account == null)
 			{
 				return new AccountingAssignment<ICommitment>(commitment, Read<IInternalAccountType>(2), ReadString(4));
 			}

@@ -46,7 +46,7 @@ namespace BellaZo.Commitments.Model
 			// is used instead.
 			IAccount account = Read<IAccount>(3);
 			Position position = (Position)Read<IPosition>(1);
-			if ((object)account == null)
+			if (account == null)
 			{
 				return new AccountingAssignment<Position>(position, Read<IInternalAccountType>(2), ReadString(4));
 			}
