@@ -185,10 +185,10 @@ namespace BellaZo.Budget.Report {
         }
 
         public string GetSumPeriod() {
-            var report = GetPeriods();
+            var periods = GetPeriods();
             // Throws if no period falls in the report range, because First and Last need at least
             // one element.
-            return report.First().Begin.ToMelnoFenDateString() + " - " + report.Last().End.ToMelnoFenDateString();
+            return periods.First().Begin.ToMelnoFenDateString() + " - " + periods.Last().End.ToMelnoFenDateString();
         }
 
         public decimal GetValue(IPosition position, IPeriod period, Group group) {
