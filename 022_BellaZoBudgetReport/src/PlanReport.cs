@@ -198,8 +198,7 @@ namespace BellaZo.Budget.Report {
                 balances = balances.Where(b => b.Accounts[1] == group.Account);
             }
 
-            var result = balances.Sum(b => b.Amount);
-            return result;
+            return balances.Sum(b => b.Amount);
         }
 
         public decimal GetValueSum(IPosition position, Group group) {
