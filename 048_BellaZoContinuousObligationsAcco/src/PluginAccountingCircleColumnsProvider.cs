@@ -62,8 +62,7 @@ namespace BellaZo.ContinuousObligations.AccountingCircleColumnsProvider
             if (IsDynamicWithReferenceToObligation(accountingCircle))
             {
                 //s.Reference ermöglicht es, den Originalbeleg über die PluginModelFacade auf andere Plugins abzugreifen.
-                var sourceObligation = PluginModelFacade.Lookup<ContinuousObligation>(accountingCircle.Source.Reference);
-                return sourceObligation;
+                return PluginModelFacade.Lookup<ContinuousObligation>(accountingCircle.Source.Reference);
             }
             // Returns null when the entry has no stored link, and each column getter then shows an
             // empty string.
