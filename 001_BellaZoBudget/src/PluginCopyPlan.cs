@@ -55,11 +55,11 @@ namespace BellaZo.Budget
             /// <param name="form">画面内容を編集するオブジェクトです。</param>
             protected override void Process(FormCopyPlan form)
             {
-                var o = this.CreateCopy(form.Template
+                var copy = this.CreateCopy(form.Template
                     , form.NumberNameDescriptionData, form.CopyLimits);
-                if (o != null)
+                if (copy != null)
                 {
-                    this.OnDemand(o);
+                    this.OnDemand(copy);
                 }
             }
 
@@ -99,8 +99,8 @@ namespace BellaZo.Budget
 
                 // The whole Save runs inside each attempt, so a retry writes every part again. The
                 // copy is built once above, so every attempt saves the same objects.
-                var p = repeater.Start(() => { Save(copy); });
-                if (p)
+                var saved = repeater.Start(() => { Save(copy); });
+                if (saved)
                 {
                     return copy;
                 }
