@@ -160,14 +160,14 @@ namespace BellaZo.Budget.Lib {
       var periodsArray = periods?.ToArray();
       periodsArray.ArgumentIsNotNull(nameof(periods));
       periodsArray.ArgumentsAreNotEmpty(nameof(periods));
-      var b = true;
+      var successive = true;
       // Stops at the first gap; a single-element array is successive.
-      for (var i = 0; i < periodsArray.Length && b; i++) {
+      for (var i = 0; i < periodsArray.Length && successive; i++) {
         if (i < periodsArray.Length - 1) {
-          b = periodsArray[i].End.AddDays(1) == periodsArray[i + 1].Begin;
+          successive = periodsArray[i].End.AddDays(1) == periodsArray[i + 1].Begin;
         }
       }
-      return b;
+      return successive;
     }
 
     /// <summary>
