@@ -254,44 +254,44 @@ namespace BellaZo.Budget.Management
 
         private void ControlTree_Changed(object sender, EventArgs e)
         {
-            var o = _controlTree.Selected;
+            var selected = _controlTree.Selected;
             var oldFocused = _controlContainer.Selected;
 
-            if (o is IPlan)
+            if (selected is IPlan)
             {
                 _controlNavigator.Row = null;
             }
-            else if (o is IRow)
+            else if (selected is IRow)
             {
-                _controlNavigator.Row = (IRow)o;
+                _controlNavigator.Row = (IRow)selected;
                 _controlNavigator.Position = null;
             }
-            else if (o is IPosition)
+            else if (selected is IPosition)
             {
-                UpdatePosition((IPosition)o);
+                UpdatePosition((IPosition)selected);
             }
-            else if (o is LinkWrapped)
+            else if (selected is LinkWrapped)
             {
-                LinkWrapped wrapper = (LinkWrapped)o;
+                LinkWrapped wrapper = (LinkWrapped)selected;
                 UpdatePosition(wrapper.Position);
                 // The linked account goes into the tree context, beside the position shown in the
                 // navigator.
                 _controlTree.Context.Set(wrapper.Account);
             }
 
-            _controlContainer.Set(o);
+            _controlContainer.Set(selected);
 
             // Only when moving from one position to another, the detail container keeps the
-            // extension the user had focused. Set(o) changes it, so the old value was read before
+            // extension the user had focused. Set(selected) changes it, so the old value was read before
             // that call.
-            if (_selected is IPosition && o is IPosition)
+            if (_selected is IPosition && selected is IPosition)
             {
                 _controlContainer.Selected = oldFocused;
             }
 
-            _selected = o;
+            _selected = selected;
 
-            Context = o;
+            Context = selected;
         }
 
         private void ControlTree_DragDrop(object sender, DragEventArgs e)
