@@ -134,11 +134,11 @@ namespace BellaZo.Commitments.Lib
         {
             // Null unless exactly one non-split assignment of the type's account type is current;
             // none and duplicates both give null.
-            var temp = GetAssignments().Where(a => a.AccountType == Type.AccountType && !a.Split).ToList();
+            var assignments = GetAssignments().Where(a => a.AccountType == Type.AccountType && !a.Split).ToList();
 
-            if (temp.Count != 1) return null;
+            if (assignments.Count != 1) return null;
 
-            return temp[0];
+            return assignments[0];
         }
 
         public List<AccountingAssignment<ICommitment>> GetAssignments()

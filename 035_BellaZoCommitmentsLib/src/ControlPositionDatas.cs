@@ -286,14 +286,14 @@ namespace BellaZo.Commitments.Lib
 
             // Only the open quantity is priced. Example: quantity 10, resolved 4 gives 6 units
             // still to value.
-            int qutd = data.Quantity - data.ResolvedQuantity;
+            int openQuantity = data.Quantity - data.ResolvedQuantity;
 
             decimal net, split, gross;
             // When the single amount is gross, tax is backed out of it. Example: 6 × 11.90 = 71.40
             // gross, at 19 percent net = 71.40 / 1.19 = 60.00 and split = 11.40.
             if (amountType)
             {
-                gross = qutd * data.Amount;
+                gross = openQuantity * data.Amount;
                 net = RoundAmount(DefaultAccountingUnit, gross / (decimal.One + percent / new decimal(100)));
                 // Split is taken as the difference, not rounded on its own, so net + split always
                 // equals gross.
@@ -301,7 +301,7 @@ namespace BellaZo.Commitments.Lib
             }
             else
             {
-                net = qutd * data.Amount;
+                net = openQuantity * data.Amount;
                 // When the single amount is net, tax is added on top. Example: 6 × 10.00 = 60.00
                 // net, at 19 percent split = 11.40 and gross = 71.40.
                 split = RoundAmount(DefaultAccountingUnit, percent * net / new decimal(100));
