@@ -252,19 +252,19 @@ namespace BellaZo.IO.Datev.AccountingCircleBuilder
                 }
                 else
                 {
-                    var sb1 = new StringBuilder(
+                    var identities = new StringBuilder(
                         " " + Resources.TextCancelingJounralNumberPlural + ": ");
                     var lastItem = generalReversalAffairRows.Last();
                     foreach (var datevRow in generalReversalAffairRows)
                     {
-                        sb1.Append(datevRow.BellaZoIdentity);
+                        identities.Append(datevRow.BellaZoIdentity);
                         if (datevRow != lastItem)
                         {
-                            sb1.Append(", ");
+                            identities.Append(", ");
                         }
                     }
 
-                    sb.AppendLine(sb1.ToString());
+                    sb.AppendLine(identities.ToString());
                 }
 
                 if (memoLines.AreMultiple())
