@@ -167,18 +167,18 @@ using System;
 
         public IEnumerable<Filter> GetAvailableFilters()
         {
-            PlanAccount[] array = this.GetFilters().Available().ToArray();
-            IEnumerable<PlanAccount> source = EnsureAreUniqueByAccountType(array);
+            PlanAccount[] filters = this.GetFilters().Available().ToArray();
+            IEnumerable<PlanAccount> uniqueFilters = EnsureAreUniqueByAccountType(filters);
             // After reducing to one account type, duplicates of the same account collapse to the
             // first entry, so each account appears at most once.
-            return source.OfType<Filter>().GroupBy(g => g.Account).Select(g => g.First()).OrderByNumber();
+            return uniqueFilters.OfType<Filter>().GroupBy(g => g.Account).Select(g => g.First()).OrderByNumber();
         }
 
         public IEnumerable<Group> GetAvailableGroups()
         {
-            PlanAccount[] array = this.GetGroups().Available().ToArray();
-            IEnumerable<PlanAccount> source = EnsureAreUniqueByAccountType(array);
-            return source.OfType<Group>().GroupBy(g => g.Account).Select(g => g.First()).OrderByNumber();
+            PlanAccount[] groups = this.GetGroups().Available().ToArray();
+            IEnumerable<PlanAccount> uniqueGroups = EnsureAreUniqueByAccountType(groups);
+            return uniqueGroups.OfType<Group>().GroupBy(g => g.Account).Select(g => g.First()).OrderByNumber();
         }
 
         public IEnumerable<IPeriod> GetAvailablePeriods()
@@ -241,21 +241,21 @@ using System;
         /// <returns>The first period in the available periods which is not overall and which is available.</returns>
         public IPeriod GetFirstClosedPeriod()
         {
-            IPeriod[] array = GetAvailablePeriodsAscending().ToArray();
+            IPeriod[] periods = GetAvailablePeriodsAscending().ToArray();
             // No periods, or one overall period, leaves no closed period to return.
-            if (array.None() || HasSingleOpenPeriod)
+            if (periods.None() || HasSingleOpenPeriod)
             {
                 return null;
             }
 
             if (!HasOpenPeriods)
             {
-                return array.First();
+                return periods.First();
             }
 
             // With open periods the first ascending entry starts at DateTime.MinValue, so the
             // first closed period is the second entry, or null if there is none.
-            return array.Skip(1).FirstOrDefault();
+            return periods.Skip(1).FirstOrDefault();
         }
 
         public IEnumerable<Group> GetGroups()
@@ -265,11 +265,11 @@ using System;
 
         public IEnumerable<Group> GetGroupsReportAccessGranted(User user)
         {
-            Group[] array = GetAvailableGroups().ToArray();
+            Group[] groups = GetAvailableGroups().ToArray();
             // only for restricted groups
-            return array.Any(gr => gr.RestrictedReportAccess)
-                ? array.Where(gr => gr.AccessGranted(user))
-                : array;
+            return groups.Any(gr => gr.RestrictedReportAccess)
+                ? groups.Where(gr => gr.AccessGranted(user))
+                : groups;
         }
 
         public IEnumerable<ILimit> GetLimits()
