@@ -254,22 +254,22 @@ namespace BellaZo.Commitments.EditPositions
 
             // Any difference in amount, amount type, quantity, resolved quantity or text counts as
             // a change before assignments are compared.
-            if (((IPosition)position).Amount != data.Amount)
+            if (position.Amount != data.Amount)
             {
                 return true;
             }
 
-            if (((IPosition)position).AmountType != data.AmountType)
+            if (position.AmountType != data.AmountType)
             {
                 return true;
             }
 
-            if (((IPosition)position).Quantity != data.Quantity)
+            if (position.Quantity != data.Quantity)
             {
                 return true;
             }
 
-            if (((IPosition)position).QuantityResolved != data.ResolvedQuantity)
+            if (position.QuantityResolved != data.ResolvedQuantity)
             {
                 return true;
             }
