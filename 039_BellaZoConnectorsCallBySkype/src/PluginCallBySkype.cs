@@ -14,25 +14,25 @@ namespace BellaZo.Connectors.CallBySkype
     [Requirement]
     public IPluginContactFacade PluginContactFacade { get; set; }
 
-    #region Countactus accounttus Execute
+    #region CanExecute and Execute
     /// <summary>
     /// Hides the action unless the linked contact exists and has at least one Skype communication,
     /// which lets Execute use First without a guard.
     /// </summary>
     public bool CanExecute(IAccount account)
     {
-      var countactus = PluginContactFacade.GetContact(account);
-      if (countactus == null) return false;
+      var contact = PluginContactFacade.GetContact(account);
+      if (contact == null) return false;
 
-      return countactus.Communications.Any(c => c.Type == CommunicationType.Skype);
+      return contact.Communications.Any(c => c.Type == CommunicationType.Skype);
     }
 
     public bool CanExecute(IMandatoryClient mandatoryClient)
     {
-      var countactus = PluginContactFacade.GetContact(mandatoryClient);
-      if (countactus == null) return false;
+      var contact = PluginContactFacade.GetContact(mandatoryClient);
+      if (contact == null) return false;
 
-      return countactus.Communications.Any(c => c.Type == CommunicationType.Skype);
+      return contact.Communications.Any(c => c.Type == CommunicationType.Skype);
     }
 
     public void Execute(IAccount account)
