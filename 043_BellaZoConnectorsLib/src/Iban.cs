@@ -108,9 +108,9 @@ namespace BellaZo.Connectors.Lib
             return iban;
         }
 
-        private static string GetBankCodeNumberAndNumber(string mysIban)
+        private static string GetBankCodeNumberAndNumber(string iban)
         {
-            return mysIban.Substring(4).ToUpper();
+            return iban.Substring(4).ToUpper();
         }
 
         private static string GetCheckSum(string iban)
@@ -118,9 +118,9 @@ namespace BellaZo.Connectors.Lib
             return iban.Substring(2, 2).ToUpper();
         }
 
-        private static string GetCountryCode(string mysIban)
+        private static string GetCountryCode(string iban)
         {
-            return mysIban.Substring(0, 2);
+            return iban.Substring(0, 2);
         }
 
         private static bool IsNumeric(string value)
