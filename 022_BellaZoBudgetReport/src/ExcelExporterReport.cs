@@ -504,8 +504,8 @@ namespace BellaZo.Budget.Report
             SetOutlineLevel(_COLUMN_OUTLINE_LEVEL, outlineLevel, collapsed, true, -1);
             WriteStrings(_COLUMN_NUMBER, position.Number, position.Name);
             List<IPeriod> periods = _report.GetPeriods();
-            string sumCalks = string.Empty;
-            string sumMinus = string.Empty;
+            string limitSumFormula = string.Empty;
+            string valueSumFormula = string.Empty;
             // For each period, the limit and the value are written side by side, and the
             // difference column gets the formula value minus limit. Absolute column letters keep
             // those references fixed when a cell is copied sideways.
@@ -525,18 +525,18 @@ namespace BellaZo.Budget.Report
                 // for its limit and value, then takes value minus limit as its difference.
                 if (i > 0)
                 {
-                    sumCalks += "+";
-                    sumMinus += "+";
+                    limitSumFormula += "+";
+                    valueSumFormula += "+";
                 }
-                sumCalks += $"${GetExcelColumnName(column1)}{CurrentRowIndex}";
-                sumMinus += $"${GetExcelColumnName(column2)}{CurrentRowIndex}";
+                limitSumFormula += $"${GetExcelColumnName(column1)}{CurrentRowIndex}";
+                valueSumFormula += $"${GetExcelColumnName(column2)}{CurrentRowIndex}";
             }
             if (periods.AreMultiple())
             {
                 int column1 = 4 + periods.Count * 3;
                 int column2 = column1 + 1;
                 string formula = $"${GetExcelColumnName(column2)}{CurrentRowIndex}-${GetExcelColumnName(column1)}{CurrentRowIndex}";
-                WriteFormulas(column1, sumCalks, sumMinus, formula);
+                WriteFormulas(column1, limitSumFormula, valueSumFormula, formula);
             }
             CurrentRowIndex++;
         }
