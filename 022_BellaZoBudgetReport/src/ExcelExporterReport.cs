@@ -140,7 +140,7 @@ namespace BellaZo.Budget.Report
             WriteHeaderRowColumns(2, GetHeader2(periods).ToArray());
             Merge(_firtColumnHeaderRowMainReport, 2, _firtColumnHeaderRowMainReport + 1, 2);
             Merge(_firtColumnHeaderRowMainReport, 3, _firtColumnHeaderRowMainReport + 1, 3);
-            SetHorizontalAlignement(CurrentRowIndex - 2, 4, CurrentRowIndex - 1, 4 + GetColumnCount() - 1, ExcelHorizontalAlignment.Right);
+            SetHorizontalAlignement(CurrentRowIndex - 2, _COLUMN_PERIODS, CurrentRowIndex - 1, _COLUMN_PERIODS + GetColumnCount() - 1, ExcelHorizontalAlignment.Right);
             SetColumnWidths(new[] { 2, 10, 30 }.Concat(Enumerable.Repeat(15, GetColumnCount())).ToArray());
             HideColumns(periods);
             if (SelectedGroup != null) WriteGroup(SelectedGroup, 0, false);
@@ -395,7 +395,7 @@ namespace BellaZo.Budget.Report
             // columns so the period caption spans limit, value and difference.
             for (int i = 0; i < periods.Count; i++)
             {
-                int column = 4 + i * 3;
+                int column = _COLUMN_PERIODS + i * 3;
                 Merge(_firtColumnHeaderRowMainReport, column, _firtColumnHeaderRowMainReport, column + 2);
                 HideInvisibleColumns(column, _hidden.Contains(periods[i]));
             }
@@ -403,7 +403,7 @@ namespace BellaZo.Budget.Report
             // columns stay visible.
             if (periods.AreMultiple())
             {
-                int column = 4 + periods.Count * 3;
+                int column = _COLUMN_PERIODS + periods.Count * 3;
                 Merge(_firtColumnHeaderRowMainReport, column, _firtColumnHeaderRowMainReport, column + 2);
                 HideInvisibleColumns(column, false);
             }
@@ -514,7 +514,7 @@ namespace BellaZo.Budget.Report
                 IPeriod period = periods[i];
                 decimal[] periodValues = new[] { _report.GetLimit(position, period, group), _report.GetValue(position, period, group) };
                 string formula;
-                int column1 = 4 + i * 3;
+                int column1 = _COLUMN_PERIODS + i * 3;
                 int column2 = column1 + 1;
                 int column3 = column2 + 1;
                 WriteCurrencies(column1, periodValues);
@@ -533,7 +533,7 @@ namespace BellaZo.Budget.Report
             }
             if (periods.AreMultiple())
             {
-                int column1 = 4 + periods.Count * 3;
+                int column1 = _COLUMN_PERIODS + periods.Count * 3;
                 int column2 = column1 + 1;
                 string formula = $"${GetExcelColumnName(column2)}{CurrentRowIndex}-${GetExcelColumnName(column1)}{CurrentRowIndex}";
                 WriteFormulas(column1, limitSumFormula, valueSumFormula, formula);
