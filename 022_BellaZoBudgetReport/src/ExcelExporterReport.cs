@@ -174,9 +174,7 @@ namespace BellaZo.Budget.Report
                     int count = 2 * plan.GetAvailablePeriods().Count() * plan.GetAvailablePositions().Count();
                     ReportProgress(count, count / 2, "Einzelbeträge zum Budgetreport werden exportiert");
                     if (IsCancellationPending()) return;
-                    // In this branch the selected group is cast to PlanAccount, which it must be
-                    // for the sheet name to be read.
-                    CreateDetailWorksheet(((PlanAccount)SelectedGroup).Account.Number, ((PlanAccount)SelectedGroup).Account.ToString());
+                    CreateDetailWorksheet(SelectedGroup.Account.Number, SelectedGroup.Account.ToString());
                     int fromRow = CurrentRowIndex;
                     WriteGroup(SelectedGroup);
                     WriteSumIfFormulasBottom(CurrentRowIndex, 21, 0, CurrentRowIndex - fromRow, 3);
