@@ -62,7 +62,7 @@ namespace BellaZo.Budget.ServiceWcf
 
             // Group accounts are compared by Number through INumberNameDescriptionObject. A
             // missing plan answers false instead of failing.
-            return plan.GetAvailableGroups().Any(gr => (gr.Account as INumberNameDescriptionObject).Number == accountNumber);
+            return plan.GetAvailableGroups().Any(gr => gr.Account.Number == accountNumber);
         }
 
         /// <summary>
@@ -387,7 +387,7 @@ namespace BellaZo.Budget.ServiceWcf
 
             if (!String.IsNullOrEmpty(groupNumber))
             {
-                group = plan.GetAvailableGroups().Select(f => f.Account).FirstOrDefault(a => (a as INumberNameDescriptionObject).Number == groupNumber);
+                group = plan.GetAvailableGroups().Select(f => f.Account).FirstOrDefault(a => a.Number == groupNumber);
 
                 // An unknown group number gives -1 instead of 0, so a caller can tell a bad group
                 // from a zero amount.
@@ -474,7 +474,7 @@ namespace BellaZo.Budget.ServiceWcf
 
             if (!String.IsNullOrEmpty(groupNumber))
             {
-                IAccount group = plan.GetAvailableGroups().Select(f => f.Account).FirstOrDefault(a => (a as INumberNameDescriptionObject).Number == groupNumber);
+                IAccount group = plan.GetAvailableGroups().Select(f => f.Account).FirstOrDefault(a => a.Number == groupNumber);
 
                 // An unknown group number gives -1, the same as in GetAmount_.
                 if (group == null) return -1;
