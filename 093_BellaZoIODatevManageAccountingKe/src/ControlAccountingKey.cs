@@ -60,11 +60,8 @@ namespace BellaZo.IO.Datev.ManageAccountingKeys
       InitControlAccountContraPercentage0();
       InitControlsSubKeys( candidatesSubKeys );
 
-      // With a null key the fields are not filled and keep whatever they held before.
-      if (_currentKey != null)
-      {
-        Init();
-      }
+      // With a null key the fields are reset to empty, for a new key.
+      Init();
     }
 
     void InitControlAccountContraPercentage0()

@@ -231,5 +231,28 @@ namespace BellaZo.IO.Datev.Tests
 
             CollectionAssert.IsSubsetOf(new[] { "DATEV account classes", "Dienstprogramme", "Einstellungen", "Kontenzuordnungen" }, pages, string.Join(", ", pages));
         }
+
+        /// <summary>
+        /// 093: the accounting key control, set to no key after it showed a key (to create a new
+        /// one), shows empty fields, not the key shown before.
+        /// </summary>
+        [TestMethod]
+        public void AccountingKeyControl_SetToNoKeyAfterAKey_ShowsEmptyFields()
+        {
+            var client = ProgramSteps.CreateChart("2307").Client;
+            var key = new Moq.Mock<IAccountingKey>();
+            key.SetupGet(k => k.Key).Returns("9");
+            key.SetupGet(k => k.Description).Returns("Erlöse 19 %");
+
+            var fields = Ui.Run(() =>
+            {
+                var control = new BellaZo.IO.Datev.ManageAccountingKeys.ControlAccountingKey();
+                control.Set(key.Object, new IAccountingKey[0], client);
+                control.Set(null, new IAccountingKey[0], client);
+                return Ui.Find<TextBox>(control, "_textBoxAccountingKey").Text + "|" + Ui.Find<TextBox>(control, "_textBoxDescription").Text;
+            });
+
+            Assert.AreEqual("|", fields);
+        }
     }
 }
