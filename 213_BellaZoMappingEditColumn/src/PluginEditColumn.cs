@@ -101,12 +101,12 @@ namespace BellaZo.Mapping.EditColumn
 			int count = 0;
 
 			count += !string.IsNullOrEmpty(this.BaseControl.ColumnNumber) ? 1 : 0;
-			count += this.BaseControl.ColumnType != ColumnType.Data || this.BaseControl.ColumnBeginValue != null ? 1 : 0;
-			count += this.BaseControl.ColumnType != ColumnType.Data || this.BaseControl.ColumnEndValue != null ? 1 : 0;
+			count += (this.BaseControl.ColumnType ?? ColumnType.Data) != ColumnType.Data || this.BaseControl.ColumnBeginValue != null ? 1 : 0;
+			count += (this.BaseControl.ColumnType ?? ColumnType.Data) != ColumnType.Data || this.BaseControl.ColumnEndValue != null ? 1 : 0;
 			// When either period bound is null the lifted comparison yields false, so a period
 			// column with a missing date is never savable; an end equal to the begin is accepted,
 			// e.g. both 2024-01-01.
-			count += this.BaseControl.ColumnType != ColumnType.Data || this.BaseControl.ColumnEndValue >= this.BaseControl.ColumnBeginValue ? 1 : 0;
+			count += (this.BaseControl.ColumnType ?? ColumnType.Data) != ColumnType.Data || this.BaseControl.ColumnEndValue >= this.BaseControl.ColumnBeginValue ? 1 : 0;
 			count += this.BaseControl.ColumnType != ColumnType.Formula || !String.IsNullOrEmpty(this.BaseControl.ColumnFormula) ? 1 : 0;
 
 			// Each of the five checks adds one only when it holds, so saving needs all five;
