@@ -19,8 +19,8 @@ namespace BellaZo.MelnoFen.ShowHistory
         public override void WriteToExcel(string file)
         {
             this.CreateWorkBook(file);
-            // More than one target gives a single combined sheet; zero or one target takes the
-            // per-target loop, so an empty Targets array writes no sheet at all.
+            // Zero or one target gives a single combined sheet; more than one target takes the
+            // per-target loop, one sheet each.
             if (_parameters.SingelWorkSheet)
             {
                 WriteWorkSheet();

@@ -23,7 +23,7 @@ namespace BellaZo.MelnoFen.ShowHistory
         /// Derived on each read from Targets, so assigning Targets later switches between combined
         /// and per-target sheets.
         /// </summary>
-        internal bool SingelWorkSheet => Targets.AreMultiple();
+        internal bool SingelWorkSheet => !Targets.AreMultiple();
         internal User UserRestriction { get; set; }
         /// <summary>
         /// Starts empty, never null, so the per-target loop can run without a null check.

@@ -1,10 +1,14 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BellaZo.MelnoFen.Lib;
 using BellaZo.MelnoFen.ShowHistory;
 using BellaZo.Tests.Shared;
 using C1.Win.C1FlexGrid;
+using MelnoFen.History.Classes;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using OfficeOpenXml;
 
 namespace BellaZo.MelnoFen.Users.Tests
 {
@@ -43,6 +47,23 @@ namespace BellaZo.MelnoFen.Users.Tests
             CollectionAssert.Contains(rows, "Benutzer|angelegt|emil|Vorname: Emil, Login: emil, Nachname: Engel", string.Join("\n", rows));
             CollectionAssert.Contains(rows, "Berechtigungen|angelegt|emil|Änderungsprotokoll anzeigen: Erlaubt");
             Assert.IsTrue(rows.Any(r => r.StartsWith("Benutzer|geändert|emil|") && r.Contains("Passwort")), string.Join("\n", rows));
+        }
+
+        /// <summary>
+        /// The change log's export of an unfiltered search (no targets) writes its changes on one
+        /// sheet (291's exporter, which the window's buttons don't reach, through its own class).
+        /// </summary>
+        [TestMethod]
+        public void HistoryExport_WithoutTargets_WritesOneSheetOfTheChanges()
+        {
+            var assembly = typeof(FormHistory).Assembly;
+            var parameter = Activator.CreateInstance(assembly.GetType("BellaZo.MelnoFen.ShowHistory.ExcelExporterHistoryParameter"),
+                new Modification[0], DateTime.MinValue, DateTime.MaxValue);
+            var exporter = (ExcelExporterRoot)Activator.CreateInstance(assembly.GetType("BellaZo.MelnoFen.ShowHistory.ExcelExporterHistory"), parameter);
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            exporter.WriteToExcel(file);
+            using (var package = new ExcelPackage(new FileInfo(file)))
+                Assert.AreEqual("Änderungen", package.Workbook.Worksheets.Single().Name);
         }
     }
 }
