@@ -148,7 +148,7 @@ namespace BellaZo.MelnoFen.ShowHistory
 
             if (targets.Count > 0)
             {
-                foreach (var t in form.Targets)
+                foreach (IHistoryObject t in targets)
                 {
                     modifications.AddRange(
                         plugin.Search(
