@@ -123,5 +123,27 @@ namespace BellaZo.Payment.Tests
             Assert.AreEqual(file, Ui.Run(() => instruction.Order.Note));
             Assert.AreEqual(1, Directory.GetFiles(folder, "SCT-DE02120300000000202051 " + instruction.Uid + ".sepa.xml", SearchOption.AllDirectories).Length);
         }
+
+        /// <summary>
+        /// The cover slip dialog (305) emptied of the builders it showed keeps no row of them, so
+        /// none of them can be selected for printing.
+        /// </summary>
+        [TestMethod]
+        public void CoverSlipDialog_EmptiedOfItsBuilders_SelectsNone()
+        {
+            var builder = Moq.Mock.Of<IDtaBuilder>(b => b.Description == "Überweisungen" && b.FileName == "DTAUS0.TXT");
+
+            var selected = Ui.Run(() =>
+            {
+                using (var form = new FormBegleitzettel { Builders = new[] { builder } })
+                {
+                    Ui.Find<System.Windows.Forms.ListView>(form, "_listView").Items[0].Checked = true;
+                    form.Builders = null;
+                    return form.Selected.Count();
+                }
+            });
+
+            Assert.AreEqual(0, selected);
+        }
     }
 }

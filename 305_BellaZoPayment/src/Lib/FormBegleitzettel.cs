@@ -37,8 +37,8 @@ namespace BellaZo.Payment.Lib
                 if (value != null)
                 {
                     this._builders.AddRange(value);
-                    this.Rebuild();
                 }
+                this.Rebuild();
                 // Rows are added unticked, so after a reload accepting stays blocked until the
                 // user ticks one.
                 this.UpdateCanAccept();
