@@ -81,11 +81,21 @@ namespace BellaZo.Payment.ManageMandateAccountType
       // to this ledger.
       if (AskDelete(setting.Mandates))
       {
-        // A failed delete is shown to the user and traced instead of thrown; the setting is left
-        // unchanged either way.
+        var rules = setting.Mandates.GetAvailabeRules().ToArray();
+        var new_setting = new PaymentSetting(setting.MandatoryClient, setting.Difference, setting.Payment, setting.TaxOffice, setting.CreditorId, mandates: null, setting.FourEyesPrinciple, setting.DialogInstructionAfterBooking, setting.DialogPayoutAfterBooking, setting.TemplatePayoutReceipt, setting.DialogAcceptanceAfterBooking, setting.TemplateAcceptanceReceipt);
+
+        // The mandate ledger, its rules and the setting's reference to it go together: the setting
+        // is replaced by one without a mandate ledger, as creating it replaced it. A failed delete
+        // is shown to the user and traced instead of thrown.
         try
         {
-          PluginModelFacade.Delete(setting.Mandates);
+          PluginTransactionRepeater.Clone(Resources.CaptionDeleteMandateAccountType).Start(() =>
+          {
+            PluginModelFacade.Delete(setting.Mandates);
+            PluginModelFacade.Delete(rules);
+            PluginModelFacade.Delete(setting);
+            PluginModelFacade.Save(new_setting);
+          });
         }
         catch (Exception exception)
         {

@@ -70,5 +70,32 @@ namespace BellaZo.Payment.Tests
             Assert.IsFalse(ContextMenu.Entries(list).Contains("Mandat löschen"));
             Ui.Run(() => form.Close());
         }
+
+        /// <summary>
+        /// The mandate account type deleted from the debtors' ledger leaves the payment setting and
+        /// the ledger's rules, so the ledger is offered to create one again.
+        /// </summary>
+        [TestMethod]
+        public void MandateAccountType_Deleted_IsOfferedToBeCreatedAgain()
+        {
+            var chain = new OpenItemChain("2210", _date);
+            var ledger = (IMainAccountType)chain.Debtor.Type;
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Mandatskontoart anlegen", DialogResult.Yes), DialogAnswerer.MessageBox("Mandatskontoart anlegen", DialogResult.OK)))
+            {
+                ContextMenu.Click(ManagementSteps.Tree(ledger), "Mandatskontoart anlegen");
+                Ui.WaitUntil(() => answerer.Done, "die Fragen zur Mandatskontoart");
+            }
+            var mandates = Ui.Run(() => Ui.Facade.GetAvailable<PaymentSetting>().Where(s => s.MandatoryClient == chain.Chart.Client).Recent().Mandates);
+
+            using (new DialogAnswerer(DialogAnswerer.MessageBox("Mandatskontoart löschen", DialogResult.Yes)))
+            {
+                ContextMenu.Click(ManagementSteps.Tree(ledger), "Mandatskontoart löschen");
+                Ui.WaitUntil(() => Ui.Run(() => mandates.IsDeleted), "die gelöschte Mandatskontoart");
+            }
+
+            var entries = ContextMenu.Entries(ManagementSteps.Tree(ledger));
+            Assert.IsTrue(entries.Contains("Mandatskontoart anlegen") && !entries.Contains("Mandatskontoart löschen"), string.Join(", ", entries));
+            Assert.IsFalse(Ui.Run(() => ledger.GetRuleAccountTypes().Contains(mandates)));
+        }
     }
 }
