@@ -163,8 +163,8 @@ namespace BellaZo.GARVALIA.Lib
 
 		void ControlInventoryCards_Changed(object sender, EventArgs e)
 		{
-			// Unsaved changes that cannot be saved trigger a prompt to discard them. The method
-			// returns on either answer, so the newly selected card is never loaded here.
+			// Unsaved changes that cannot be saved trigger a prompt to discard them. Discarding
+			// goes on to load the newly selected card; Cancel returns and keeps the edits.
 			if (this.Modified && !this.Savable)
 			{
 				if (MessageBox.Show(BellaZo.GARVALIA.Lib.Properties.Resources.QuestionDiscardChanges, BellaZo.GARVALIA.Lib.Properties.Resources.CaptionInventoryCard, MessageBoxButtons.OKCancel)
@@ -172,7 +172,10 @@ namespace BellaZo.GARVALIA.Lib
 				{
 					_controlNumberNameDescription.Clear();
 				}
-				return;
+				else
+				{
+					return;
+				}
 			}
 			else if (this.Modified && this.Savable)
 			{

@@ -108,6 +108,41 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
+        /// 185: a card left without a name, another card chosen and the changes discarded: the
+        /// tab shows the card chosen.
+        /// </summary>
+        [TestMethod]
+        public void InventoryCards_AfterDiscardingChanges_ShowsTheCardChosen()
+        {
+            var steps = AssetSteps.Create("2638");
+            var asset = ProgramSteps.Save(() => ProgramSteps.Get<IPluginAssessmentItemCreation>().CreateAssessmentItem(steps.Proceeding, null, "E1", "Anlage E1", "",
+                steps.Proceeding.AccountTypeDegreeDouble.GetAvailableAccountClasses().First(), ContainerType.Main, true));
+            var cards = new[] { "K1", "K2" }.Select(number => ProgramSteps.Save(() =>
+            {
+                var item = new AssessmentItem(steps.Proceeding, asset, null, ContainerType.None, false);
+                var data = new AssessmentItemData(item, number, "Karte " + number, "", null, true, true);
+                item.Add(data);
+                Ui.Facade.Save((IAssessmentItemBase)item);
+                Ui.Facade.Save(data);
+                return item;
+            })).ToArray();
+            var form = ManagementSteps.ShowManagement(asset, steps.Assessment);
+            var tab = Ui.Run(() => SelectTab(form, "Inventarkarten"), form);
+            var list = Ui.Run(() => Ui.Find<ControlListNumberNameDescriptionObject>(tab, "_controlInventoryCards"), form);
+            var fields = Ui.Run(() => Ui.Find<Lib.ControlNumberNameDescription>(tab, "_controlNumberNameDescription"), form);
+            Ui.Run(() => { list.Selected = cards[0]; fields.ValueName = string.Empty; }, form);
+
+            using (var answerer = new DialogAnswerer(DialogAnswerer.MessageBox("Inventarkarte", DialogResult.OK)))
+            {
+                Ui.Post(() => list.Selected = cards[1]);
+                Ui.WaitUntil(() => answerer.Done, "Frage");
+            }
+
+            Assert.AreEqual("K2 Karte K2", Ui.Run(() => fields.ValueNumber + " " + fields.ValueName, form));
+            Ui.Run(form.Close, form);
+        }
+
+        /// <summary>
         /// 189: the context function of an asset shows the open items of its proceeding's
         /// monitoring account with their balances.
         /// </summary>
