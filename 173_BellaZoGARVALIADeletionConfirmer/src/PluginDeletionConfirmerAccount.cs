@@ -51,14 +51,14 @@ namespace BellaZo.GARVALIA.DeletionConfirmerAccount
         {
             IEnumerable<IProceeding> availableProceedings = GetAvailableProceedings();
 
-            // An account that is neither a main nor an internal type is always treated as
-            // configured, so it can never be deleted.
+            // An account that is neither a main nor an internal type (an open item) is never
+            // configured in a proceeding.
             if (account.Type.IsMainType())
                 return availableProceedings.Any(p => IsAssignedAsAccountContra(account, p) || IsAssignedAsAccountContraDifference(account, p));
             else if (account.Type.IsInternalType())
                 return availableProceedings.Any(p => IsAssignedAsAccountDegreeInternal(account, p));
             else
-                return true;
+                return false;
         }
         IEnumerable<IProceeding> GetAvailableProceedings()
         {

@@ -171,6 +171,21 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
+        /// 173: an open item on the monitoring account, which no proceeding configures, may be
+        /// deleted.
+        /// </summary>
+        [TestMethod]
+        public void DeletionConfirmerAccount_LetsAnUnusedOpenItemBeDeleted()
+        {
+            var steps = AssetSteps.Create("2518");
+            var monitoring = Ui.Run(() => steps.Configuration(AccountConfigurationType.Acquisition).AccountContra);
+            var openItem = ProgramSteps.Save(() => ProgramSteps.Get<IPluginServiceCreateOpenItem>().CreateOpenItem(monitoring, "R2518", "Rechnung R2518", "", new DateTime(2024, 5, 1)));
+
+            Assert.AreEqual(string.Empty, Ui.Run(() => string.Join(" ", MicroKernel.Singleton.GetPlugins<IPluginDeletionConfirmer>()
+                .Where(c => c.Handle(typeof(IAccount))).Select(c => c.CanDelete(openItem)).Where(r => !r.CanDelete).Select(r => r.Message))));
+        }
+
+        /// <summary>
         /// 200: the Excel add-in's list of a proceeding's assets by number prefix, with number,
         /// name and tags, and an asset's description.
         /// </summary>
