@@ -186,11 +186,11 @@ namespace BellaZo.GARVALIA.ChangeInValueBaseAssignment
 			caller.BeginInvoke(
 				new AsyncCallback(ar =>
 				{
-					// EndInvoke rethrows any exception from the calculation here, before the form
-					// is updated.
-					caller.EndInvoke(ar);
 					try
 					{
+						// EndInvoke rethrows any exception from the calculation here, before the
+						// form is updated; it is traced below and the form keeps its values.
+						caller.EndInvoke(ar);
 						form.Invoke(new MethodInvoker(() =>
 						{
 							try
