@@ -484,7 +484,7 @@ namespace BellaZo.GARVALIA.Lib
                 if (this.IsAssessmentItemSelected)
                 {
                     // Without a selected item the subordinate control keeps its previous parent;
-                    // SetValuesAutomaticClosing below still reads SelectedAssessmentItem.
+                    // SetValuesAutomaticClosing below then proposes no begin date.
                     this._controlAssessmentItemSubordinate.SetParentAssessmentItem(this.SelectedAssessmentItem as IAssessmentItem, this._assessmentSchema);
                 }
                 this.SetValuesAutomaticClosing(false);
@@ -719,10 +719,10 @@ namespace BellaZo.GARVALIA.Lib
         /// <param name="stateClosing">Gibt an, ob der neu anzuhängende Bewertungsposten geschlossen hinzugefügt wird.</param>
         private void SetValuesAutomaticClosing(bool stateClosing)
         {
-            // Stays null when the parent has no change in its value base, so no begin date is
-            // proposed for automatic closing.
+            // Stays null when no parent is selected or it has no change in its value base, so no
+            // begin date is proposed for automatic closing.
             DateTime? begin = default(DateTime?);
-            if (this.SelectedAssessmentItem.HasChangeInValueBase(_assessmentSchema))
+            if (this.IsAssessmentItemSelected && this.SelectedAssessmentItem.HasChangeInValueBase(_assessmentSchema))
             {
                 begin = this.SelectedAssessmentItem.GetChangeInValueBeginNextDateBegin(_assessmentSchema);
             }
