@@ -447,6 +447,48 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 417 from the menu: the text contains "2" and (a second criterion, added with the first
+        /// one's button) contains "X", which no circle's does: the search finds none and says so.
+        /// </summary>
+        [TestMethod]
+        public void Search_WithAnAndCriterionThatMatchesNothing_FindsNone()
+        {
+            var chart = ReportsTest.BookTwoInvoices("1531");
+            var form = ReportsTest.Open<FormSearchAccountingCircles>("Buchungskreise suchen...");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.MandatoryClient = chart.Client;
+                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").Begin = _date;
+                    Ui.Find<ControlPeriodPicker>(form, "_controlPeriodPicker").End = _date;
+                    var first = Ui.Find<ControlFilterPartAccountingCircleData>(form, "_controlFirstFilter");
+                    TextContains(first, "2");
+                    Ui.Find<Button>(first, "_buttonAdd").PerformClick();
+                    TextContains(Ui.Find<TableLayoutPanel>(form, "_tableLayoutPanelContent").Controls.OfType<ControlFilterPartAccountingCircleData>().Last(), "X");
+                }, form);
+                Ui.Post(() => Ui.Find<Button>(form, "_buttonSearch").PerformClick());
+                ContextMenu.Answer("Suche", DialogResult.OK);
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// The criterion's boxes set to "the booking text contains" the value.
+        /// </summary>
+        private static void TextContains(ControlFilterPartAccountingCircleData filter, string value)
+        {
+            Ui.Find<ComboBoxMelnoFen>(Ui.Find<ControlAccountingCircleDataStringProperty>(filter, "_controlAccountingCircleDataStringProperty"),
+                "_comboBoxMelnoFenAccountingCircleDataStringProperty").SelectedIndex = (int)AccountingCircleDataStringProperty.AccountingText;
+            Ui.Find<ComboBoxMelnoFen>(Ui.Find<ControlOperatorTextComparison>(filter, "_controlOperatorTextComparison"),
+                "_comboBoxMelnoFenOperatorComparison").SelectedIndex = (int)OperatorTextComparison.Contains;
+            Ui.Find<TextBox>(filter, "_textBoxValue").Text = value;
+        }
+
+        /// <summary>
         /// 436 from the menu: a split account (19 %) that took 19 from the bank over the day shows
         /// its 19 booked and cleaned in the split validation.
         /// </summary>

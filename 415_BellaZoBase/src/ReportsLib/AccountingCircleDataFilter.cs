@@ -82,7 +82,7 @@ namespace BellaZo.Base.ReportsLib
         }
 
         /// <summary>
-        /// A criterion that matches no link adds no set, so it never empties an AND intersection.
+        /// A criterion that matches no link adds an empty set, so it empties an AND intersection.
         /// </summary>
         private static List<List<AccountingCircle>> Process(AccountingCircleTags[] links, IEnumerable<AccountingCircleDataFilterData> filterDatas)
         {
@@ -91,8 +91,7 @@ namespace BellaZo.Base.ReportsLib
             foreach (var filterData in filterDatas)
             {
                 var filteredLinks = links.Where(link => filterData.Filter(link, filterData.Value)).ToList();
-                if (filteredLinks.Any())
-                    result.Add(filteredLinks.Select(li => li.AccountingCircle).ToList());
+                result.Add(filteredLinks.Select(li => li.AccountingCircle).ToList());
             }
 
             return result;
