@@ -255,7 +255,7 @@ namespace BellaZo.Base.ReportDetails
         HideColumns(_COLUMN_DOCUMENT_NUMBER);
       }
 
-      if (!VisibleColumns.Contains("ColumnAccountingCircleText"))
+      if (!VisibleColumns.Contains("ColumnText"))
       {
         HideColumns(_COLUMN_ACCOUNTING_TEXT);
       }

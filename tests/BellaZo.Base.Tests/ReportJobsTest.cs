@@ -115,6 +115,37 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 409's export of the details opened as above: the sheet shows the booking text, as the
+        /// window does.
+        /// </summary>
+        [TestMethod]
+        public void BalanceDetails_ExportShowsTheBookingText()
+        {
+            ReportSteps.BookDebtorInvoice("1530", out var debtor);
+            var clearing = ReportSteps.ClearingWindow(debtor);
+            ContextMenu.Click(ReportSteps.OpenItemRow(clearing, "R1"), "Details anzeigen");
+            Ui.Run(clearing.Close);
+            var form = Ui.WaitForForm<FormDetails>();
+            try
+            {
+                ReportSteps.WaitForTexts(form, r => r.Contains("Rechnung 1"), "Details");
+                var file = ReportsTest.TempFile();
+                Ui.Post(() => Ui.Find<Button>(form, "_buttonExport").PerformClick());
+                ImportSteps.AnswerFileDialog(file);
+                Ui.WaitUntil(() => File.Exists(file), "Export geschrieben");
+                using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+                {
+                    var sheet = package.Workbook.Worksheets.First();
+                    Assert.IsFalse(sheet.Column(sheet.Cells.First(c => "Rechnung 1".Equals(c.Value)).Start.Column).Hidden, "Buchungstext ausgeblendet");
+                }
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
         /// 407 through the context menu of a cancelled circle's row in the journal: the list shows
         /// the circle and its cancellation, the rows of both.
         /// </summary>
