@@ -33,9 +33,8 @@ namespace BellaZo.Base.ReportBalanceDetails
         {
             var listBalance = balances.ToArray();
             var listTransaction = listBalance.Select(b => b.TransactionData).Distinct();
-            // Only a single balance keeps its own transaction data; any larger selection uses All,
-            // even when every balance shares the same value.
-            var transaction = (listBalance.IsSingle() ? listTransaction.Single() : TransactionDataEnum.Both);
+            // Balances that share their transaction data keep it; a selection mixing them uses All.
+            var transaction = (listTransaction.IsSingle() ? listTransaction.Single() : TransactionDataEnum.Both);
             // Assessment uses Distinct().Single(), so a selection mixing assessments, or an empty
             // one, throws. Begin and End span the earliest start to the latest end, so two
             // balances over 1–3 and 5–6 give 1–6.

@@ -140,6 +140,42 @@ namespace BellaZo.Budget.Tests
         }
 
         /// <summary>
+        /// 404 through the context menu of a position's booked value in the report (022): the
+        /// position's two accounts give two balances of the booked data; their details, printed,
+        /// name the booked data.
+        /// </summary>
+        [TestMethod]
+        public void ReportDetails_OfTwoBookedBalances_PrintTheBookedData()
+        {
+            var chart = ProgramSteps.CreateChart("7210");
+            var material = BudgetSteps.CreateAccount(chart, "4000", "Material");
+            var goods = BudgetSteps.CreateAccount(chart, "4001", "Waren");
+            BudgetSteps.Book(chart, material, new DateTime(2024, 3, 1), 70m);
+            BudgetSteps.Book(chart, goods, new DateTime(2024, 3, 1), 30m);
+            var plan = BudgetSteps.CreatePlan(chart, "P7210", material);
+            ProgramSteps.Save(() => Ui.Facade.Save<ILink>(new Link(plan.GetAvailablePositions().Single(), goods)));
+            var report = BudgetSteps.OpenReport("P7210");
+            var grid = Ui.Run(() =>
+            {
+                var cells = Ui.Find<C1.Win.C1FlexGrid.C1FlexGrid>(Ui.Find<ControlSubtotalGrid>(report, "_grid"), "_grid");
+                var cell = Enumerable.Range(cells.Rows.Fixed, cells.Rows.Count - cells.Rows.Fixed)
+                    .SelectMany(r => Enumerable.Range(cells.Cols.Fixed, cells.Cols.Count - cells.Cols.Fixed).Select(c => new { r, c }))
+                    .First(p => cells[p.r, p.c] is decimal amount && amount == 100m);
+                cells.Select(cell.r, cell.c);
+                return cells;
+            }, report);
+            Base.Tests.ContextMenu.Click(grid, "Details anzeigen");
+            var form = Ui.WaitForForm(f => f.GetType().Name == "FormDetails", () => ProgramWithDatabase.Failure);
+            var prepared = FastReport.Report.Prepared.Count;
+            Ui.Run(() => Ui.Find<Button>(form, "_buttonPrint").PerformClick(), form);
+            Ui.Run(form.Close);
+            Ui.Run(report.Close);
+
+            Assert.AreEqual(prepared + 1, FastReport.Report.Prepared.Count);
+            Assert.AreEqual("Gebucht", FastReport.Report.Prepared.Last().GetParameterValue("Report.TransactionData"));
+        }
+
+        /// <summary>
         /// 014: the plan's change log lists its creation by the logged-in user.
         /// </summary>
         [TestMethod]
