@@ -348,10 +348,10 @@ namespace BellaZo.Base.BookLib
             Condition.ArgumentIsNotNull(root, nameof(root));
             Condition.ArgumentIs(root, r => !_removedRoots.Contains(r), nameof(root));
 
+            _removedRoots.Add(root);
+
             foreach (var branch in root.GetBranches())
                 AddRemoved(branch);
-
-            _removedRoots.Add(root);
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using BellaZo.Base.BookLib;
 using BellaZo.Base.Lib;
 using BellaZo.MelnoFen.Database.Tests;
 using BellaZo.Tests.Shared;
@@ -75,6 +77,25 @@ namespace BellaZo.Base.Tests
             {
                 BookingSteps.Close(form);
             }
+        }
+
+        /// <summary>
+        /// A root recorded as removed while its branch still hangs on it is recorded with its
+        /// branch.
+        /// </summary>
+        [TestMethod]
+        public void RemovedRoot_IsRecordedWithItsBranch()
+        {
+            var chart = ProgramSteps.CreateChart("138");
+            var roots = new List<Root>();
+            new BookingStructureManipulator(chart.Client, chart.Unit, PercentHandling.Clear, false, new Rule[0], (s, p, c) => true, (a, n) => false,
+                (l, q, a) => ChangeAmountOnQuantityDialogResult.DiscardInput, () => false, i => false, () => false).CreateEmptyRoot(roots, chart.Client, chart.Unit);
+            var result = new BookingStructureManipulationResult();
+
+            result.AddRemoved(roots.Single());
+
+            Assert.AreEqual(roots.Single(), result.GetRootsToRemove().Single());
+            Assert.AreEqual(1, result.GetBranchesToRemove().Count());
         }
     }
 }
