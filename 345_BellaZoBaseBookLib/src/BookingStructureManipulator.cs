@@ -1237,13 +1237,13 @@ namespace BellaZo.Base.BookLib
             Root root = branch.Root;
 
             // When the two sides balance, a superfluous balancing branch is removed if the side
-            // still has other branches. A side with no branches at all still gets an empty
-            // balancing line.
+            // still has other branches (current1 holds the balancing branch itself). A side with
+            // no branches at all still gets an empty balancing line.
             if (diffAmount == decimal.Zero)
             {
                 if (diff1 != null)
                 {
-                    if (current1.Count > 0)
+                    if (current1.Count > 1)
                     {
                         Remove(result, diff1);
                     }

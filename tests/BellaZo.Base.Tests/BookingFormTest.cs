@@ -80,6 +80,30 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// A text typed on the balancing line, while no amount is entered yet, stays there when the
+        /// debit account is typed anew.
+        /// </summary>
+        [TestMethod]
+        public void BalancingLineText_StaysWhenTheAccountIsTypedAnew()
+        {
+            var chart = ProgramSteps.CreateChart("137");
+            var form = BookingSteps.Open();
+            try
+            {
+                BookingSteps.Header(form, chart, "B137", "Miete");
+                BookingSteps.Type(form, 0, BookingSteps.DEBIT_ACCOUNT, "8400");
+                BookingSteps.Type(form, 1, BookingSteps.TEXT, "Notiz");
+                BookingSteps.Type(form, 0, BookingSteps.DEBIT_ACCOUNT, "1200");
+
+                Assert.AreEqual("Notiz", BookingSteps.Cell(form, 1, BookingSteps.TEXT));
+            }
+            finally
+            {
+                BookingSteps.Close(form);
+            }
+        }
+
+        /// <summary>
         /// A root recorded as removed while its branch still hangs on it is recorded with its
         /// branch.
         /// </summary>

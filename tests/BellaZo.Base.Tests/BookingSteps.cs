@@ -26,6 +26,7 @@ namespace BellaZo.Base.Tests
         public const int DEBIT_AMOUNT = 4;
         public const int CREDIT_ACCOUNT = 7;
         public const int CREDIT_AMOUNT = 9;
+        public const int TEXT = 16;
 
         public static readonly DateTime Date = new DateTime(2024, 4, 10);
 
