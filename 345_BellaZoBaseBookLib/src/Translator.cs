@@ -516,8 +516,9 @@ namespace BellaZo.Base.BookLib
 
                 // When both ends are splits of equal amount, the two split branches are moved
                 // together into a new root and balance each other there. If one of them is zero,
-                // the double-split handling is used instead.
-                if (lastDivShortcutBranch.Source != null && lastBranchNotDiv.Split != null)
+                // the double-split handling is used instead. Splits of other amounts are moved
+                // like any branch below.
+                if (lastDivShortcutBranch.Source != null && lastBranchNotDiv.Split != null && (lastDivShortcutBranch.Round == lastBranchNotDiv.Split.Round || lastDivShortcutBranch.Round == decimal.Zero || lastBranchNotDiv.Split.Round == decimal.Zero))
                 {
                     if (lastDivShortcutBranch.Round == lastBranchNotDiv.Split.Round)
                     {
