@@ -133,7 +133,8 @@ namespace BellaZo.Documents.Lib
 
 		public static ViewModelChildComparer CreateAmountGrossComparer(ListSortDirection direction)
 		{
-			return new ViewModelChildComparer(direction, vm => (vm as ViewModelDocument).GetIfNotNull(vmd => vmd.AmountGross));
+			// The amount is compared as the number Create() reads from the formatted text, not as text.
+			return new ViewModelChildComparer(direction, vm => (vm as ViewModelDocument).GetIfNotNull(vmd => vmd.Create().AmountGross));
 		}
 
 		public static ViewModelChildComparer CreateDocumentDateComparer(ListSortDirection direction)

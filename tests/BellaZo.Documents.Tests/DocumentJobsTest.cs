@@ -207,6 +207,20 @@ namespace BellaZo.Documents.Tests
             Ui.Run(journal.FindForm().Close, journal);
         }
 
+        /// <summary>
+        /// Documents sorted by their gross amount come in the order of the amounts, not of their
+        /// formatted texts ("9,00 €" before "10,00 €").
+        /// </summary>
+        [TestMethod]
+        public void Documents_SortedByGrossAmount_ComeInTheOrderOfTheAmounts()
+        {
+            var documents = new[] { 10m, 9m }.Select(a => new ViewModelDocument(new DocumentInfo { Name = "Rechnung.pdf", AmountGross = a })).ToList();
+
+            documents.Sort(ViewModelChildComparer.CreateAmountGrossComparer(System.ComponentModel.ListSortDirection.Ascending));
+
+            CollectionAssert.AreEqual(new[] { 9m, 10m }, documents.Select(d => d.Create().AmountGross).ToArray());
+        }
+
         [TestMethod]
         public void AdapterSelector_GivesTheNamedOrTheProgramsOwnAdapter()
         {
