@@ -109,10 +109,18 @@ namespace BellaZo.Documents.BookNextRejection
                 {
                     // The document is read again here rather than reusing expected; the
                     // continuation runs on the UI thread, where the form is cleared and the
-                    // message boxes that follow are shown. An exception in the worker surfaces
-                    // as an AggregateException when t.Result is read.
+                    // message boxes that follow are shown. A failure of the worker is shown with
+                    // its cause, and the expected document stays set.
                     Task<RejectionResult>.Factory.StartNew(this.ProcessRejectionRequest, this.PluginPipe.GetExpectedDocument()).ContinueWith(t =>
                     {
+                        if (t.IsFaulted)
+                        {
+                            MessageBox.Show(
+                                Resources.MessageRejectionOtherError + Environment.NewLine + t.Exception.GetBaseException().Message,
+                                Resources.MessageRejectionNotSuccessfulCaption);
+                            return;
+                        }
+
                         this.Process(t.Result);
                     }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
