@@ -156,13 +156,13 @@ namespace BellaZo.Base.Lib
                     // later merge into that unit changes the part that both balances share.
                     existingPart.Amount += part.Amount;
                     existingPart.Quantity += part.Quantity;
-                    existingPart.LastChangeDebit = Max(existingPart.LastChangeDebit, part.LastChangeDebit);
-                    existingPart.LastChangeCredit = Max(existingPart.LastChangeCredit, part.LastChangeCredit);
                     // The flag becomes set when either side already had several dates or when both
-                    // have a date and the dates differ. The date comparison uses the value already
-                    // merged in the line above.
+                    // have a date and the dates differ. The date comparison uses the dates before
+                    // they are merged in the lines below.
                     existingPart.MultipleDebits = existingPart.MultipleDebits || part.MultipleDebits || existingPart.LastChangeDebit != null && part.LastChangeDebit != null && existingPart.LastChangeDebit != part.LastChangeDebit;
                     existingPart.MultipleCredits = existingPart.MultipleCredits || part.MultipleCredits || existingPart.LastChangeCredit != null && part.LastChangeCredit != null && existingPart.LastChangeCredit != part.LastChangeCredit;
+                    existingPart.LastChangeDebit = Max(existingPart.LastChangeDebit, part.LastChangeDebit);
+                    existingPart.LastChangeCredit = Max(existingPart.LastChangeCredit, part.LastChangeCredit);
 
                 }
 
