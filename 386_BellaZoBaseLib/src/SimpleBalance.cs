@@ -148,12 +148,12 @@ namespace BellaZo.Base.Lib
                 // check below relies on that.
                 _parts.TryGetValue(part.AccountingUnit, out existingPart);
 
+                // A new unit gets a copy of the other balance's part, so a later merge into that
+                // unit leaves the other balance unchanged.
                 if (existingPart == null)
-                    _parts.Add(part.AccountingUnit, part);
+                    _parts.Add(part.AccountingUnit, new Part(part.Amount, part.AccountingUnit, part.Quantity, part.LastChangeDebit, part.LastChangeCredit, part.MultipleDebits, part.MultipleCredits));
                 else
                 {
-                    // Parts from the other balance are stored by reference when the unit is new. A
-                    // later merge into that unit changes the part that both balances share.
                     existingPart.Amount += part.Amount;
                     existingPart.Quantity += part.Quantity;
                     // The flag becomes set when either side already had several dates or when both
@@ -364,8 +364,8 @@ namespace BellaZo.Base.Lib
             var accountOptions = summand1.GetAccountOptions();
 
             var result = new SimpleBalance(summand1.DefaultAccountingUnit, summand1.Assessment, summand1.BeginProgression, summand1.EndProgression, accountOptions, transactionData);
-            // Both summands' parts go into a new balance. Because unit parts are stored by
-            // reference first, the result can share Part objects with summand1.
+            // Both summands' parts go into a new balance as copies, so the result shares no Part
+            // objects with the summands.
             result.Add(summand1);
             result.Add(summand2);
 

@@ -21,6 +21,22 @@ namespace BellaZo.Base.Tests
             Assert.IsTrue(sum.MultipleDebits);
         }
 
+        /// <summary>
+        /// 386: adding two balances of one unit leaves the first summand as it was.
+        /// </summary>
+        [TestMethod]
+        public void Add_LeavesTheFirstSummandUnchanged()
+        {
+            var chart = ProgramSteps.CreateChart("1958");
+            var first = Balance(chart, 100m, new DateTime(2024, 1, 15));
+
+            var sum = first + Balance(chart, 50m, new DateTime(2024, 2, 15));
+
+            Assert.AreEqual(150m, sum.Amount);
+            Assert.AreEqual(100m, first.Amount);
+            Assert.AreEqual(new DateTime(2024, 1, 15), first.LastChangeDebit);
+        }
+
         private static SimpleBalance Balance(Chart chart, decimal amount, DateTime date)
         {
             var balance = new SimpleBalance(chart.Unit, null, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), chart.Bank, TransactionDataEnum.RealData);
