@@ -46,9 +46,9 @@ namespace BellaZo.Base.ReportBalanceDetails
                 End = listBalance.Max(b => b.EndProgression),
                 TransactionData = transaction,
             };
-            // Unit and quantification are copied only when all balances agree on IsPartial.
-            // Inside, differing units or quantifications still throw.
-            if (listBalance.Select(b => b.IsPartial).Distinct().IsSingle())
+            // Unit and quantification are copied only when all balances agree on both; a mix of
+            // them keeps the details' defaults, all units by amount.
+            if (listBalance.Select(b => new { b.AccountingUnit, b.Quantified }).Distinct().IsSingle())
             {
                 details.AccountingUnit = listBalance.Select(b => b.AccountingUnit).Distinct().Single();
                 details.Quantified = listBalance.Select(b => b.Quantified).Distinct().Single();
