@@ -239,11 +239,11 @@ namespace BellaZo.Base.ReportOpList
 					}
 
 					data.AddRange(accountingCircles.ToArray());
-					// Not-balanced keeps only accounts with a nonzero aggregate, otherwise only
-					// those at zero; in both cases accounts unchanged since the period start are
-					// dropped.
+					// Not-balanced keeps every account with a nonzero aggregate, however long it has
+					// been open; otherwise only those at zero, and of them only accounts changed
+					// since the period start.
 					balances = data.ViewNotBalanced
-						? fullBalances.GetBalances().Where(b => (b.Account.Type.Main == accountType) && (b.Aggregate != 0) && (b.LastChange >= begin))
+						? fullBalances.GetBalances().Where(b => (b.Account.Type.Main == accountType) && (b.Aggregate != 0))
 						: fullBalances.GetBalances().Where(b => (b.Account.Type.Main == accountType) && (b.Aggregate == 0) && (b.LastChange >= begin));
 				}
 				else

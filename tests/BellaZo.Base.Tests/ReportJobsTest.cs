@@ -386,6 +386,33 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// 412 with its details over a period after the invoice: the open item, booked before the
+        /// period and still open, is listed with its 119.
+        /// </summary>
+        [TestMethod]
+        public void OpenItemList_WithDetails_ListsAnItemStillOpenFromBeforeThePeriod()
+        {
+            var chart = ReportSteps.BookDebtorInvoice("1524", out var debtor);
+            var form = ReportsTest.Open<FormOpList>("Debitoren-Kreditoren-Liste...");
+            try
+            {
+                ChooseTheDebtorsOfTheDay(form, chart, debtor);
+                Ui.Run(() =>
+                {
+                    form.End = form.Begin = _date.AddDays(1);
+                    Ui.Find<CheckBox>(form, "_checkBoxDetails").Checked = true;
+                }, form);
+                ReportSteps.Click(form, "_buttonExecute");
+                var rows = ReportSteps.WaitForTexts(form, r => r.Contains("R1"), "Offene Posten mit Details");
+                Assert.IsTrue(rows.Any(r => r.Contains("R1") && r.Contains("119")), string.Join("\n", rows));
+            }
+            finally
+            {
+                Ui.Run(form.Close);
+            }
+        }
+
+        /// <summary>
         /// 414 from the menu: the debtor reconciled against the revenues over the day: the invoice
         /// (119 on both sides) reconciles, a cash sale of 30 stands as revenue without a debtor
         /// (under its contra account, the bank); its details (context menu of its row) list the sale.
