@@ -413,9 +413,11 @@ namespace BellaZo.IO.Datev.EditAccountMapping
                     ////* Destination node is a bellaZo account class.
                     AccountClass accountClass = ( AccountClass )node;
 
-                    // When dropping on a class, each datev number must not already exist as an
-                    // account number in that class.
-                    return accounts.All( da => accountClass.GetAvailableAccounts().None( a => a.Number == da.Number ) );
+                    // When dropping on a class, the class must be of a main or internal type (no
+                    // other account is created in it), and each datev number must not already
+                    // exist as an account number in that class.
+                    return ( accountClass.Type.IsMainType() == true || accountClass.Type.IsInternalType() == true ) &&
+                           accounts.All( da => accountClass.GetAvailableAccounts().None( a => a.Number == da.Number ) );
                 }
             }
 
@@ -508,8 +510,8 @@ namespace BellaZo.IO.Datev.EditAccountMapping
         {
             // One new bellaZo account is created for each dropped datev account.
             // CreateBellaZoAccount returns null for class types that are neither main nor
-            // internal. ToDictionary throws on a null key, or on a second null key if more than
-            // one account fails.
+            // internal; DragOver refuses a drop on such a class, so no null key reaches
+            // ToDictionary.
             Dictionary<IAccount, IDatevAccount[]> mappingsToCreate = datevAccounts.ToDictionary( datevAccount => CreateBellaZoAccount( datevAccount, accountClass ),
                                                                                                  datevAccount => new[] { datevAccount } );
 

@@ -91,6 +91,26 @@ namespace BellaZo.IO.Datev.Tests
         }
 
         /// <summary>
+        /// 080 at the open items' degree: a DATEV account dragged onto the class of an open item in
+        /// the tree is refused, since no account is made in such a class.
+        /// </summary>
+        [TestMethod]
+        public void DatevAccount_DroppedOnAnOpenItemClass_IsRefused()
+        {
+            var chart = ProgramSteps.CreateChart("2308");
+            var item = OpenItemSteps.CreateOpenItem(OpenItemSteps.CreateDebtor(chart), "R1", new DateTime(2024, 6, 12));
+            DatevSteps.CreateDatevAccount(chart.Client, 10000, "Kunde A", DatevAccountType.PersonalAccount);
+            var page = DatevSteps.ShowClient(DatevSteps.OpenPage<PluginEditAccountMapping>().BaseControl, chart.Client);
+            Ui.Run(() =>
+            {
+                Ui.Find<ControlNavigator>(page, "_controlNavigator").AccountDegree = AccountDegree.OpenItem;
+                page.ExpandAllNodesInTreeViewMandatoryClient();
+            }, page);
+
+            Assert.AreEqual(DragDropEffects.None, DatevSteps.Drop(page, item.Class, "10000"));
+        }
+
+        /// <summary>
         /// 070 in the menu of an account of the mapping page's tree: the DATEV account chosen in
         /// its dialog is mapped to the account.
         /// </summary>
