@@ -139,6 +139,7 @@ namespace BellaZo.MelnoFen.ShowHistory
 
             var targets = new ArrayList();
             var modifications = new List<Modification>();
+            Exception failure = null;
             lock (form)
             {
                 // The targets are copied under a lock on the form, and only the copy's count
@@ -146,28 +147,38 @@ namespace BellaZo.MelnoFen.ShowHistory
                 targets.AddRange(form.Targets);
             }
 
-            if (targets.Count > 0)
+            try
             {
-                foreach (IHistoryObject t in targets)
+                if (targets.Count > 0)
                 {
+                    foreach (IHistoryObject t in targets)
+                    {
+                        modifications.AddRange(
+                            plugin.Search(
+                                form.Start,
+                                form.End,
+                                form.User,
+                                t));
+                    }
+                }
+                else
+                {
+                    // With no targets, a single search with a null object runs unfiltered over the
+                    // period and user.
                     modifications.AddRange(
                         plugin.Search(
                             form.Start,
                             form.End,
                             form.User,
-                            t));
+                            null));
                 }
             }
-            else
+            catch (Exception ex)
             {
-                // With no targets, a single search with a null object runs unfiltered over the
-                // period and user.
-                modifications.AddRange(
-                    plugin.Search(
-                        form.Start,
-                        form.End,
-                        form.User,
-                        null));
+                // A failed search (a database error, say) must not escape this pool thread, which
+                // would end the program; it is shown in place of the results below, and the
+                // provider counts as finished, so execution is enabled again.
+                failure = ex;
             }
 
             // The shared pending list is locked because several pool threads remove from it at the
@@ -185,9 +196,20 @@ namespace BellaZo.MelnoFen.ShowHistory
             }
 
             SWF.MethodInvoker addResults = () =>
-                form.AddResults(plugin.Caption, modifications);
+            {
+                if (failure is null)
+                {
+                    form.AddResults(plugin.Caption, modifications);
+                }
+                else
+                {
+                    SWF.MessageBox.Show(form, "Die Suche in \"" + plugin.Caption + "\" ist fehlgeschlagen:\n" + failure.Message,
+                        "Fehler", SWF.MessageBoxButtons.OK, SWF.MessageBoxIcon.Error);
+                }
+            };
 
-            // Results are added on the UI thread, since this method runs on a pool thread.
+            // Results or the failure are shown on the UI thread, since this method runs on a pool
+            // thread.
             form.Invoke(addResults);
 
             // Evaluated on the UI thread after this provider is removed, so the last provider to

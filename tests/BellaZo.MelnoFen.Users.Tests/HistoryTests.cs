@@ -16,6 +16,39 @@ namespace BellaZo.MelnoFen.Users.Tests
     public class HistoryTests
     {
         /// <summary>
+        /// A category whose search fails on the database (the table of the DATEV accounts'
+        /// deletions is gone; their model is read first by this search, which runs first) is
+        /// shown to the user as an error; the program goes on and "Ausführen" is enabled again.
+        /// </summary>
+        [TestMethod]
+        public void History_AFailedSearchIsShown_AndExecuteIsEnabledAgain()
+        {
+            Ui.Relogin(User.ADMINISTRATOR_LOGIN, ProgramWithDatabase.ADMINISTRATOR_PASSWORD);
+            ProgramWithDatabase.Database.Execute("RENAME TABLE `datev_account_deletion` TO `datev_account_deletion_weg`");
+            try
+            {
+                Ui.ClickMenu("System", "Änderungsprotokoll");
+                var form = Ui.WaitForForm<FormHistory>();
+                var categories = Ui.Find<C1FlexGrid>(Ui.Find<Control>(form, "_controlCategories"), "_grid");
+                var execute = Ui.Find<Button>(form, "_buttonExecute");
+                Ui.Run(() =>
+                {
+                    categories.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Alle auswählen").PerformClick();
+                    execute.PerformClick();
+                }, form);
+
+                var error = Ui.WaitForForm(f => f.Text == "Fehler", () => ProgramWithDatabase.Failure);
+                Ui.Run(() => error.DialogResult = DialogResult.OK, error);
+                Ui.WaitUntil(() => Ui.Run(() => execute.Enabled, form), "Ausführen wieder möglich");
+                Ui.Run(() => form.Close(), form);
+            }
+            finally
+            {
+                ProgramWithDatabase.Database.Execute("RENAME TABLE `datev_account_deletion_weg` TO `datev_account_deletion`");
+            }
+        }
+
+        /// <summary>
         /// The change log (291 with the providers of 271 and 269), opened by a user with the right
         /// to it, lists his creation, the right given to him and his new password, searched over
         /// every category.
