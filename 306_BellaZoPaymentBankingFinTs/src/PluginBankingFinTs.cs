@@ -141,9 +141,8 @@ namespace BellaZo.Payment.BankingFinTs
             foreach (KeyValuePair<BankingContactFinTs, VopVerificationInformation> kvpVop in dictBankingContactVopVerificationInformation)
             {
                 // The form is shown when at least one result of the contact has a status other
-                // than MatchWithDifference. A contact whose results are all MatchWithDifference
-                // gets no form.
-                if (kvpVop.Value.VopTransactionResults.Any(kvp => kvp.Value.StatusCode != VopStatusCode.MatchWithDifference))
+                // than Match. A contact whose results are all Match gets no form.
+                if (kvpVop.Value.VopTransactionResults.Any(kvp => kvp.Value.StatusCode != VopStatusCode.Match))
                 {
                     FormVerificationOfPayeeÎnformation form = new FormVerificationOfPayeeÎnformation();
 

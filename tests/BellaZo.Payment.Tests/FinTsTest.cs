@@ -16,7 +16,8 @@ namespace BellaZo.Payment.Tests
     /// The exchange by FinTS (306) through the banking facade with the stand-in bank of the
     /// FinTS stand-in (a bank kept in a file of this test): a FinTS banking account of a stored
     /// banking contact (454) fetches its statement, and an instruction is sent as a SEPA credit
-    /// transfer after the verification of payee and stored as transmitted.
+    /// transfer after the verification of payee (no form for a payee whose name matches) and
+    /// stored as transmitted.
     /// </summary>
     [TestClass]
     public class FinTsTest
@@ -60,7 +61,9 @@ namespace BellaZo.Payment.Tests
             Assert.IsTrue(Ui.Run(() => instruction.Transmitted));
             var order = FinStandInBank.LoadAll().Single().Orders.Single();
             StringAssert.Contains(order.Document, instruction.Uid);
-            Ui.Run(() => Application.OpenForms.OfType<BankingFinTs.FormVerificationOfPayeeÎnformation>().ToList().ForEach(f => f.Close()));
+            var verifications = Ui.Run(() => Application.OpenForms.OfType<BankingFinTs.FormVerificationOfPayeeÎnformation>().ToList());
+            Ui.Run(() => verifications.ForEach(f => f.Close()));
+            Assert.AreEqual(0, verifications.Count, "Die Überprüfung eines genau passenden Empfängers zeigt kein Formular.");
         }
     }
 }

@@ -23,11 +23,6 @@ namespace Subsembly.Sepa.VerificationOfPayee
         /// <summary>
         /// The payee's bank could not check the name.
         /// </summary>
-        NotApplicable,
-
-        /// <summary>
-        /// Named by the callers (306 shows no form for it); the FinTS stand-in bank never answers it.
-        /// </summary>
-        MatchWithDifference
+        NotApplicable
     }
 }
