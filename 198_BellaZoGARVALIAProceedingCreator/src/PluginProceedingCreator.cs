@@ -422,7 +422,7 @@ namespace BellaZo.GARVALIA.ProceedingCreator
                 accountConfiguration, CreateAccountMonitoring(_ACCOUNT_NUMBER_RETIREMENT,
                     GetCaptionAccountMonitoring(AccountConfigurationType.Retirement),
                     accountTypeAccountsMonitoring), GetAccountContraDifference(accountTypeAccountsMonitoring), true,
-                    AccountConfigurationType.Retirement.ToDisplayName(), AccountingSide.Undefined);
+                    AccountConfigurationType.Retirement.ToDisplayName(), AccountingSide.Credit);
 
             // Persistieren.
             PluginModelFacade.Save(accountConfiguration);

@@ -79,6 +79,22 @@ namespace BellaZo.GARVALIA.Tests
             Assert.AreEqual(AccountingSide.Credit, Ui.Run(() => configuration.AccountingSideAssessmentItem));
         }
 
+        /// <summary>
+        /// The side of the assets that the configuration's page shows checked ("Soll", "Haben" or
+        /// "nicht festgelegt").
+        /// </summary>
+        public static string ShownSide(IAccountConfiguration configuration)
+        {
+            string shown = null;
+            Edit((dialog, tree) => shown = Ui.Run(() =>
+            {
+                tree.Select(configuration);
+                var page = All(tree.Parent.Parent).OfType<ControlAccountConfiguration>().First(c => c.Visible);
+                return All(page).OfType<RadioButton>().Single(r => r.Checked && r.Parent.Parent is ControlAccountingSide).Text;
+            }, dialog));
+            return shown;
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> All(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 

@@ -73,6 +73,18 @@ namespace BellaZo.GARVALIA.Tests
         }
 
         /// <summary>
+        /// A proceeding created in the preferences books its assets' retirements on the credit
+        /// side: its page "Abgänge" shows "Haben", as "Zugänge" shows "Soll".
+        /// </summary>
+        [TestMethod]
+        public void CreatedProceeding_BooksTheRetirementsOnTheCreditSide()
+        {
+            var steps = AssetSteps.CreateInPreferences("3916");
+
+            Assert.AreEqual("Haben", PreferencesSteps.ShownSide(steps.Configuration(AccountConfigurationType.Retirement)));
+        }
+
+        /// <summary>
         /// A proceeding whose depreciation side is not chosen yet: the projected sheet reports the
         /// error, and the sheet runs again (on the booked circles).
         /// </summary>
