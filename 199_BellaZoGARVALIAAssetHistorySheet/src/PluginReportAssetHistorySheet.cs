@@ -204,9 +204,15 @@ namespace BellaZo.GARVALIA.AssetHistorySheet
             // ------------------- Perform asynchronous data retrieval (and successor tasks) -------------
             Task.Factory.StartNew(AssignColumnsRealData, generator, cancellationTokenSource.Token, TaskCreationOptions.None, scheduler).ContinueWith(t =>
             {
-                // Runs even when the data task failed or was cancelled, because the continuation
-                // has no status filter; the form is then still filled and EndUpdate is still
-                // called.
+                // A failed data task is reported as in the multi-task catch of ExecuteReport, and
+                // the form is not filled with the missing balances.
+                if (t.IsFaulted)
+                {
+                    PluginReportException.AskThenReport(t.Exception, generator.Form);
+                    generator.Form.EndUpdate();
+                    return;
+                }
+
                 ProcessResult(generator);
             }, scheduler);
             // --------------------------------------------------------------------------------------------
