@@ -606,7 +606,7 @@ namespace BellaZo.Base.BookLib
             {
                 if (termsStart != account.TermsStart)
                 {
-                    AccountData data = new AccountData(account, account.Number, account.Name, account.Description, termsStart, account.Category, SubtotalCondition.Normal, false, true, true);
+                    AccountData data = new AccountData(account, account.Number, account.Name, account.Description, termsStart, account.Category, SubtotalCondition.Normal, account.IsLocked, true, true);
                     result.UnsavedObjects.Add(data);
                 }
             }
