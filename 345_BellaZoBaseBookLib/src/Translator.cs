@@ -233,6 +233,13 @@ namespace BellaZo.Base.BookLib
         /// </summary>
         private static bool CanMerge(Root root, AccountingRow accountingRow, AccountingSide accountingSide, bool checkMustSeparateIfSplitAndDividedOnOtherSide)
         {
+            // A row with accounts on one side only merges on neither side; it starts a root of its
+            // own, which Create balances on the other side.
+            if (accountingRow.GetAccountingRowAccounts().Select(a => a.Side).Distinct().IsSingle())
+            {
+                return false;
+            }
+
             var divisionSide = root.GetDivisionSide();
             // When the root is already divided on the other side, only a full merge is allowed on
             // this side.

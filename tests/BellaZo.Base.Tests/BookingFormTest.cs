@@ -80,6 +80,24 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
+        /// A row with accounts on one side only, after a full row, is translated into a root of
+        /// its own, which the other side balances.
+        /// </summary>
+        [TestMethod]
+        public void OneSidedRow_AfterAFullRow_GetsARootOfItsOwn()
+        {
+            var chart = ProgramSteps.CreateChart("149");
+            var circle = chart.CreateCircle(BookingSteps.Date, 100m, "Miete");
+            var row = new AccountingCircleRow(circle, 50m, chart.Unit, 50m);
+            row.Add(AccountingSide.Debit, chart.Bank);
+            circle.Add(row);
+
+            var roots = Ui.Run(() => Translator.Translate(chart.Unit, circle.GetAccountingRows()));
+
+            Assert.AreEqual(2, roots.Count);
+        }
+
+        /// <summary>
         /// A text typed on the balancing line, while no amount is entered yet, stays there when the
         /// debit account is typed anew.
         /// </summary>
