@@ -449,6 +449,8 @@ namespace BellaZo.Base.EnterAccountingCircle
             catch (Exception exception)
             {
                 Trace.WriteLine(exception.ToString());
+                // Nothing of this call was saved, so the user is told.
+                PluginReportException.AskThenReport(exception);
             }
         }
 
