@@ -139,7 +139,8 @@ namespace BellaZo.Base.Lib
 
 		/// <summary>
 		/// Decides which account types are offered; null offers all available ones. A new one
-		/// reads the type list anew at once.
+		/// reads the type list anew at once. At the open item degree it decides among the main
+		/// types that carry the open items, and those are offered (412's list of a main type).
 		/// </summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -347,6 +348,10 @@ namespace BellaZo.Base.Lib
 				var types = AccountDegree != AccountDegree.Undefined
 					? MandatoryClient.GetAvailableAccountTypesByDegree(AccountDegree)
 					: MandatoryClient.GetAvailableAccountTypes();
+				if (AccountDegree == AccountDegree.OpenItem && PredicateAccountType != null)
+				{
+					types = types.Select(t => t.Main);
+				}
 				_comboBoxAccountType.Add(Watch(types.Where(t => PredicateAccountType == null || PredicateAccountType(t)).OrderBy(t => t.Number)));
 			}
 			if (accountType != null && _comboBoxAccountType.Contains(accountType))

@@ -733,12 +733,14 @@ namespace BellaZo.Base.Tests
         }
 
         /// <summary>
-        /// 412's boxes: the client, the debtor's type and the day.
+        /// 412's boxes: the client and the debtor's type picked from what their lists offer, and the
+        /// day.
         /// </summary>
         private static void ChooseTheDebtorsOfTheDay(FormOpList form, Chart chart, MainAccount debtor) => Ui.Run(() =>
         {
-            form.MandatoryClient = chart.Client;
-            form.AccountType = (IMainAccountType)debtor.Type;
+            Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxMandatoryClient").Selected = chart.Client;
+            var types = Ui.Find<ComboBoxVisibleUniqueObjectExtended>(form, "_comboBoxAccountType");
+            types.Selected = types.GetValues().FirstOrDefault(t => t == debtor.Type);
             form.Begin = _date;
             form.End = _date;
         }, form);
