@@ -27,15 +27,7 @@ namespace BellaZo.MelnoFen.Users.Tests
             ProgramWithDatabase.Database.Execute("RENAME TABLE `datev_account_deletion` TO `datev_account_deletion_weg`");
             try
             {
-                Ui.ClickMenu("System", "Änderungsprotokoll");
-                var form = Ui.WaitForForm<FormHistory>();
-                var categories = Ui.Find<C1FlexGrid>(Ui.Find<Control>(form, "_controlCategories"), "_grid");
-                var execute = Ui.Find<Button>(form, "_buttonExecute");
-                Ui.Run(() =>
-                {
-                    categories.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Alle auswählen").PerformClick();
-                    execute.PerformClick();
-                }, form);
+                var form = SearchAllCategories(out var execute);
 
                 var error = Ui.WaitForForm(f => f.Text == "Fehler", () => ProgramWithDatabase.Failure);
                 Ui.Run(() => error.DialogResult = DialogResult.OK, error);
@@ -63,15 +55,7 @@ namespace BellaZo.MelnoFen.Users.Tests
             UserSteps.ChangePassword("Em-il#456", "kurz", "Neu-Emil#789");
             Ui.WaitUntil(() => Ui.Auth.Current.Passhash == User.CalculateHash("emil", "Neu-Emil#789"), "neues Passwort gespeichert");
 
-            Ui.ClickMenu("System", "Änderungsprotokoll");
-            var form = Ui.WaitForForm<FormHistory>();
-            var categories = Ui.Find<C1FlexGrid>(Ui.Find<Control>(form, "_controlCategories"), "_grid");
-            var execute = Ui.Find<Button>(form, "_buttonExecute");
-            Ui.Run(() =>
-            {
-                categories.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Alle auswählen").PerformClick();
-                execute.PerformClick();
-            }, form);
+            var form = SearchAllCategories(out var execute);
             var grid = Ui.Find<C1FlexGrid>(Ui.Find<Control>(form, "_controlModifications"), "_grid");
             Ui.WaitUntil(() => Ui.Run(() => execute.Enabled && grid.Rows.Count > grid.Rows.Fixed, form), "Änderungen gefunden");
             var rows = Ui.Run(() => grid.Rows.Cast<Row>().Skip(grid.Rows.Fixed)
@@ -97,6 +81,23 @@ namespace BellaZo.MelnoFen.Users.Tests
             exporter.WriteToExcel(file);
             using (var package = new ExcelPackage(new FileInfo(file)))
                 Assert.AreEqual("Änderungen", package.Workbook.Worksheets.Single().Name);
+        }
+
+        /// <summary>
+        /// System > Änderungsprotokoll, "Alle auswählen" in the categories' menu, then Ausführen.
+        /// </summary>
+        private static FormHistory SearchAllCategories(out Button execute)
+        {
+            Ui.ClickMenu("System", "Änderungsprotokoll");
+            var form = Ui.WaitForForm<FormHistory>();
+            var categories = Ui.Find<C1FlexGrid>(Ui.Find<Control>(form, "_controlCategories"), "_grid");
+            var button = execute = Ui.Find<Button>(form, "_buttonExecute");
+            Ui.Run(() =>
+            {
+                categories.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Alle auswählen").PerformClick();
+                button.PerformClick();
+            }, form);
+            return form;
         }
     }
 }
